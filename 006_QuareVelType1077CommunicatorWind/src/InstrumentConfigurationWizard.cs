@@ -1,0 +1,36 @@
+using System.Windows.Forms;
+
+using DevExpress.XtraWizard;
+
+using QuareVel.DataPersistence;
+using QuareVel.PersistenceLayer;
+using QuareVel.Type1077.PersistenceLayer;
+using QuareVel.Type1077.ViewModel;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
+
+namespace QuareVel.Type1077.Communicator.WindowsForms
+{
+	/// <summary>
+	/// Wizard that runs the shared data-exchange flow in configuration mode; it differs from the
+	/// download wizard only in the operation mode it sets.
+	/// </summary>
+	public class InstrumentConfigurationWizard : InstrumentDataExchangeWizard
+	{
+		/// <summary>
+		/// Parameterless constructor builds its own view model from the application-wide dialog
+		/// service and both store factories.
+		/// </summary>
+		public InstrumentConfigurationWizard()
+			: this(new InstrumentDataExchangeViewModel(UserInterfaceManager.Instance.DialogService, new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IType1077Context>(Type1077Context.Create)), UserInterfaceManager.Instance.DialogService)
+		{
+		}
+
+		public InstrumentConfigurationWizard(InstrumentDataExchangeViewModel communicationViewModel, IDialogService dialogService)
+			: base(communicationViewModel, dialogService)
+		{
+			// Set after the base constructor runs.
+			OperationMode = OperationMode.Configuration;
+		}
+	}
+}

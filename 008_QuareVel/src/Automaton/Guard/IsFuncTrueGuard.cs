@@ -1,0 +1,31 @@
+using System;
+using System.Diagnostics.Contracts;
+
+namespace QuareVel.Automaton.Guard
+{
+    /// <summary>
+    /// Calls the delegate on every evaluation and ignores the trigger arguments. No Name is set
+    /// here.
+    /// </summary>
+    public class IsFuncTrueGuard : GuardBase
+    {
+        private readonly Func<bool> evalulationFunction;
+
+        public IsFuncTrueGuard (Func<bool> func)
+        {
+            Contract.Requires<System.ArgumentNullException>(func != null, "func != null");
+
+            evalulationFunction = func;
+        }
+
+        /// <summary>
+        /// Executes the guard's evaluation.
+        /// </summary>
+        /// <param name="e">TriggerEventArgs</param>
+        /// <returns>bool</returns>
+        public override bool Execute (TriggerEventArgs e)
+        {
+            return evalulationFunction.Invoke ();
+        }
+    }
+}

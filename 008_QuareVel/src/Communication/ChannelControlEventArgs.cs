@@ -1,0 +1,8 @@
+using System;
+
+namespace QuareVel.Communication{
+
+    public abstract class ChannelControlEventArgs : EventArgs {
+
+    }
+}

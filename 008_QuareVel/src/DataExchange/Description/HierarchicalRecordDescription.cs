@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+using QuareVel.Extensions;
+using QuareVel.UserProgram;
+
+namespace QuareVel.DataExchange.Description
+{
+   public class HierarchicalRecordDescription
+   {
+      /// <summary>
+      /// Not initialized here, so the list stays null until a caller assigns it.
+      /// </summary>
+      public List<RecordDescription> SubRecordDescriptions { get; set; }
+
+   }
+}

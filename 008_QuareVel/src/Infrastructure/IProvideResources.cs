@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using System.Resources;
+
+namespace QuareVel.Infrastructure
+{
+    public interface IProvideResources
+    {
+        /// <summary>
+        /// A list, so several resource managers can be supplied.
+        /// </summary>
+        List<ResourceManager> ResourceProviders { get; }
+    }
+}

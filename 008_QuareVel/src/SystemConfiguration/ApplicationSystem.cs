@@ -1,0 +1,20 @@
+using System;
+
+namespace QuareVel.SystemConfiguration
+{
+    /// <summary>
+    /// Serialized as numbers, so existing members must keep their explicit values.
+    /// </summary>
+    [Serializable]
+    public enum ApplicationSystem
+    {
+        None = 0,
+        AccuLink = 1,
+        Mira = 2,
+        PathTrack = 3,
+        PathServiceTool = 4,
+        Feeds = 5,
+        BioLink = 6,
+        TestCase = 7
+    }
+}

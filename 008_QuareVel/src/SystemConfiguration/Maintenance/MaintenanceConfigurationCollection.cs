@@ -1,0 +1,95 @@
+namespace QuareVel.SystemConfiguration.Maintenance
+{
+    using System.Configuration;
+
+    using QuareVel.SystemConfiguration.Assembly;
+
+    /// <summary>
+    /// BasicMap collection of MaintenanceComponent elements, keyed by their Name.
+    /// </summary>
+    public class MaintenanceConfigurationCollection : ConfigurationElementCollection
+    {
+        public override ConfigurationElementCollectionType CollectionType
+        {
+            get { return ConfigurationElementCollectionType.BasicMap; }
+        }
+
+        protected override string ElementName
+        {
+            get
+            {
+                var result = "MaintenanceComponent";
+                return result;
+            }
+        }
+
+        protected override ConfigurationPropertyCollection Properties
+        {
+            // A new empty collection is returned on each read; the elements carry their own
+            // properties.
+            get { return new ConfigurationPropertyCollection(); }
+        }
+
+        public MaintenanceConfigurationElement this[int index]
+        {
+            get
+            {
+                return (MaintenanceConfigurationElement)this.BaseGet(index);
+            }
+            
+            // Setting an occupied index replaces the element there; an empty index is filled
+            // directly.
+            set
+            {
+                if (this.BaseGet(index) != null)
+                {
+                    this.BaseRemoveAt(index);
+                }
+
+                this.BaseAdd(index, value);
+            }
+        }
+
+        public MaintenanceConfigurationElement this[string name]
+        {
+            get
+            {
+                return (MaintenanceConfigurationElement)this.BaseGet(name);
+            }
+        }
+
+        /// <summary>
+        /// Takes AssemblyLoaderElement, not MaintenanceConfigurationElement.
+        /// </summary>
+        public void Add(AssemblyLoaderElement item)
+        {
+            this.BaseAdd(item);
+        }
+
+        public void Remove(AssemblyLoaderElement item)
+        {
+            this.BaseRemove(item);
+        }
+
+        public void RemoveAt(int index)
+        {
+            this.BaseRemoveAt(index);
+        }
+
+        protected override ConfigurationElement CreateNewElement()
+        {
+            var result = new MaintenanceConfigurationElement();
+            return result;
+        }
+
+        protected override object GetElementKey(ConfigurationElement element)
+        {
+            this.Require(element != null, "element != null");
+
+            // Elements of any other type all get the empty string as key, so a second such element
+            // would clash with the first in the map.
+            var result = element is MaintenanceConfigurationElement ? (element as MaintenanceConfigurationElement).Name : string.Empty;
+            return result;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace QuareVel.PatientManagement {
+   /// <summary>
+   /// Error type raised by the patient management layer; the constructors only forward to the base
+   /// exception.
+   /// </summary>
+   public class PatientManagerException : Exception {
+      public PatientManagerException() {
+      }
+      public PatientManagerException(string message) : base(message) {
+      }
+      public PatientManagerException(string message, Exception inner) : base(message, inner) {
+      }
+   }
+}

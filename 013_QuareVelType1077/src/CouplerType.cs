@@ -1,0 +1,71 @@
+using System;
+using QuareVel.DatabaseManagement.Adapter;
+using QuareVel.DatabaseManagement.Attributes;
+
+namespace QuareVel.Type1077
+{
+   /// <summary>
+   /// Entity class CouplerType.
+   /// </summary>
+   public class CouplerType
+   {
+      /// <summary>
+      /// Gets or sets the ID.
+      /// <remarks>Id</remarks>
+      /// </summary>
+      /// <value>
+      /// The ID.
+      /// </value>
+      [DbPrimaryKeyColumn]
+      public Guid Id { get; set; }
+
+      /// <summary>
+      /// Gets or sets the name.
+      /// <remarks>Name</remarks>
+      /// </summary>
+      /// <value>
+      /// The name.
+      /// </value>
+      [DbColumn]
+      public string Name { get; set; }
+
+      /// <summary>
+      /// Gets or sets the transducer type.
+      /// <remarks>TransducerType</remarks>
+      /// </summary>
+      /// <value>
+      /// The transducer type.
+      /// </value>
+      [DbColumn]
+      public int TransducerType { get; set; }
+
+      /// <summary>
+      /// Gets or sets the created.
+      /// <remarks>Created</remarks>
+      /// </summary>
+      /// <value>
+      /// The created.
+      /// </value>
+      [DbTimestampColumn(TimestampSetOption.CreateOnly)]
+      public DateTime Created { get; set; }
+
+      /// <summary>
+      /// Gets or sets the modified.
+      /// <remarks>Modified</remarks>
+      /// </summary>
+      /// <value>
+      /// The modified.
+      /// </value>
+      [DbTimestampColumn(TimestampSetOption.Update)]
+      public DateTime Modified { get; set; }
+
+
+      /// <summary>
+      /// Gets or sets the load information.
+      /// </summary>
+      /// <value>
+      /// The load information.
+      /// </value>
+      public EntityLoadInformation LoadInformation { get; set; }
+   }
+}

@@ -1,0 +1,52 @@
+using System;
+using QuareVel.DataExchange;
+using QuareVel.DataExchange.Description;
+using QuareVel.Type1077.DataExchange;
+
+namespace QuareVel.Type1077
+{
+	/// <summary>
+	/// Header shared by every record type. Each property is bound to a fixed field number through
+	/// its DataExchangeColumn attribute.
+	/// </summary>
+	public abstract class Type1077RecordBase
+	{
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Sync, DataType = DataTypes.UNSIGNED_16)]
+		public UInt16 Sync { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.IdentifierOfRecord, DataType = DataTypes.UNSIGNED_16)]
+		public UInt16 RecordIdentifier { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LengthOfDataBlock, DataType = DataTypes.UNSIGNED_16)]
+		public UInt16 DataBlockLength { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ObsolationState, DataType = DataTypes.UNSIGNED_16)]
+		public UInt16 ObsolationState { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PrimaryRecordId, DataType = DataTypes.GUID)]
+		public Guid? PrimaryRecordId { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ReferenceRecordId, DataType = DataTypes.GUID)]
+		public Guid? ReferenceId { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.OperatorIdOfPrimaryRecord, DataType = DataTypes.GUID)]
+		public Guid? UserId { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DeviceFirmwareVersionOfPrimaryRecord, DataType = DataTypes.UNSIGNED_16)]
+		public UInt16? FirmwareVersion { get; set; }
+
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DateOfPrimaryRecord, DataType = DataTypes.DATE_TIME_LOCAL)]
+		public DateTime? CreationDate { get; set; }
+
+		/// <summary>
+		/// Defaults every derived record starts with. CreationDate gets a fixed date rather than
+		/// the current time, so records built without an explicit date all carry the same value.
+		/// </summary>
+		protected Type1077RecordBase()
+		{
+			Sync = 0xC3C3; // Sync always 0xC3C3
+			ObsolationState = 0xF0;
+			CreationDate = new DateTime(2013, 1, 1);
+		}
+	}
+}

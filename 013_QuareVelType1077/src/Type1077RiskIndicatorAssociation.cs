@@ -1,0 +1,28 @@
+using System;
+using System.Diagnostics;
+using QuareVel.DataExchange;
+using QuareVel.DataExchange.Description;
+using QuareVel.Type1077.DataExchange;
+
+namespace QuareVel.Type1077
+{
+   /// <summary>
+   /// Record representing an association of a test with a risk indicator.
+   /// </summary>
+   [DebuggerDisplay("{PrimaryRecordId} {Name}")]
+   [DataExchangeRecord(Identifier = Column.RecordIdentifiers.RiskIndicator)]
+   internal class Type1077RiskIndicatorAssociation : Type1077RecordBase
+   {
+      /// <summary>
+      /// Not nullable, so a missing identifier becomes Guid.Empty.
+      /// </summary>
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorId, DataType = DataTypes.Guid)]
+      public Guid RiskIndicatorId { get; set; }
+
+      /// <summary>
+      /// Nullable, so a record can name an indicator without giving a value.
+      /// </summary>
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorValue, DataType = DataTypes.ShortInt)]
+      public short? RiskIndicatorValue { get; set; }
+   }
+}

@@ -1,0 +1,29 @@
+using QuareVel.Abr.Contracts.Service.Layout;
+using QuareVel.Properties;
+
+namespace QuareVel.Abr.Service.Layout
+{
+    public class AbrDockingLayoutFactoryDataService : IProvideAbrViewerDockLayoutFactoryDataService
+    {
+        /// <summary>
+        /// Picks the built-in layout by test type code. Null and unlisted codes fall through to the
+        /// general ABR viewer layout.
+        /// </summary>
+        public byte[] GetLayout(int? testTypeCode)
+        {
+            if (testTypeCode == 32967 ||
+                testTypeCode == 32960)
+            {
+                return PathTestResources.AbrQuickECochGViewerFactoryDockLayout;
+            }
+
+
+            if (testTypeCode == 32984)
+            { 
+                return PathTestResources.EAbrViewerFactoryDockLayout;
+            }
+
+            return PathTestResources.AbrViewerFactoryDockLayout;
+        }
+    }
+}

@@ -1,0 +1,612 @@
+using System;
+
+using QuareVel.AudiologyTest;
+using QuareVel.DataExchange;
+using QuareVel.DataExchange.Description;
+using QuareVel.DataPersistence;
+using QuareVel.PatientManagement;
+using QuareVel.Type1077;
+using QuareVel.DatabaseManagement.Attributes;
+using QuareVel.Type1077.DataExchange.Column;
+
+namespace QuareVel.DpoaeThreshold
+{
+    /// <summary>
+    /// Test result record for the threshold screening; each list property pairs a raw byte column
+    /// with a typed array that is converted on every get and set.
+    /// </summary>
+    [DbTable(HasHistory = false)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.TestDpoaeThreshold)]
+    public class DpoaeThresholdTestInformation : TestInformationBase
+    {
+        #region Eigenschaften
+
+        /// <summary>
+        /// Static so the manager can match a selected audiology test against this type without an
+        /// instance.
+        /// </summary>
+        public static Guid TestTypeSignature
+        {
+            get { return Signatures.TestDpoaeThreshold; }
+        }
+
+        public override Guid DetailTestTypeSignature
+        {
+            get { return TestTypeSignature; }
+        }
+
+        public override TestType TestType
+        {
+            get { return TestType.ScreenDpoaeThreshold; }
+        }
+
+        public override Guid DataExchangeEntitySignature
+        {
+            get { return TestTypeSignature; }
+        }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestResult, DataType = DataTypes.SystemInt32)]
+        public override Int32? TestResult
+        {
+            get { return base.TestResult; }
+            set { base.TestResult = value; }
+        }
+
+        /// <summary>
+        /// The overridden Version is written to the exchange field for the number of tested
+        /// frequencies, so this value also travels under that identifier.
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfTestedFrequencies, DataType = DataTypes.SystemInt32)]
+        public override Int32? Version
+        {
+            get { return base.Version; }
+            set { base.Version = value; }
+        }
+
+        /// <summary>
+        /// Bit field of test options read by the four flags below; a null value reads as all flags
+        /// off.
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.SystemInt32)]
+        public Int32? Settings { get; set; }
+
+        public Boolean IsDpoaeFrequencyModulated {
+            // Bit 1 of Settings; a value of 5 sets this flag and the preconfigured test time flag.
+            get { return Settings.HasValue && (Settings & 1) != 0; }
+        }
+
+        public Boolean IsMultiFrequencyDpoae
+        {
+            // Bit 2 of Settings.
+            get { return Settings.HasValue && (Settings & 2) != 0; }
+        }
+
+        public Boolean IsPreconfiguredTestTime
+        {
+            // Bit 4 of Settings.
+            get { return Settings.HasValue && (Settings & 4) != 0; }
+        }
+
+        public Boolean IsAsFastAsPossibleTest
+        {
+            // Bit 8 of Settings; 15 sets all four flags.
+            get { return Settings.HasValue && (Settings & 8) != 0; }
+        }
+
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpOverallCriterion, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? DpOverallCriterion { get; set; }
+
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpSingleCriterion, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? DpSingleCriterion { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LeakCheckStatus, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? LeakCheckStatus { get; set; }
+
+        public Boolean LeakCheckStatusBool
+        {
+            // The conversion to a flag is done by the base class helper, which also receives a
+            // null value as is.
+            get { return GetLeakCheckStatus(LeakCheckStatus); }
+        }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Recalibrations, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? Recalibrations { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationResult, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? CalibrationResult { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LdpMin, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? LdpMin { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MinMeasurementTime, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? MinMeasurementTime { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MaxMeasurementTime, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? MaxMeasurementTime { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpDiagnosticMode, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? DpDiagnosticMode { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfFrequncies, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? NumberOfFrequncies { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfPoints, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? NumberOfPoints { get; set; }
+
+        /// <summary>
+        /// Raw storage behind F2ArrayList; only this byte form is a mapped property, the typed
+        /// array is rebuilt on each read.
+        /// </summary>
+        public virtual Byte[] F2Array { get; set; }
+
+        /// <summary>
+        /// Frequency2ArrayList.
+        /// </summary>
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2ArrayList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] F2ArrayList
+        {
+            get
+            {
+                // Each get converts anew, so changing an element of the returned array does not
+                // change the stored bytes; assign the whole array to keep it.
+                return F2Array.CastInt32Array();
+            }
+            set
+            {
+                F2Array = value.CastByteArray();
+            }
+        }
+
+
+        /// <summary>
+        /// The exchange declares this list as unsigned 32-bit values while it is read and written
+        /// as signed Int32, so values are reinterpreted bit for bit.
+        /// </summary>
+        public virtual Byte[] EstimatedThresholdTypecodes { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdTypecodeList, DataType = DataTypes.SystemUInt32Array)]
+        public Int32[] EstimatedThresholdTypeCodeList
+        {
+            get
+            {
+                return EstimatedThresholdTypecodes.CastInt32Array();
+            }
+            set
+            {
+                EstimatedThresholdTypecodes = value.CastByteArray();
+            }
+        }
+
+
+        public virtual byte[] EstimatedThresholdValues { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdValueList, DataType = DataTypes.SystemUInt32Array)]
+        public Int32[] EstimatedThresholdValueList
+        {
+            get
+            {
+                return EstimatedThresholdValues.CastInt32Array();
+            }
+            set
+            {
+                EstimatedThresholdValues = value.CastByteArray();
+            }
+        }
+
+        public virtual byte[] EstimatedThresholdL2Minimums { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdL2MinimumList, DataType = DataTypes.SystemUInt32Array)]
+        public Int32[] EstimatedThresholdL2MinimumList
+        {
+            get
+            {
+                return EstimatedThresholdL2Minimums.CastInt32Array();
+            }
+            set
+            {
+                EstimatedThresholdL2Minimums = value.CastByteArray();
+            }
+        }
+
+        /// <summary>
+        /// Marked obsolete with error set, so any code that still uses it fails to compile; it
+        /// stays only for the mapping and exchange definitions.
+        /// </summary>
+        [Obsolete("Not deliverd by Northwind firmware anymore since revision 3163", true)]
+        public virtual byte[] QuickModeSingleResults { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since revision 3163", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.QuickModeSingleResultList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] QuickModeSingleResultList
+        {
+            get
+            {
+                return QuickModeSingleResults.CastInt32Array();
+            }
+            set
+            {
+                QuickModeSingleResults = value.CastByteArray();
+            }
+        }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FrequencySamplingRate, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? FrequencySamplingRate { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationFrames, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? CalibrationFrames { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationValues, DataType = DataTypes.SystemInt32)]
+        public virtual Int32? CalibrationValues { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationGraphScale, DataType = DataTypes.SystemFloat)]
+        public virtual Double? CalibrationGraphScale { get; set; }
+
+        /// <summary>
+        /// Raw storage behind CalibrationGraphList.
+        /// </summary>
+        public virtual Byte[] CalibrationGraph { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationGraphList, DataType = DataTypes.SystemByteArray)]
+        public SByte[] CalibrationGraphList
+        {
+            get
+            {
+                // Read with the argument 8, unlike the other conversions here, which take none.
+                return CalibrationGraph.CastSByteArray(8);
+            }
+            set
+            {
+                CalibrationGraph = value.CastByteArray();
+            }
+        }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        public virtual Byte[] Frequency1List { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1List, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency1Elements
+        {
+            get
+            {
+                return Frequency1List.CastInt32Array();
+            }
+            set
+            {
+                Frequency1List = value.CastByteArray();
+            }
+        }
+
+
+
+        /// <summary>
+        /// Frequency2List is still in use while the Frequency1 and normalized lists beside it are
+        /// obsolete.
+        /// </summary>
+        public virtual Byte[] Frequency2List { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2List, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency2Elements
+        {
+            get
+            {
+                return Frequency2List.CastInt32Array();
+            }
+            set
+            {
+                Frequency2List = value.CastByteArray();
+            }
+        }
+
+
+
+        /// <summary>
+        /// This raw column is not marked obsolete, although its typed accessor is.
+        /// </summary>
+        public virtual Byte[] NormalizedFrequency1List { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NormalizedFrequency1List, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] NormalizedFrequency1Elements
+        {
+            get
+            {
+                return NormalizedFrequency1List.CastInt32Array();
+            }
+            set
+            {
+                NormalizedFrequency1List = value.CastByteArray();
+            }
+        }
+
+
+
+        public virtual Byte[] NormalizedFrequency2List { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NormalizedFrequency2List, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] NormalizedFrequency2Elements
+        {
+            get
+            {
+                return NormalizedFrequency2List.CastInt32Array();
+            }
+            set
+            {
+                NormalizedFrequency2List = value.CastByteArray();
+            }
+        }
+
+
+        public virtual Byte[] Frequency1NominalLevels { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1NominalLevel, DataType = DataTypes.SystemUInt32Array)]
+        public Int32[] Frequency1NominalLevelElements
+        {
+            get
+            {
+                return Frequency1NominalLevels.CastInt32Array();
+            }
+            set
+            {
+                Frequency1NominalLevels = value.CastByteArray();
+            }
+        }
+
+        public virtual Byte[] Frequency2NominalLevels { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2NominalLevel, DataType = DataTypes.SystemUInt32Array)]
+        public Int32[]  Frequency2NominalLevelElements
+        {
+            get
+            {
+                return Frequency2NominalLevels.CastInt32Array();
+            }
+            set
+            {
+                Frequency2NominalLevels = value.CastByteArray();
+            }
+        }
+
+        public virtual Byte[] Frequency1DspmultList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1DspmultList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency1DspMultElements
+        {
+            get
+            {
+                return Frequency1DspmultList.CastInt32Array();
+            }
+            set
+            {
+                Frequency1DspmultList = value.CastByteArray();
+            }
+        }
+
+        public virtual Byte[] Frequency2DspmultList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2DspmultList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency2DspMultElements
+        {
+            get
+            {
+                return Frequency2DspmultList.CastInt32Array();
+            }
+            set
+            {
+                Frequency2DspmultList = value.CastByteArray();
+            }
+        }
+
+         
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        public virtual Byte[] Frequency1AttList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1AttList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency1AttElements
+        {
+            get
+            {
+                return Frequency1AttList.CastInt32Array();
+            }
+            set
+            {
+                Frequency1AttList = value.CastByteArray();
+            }
+        }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        public virtual Byte[] Frequency2AttList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2AttList, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] Frequency2AttElements
+        {
+            get
+            {
+                return Frequency2AttList.CastInt32Array();
+            }
+            set
+            {
+                Frequency2AttList = value.CastByteArray();
+            }
+        }
+
+
+        public virtual Byte[] SingleResultList { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SingleResultList2, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] SingleResultElements
+        {
+            get
+            {
+                return SingleResultList.CastInt32Array();
+            }
+            set
+            {
+                SingleResultList = value.CastByteArray();
+            }
+        }
+
+
+        /// <summary>
+        /// Raw storage for the emission levels, read back as doubles.
+        /// </summary>
+        public virtual Byte[] DpoaeList { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeList2, DataType = DataTypes.SystemDoubleArray)]
+        public Double[] DpoaeElements
+        {
+            get
+            {
+                return DpoaeList.CastDoubleArray();
+            }
+            set
+            {
+                DpoaeList = value.CastByteArray();
+            }
+        }
+
+        /// <summary>
+        /// Shifts every stored value by -44.5; a raw 50.0 becomes 5.5. A null list stays null.
+        /// </summary>
+        public Double[] CorrectedDpoaeElements
+        {
+            get { return FixArrayBy(DpoaeElements, -44.5); }
+        }
+
+        public virtual Byte[] NoiseList { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseList2, DataType = DataTypes.SystemDoubleArray)]
+        public Double[] NoiseElements
+        {
+            get
+            {
+                return NoiseList.CastDoubleArray();
+            }
+            set
+            {
+                NoiseList = value.CastByteArray();
+            }
+        }
+
+        /// <summary>
+        /// Same -44.5 shift as the emission levels, so the noise floor and the emissions stay on
+        /// one scale.
+        /// </summary>
+        public Double[] CorrectedNoiseElements
+        {
+            get { return FixArrayBy(NoiseElements, -44.5); }
+        }
+
+
+        public virtual Byte[] FrameCounterList { get; set; }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FrameCounter2, DataType = DataTypes.SystemInt32Array)]
+        public Int32[] FrameCounterElements
+        {
+            get
+            {
+                return FrameCounterList.CastInt32Array();
+            }
+            set
+            {
+                FrameCounterList = value.CastByteArray();
+            }
+        }
+
+        public virtual Byte[] ReList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReList, DataType = DataTypes.SystemDoubleArray)]
+        public Double[] ReElements
+        {
+            get
+            {
+                return ReList.CastDoubleArray();
+            }
+            set
+            {
+                ReList = value.CastByteArray();
+            }
+        }
+
+        public virtual Byte[] ImList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ImList, DataType = DataTypes.SystemDoubleArray)]
+        public Double[] ImElements
+        {
+            get
+            {
+                return ImList.CastDoubleArray();
+            }
+            set
+            {
+                ImList = value.CastByteArray();
+            }
+        }
+
+        /// <summary>
+        /// Obsolete without error, unlike the lists above, so existing uses still compile and only
+        /// produce a warning.
+        /// </summary>
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", false)]
+        public virtual Byte[] EnergyList { get; set; }
+
+        [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", false)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EnergyList, DataType = DataTypes.SystemDoubleArray)]
+        public Double[] EnergyElements
+        {
+            get
+            {
+                return EnergyList.CastDoubleArray();
+            }
+            set
+            {
+                EnergyList = value.CastByteArray();
+            }
+        }
+
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseCancellerDb, DataType = DataTypes.SystemFloat)]
+        public virtual Single? NoiseCancellerDb { get; set; }
+
+        public Boolean NoiseCancellerStatusBool
+        {
+            // The conversion to a flag is left to the base class helper.
+            get { return GetNoiseCancellerkStatus(NoiseCancellerDb); }
+        }
+
+        #endregion Eigenschaften
+
+        #region Methoden
+
+        /// <summary>
+        /// Returns a new array with d added to each element; the input is left unchanged and null
+        /// gives null.
+        /// </summary>
+        private static Double[] FixArrayBy(Double[] rawArray, Double d)
+        {
+            if (rawArray == null)
+            {
+                return null;
+            }
+
+            var result = new Double[rawArray.Length];
+            for (var i = 0; i < result.Length; i++)
+            {
+                result[i] = rawArray[i] + d;
+            }
+
+            return result;
+        }
+
+        #endregion Methoden
+
+    }
+}

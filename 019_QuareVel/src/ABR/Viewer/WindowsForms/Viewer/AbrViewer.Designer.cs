@@ -1,0 +1,43 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
+{
+    public partial class AbrViewer
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private IContainer components = null;
+
+        /// <summary>
+        /// Clean up any resources being used.
+        /// </summary>
+        /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(AbrViewer));
+            SuspendLayout();
+            // 
+            // AbrViewer
+            // 
+            resources.ApplyResources(this, "$this");
+            AutoScaleMode = AutoScaleMode.Font;
+            Name = "AbrViewer";
+            ResumeLayout(false);
+        }
+    }
+}

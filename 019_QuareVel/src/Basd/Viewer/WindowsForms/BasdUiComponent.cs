@@ -1,0 +1,86 @@
+using QuareVel.ComponentModel;
+using QuareVel.DataImportExport;
+using QuareVel.DataPersistence;
+using QuareVel.PatientManagement;
+using QuareVel.PersistenceLayer;
+using QuareVel.ResourceManager;
+using QuareVel.UserInterface;
+using System;
+
+namespace QuareVel.Basd.Viewer.WindowsForms
+{
+    /// <summary>
+    /// Registers one test type with the host: supplies the viewer screen type, its view model, and
+    /// the report layout for each report category.
+    /// </summary>
+    public class BasdUiComponent : BasdComponent, IProvideTestViewerModuleType, IProvideTestReportType
+    {
+        /// <summary>
+        /// The default constructor builds both unit-of-work factories from the contexts' own Create
+        /// methods.
+        /// </summary>
+        public BasdUiComponent()
+            : this(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
+                  new UnitOfWorkFactory<Basd.PersistenceLayer.IBasdContext>(Basd.PersistenceLayer.BasdContext.Create))
+        {
+            
+        }
+
+        public BasdUiComponent(UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory,
+            UnitOfWorkFactory<Basd.PersistenceLayer.IBasdContext> entityContextFactory)
+            : base(applicationContextFactory, entityContextFactory)
+        {
+            // Set the fingerprint
+            Fingerprint = Signatures.ViewerBasd;
+
+            // Adds this assembly's resource texts so they can be looked up alongside the others.
+            ResourceProviders.Add(Properties.Resources.Instance.ResourceManager);
+
+            TestViewerModule = typeof(BasdTestViewer);
+        }
+
+        public Type TestViewerModule
+        {
+            get;
+            private set;
+        }
+
+        public PatientManagement.ViewModel.ITestViewModel CreateViewModel()
+        {
+            // Each call returns a new view model sharing this component's Context.
+            return new BasdViewModel() { Context = Context };
+        }
+
+        public Type GetTestReport(Reporting.ReportCategory reportCategory)
+        {
+            Type reportType = null;
+            switch (reportCategory)
+            {
+                // PdfDocument reuses the detail sub-report layout rather than a separate one.
+                case Reporting.ReportCategory.PdfDocument:
+                case Reporting.ReportCategory.DetailSubReport:
+                    {
+                        reportType = typeof(Report.BasdDetailSubReport);
+                        break;
+                    }
+                case Reporting.ReportCategory.SideBySideSubReport:
+                case Reporting.ReportCategory.SideBySideDetailSubReport:
+                    {
+                        reportType = typeof(Report.SideBySideBasdDetailSubSubReport);
+                        break;
+                    }
+                // SubReport, Summary and any category not listed fall through to null, meaning
+                // this test offers no layout for that kind.
+                case Reporting.ReportCategory.SubReport:
+                    {
+                        break;
+                    }
+                case Reporting.ReportCategory.Summary:
+                    {
+                        break;
+                    }
+            }
+            return reportType;
+        }
+    }
+}
