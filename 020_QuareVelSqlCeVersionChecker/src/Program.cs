@@ -1,7 +1,7 @@
 using QuareVel.FileSystem;
 using System;
 using System.Linq;
-using QuareVel.SystemConfiguration;
+using QuareVel.RegistryManagement;
 
 namespace QuareVel.SqlCeVersionChecker
 {
@@ -30,14 +30,14 @@ namespace QuareVel.SqlCeVersionChecker
                         if (osVersionType == "x86")
                         {
                            regKey = @"Software\Microsoft\Microsoft SQL Server Compact Edition\v3.5\ENU";
-                        regValue = WindowsRegistryHelper.GetLocalMachineRegistryKeyValue(regKey, "DesktopRuntimeVersion");
+                        regValue = RegistryHelper.GetLocalMachineRegistryKeyValue(regKey, "DesktopRuntimeVersion");
                         }
                         if (osVersionType == "x64")
                         {
                             // The 64-bit path reads a differently named value under the
                             // Wow6432Node key.
                             regKey = @"SOFTWARE\Wow6432Node\Microsoft\Microsoft SQL Server Compact Edition\v3.5\ENU";
-                        regValue = WindowsRegistryHelper.GetLocalMachineRegistryKeyValue(regKey, "DesktopRuntimeVersion_x64");
+                        regValue = RegistryHelper.GetLocalMachineRegistryKeyValue(regKey, "DesktopRuntimeVersion_x64");
                     }
                         if (!string.IsNullOrEmpty(regValue))
                         {
@@ -70,7 +70,7 @@ namespace QuareVel.SqlCeVersionChecker
                             }
                         }
                     }
-                    catch (Exception)
+                    catch (System.Exception)
                     {
                         //always rethrow the exception
                         throw;
