@@ -11,7 +11,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A check box editor.</summary>
-    public class CheckEdit : CheckBox
+    public class CheckEdit : CheckBox, IEditValue
     {
         private readonly RepositoryItemCheckEdit properties;
 

@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A combo box editor.</summary>
-    public class ComboBoxEdit : ComboBox
+    public class ComboBoxEdit : ComboBox, IEditValue
     {
         private readonly RepositoryItemComboBox properties;
         private bool filling;
@@ -44,10 +44,11 @@ namespace DevExpress.XtraEditors
         /// <summary>Gets or sets the value: the selected item, or the text typed.</summary>
         public virtual object EditValue
         {
-            get => this.SelectedIndex >= 0 ? this.SelectedItem : string.IsNullOrEmpty(this.Text) ? null : this.Text;
+            get => this.SelectedIndex >= 0 ? this.properties.ValueOf(this.SelectedItem) : string.IsNullOrEmpty(this.Text) ? null : this.Text;
             set
             {
-                int index = value == null ? -1 : this.Items.IndexOf(value);
+                var item = value == null ? null : this.properties.ItemOf(value);
+                int index = item == null ? -1 : this.Items.IndexOf(item);
                 if (index >= 0 || value == null)
                 {
                     this.SelectedIndex = index;
@@ -86,7 +87,7 @@ namespace DevExpress.XtraEditors
             }
 
             this.CreateGlyphButtons();
-            var items = this.properties.Items.Cast<object>().ToArray();
+            var items = this.properties.ListItems.ToArray();
             if (!items.SequenceEqual(this.Items.Cast<object>()))
             {
                 var selected = this.SelectedItem;
@@ -175,7 +176,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A look-up editor: picks a row of a data source.</summary>
-    public class LookUpEdit : ComboBox
+    public class LookUpEdit : ComboBox, IEditValue
     {
         private readonly RepositoryItemLookUpEdit properties;
         private object editValue;

@@ -179,8 +179,17 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A panel.</summary>
-    public class PanelControl : Panel
+    public class PanelControl : Panel, System.ComponentModel.ISupportInitialize
     {
+        /// <summary>Starts initialization (designer).</summary>
+        public void BeginInit()
+        {
+        }
+
+        /// <summary>Ends initialization (designer).</summary>
+        public void EndInit()
+        {
+        }
     }
 
     /// <summary>A user control.</summary>

@@ -13,7 +13,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A picture editor.</summary>
-    public class PictureEdit : PictureBox
+    public class PictureEdit : PictureBox, IEditValue
     {
         private readonly RepositoryItemPictureEdit properties;
 
@@ -168,7 +168,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>A group of radio buttons, one for each item of its settings.</summary>
-    public class RadioGroup : Panel
+    public class RadioGroup : Panel, IEditValue
     {
         private readonly RepositoryItemRadioGroup properties;
         private int selectedIndex = -1;

@@ -12,7 +12,7 @@ using DevExpress.XtraEditors.Repository;
 namespace DevExpress.XtraEditors
 {
     /// <summary>A text editor.</summary>
-    public class TextEdit : TextBox
+    public class TextEdit : TextBox, IEditValue
     {
         private readonly RepositoryItemTextEdit properties;
         private object editValue;

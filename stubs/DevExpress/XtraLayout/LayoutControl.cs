@@ -278,8 +278,7 @@ namespace DevExpress.XtraLayout
             }
 
             bool visible = item.IsVisible && item.ContentVisible;
-            var padding = item.Padding;
-            var inner = Rectangle.FromLTRB(bounds.Left + padding.Left, bounds.Top + padding.Top, bounds.Right - padding.Right, bounds.Bottom - padding.Bottom);
+            var inner = Inner(item, bounds);
             if (item.TextVisible)
             {
                 var textSize = this.CaptionSize(item);
@@ -301,8 +300,17 @@ namespace DevExpress.XtraLayout
                 }
             }
 
+            control.AutoSize = false;
             control.Bounds = new Rectangle(inner.Location, new Size(Math.Max(0, inner.Width), Math.Max(0, inner.Height)));
             control.Visible = visible;
+        }
+
+        /// <summary>The bounds of an item less its spacing and padding.</summary>
+        private static Rectangle Inner(BaseLayoutItem item, Rectangle bounds)
+        {
+            var spacing = item.Spacing;
+            var padding = item.Padding;
+            return Rectangle.FromLTRB(bounds.Left + spacing.Left + padding.Left, bounds.Top + spacing.Top + padding.Top, bounds.Right - spacing.Right - padding.Right, bounds.Bottom - spacing.Bottom - padding.Bottom);
         }
 
         private Size CaptionSize(BaseLayoutItem item)
@@ -320,8 +328,7 @@ namespace DevExpress.XtraLayout
                 return;
             }
 
-            var padding = item.Padding;
-            var inner = Rectangle.FromLTRB(bounds.Left + padding.Left, bounds.Top + padding.Top, bounds.Right - padding.Right, bounds.Bottom - padding.Bottom);
+            var inner = Inner(item, bounds);
             var size = this.CaptionSize(item);
             Rectangle textBounds;
             switch (item.TextLocation)

@@ -92,7 +92,16 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Creates an editor that edits with these settings (for bar items and cells).</summary>
         internal virtual Control CreateEditor() => new TextEdit(this as RepositoryItemTextEdit ?? new RepositoryItemTextEdit());
 
-        internal void RaiseEditValueChanged(object sender, EventArgs e) => this.EditValueChanged?.Invoke(sender, e);
+        /// <summary>Gets or sets whether the events are held back (while a grid sets up an in-place editor).</summary>
+        internal bool SuppressEvents { get; set; }
+
+        internal void RaiseEditValueChanged(object sender, EventArgs e)
+        {
+            if (!this.SuppressEvents)
+            {
+                this.EditValueChanged?.Invoke(sender, e);
+            }
+        }
 
         internal void RaiseEditValueChanging(object sender, ChangingEventArgs e) => this.EditValueChanging?.Invoke(sender, e);
 
@@ -184,6 +193,15 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Gets or sets whether the mouse wheel changes the selection.</summary>
         public bool AllowMouseWheel { get; set; } = true;
 
+        /// <summary>Gets the items the list shows.</summary>
+        internal virtual System.Collections.Generic.IEnumerable<object> ListItems => this.Items;
+
+        /// <summary>The value of a list item.</summary>
+        internal virtual object ValueOf(object item) => item;
+
+        /// <summary>The list item of a value, or null.</summary>
+        internal virtual object ItemOf(object value) => this.Items.Contains(value) ? value : null;
+
         internal void RaiseSelectedValueChanged(object sender, EventArgs e) => this.SelectedValueChanged?.Invoke(sender, e);
     }
 
@@ -220,6 +238,15 @@ namespace DevExpress.XtraEditors.Repository
             var item = this.Items.GetItem(value);
             return item == null ? base.GetDisplayText(value) : item.Description ?? string.Empty;
         }
+
+        /// <inheritdoc/>
+        internal override System.Collections.Generic.IEnumerable<object> ListItems => this.Items;
+
+        /// <inheritdoc/>
+        internal override object ValueOf(object item) => (item as ImageComboBoxItem)?.Value;
+
+        /// <inheritdoc/>
+        internal override object ItemOf(object value) => this.Items.GetItem(value);
 
         /// <inheritdoc/>
         internal override Image GetDisplayImage(object value)
@@ -331,6 +358,12 @@ namespace DevExpress.XtraEditors.Repository
 
         /// <summary>Gets or sets whether the picture can get the focus.</summary>
         public bool AllowFocused { get; set; } = true;
+
+        /// <inheritdoc/>
+        internal override string GetDisplayText(object value) => string.Empty;
+
+        /// <inheritdoc/>
+        internal override Image GetDisplayImage(object value) => value as Image ?? (value is byte[] bytes ? Image.FromStream(new System.IO.MemoryStream(bytes)) : null);
     }
 
     /// <summary>The settings of a progress bar.</summary>
