@@ -119,6 +119,9 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Gets or sets the view that shows the column.</summary>
         internal ColumnView View { get; set; }
 
+        /// <summary>Gets whether a header click sorts by the column: its own setting, else the view's.</summary>
+        internal bool CanSort => this.OptionsColumn.AllowSort == DefaultBoolean.True || (this.OptionsColumn.AllowSort == DefaultBoolean.Default && (this.View as Views.Grid.GridView)?.OptionsCustomization.AllowSort != false);
+
         /// <summary>Gets the caption shown.</summary>
         internal string DisplayCaption => string.IsNullOrEmpty(this.caption) ? this.fieldName : this.caption;
 
@@ -141,11 +144,11 @@ namespace DevExpress.XtraGrid.Columns
         /// <summary>Gets or sets whether the cells are read-only.</summary>
         public bool ReadOnly { get; set; }
 
-        /// <summary>Gets or sets whether the column can be sorted by a click on its header.</summary>
-        public bool AllowSort { get; set; } = true;
+        /// <summary>Gets or sets whether the column can be sorted by a click on its header (default: as the view).</summary>
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
 
         /// <summary>Gets or sets whether the column can be grouped (kept).</summary>
-        public bool AllowGroup { get; set; } = true;
+        public DefaultBoolean AllowGroup { get; set; } = DefaultBoolean.Default;
 
         /// <summary>Gets or sets whether the column can be moved (kept).</summary>
         public bool AllowMove { get; set; } = true;

@@ -462,7 +462,7 @@ namespace DevExpress.XtraGrid
                 return;
             }
 
-            if (e.Button != MouseButtons.Left || !view.OptionsCustomization.AllowSort || !column.OptionsColumn.AllowSort)
+            if (e.Button != MouseButtons.Left || !column.CanSort)
             {
                 return;
             }

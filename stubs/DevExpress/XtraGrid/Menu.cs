@@ -27,7 +27,7 @@ namespace DevExpress.XtraGrid.Menu
         public GridViewColumnMenu(GridView view, GridColumn column) : base(view)
         {
             this.Column = column;
-            if (column != null && view.OptionsCustomization.AllowSort && column.OptionsColumn.AllowSort)
+            if (column != null && column.CanSort)
             {
                 this.Items.Add(new DXMenuItem("Sort Ascending", (s, e) => column.SortOrder = ColumnSortOrder.Ascending));
                 this.Items.Add(new DXMenuItem("Sort Descending", (s, e) => column.SortOrder = ColumnSortOrder.Descending));
