@@ -9,8 +9,11 @@ namespace DevExpress.Utils
         /// <summary>Gets or sets the kind of format.</summary>
         public FormatType FormatType { get; set; }
 
-        /// <summary>Gets or sets the format string (as for <see cref="string.Format(string, object)"/>'s item format).</summary>
+        /// <summary>Gets or sets the format string: a composite format ("{0:0.0} s") or an item format ("n2").</summary>
         public string FormatString { get; set; } = string.Empty;
+
+        /// <summary>Gets or sets the format provider (a custom formatter) used for the text.</summary>
+        public IFormatProvider Format { get; set; }
 
         /// <summary>The display text of <paramref name="value"/>.</summary>
         /// <param name="value">The value.</param>
@@ -22,12 +25,18 @@ namespace DevExpress.Utils
                 return string.Empty;
             }
 
-            if (this.FormatType == FormatType.None || string.IsNullOrEmpty(this.FormatString))
+            var format = this.FormatString ?? string.Empty;
+            if (format.Length == 0 && this.FormatType == FormatType.DateTime)
+            {
+                format = "d";
+            }
+
+            if (this.Format == null && (this.FormatType == FormatType.None || format.Length == 0))
             {
                 return Convert.ToString(value);
             }
 
-            return this.FormatString.Contains("{") ? string.Format(this.FormatString, value) : value is IFormattable formattable ? formattable.ToString(this.FormatString, null) : Convert.ToString(value);
+            return string.Format(this.Format, format.Contains("{") ? format : format.Length == 0 ? "{0}" : "{0:" + format + "}", value);
         }
     }
 }

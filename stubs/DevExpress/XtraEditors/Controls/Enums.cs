@@ -17,6 +17,9 @@ namespace DevExpress.XtraEditors.Controls
     /// <summary>How a progress bar draws its progress.</summary>
     public enum ProgressViewStyle { Broken, Solid }
 
+    /// <summary>When the list of an image combo box drops down.</summary>
+    public enum ShowDropDown { SingleClick, DoubleClick, Never }
+
     /// <summary>Whether the text of a combo box can be typed.</summary>
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 }

@@ -226,8 +226,8 @@ namespace DevExpress.XtraEditors.Repository
         /// <summary>Gets or sets where the image sits.</summary>
         public HorzAlignment GlyphAlignment { get; set; }
 
-        /// <summary>Gets or sets whether the list drops down.</summary>
-        public bool ShowDropDown { get; set; } = true;
+        /// <summary>Gets or sets when the list drops down.</summary>
+        public ShowDropDown ShowDropDown { get; set; }
 
         /// <summary>Gets the appearance of the list.</summary>
         public AppearanceObject AppearanceDropDown { get; } = new AppearanceObject();
