@@ -14,7 +14,7 @@ namespace DevExpress.LookAndFeel
         /// <summary>Gets or sets whether the application's default style is used.</summary>
         public bool UseDefaultLookAndFeel { get; set; } = true;
 
-        /// <summary>Gets or sets the skin name.</summary>
-        public string SkinName { get; set; }
+        /// <summary>Gets or sets the look and feel this one follows (kept).</summary>
+        public UserLookAndFeel ParentLookAndFeel { get; set; }
     }
 }
