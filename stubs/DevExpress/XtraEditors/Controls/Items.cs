@@ -202,4 +202,9 @@ namespace DevExpress.XtraEditors.Controls
         /// <param name="columns">The columns.</param>
         public void AddRange(LookUpColumnInfo[] columns) => base.AddRange(columns);
     }
+
+    /// <summary>A value typed into a look-up edit that is not in its list.</summary>
+    public class GetNotInListValueEventArgs : EventArgs
+    {
+    }
 }

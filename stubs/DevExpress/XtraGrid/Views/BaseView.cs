@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
-using System.Text.RegularExpressions;
 using DevExpress.Data;
 using DevExpress.XtraGrid.Columns;
 
@@ -277,49 +276,7 @@ namespace DevExpress.XtraGrid.Views.Base
                 }
             }
 
-            if (string.IsNullOrWhiteSpace(this.activeFilterString))
-            {
-                return true;
-            }
-
-            foreach (var condition in Regex.Split(this.activeFilterString, @"\s+[Aa][Nn][Dd]\s+"))
-            {
-                var match = Regex.Match(condition.Trim(), @"^\[(?<field>[^\]]+)\]\s*(?<op><>|<=|>=|=|<|>)\s*(?<value>.+)$");
-                if (!match.Success)
-                {
-                    continue;
-                }
-
-                var value = FieldAccess.GetValue(row, match.Groups["field"].Value);
-                var literal = match.Groups["value"].Value.Trim().Trim('\'', '#');
-                int order;
-                if (value != null && double.TryParse(literal, NumberStyles.Float, CultureInfo.InvariantCulture, out var number) && (value is IConvertible))
-                {
-                    order = Convert.ToDouble(value, CultureInfo.InvariantCulture).CompareTo(number);
-                }
-                else
-                {
-                    order = string.Compare(Convert.ToString(value, CultureInfo.InvariantCulture), literal, StringComparison.OrdinalIgnoreCase);
-                }
-
-                bool holds;
-                switch (match.Groups["op"].Value)
-                {
-                    case "=": holds = order == 0; break;
-                    case "<>": holds = order != 0; break;
-                    case "<": holds = order < 0; break;
-                    case "<=": holds = order <= 0; break;
-                    case ">": holds = order > 0; break;
-                    default: holds = order >= 0; break;
-                }
-
-                if (!holds)
-                {
-                    return false;
-                }
-            }
-
-            return true;
+            return Criteria.Evaluate(this.activeFilterString, row) != false;
         }
     }
 
