@@ -383,6 +383,7 @@ namespace System.Data.SqlServerCe
 
                 var statement = new SqlCeStatement();
                 CollectParameters(nodes, statement.Parameters);
+                statement.Parameters.RemoveAll(this.tableVariables.Contains);
                 if (first.IsAny("EXEC", "EXECUTE") && significant.Count > 1)
                 {
                     significant.RemoveAt(0);
