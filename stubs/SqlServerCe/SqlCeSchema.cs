@@ -427,6 +427,8 @@ namespace System.Data.SqlServerCe
     {
         private const string Copy = "temp.\"__sqlce_rebuild\"";
 
+        private static readonly ConcurrentDictionary<string, SqlCeTableDefinition> ParsedTables = new ConcurrentDictionary<string, SqlCeTableDefinition>();
+
         private static readonly ConcurrentDictionary<string, string> IdentityTypes = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
         private static readonly Dictionary<string, string> Views = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
@@ -515,8 +517,11 @@ namespace System.Data.SqlServerCe
         /// </summary>
         public static void FillInformationSchema(SQLiteConnection connection, IEnumerable<string> views)
         {
-            var tables = Query(connection, "SELECT sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\' ORDER BY name", null)
-                .Select(r => SqlCeTableDefinition.Parse(SqlNode.Parse((string)r[0]), n => { })).ToList();
+            // the rows are filled again only when the schema has changed since (PRAGMA schema_version); the
+            // mark of the fill is a row in the temporary database, so a rolled back fill leaves none
+            var version = Query(connection, "PRAGMA schema_version", null)[0][0];
+            Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS \"INFORMATION_SCHEMA_FILLED\" (VIEW_NAME nvarchar PRIMARY KEY, SCHEMA_VERSION bigint)");
+            List<SqlCeTableDefinition> tables = null;
             foreach (var view in views)
             {
                 string columns;
@@ -525,24 +530,43 @@ namespace System.Data.SqlServerCe
                     throw new SqlCeException("The specified table does not exist. [ INFORMATION_SCHEMA." + view + " ]");
                 }
 
+                var filled = Query(connection, "SELECT SCHEMA_VERSION FROM temp.\"INFORMATION_SCHEMA_FILLED\" WHERE VIEW_NAME = @table", view);
+                if (filled.Count > 0 && Equals(filled[0][0], version))
+                {
+                    continue;
+                }
+
+                tables = tables ?? Query(connection, "SELECT sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\' ORDER BY name", null)
+                    .Select(r => ParsedTables.GetOrAdd((string)r[0], sql => SqlCeTableDefinition.Parse(SqlNode.Parse(sql), n => { }))).ToList();
                 var name = "temp." + SqlNode.Quote("INFORMATION_SCHEMA_" + view);
                 var definition = string.Join(", ", columns.Split(',').Select(c => c.Trim().Split(' ')).Select(c => SqlNode.Quote(c[0]) + " " + c[1] + (c[1] == "nvarchar" ? " COLLATE NOCASE" : string.Empty)));
+                var count = columns.Split(',').Length;
+                Execute(connection, "SAVEPOINT sqlce_information_schema");
                 Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS " + SqlNode.Quote("INFORMATION_SCHEMA_" + view) + " (" + definition + ")");
                 Execute(connection, "DELETE FROM " + name);
-                var count = columns.Split(',').Length;
-                var insert = "INSERT INTO " + name + " VALUES (" + string.Join(", ", Enumerable.Range(0, count).Select(i => "@p" + i)) + ")";
-                foreach (var row in Rows(connection, view, tables))
+                using (var command = new SQLiteCommand("INSERT INTO " + name + " VALUES (" + string.Join(", ", Enumerable.Range(0, count).Select(i => "@p" + i)) + ")", connection))
                 {
-                    using (var command = new SQLiteCommand(insert, connection))
+                    var parameters = Enumerable.Range(0, count).Select(i => new SQLiteParameter("@p" + i)).ToList();
+                    command.Parameters.AddRange(parameters.ToArray());
+                    foreach (var row in Rows(connection, view, tables))
                     {
                         for (var i = 0; i < count; i++)
                         {
-                            command.Parameters.AddWithValue("@p" + i, i < row.Length ? row[i] ?? DBNull.Value : DBNull.Value);
+                            parameters[i].Value = i < row.Length ? row[i] ?? DBNull.Value : DBNull.Value;
                         }
 
                         command.ExecuteNonQuery();
                     }
                 }
+
+                using (var command = new SQLiteCommand("INSERT OR REPLACE INTO temp.\"INFORMATION_SCHEMA_FILLED\" VALUES (@view, @version)", connection))
+                {
+                    command.Parameters.AddWithValue("@view", view);
+                    command.Parameters.AddWithValue("@version", version);
+                    command.ExecuteNonQuery();
+                }
+
+                Execute(connection, "RELEASE sqlce_information_schema");
             }
         }
 

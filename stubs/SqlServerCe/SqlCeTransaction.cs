@@ -24,11 +24,11 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Gets the connection of the transaction (null once it is committed or rolled back).
+        /// Gets the connection of the transaction (still after commit or rollback, so that it can be closed).
         /// </summary>
         public new SqlCeConnection Connection
         {
-            get { return this.inner == null ? null : this.connection; }
+            get { return this.connection; }
         }
 
         /// <inheritdoc />
