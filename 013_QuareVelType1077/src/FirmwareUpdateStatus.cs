@@ -1,3 +1,4 @@
+using QuareVel.InstrumentManagement.FirmwareManagement;
 using QuareVel.Type1077.Firmware;
 
 namespace QuareVel.Type1077

@@ -1,3 +1,4 @@
+using QuareVel.InstrumentManagement.FirmwareManagement;
 using System;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.Adapter;
