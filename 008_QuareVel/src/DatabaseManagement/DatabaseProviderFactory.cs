@@ -51,6 +51,13 @@ namespace QuareVel.DatabaseManagement
       /// </summary>
       private DatabaseProviderFactory()
       { // Prevent instantiation
+         // The EF model metadata of every context is embedded in this library under the names
+         // that res://<AssemblyName>/<Model> asks for, so the assembly names that the contexts
+         // give (BRANODEX.Core, BRANODEX.App, BRANODEX.Test, BRANODEX.Type1077) resolve to it.
+         System.AppDomain.CurrentDomain.AssemblyResolve += (sender, args) =>
+            new System.Reflection.AssemblyName(args.Name).Name.StartsWith("BRANODEX.", System.StringComparison.Ordinal)
+               ? typeof(DatabaseProviderFactory).Assembly
+               : null;
       }
       #endregion
 
