@@ -3,6 +3,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
+    using System.Linq;
 
     using QuareVel.DatabaseUpdateManagement;
     using QuareVel.Events;
@@ -124,6 +125,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
         public void RunMaintenance(EventLog eventLog)
         {
             this.Require(eventLog != null, "eventLog != null");
+            this.ProvideBaseTables();
             if (this.IsRequiredMaintenanceRevision())
             {
                 return;
@@ -275,6 +277,33 @@ namespace QuareVel.SystemConfiguration.Maintenance
 
             Logger.Info("Current database version is {0} and {1} has been requested. An update is required.", this._currentDatabaseRevision, this._requiredDatabaseRevision);
             return false;
+        }
+
+        /// <summary>
+        /// A new database holds no tables yet: it gets the base tables that the installed database
+        /// held (the embedded QuareVel.PersistenceLayer.BaseSchema.sql, one statement per ';'), which
+        /// the maintenance providers then rename and extend.
+        /// </summary>
+        private void ProvideBaseTables()
+        {
+            if (this._databaseUpdateManager.DoesTableExist("SystemConfiguration"))
+            {
+                return;
+            }
+
+            Logger.Info("New database: creating the base tables.");
+            using (var stream = typeof(ConfigurationMaintenanceManager).Assembly.GetManifestResourceStream("QuareVel.PersistenceLayer.BaseSchema.sql"))
+            using (var reader = new System.IO.StreamReader(stream))
+            {
+                foreach (var statement in reader.ReadToEnd().Split(';'))
+                {
+                    var sql = string.Join("\n", statement.Split('\n').Where(line => !line.TrimStart().StartsWith("--"))).Trim();
+                    if (sql.Length > 0)
+                    {
+                        this._databaseUpdateManager.ExecuteSql(sql);
+                    }
+                }
+            }
         }
 
         public int GetEffectiveDatabaseRevisionNumber()
