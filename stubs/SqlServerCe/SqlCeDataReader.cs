@@ -100,7 +100,11 @@ namespace System.Data.SqlServerCe
         public override bool NextResult()
         {
             var next = this.Run(() => this.inner.NextResult());
-            this.types = new Type[next ? this.inner.FieldCount : 0];
+            if (next)
+            {
+                this.types = new Type[this.inner.FieldCount];
+            }
+
             return next;
         }
 
