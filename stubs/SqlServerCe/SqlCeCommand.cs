@@ -226,21 +226,32 @@ namespace System.Data.SqlServerCe
                         SqlCeSchema.FillInformationSchema(inner, statement.InformationSchemaViews);
                     }
 
-                    var command = new SQLiteCommand(statement.Text, inner);
-                    foreach (var name in statement.Parameters)
+                    var values = statement.Parameters.Select(name => new { Name = name, Index = this.parameters.IndexOf(name) }).ToList();
+                    var missing = values.FirstOrDefault(v => v.Index < 0);
+                    if (missing != null)
                     {
-                        var index = this.parameters.IndexOf(name);
-                        if (index < 0)
-                        {
-                            throw new SqlCeException("A parameter is missing. [ Parameter ordinal = " + (statement.Parameters.IndexOf(name) + 1) + ", Parameter name = " + name + " ]", 25900);
-                        }
+                        throw new SqlCeException("A parameter is missing. [ Parameter ordinal = " + (values.IndexOf(missing) + 1) + ", Parameter name = " + missing.Name + " ]", 25900);
+                    }
 
-                        command.Parameters.AddWithValue(name, ((SqlCeParameter)this.parameters[index]).BoundValue());
+                    var command = new SQLiteCommand(statement.Text, inner);
+                    foreach (var value in values)
+                    {
+                        command.Parameters.AddWithValue(value.Name, ((SqlCeParameter)this.parameters[value.Index]).BoundValue());
                     }
 
                     if (i == statements.Count - 1)
                     {
-                        var reader = command.ExecuteReader(behavior & ~(CommandBehavior.CloseConnection | CommandBehavior.SequentialAccess));
+                        SQLiteDataReader reader;
+                        try
+                        {
+                            reader = command.ExecuteReader(behavior & ~(CommandBehavior.CloseConnection | CommandBehavior.SequentialAccess));
+                        }
+                        catch
+                        {
+                            command.Dispose();
+                            throw;
+                        }
+
                         if (statement.ChangesRows)
                         {
                             changed = Math.Max(changed, 0) + reader.RecordsAffected;

@@ -672,7 +672,10 @@ namespace System.Data.SqlServerCe
                     }
                     else if (next > 0 && nodes[next].Kind == SqlNodeKind.Group)
                     {
-                        var replacement = Function(node.Text.ToUpperInvariant(), nodes[next].Items);
+                        // a table named like a function (INSERT INTO Log (…)) is no call
+                        var previous = SqlNode.Previous(nodes, i);
+                        var isTable = previous >= 0 && nodes[previous].IsAny("INTO", "UPDATE", "TABLE", "REFERENCES");
+                        var replacement = isTable ? null : Function(node.Text.ToUpperInvariant(), nodes[next].Items);
                         if (replacement != null)
                         {
                             nodes[i] = replacement;
