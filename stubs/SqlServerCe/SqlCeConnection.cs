@@ -137,7 +137,7 @@ namespace System.Data.SqlServerCe
             try
             {
                 connection.Open();
-                using (var command = new SQLiteCommand("PRAGMA foreign_keys = ON", connection))
+                using (var command = new SQLiteCommand("PRAGMA foreign_keys = ON; PRAGMA temp_store = MEMORY", connection))
                 {
                     command.ExecuteNonQuery();
                 }

@@ -9,6 +9,7 @@ namespace System.Data.SqlServerCe
     using System.Data.SQLite;
     using System.Globalization;
     using System.Linq;
+    using System.Text;
 
     /// <summary>
     /// A column of a table definition.
@@ -427,15 +428,38 @@ namespace System.Data.SqlServerCe
     {
         private const string Copy = "temp.\"__sqlce_rebuild\"";
 
+        private static readonly ConcurrentDictionary<string, string> RowsSql = new ConcurrentDictionary<string, string>();
+
         private static readonly ConcurrentDictionary<string, SqlCeTableDefinition> ParsedTables = new ConcurrentDictionary<string, SqlCeTableDefinition>();
 
         private static readonly ConcurrentDictionary<string, string> IdentityTypes = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
+        private const string Tables = "FROM sqlite_master AS m WHERE m.type = 'table' AND m.name NOT LIKE 'sqlite%' AND m.name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\'";
+
+        private const string IndexColumns = "TABLE_CATALOG nvarchar, TABLE_SCHEMA nvarchar, TABLE_NAME nvarchar, INDEX_NAME nvarchar, PRIMARY_KEY bit, UNIQUE bit, ORDINAL_POSITION int, COLUMN_NAME nvarchar";
+
+        /// <summary>
+        /// INFORMATION_SCHEMA.TABLES and .COLUMNS as views over SQLite's schema (identity columns, declared
+        /// INTEGER, by the SQL Server type in their marker comment); INDEXES is filled from the table definitions.
+        /// </summary>
         private static readonly Dictionary<string, string> Views = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "TABLES", "TABLE_CATALOG nvarchar, TABLE_SCHEMA nvarchar, TABLE_NAME nvarchar, TABLE_TYPE nvarchar, DESCRIPTION nvarchar" },
-            { "COLUMNS", "TABLE_CATALOG nvarchar, TABLE_SCHEMA nvarchar, TABLE_NAME nvarchar, COLUMN_NAME nvarchar, ORDINAL_POSITION int, COLUMN_HASDEFAULT bit, COLUMN_DEFAULT nvarchar, IS_NULLABLE nvarchar, DATA_TYPE nvarchar, CHARACTER_MAXIMUM_LENGTH int, NUMERIC_PRECISION smallint, NUMERIC_SCALE smallint, AUTOINC_SEED bigint, AUTOINC_INCREMENT bigint" },
-            { "INDEXES", "TABLE_CATALOG nvarchar, TABLE_SCHEMA nvarchar, TABLE_NAME nvarchar, INDEX_NAME nvarchar, PRIMARY_KEY bit, UNIQUE bit, ORDINAL_POSITION int, COLUMN_NAME nvarchar" }
+            { "TABLES", "SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, m.name COLLATE NOCASE AS TABLE_NAME, 'TABLE' COLLATE NOCASE AS TABLE_TYPE, NULL AS DESCRIPTION " + Tables },
+            {
+                "COLUMNS",
+                "WITH c AS (SELECT m.name AS t, p.cid, p.name, p.type, p.\"notnull\", p.dflt_value, p.pk, "
+                + "CASE WHEN p.pk = 1 AND p.type = 'INTEGER' AND instr(m.sql, '/*sqlce:identity ') > 0 THEN substr(m.sql, instr(m.sql, '/*sqlce:identity ') + 17) END AS identity "
+                + Tables.Replace("WHERE", ", pragma_table_info(m.name) AS p WHERE") + "), "
+                + "d AS (SELECT c.*, lower(CASE WHEN identity IS NOT NULL THEN substr(identity, 1, instr(identity, ' ') - 1) ELSE rtrim(substr(type, 1, instr(type || '(', '(') - 1)) END) AS dt, "
+                + "CASE WHEN identity IS NOT NULL THEN substr(identity, instr(identity, ' ') + 1) END AS seeds, CASE WHEN instr(type, '(') > 0 THEN substr(type, instr(type, '(') + 1) END AS args FROM c) "
+                + "SELECT NULL AS TABLE_CATALOG, NULL AS TABLE_SCHEMA, t COLLATE NOCASE AS TABLE_NAME, name COLLATE NOCASE AS COLUMN_NAME, cid + 1 AS ORDINAL_POSITION, "
+                + "dflt_value IS NOT NULL AS COLUMN_HASDEFAULT, dflt_value AS COLUMN_DEFAULT, CASE WHEN \"notnull\" OR pk > 0 THEN 'NO' ELSE 'YES' END COLLATE NOCASE AS IS_NULLABLE, "
+                + "(CASE dt WHEN 'integer' THEN 'int' ELSE dt END) COLLATE NOCASE AS DATA_TYPE, "
+                + "CASE WHEN dt IN ('ntext', 'text', 'image') THEN 536870911 WHEN (dt LIKE '%char' OR dt LIKE '%binary') AND args NOT LIKE 'max%' THEN CAST(args AS INTEGER) END AS CHARACTER_MAXIMUM_LENGTH, "
+                + "CASE WHEN dt IN ('decimal', 'numeric') THEN CAST(args AS INTEGER) END AS NUMERIC_PRECISION, "
+                + "CASE WHEN dt IN ('decimal', 'numeric') THEN CAST(CASE WHEN instr(args, ',') > 0 THEN substr(args, instr(args, ',') + 1) ELSE 0 END AS INTEGER) END AS NUMERIC_SCALE, "
+                + "CAST(seeds AS INTEGER) AS AUTOINC_SEED, CASE WHEN seeds IS NOT NULL THEN CAST(substr(seeds, instr(seeds, ' ') + 1) AS INTEGER) END AS AUTOINC_INCREMENT FROM d"
+            }
         };
 
         /// <summary>
@@ -521,11 +545,19 @@ namespace System.Data.SqlServerCe
             // mark of the fill is a row in the temporary database, so a rolled back fill leaves none
             var version = Query(connection, "PRAGMA schema_version", null)[0][0];
             Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS \"INFORMATION_SCHEMA_FILLED\" (VIEW_NAME nvarchar PRIMARY KEY, SCHEMA_VERSION bigint)");
-            List<SqlCeTableDefinition> tables = null;
+            List<SqlCeTableDefinition> parsed = null;
+            Func<List<SqlCeTableDefinition>> tables = () => parsed = parsed ?? Query(connection, "SELECT sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\' ORDER BY name", null)
+                .Select(r => ParsedTables.GetOrAdd((string)r[0], sql => SqlCeTableDefinition.Parse(SqlNode.Parse(sql), n => { }))).ToList();
             foreach (var view in views)
             {
-                string columns;
-                if (!Views.TryGetValue(view, out columns))
+                string select;
+                if (Views.TryGetValue(view, out select))
+                {
+                    Execute(connection, "CREATE TEMP VIEW IF NOT EXISTS " + SqlNode.Quote("INFORMATION_SCHEMA_" + view) + " AS " + select);
+                    continue;
+                }
+
+                if (!view.Equals("INDEXES", StringComparison.OrdinalIgnoreCase))
                 {
                     throw new SqlCeException("The specified table does not exist. [ INFORMATION_SCHEMA." + view + " ]");
                 }
@@ -536,29 +568,22 @@ namespace System.Data.SqlServerCe
                     continue;
                 }
 
-                tables = tables ?? Query(connection, "SELECT sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\' ORDER BY name", null)
-                    .Select(r => ParsedTables.GetOrAdd((string)r[0], sql => SqlCeTableDefinition.Parse(SqlNode.Parse(sql), n => { }))).ToList();
                 var name = "temp." + SqlNode.Quote("INFORMATION_SCHEMA_" + view);
-                var definition = string.Join(", ", columns.Split(',').Select(c => c.Trim().Split(' ')).Select(c => SqlNode.Quote(c[0]) + " " + c[1] + (c[1] == "nvarchar" ? " COLLATE NOCASE" : string.Empty)));
-                var count = columns.Split(',').Length;
+                var definition = string.Join(", ", IndexColumns.Split(',').Select(c => c.Trim().Split(' ')).Select(c => SqlNode.Quote(c[0]) + " " + c[1] + (c[1] == "nvarchar" ? " COLLATE NOCASE" : string.Empty)));
+                var count = IndexColumns.Split(',').Length;
                 Execute(connection, "SAVEPOINT sqlce_information_schema");
                 Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS " + SqlNode.Quote("INFORMATION_SCHEMA_" + view) + " (" + definition + ")");
                 Execute(connection, "DELETE FROM " + name);
-                using (var command = new SQLiteCommand("INSERT INTO " + name + " VALUES (" + string.Join(", ", Enumerable.Range(0, count).Select(i => "@p" + i)) + ")", connection))
+                // all rows in one statement: a JSON array of rows, read by SQLite's json_each (kept for the
+                // schema, as every new connection fills its own temporary tables)
+                var schema = view + "|" + Query(connection, "SELECT group_concat(sql, ';') FROM sqlite_master", null)[0][0];
+                if (RowsSql.Count > 64)
                 {
-                    var parameters = Enumerable.Range(0, count).Select(i => new SQLiteParameter("@p" + i)).ToList();
-                    command.Parameters.AddRange(parameters.ToArray());
-                    foreach (var row in Rows(connection, view, tables))
-                    {
-                        for (var i = 0; i < count; i++)
-                        {
-                            parameters[i].Value = i < row.Length ? row[i] ?? DBNull.Value : DBNull.Value;
-                        }
-
-                        command.ExecuteNonQuery();
-                    }
+                    RowsSql.Clear();
                 }
 
+                var rows = RowsSql.GetOrAdd(schema, key => Values(Rows(connection, tables()), count));
+                Execute(connection, "INSERT INTO " + name + " " + rows);
                 using (var command = new SQLiteCommand("INSERT OR REPLACE INTO temp.\"INFORMATION_SCHEMA_FILLED\" VALUES (@view, @version)", connection))
                 {
                     command.Parameters.AddWithValue("@view", view);
@@ -570,18 +595,38 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        private static IEnumerable<object[]> Rows(SQLiteConnection connection, string view, List<SqlCeTableDefinition> tables)
+        private static string Values(IEnumerable<object[]> rows, int count)
         {
-            if (view.Equals("TABLES", StringComparison.OrdinalIgnoreCase))
+            var values = new StringBuilder();
+            foreach (var row in rows)
             {
-                return tables.Select(t => new object[] { null, null, t.Name, "TABLE" });
+                values.Append(values.Length > 0 ? ",(" : "VALUES (");
+                for (var i = 0; i < count; i++)
+                {
+                    var value = i < row.Length ? row[i] : null;
+                    values.Append(i > 0 ? "," : string.Empty);
+                    if (value == null)
+                    {
+                        values.Append("NULL");
+                    }
+                    else if (value is string)
+                    {
+                        values.Append('\'').Append(((string)value).Replace("'", "''")).Append('\'');
+                    }
+                    else
+                    {
+                        values.Append(value is bool ? ((bool)value ? "1" : "0") : Convert.ToString(value, CultureInfo.InvariantCulture));
+                    }
+                }
+
+                values.Append(')');
             }
 
-            if (view.Equals("COLUMNS", StringComparison.OrdinalIgnoreCase))
-            {
-                return tables.SelectMany(t => t.Columns.Select((c, i) => ColumnRow(t, c, i + 1)));
-            }
+            return values.Length > 0 ? values.ToString() : "SELECT " + string.Join(", ", Enumerable.Repeat("NULL", count)) + " WHERE 0";
+        }
 
+        private static IEnumerable<object[]> Rows(SQLiteConnection connection, List<SqlCeTableDefinition> tables)
+        {
             var rows = new List<object[]>();
             foreach (var table in tables)
             {
@@ -611,23 +656,6 @@ namespace System.Data.SqlServerCe
             }
 
             return rows;
-        }
-
-        private static object[] ColumnRow(SqlCeTableDefinition table, SqlCeColumnDefinition column, int ordinal)
-        {
-            var type = column.TypeName == "integer" ? "int" : column.TypeName;
-            var arguments = (column.TypeArguments ?? string.Empty).Split(',');
-            int first, second;
-            var hasFirst = int.TryParse(arguments[0], NumberStyles.Integer, CultureInfo.InvariantCulture, out first);
-            var hasSecond = arguments.Length > 1 && int.TryParse(arguments[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out second);
-            object length = SqlCeDialect.IsCharacterType(type) && type != "uniqueidentifier" ? (hasFirst ? first : type.Contains("text") ? 536870911 : (object)null) : null;
-            object precision = (type == "decimal" || type == "numeric") && hasFirst ? (object)(short)first : null;
-            object scale = precision != null ? (object)(short)(hasSecond ? int.Parse(arguments[1], CultureInfo.InvariantCulture) : 0) : null;
-            return new object[]
-            {
-                null, null, table.Name, column.Name, ordinal, column.Default != null, column.Default, column.NotNull || column.PrimaryKey ? "NO" : "YES", type,
-                length, precision, scale, column.IsIdentity ? (object)column.IdentitySeed : null, column.IsIdentity ? (object)column.IdentityIncrement : null
-            };
         }
 
         private static SqlCeTableDefinition Load(SQLiteConnection connection, string table)
