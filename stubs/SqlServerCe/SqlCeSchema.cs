@@ -428,8 +428,6 @@ namespace System.Data.SqlServerCe
     {
         private const string Copy = "temp.\"__sqlce_rebuild\"";
 
-        private static readonly ConcurrentDictionary<string, string> RowsSql = new ConcurrentDictionary<string, string>();
-
         private static readonly ConcurrentDictionary<string, SqlCeTableDefinition> ParsedTables = new ConcurrentDictionary<string, SqlCeTableDefinition>();
 
         private static readonly ConcurrentDictionary<string, string> IdentityTypes = new ConcurrentDictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -537,17 +535,10 @@ namespace System.Data.SqlServerCe
         }
 
         /// <summary>
-        /// Fills the temporary tables that stand for the INFORMATION_SCHEMA views a statement reads.
+        /// Makes the temporary views and tables that stand for the INFORMATION_SCHEMA views a statement reads.
         /// </summary>
         public static void FillInformationSchema(SQLiteConnection connection, IEnumerable<string> views)
         {
-            // the rows are filled again only when the schema has changed since (PRAGMA schema_version); the
-            // mark of the fill is a row in the temporary database, so a rolled back fill leaves none
-            var version = Query(connection, "PRAGMA schema_version", null)[0][0];
-            Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS \"INFORMATION_SCHEMA_FILLED\" (VIEW_NAME nvarchar PRIMARY KEY, SCHEMA_VERSION bigint)");
-            List<SqlCeTableDefinition> parsed = null;
-            Func<List<SqlCeTableDefinition>> tables = () => parsed = parsed ?? Query(connection, "SELECT sql FROM sqlite_master WHERE type = 'table' AND name NOT LIKE 'sqlite%' AND name NOT LIKE '\\_\\_sqlce%' ESCAPE '\\' ORDER BY name", null)
-                .Select(r => ParsedTables.GetOrAdd((string)r[0], sql => SqlCeTableDefinition.Parse(SqlNode.Parse(sql), n => { }))).ToList();
             foreach (var view in views)
             {
                 string select;
@@ -562,35 +553,16 @@ namespace System.Data.SqlServerCe
                     throw new SqlCeException("The specified table does not exist. [ INFORMATION_SCHEMA." + view + " ]");
                 }
 
-                var filled = Query(connection, "SELECT SCHEMA_VERSION FROM temp.\"INFORMATION_SCHEMA_FILLED\" WHERE VIEW_NAME = @table", view);
-                if (filled.Count > 0 && Equals(filled[0][0], version))
-                {
-                    continue;
-                }
-
+                // the indexes of the primary keys and unique constraints carry their constraint names, which
+                // SQLite does not keep: the rows come from the table definitions, all in one statement
+                var tables = Query(connection, "SELECT sql " + Tables + " ORDER BY m.name", null)
+                    .Select(r => ParsedTables.GetOrAdd((string)r[0], sql => SqlCeTableDefinition.Parse(SqlNode.Parse(sql), n => { }))).ToList();
                 var name = "temp." + SqlNode.Quote("INFORMATION_SCHEMA_" + view);
-                var definition = string.Join(", ", IndexColumns.Split(',').Select(c => c.Trim().Split(' ')).Select(c => SqlNode.Quote(c[0]) + " " + c[1] + (c[1] == "nvarchar" ? " COLLATE NOCASE" : string.Empty)));
-                var count = IndexColumns.Split(',').Length;
+                var columns = IndexColumns.Split(',').Select(c => c.Trim().Split(' ')).ToList();
                 Execute(connection, "SAVEPOINT sqlce_information_schema");
-                Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS " + SqlNode.Quote("INFORMATION_SCHEMA_" + view) + " (" + definition + ")");
+                Execute(connection, "CREATE TEMP TABLE IF NOT EXISTS " + SqlNode.Quote("INFORMATION_SCHEMA_" + view) + " (" + string.Join(", ", columns.Select(c => SqlNode.Quote(c[0]) + " " + c[1] + (c[1] == "nvarchar" ? " COLLATE NOCASE" : string.Empty))) + ")");
                 Execute(connection, "DELETE FROM " + name);
-                // all rows in one statement: a JSON array of rows, read by SQLite's json_each (kept for the
-                // schema, as every new connection fills its own temporary tables)
-                var schema = view + "|" + Query(connection, "SELECT group_concat(sql, ';') FROM sqlite_master", null)[0][0];
-                if (RowsSql.Count > 64)
-                {
-                    RowsSql.Clear();
-                }
-
-                var rows = RowsSql.GetOrAdd(schema, key => Values(Rows(connection, tables()), count));
-                Execute(connection, "INSERT INTO " + name + " " + rows);
-                using (var command = new SQLiteCommand("INSERT OR REPLACE INTO temp.\"INFORMATION_SCHEMA_FILLED\" VALUES (@view, @version)", connection))
-                {
-                    command.Parameters.AddWithValue("@view", view);
-                    command.Parameters.AddWithValue("@version", version);
-                    command.ExecuteNonQuery();
-                }
-
+                Execute(connection, "INSERT INTO " + name + " " + Values(Rows(connection, tables), columns.Count));
                 Execute(connection, "RELEASE sqlce_information_schema");
             }
         }
