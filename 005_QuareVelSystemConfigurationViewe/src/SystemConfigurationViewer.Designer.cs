@@ -220,38 +220,38 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
   {
    trackingSystemConfiguration.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(TrackingSytem.OnlyPatient),
-    new ComboBoxEditItemWrapper(TrackingSytem.EntirePatientHistory)
+    new ComboBoxEditItemWrapper(TrackingSytem.None),
+    new ComboBoxEditItemWrapper(TrackingSytem.Generic)
    };
 
    storeConfirmation.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(StorageConfirmation.WithoutConfirmation),
-    new ComboBoxEditItemWrapper(StorageConfirmation.WithConfirmation)
+    new ComboBoxEditItemWrapper(StorageConfirmation.No),
+    new ComboBoxEditItemWrapper(StorageConfirmation.Yes)
    };
 
    deletionConfirmation.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(DeletionConfirmation.WithoutConfirmation),
-    new ComboBoxEditItemWrapper(DeletionConfirmation.WithConfirmation)
+    new ComboBoxEditItemWrapper(DeletionConfirmation.No),
+    new ComboBoxEditItemWrapper(DeletionConfirmation.Yes)
    };
 
    dataModificationWarning.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(DataModificationWarning.NoWarning),
-    new ComboBoxEditItemWrapper(DataModificationWarning.ShowAfterModification)
+    new ComboBoxEditItemWrapper(DataModificationWarning.No),
+    new ComboBoxEditItemWrapper(DataModificationWarning.Yes)
    };
 
    supportUsbOnly.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(SupportUsb.UseUsb),
-    new ComboBoxEditItemWrapper(SupportUsb.AllDevices)
+    new ComboBoxEditItemWrapper(SupportUsb.Yes),
+    new ComboBoxEditItemWrapper(SupportUsb.No)
    };
 
    doUserManagementOnInstrument.DataSource = new List<object>(2)
    {
-    new ComboBoxEditItemWrapper(UserManagementOnInstrument.Extended),
-    new ComboBoxEditItemWrapper(UserManagementOnInstrument.None)
+    new ComboBoxEditItemWrapper(UserManagementOnInstrument.Yes),
+    new ComboBoxEditItemWrapper(UserManagementOnInstrument.No)
    };
 
    systemLanguage.DataSource = SystemConfigurationManager.Instance.SupportedLanguages
@@ -268,9 +268,9 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
    directPrintOutputType.Properties.DataSource = new List<object>
    {
     new ComboBoxEditItemWrapper(AppResources.DirectPrintOutputSystemType_PrintPreview, DirectPrintOutputSystemType.PrintPreview),
-    new ComboBoxEditItemWrapper(AppResources.DirectPrintOutputSystemType_DefaultPrinter, DirectPrintOutputSystemType.Default),
-    new ComboBoxEditItemWrapper("AudBase (Tymp only)", DirectPrintOutputSystemType.AudBase),
-    new ComboBoxEditItemWrapper("OHCscan (OAE only)", DirectPrintOutputSystemType.OhCscan)
+    new ComboBoxEditItemWrapper(AppResources.DirectPrintOutputSystemType_DefaultPrinter, DirectPrintOutputSystemType.DefaultPrinter),
+    new ComboBoxEditItemWrapper("AudBase (Tymp only)", DirectPrintOutputSystemType.Audbase),
+    new ComboBoxEditItemWrapper("OHCscan (OAE only)", DirectPrintOutputSystemType.OhcScan)
    };
    directPrintOutputType.Properties.DisplayMember = "Name";
    directPrintOutputType.Properties.ValueMember = "Value";
@@ -481,7 +481,7 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
   private void OnDirectPrintOutputTypeChanged(object sender, System.EventArgs e)
   {
    var enabled = Convert.ToString(DirectPrintOutputSystemType.PrintPreview);
-   var enabledToo = Convert.ToString(DirectPrintOutputSystemType.Default);
+   var enabledToo = Convert.ToString(DirectPrintOutputSystemType.DefaultPrinter);
    var editValue = Convert.ToString(directPrintOutputType.EditValue);
    directPrintReportCategory.Enabled = (string.CompareOrdinal(editValue, enabled) == 0 || string.CompareOrdinal(editValue, enabledToo) == 0);
   }

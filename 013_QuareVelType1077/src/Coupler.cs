@@ -66,7 +66,7 @@ namespace QuareVel.Type1077
       /// <value>
       /// The created.
       /// </value>
-      [DbTimestampColumn(TimestampSetOption.CreateOnly)]
+      [DbTimestampColumn(TimestampSetOption.OnInsert)]
       public DateTime Created { get; set; }
 
       /// <summary>
@@ -76,7 +76,7 @@ namespace QuareVel.Type1077
       /// <value>
       /// The modified.
       /// </value>
-      [DbTimestampColumn(TimestampSetOption.Update)]
+      [DbTimestampColumn(TimestampSetOption.OnUpdate)]
       public DateTime Modified { get; set; }
 
       /// <summary>

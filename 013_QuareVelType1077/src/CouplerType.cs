@@ -46,7 +46,7 @@ namespace QuareVel.Type1077
       /// <value>
       /// The created.
       /// </value>
-      [DbTimestampColumn(TimestampSetOption.CreateOnly)]
+      [DbTimestampColumn(TimestampSetOption.OnInsert)]
       public DateTime Created { get; set; }
 
       /// <summary>
@@ -56,7 +56,7 @@ namespace QuareVel.Type1077
       /// <value>
       /// The modified.
       /// </value>
-      [DbTimestampColumn(TimestampSetOption.Update)]
+      [DbTimestampColumn(TimestampSetOption.OnUpdate)]
       public DateTime Modified { get; set; }
 
 

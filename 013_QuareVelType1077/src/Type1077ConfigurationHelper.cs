@@ -180,21 +180,21 @@ namespace QuareVel.Type1077
             int softwareVersion = 0; // default value
             switch (SystemConfigurationManager.Instance.ApplicationSystem)
             {
-                case ApplicationSystem.PathSystems:
+                case ApplicationSystem.PathTrack:
                     softwareType = 1;
                     softwareVersion = 7957;
                     break;
 
-                case ApplicationSystem.PathProSystems:
+                case ApplicationSystem.Mira:
                     softwareType = 3;
                     softwareVersion = 4623;
                     break;
-                case ApplicationSystem.FitMate:
+                case ApplicationSystem.BioLink:
                     softwareType = 6;
                     break;
 
-                case ApplicationSystem.Undefined:
-                case ApplicationSystem.X3:
+                case ApplicationSystem.None:
+                case ApplicationSystem.PathServiceTool:
                     break;
 
                 default:

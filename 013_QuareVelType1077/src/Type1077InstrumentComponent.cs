@@ -273,7 +273,7 @@ namespace QuareVel.Type1077
             catch (Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077Patient));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077Patient)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077Patient)));
             }
 
             try
@@ -296,7 +296,7 @@ namespace QuareVel.Type1077
             {
                 // The type named in this log entry is the application comment type.
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(FreeTextComment));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(FreeTextComment)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(FreeTextComment)));
             }
 
             try
@@ -316,7 +316,7 @@ namespace QuareVel.Type1077
             catch (Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(PredefinedCommentAssociation));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PredefinedCommentAssociation)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PredefinedCommentAssociation)));
             }
 
             try
@@ -337,7 +337,7 @@ namespace QuareVel.Type1077
             catch (Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(PatientRiskIndicator));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PatientRiskIndicator)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PatientRiskIndicator)));
             }
 
             try
@@ -358,7 +358,7 @@ namespace QuareVel.Type1077
             catch (Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077PatientStatusInformation));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077PatientStatusInformation)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077PatientStatusInformation)));
             }
 
             try
@@ -380,7 +380,7 @@ namespace QuareVel.Type1077
             catch (Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077User));
-                EventLogHelper.Add(eventLog, EventSeverity.Failure, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077User)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077User)));
             }
         }
     }

@@ -9,7 +9,7 @@ namespace QuareVel.Type1077
    /// Each column identifier is the field number used when the record is exchanged, so changing one
    /// changes what is read from or written to the instrument.
    /// </summary>
-   [DataExchangeRecord(DataExchangeSystem.Type1077, Column.RecordIdentifiers.PatientStatus)]
+   [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, Column.RecordIdentifiers.PatientStatus)]
    internal class Type1077PatientStatusInformation : Type1077RecordBase
    {
       [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.FacilityId, DataType = DataTypes.Guid)]

@@ -52,13 +52,13 @@ namespace QuareVel.Type1077
         /// Gets the timestamp of the setting creation.
         /// </summary>
         /// <value>The timestamp of the setting creation.</value>
-        [DbTimestampColumn(TimestampSetOption.Initialize)]
+        [DbTimestampColumn(TimestampSetOption.OnInsert)]
         public DateTime Created { get; set; }
         /// <summary>
         /// Gets or sets the timestamp of the last setting change.
         /// </summary>
         /// <value>The timestamp of the last setting change.</value>
-        [DbTimestampColumn(TimestampSetOption.Update)]
+        [DbTimestampColumn(TimestampSetOption.OnUpdate)]
         public DateTime Modified { get; set; }
         /// <summary>
         /// Gets or sets the load information.

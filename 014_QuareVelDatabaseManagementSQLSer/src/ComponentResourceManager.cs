@@ -14,7 +14,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
     /// </summary>
     public class ComponentResourceManager
     {
-        private ResourceManager resourceManager;
+        private System.Resources.ResourceManager resourceManager;
 
         /// <summary>
         /// Gets the instance of the ResourceManagementService.

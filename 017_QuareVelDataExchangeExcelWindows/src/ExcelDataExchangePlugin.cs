@@ -34,7 +34,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms
 
             ComponentManager.Instance.Add(ExcelDataExchangeComponent.Instance);
             
-            ExportCommand = new NavigationCommand(NavigationTarget.Dialog, Properties.Resources.ExcelExportModule_ModuleName, Properties.Resources.ExcelExportModule_ModuelDescription, Properties.Resources.ExcelExportModule_ModuleShortcutName,Properties.Resources.Excel,typeof (ExcelExportWizard));
+            ExportCommand = new NavigationCommand(NavigationTarget.NewWizard, Properties.Resources.ExcelExportModule_ModuleName, Properties.Resources.ExcelExportModule_ModuelDescription, Properties.Resources.ExcelExportModule_ModuleShortcutName,Properties.Resources.Excel,typeof (ExcelExportWizard));
 
             ImportModule = null;
             ConfigurationExportModule = null;

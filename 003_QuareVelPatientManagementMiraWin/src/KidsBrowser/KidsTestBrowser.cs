@@ -823,7 +823,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
                 }
                 // A ChangedObject that is not an IEnumerable<Patient> arrives as null and binds
                 // the empty list.
-                if (eventArgs.ChangeType == ChangeType.Reload && eventArgs.Type == typeof(Patient))
+                if (eventArgs.ChangeType == ChangeType.ListLoaded && eventArgs.Type == typeof(Patient))
                 {
                     UpdatePatientDataBindings(eventArgs.ChangedObject as IEnumerable<Patient>);
                 }

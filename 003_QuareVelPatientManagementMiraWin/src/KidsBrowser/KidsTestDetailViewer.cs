@@ -131,7 +131,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
 
                     // The content is added only on a screening system. On any other system the
                     // panel stays empty.
-                    if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.Screening)
+                    if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.Mira)
                         Controls.Add(viewerContent);
                 }
             }

@@ -39,7 +39,7 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
             var configurator = new StateMachineConfigurator(StateMachine, Model, View);
 
             configurator.SupportSuspending();
-            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Normal, States.Viewing));
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing));
             configurator.SupportGettingHelp();
 
             // Search, upload and synchronization stay in Viewing, so each trigger only runs its

@@ -28,7 +28,7 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.FirmwareImageImport
         {
             var stateMachineConfigurator = new StateMachineConfigurator(this.StateMachine, this.Model, this.View);
             stateMachineConfigurator.SupportSuspending();
-            stateMachineConfigurator.SupportViewMode(new ViewModeOption(ViewModeType.Read, States.Viewing));
+            stateMachineConfigurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing));
             stateMachineConfigurator.SupportGettingHelp();
 
             var transitionDefinition = new TransitionDefinition();

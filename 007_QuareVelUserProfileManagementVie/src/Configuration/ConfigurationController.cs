@@ -42,12 +42,12 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.Configuration
       StateMachineConfigurator configurator = new StateMachineConfigurator(StateMachine, Model, View);
 
       // decide in which state editing is allowed
-      configurator.SupportViewMode(new ViewModeOption(ViewModeType.Browsing, States.Viewing)
+      configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing)
         .NeedsAnyPermission(UserProfileManagementPermissions.ConfigureUserProfileManagement)
-        .PreventedByViewMode(ViewModeType.Modifying));
+        .PreventedByViewMode(ViewModeType.Editing));
       // Modifying needs the same permission as browsing, and browsing is blocked while modifying
       // is active.
-      configurator.SupportViewMode(new ViewModeOption(ViewModeType.Modifying, States.Editing)
+      configurator.SupportViewMode(new ViewModeOption(ViewModeType.Editing, States.Editing)
         .NeedsAnyPermission(UserProfileManagementPermissions.ConfigureUserProfileManagement));
 
       // Each call adds one capability to the state machine configured above, so all of them must

@@ -35,12 +35,12 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             configurator.SupportDeleting<UserProfile>().NeedsAnyPermission(UserProfileManagementPermissions.DeleteProfiles);
             // Viewing is allowed with either view or add/edit permission, but not while the Data
             // mode is active.
-            configurator.SupportViewMode(new ViewModeOption(ViewModeType.ViewOnly, States.Viewing).
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing).
                                          NeedsAnyPermission(UserProfileManagementPermissions.ViewProfiles,
                                                             UserProfileManagementPermissions.AddAndEditProfiles).
-                                         PreventedByViewMode(ViewModeType.Data));
+                                         PreventedByViewMode(ViewModeType.Editing));
             // Editing needs add/edit permission and also passes the guard built on the model.
-            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Data, States.Editing).
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Editing, States.Editing).
                                          NeedsAnyPermission(UserProfileManagementPermissions.AddAndEditProfiles)).
                                          SetGuard(new IsOneItemAvailableGuard<UserProfile>(Model));
 

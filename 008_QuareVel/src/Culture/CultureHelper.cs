@@ -6,13 +6,8 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows;
-using Autofac;
-using QuareVel.Configuration;
-using QuareVel.IoC;
 using QuareVel.Logging;
-using QuareVel.Object;
 using QuareVel.Properties;
-using QuareVel.Service;
 using QuareVel.SystemConfiguration;
 using QuareVel.Exception;
 

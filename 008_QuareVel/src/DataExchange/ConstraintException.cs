@@ -8,7 +8,7 @@ namespace QuareVel.DataExchange
     /// Shows the message and any inner exception in the debugger.
     /// </summary>
     [DebuggerDisplay("Message: {Message} InnerException: {InnerException}")]
-    public class ConstraintException : Exception
+    public class ConstraintException : System.Exception
     {
         /// <summary>
         /// Standard exception constructors. The protected one lets the exception be deserialized.
@@ -21,7 +21,7 @@ namespace QuareVel.DataExchange
         {
         }
 
-        public ConstraintException(string message, Exception inner) : base(message, inner)
+        public ConstraintException(string message, System.Exception inner) : base(message, inner)
         {
         }
 

@@ -3,7 +3,7 @@ using System.Runtime.Serialization;
 
 namespace QuareVel.DataExchange
 {
-    public class DataExchangeException : Exception
+    public class DataExchangeException : System.Exception
     {
         public DataExchangeException()
         {
@@ -13,7 +13,7 @@ namespace QuareVel.DataExchange
         {
         }
 
-        public DataExchangeException(string message, Exception inner) : base(message, inner)
+        public DataExchangeException(string message, System.Exception inner) : base(message, inner)
         {
         }
 

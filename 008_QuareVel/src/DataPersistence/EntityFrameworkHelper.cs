@@ -9,7 +9,6 @@ using System.Reflection;
 using QuareVel.Exception;
 using QuareVel.Extensions;
 using QuareVel.Logging;
-using QuareVel.Object;
 using QuareVel.Properties;
 
 namespace QuareVel.DataPersistence

@@ -21,7 +21,7 @@ namespace QuareVel.Extensions
         /// <param name="resourceName">Resource name.</param>
         /// <param name="cultureInfo">Culture info.</param>
         /// <returns>Resource string.</returns>
-        public static object GetResourceByResourceName(this ResourceManager resourceManager, string resourceName,
+        public static object GetResourceByResourceName(this System.Resources.ResourceManager resourceManager, string resourceName,
             CultureInfo cultureInfo)
         {
             Contract.Requires<ArgumentNullException>(resourceManager != null);
@@ -54,7 +54,7 @@ namespace QuareVel.Extensions
         /// <param name="resourceName">Resource name.</param>
         /// <param name="cultureInfo">Culture info.</param>
         /// <returns>Resource string.</returns>
-        public static object GetResourceByResourceName(this ResourceManager resourceManager, Enum resourceName,
+        public static object GetResourceByResourceName(this System.Resources.ResourceManager resourceManager, Enum resourceName,
             CultureInfo cultureInfo)
         {
             // Unlike the string overload, all null inputs return null, so the base-language

@@ -8,6 +8,6 @@ namespace QuareVel.Infrastructure
         /// <summary>
         /// A list, so several resource managers can be supplied.
         /// </summary>
-        List<ResourceManager> ResourceProviders { get; }
+        List<System.Resources.ResourceManager> ResourceProviders { get; }
     }
 }

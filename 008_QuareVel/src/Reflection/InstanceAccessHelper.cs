@@ -12,7 +12,6 @@ using System.Reflection;
 
 using QuareVel.DataExchange.Description;
 using QuareVel.Property;
-using QuareVel.Strings;
 using QuareVel.DataExchange;
 
 #endregion

@@ -8,7 +8,7 @@ namespace QuareVel.Reflection
     /// the reflection failure.
     /// </summary>
     [Serializable]
-    public class ReflectionHelperException : Exception
+    public class ReflectionHelperException : System.Exception
     {
         public ReflectionHelperException()
         {
@@ -19,7 +19,7 @@ namespace QuareVel.Reflection
         {
         }
 
-        public ReflectionHelperException(string message, Exception inner)
+        public ReflectionHelperException(string message, System.Exception inner)
             : base(message, inner)
         {
         }

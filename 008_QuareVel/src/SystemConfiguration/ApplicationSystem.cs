@@ -15,6 +15,14 @@ namespace QuareVel.SystemConfiguration
         PathServiceTool = 4,
         Feeds = 5,
         BioLink = 6,
-        TestCase = 7
+        TestCase = 7,
+        Aitpros = 8,
+        GfrConsole = 9,
+        GfrServer = 10,
+        PackErpEdition = 11,
+        ScAbledConsole = 12,
+        PathDesk = 13,
+        PathMedOutlet = 14,
+        MedBase = 15
     }
 }

@@ -67,7 +67,7 @@ namespace QuareVel.SystemConfiguration
 		/// <summary>
 		/// Gibt die Ressourcenprovider der Komponente an.
 		/// </summary>
-		public List<ResourceManager> ResourceProviders { get; private set; }
+		public List<System.Resources.ResourceManager> ResourceProviders { get; private set; }
 		#endregion
 	}
 }

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using QuareVel.Automaton;
-using QuareVel.Exceptions;
 using QuareVel.Singleton;
-using QuareVel.UserInterface.Localization;
 
 namespace QuareVel.UserInterface
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics.Contracts;
 using QuareVel.DataExchange;
-using QuareVel.Validation;
 
 namespace QuareVel.UserInterface
 {
@@ -14,7 +13,7 @@ namespace QuareVel.UserInterface
         /// Exceptions are swallowed and answered with Ok, so no test ever blocks on an error
         /// dialog.
         /// </summary>
-        public DialogResponse ShowException(string message, Exception exception, DialogImage image = DialogImage.Error)
+        public DialogResponse ShowException(string message, System.Exception exception, DialogImage image = DialogImage.Error)
         {
             return DialogResponse.Ok;
         }

@@ -8,7 +8,7 @@ namespace QuareVel.UserInterface
         /// <summary>
         /// Uses the error image when no other image is given.
         /// </summary>
-        DialogResponse ShowException(string message, Exception exception, DialogImage image = DialogImage.Error);
+        DialogResponse ShowException(string message, System.Exception exception, DialogImage image = DialogImage.Error);
         
         DialogResponse ShowMessage(string message, string windowTitle, DialogButton button, DialogImage image = DialogImage.Information);
         

@@ -119,7 +119,7 @@ namespace QuareVel.DataExchange.AudBase
                 {
                     // no test data
                     eventLog.Add(EventSeverity.Error, Properties.AppResources.DataExchange_NoPatientAndTestData, null);
-                    return ExchangeResult.Error;
+                    return ExchangeResult.Failure;
                 }
                 // Only the first distinct patient is exported. If there is none, the dereference
                 // below throws, and the catch reports that as an export error.
@@ -463,12 +463,12 @@ namespace QuareVel.DataExchange.AudBase
                     sw.Close();
                 }
                 
-                return ExchangeResult.Success;
+                return ExchangeResult.Successfully;
             }
             catch (Exception e)
             {
                 eventLog.Add(EventSeverity.Error, "An error occurred while exporting data to XML.", e);
-                return ExchangeResult.Error;
+                return ExchangeResult.Failure;
             }
         }
 

@@ -94,7 +94,7 @@ namespace QuareVel.DataExchange.GDT
             configuration = m.GdtConfiguration;
 
             if (Changed != null)
-                Changed(this, ModelChangedEventArgs.Create<GdtConfiguration>(Configuration, ChangeType.ReloadData));
+                Changed(this, ModelChangedEventArgs.Create<GdtConfiguration>(Configuration, ChangeType.ListLoaded));
         }
 
         public void Save()

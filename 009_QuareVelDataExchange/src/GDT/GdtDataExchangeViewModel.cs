@@ -225,7 +225,7 @@ namespace QuareVel.DataExchange.GDT
                         _requestedTestPatients = GdtDataExchangeHelper.CreateInstrumentPatients(_gdtImportTokens);
 
                         // Successfully read the GDT file data, pass results back to caller.
-                        RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Successful);
+                        RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Completed);
                     }
                     catch (Exception ex)
                     {
@@ -267,7 +267,7 @@ namespace QuareVel.DataExchange.GDT
                         _requestedTestPatients = GdtDataExchangeHelper.CreateInstrumentPatients(_gdtImportTokens);
 
                         // Successfully read the GDT file data, pass results back to caller.
-                        RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Successful);
+                        RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Completed);
                     }
                     catch (Exception ex)
                     {
@@ -305,7 +305,7 @@ namespace QuareVel.DataExchange.GDT
                 // The true flag is passed straight to FileSystemHelper, and its meaning is set
                 // there.
                 FileSystemHelper.DeleteFile(_gdtImportFile, true);
-                RaiseCommandProcessingChangedEvent(DeleteImportFileCommand, CommandCompletionStatus.Successful);
+                RaiseCommandProcessingChangedEvent(DeleteImportFileCommand, CommandCompletionStatus.Completed);
             }
             catch (Exception ex)
             {

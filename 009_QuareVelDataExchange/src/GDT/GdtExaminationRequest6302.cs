@@ -8,45 +8,45 @@ namespace QuareVel.DataExchange.GDT
     /// Field layout for a GDT "request new examination" record. Each property maps to a GDT field
     /// id, along with its type, mandatory flag and length limits.
     /// </summary>
-    [DataExchangeRecord(DataExchangeSystem.Gdt, GdtRecordIdentifiers.AnforderungNeueUntersuchung)]
+    [DataExchangeRecord(DataExchangeSystem.GdtFlatFile, GdtRecordIdentifiers.AnforderungNeueUntersuchung)]
     public class GdtExaminationRequest6302
     {
         #region Satz
 
         // Satzidentifikation
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.Satzidentifikation, DataTypes.String, MinLength = 4, MaxLength = 4, IsMandatory = true)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.Satzidentifikation, DataTypes.String, MinLength = 4, MaxLength = 4, IsMandatory = true)]
         public string Satzidentifikation { get; set; }
 
         // Satzlänge
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.Satzlaenge, DataTypes.Int, IsMandatory = false, MinLength = 5, MaxLength = 5)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.Satzlaenge, DataTypes.Int, IsMandatory = false, MinLength = 5, MaxLength = 5)]
         public Int32 Satzlaenge { get; set; }
 
         // Empfänger-ID
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.EmpfaengerId, DataTypes.String, MinLength = 8, MaxLength = 8)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.EmpfaengerId, DataTypes.String, MinLength = 8, MaxLength = 8)]
         public string EmpfaengerId { get; set; }
 
         // Sender-ID des verarbeitenden Systems
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.SenderId, DataTypes.String, MinLength = 8, MaxLength = 8)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.SenderId, DataTypes.String, MinLength = 8, MaxLength = 8)]
         public string SenderId { get; set; }
 
         // Verwendeter Zeichensatz
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.VerwendeterZeichensatz, DataTypes.Int, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.VerwendeterZeichensatz, DataTypes.Int, MaxLength = 1)]
         public Int32 Zeichensatz { get; set; }
 
         // GDT-Version
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.GdtVersion, DataTypes.String, IsMandatory = true, MinLength = 5, MaxLength = 5)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.GdtVersion, DataTypes.String, IsMandatory = true, MinLength = 5, MaxLength = 5)]
         public string GdtVersion { get; set; }
 
         // Softwareverantwortlicher (Information)
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.SoftwareVerantwortlicher, DataTypes.String, MaxLength = 60)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.SoftwareVerantwortlicher, DataTypes.String, MaxLength = 60)]
         public string Softwareverantwortlicher { get; set; }
 
         // Software (Information)
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.Software, DataTypes.String, MaxLength = 60)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.Software, DataTypes.String, MaxLength = 60)]
         public string Software { get; set; }
 
         // Release-Stand der Software (Information)
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.ReleaseStandSoftware, DataTypes.String, MaxLength = 60)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.ReleaseStandSoftware, DataTypes.String, MaxLength = 60)]
         public string SoftwareRelease { get; set; }
 
         #endregion
@@ -54,63 +54,63 @@ namespace QuareVel.DataExchange.GDT
         #region Patient
 
         // Eigene Datensatz ID aus der Software
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientId, DataTypes.Guid)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientId, DataTypes.Guid)]
         public Guid PatientId { get; set; }
 
         // Patientennummer
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientNummer, DataTypes.String, IsMandatory = true, MaxLength = 30)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientNummer, DataTypes.String, IsMandatory = true, MaxLength = 30)]
         public string Patientennummer { get; set; }
 
         // Namenszusatz
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientNamenszusatz, DataTypes.String, MaxLength = 15)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientNamenszusatz, DataTypes.String, MaxLength = 15)]
         public string Namenszusatz { get; set; }
 
         // Name
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientName, DataTypes.String, IsMandatory = true, MaxLength = 28)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientName, DataTypes.String, IsMandatory = true, MaxLength = 28)]
         public string Name { get; set; }
 
         // Vorname
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientVorname, DataTypes.String, IsMandatory = true, MaxLength = 28)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientVorname, DataTypes.String, IsMandatory = true, MaxLength = 28)]
         public string Vorname { get; set; }
 
         // Geburtsdatum
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientGeburtsdatum, DataTypes.Date, IsMandatory = true,  MaxLength = 8, ImportFormat = "{0:dd}{0:MM}{0:yyyy}")]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGeburtsdatum, DataTypes.Date, IsMandatory = true,  MaxLength = 8, ImportFormat = "{0:dd}{0:MM}{0:yyyy}")]
         public DateTime Geburtsdatum { get; set; }
 
         // Titel
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientTitel, DataTypes.String, MaxLength = 15)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientTitel, DataTypes.String, MaxLength = 15)]
         public string Titel { get; set; }
 
         // Versichertennummer
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientVersicherungsnummer, DataTypes.String, MaxLength = 12)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientVersicherungsnummer, DataTypes.String, MaxLength = 12)]
         public string Versichertennummer { get; set; }
 
         // Wohnort (mit Postleitzahl)
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientWohnort, DataTypes.String, MaxLength = 30)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientWohnort, DataTypes.String, MaxLength = 30)]
         public string Wohnort { get; set; }
 
         // Straße
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientStrasse, DataTypes.String, MaxLength = 28)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientStrasse, DataTypes.String, MaxLength = 28)]
         public string Strasse { get; set; }
 
         // Versichertenart
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientVersichertenart, DataTypes.Short, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientVersichertenart, DataTypes.Short, MaxLength = 1)]
         public Int32 VersichertenArt { get; set; }
 
         // Geschlecht
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientGeschlecht, DataTypes.Short, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGeschlecht, DataTypes.Short, MaxLength = 1)]
         public Int32 Geschlecht { get; set; }
 
         // Größe
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientGroesse, DataTypes.Float)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGroesse, DataTypes.Float)]
         public float Groesse { get; set; }
 
         // Gewicht
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientGewicht, DataTypes.Float)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGewicht, DataTypes.Float)]
         public float Gewicht { get; set; }
 
         // Muttersprachen
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.PatientMuttersprache, DataTypes.String, MaxLength = 60)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientMuttersprache, DataTypes.String, MaxLength = 60)]
         public string Muttersprache { get; set; }
 
         #endregion
@@ -118,11 +118,11 @@ namespace QuareVel.DataExchange.GDT
         #region Untersuchung
 
         // GeraeteVerfahrenKennfeld
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.GeraeteVerfahrenKennfeld, DataTypes.String, MaxLength = 6)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.GeraeteVerfahrenKennfeld, DataTypes.String, MaxLength = 6)]
         public string GeraeteVerfahrenKennfeld { get; set; }
 
         // Test Ident
-        [DataExchangeColumn(DataExchangeSystem.Gdt, GdtFieldIdentifiers.TestIdent, DataTypes.String, MaxLength=20)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.TestIdent, DataTypes.String, MaxLength=20)]
         public string TestIdent { get; set; }
 
         #endregion

@@ -100,10 +100,10 @@ namespace QuareVel.DataExchange.HearingCoach
             Contract.Requires<System.ArgumentNullException>(dataExchangeTransmission != null);
 
             // Until Context has been set there is no exporter, so an exchange does nothing and
-            // still reports ExchangeResult.Succeeded rather than failing.
+            // still reports ExchangeResult.Successfully rather than failing.
             return (_hearingCoachExporter != null)
                 ? _hearingCoachExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog)
-                : ExchangeResult.Succeeded;
+                : ExchangeResult.Successfully;
         }
     }
 }

@@ -88,7 +88,7 @@ namespace QuareVel.DataExchange.HearingCoach
             var resultSet = new DataExchangeResultSet();
             try
             {
-                var dataExchangeTransmission = DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Request, SystemConfigurationManager.Instance.GetLoggedInUserId());
+                var dataExchangeTransmission = DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Export, SystemConfigurationManager.Instance.GetLoggedInUserId());
                 var dataExchangeSessionConfiguration = new DataExchangeSessionConfiguration();
 
                 //this is a requested data exchange -> retrieve data from the database
@@ -113,7 +113,7 @@ namespace QuareVel.DataExchange.HearingCoach
             }
             catch (Exception exception)
             {
-                EventLogHelper.Add(EventLog, EventSeverity.ERROR, String.Format(AppResources.Export_FailureWhileExportingData, exception.Message), exception);
+                EventLogHelper.Add(EventLog, EventSeverity.Error, String.Format(AppResources.Export_FailureWhileExportingData, exception.Message), exception);
                 // A failure is logged and then signalled to the caller only by cancelling the
                 // token; no exception leaves this method.
                 cancellationTokenSource.Cancel();

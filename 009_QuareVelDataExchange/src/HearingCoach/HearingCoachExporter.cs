@@ -139,9 +139,9 @@ namespace QuareVel.DataExchange.HearingCoach
                 // The no-patient case returns NoData before any file is created.
                 if ((patients == null) || (!patients.Any()))
                 {
-                    EventLogHelper.Add(eventLog, EventSeverity.Informational, AppResources.DataExchange_NoPatientAndTestData, null);
+                    EventLogHelper.Add(eventLog, EventSeverity.Information, AppResources.DataExchange_NoPatientAndTestData, null);
                     eventLog.Summary = AppResources.DataExchange_NoPatientAndTestData;
-                    return ExchangeResult.NoData;
+                    return ExchangeResult.Warning;
                 }
                 // When no FileName is given, a default relative name is used. That name is also
                 // the fallback source of the spreadsheet directory further down.
@@ -445,14 +445,14 @@ namespace QuareVel.DataExchange.HearingCoach
                     if (exportEntitiesList != null && exportEntitiesList.Any())
                     {
                         outputFile.Open();
-                        EventLogHelper.Add(eventLog, EventSeverity.Informational, String.Format("Exporting {0} records to CSV file {1}.", exportEntitiesList.Count, FileName), null);
+                        EventLogHelper.Add(eventLog, EventSeverity.Information, String.Format("Exporting {0} records to CSV file {1}.", exportEntitiesList.Count, FileName), null);
                         foreach (var exportEntity in exportEntitiesList)
                         {
-                            EventLogHelper.Add(eventLog, EventSeverity.Informational,
+                            EventLogHelper.Add(eventLog, EventSeverity.Information,
                                 String.Format("Export of CSV record: {0}", exportEntity), null);
                             outputFile.Write(exportEntity);
                         }
-                        EventLogHelper.Add(eventLog, EventSeverity.Informational, String.Format("Exported {0} records to CSV file.", exportEntitiesList.Count), null);
+                        EventLogHelper.Add(eventLog, EventSeverity.Information, String.Format("Exported {0} records to CSV file.", exportEntitiesList.Count), null);
                         eventLog.Summary = String.Format("Exported {0} records to CSV file {1}.", exportEntitiesList.Count, FileName);
                     }
                     else
@@ -474,7 +474,7 @@ namespace QuareVel.DataExchange.HearingCoach
                 EventLogHelper.Add(eventLog, EventSeverity.Error, "An error occurred while exporting data to CSV.", e);
                 return ExchangeResult.Failure;
             }
-            return ExchangeResult.Success;
+            return ExchangeResult.Successfully;
         }
         /// <summary>
         /// Adds the patient data to the specified <see cref="HearingCoachExportEntity"/>.

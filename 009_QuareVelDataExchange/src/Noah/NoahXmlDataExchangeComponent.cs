@@ -139,7 +139,7 @@ namespace QuareVel.DataExchange.Noah
 
             // Exporting before Context has been assigned reports Error, because the exporter is
             // only created in the setter.
-            return _xmlExporter == null ? ExchangeResult.Error : _xmlExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
+            return _xmlExporter == null ? ExchangeResult.Failure : _xmlExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
     }
 }

@@ -303,7 +303,7 @@ namespace QuareVel.DataExchange.Noah
                 if (numCompleteSetsAudio > MaxOccurenceAudio || numCompleteSetsUcl > MaxOccurenceUcl)
                 {
                     EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_TooManyMeasurements, null);
-                    return ExchangeResult.Failed;
+                    return ExchangeResult.Failure;
                 }
 
                 if (numCompleteSetsAudio > 0 || numCompleteSetsUcl > 0)
@@ -320,7 +320,7 @@ namespace QuareVel.DataExchange.Noah
                     if (!_processStartingService.StartProcess(ifp, NoahClientExecutable, true))
                     {
                         EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ClientForNoahNotFound, null);
-                        return ExchangeResult.Failed;
+                        return ExchangeResult.Failure;
                     }
 
                     try
@@ -330,7 +330,7 @@ namespace QuareVel.DataExchange.Noah
                     catch (Exception ex)
                     {
                         EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ClientCanNotConnectToNoah + ex.Message, null);
-                        return ExchangeResult.Failed;
+                        return ExchangeResult.Failure;
                     }
 
                     try
@@ -347,7 +347,7 @@ namespace QuareVel.DataExchange.Noah
                     catch(Exception ex)
                     {
                         EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, string.Format("Could mark tests that have been send to Noah as exported. {0}", ex.Message), null);
-                        return ExchangeResult.Failed;
+                        return ExchangeResult.Failure;
                     }
                 }
                 else
@@ -355,9 +355,9 @@ namespace QuareVel.DataExchange.Noah
                     // A result set with no valid air, bone or UCL data counts as a failure, not an
                     // empty success.
                     EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_NoDataToExportAvailable, null);
-                    return ExchangeResult.Failed;
+                    return ExchangeResult.Failure;
                 }
-                return ExchangeResult.Successful;
+                return ExchangeResult.Successfully;
             }
             catch (Exception ex)
             {
@@ -366,7 +366,7 @@ namespace QuareVel.DataExchange.Noah
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ExportFailure, null);
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Error, ex.Message, null);
                 Logger.Error(ex, "Failure while exporting entites to noah XML.");
-                return ExchangeResult.Failed;
+                return ExchangeResult.Failure;
             }
         }
 
@@ -727,12 +727,12 @@ namespace QuareVel.DataExchange.Noah
             // frequency.
             if (sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loude_Mask_Same || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness_Mask || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Masked || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Pulsed)
             {
-                EventLogHelper.Add(eventLog, Events.EventSeverity.Notice, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceTestsNotSupportedByNoah, frq), null);
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceTestsNotSupportedByNoah, frq), null);
             }
 
             if (sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin || sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin_Loude_Pulse)
             {
-                EventLogHelper.Add(eventLog, Events.EventSeverity.Notice, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceBinauralTestsNotSupportedByNoah, frq), null);
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceBinauralTestsNotSupportedByNoah, frq), null);
             }
         }
 

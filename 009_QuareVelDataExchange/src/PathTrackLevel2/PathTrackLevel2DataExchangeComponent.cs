@@ -116,7 +116,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
 
             // Until Context has been set, no exporter exists and the call reports Error instead of
             // throwing.
-            return _pathTrackLevel2Exporter == null ? ExchangeResult.Error : _pathTrackLevel2Exporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
+            return _pathTrackLevel2Exporter == null ? ExchangeResult.Failure : _pathTrackLevel2Exporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
     }
 }

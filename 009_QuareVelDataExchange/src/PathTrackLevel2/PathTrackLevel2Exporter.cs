@@ -72,7 +72,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
 
             // Checks if any import plugin is available
             if (availableImportPlugins == null || !availableImportPlugins.Any())
-                return ExchangeResult.Successful;
+                return ExchangeResult.Successfully;
 
             try
             {
@@ -90,7 +90,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 if (patientManagementPlugin == null)
                 {
                     EventLogHelper.Add(eventLog, EventSeverity.Error, "No patient management plugin found", null);
-                    return ExchangeResult.Error;
+                    return ExchangeResult.Failure;
                 }
 
                 // The plugin was found through the IPlugin view of the list, so this cast recovers
@@ -99,7 +99,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 if (patientsImportPlugin == null)
                 {
                     EventLogHelper.Add(eventLog, EventSeverity.Error, "Configured patient management plugin doesn't support import.", null);
-                    return ExchangeResult.Error;
+                    return ExchangeResult.Failure;
                 }
 
                 // First add patient resultset
@@ -117,7 +117,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                     // A null entry or a plugin without IPlugin ends the loop with Error. Any
                     // plugins earlier in the list have already imported by then.
                     if (plugin == null || iPlugin == null)
-                        return ExchangeResult.Error;
+                        return ExchangeResult.Failure;
 
                     iPlugin.Context = _context;
 
@@ -127,7 +127,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 // For example, a run that takes 2.34 seconds is logged as "2.3 seconds", because
                 // of the N1 format.
                 EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format("Export to pathTrack.Level2 completed ({0:N1} seconds).", (DateTime.Now - startTime).TotalSeconds), null);
-                return ExchangeResult.Successful;
+                return ExchangeResult.Successfully;
             }
             catch (Exception ex)
             {
@@ -135,7 +135,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 // callers never see it thrown.
                 Logger.Error(ex, "Data import failure");
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format("Failure while exporting data to pathTrack.Level2. {0}", ex.Message), null);
-                return ExchangeResult.Error;
+                return ExchangeResult.Failure;
             }
         }
     }

@@ -125,7 +125,7 @@ namespace QuareVel.DataExchange.PathTrackXml
                 return xmlExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission,
                     eventLog);
 
-            return ExchangeResult.Failed;
+            return ExchangeResult.Failure;
         }
 
         protected static readonly ILogger Logger = LogFactory.Instance.Create(Log.DataExchange);

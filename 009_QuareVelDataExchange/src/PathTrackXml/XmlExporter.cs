@@ -195,7 +195,7 @@ namespace QuareVel.DataExchange.PathTrackXml
 
                         // One info entry per exported patient, written before the file itself, so
                         // entries can exist for an export that later fails.
-                        EventLogHelper.Add(eventLog, EventSeverity.Info, GetPatientSummary(exportPatient), null);
+                        EventLogHelper.Add(eventLog, EventSeverity.Information, GetPatientSummary(exportPatient), null);
                     }
                 }
 
@@ -217,7 +217,7 @@ namespace QuareVel.DataExchange.PathTrackXml
 
                         if (sessionConfiguration != null)
                         {
-                            EventLogHelper.Add(eventLog, EventSeverity.Info, String.Format(DataExchangeResources.XmlExporter_DataStoredInFile, FileName), null);
+                            EventLogHelper.Add(eventLog, EventSeverity.Information, String.Format(DataExchangeResources.XmlExporter_DataStoredInFile, FileName), null);
                         }
 
                         eventLog.Summary = String.Format(DataExchangeResources.XmlExporter_Data_ExportedTo, FileName);
@@ -232,7 +232,7 @@ namespace QuareVel.DataExchange.PathTrackXml
                         }
 
                         // Rethrowing lets the outer handler log once more and turn the failure
-                        // into ExchangeResult.Failed; the finally block still closes the writer
+                        // into ExchangeResult.Failure; the finally block still closes the writer
                         // first.
                         throw;
                     }
@@ -252,14 +252,14 @@ namespace QuareVel.DataExchange.PathTrackXml
                     return ExchangeResult.Warning;
                 }
 
-                return ExchangeResult.OK;
+                return ExchangeResult.Successfully;
             }
             catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while exporting entites to pathTrack XML.");
                 EventLogHelper.Add(eventLog, EventSeverity.Error, DataExchangeResources.XmlExporter_ExportFailure, null);
 
-                return ExchangeResult.Failed;
+                return ExchangeResult.Failure;
             }
         }
 

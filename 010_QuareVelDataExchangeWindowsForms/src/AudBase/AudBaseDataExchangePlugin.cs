@@ -21,7 +21,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
             this.Fingerprint = new Guid("250E9B07-F58B-44BD-9C9F-288BC1DB37CD");
             // Description must be set before this line because the command receives its current
             // value.
-            this.ExportCommand = new NavigationCommand(NavigationTarget.Form, QuareVel.DataExchange.WindowsForms.Properties.Resources.AudBaseExportModule_ModuleName, this.Description,
+            this.ExportCommand = new NavigationCommand(NavigationTarget.NewWizard, QuareVel.DataExchange.WindowsForms.Properties.Resources.AudBaseExportModule_ModuleName, this.Description,
                 this.Name, QuareVel.DataExchange.WindowsForms.Properties.Resources.AudBase32, typeof(AudBaseExportWizard));
 
             // The command and this property both name AudBaseExportWizard, so change them

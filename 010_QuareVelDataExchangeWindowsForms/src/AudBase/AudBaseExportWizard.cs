@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
@@ -432,7 +433,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
 
                 string initialDirectory = flag ? Path.GetDirectoryName(folderSelection.Text) : string.Empty;
 
-                if (DialogResponse.OK ==
+                if (DialogResponse.Ok ==
                     _dialogService.ShowFileSaveDialog(
                         "Save File As",
                         "Column Separated Values (*.xml)|*.xml",

@@ -20,7 +20,7 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
             this.Fingerprint = new Guid("02C424CC-99F2-43E0-A23D-967A4A081E8F");
             // The display name comes from resources, while the Name string is passed separately as
             // the fourth argument.
-            this.ExportCommand = new NavigationCommand(NavigationTarget.Form, QuareVel.DataExchange.WindowsForms.Properties.Resources.CsvExportModule_ModuleName, this.Description,
+            this.ExportCommand = new NavigationCommand(NavigationTarget.NewWizard, QuareVel.DataExchange.WindowsForms.Properties.Resources.CsvExportModule_ModuleName, this.Description,
                 this.Name, QuareVel.DataExchange.WindowsForms.Properties.Resources.CsvIcon, typeof(HearingCoachExportWizard));
 
             this.ConfigurationExportModule = typeof(HearingCoachExportWizard);

@@ -23,7 +23,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah
 	        Fingerprint = new Guid("38D18142-91C9-4DDE-942C-160A36E631D9");
 
 	        // Description must already be set here, since it is passed into the command.
-	        ExportCommand = new NavigationCommand(NavigationTarget.Tab, Properties.Resources.NoahExportModule_ModuleName, Description, Name, Properties.Resources.Noah4icon, typeof(NoahExportWizard));
+	        ExportCommand = new NavigationCommand(NavigationTarget.NewWizard, Properties.Resources.NoahExportModule_ModuleName, Description, Name, Properties.Resources.Noah4icon, typeof(NoahExportWizard));
 
 	        ConfigurationExportModule = typeof (NoahExportWizard);
 	        ConfigurationImportModule = null;

@@ -8,7 +8,7 @@ namespace QuareVel.PatientManagement
    /// The comment manager exception.
    /// </summary>
    [Serializable]
-   public class CommentManagerException : Exception
+   public class CommentManagerException : System.Exception
    {
       /// <summary>
       /// Initializes a new instance of the <see cref="CommentManagerException"/> class.
@@ -37,7 +37,7 @@ namespace QuareVel.PatientManagement
       /// <param name="inner">
       /// The inner Exception.
       /// </param>
-      public CommentManagerException(string message, Exception inner)
+      public CommentManagerException(string message, System.Exception inner)
          : base(message, inner)
       {
       }

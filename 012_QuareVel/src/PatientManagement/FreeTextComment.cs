@@ -19,7 +19,7 @@ namespace QuareVel.PatientManagement
     [Serializable]
     [DbTable(HasHistory = true)]
     [DebuggerDisplay("Comment {Id} {Text}")]
-    [DataExchangeRecord(DataExchangeSystem.FreeTextComment, "FreeTextComment")]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, "FreeTextComment")]
     [DataContract]
     public class FreeTextComment : Comment, IExchangeEntityData, INotifyPropertyChanged, ICloneable
     {
@@ -203,7 +203,7 @@ namespace QuareVel.PatientManagement
         /// <summary>
         /// Date and time of last modification
         /// </summary>
-        [DbTimestampColumn(TimestampSetOption.OnChange)]
+        [DbTimestampColumn(TimestampSetOption.OnUpdate)]
         [DataExchangeColumn]
         [DataMember]
         public virtual DateTime Modified

@@ -121,7 +121,7 @@ namespace QuareVel.PatientManagement
             var exportedEntityIdList = _dataExchangeTransmissionManager.GetExportedEntityIdList(
                 dataExchangePluginId,
                 FreeTextComment.EntitySignature,
-                DataExchangeType.Exported,
+                DataExchangeType.Export,
                 referenceIdsFilter);
 
             // Null referenceIds considers all comments. An empty but non-null list takes the
@@ -147,7 +147,7 @@ namespace QuareVel.PatientManagement
             // Modified means already exported with a Modified stamp at or after the last export
             // time. The >= also takes a comment saved in the same instant as the export.
             var lastDataExchangeTimeStamp = _dataExchangeTransmissionManager.GetLastDataExchangeTimeStamp(
-                dataExchangePluginId, FreeTextComment.EntitySignature, DataExchangeType.Exported);
+                dataExchangePluginId, FreeTextComment.EntitySignature, DataExchangeType.Export);
 
             // Example: comments A, B, C. A and B were exported at 10:00, and B was changed at
             // 10:05. The new list is [C], this selection is [B], and the result holds C and B.

@@ -105,7 +105,7 @@ namespace QuareVel.PatientManagement
             ApplyFilter();
             if (Changed != null)
             {
-                Changed(this, ModelChangedEventArgs.Create(_currentPatientDataSelection, ChangeType.ChangedWhole));
+                Changed(this, ModelChangedEventArgs.Create(_currentPatientDataSelection, ChangeType.ListLoaded));
             }
         }
 

@@ -5,12 +5,12 @@ namespace QuareVel.PatientManagement {
    /// Error type raised by the patient management layer; the constructors only forward to the base
    /// exception.
    /// </summary>
-   public class PatientManagerException : Exception {
+   public class PatientManagerException : System.Exception {
       public PatientManagerException() {
       }
       public PatientManagerException(string message) : base(message) {
       }
-      public PatientManagerException(string message, Exception inner) : base(message, inner) {
+      public PatientManagerException(string message, System.Exception inner) : base(message, inner) {
       }
    }
 }

@@ -1816,7 +1816,7 @@ namespace QuareVel.PatientManagement
         // Finally inform the user about the completeness and success
         // of the delete operation.
         if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation ==
-            DeletionConfirmation.Confirmed)
+            DeletionConfirmation.Yes)
         {
             var successfulSingleDeletion = AppResources.PatientViewModel_DeletePatients_DeleteSinglePatientConfirmation;
             var successfulMultipleDeletion =
@@ -2978,7 +2978,7 @@ namespace QuareVel.PatientManagement
         // An empty result means success. Any other text is the message shown to the user.
         if (String.IsNullOrEmpty(result))
         {
-          if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Confirmed)
+          if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
           {
             this._dialogService.ShowMessage(AppResources.PatientViewModel_Save_PatientSaveConfirmationMessage,
                                                                    AppResources.PatientViewModel_Save_ConfirmationMessageWindowTitle,

@@ -157,7 +157,7 @@ namespace QuareVel.PatientManagement
                         .Select(pdca => pdca.AssociationId);
                 }
 
-                IEnumerable<Guid> exportedEntityIdList = _dataExchangeTransmissionManager.GetExportedEntityIdList(dataExchangePluginId, PredefinedCommentAssociation.EntitySignature, DataExchangeType.Outgoing, skipExistingPredefinedCommentAssociationIdList);
+                IEnumerable<Guid> exportedEntityIdList = _dataExchangeTransmissionManager.GetExportedEntityIdList(dataExchangePluginId, PredefinedCommentAssociation.EntitySignature, DataExchangeType.Export, skipExistingPredefinedCommentAssociationIdList);
 
                 IEnumerable<Guid> containingEntityIdList = null;
                 // A non-null but empty referenceIds matches no association, so nothing is reported
@@ -177,7 +177,7 @@ namespace QuareVel.PatientManagement
 
                 //Now we have to collect the predefined comment association which were changed after the last export.
                 Logger.Debug("Collecting modified predefined comments for export.");
-                DateTime lastDataExchangeTimeStamp = _dataExchangeTransmissionManager.GetLastDataExchangeTimeStamp(dataExchangePluginId, FreeTextComment.EntitySignature, DataExchangeType.Outgoing);
+                DateTime lastDataExchangeTimeStamp = _dataExchangeTransmissionManager.GetLastDataExchangeTimeStamp(dataExchangePluginId, FreeTextComment.EntitySignature, DataExchangeType.Export);
                 // Only already exported associations changed at or after the last export time are
                 // picked up. They cannot overlap the new Ids.
                 IEnumerable<Guid> modifiedPredefinedCommentAssociations = _predefinedCommentAssociationRepository.Query(pca => exportedEntityIdList.Contains(pca.AssociationId), null).Where(pca => pca.Modified >= lastDataExchangeTimeStamp).Select(pca => pca.AssociationId);

@@ -937,7 +937,7 @@ namespace QuareVel.PatientManagement
             }
         }
 
-        [DbTimestampColumn(TimestampSetOption.Create)]
+        [DbTimestampColumn(TimestampSetOption.OnInsert)]
         public DateTime? Created
         {
             get { return _created; }
@@ -949,7 +949,7 @@ namespace QuareVel.PatientManagement
             }
         }
 
-        [DbTimestampColumn(TimestampSetOption.Modify)]
+        [DbTimestampColumn(TimestampSetOption.OnUpdate)]
         public DateTime? Modified
         {
             get { return _modified; }

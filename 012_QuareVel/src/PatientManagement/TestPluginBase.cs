@@ -495,7 +495,7 @@ namespace QuareVel.PatientManagement
                 if (patient == null)
                 {
                     string anonymousPatient = AppResources.Patient_AnonymousPatientSurname;
-                    EventLogHelper.Add(eventLog, EventSeverity.Low, string.Format(AppResources.TestPlugin_TestAssignedToAnonymous, this.Name, anonymousPatient));
+                    EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(AppResources.TestPlugin_TestAssignedToAnonymous, this.Name, anonymousPatient));
 
                     // The anonymous patient has a fixed id, so it is created at most once and
                     // reused by every later import in the same unit of work.
@@ -558,16 +558,16 @@ namespace QuareVel.PatientManagement
                     // duplicates.
                     NotifyDataExchanged(saveResult.Id, saveResult.DataExchangeEntitySignature);
 
-                    EventLogHelper.Add(eventLog, EventSeverity.Medium, string.Format(AppResources.TestPlugin_TestAdded, testName, entity.TestTimeStamp, PatientHelper.GetPatientInformation(patient), entity.Id));
+                    EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.TestPlugin_TestAdded, testName, entity.TestTimeStamp, PatientHelper.GetPatientInformation(patient), entity.Id));
                 }
                 else
                 {
                     saveResult = testEntity;
-                    EventLogHelper.Add(eventLog, EventSeverity.Medium, string.Format(AppResources.TestPlugin_TestSkipped, this.Name, testEntity.TestTimeStamp, testEntity.Id));
+                    EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.TestPlugin_TestSkipped, this.Name, testEntity.TestTimeStamp, testEntity.Id));
                 }
 
                 // Store in channel?
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.StoreInChannel)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }
@@ -582,8 +582,8 @@ namespace QuareVel.PatientManagement
                 Logger.Error(ex, "Failure while importing {2} test with ID {0} ({1}).", entity.Id, entity.DetailTestTypeSignature, testName);
                 var details = string.Format(AppResources.TestPlugin_TestImportFailure, testName, entity.Id, entity.DetailTestTypeSignature);
 
-                EventLogHelper.Add(eventLog, EventSeverity.Medium, string.Format("{0} [ID {1}]: {2}", testName, entity.Id, ex.Message));
-                EventLogHelper.Add(eventLog, EventSeverity.High, details, ex);
+                EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format("{0} [ID {1}]: {2}", testName, entity.Id, ex.Message));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, details, ex);
                 throw;
             }
         }
@@ -653,7 +653,7 @@ namespace QuareVel.PatientManagement
                     Logger.Error(ex, "Failure while importing serialized test entity of type {0} from blob.", typeof(TTestEntity));
 
                     string messageDetail = string.Format(AppResources.TestPlugin_TransformationFailure, typeof(TTestEntity));
-                    EventLogHelper.Add(eventLog, EventSeverity.High, messageDetail, ex);
+                    EventLogHelper.Add(eventLog, EventSeverity.Error, messageDetail, ex);
 
                     throw;
                 }
@@ -739,7 +739,7 @@ namespace QuareVel.PatientManagement
                 }
 
                 // The summary is logged only when there is at least one test to export.
-                EventLogHelper.Add(eventLog, EventSeverity.Medium, string.Format(AppResources.TestPlugin_DataSummary, testList.Count(), this.Name));
+                EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.TestPlugin_DataSummary, testList.Count(), this.Name));
 
                 var userList = dataExchangeResultSet.Get<User>();
                 // ToDictionary throws on duplicate user ids; that exception is caught below, and
@@ -763,7 +763,7 @@ namespace QuareVel.PatientManagement
                 // Unlike the import paths, this failure is only logged and recorded in the event
                 // log, not rethrown, so the exchange goes on without these tests.
                 Logger.Error(ex, "Failure while adding tests of type {0} to result set.", typeof(TTestEntity));
-                EventLogHelper.Add(eventLog, EventSeverity.High, string.Format(AppResources.TestPlugin_ConvertFailure, typeof(TTestEntity)));
+                EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(AppResources.TestPlugin_ConvertFailure, typeof(TTestEntity)));
             }
         }
 

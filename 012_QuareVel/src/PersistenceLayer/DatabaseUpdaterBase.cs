@@ -102,13 +102,13 @@ namespace QuareVel.PersistenceLayer
             {
                 DatabaseUpdater.ProvideColumns(tableName, columns);
                 DatabaseUpdater.ProvideIndices(tableName, indices);
-                EventLogHelper.Add(EventLog, EventSeverity.Info, string.Format(ResourcesStrings.DatabaseTableMaintenance, tableName));
+                EventLogHelper.Add(EventLog, EventSeverity.Information, string.Format(ResourcesStrings.DatabaseTableMaintenance, tableName));
             }
             catch (Exception e)
             {
                 Logger.Error(e, "Failure while maintaining {0} table", tableName);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Fatal, string.Format(ResourcesStrings.DatabaseTableMaintenanceFailure, tableName));
+                EventLogHelper.Add(EventLog, EventSeverity.Error, string.Format(ResourcesStrings.DatabaseTableMaintenanceFailure, tableName));
             }
         }
 

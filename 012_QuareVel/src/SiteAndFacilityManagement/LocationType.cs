@@ -22,7 +22,7 @@ namespace QuareVel.SiteAndFacilityManagement
 	/// </summary>
 	[ Serializable ]
 	[ DebuggerDisplay( "Name={Name}, Code={Code}" ) ]
-	[ DataExchangeRecord( DataExchangeSystem.Ldas, "Location" ) ]
+	[ DataExchangeRecord( DataExchangeSystem.Type1077Instrument, "Location" ) ]
 	public class LocationType
 	{
 		#region -	Properties	-
@@ -141,7 +141,7 @@ namespace QuareVel.SiteAndFacilityManagement
 		///         The timestamp of the creation of this record.
 		///     </para>
 		/// </value>
-		[ DbTimestampColumn( TimestampSetOption.OnceOnPersisting )]
+		[ DbTimestampColumn( TimestampSetOption.OnInsert )]
 		public virtual DateTime Created { get; set; }
 		#endregion -	Created	-
 		#region -	Modified	-

@@ -138,13 +138,13 @@ namespace QuareVel.SiteAndFacilityManagement
         /// <summary>
         /// Created date
         /// </summary>
-        [DbTimestampColumn(TimestampSetOption.OnCreate)]
+        [DbTimestampColumn(TimestampSetOption.OnInsert)]
         public virtual DateTime Created { get; set; }
 
         /// <summary>
         /// Modified date
         /// </summary>
-        [DbTimestampColumn(TimestampSetOption.Always)]
+        [DbTimestampColumn(TimestampSetOption.OnInsertAndUpdate)]
         public virtual DateTime Modified { get; set; }
 
         /// <summary>

@@ -219,7 +219,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
                 // Under any other strategy the changes stay pending in the unit of work until the
                 // caller saves.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.StoreImmediately)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }
@@ -227,7 +227,7 @@ namespace QuareVel.SiteAndFacilityManagement
                 // Written only after the save above succeeds. A failed save reaches the catch
                 // block, so only the error entry is logged.
                 var message = string.Format(Properties.AppResources.Import_ImportedLocation, entity.Name);
-                EventLogHelper.Add(eventLog, EventSeverity.Info, message);
+                EventLogHelper.Add(eventLog, EventSeverity.Information, message);
                 return cEntityToImport;
             }
             catch (Exception e)
@@ -381,7 +381,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
                             // log that does the job
                             var facilityLocationAssignedMessage = string.Format(Properties.AppResources.Import_LocationTypeAssingedToFacility, locationTypeName, cEntityToImport.Name);
-                            EventLogHelper.Add(eventLog, EventSeverity.Info, facilityLocationAssignedMessage);
+                            EventLogHelper.Add(eventLog, EventSeverity.Information, facilityLocationAssignedMessage);
                         }
                     }
                 }
@@ -415,7 +415,7 @@ namespace QuareVel.SiteAndFacilityManagement
                                 
                                 // log that does the job
                                 var facilityLAssignmentRemovedMessage = string.Format(Properties.AppResources.Import_LocationTypeRemovedFromFacility, locationTypeName, cEntityToImport.Name);
-                                EventLogHelper.Add(eventLog, EventSeverity.Info, facilityLAssignmentRemovedMessage);
+                                EventLogHelper.Add(eventLog, EventSeverity.Information, facilityLAssignmentRemovedMessage);
                             }
                         }
                     }
@@ -423,7 +423,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
                 // Same storage rule as the other imports: saved now, or left pending for the
                 // caller.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.StoreImmediately)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }
@@ -520,7 +520,7 @@ namespace QuareVel.SiteAndFacilityManagement
                     cEntityToImport.Inactive = null;
                 }
 
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.StoreImmediately)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }
@@ -528,7 +528,7 @@ namespace QuareVel.SiteAndFacilityManagement
                 // Logged only after a successful immediate save, or directly when saving is
                 // deferred.
                 var importMessage = string.Format(Properties.AppResources.Import_SiteImported, entity.Name);
-                EventLogHelper.Add(eventLog, EventSeverity.Info, importMessage);
+                EventLogHelper.Add(eventLog, EventSeverity.Information, importMessage);
 
                 return cEntityToImport;
             }

@@ -20,6 +20,7 @@ using System.Diagnostics.Contracts;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using QuareVel.PersistenceLayer;
 
 namespace QuareVel.SystemConfiguration
@@ -778,12 +779,12 @@ namespace QuareVel.SystemConfiguration
                     }
                     else
                     {
-                        systemConfiguration.DirectPrintOutputSystem = DirectPrintOutputSystemType.ExportToPdf;
+                        systemConfiguration.DirectPrintOutputSystem = DirectPrintOutputSystemType.PrintPreview;
                     }
                 }
                 else
                 {
-                    systemConfiguration.DirectPrintOutputSystem = DirectPrintOutputSystemType.ExportToPdf;
+                    systemConfiguration.DirectPrintOutputSystem = DirectPrintOutputSystemType.PrintPreview;
                 }
 
                 // Start from an empty string, so a missing key yields "" rather than the object's
@@ -842,7 +843,7 @@ namespace QuareVel.SystemConfiguration
                 // unparsable text falls back to SiteManagement.
                 if (!systemConfigurationEntries.TryGetValue(KeyTrackingSystem, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out TrackingSytem trackingSystemConfiguration))
                 {
-                    trackingSystemConfiguration = TrackingSytem.SiteManagement;
+                    trackingSystemConfiguration = TrackingSytem.None;
                 }
 
                 systemConfiguration.TrackingSystem = trackingSystemConfiguration;
@@ -850,7 +851,7 @@ namespace QuareVel.SystemConfiguration
                 // Missing or unparsable values fall back to Disable.
                 if (!systemConfigurationEntries.TryGetValue(KeyUserManagementOnInstrument, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out UserManagementOnInstrument userManagementOnInstrumentConfiguration))
                 {
-                    userManagementOnInstrumentConfiguration = UserManagementOnInstrument.Disable;
+                    userManagementOnInstrumentConfiguration = UserManagementOnInstrument.No;
                 }
 
                 systemConfiguration.DoUserManagementOnInstrument = userManagementOnInstrumentConfiguration;
@@ -858,28 +859,28 @@ namespace QuareVel.SystemConfiguration
                 // Missing or unparsable values fall back to UsbAndLowSpeed.
                 if (!systemConfigurationEntries.TryGetValue(KeySupportUsbOnly, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out SupportUsb supportUsbConfiguration))
                 {
-                    supportUsbConfiguration = SupportUsb.UsbAndLowSpeed;
+                    supportUsbConfiguration = SupportUsb.No;
                 }
 
                 systemConfiguration.SupportUsbOnly = supportUsbConfiguration;
 
                 if (!systemConfigurationEntries.TryGetValue(KeyDisplayMessageAfterSuccessfullyDeletion, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out DeletionConfirmation displayMessageAfterSuccessfullyDeletion))
                 {
-                    displayMessageAfterSuccessfullyDeletion = DeletionConfirmation.Disable;
+                    displayMessageAfterSuccessfullyDeletion = DeletionConfirmation.No;
                 }
 
                 systemConfiguration.DisplayMessageAfterSuccessfullyDeletion = displayMessageAfterSuccessfullyDeletion;
 
                 if (!systemConfigurationEntries.TryGetValue(KeyDisplayMessageAfterSuccessfullyStorage, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out StorageConfirmation displayMessageAfterSuccessfullyStorage))
                 {
-                    displayMessageAfterSuccessfullyStorage = StorageConfirmation.Disable;
+                    displayMessageAfterSuccessfullyStorage = StorageConfirmation.No;
                 }
 
                 systemConfiguration.DisplayMessageAfterSuccessfullyStorage = displayMessageAfterSuccessfullyStorage;
 
                 if (!systemConfigurationEntries.TryGetValue(KeyDisplayDataModificationWarning, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out DataModificationWarning displayDataModificationWarning))
                 {
-                    displayDataModificationWarning = DataModificationWarning.Disable;
+                    displayDataModificationWarning = DataModificationWarning.No;
                 }
 
                 systemConfiguration.DisplayDataModificationWarning = displayDataModificationWarning;
@@ -1047,7 +1048,7 @@ namespace QuareVel.SystemConfiguration
                     // This reads the manager's setting before LoadSystemConfigurationEntries below
                     // refreshes it. So whether the confirmation appears follows the setting in
                     // effect before this save, not the value just stored.
-                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Enable)
+                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                     {
                         _dialogService.ShowMessage(AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguation_ConfirmMessage,
                             AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguration_WindowTitle, DialogButton.OK, DialogImage.Information);

@@ -162,7 +162,7 @@ namespace QuareVel.UserProfileManagement
                     // not rethrown.
                     Logger.Error(ex, "Failure while resetting administrative access");
                     string msg = string.Format("A failure occurred while resetting administrative access. {0}", ex.Message);
-                    _dialogService.ShowMessage(msg, AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Exception);
+                    _dialogService.ShowMessage(msg, AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Error);
                 }
             }
         }

@@ -57,7 +57,7 @@ namespace QuareVel.UserProfileManagement
 
             if (Changed != null)
             {
-                Changed(this, ModelChangedEventArgs.Create(MyUserAccount, ChangeType.Refreshed));
+                Changed(this, ModelChangedEventArgs.Create(MyUserAccount, ChangeType.ListLoaded));
             }
         }
 

@@ -3,6 +3,7 @@ using QuareVel.Login;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -71,11 +72,11 @@ namespace QuareVel.UserProfileManagement
                 if (PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditUsers))
                 {
                     UserToAddOrEdit = FocusedUser;
-                    ViewMode = ViewModeType.Edit;
+                    ViewMode = ViewModeType.Editing;
                 }
                 else
                 {
-                    ViewMode = ViewModeType.ReadOnly;
+                    ViewMode = ViewModeType.Viewing;
                 }
             }
             else
@@ -102,7 +103,7 @@ namespace QuareVel.UserProfileManagement
 
         private bool IsAddUserCommandAvailable(object obj)
         {
-            return (ViewMode != ViewModeType.Add) && (PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditUsers));
+            return (ViewMode != ViewModeType.Adding) && (PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditUsers));
         }
 
         private void AddUser(object obj)
@@ -127,7 +128,7 @@ namespace QuareVel.UserProfileManagement
 
             // Must follow the focus change, which would otherwise overwrite the mode. Add mode is
             // what marks this user as not yet stored.
-            ViewMode = ViewModeType.Add;
+            ViewMode = ViewModeType.Adding;
         }
 
         private bool IsSaveCommandAvailable(object obj)
@@ -211,7 +212,7 @@ namespace QuareVel.UserProfileManagement
             {
                 // A user in Add mode is not stored yet, so the rule about other active users is
                 // skipped for it.
-                if (ViewMode != ViewModeType.Add)
+                if (ViewMode != ViewModeType.Adding)
                 {
                     // At least one other active user must remain. Deleting the only active user
                     // among three users is refused.
@@ -240,7 +241,7 @@ namespace QuareVel.UserProfileManagement
             {
                 // In Add mode nothing exists in the database; the reload below is what drops the
                 // unsaved entry.
-                if (ViewMode != ViewModeType.Add)
+                if (ViewMode != ViewModeType.Adding)
                 {
                     // Associations go first, in the same unit of work, so no association row is
                     // left pointing at the deleted user. One Save commits both.
@@ -276,7 +277,7 @@ namespace QuareVel.UserProfileManagement
                     _isDiscardingChanges = false;
                 }
 
-                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == DeletionConfirmation.ShowConfirmationMessage)
+                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == DeletionConfirmation.Yes)
                 {
                     _dialogService.ShowMessage(AppResources.DeleteUserCommand_ConfirmationDeleteMessage, AppResources.DeleteUserCommand_WindowTitle, DialogButton.OK, DialogImage.Information);
                 }
@@ -328,7 +329,7 @@ namespace QuareVel.UserProfileManagement
                 // configuration asks for it.
                 if (result)
                 {
-                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.ShowConfirmationMessage)
+                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                     {
                         _dialogService.ShowMessage(AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessage, AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessageWindowTitle, DialogButton.OK, DialogImage.Information);
                     }
@@ -366,7 +367,7 @@ namespace QuareVel.UserProfileManagement
             
             // Only Add mode, or Edit mode with recorded commands, needs attention. ReadOnly and a
             // clean Edit fall through and return true.
-            if (ViewModeType.Add.Equals(ViewMode) || (ViewModeType.Edit.Equals(ViewMode) && _commandManager.IsUnsaved))
+            if (ViewModeType.Adding.Equals(ViewMode) || (ViewModeType.Editing.Equals(ViewMode) && _commandManager.IsUnsaved))
             {   // wants to switch, so check if current data were changed
                 oldUser = _userToAddOrEdit;
                 string validationMessage;
@@ -402,7 +403,7 @@ namespace QuareVel.UserProfileManagement
 
                                     if (TryToSave(oldUser, out validationMessage, out validationFailed))
                                     {
-                                        if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.ShowConfirmationMessage)
+                                        if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                                         {
                                             _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
                                         }
@@ -444,7 +445,7 @@ namespace QuareVel.UserProfileManagement
                     _isDiscardingChanges = true;
                     // A user that was never stored has nothing to reload, so the view is told to
                     // remove its entry. A stored user is reloaded from the database instead.
-                    if (ViewMode == ViewModeType.Add)
+                    if (ViewMode == ViewModeType.Adding)
                     {
                         NotifyPropertyChanged(YouHaveToRemoveCurrentNotification);
                     }
@@ -554,7 +555,7 @@ namespace QuareVel.UserProfileManagement
 
                                 if (TryToSave(user, out validationMessage, out validationFailed))
                                 {
-                                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.ShowConfirmationMessage)
+                                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                                     {
                                         _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
                                     }
@@ -682,15 +683,15 @@ namespace QuareVel.UserProfileManagement
 
             if (result)
             {
-                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.ShowConfirmationMessage)
+                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                 {
                     _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
                 }
 
                 // After the first successful store a new user is treated as an existing one.
-                if (ViewMode == ViewModeType.Add)
+                if (ViewMode == ViewModeType.Adding)
                 {
-                    ViewMode = ViewModeType.Edit;
+                    ViewMode = ViewModeType.Editing;
                     return result;
                 }
             }
@@ -836,11 +837,11 @@ namespace QuareVel.UserProfileManagement
                 // list is read-only.
                 if (PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditUsers) && Users.Any())
                 {
-                    ViewMode = ViewModeType.Edit;
+                    ViewMode = ViewModeType.Editing;
                 }
                 else
                 {
-                    ViewMode = ViewModeType.ReadOnly;
+                    ViewMode = ViewModeType.Viewing;
                 }
 
                 // A null or non-User parameter leaves the focus unchanged.
@@ -1632,7 +1633,7 @@ namespace QuareVel.UserProfileManagement
                 if (string.Equals(user.EnteredPassword,user.PasswordVerification,_upperCasePasswordsOnly ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                 {
                     //we also need to test if the entered password is empty
-                    if (ViewModeType.Add.Equals(ViewMode)
+                    if (ViewModeType.Adding.Equals(ViewMode)
                         && (string.IsNullOrEmpty(user.EnteredPassword) || string.IsNullOrEmpty(user.PasswordVerification)))
                     {
                         // for new users password must be set

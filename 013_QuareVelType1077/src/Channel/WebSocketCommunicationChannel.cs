@@ -63,7 +63,7 @@ namespace QuareVel.Type1077.Channel
             _portLocker = new object();
             _readLocker = new object();
 
-            Speed = CommunicationSpeedType.Slow;
+            Speed = CommunicationSpeedType.Unknown;
             SupportedSpeed = new CommunicationSpeedType[1];
         }
 

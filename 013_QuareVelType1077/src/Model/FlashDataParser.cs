@@ -25,7 +25,7 @@ namespace QuareVel.Type1077.Model
 
             var methodStartTime = DateTime.Now;
 
-            EventLogHelper.Add(eventLog, EventSeverity.Debug, string.Format(Resources.InstrumentDataDownload_StartRawDataAnalysis, flashRawData.Length, rawDataReader.TotalRecords), null);
+            EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(Resources.InstrumentDataDownload_StartRawDataAnalysis, flashRawData.Length, rawDataReader.TotalRecords), null);
 
             var dataExchangeResultSetInterface = ComponentManager.Instance.Get<IExtendDataExchangeResultSet>();
             // With no extension modules it returns after the start entry, so no completion entry
@@ -46,7 +46,7 @@ namespace QuareVel.Type1077.Model
                 }
             }
 
-            EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format (Resources.InstrumentDataDownload_FlashAnalysisCompleted, DateTime.Now.Subtract (methodStartTime).TotalSeconds), null);
+            EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format (Resources.InstrumentDataDownload_FlashAnalysisCompleted, DateTime.Now.Subtract (methodStartTime).TotalSeconds), null);
         }
     }
 }

@@ -218,7 +218,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                         // User records are sent only when the instrument does not manage its own
                         // users; when no configuration manager instance exists, the property value
                         // stands unchanged.
-                        provideUsers &= SystemConfigurationManager.Instance.DoUserManagementOnInstrument == UserManagementOnInstrument.DoNotUse;
+                        provideUsers &= SystemConfigurationManager.Instance.DoUserManagementOnInstrument == UserManagementOnInstrument.No;
                     }
                     // Profiles refer to users, so they are dropped whenever users are dropped.
                     provideProfiles &= provideUsers;

@@ -169,7 +169,7 @@ namespace QuareVel.Type1077.Service
                             // The link is raised to 1,000,000 baud before the bulk write and set
                             // back to 115200 after the panel closes. On an exception the catch
                             // rethrows without restoring the speed.
-                            Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Baud1000000,
+                            Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Bps1000000,
                                 _eventLog);
 
                             // An empty payload sends no append, but the old block is already
@@ -221,10 +221,10 @@ namespace QuareVel.Type1077.Service
                                 );
 
 
-                            Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Baud115200,
+                            Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Bps115200,
                                 _eventLog);
 
-                            EventLogHelper.Add(_eventLog, EventSeverity.Debug,
+                            EventLogHelper.Add(_eventLog, EventSeverity.Detail,
                                 string.Format(Resources.InstrumentConfigurationViewModel_CommonConfigurationUpdated));
                         }
                         catch (Exception exception)

@@ -139,7 +139,7 @@ namespace QuareVel.Type1077.Service
                                 // The link is switched to 1000000 baud before the large flash
                                 // transfer; the later call returns it to 115200, which is only
                                 // reached when no exception is thrown.
-                                Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.BaudRate1000000, _eventLog);
+                                Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Bps1000000, _eventLog);
 
                                 // stop the instrument to work in the work panel
                                 currentCommand = InstrumentCommands.OpenMessagePanel;
@@ -172,7 +172,7 @@ namespace QuareVel.Type1077.Service
 
                                 // set instrument back to original. assume everything else has been a success as you wouldn't
                                 // be here if it wasn't. Just inform about difficulties
-                                Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.BaudRate115200, _eventLog);
+                                Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, CommunicationSpeedType.Bps115200, _eventLog);
 
                                 // A cancelled run logs no completion entry and returns without
                                 // raising the flash error, so the caller gets whatever data,

@@ -107,7 +107,7 @@ namespace QuareVel.Type1077.Service
           {
             // Switched back after a successful upload only; if the upload throws, the port stays
             // at 1000000 and the catch blocks below do not restore it.
-            instrument.CommunicationPort.Speed = DeviceCommunication.Channel.CommunicationSpeedType.Speed_115200; //# switch speed to standard speed
+            instrument.CommunicationPort.Speed = DeviceCommunication.Channel.CommunicationSpeedType.Bps115200; //# switch speed to standard speed
           }
 
           // wait until instrument reconnects

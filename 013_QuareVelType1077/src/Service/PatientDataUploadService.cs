@@ -87,7 +87,7 @@ namespace QuareVel.Type1077.Service
 
                 // To speed up data transmission we have to switch to a higher communication speed.
                 Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument,
-                    CommunicationSpeedType.Baud8MBaud, _eventLog);
+                    CommunicationSpeedType.Bps3000000, _eventLog);
 
                 // Send the instrument data to the device.
                 lastCommand = InstrumentCommands.AppendToInstrumentFlash;
@@ -124,7 +124,7 @@ namespace QuareVel.Type1077.Service
 
                 // Switch to a slower communication speed.
                 Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument,
-                    CommunicationSpeedType.Baud115200, _eventLog);
+                    CommunicationSpeedType.Bps115200, _eventLog);
 
                 // Data transmission over
                 EventLogHelper.Add(_eventLog, EventSeverity.Information,

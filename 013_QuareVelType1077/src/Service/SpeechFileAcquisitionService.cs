@@ -134,12 +134,12 @@ namespace QuareVel.Type1077.Service
                 if ((installedModuleList == null) || !installedModuleList.Any())
                 {
                     // With no installed modules, an empty list is returned after logging Info.
-                    EventLogHelper.Add(this._eventLog, EventSeverity.Info, string.Format(Resources.InstrumentConfigurationViewModel_NoLicensesFound, instrument.SerialNumber));
+                    EventLogHelper.Add(this._eventLog, EventSeverity.Information, string.Format(Resources.InstrumentConfigurationViewModel_NoLicensesFound, instrument.SerialNumber));
                     return;
                 }
 
                 var moduleNames = new StringBuilder().AppendWithSeparator(", ", installedModuleList).ToString();
-                EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(Resources.InstrumentConfigurationViewModel_FoundLicense, moduleNames, instrument.SerialNumber));
+                EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(Resources.InstrumentConfigurationViewModel_FoundLicense, moduleNames, instrument.SerialNumber));
 
                 var supportedModules = new string[0];
                 if (currentInstrumentLicense.SupportedModules != null)
@@ -203,7 +203,7 @@ namespace QuareVel.Type1077.Service
                         // missing exact version is logged as Warning and Error.
                         if (speechFile == null)
                         {
-                            EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(Resources.InstrumentConfigurationViewModel_SpeechFileNotAvailable, instrument.SerialNumber, licensedModuleName, match));
+                            EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(Resources.InstrumentConfigurationViewModel_SpeechFileNotAvailable, instrument.SerialNumber, licensedModuleName, match));
                             Logger.Debug("Instrument with serial {0} has a license for speech module {1} but the speech file \"{2}\" isn't on instrument nor in database.", instrument.SerialNumber, licensedModuleName, match);
                         }
                     }
@@ -225,7 +225,7 @@ namespace QuareVel.Type1077.Service
                         // The name uses a 4-digit, zero-padded version. For example, module "GS",
                         // language "DE" and version 3 give "GSDE0003.DAT".
                         var fileName = string.Format("{0}{1}{2:0000}.DAT", speechFile.ModuleName, speechFile.Language, speechFile.Version);
-                        EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(Resources.InstrumentConfigurationViewModel_QueuedSpeechFileForUpdate, fileName, instrument.SerialNumber));
+                        EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(Resources.InstrumentConfigurationViewModel_QueuedSpeechFileForUpdate, fileName, instrument.SerialNumber));
                         Logger.Debug("Found speech file \"{0}\" in database. Putting speech file \"{0}\" into queue for updates of instrument with serial {1}.", fileName, instrument.SerialNumber);
                         this._licensedSpeechImages.Add(speechFile);
                     }

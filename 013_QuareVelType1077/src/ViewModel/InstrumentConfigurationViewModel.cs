@@ -196,7 +196,7 @@ namespace QuareVel.Type1077.ViewModel
                                 {
                                     case CommandResultStatus.DEVICE_BUSY:
                                         EventLogHelper.Add(EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Device_Busy);
-                                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.CompletedButFailed);
+                                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.Cancelled);
                                         // These returns leave from inside the try, so the finally
                                         // block still runs. It clears the busy flag, and because
                                         // _doReboot is false it skips the reboot.
@@ -204,7 +204,7 @@ namespace QuareVel.Type1077.ViewModel
                                         return;
                                     case CommandResultStatus.NOT_LOGGED_IN:
                                         EventLogHelper.Add(EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Not_Logged_In);
-                                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.CompletedButFailed);
+                                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.Cancelled);
                                         _doReboot = false;
                                         return;
                                 }
@@ -236,7 +236,7 @@ namespace QuareVel.Type1077.ViewModel
                             // All other sections are turned off.
                             if (type1077.IsSentiOrVeroClassInstrument())
                             {
-                                acquisitionService.DoProvideUsers = SystemConfigurationManager.Instance.DoUserManagementOnInstrument == UserManagementOnInstrument.PdaForAddAndEdit;
+                                acquisitionService.DoProvideUsers = SystemConfigurationManager.Instance.DoUserManagementOnInstrument == UserManagementOnInstrument.Yes;
                                 acquisitionService.DoProvideInstrumentConfiguration = true;
                                 acquisitionService.DoProvideTrackingRoles = false;
                                 acquisitionService.DoProvidePatientFields = false;
@@ -416,12 +416,12 @@ namespace QuareVel.Type1077.ViewModel
                     if (_cancellationToken.IsCancellationRequested)
                     {
                         EventLogHelper.Add(EventLog, EventSeverity.Error, Resources.InstrumentConfiguration_CancelledInstrumentConfiguration);
-                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.CompletedButFailed);
+                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.Cancelled);
                     }
                     else
                     {
                         EventLogHelper.Add(EventLog, EventSeverity.Error, Resources.InstrumentConfiguration_InstrumentConfigurationFailed);
-                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.CompletedWithFailure);
+                        RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.Failed);
                     }
                 }
                 finally

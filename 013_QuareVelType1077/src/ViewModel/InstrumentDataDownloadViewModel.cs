@@ -175,13 +175,13 @@ namespace QuareVel.Type1077.ViewModel
                     EventLogHelper.Add(this.EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Device_Busy, null);
                     // Busy and not logged in are reported as cancelled rather than failed, so the
                     // caller treats them as a normal stop.
-                    this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Canceled);
+                    this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
                     return;
                   }
                 case QuareVel.Type1077.DataPackage.CommandResultStatus.NOT_LOGGED_IN:
                   {
                     EventLogHelper.Add(this.EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Not_Logged_In, null);
-                    this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Canceled);
+                    this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
                     return;
                   }
               } // switch((QuareVel.Type1077.DataPackage.CommandResultStatus)uiResult)
@@ -273,7 +273,7 @@ namespace QuareVel.Type1077.ViewModel
                              Resources.InstrumentDataDownload_Cancelled,
                              null);
 
-          this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Canceled);
+          this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
         }
         else
         {
@@ -325,7 +325,7 @@ namespace QuareVel.Type1077.ViewModel
       try
       {
         // Mark cancellation in event log
-        EventLogHelper.Add(base.EventLog, EventSeverity.None,
+        EventLogHelper.Add(base.EventLog, EventSeverity.Information,
           AmendedResources.InstrumentDataDownload_Cancelling, null);
 
         // Signal cancellation of running import process

@@ -214,8 +214,8 @@ namespace QuareVel.Type1077.ViewModel
 
       // The SupportLowSpeed setting decides which channel is active. Low enables only the serial
       // channel and Full enables only the USB channel. Any other value leaves both inactive.
-      CommunicationChannelProvider.Instance.Activate<SerialCommunicationChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Low);
-      CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Full);
+      CommunicationChannelProvider.Instance.Activate<SerialCommunicationChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No);
+      CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Yes);
     }
 
     /// <summary>
@@ -510,7 +510,7 @@ namespace QuareVel.Type1077.ViewModel
       // Statuses not listed here raise no event.
       switch (e.Status)
       {
-      case CommandCompletionStatus.CompletedSuccessfully:
+      case CommandCompletionStatus.Completed:
         {
           var handler = this.ConfigurationDataUploadCompleted;
           if (handler != null)
@@ -520,8 +520,7 @@ namespace QuareVel.Type1077.ViewModel
         }
         break;
 
-      case CommandCompletionStatus.CancellationRequested:
-      case CommandCompletionStatus.Canceled:
+      case CommandCompletionStatus.Cancelled:
         {
           var handler = this.ConfigurationDataUploadCanceled;
           if (handler != null)
@@ -581,7 +580,7 @@ namespace QuareVel.Type1077.ViewModel
 
       switch (e.Status)
       {
-      case CommandCompletionStatus.CompletedSuccessfully:
+      case CommandCompletionStatus.Completed:
         {
           var handler = this.DataDownloadCompleted;
           if (handler != null)
@@ -591,8 +590,7 @@ namespace QuareVel.Type1077.ViewModel
         }
         break;
 
-      case CommandCompletionStatus.CancellationRequested:
-      case CommandCompletionStatus.Canceled:
+      case CommandCompletionStatus.Cancelled:
         {
           var handler = this.DataDownloadCanceled;
           if (handler != null)
@@ -667,7 +665,7 @@ namespace QuareVel.Type1077.ViewModel
 
       switch (e.Status)
       {
-      case CommandCompletionStatus.CompletedSuccessfully:
+      case CommandCompletionStatus.Completed:
         {
           var handler = this.DataUploadCompleted;
           if (handler != null)
@@ -677,8 +675,7 @@ namespace QuareVel.Type1077.ViewModel
         }
         break;
 
-      case CommandCompletionStatus.CancellationRequested:
-      case CommandCompletionStatus.Canceled:
+      case CommandCompletionStatus.Cancelled:
         {
           var handler = this.DataUploadCanceled;
           if (handler != null)

@@ -139,7 +139,7 @@ namespace QuareVel.Type1077.ViewModel {
                             if (patient != null) {
                                 if (patient.EPatientType == PatientType.Trace) {
                                     var name = patient.ContactOfPatient == null ? string.Empty : patient.ContactOfPatient.FullName;
-                                    EventLogHelper.Add(EventLog, EventSeverity.Info,
+                                    EventLogHelper.Add(EventLog, EventSeverity.Information,
                                         String.Format(Type1077.Properties.Resources.InstrumentPatientDataUpload_SkippedPatientUploadBecausePathTrack, name, patient.PatientRecordNumber));
                                 }
                                 else {
@@ -169,13 +169,13 @@ namespace QuareVel.Type1077.ViewModel {
                             // status falls through and the upload proceeds.
                             switch ((CommandResultStatus)deviceReadyStatus) {
                                 case CommandResultStatus.DEVICE_BUSY:
-                                    EventLogHelper.Add(EventLog, EventSeverity.Info, Resources.InstrumentPatientDataUpload_Device_Busy);
+                                    EventLogHelper.Add(EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Device_Busy);
                                     RaiseDataUploadStatusChanged(_uploadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
                                     _isUploadingData = false;
                                     return;
 
                                 case CommandResultStatus.NOT_LOGGED_IN:
-                                    EventLogHelper.Add(EventLog, EventSeverity.Info, Resources.InstrumentPatientDataUpload_Not_Logged_In);
+                                    EventLogHelper.Add(EventLog, EventSeverity.Information, Resources.InstrumentPatientDataUpload_Not_Logged_In);
                                     RaiseDataUploadStatusChanged(_uploadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
                                     _isUploadingData = false;
                                     return;
@@ -221,7 +221,7 @@ namespace QuareVel.Type1077.ViewModel {
                     Type1077CommandExecutionHelper.ExecuteCommand(instrument, command, _cancellationToken, EventLog, BitConverter.GetBytes((UInt16)0));
                 }
 
-                RaiseDataUploadStatusChanged(_uploadInstrumentDataCommand, CommandCompletionStatus.Succeeded);
+                RaiseDataUploadStatusChanged(_uploadInstrumentDataCommand, CommandCompletionStatus.Completed);
             } catch (System.Exception) {
                 if (_cancellationToken.IsCancellationRequested) {
                     EventLogHelper.Add(EventLog, EventSeverity.Error, Resources.InstrumentPatientDataUpload_Cancelled);

@@ -241,7 +241,7 @@ namespace QuareVel.AbrQuick
 
                 // With the PerMasterRecord strategy each marker is saved as soon as it is
                 // imported; otherwise saving is left to the caller.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.PerMasterRecord)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }

@@ -547,7 +547,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// UTC timestamp for exam creation.
 		/// </summary>
-		[DbTimestampColumn(TimestampSetOption.OnCreate)]
+		[DbTimestampColumn(TimestampSetOption.OnInsert)]
 		[DataExchangeColumn]
 		[DataMember]
 		public virtual DateTime Created
@@ -570,7 +570,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// UTC timestamp for last exam modification.
 		/// </summary>
-		[DbTimestampColumn(TimestampSetOption.OnCreateAndUpdate)]
+		[DbTimestampColumn(TimestampSetOption.OnInsertAndUpdate)]
 		[DataExchangeColumn]
 		[DataMember]
 		public virtual DateTime Modified

@@ -13,7 +13,7 @@ namespace QuareVel.Basd
     /// HasHistory is false, so no history rows are kept for this table.
     /// </summary>
     [DbTable(Name = "BasdTestInformation", HasHistory = false)]
-    [DataExchangeRecord(DataExchangeSystem.V1077, RecordIdentifiers.BasdTest)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.BasdTest)]
     public class BasdTestInformation : TestInformationBase
     {
         public static Guid TestTypeSignature

@@ -55,7 +55,7 @@ namespace QuareVel.Basd
 			{
 				// A new subscriber gets the current selection at once, before it is added, so it
 				// does not have to wait for the next change.
-				value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Selected));
+				value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
 				ModelChanged += value;
 			}
 
@@ -73,7 +73,7 @@ namespace QuareVel.Basd
             // selection of the current item.
             if ((ModelChanged != null) && (e.Type == typeof(BasdTestInformation)))
             {
-				ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Selected));
+				ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 

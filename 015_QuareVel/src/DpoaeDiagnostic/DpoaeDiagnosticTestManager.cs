@@ -75,7 +75,7 @@ namespace QuareVel.DpoaeDiagnostic
             // current selection rather than the changed object.
             if (this.ModelChanged != null && e.ChangedObject is DpoaeDiagnosticTestInformation)
             {
-                this.ModelChanged(sender, ModelChangedEventArgs.Create<DpoaeDiagnosticTestInformation>(this._detailDataModelHelper.SelectedItem, ChangeType.Change));
+                this.ModelChanged(sender, ModelChangedEventArgs.Create<DpoaeDiagnosticTestInformation>(this._detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
         #endregion
@@ -89,7 +89,7 @@ namespace QuareVel.DpoaeDiagnostic
             {
                 // A new subscriber is called once right away with the current selection, which may
                 // be null, before it is added to the event.
-                value(this, ModelChangedEventArgs.Create<DpoaeDiagnosticTestInformation>(this._detailDataModelHelper.SelectedItem, ChangeType.Change));
+                value(this, ModelChangedEventArgs.Create<DpoaeDiagnosticTestInformation>(this._detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
 
                 this.ModelChanged += value;
             }

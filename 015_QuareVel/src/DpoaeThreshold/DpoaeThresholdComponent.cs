@@ -75,7 +75,7 @@ namespace QuareVel.DpoaeThreshold
     /// <summary>
     /// Resource managers.
     /// </summary>
-    public List<ResourceManager> ResourceProviders { get; private set; }
+    public List<System.Resources.ResourceManager> ResourceProviders { get; private set; }
 
     /// <summary>
     /// Gets the data exchange registration set.

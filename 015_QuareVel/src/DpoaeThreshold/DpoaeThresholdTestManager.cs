@@ -78,7 +78,7 @@ namespace QuareVel.DpoaeThreshold
             {
                 // A new subscriber is first called with the current selection, possibly null, so
                 // it shows the present state before it receives later changes.
-                value(this, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.Selected));
+                value(this, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove
@@ -95,7 +95,7 @@ namespace QuareVel.DpoaeThreshold
                 {
                     // Any change to a record is passed on as a selection of the current item, not
                     // as the change itself.
-                    ModelChanged(sender, QuareVel.UserInterface.ModelViewController.ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, QuareVel.UserInterface.ModelViewController.ChangeType.Selected));
+                    ModelChanged(sender, QuareVel.UserInterface.ModelViewController.ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, QuareVel.UserInterface.ModelViewController.ChangeType.SelectionChanged));
                 }
             }
         }

@@ -63,7 +63,7 @@ namespace QuareVel.Etf
             // before it is added.
             add
             {
-                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Select));
+                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove
@@ -83,7 +83,7 @@ namespace QuareVel.Etf
             {
                 if (e.Type == typeof(EtfTestInformation))
                 {
-                    ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Select));
+                    ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 }
             }
         }

@@ -20,7 +20,7 @@ namespace QuareVel.Match
     /// </summary>
     [DbTable(Name = "MatchTestInformation", HasHistory = false)]
     [DataExchangeRecord(
-        DataExchangeSystem.AuditDatabase,
+        DataExchangeSystem.Type1077Instrument,
         RecordIdentifiers.MatchTestInformation)]
     public class MatchTestInformation : TestInformationBase
     {

@@ -81,7 +81,7 @@ namespace QuareVel.Match
             // helper's event.
             if (this.ModelChanged != null && e.Type == typeof(MatchTestInformation))
             {
-                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.ItemSelected));
+                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 
@@ -93,7 +93,7 @@ namespace QuareVel.Match
             add
             {
                 // call initially to provide access to the model
-                value.Invoke(this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.ItemSelected));
+                value.Invoke(this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 this.ModelChanged += value;
             }
 

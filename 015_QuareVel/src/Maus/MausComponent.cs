@@ -73,7 +73,7 @@ namespace QuareVel.Maus
       }
     }
 
-    public List<ResourceManager> ResourceProviders
+    public List<System.Resources.ResourceManager> ResourceProviders
     {
       get;
       private set;

@@ -71,7 +71,7 @@ namespace QuareVel.Mire
       }
     }
 
-    public List<ResourceManager> ResourceProviders
+    public List<System.Resources.ResourceManager> ResourceProviders
     {
       get;
       private set;

@@ -72,7 +72,7 @@ namespace QuareVel.Mire
     {
       if (this.ModelChanged != null && e.Type.Equals(typeof(MireTestInformation)))
       {
-        this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.All));
+        this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
       }
     }
 
@@ -88,7 +88,7 @@ namespace QuareVel.Mire
       // starts in sync without waiting for a change.
       add
       {
-        value(this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.All));
+        value(this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
         this.ModelChanged += value;
       }
       remove

@@ -56,7 +56,7 @@ namespace QuareVel.PTA
             // The event is forwarded with the current selection, not with the object that changed.
             if (ModelChanged != null && e.ChangedObject is PtaTestInformation)
             {
-                ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.DataChanged));
+                ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
         
@@ -72,7 +72,7 @@ namespace QuareVel.PTA
                 // A new subscriber is called once at once with the current selection, which may be
                 // null, before it is added. It therefore never misses the state that existed
                 // before it subscribed.
-                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.DataChanged));
+                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove

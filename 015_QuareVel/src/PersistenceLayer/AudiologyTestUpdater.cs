@@ -208,7 +208,7 @@ namespace QuareVel.PersistenceLayer
                 // The success entry is written only after all data updates and the column
                 // maintenance completed. Any failure before it goes to the catch, which writes an
                 // error entry for the same table.
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AudiologyTestInformation"));
             }
@@ -326,7 +326,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("UstTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "UstTestInformation"));
             }
@@ -404,7 +404,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("AssrTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AssrTestInformation"));
             }
@@ -487,7 +487,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("TympTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "TympTestInformation"));
             }
@@ -555,7 +555,7 @@ namespace QuareVel.PersistenceLayer
                 DatabaseUpdater.ChangeTypeOfExistingColumn("EtfTestInformation", "TraceIm", "image");
                 DatabaseUpdater.ProvideIndices("EtfTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "EtfTestInformation"));
             }
@@ -624,7 +624,7 @@ namespace QuareVel.PersistenceLayer
                 // statement later would reach only new databases unless it is also provided here.
                 DatabaseUpdater.ProvideIndices("BasdTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "BasdTestInformation"));
             }
@@ -690,7 +690,7 @@ namespace QuareVel.PersistenceLayer
                 // columns added to the CREATE statement later reach only new databases.
                 DatabaseUpdater.ProvideIndices("MireTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MireTestInformation"));
             }
@@ -762,7 +762,7 @@ namespace QuareVel.PersistenceLayer
                 // so even a new table gets it through this call.
                 DatabaseUpdater.ProvideColumn("ReflexTestInformation", "TestTypeCode", "int");
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "ReflexTestInformation"));
             }
@@ -902,7 +902,7 @@ namespace QuareVel.PersistenceLayer
                     dbScope.Complete();
                 }
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MatchTestInformation"));
             }
@@ -964,7 +964,7 @@ namespace QuareVel.PersistenceLayer
                 // by the CREATE statement.
                 DatabaseUpdater.ProvideIndices("MausTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MausTestInformation"));
             }
@@ -1100,7 +1100,7 @@ namespace QuareVel.PersistenceLayer
                 // The success entry for the test table is written before the marker table is
                 // handled, so a later failure in the same try leaves a success entry for this
                 // table and an error entry under the same name.
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AbrQuickTestInformation"));
 
@@ -1160,7 +1160,7 @@ namespace QuareVel.PersistenceLayer
                 // shared AudiologyTestId list.
                 DatabaseUpdater.ProvideIndex("AbrQuickJewettMarker", "ReferenceId");
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AbrQuickJewettMarker"));
             }
@@ -1351,7 +1351,7 @@ namespace QuareVel.PersistenceLayer
                 DatabaseUpdater.ProvideColumns("VempTestInformation", columns);
                 DatabaseUpdater.ProvideIndices("VempTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "VempTestInformation"));
 
@@ -1404,7 +1404,7 @@ namespace QuareVel.PersistenceLayer
                 // Marker rows are found by ReferenceId, so this is the index that lookups use.
                 DatabaseUpdater.ProvideIndex("VempPeakMarker", "ReferenceId");
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "VempPeakMarker"));
             }
@@ -1464,7 +1464,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("DpoaeDiagnosticTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "DpoaeDiagnosticTestInformation"));
             }
@@ -1506,7 +1506,7 @@ namespace QuareVel.PersistenceLayer
                 DatabaseUpdater.ChangeTypeOfExistingColumn("DpoaeThresholdTestInformation", "CalibrationGraph", "image");
                 DatabaseUpdater.ProvideIndices("DpoaeThresholdTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "DpoaeThresholdTestInformation"));
             }
@@ -1599,7 +1599,7 @@ namespace QuareVel.PersistenceLayer
                     dbScope.Complete();
                 }
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MagicAudioTestInformation"));
             }
@@ -1669,7 +1669,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("SoaeTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "SoaeTestInformation"));
             }
@@ -1736,7 +1736,7 @@ namespace QuareVel.PersistenceLayer
 
                 DatabaseUpdater.ProvideIndices("TinnitusTestInformation", AudiologyTestIndex);
 
-                EventLogHelper.Add(EventLog, EventSeverity.Message,
+                EventLogHelper.Add(EventLog, EventSeverity.Information,
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "TinnitusTestInformation"));
             }

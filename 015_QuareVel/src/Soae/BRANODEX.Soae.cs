@@ -372,7 +372,7 @@ namespace QuareVel.Soae
       // object named in the incoming event.
       if (ModelChanged != null && e.Type == typeof(SoaeTestInformation))
       {
-          ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Data));
+          ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
       }
     }
 
@@ -385,7 +385,7 @@ namespace QuareVel.Soae
       {
         // A new subscriber is called once at once with the current selection before it is added,
         // so it starts with the present state.
-        value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Data));
+        value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
         ModelChanged += value;
       }
       remove { ModelChanged -= value; }

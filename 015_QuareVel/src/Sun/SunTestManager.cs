@@ -49,7 +49,7 @@ namespace QuareVel.Sun
                 // the event, so it starts in sync.
                 value.Invoke(this, ModelChangedEventArgs.Create(
                     this.detailDataModelHelper.SelectedItem,
-                    ChangeType.Selected));
+                    ChangeType.SelectionChanged));
 
                 this.ModelChanged += value;
             }
@@ -229,7 +229,7 @@ namespace QuareVel.Sun
             if (this.ModelChanged != null
                 && e.Type == typeof(SunTestInformation))
             {
-                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.Selected));
+                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 

@@ -84,7 +84,7 @@ namespace QuareVel.TeoaeDiagnostic
                 value(
                     this,
                     ModelChangedEventArgs.Create(
-                        this.detailDataModelHelper.SelectedItem, ChangeType.ValueAndState));
+                        this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
 
                 // The subscriber is added after that first call, so it is not notified twice for
                 // the same state.
@@ -114,7 +114,7 @@ namespace QuareVel.TeoaeDiagnostic
             // selection, whatever object the change carried.
             if (this.ModelChanged != null && e.Type == typeof(TeoaeDiagnosticTestInformation))
             {
-                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.ValueAndState));
+                this.ModelChanged(sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 

@@ -168,7 +168,7 @@ namespace QuareVel.Tinnitus
             {
                 // Subscribers always receive the currently selected item with a Modified change
                 // type, whatever change was reported.
-                this.ModelChanged.Invoke(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Modified));
+                this.ModelChanged.Invoke(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
 		}
 		
@@ -179,7 +179,7 @@ namespace QuareVel.Tinnitus
                 // A new subscriber is called at once with the current selection, which may be
                 // null, before it is added, so it can start from the current state without waiting
                 // for a change.
-                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Modified));
+                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
 

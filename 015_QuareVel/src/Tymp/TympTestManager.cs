@@ -80,7 +80,7 @@ namespace QuareVel.Tymp
 			// carrying the current selection.
 			if (this.ModelChanged != null && e.Type == typeof (TympTestInformation))
 			{
-				this.ModelChanged (sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.ItemSelected));
+				this.ModelChanged (sender, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace QuareVel.Tymp
 			// registered, so it does not have to wait for the next change.
 			add {
 				// Signal the client that the data model is available:
-				value (this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.ItemSelected));
+				value (this, ModelChangedEventArgs.Create(this.detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
 
 				this.ModelChanged += value;
 

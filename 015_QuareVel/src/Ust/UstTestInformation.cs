@@ -21,9 +21,9 @@ namespace QuareVel.Ust
 	/// The class is registered as three data exchange record kinds, all on the basic path, so one
 	/// entity type serves audiology, calibration and retest records.
 	/// </summary>
-	[DataExchangeRecord(DataExchangeSystem.PathBasic, RecordIdentifiers.AudiologyTest)]
-	[DataExchangeRecord(DataExchangeSystem.PathBasic, RecordIdentifiers.CalData)]
-	[DataExchangeRecord(DataExchangeSystem.PathBasic, RecordIdentifiers.RetestData)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.AudiologyTest)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.CalData)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.RetestData)]
 	public class UstTestInformation : TestInformationBase
 	{
 		/// <summary>

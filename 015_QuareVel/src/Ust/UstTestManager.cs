@@ -58,7 +58,7 @@ namespace QuareVel.Ust
             // update of the currently selected item.
             if (ModelChanged != null && e.Type == typeof(UstTestInformation))
             {
-                ModelChanged(sender, ModelChangedEventArgs.Create<UstTestInformation>(detailDataModelHelper.SelectedItem, ChangeType.UpdateItem));
+                ModelChanged(sender, ModelChangedEventArgs.Create<UstTestInformation>(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 
@@ -68,7 +68,7 @@ namespace QuareVel.Ust
             {
                 // A new subscriber is called once straight away with the current selection, before
                 // it is added, so it starts in sync without waiting for a change.
-                value(this, ModelChangedEventArgs.Create<UstTestInformation>(detailDataModelHelper.SelectedItem, ChangeType.UpdateItem));
+                value(this, ModelChangedEventArgs.Create<UstTestInformation>(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove

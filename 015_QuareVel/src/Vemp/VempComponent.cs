@@ -230,7 +230,7 @@ namespace QuareVel.Vemp
                     TakeValuesFromEntity(localEntity, entity);
 
                     _vempPeakRepository.Add(localEntity);
-                    EventLogHelper.Add(eventLog, EventSeverity.Debug, string.Format(PathTestResources.Importer_ImportedVempPeak, entity.Id, entity.ReferenceId));
+                    EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(PathTestResources.Importer_ImportedVempPeak, entity.Id, entity.ReferenceId));
                 }
                 else
                 {
@@ -254,15 +254,15 @@ namespace QuareVel.Vemp
                     {
                         TakeValuesFromEntity(localEntity, entity);
 
-                        EventLogHelper.Add(eventLog, EventSeverity.Debug, string.Format(PathTestResources.Importer_UpdatedVempPeak, entity.Id, entity.ReferenceId));
+                        EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(PathTestResources.Importer_UpdatedVempPeak, entity.Id, entity.ReferenceId));
                     }
                     else
-                        EventLogHelper.Add(eventLog, EventSeverity.Debug, string.Format(PathTestResources.Importer_KeptExistingVempPeak, entity.Id, existingEntity.CreationDate, entity.CreationDate));
+                        EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(PathTestResources.Importer_KeptExistingVempPeak, entity.Id, existingEntity.CreationDate, entity.CreationDate));
                 }
 
                 // Saves at once only under the Immediately strategy; otherwise the marker waits
                 // for a later save of the context.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Immediately)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }
@@ -414,7 +414,7 @@ namespace QuareVel.Vemp
                 return;
             }
 
-            EventLogHelper.Add(eventLog, EventSeverity.Debug, string.Format("Data contains {0} VEMP peak marker.", vempPeakMarker.Count()));
+            EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format("Data contains {0} VEMP peak marker.", vempPeakMarker.Count()));
             dataExchangeResultSet.AddResults(vempPeakMarker);
         }
 

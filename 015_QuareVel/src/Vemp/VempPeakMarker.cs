@@ -301,7 +301,7 @@ namespace QuareVel.Vemp
 		#endregion
 		#region Timestamps
 
-		[DbTimestampColumn(TimestampSetOption.CreatedUpdatedDatabase)]
+		[DbTimestampColumn(TimestampSetOption.OnInsert)]
 		[DataExchangeColumn]
 		[DataMember]
 		public virtual DateTime Created
@@ -321,7 +321,7 @@ namespace QuareVel.Vemp
 			}
 		}
 
-		[DbTimestampColumn(TimestampSetOption.UpdatedDatabase)]
+		[DbTimestampColumn(TimestampSetOption.OnUpdate)]
 		[DataExchangeColumn]
 		[DataMember]
 		public virtual DateTime Modified

@@ -81,7 +81,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
             // information icon) is for Success.
             repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 0, Value = EventSeverity.Error });
             repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 1, Value = EventSeverity.Warning });
-            repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 2, Value = EventSeverity.Success });
+            repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 2, Value = EventSeverity.Information });
             repositoryItemImageComboBox1.SmallImages = imageList;
             repositoryItemImageComboBox1.LargeImages = imageList;
 

@@ -43,10 +43,10 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Synchronization {
             // Entering Viewing requires either view or edit configuration permission. It is
             // blocked while the view is in Edit mode.
             configurator.SupportViewMode(
-                new ViewModeOption(ViewModeType.View, States.Viewing)
+                new ViewModeOption(ViewModeType.Viewing, States.Viewing)
                         .NeedsAnyPermission(SystemConfigurationPermissions.ViewConfiguration,
                         SystemConfigurationPermissions.EditConfiguration)
-                        .PreventedByViewMode(ViewModeType.Edit));
+                        .PreventedByViewMode(ViewModeType.Editing));
             configurator.SupportSuspending();
             configurator.SupportGettingHelp();
         }

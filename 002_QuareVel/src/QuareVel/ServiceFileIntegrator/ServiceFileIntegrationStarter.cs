@@ -39,7 +39,7 @@ namespace QuareVel.ServiceFileIntegrator
                 // Order matters: logging starts before anything else so later steps can log, the
                 // search paths must be in place before Configure loads plugin assemblies, and the
                 // revision check runs only after configuration is read.
-                systemStartupHelper = SystemStartUpHelper.CreateNew(ApplicationSystem.ServiceFileIntegrator, Assembly.GetExecutingAssembly(), Application.StartupPath)
+                systemStartupHelper = SystemStartUpHelper.CreateNew(ApplicationSystem.PathServiceTool, Assembly.GetExecutingAssembly(), Application.StartupPath)
                     .StartLogging(null, false)
                         .SubscribeProgressInformation(viewModelStarter.ShowProgressInformation)
                     .AddAssemblySearchPath(Application.StartupPath)

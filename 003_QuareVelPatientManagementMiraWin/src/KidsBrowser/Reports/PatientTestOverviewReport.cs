@@ -73,7 +73,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             this.ApplyPreConfiguredPaperFormat();
 
             // Every build except Retail gets the evaluation watermark.
-            if (SystemConfigurationManager.Instance.ReleaseType != AssemblyReleaseType.Retail)
+            if (SystemConfigurationManager.Instance.ReleaseType != AssemblyReleaseType.Release)
             {
                 Watermark.CopyFrom(ReportHelper.CreateTextWatermark(AppResources.ForEvaluationOnly));
             }

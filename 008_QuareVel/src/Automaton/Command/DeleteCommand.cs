@@ -52,7 +52,7 @@ namespace QuareVel.Automaton.Command
                 model.Delete();
                 
                 // This switch is separate from the one for save confirmations.
-                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == Switch.Enabled)
+                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == DeletionConfirmation.Yes)
                 {
                     SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                         InformationMessages.DeleteCommand_SuccessfullyDeleted, InformationMessages.DeleteCommand_SuccessfullyDeletedWindowTitle, AnswerOptionType.OK, MessageIcon.Information);

@@ -37,7 +37,7 @@ namespace QuareVel.Automaton.Command
                     // The confirmation box appears only after Delete returns and only when
                     // configuration says Yes. If Delete throws, no box is shown and the error is
                     // logged and rethrown.
-                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == InformUserAfterSuccessfulDeleteOperationType.Yes)
+                    if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == DeletionConfirmation.Yes)
 
                      SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(Resources.DeleteCommand_SuccessfullyDeleted,
                                         Resources.DeleteCommand_SuccessfullyDeletedWindowTitle, AnswerOptionType.OK, MessageIcon.Information);

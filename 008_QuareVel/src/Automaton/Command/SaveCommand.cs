@@ -52,7 +52,7 @@ namespace QuareVel.Automaton.Command
                 
                 // The system-wide switch is read on every execution, so changing it affects the
                 // next save.
-                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == Switch.Enabled)
+                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                 {
                     SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                         InformationMessages.SaveCommand_SuccessfullySaved, InformationMessages.SaveCommand_SuccessfullySavedWindowTitle, AnswerOptionType.OK, MessageIcon.Information);
@@ -111,7 +111,7 @@ namespace QuareVel.Automaton.Command
                 entityMaintenanceModel.Save();
                 
                 // Uses the same switch and texts as the non-generic SaveCommand.
-                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == Switch.Enabled)
+                if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                 {
                     SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                         InformationMessages.SaveCommand_SuccessfullySaved, InformationMessages.SaveCommand_SuccessfullySavedWindowTitle, AnswerOptionType.OK, MessageIcon.Information);

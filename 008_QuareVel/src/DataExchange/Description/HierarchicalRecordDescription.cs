@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using QuareVel.Extensions;
-using QuareVel.UserProgram;
 
 namespace QuareVel.DataExchange.Description
 {

@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using QuareVel.Exception;
 using QuareVel.Extensions;
 using QuareVel.SystemConfiguration;
-using QuareVel.UserProgram;
 
 namespace QuareVel.DataExchange.Description
 {

@@ -42,7 +42,7 @@ namespace QuareVel.SystemConfiguration.Assembly
     /// <summary>
     /// Gets thrown by AssemblyLoader, when an attempt to initialize an assembly failed.
     /// </summary>
-    public class AssemblyLoadException : Exception
+    public class AssemblyLoadException : System.Exception
     {
         public AssemblyLoadException()
         {
@@ -52,7 +52,7 @@ namespace QuareVel.SystemConfiguration.Assembly
         {
         }
 
-        public AssemblyLoadException(string message, Exception inner) : base(message, inner)
+        public AssemblyLoadException(string message, System.Exception inner) : base(message, inner)
         {
         }
 

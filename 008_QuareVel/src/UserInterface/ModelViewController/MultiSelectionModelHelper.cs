@@ -359,7 +359,7 @@ namespace QuareVel.UserInterface.ModelViewController
 
                 if (Changed != null)
                 {
-                    var changeType = isNew ? ChangeType.ItemAdded : ChangeType.ItemUpdated;
+                    var changeType = isNew ? ChangeType.ItemAdded : ChangeType.ItemEdited;
                     Changed(this, ModelChangedEventArgs.Create(item, changeType));
                 }
             }

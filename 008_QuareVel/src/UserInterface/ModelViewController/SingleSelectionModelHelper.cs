@@ -262,7 +262,7 @@ namespace QuareVel.UserInterface.ModelViewController
                 {
                     Items.Add(item);
                 }
-                Changed?.Invoke(this, ModelChangedEventArgs.Create(item, newItem ? ChangeType.ItemAdded : ChangeType.ItemChanged));
+                Changed?.Invoke(this, ModelChangedEventArgs.Create(item, newItem ? ChangeType.ItemAdded : ChangeType.ItemEdited));
             }
             catch (ExecutionException e)
             {

@@ -5,6 +5,7 @@ namespace QuareVel.DataExchange.GDT.PersistenceLayer
     using System.Diagnostics.Contracts;
     using System.Linq;
     using System.Windows.Input;
+    using ICommand = System.Windows.Input.ICommand;
 
     using QuareVel.Automaton.Command;
     using QuareVel.DataPersistence;

@@ -272,7 +272,7 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
 
                 if (firmwareImageContent == null || firmwareImageContent.Length == 0)
                 {
-                    EventLogHelper.Add(eventLog, EventSeverity.Notice,
+                    EventLogHelper.Add(eventLog, EventSeverity.Information,
                         String.Format(AppResources.FirmwareImport_SkippingEmptyFirmware, firmwareImage.InternalName));
                     return;
                 }
@@ -291,7 +291,7 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
 
                     _firmwareImageRepository.Add(firmwareImage);
 
-                    EventLogHelper.Add(eventLog, EventSeverity.Informational,
+                    EventLogHelper.Add(eventLog, EventSeverity.Information,
                         String.Format(AppResources.FirmwareImport_AddedNewFirmware, instrumentName,
                             firmwareImage.BuildNumber,
                             firmwareImage.LanguagePack));
@@ -308,14 +308,14 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
                     existingFirmwareImage.UrgentBelow = firmwareImage.UrgentBelow;
                     existingFirmwareImage.FirmwareImageBlob.Image = firmwareImageContent;
 
-                    EventLogHelper.Add(eventLog, EventSeverity.Informational,
+                    EventLogHelper.Add(eventLog, EventSeverity.Information,
                         String.Format(AppResources.FirmwareImport_AddedFirmware, instrumentName,
                             firmwareImage.BuildNumber,
                             firmwareImage.LanguagePack));
                 }
                 else
                 {
-                    EventLogHelper.Add(eventLog, EventSeverity.Informational,
+                    EventLogHelper.Add(eventLog, EventSeverity.Information,
                         String.Format(AppResources.FirmwareImport_SkippedFirmware, instrumentName,
                             firmwareImage.BuildNumber,
                             firmwareImage.LanguagePack));

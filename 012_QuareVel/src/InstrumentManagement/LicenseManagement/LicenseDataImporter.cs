@@ -245,7 +245,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                                 if (entry.FileName.ToUpper().EndsWith(LicenseFileSuffix.ToUpper()))
                                 {
                                     // import license file
-                                    EventLogHelper.Add(eventLog, EventSeverity.Debug, String.Format(AppResources.LicenseManagement_LicenseCheck, entry.FileName, null));
+                                    EventLogHelper.Add(eventLog, EventSeverity.Detail, String.Format(AppResources.LicenseManagement_LicenseCheck, entry.FileName, null));
                                     ImportLicenseFile(decryptedEntry, eventLog);
 
                                     unsupportedDocumentFormat = true;
@@ -339,7 +339,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
 
             try
             {
-                EventLogHelper.Add(eventLog, EventSeverity.Debug, String.Format(AppResources.LicenseManagement_LicenseCheck, plainLicenseFileName, null));
+                EventLogHelper.Add(eventLog, EventSeverity.Detail, String.Format(AppResources.LicenseManagement_LicenseCheck, plainLicenseFileName, null));
                 using (FileStream licenseFileStream = File.OpenRead(plainLicenseFileName))
                 {
                     ImportLicenseFile(licenseFileStream, eventLog);
@@ -418,7 +418,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                     foreach (InstrumentLicense obsoleteInstrumentLicense in obsoleteInstrumentLicenses)
                     {
                         _licenseRepository.Delete(obsoleteInstrumentLicense);
-                        EventLogHelper.Add(eventLog, EventSeverity.Debug,
+                        EventLogHelper.Add(eventLog, EventSeverity.Detail,
                                            String.Format(AppResources.LicenseManagement_RemovedObsoleteLicense,
                                                          obsoleteInstrumentLicense.ModuleName,
                                                          obsoleteInstrumentLicense.InstrumentSerial));

@@ -142,7 +142,7 @@ namespace QuareVel.InstrumentManagement.Services
         // Users and profiles are only sent when user management is performed on the instrument.
         // Otherwise the package holds no users.
         if (SystemConfigurationManager.Instance.DoUserManagementOnInstrument ==
-            UserManagementOnInstrument.PerformOnInstument)
+            UserManagementOnInstrument.Yes)
         {
           // Fallback order is the site's active users first, then all active users. A site with no
           // active users therefore sends everyone.
@@ -236,7 +236,7 @@ namespace QuareVel.InstrumentManagement.Services
           clientSiteId = instrument.SiteId;
         }
         if (SystemConfigurationManager.Instance.DoUserManagementOnInstrument ==
-            UserManagementOnInstrument.PerformOnInstument)
+            UserManagementOnInstrument.Yes)
         {
           // Fallback order is users associated with the instrument and marked on-instrument, then
           // the active users of its site, then all active users. An unknown instrument goes

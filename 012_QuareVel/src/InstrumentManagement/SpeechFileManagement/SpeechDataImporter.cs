@@ -269,7 +269,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                                                             && sf.Version >= newSpeechFileVersion).ToList().Any())
             {
                 // Skip this file when it is not newer than the currently stored ones
-                EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(AppResources.SpeechDataImport_SkippedObsoleteSpeechFile, fileName), null);
+                EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImport_SkippedObsoleteSpeechFile, fileName), null);
                 return false;
             }
 
@@ -302,7 +302,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                     speechFileToAdd.SpeechImageBlob.Image = extractedFileSteam.ToArray();
                     _instrumentSpeechFileRepository.Add(speechFileToAdd);
 
-                    EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(AppResources.SpeechDataImporter_AddedSpeechFile, zipEntry.FileName), null);
+                    EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImporter_AddedSpeechFile, zipEntry.FileName), null);
                     added = true;
                 }
             }
@@ -321,7 +321,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                     try
                     {
                         _instrumentSpeechFileRepository.Delete(obsoleteSpeechFile);
-                        EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(AppResources.SpeechDataImporter_RemovedOutdatedSpeechFile, speechFileName), null);
+                        EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImporter_RemovedOutdatedSpeechFile, speechFileName), null);
                     }
                     catch (Exception ex)
                     {
@@ -343,7 +343,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
 
             if (zipFile.Entries == null || !zipFile.Entries.Any())
             {
-                EventLogHelper.Add(eventLog, EventSeverity.Info, string.Format(AppResources.SpeechDataImporter_EmptySpeechArchive, zipFile.Name ?? AppResources.SpeechDataImporter_SpeechFile_InternalFileName), null);
+                EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImporter_EmptySpeechArchive, zipFile.Name ?? AppResources.SpeechDataImporter_SpeechFile_InternalFileName), null);
                 return;
             }
 

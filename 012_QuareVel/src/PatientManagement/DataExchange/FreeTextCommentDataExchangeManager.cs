@@ -152,7 +152,7 @@ namespace QuareVel.PatientManagement.DataExchange
                 // Saving here commits each comment as soon as it is handled; under any other
                 // strategy the added comment stays pending in the unit of work until the caller
                 // saves it.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.StorePerEntity)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     Context.Save();
                 }

@@ -798,7 +798,7 @@ namespace QuareVel.PatientManagement.DataExchange
                 includer.Include("PatientContactAssociations.Contact.ContactToContactAddressAssociations.ContactAddress");
                 // Race and nursery data are only loaded under the early intervention tracking
                 // system.
-                if (SystemConfigurationManager.Instance.TrackingSystem == TrackingSytem.EarlyIntervention)
+                if (SystemConfigurationManager.Instance.TrackingSystem == TrackingSytem.Generic)
                 {
                     includer.Include("RaceType");
                     includer.Include("NurseryType");
@@ -1055,7 +1055,7 @@ namespace QuareVel.PatientManagement.DataExchange
                 }
 
                 // With any other strategy, saving is left to the caller.
-                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.AfterEachObject)
+                if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {
                     this.Context.Save();
                 }

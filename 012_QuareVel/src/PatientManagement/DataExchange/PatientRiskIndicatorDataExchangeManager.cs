@@ -98,7 +98,7 @@ namespace QuareVel.PatientManagement.DataExchange
         /// Imports a single <see cref="PatientRiskIndicator"/>.
         /// </summary>
         /// <remarks>
-        /// If the result set is configured for immediate storage (<see cref="ImportStoreStrategy.StoreEntityImmediately"/>) the entity will
+        /// If the result set is configured for immediate storage (<see cref="ImportStoreStrategy.Pessimistic"/>) the entity will
         /// be stored immediately.<br/>
         /// A returned <see cref="PatientRiskIndicator"/> may not indicate a successful import/store on the respective target.
         /// You should access the import result for detailed information on the success status (<see cref="ImportResult"/>).
@@ -195,7 +195,7 @@ namespace QuareVel.PatientManagement.DataExchange
                 // The save happens only under immediate storage. Otherwise the changes stay
                 // pending in the unit of work until it is saved elsewhere.
                 if (SystemConfigurationManager.Instance.ImportStoreStrategy
-                    == ImportStoreStrategy.StoreEntityImmediately)
+                    == ImportStoreStrategy.Pessimistic)
                 {
                     this.Context.Save();
                 }
@@ -225,7 +225,7 @@ namespace QuareVel.PatientManagement.DataExchange
         /// Imports the collection of <c>PatientRiskIndicator</c> entities.
         /// </summary>
         /// <remarks>
-        /// If the import strategy <see cref="ImportStoreStrategy.StoreEntityImmediately"/> is not in use, the entities will stored in the patient database
+        /// If the import strategy <see cref="ImportStoreStrategy.Pessimistic"/> is not in use, the entities will stored in the patient database
         /// when <paramref name="importerParameter"/> gets disposed.
         /// </remarks>
         /// <param name="importerParameter">

@@ -91,7 +91,7 @@ namespace QuareVel.PatientManagement.DataExchange
         /// Imports a single <see cref="PatientStatusInformation"/>.
         /// </summary>
         /// <remarks>
-        /// If the result set is configured for immediate storage (<see cref="ImportStoreStrategy.StoreEntityImmediately"/>) the entity will
+        /// If the result set is configured for immediate storage (<see cref="ImportStoreStrategy.Pessimistic"/>) the entity will
         /// be stored immediately.<br/>
         /// A returned <see cref="PatientStatusInformation"/> may not indicate a successful import/store on the respective target.
         /// You should access the import result for detailed information on the success status (<see cref="ImportResult"/>).
@@ -166,7 +166,7 @@ namespace QuareVel.PatientManagement.DataExchange
                 // The save is immediate only under this strategy. Otherwise the added record waits
                 // in the unit of work.
                 if (SystemConfigurationManager.Instance.ImportStoreStrategy
-                    == ImportStoreStrategy.StoreEntityImmediately)
+                    == ImportStoreStrategy.Pessimistic)
                 {
                     this.Context.Save();
                 }
@@ -195,7 +195,7 @@ namespace QuareVel.PatientManagement.DataExchange
         /// Imports the collection of <c>PatientStatusInformation</c> entities.
         /// </summary>
         /// <remarks>
-        /// If the import strategy <see cref="ImportStoreStrategy.StoreEntityImmediately"/> is not in use, the entities will stored in the patient database
+        /// If the import strategy <see cref="ImportStoreStrategy.Pessimistic"/> is not in use, the entities will stored in the patient database
         /// when <paramref name="importerParameter"/> gets disposed.
         /// </remarks>
         /// <param name="importerParameter">

@@ -182,7 +182,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
             // With the Immediate strategy each entity is saved at once. Otherwise the change stays
             // pending in the unit of work.
-            if ( SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Immediate )
+            if ( SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic )
             {
                Context.Save();
             }

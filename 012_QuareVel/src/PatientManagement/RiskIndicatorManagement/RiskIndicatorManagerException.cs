@@ -25,7 +25,7 @@ namespace QuareVel.PatientManagement.RiskIndicatorManagement
         {
         }
 
-        public RiskIndicatorManagerException(string message, Exception inner)
+        public RiskIndicatorManagerException(string message, System.Exception inner)
             : base(message, inner)
         {
         }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 
 using QuareVel.Annotations;
 using QuareVel.Automaton.Command;

@@ -49,7 +49,7 @@ namespace QuareVel.Magic.Audio
             // before it is added, so it starts in step.
             add
             {
-                value(this, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.Select));
+                value(this, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove => ModelChanged -= value;
@@ -65,7 +65,7 @@ namespace QuareVel.Magic.Audio
         {
             if (ModelChanged != null && e.Type == typeof(MagicAudioTestInformation))
             {
-                ModelChanged(sender, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.Select));
+                ModelChanged(sender, ModelChangedEventArgs.Create(_detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 

@@ -67,7 +67,7 @@ namespace QuareVel.Magic.Screen
             if (ModelChanged != null &&
                 e.Type == typeof (MagicScreenTestInformation))
             {
-                ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Selection));
+                ModelChanged(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }
         }
 
@@ -81,7 +81,7 @@ namespace QuareVel.Magic.Screen
                 // A new handler is called right away with the current selection, which may be
                 // null, before it is subscribed. This lets a view fill itself without waiting for
                 // the next change.
-                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.Selection));
+                value(this, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
                 ModelChanged += value;
             }
             remove { ModelChanged -= value; }

@@ -485,17 +485,17 @@ namespace QuareVel.Mira.ViewModel
                     // default branch and give a print preview.
                     if (!Enum.TryParse(directPrintOutputSystem, true, out directPrintOutputSystemType))
                     {
-                        directPrintOutputSystemType = DirectPrintOutputSystemType.NoSystem;
+                        directPrintOutputSystemType = DirectPrintOutputSystemType.PrintPreview;
                     }
                 }
                 else
                 {
-                    directPrintOutputSystemType = DirectPrintOutputSystemType.NoSystem;
+                    directPrintOutputSystemType = DirectPrintOutputSystemType.PrintPreview;
                 }
 
                 switch (directPrintOutputSystemType)
                 {
-                    case DirectPrintOutputSystemType.AudBase:
+                    case DirectPrintOutputSystemType.Audbase:
                         CreateAudbaseOutput(obj);
                         break;
                     case DirectPrintOutputSystemType.OhcScan:
@@ -787,7 +787,7 @@ namespace QuareVel.Mira.ViewModel
 
                 // On failure, the event log texts are joined one per line. An empty log leaves
                 // ReportInformation as an empty string.
-                if (exchangeRestult != ExchangeResult.Successfull)
+                if (exchangeRestult != ExchangeResult.Successfully)
                 {
                     var sb = new StringBuilder();
 
@@ -846,7 +846,7 @@ namespace QuareVel.Mira.ViewModel
 
                 // On failure, the event log texts are joined one per line. An empty log leaves
                 // ReportInformation as an empty string.
-                if (exchangeRestult != ExchangeResult.Successfull)
+                if (exchangeRestult != ExchangeResult.Successfully)
                 {
                     var sb = new StringBuilder();
 

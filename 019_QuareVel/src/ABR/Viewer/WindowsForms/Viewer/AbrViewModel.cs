@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using QuareVel.Abr.Contracts.Service;
 using QuareVel.Abr.Contracts.Service.Layout;
 using QuareVel.Abr.Model;

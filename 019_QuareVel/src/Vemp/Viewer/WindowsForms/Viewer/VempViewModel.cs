@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms.DataVisualization.Charting;
 using System.Windows.Input;
+using ICommand = System.Windows.Input.ICommand;
 using QuareVel.AudiologyTest;
 using QuareVel.Automaton.Command;
 using QuareVel.DataPersistence;

@@ -87,7 +87,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                 // The search paths must be added before Configure so that assemblies in the Base
                 // and Plugin folders can be resolved; progress is unsubscribed once the chain
                 // completes.
-                systemStartUpHelper = SystemStartUpHelper.CreateNew(ApplicationSystem.Mira_2, Assembly.GetExecutingAssembly(), System.Windows.Forms.Application.StartupPath)
+                systemStartUpHelper = SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, Assembly.GetExecutingAssembly(), System.Windows.Forms.Application.StartupPath)
                     .StartLogging()
                     .SubscribeProgressInformation(appStarter.ShowProgressInformation)
                     .AddAssemblySearchPath(Application.StartupPath)
@@ -106,7 +106,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
 
                 // Only one channel type is registered: serial ports when low speed support is Cdc,
                 // the USB channel in every other case.
-                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Cdc)
+                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
                 {
                     CommunicationChannelProvider.Instance.Register<SerialCommunicationChannel>(SerialCommunicationChannel.GetAvailableCommunicationPorts);
                 }

@@ -244,7 +244,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     // Stop the data exchange assistant, if an error will occur.
                     NavigateToCompletionPage(FinalState.Error, e.AdditionalInfo);
                 }
-                else if (e.Status == CommandCompletionStatus.Canceled)
+                else if (e.Status == CommandCompletionStatus.Cancelled)
                 {
                     // Stop the data exchange assistant, if the importfile does not exists.
                     NavigateToCompletionPage(FinalState.Error, e.AdditionalInfo);
@@ -439,7 +439,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
 
             // OK starts reconnecting by serial number. Any other response ends the wizard with an
             // error.
-            if (result == DialogResponse.OK)
+            if (result == DialogResponse.Ok)
             {
                 // start reconnection process to selected instrument.
                 _instrumentDataExchangeViewModel.ReconnectInstrumentCommand.Execute(this._selectedInstrument.SerialNumber);

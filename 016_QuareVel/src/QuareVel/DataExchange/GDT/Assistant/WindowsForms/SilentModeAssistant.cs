@@ -112,7 +112,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
             // any other GDT command ends the application.
             if (e.Command == _gdtViewModel.LoadCommandLineParametersCommand)
             {
-                if (e.Status == CommandCompletionStatus.Success)
+                if (e.Status == CommandCompletionStatus.Completed)
                 {
                     _instrumentDataExchangeViewModel.SearchConnectedInstrumentsCommand.Execute(null);
                 }
