@@ -116,6 +116,11 @@ namespace DevExpress.XtraWizard
         /// <summary>Lays the buttons out again (a page's Allow... setting changed).</summary>
         internal void LayoutButtons()
         {
+            if (this.CancelButton == null)
+            {
+                return;
+            }
+
             var page = this.selectedPage;
             bool last = page is CompletionWizardPage || (page != null && this.Pages.IndexOf(page) == this.Pages.Count - 1);
             int top = this.ClientSize.Height - ButtonBarHeight + 10;
