@@ -510,7 +510,7 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
      }
      catch
      {
-      SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format("Failure while checking folder name {0}", _directPrintDataFolder.Text), "Data Folder", AnswerOptionType.Ok, MessageIcon.Warning);
+      SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format("Failure while checking folder name {0}", _directPrintDataFolder.Text), "Data Folder", AnswerOptionType.OK, MessageIcon.Warning);
      }
      finally
      {

@@ -236,7 +236,7 @@ namespace QuareVel.Type1077
 
             return firstBlock.ToArray();
          }
-         catch (Exception)
+         catch (System.Exception)
          {
 
             throw;

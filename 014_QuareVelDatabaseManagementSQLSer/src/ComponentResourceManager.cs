@@ -45,7 +45,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
             // Passed by ref so the provider can assign the field directly.
             QuareVel.ResourceManager.ResourceManagerProvider.GetResourceManager(
                 typeof(QuareVel.DatabaseManagement.SQLServer.Properties.Resources),
-                ref resourceManager);
+                out resourceManager);
         }
     }
 }

@@ -355,7 +355,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                         if (Visible)
                         {
                             SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(_userHintMessage, Resources.WarningDialogWindow_Title,
-                                AnswerOptionType.Ok,
+                                AnswerOptionType.OK,
                                 MessageIcon.Warning);
                             _userHintMessage = string.Empty;
                         }

@@ -532,7 +532,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
             // A deferred hint is shown once, when the viewer becomes visible, and then cleared.
             if (!string.IsNullOrEmpty(_userHintMessage) && Visible)
             {
-                SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(_userHintMessage, Resources.WarningDialogWindow_Title, AnswerOptionType.Ok, MessageIcon.Warning);
+                SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(_userHintMessage, Resources.WarningDialogWindow_Title, AnswerOptionType.OK, MessageIcon.Warning);
                 _userHintMessage = string.Empty;
             }
         }
@@ -562,7 +562,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                     _userHintMessage = string.Format(Resources.DpGramViewer_Error_TooManyLevelsInData, _maximumNumberOfSupportedLevelsInViewer, numberOfAvailableLevels);
                     if (!Visible) break; // do not show user hint, since window is not yet visible
 
-                    SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(_userHintMessage, Resources.WarningDialogWindow_Title, AnswerOptionType.Ok, MessageIcon.Warning);
+                    SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(_userHintMessage, Resources.WarningDialogWindow_Title, AnswerOptionType.OK, MessageIcon.Warning);
                     _userHintMessage = string.Empty;
                     break;
                 }

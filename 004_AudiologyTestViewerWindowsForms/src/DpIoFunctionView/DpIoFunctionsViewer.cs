@@ -349,7 +349,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                 SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                     this._userHintMessage,
                     Resources.WarningDialogWindow_Title,
-                    AnswerOptionType.Ok,
+                    AnswerOptionType.OK,
                     MessageIcon.Warning);
                 this._userHintMessage = string.Empty;
             }
@@ -388,7 +388,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                         SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                             this._userHintMessage,
                             Resources.WarningDialogWindow_Title,
-                            AnswerOptionType.Ok,
+                            AnswerOptionType.OK,
                             MessageIcon.Warning);
                         this._userHintMessage = string.Empty;
                     }

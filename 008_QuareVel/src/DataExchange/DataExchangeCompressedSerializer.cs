@@ -39,7 +39,7 @@ namespace QuareVel.DataExchange
                 memoryStream.Position = 0;
                 return memoryStream.ToArray();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while serializing data for {0}.", typeof(T));
                 throw;
@@ -80,7 +80,7 @@ namespace QuareVel.DataExchange
                 memoryStream.Position = 0;
                 return memoryStream.ToArray();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while serializing data for {0}.", typeof(T));
                 throw;
@@ -107,7 +107,7 @@ namespace QuareVel.DataExchange
 
                 return reader.ReadObject(zipStream);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while deserializing data.");
                 throw;
@@ -121,7 +121,7 @@ namespace QuareVel.DataExchange
             {
                 return (T) ConvertToEntity(serializedEntity, binder);
             }
-            catch(Exception ex)
+            catch(System.Exception ex)
             {
                 Logger.Error(ex,"Failure while deserializing data for {0}.",typeof(T));
                 throw;
@@ -146,7 +146,7 @@ namespace QuareVel.DataExchange
 
                 return reader.ReadObject(zipStream);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while transforming serialized entity from blob.");
                 throw;
@@ -159,7 +159,7 @@ namespace QuareVel.DataExchange
             {
                 return ConvertToEntities(serializedEntities, binder) as IEnumerable<TEntity>;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while transforming serialized entity of type {0} from blob.", typeof(TEntity));
                 throw;

@@ -49,7 +49,7 @@ namespace QuareVel.DataExchange
                     _dataExchangeTransmissionRepository = new Repository<IDataExchangeContext, DataExchangeTransmission>(_context);
                     _dataExchangeEntityRepository = new Repository<IDataExchangeContext, DataExchangeEntity>(_context);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().Name);
                     throw;

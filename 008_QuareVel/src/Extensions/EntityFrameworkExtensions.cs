@@ -59,7 +59,7 @@ namespace QuareVel.Extensions
                     traceLog.Debug(String.Format("SQL trace: {0}", traceString));
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // With no logger, a tracing failure is swallowed without any trace.
                 if (traceLog != null)

@@ -86,7 +86,7 @@ namespace QuareVel.Reflection
                 Logger.Error(securityException, exceptionMessage);
                 throw new ReflectionHelperException(exceptionMessage, securityException);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture, PresentationRes.ReflectionHelper_InstanceCreationFailure, typeof(T));
                 Logger.Error(exception, exceptionMessage);
@@ -165,7 +165,7 @@ namespace QuareVel.Reflection
                 Logger.Error(securityException, exceptionMessage);
                 throw new ReflectionHelperException(exceptionMessage, securityException);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture, PresentationRes.ReflectionHelper_InstanceCreationFailure, typeof(T));
                 Logger.Error(exception, exceptionMessage);
@@ -208,7 +208,7 @@ namespace QuareVel.Reflection
                 {
                     constructorInfo = instanceType.GetConstructor(types.ToArray());
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while seraching constructor in type {0}", instanceType);
                     throw;
@@ -236,7 +236,7 @@ namespace QuareVel.Reflection
                     result = entityInstance;
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture, PresentationRes.ReflectionHelper_InstanceCreationFailure, instanceType);
                 Logger.Error(exception, exceptionMessage);

@@ -60,7 +60,7 @@ namespace QuareVel.SystemConfiguration
 			this.Logger = LogFactory.Instance.Create(Log.SystemConfiguration);
 			this._systemConfigurationContextFactory = systemConfigurationContextFactory;
 			this.Fingerprint = Signatures.ComponentSystemConfiguration;
-			this.ResourceProviders = new List<ResourceManager>();
+			this.ResourceProviders = new List<System.Resources.ResourceManager>();
 		}
 
 		#region IProvideResources Members

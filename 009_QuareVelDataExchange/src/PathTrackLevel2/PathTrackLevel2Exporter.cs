@@ -41,7 +41,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 {
                     _context = value;
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -129,7 +129,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format("Export to pathTrack.Level2 completed ({0:N1} seconds).", (DateTime.Now - startTime).TotalSeconds), null);
                 return ExchangeResult.Successfully;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Any exception from a plugin is turned into Error plus an event-log entry, so
                 // callers never see it thrown.

@@ -137,7 +137,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Configuration
                     catch 
                     // ReSharper restore EmptyGeneralCatchClause
                     {
-                        SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format(Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailureMessage, folderName.Text), Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailure_DataFolder, AnswerOptionType.Ok, MessageIcon.Stop);
+                        SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format(Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailureMessage, folderName.Text), Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailure_DataFolder, AnswerOptionType.OK, MessageIcon.Error);
                     }
 
                     finally
@@ -197,7 +197,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Configuration
                     catch
                     // ReSharper restore EmptyGeneralCatchClause
                     {
-                        SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format(Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailureMessage, spoolFolderName.Text), Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailure_SpoolFolder, AnswerOptionType.Ok, MessageIcon.Stop);
+                        SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(string.Format(Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailureMessage, spoolFolderName.Text), Properties.Resources.GdtConfigurationEditor_FolderNameCheckFailure_SpoolFolder, AnswerOptionType.OK, MessageIcon.Error);
                     }
 
                     finally

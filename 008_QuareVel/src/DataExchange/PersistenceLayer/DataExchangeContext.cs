@@ -95,7 +95,7 @@ namespace QuareVel.DataExchange.PersistenceLayer
 
         return string.Format("Data of plugin {0} can't be saved due to validation errors: {1}", GetType(), validationErrors);
       }
-      catch (Exception exception)
+      catch (System.Exception exception)
       {
         // The error is logged and rethrown, so callers still see the original exception.
         Logger.Error(exception, "Failure while storing data of plugin {0}.", GetType());
@@ -148,7 +148,7 @@ namespace QuareVel.DataExchange.PersistenceLayer
     {
       // The contract raises a plain Exception here, unlike the ArgumentNullException used by the
       // other checks.
-      Contract.Requires<Exception>(collection != null, "entityCollection != null");
+      Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
 
       base.Refresh(refreshMode, collection);
     }

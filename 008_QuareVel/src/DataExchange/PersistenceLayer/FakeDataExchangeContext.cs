@@ -147,7 +147,7 @@ namespace QuareVel.DataExchange.PersistenceLayer
 
     public void Refresh(RefreshMode refreshMode, System.Collections.IEnumerable entityCollection)
     {
-      Contract.Requires<Exception>(entityCollection != null, "entityCollection != null");
+      Contract.Requires<System.Exception>(entityCollection != null, "entityCollection != null");
 
       throw new NotImplementedException();
     }

@@ -255,8 +255,8 @@ namespace QuareVel.SystemConfiguration.Maintenance
             // Developer and production environments keep their versions under separate keys, so
             // switching one does not affect the other.
             this._databaseVersionKey = SystemConfigurationManager.Instance.RunsInDeveloperEnvironment
-                                                    ? SystemConfiguration.Signatures.DeveloperDatabaseVersion
-                                                    : SystemConfiguration.Signatures.DatabaseVersion;
+                                                    ? Signatures.DeveloperDatabaseVersion
+                                                    : Signatures.DatabaseVersion;
 
             // get version
             var databaseVersionString = this._databaseUpdateManager.GetValue(

@@ -90,7 +90,7 @@ namespace QuareVel.SystemConfiguration.Services
                                                                           settingName, componentId, typeof (T)));
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while reading system configuration settings {0} for component {1}",
                              new object[] {settingName, componentId});
@@ -120,7 +120,7 @@ namespace QuareVel.SystemConfiguration.Services
                 if (dbEntry != null && dbEntry.Value != null)
                     value = Convert.ToString(dbEntry.Value);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while reading system configuration settings {0} for component {1}",
                              new object[] { settingName, componentId });

@@ -81,7 +81,7 @@ namespace QuareVel.SystemConfiguration.Services
                     _systemConfigurationContext.Save();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while writing system configuration settings {0} for component {1}",
                              new object[] {settingName, componentId});
@@ -125,7 +125,7 @@ namespace QuareVel.SystemConfiguration.Services
                     _systemConfigurationContext.Save();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while writing system configuration settings {0} for component {1}",
                              new object[] { settingName, componentId });

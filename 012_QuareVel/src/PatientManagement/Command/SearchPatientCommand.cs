@@ -82,7 +82,7 @@ namespace QuareVel.PatientManagement.Command
                 SystemConfigurationManager.Instance.UserInterfaceManager.ShowMessageBox(
                     exceptionMessage.ToString(),
                     AppResources.SearchPatientCommand_Execute_Error,
-                    AnswerOptionType.Ok,
+                    AnswerOptionType.OK,
                     MessageIcon.Error);
                 // Rethrowing with throw keeps the original stack trace, so callers still get the
                 // exception once the message box call returns.

@@ -189,7 +189,7 @@ namespace QuareVel.Abr.Service
                         if (currentGenericTransducerType == GenericTransducerType.BoneTransducer)
                             isBoneTemp = true;
                     }
-                    catch (Exception exp)
+                    catch (System.Exception exp)
                     {
                         Logger.Error(exp, string.Format("Failure while analyzing transducer type {0}.", transducerType));
                     }
