@@ -729,7 +729,7 @@ namespace QuareVel.DataPersistence
         /// matching local entities.
         /// </summary>
         public static ObservableCollection<TEntity> Query<TEntity>(
-            ObservableCollection<TEntity> allManagedEntities,
+            this ObservableCollection<TEntity> allManagedEntities,
             IQueryable<TEntity> propertyToQuery,
             Expression<Func<TEntity, bool>> filter,
             NavigationPropertyIncluder navigationPropertyIncluder)
@@ -772,7 +772,7 @@ namespace QuareVel.DataPersistence
         /// propertyToQuery does the same. The result can be the caller's own collection instance.
         /// </summary>
         public static ObservableCollection<TEntity> All<TEntity>(
-            ObservableCollection<TEntity> allManagedEntities,
+            this ObservableCollection<TEntity> allManagedEntities,
             IQueryable<TEntity> propertyToQuery,
             NavigationPropertyIncluder navigationPropertyIncluder)
             where TEntity : class

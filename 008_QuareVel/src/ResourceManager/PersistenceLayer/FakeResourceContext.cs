@@ -109,7 +109,7 @@ namespace QuareVel.ResourceManager.PersistenceLayer
 
         public void Refresh(System.Data.Entity.Core.Objects.RefreshMode refreshMode, System.Collections.IEnumerable entityCollection)
         {
-            Contract.Requires<Exception>(entityCollection != null);
+            Contract.Requires<System.Exception>(entityCollection != null);
             throw new NotImplementedException();
         }
 

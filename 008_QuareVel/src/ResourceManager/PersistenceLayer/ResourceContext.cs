@@ -62,7 +62,7 @@ namespace QuareVel.ResourceManager.PersistenceLayer
                 }
                 return $"Test data not saved due to validation errors: {validationErrors}";
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // GetType() logs the runtime type, so a subclass shows up under its own name.
                 Logger.Error(ex, "Failure while storing test data for {0}.", GetType());
@@ -148,7 +148,7 @@ namespace QuareVel.ResourceManager.PersistenceLayer
         /// </summary>
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
-            System.Diagnostics.Contracts.Contract.Requires<Exception>(collection != null);
+            System.Diagnostics.Contracts.Contract.Requires<System.Exception>(collection != null);
 
             base.Refresh(refreshMode, collection);
         }

@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using QuareVel.DataExchange;
+using QuareVel.DataExchange.EntityTransformation;
+using QuareVel.Events;
+using QuareVel.FileSystem;
+using QuareVel.Infrastructure;
+using QuareVel.JobQueue;
+using QuareVel.Logging;
+using QuareVel.Plugin;
+using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.Assembly;
+using QuareVel.Tap;
+using Xunit;
+
+namespace QuareVel.Tests.Base
+{
+    /// <summary>
+    /// The jobs of the base framework (part 008).
+    /// </summary>
+    public class BaseFrameworkTests
+    {
+        private static string NewFolder()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "quarevel-base-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            return folder;
+        }
+
+        [Fact]
+        public void ParsesTheCommandLine()
+        {
+            var parser = new CommandLineParser();
+
+            Assert.True(parser.TryParse(new[] { "-load=\"/data/request.gdt\"", "/Noah", "--Mode:silent", "-mode=upload" }));
+            Assert.True(parser.TryGet("LOAD", out string file));
+            Assert.Equal("/data/request.gdt", file);
+            Assert.True(parser.IsAvailable("noah"));
+            Assert.Equal("upload", parser.Arguments["mode"]);
+
+            Assert.False(parser.TryParse(new[] { "-silent", "request.gdt" }));
+        }
+
+        [Fact]
+        public void ReadsAndWritesAnIniFile()
+        {
+            string folder = NewFolder();
+            string file = Path.Combine(folder, "gdt.ini");
+            File.WriteAllText(file, "; comment\nVersion=2\n[Main]\nPath=c:\\data\\in\nIds=A=B\n");
+
+            var ini = new IniFileParser(file);
+            Assert.Equal("C:\\DATA\\IN", ini.GetSetting("main", "path"));
+            Assert.Equal("A=B", ini.GetSetting("Main", "Ids"));
+            Assert.Equal("2", ini.GetSetting("root", "version"));
+
+            ini.AddSetting("MAIN", "RECEIVER", "Mira");
+            ini.DeleteSetting("MAIN", "IDS");
+            ini.SaveSettings(Path.Combine(folder, "saved.ini"));
+
+            var saved = new IniFileParser(Path.Combine(folder, "saved.ini"));
+            Assert.Equal(new[] { "PATH", "RECEIVER" }, saved.EnumSection("main").OrderBy(k => k));
+            Assert.Equal("MIRA", saved.GetSetting("Main", "Receiver"));
+            Assert.Throws<FileNotFoundException>(() => new IniFileParser(Path.Combine(folder, "missing.ini")));
+        }
+
+        [Fact]
+        public void LoadsAListedAssemblyAndCreatesARegisteredType()
+        {
+            string folder = Path.GetDirectoryName(typeof(CommandLineParser).Assembly.Location);
+            AssemblyManager.Instance.AddAssemblySearchPath(folder);
+            AssemblyManager.Instance.Register("QuareVel.dll");
+
+            Assert.Same(typeof(CommandLineParser).Assembly, AssemblyManager.Instance.Get("QuareVel.dll"));
+            Assert.True(TypeManager.Instance.RegisterType("QuareVel.dll", "QuareVel.FileSystem.CommandLineParser"));
+            Assert.IsType<CommandLineParser>(TypeManager.Instance.CreateInstance("QuareVel.FileSystem.CommandLineParser"));
+
+            Assert.False(TypeManager.Instance.RegisterType("QuareVel.dll", "QuareVel.NoSuchType"));
+            Assert.Throws<InvalidOperationException>(() => TypeManager.Instance.CreateInstance("QuareVel.NoSuchType"));
+            Assert.Throws<AssemblyLoadException>(() => AssemblyManager.Instance.Register("NoSuchAssembly.dll"));
+        }
+
+        [Fact]
+        public void SerializesEntitiesToACompressedStreamAndBack()
+        {
+            var logs = new[] { EventLogHelper.Create(), EventLogHelper.Create() };
+            logs[0].Name = "Import";
+            EventLogHelper.Add(logs[0], EventSeverity.Warning, "Patient without birth date");
+
+            byte[] compressed = EntitySerializer.ConvertToBinaries(logs, SerializerType.Compressed);
+            Assert.Equal(new byte[] { 0x1F, 0x8B }, compressed.Take(2));
+
+            var read = DataExchangeCompressedSerializer.ConvertToEntities<EventLog>(compressed).ToList();
+            Assert.Equal(logs.Select(l => l.Id), read.Select(l => l.Id));
+            Assert.Equal("Import", read[0].Name);
+            Assert.Equal("Patient without birth date", read[0].EventInformations.Single().Text);
+
+            var single = EntitySerializer.ConvertToEntity<EventLog>(EntitySerializer.ConvertToBinary(logs[1], SerializerType.Compressed), SerializerType.Compressed);
+            Assert.Equal(logs[1].Id, single.Id);
+        }
+
+        [Fact]
+        public void RunsQueuedJobsOneAfterTheOther()
+        {
+            var done = new List<object>();
+            var allDone = new ManualResetEventSlim();
+            var command = new RelayCommand(p =>
+            {
+                lock (done)
+                {
+                    done.Add(p);
+                    if (done.Count == 3)
+                    {
+                        allDone.Set();
+                    }
+                }
+            });
+            var daemon = new JobQueueDaemon();
+
+            daemon.Start();
+            for (int i = 1; i <= 3; i++)
+            {
+                daemon.Queue(this, command, i);
+            }
+
+            Assert.True(allDone.Wait(5000));
+            daemon.Stop();
+            Assert.Equal(new object[] { 1, 2, 3 }, done);
+        }
+
+        [Fact]
+        public void ChecksForASingleInstanceAndWatchesTheMutex()
+        {
+            string name = "QuareVel-" + Guid.NewGuid().ToString("N");
+            var spy = new MutexSpy(new[] { name });
+            var changes = new List<bool>();
+            var changed = new ManualResetEventSlim();
+            spy.Changed += (s, e) => { changes.Add(spy.DoesMutexExist); changed.Set(); };
+
+            Assert.False(MutexHelper.DoesMutexExist(name));
+            Assert.True(MutexHelper.CreateMutex(out Mutex mutex, name));
+            Assert.True(MutexHelper.DoesMutexExist(name));
+            Assert.False(MutexHelper.CreateMutex(out Mutex second, name));
+            Assert.Null(second);
+
+            spy.Start();
+            Assert.True(changed.Wait(8000));
+            spy.Stop();
+            MutexHelper.DestroyMutex(mutex);
+
+            Assert.Equal(new[] { true }, changes);
+        }
+
+        [Fact]
+        public void CollectsEventMessages()
+        {
+            EventLog log = EventLogHelper.Create();
+            EventLog child = EventLogHelper.Create();
+            EventLogHelper.Add(log, EventSeverity.Information, "Download started");
+            EventLogHelper.Add(child, EventSeverity.Error, "Test 4711 not converted", new InvalidDataException("bad block"));
+            EventLogHelper.Add(log, child);
+
+            Assert.True(EventLogHelper.Any(log));
+            Assert.Equal(1, EventLogHelper.NumberOf(log, EventSeverity.Information));
+            Assert.False(EventLogHelper.Contains(log, EventSeverity.Warning));
+            string dump = EventLogHelper.Dump(log);
+            Assert.Contains("Download started", dump);
+            Assert.Contains("Test 4711 not converted", dump);
+        }
+
+        [Fact]
+        public async Task RunsRelayCommandsAndTellsWhenTheyCanRun()
+        {
+            bool allowed = false;
+            int executed = 0;
+            var command = new RelayCommand(p => executed += (int)p, p => allowed);
+            int changes = 0;
+            command.CanExecuteChanged += (s, e) => changes++;
+
+            Assert.False(command.CanExecute(null));
+            allowed = true;
+            Assert.True(command.CanExecute(null));
+            command.Execute(5);
+            Assert.Equal(5, executed);
+            Assert.True(changes >= 1);
+
+            var completed = new TaskCompletionSource<bool>();
+            var asyncCommand = new AsyncRelayCommand(async p => { await Task.Delay(10); executed += (int)p; });
+            asyncCommand.Completed += (s, e) => completed.TrySetResult(true);
+            asyncCommand.Execute(2);
+            Assert.True(await Task.WhenAny(completed.Task, Task.Delay(5000)) == completed.Task);
+            Assert.Equal(7, executed);
+        }
+
+        [Fact]
+        public void LogsToAFile()
+        {
+            string file = Path.Combine(NewFolder(), "Mira_Release.txt");
+            ILogger logger = LogFactory.Instance.Create(Log.Core);
+
+            logger.LogTo(file, false);
+            logger.Info("Starting logging for {0}...", "Mira");
+            logger.Error(new InvalidOperationException("no database"), "Start failed");
+            LogFactory.Instance.Create(Log.PatientManagement).Warning("Patient {0} not found", 42);
+
+            string text = File.ReadAllText(file);
+            Assert.Contains("Starting logging for Mira...", text);
+            Assert.Contains("no database", text);
+            Assert.Contains("Patient 42 not found", text);
+        }
+    }
+}
