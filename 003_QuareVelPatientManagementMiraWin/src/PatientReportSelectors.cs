@@ -18,7 +18,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.SingleTestDetailReportSelector, 
       () => Resources.PatientReportSelectors_SingleTestDetailReport_Name, 
       typeof(SingleTestReportMira), 
-      ReportCategory.DetailTestReport);
+      ReportCategory.MasterOneDetail);
 
     /// <summary>
     /// TestOverviewBasicReport
@@ -27,7 +27,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.TestOverviewBasicReportSelector, 
       () => Resources.PatientReportSelectors_BasicTestOverviewReport_Name,
       typeof(PatientTestOverviewReport),
-      ReportCategory.BasicReport);
+      ReportCategory.MasterDetailOverview);
 
     /// <summary>
     /// SideBySideDetailReport
@@ -36,7 +36,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.SideBySideDetailReportSelector, 
       () => Resources.PatientReportSelectors_SideBySideDetailReport_Name, 
       typeof(MultipleDetailTestReportMira), 
-      ReportCategory.SideBySideDetailTestReport);
+      ReportCategory.SideBySideDetailReport);
 
     /// <summary>
     /// ImmittanceReport
@@ -45,7 +45,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.ImmittanceReportSelector, 
       () => AppResources.QuareVel__Reporting__ReportCategory__Immittance, 
       typeof(QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports.ImmittanceReport), 
-      ReportCategory.ImmittanceReport);
+      ReportCategory.Immittance);
 
     /// <summary>
     /// AudiogramReport
@@ -54,7 +54,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.AudiogramReportSelector, 
       () => AppResources.QuareVel__Reporting__ReportCategory__AudiogramHistorySideBySide, 
       typeof(AudiogramReport), 
-      ReportCategory.AudiogramReportSbs);
+      ReportCategory.AudiogramHistorySideBySide);
 
     /// <summary>
     /// AudiogramReport
@@ -63,7 +63,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
       Signatures.AudiogramReportCombinedSelector,
       () => AppResources.QuareVel__Reporting__ReportCategory__AudiogramHistorySideBySide,
       typeof(AudiogramReport),
-      ReportCategory.AudiogramReport);
+      ReportCategory.AudiogramHistoryCombined);
     #endregion Static Fields
   }
 }

@@ -136,11 +136,11 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (ushort)GetValue(DataTypes.uWord, 0);
+                return (ushort)GetValue(DataTypes.UInt16, 0);
             }
             set
             {
-                this.SetValue(DataTypes.uWord, 0, value);
+                this.SetValue(DataTypes.UInt16, 0, value);
             }
         }
 
@@ -148,7 +148,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return GetTransducerTypeString(DataTypes.uWord, 0);
+                return GetTransducerTypeString(DataTypes.UInt16, 0);
             }
         }
 
@@ -159,7 +159,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (byte)GetValue(DataTypes.uByte, 2);
+                return (byte)GetValue(DataTypes.UInt8, 2);
             }
         }
 
@@ -170,11 +170,11 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (byte)GetValue(DataTypes.uByte, 3);
+                return (byte)GetValue(DataTypes.UInt8, 3);
             }
             set
             {
-                this.SetValue(DataTypes.uByte, 3, value);
+                this.SetValue(DataTypes.UInt8, 3, value);
             }
         }
 
@@ -183,7 +183,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (uint)GetValue(DataTypes.dWord, 4);
+                return (uint)GetValue(DataTypes.UInt32, 4);
             }
             //zurzeit wird nur eine Seriennummer unterstuetzt,
             //bei Seriennummer von -0XFFFF werden Left und Right im Alpha kalibriert
@@ -193,7 +193,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (uint)GetValue(DataTypes.dWord, 8);
+                return (uint)GetValue(DataTypes.UInt32, 8);
             }
         }
 
@@ -202,11 +202,11 @@ namespace QuareVel.Type1077
             get
             {
                 //12
-                return (ushort)GetValue(DataTypes.uWord, 12);
+                return (ushort)GetValue(DataTypes.UInt16, 12);
             }
             set
             {
-                this.SetValue(DataTypes.uWord, 12, value);
+                this.SetValue(DataTypes.UInt16, 12, value);
             }
         }
 
@@ -215,11 +215,11 @@ namespace QuareVel.Type1077
             get
             {
                 //14
-                return (byte)GetValue(DataTypes.uByte, 14);
+                return (byte)GetValue(DataTypes.UInt8, 14);
             }
             set
             {
-                this.SetValue(DataTypes.uByte, 14, value);
+                this.SetValue(DataTypes.UInt8, 14, value);
             }
         }
 
@@ -228,7 +228,7 @@ namespace QuareVel.Type1077
             get
             {
                 //15 - 17
-                DateTime? val = GetDate(DataTypes.DateVal, 15);
+                DateTime? val = GetDate(DataTypes.Date, 15);
                 return val;
             }
             set
@@ -245,12 +245,12 @@ namespace QuareVel.Type1077
                 byte[] dateArray = DataConverter.GetByteArray(value);
                 for (int i = 0; (i < dateArray.Length) || i < 3;i++) 
                 {
-                    SetValue(DataTypes.DateVal, 15 + i, dateArray[i]);
+                    SetValue(DataTypes.Date, 15 + i, dateArray[i]);
                 }
                 //17-19 -> unused
                 for (int i = 0; i < 3; i++)
                 {
-                    SetValue(DataTypes.DateVal, 17 + i, 0);
+                    SetValue(DataTypes.Date, 17 + i, 0);
                 }
 
             }
@@ -277,11 +277,11 @@ namespace QuareVel.Type1077
             get
             {
                 //21-22
-                return (ushort)GetValue(DataTypes.uWord, 21);
+                return (ushort)GetValue(DataTypes.UInt16, 21);
             }
             set
             {
-                this.SetValue(DataTypes.uWord, 21, value);
+                this.SetValue(DataTypes.UInt16, 21, value);
             }
         }
 
@@ -290,11 +290,11 @@ namespace QuareVel.Type1077
             get
             {
                 //23-24
-                return (ushort)GetValue(DataTypes.uWord, 23);
+                return (ushort)GetValue(DataTypes.UInt16, 23);
             }
             set
             {
-                this.SetValue(DataTypes.uWord, 23, value);
+                this.SetValue(DataTypes.UInt16, 23, value);
             }
         }
 
@@ -303,11 +303,11 @@ namespace QuareVel.Type1077
             get
             {
                 //25-26
-                return (ushort)GetValue(DataTypes.uWord, 25);
+                return (ushort)GetValue(DataTypes.UInt16, 25);
             }
             set
             {
-                this.SetValue(DataTypes.uWord, 25, value);
+                this.SetValue(DataTypes.UInt16, 25, value);
             }
         }
 
@@ -323,7 +323,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B, 0, value);
             }
         }
 
@@ -339,7 +339,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B, 1, value);
             }
         }
 
@@ -355,7 +355,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B+3, 0, value); ; 
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B+3, 0, value); ; 
             }
         }
 
@@ -371,7 +371,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 3, 1, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 3, 1, value); ;
             }
         }
 
@@ -387,7 +387,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 6, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 6, 0, value); ;
             }
         }
 
@@ -403,7 +403,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 6, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 6, 1, value);
             }
         }
 
@@ -419,7 +419,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 9, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 9, 0, value);
             }
         }
 
@@ -435,7 +435,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 9, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 9, 1, value);
             }
         }
 
@@ -451,7 +451,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 12, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 12, 0, value);
             }
         }
 
@@ -467,7 +467,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 12, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 12, 1, value);
             }
         }
 
@@ -483,7 +483,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 15, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 15, 0, value);
             }
         }
 
@@ -499,7 +499,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 15, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 15, 1, value);
             }
         }
 
@@ -515,7 +515,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 18, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 18, 0, value);
             }
         }
 
@@ -531,7 +531,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 18, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 18, 1, value);
             }
         }
 
@@ -547,7 +547,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 21, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 21, 0, value);
             }
         }
 
@@ -563,7 +563,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 21, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 21, 1, value);
             }
         }
 
@@ -579,7 +579,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 24, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 24, 0, value);
             }
         }
 
@@ -595,7 +595,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 24, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 24, 1, value);
             }
         }
 
@@ -611,7 +611,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 27, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 27, 0, value);
             }
         }
 
@@ -627,7 +627,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 27, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 27, 1, value);
             }
         }
 
@@ -643,7 +643,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 30, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 30, 0, value);
             }
         }
 
@@ -659,7 +659,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x1B + 30, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 30, 1, value);
             }
         }
 
@@ -880,13 +880,13 @@ namespace QuareVel.Type1077
             {
                 if ((i % 2) == 0)
                 {
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x1B + addindex, 0, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x3C + addindex, 0, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 0, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 0, nbnNormValues[i]);
                 }
                 else
                 {
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x1B + addindex, 1, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x3C + addindex, 1, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 1, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 1, nbnNormValues[i]);
                     addindex = addindex + 3;
                 }
             }
@@ -898,14 +898,14 @@ namespace QuareVel.Type1077
             {
                 if ((i % 2) == 0)
                 {
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x1B + addindex, 1, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x3C + addindex, 1, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 1, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 1, nbnNormValues[i]);
                     addindex = addindex + 3;
                 }
                 else
                 {
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x1B + addindex, 0, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.Sweight, 0x3C + addindex, 0, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 0, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 0, nbnNormValues[i]);
                 }
             }
      }
@@ -1069,7 +1069,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C, 0, value); ;
             }
         }
 
@@ -1085,7 +1085,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C, 1, value);
             }
         }
 
@@ -1101,7 +1101,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 3, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 3, 0, value); ;
             }
         }
 
@@ -1117,7 +1117,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 3, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 3, 1, value);
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 6, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 6, 0, value); ;
             }
         }
 
@@ -1149,7 +1149,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 6, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 6, 1, value);
             }
         }
 
@@ -1167,7 +1167,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 9, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 9, 0, value); ;
             }
         }
 
@@ -1183,7 +1183,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 9, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 9, 1, value);
             }
         }
 
@@ -1199,7 +1199,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 12, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 12, 0, value); ;
             }
         }
 
@@ -1215,7 +1215,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 12, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 12, 1, value);
             }
         }
 
@@ -1231,7 +1231,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 15, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 15, 0, value); ;
             }
         }
 
@@ -1247,7 +1247,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 15, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 15, 1, value);
             }
         }
 
@@ -1263,7 +1263,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 18, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 18, 0, value); ;
             }
         }
 
@@ -1279,7 +1279,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 18, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 18, 1, value);
             }
         }
 
@@ -1295,7 +1295,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 21, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 21, 0, value); ;
             }
         }
 
@@ -1311,7 +1311,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 21, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 21, 1, value);
             }
         }
 
@@ -1327,7 +1327,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 24, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 24, 0, value); ;
             }
         }
 
@@ -1343,7 +1343,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 24, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 24, 1, value);
             }
         }
 
@@ -1359,7 +1359,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 27, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 27, 0, value); ;
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 27, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 27, 1, value);
             }
         }
 
@@ -1391,7 +1391,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 30, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 30, 0, value); ;
             }
         }
 
@@ -1407,7 +1407,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 0x3C + 30, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 30, 1, value);
             }
         }
 
@@ -1423,7 +1423,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 93, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 93, 0, value);
             }
         }
 
@@ -1439,7 +1439,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 93, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 93, 1, value);
             }
         }
 
@@ -1455,7 +1455,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 96, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 96, 0, value); ;
             }
         }
 
@@ -1471,7 +1471,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 96, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 96, 1, value);
             }
         }
 
@@ -1487,7 +1487,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 99, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 99, 0, value); ;
             }
         }
 
@@ -1503,7 +1503,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 99, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 99, 1, value);
             }
         }
 
@@ -1521,7 +1521,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 102, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 102, 0, value); ;
             }
         }
 
@@ -1537,7 +1537,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 102, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 102, 1, value);
             }
         }
 
@@ -1553,7 +1553,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 105, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 105, 0, value); ;
             }
         }
 
@@ -1569,7 +1569,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 105, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 105, 1, value);
             }
         }
 
@@ -1585,7 +1585,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 108, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 108, 0, value); ;
             }
         }
         
@@ -1601,7 +1601,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 108, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 108, 1, value);
             }
         }
         
@@ -1618,7 +1618,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 111, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 111, 0, value); ;
             }
         }
         
@@ -1634,7 +1634,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 111, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 111, 1, value);
             }
         }
         
@@ -1651,7 +1651,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 114, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, 114, 0, value); ;
             }
         }
         
@@ -1667,7 +1667,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 114, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 114, 1, value);
             }
         }
         
@@ -1683,7 +1683,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.Sweight, 117, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, 117, 0, value);
             }
         }
     #endregion

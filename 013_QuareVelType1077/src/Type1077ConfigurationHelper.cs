@@ -213,10 +213,10 @@ namespace QuareVel.Type1077
             var commandData = new List<byte>();
 
             // Firmware version
-            var firmwareVersion = new InstrumentColumn(UniqueFieldNumbers.InstrumentKindIdentifier, DataTypes.Integer4, softwareVersion);
+            var firmwareVersion = new InstrumentColumn(UniqueFieldNumbers.InstrumentKindIdentifier, DataTypes.Int32, softwareVersion);
             commandData.AddRange(firmwareVersion.ToByteArray());
 
-            var fwType = new InstrumentColumn(UniqueFieldNumbers.SoftwareType, DataTypes.Integer4, softwareType);
+            var fwType = new InstrumentColumn(UniqueFieldNumbers.SoftwareType, DataTypes.Int32, softwareType);
             commandData.AddRange(fwType.ToByteArray());
 
             return commandData.ToArray();

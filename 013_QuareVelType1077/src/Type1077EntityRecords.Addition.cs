@@ -17,20 +17,20 @@ namespace QuareVel.Type1077
         /// Every text column in this record is capped at 80 characters, so longer values have to
         /// fit that limit before they are exchanged.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MedicalRecordNumber)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MedicalRecordNumber)]
         public String MedicalRecordNumber { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.HospitalId)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.HospitalId)]
         public String HospitalId { get; set; }
 
         /// <summary>
         /// ListIndex columns hold the position of an entry in a list as an Int32, so the default 0
         /// is itself a valid index.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, Identifier = UniqueFieldNumbers.NicuStatus)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, Identifier = UniqueFieldNumbers.NicuStatus)]
         public Int32 NicuStatus { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, Identifier = UniqueFieldNumbers.ConsentState)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, Identifier = UniqueFieldNumbers.ConsentState)]
         public Int32 ConsentState { get; set; }
 
         /// <summary>
@@ -40,50 +40,50 @@ namespace QuareVel.Type1077
         [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.DateTime, Identifier = UniqueFieldNumbers.DateOfBirth)]
         public DateTime? DateOfBirth { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Forename)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Forename)]
         public String Forename { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Surname)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Surname)]
         public String Surname { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, Identifier = UniqueFieldNumbers.Gender)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, Identifier = UniqueFieldNumbers.Gender)]
         public Int32 Gender { get; set; }
 
         /// <summary>
         /// Height and Weight are exchanged as free text limited to 80 characters, not as numbers,
         /// so no unit or range is enforced here.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Height)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Height)]
         public String Height { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Weight)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Weight)]
         public String Weight { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.BirthLocation)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.BirthLocation)]
         public String BirthLocation { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.LanguageCode)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.LanguageCode)]
         public String LanguageCode { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Nationality)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Nationality)]
         public String Nationality { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Title)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Title)]
         public String Title { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Initial)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Initial)]
         public String Initial { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.AlsoKnownAs)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.AlsoKnownAs)]
         public String AlsoKnownAs { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.SocialSecurityNumber)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.SocialSecurityNumber)]
         public String SocialSecurityNumber { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.EMail1)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.EMail1)]
         public String EMail1 { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.EMail2)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.EMail2)]
         public String EMail2 { get; set; }
 
         /// <summary>
@@ -95,51 +95,51 @@ namespace QuareVel.Type1077
         public string Modified { get; set; }
 
         #region Addresses
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Address1)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Address1)]
         public String Address1 { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Address2)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Address2)]
         public String Address2 { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.ZipCode)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.ZipCode)]
         public String ZipCode { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.City)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.City)]
         public String City { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.State)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.State)]
         public String State { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Country)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Country)]
         public String Country { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Phone)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Phone)]
         public String Phone { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Cellphone)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Cellphone)]
         public String Cellphone { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.Fax)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.Fax)]
         public String Fax { get; set; }
         #endregion
 
         #region Parents
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherForename)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherForename)]
         public String MotherForename { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherSurname)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherSurname)]
         public String MotherSurname { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherStreet)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherStreet)]
         public String MotherStreet { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherZip)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherZip)]
         public String MotherZip { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherCity)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherCity)]
         public String MotherCity { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherPhone)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.MotherPhone)]
         public String MotherPhone { get; set; }
 
         /// <summary>
@@ -149,10 +149,10 @@ namespace QuareVel.Type1077
         [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.DateTime, Identifier = UniqueFieldNumbers.MotherDoB)]
         public DateTime? MotherDoB { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.CarerForename)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.CarerForename)]
         public String CarerForename { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.CarerSurname)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.CarerSurname)]
         public String CarerSurname { get; set; }
         #endregion
 
@@ -160,24 +160,24 @@ namespace QuareVel.Type1077
         /// MaxLength is given here although the type is ListIndex, unlike the other ListIndex
         /// columns, which have no length.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, MaxLength = 80, Identifier = UniqueFieldNumbers.ScreeningConsent)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, MaxLength = 80, Identifier = UniqueFieldNumbers.ScreeningConsent)]
         public int ScreeningConsent { get; set; }
 
         /// <summary>
         /// Same pattern as ScreeningConsent: a ListIndex column that still carries a MaxLength of
         /// 80.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, MaxLength = 80, Identifier = UniqueFieldNumbers.TrackingConsent)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, MaxLength = 80, Identifier = UniqueFieldNumbers.TrackingConsent)]
         public int TrackingConsent { get; set; }
 
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, MaxLength = 80, Identifier = UniqueFieldNumbers.RiskFactorSummary)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, MaxLength = 80, Identifier = UniqueFieldNumbers.RiskFactorSummary)]
         public String RiskFactorSummary { get; set; }
 
         /// <summary>
         /// IsFlag marks this list index as a flag value; it is the only column in the record that
         /// sets it.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.ListIndex, Identifier = UniqueFieldNumbers.IsTrackingPatient, IsFlag = true)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, Identifier = UniqueFieldNumbers.IsTrackingPatient, IsFlag = true)]
         public int IsTrackingPatient { get; set; }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace QuareVel.Type1077
         /// text and is never written back, so only the flag property produces outgoing data for
         /// that field.
         /// </summary>
-        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Text, DoNotWrite = true, Identifier = UniqueFieldNumbers.IsTrackingPatient)]
+        [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.String, DoNotWrite = true, Identifier = UniqueFieldNumbers.IsTrackingPatient)]
         public String IsTrackingPatientHack { get; set; }
 
 
@@ -202,34 +202,34 @@ namespace QuareVel.Type1077
         /// Each permission slot is a nullable Guid exchanged as binary; null means the slot is
         /// empty.
         /// </summary>
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission1)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission1)]
         public Guid? Permission1 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission2)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission2)]
         public Guid? Permission2 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission3)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission3)]
         public Guid? Permission3 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission4)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission4)]
         public Guid? Permission4 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission5)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission5)]
         public Guid? Permission5 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission6)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission6)]
         public Guid? Permission6 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission7)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission7)]
         public Guid? Permission7 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission8)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission8)]
         public Guid? Permission8 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission9)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission9)]
         public Guid? Permission9 { get; set; }
 
-        [DataExchangeColumn(DataType = DataTypes.Binary, Identifier = UniqueFieldNumbers.Permission10)]
+        [DataExchangeColumn(DataType = DataTypes.Guid, Identifier = UniqueFieldNumbers.Permission10)]
         public Guid? Permission10 { get; set; }
 
 

@@ -14,7 +14,7 @@ namespace QuareVel.Type1077
         /// <summary>
         /// The name of the location. Allowed characters are: all characters.
         /// </summary>
-        [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LocationName, DataType = DataTypes.Text)]
+        [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LocationName, DataType = DataTypes.String)]
         public string Name { get; set; }
     }
 }

@@ -18,22 +18,22 @@ namespace QuareVel.Type1077
       /// <summary>
       /// The nullable value types let a field that was not sent stay null instead of becoming 0.
       /// </summary>
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Role, DataType = DataTypes.Int)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Role, DataType = DataTypes.Int32)]
       public int? Role { get; set; }
 
       [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RoleText, DataType = DataTypes.String)]
       public string RoleText { get; set; }
 
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Attendance, DataType = DataTypes.Int)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Attendance, DataType = DataTypes.Int32)]
       public int? Attendance { get; set; }
 
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Reassessment, DataType = DataTypes.Int)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Reassessment, DataType = DataTypes.Int32)]
       public int? Reassessment { get; set; }
 
       /// <summary>
       /// Exchanged as an int array, one value per entry.
       /// </summary>
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Result, DataType = DataTypes.IntArray)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Result, DataType = DataTypes.Int32Array)]
       public int[] Result { get; set; }
 
       [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Icd10CodeLeftEar, DataType = DataTypes.String)]
@@ -48,7 +48,7 @@ namespace QuareVel.Type1077
       /// <summary>
       /// Exchanged as raw bytes and not broken down in this record.
       /// </summary>
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.TestReferences, DataType = DataTypes.ByteArray)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.TestReferences, DataType = DataTypes.UInt8Array)]
       public byte[] TestReferences { get; set; }
    }
 }

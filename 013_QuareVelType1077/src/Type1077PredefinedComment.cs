@@ -16,35 +16,35 @@ namespace QuareVel.Type1077
 		/// </summary>
 		private string[] _predefinedCommentTranslations;
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName0, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName0, DataType = DataTypes.String)]
 		public string PredefinedCommentName0
 		{
 			get { return _predefinedCommentTranslations[0]; }
 			set { _predefinedCommentTranslations[0] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName1, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName1, DataType = DataTypes.String)]
 		public string PredefinedCommentName1
 		{
 			get { return _predefinedCommentTranslations[1]; }
 			set { _predefinedCommentTranslations[1] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName2, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName2, DataType = DataTypes.String)]
 		public string PredefinedCommentName2
 		{
 			get { return _predefinedCommentTranslations[2]; }
 			set { _predefinedCommentTranslations[2] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName3, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName3, DataType = DataTypes.String)]
 		public string PredefinedCommentName3
 		{
 			get { return _predefinedCommentTranslations[3]; }
 			set { _predefinedCommentTranslations[3] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName4, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PredefinedCommentName4, DataType = DataTypes.String)]
 		public string PredefinedCommentName4
 		{
 			get { return _predefinedCommentTranslations[4]; }

@@ -11,31 +11,31 @@ namespace QuareVel.Type1077
 	/// </summary>
 	public abstract class Type1077RecordBase
 	{
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Sync, DataType = DataTypes.UNSIGNED_16)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Sync, DataType = DataTypes.UInt16)]
 		public UInt16 Sync { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.IdentifierOfRecord, DataType = DataTypes.UNSIGNED_16)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.IdentifierOfRecord, DataType = DataTypes.UInt16)]
 		public UInt16 RecordIdentifier { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LengthOfDataBlock, DataType = DataTypes.UNSIGNED_16)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LengthOfDataBlock, DataType = DataTypes.UInt16)]
 		public UInt16 DataBlockLength { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ObsolationState, DataType = DataTypes.UNSIGNED_16)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ObsolationState, DataType = DataTypes.UInt16)]
 		public UInt16 ObsolationState { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PrimaryRecordId, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PrimaryRecordId, DataType = DataTypes.Guid)]
 		public Guid? PrimaryRecordId { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ReferenceRecordId, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ReferenceRecordId, DataType = DataTypes.Guid)]
 		public Guid? ReferenceId { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.OperatorIdOfPrimaryRecord, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.OperatorIdOfPrimaryRecord, DataType = DataTypes.Guid)]
 		public Guid? UserId { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DeviceFirmwareVersionOfPrimaryRecord, DataType = DataTypes.UNSIGNED_16)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DeviceFirmwareVersionOfPrimaryRecord, DataType = DataTypes.UInt16)]
 		public UInt16? FirmwareVersion { get; set; }
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DateOfPrimaryRecord, DataType = DataTypes.DATE_TIME_LOCAL)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.DateOfPrimaryRecord, DataType = DataTypes.DateTime)]
 		public DateTime? CreationDate { get; set; }
 
 		/// <summary>

@@ -16,35 +16,35 @@ namespace QuareVel.Type1077
 		/// </summary>
 		private string[] _riskIndicatorNames;
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName0, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName0, DataType = DataTypes.String)]
 		public string RiskIndicatorName0
 		{
 			get { return _riskIndicatorNames[0]; }
 			set { _riskIndicatorNames[0] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName1, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName1, DataType = DataTypes.String)]
 		public string RiskIndicatorName1
 		{
 			get { return _riskIndicatorNames[1]; }
 			set { _riskIndicatorNames[1] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName2, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName2, DataType = DataTypes.String)]
 		public string RiskIndicatorName2
 		{
 			get { return _riskIndicatorNames[2]; }
 			set { _riskIndicatorNames[2] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName3, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName3, DataType = DataTypes.String)]
 		public string RiskIndicatorName3
 		{
 			get { return _riskIndicatorNames[3]; }
 			set { _riskIndicatorNames[3] = value; }
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName4, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorName4, DataType = DataTypes.String)]
 		public string RiskIndicatorName4
 		{
 			get { return _riskIndicatorNames[4]; }

@@ -22,7 +22,7 @@ namespace QuareVel.Type1077
       /// <summary>
       /// Nullable, so a record can name an indicator without giving a value.
       /// </summary>
-      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorValue, DataType = DataTypes.ShortInt)]
+      [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.RiskIndicatorValue, DataType = DataTypes.Int8)]
       public short? RiskIndicatorValue { get; set; }
    }
 }

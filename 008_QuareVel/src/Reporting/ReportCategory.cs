@@ -17,6 +17,16 @@ namespace QuareVel.Reporting
         SideBySide = 16,
         Immittance = 32,
         AudiogramHistoryCombined = 64,
-        AudiogramHistorySideBySide = 128
+        AudiogramHistorySideBySide = 128,
+        ClassicForm = 256,
+        A4 = 512,
+        A4Graph = 1024,
+        A4Compact = 2048,
+        A5 = 4096,
+        DGHNO = 8192,
+        IndividualLabel = 16384,
+        IndividualCodeLabel = 32768,
+        IndividualCodeReport = 65536,
+        GroupReport = 131072
     }
 }

@@ -18,7 +18,7 @@ namespace QuareVel.DataExchange.GDT
         public string Satzidentifikation { get; set; }
 
         // Satzlänge
-        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.Satzlaenge, DataTypes.Int, IsMandatory = false, MinLength = 5, MaxLength = 5)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.Satzlaenge, DataTypes.Int32, IsMandatory = false, MinLength = 5, MaxLength = 5)]
         public Int32 Satzlaenge { get; set; }
 
         // Empfänger-ID
@@ -30,7 +30,7 @@ namespace QuareVel.DataExchange.GDT
         public string SenderId { get; set; }
 
         // Verwendeter Zeichensatz
-        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.VerwendeterZeichensatz, DataTypes.Int, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.VerwendeterZeichensatz, DataTypes.Int32, MaxLength = 1)]
         public Int32 Zeichensatz { get; set; }
 
         // GDT-Version
@@ -94,11 +94,11 @@ namespace QuareVel.DataExchange.GDT
         public string Strasse { get; set; }
 
         // Versichertenart
-        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientVersichertenart, DataTypes.Short, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientVersichertenart, DataTypes.Int16, MaxLength = 1)]
         public Int32 VersichertenArt { get; set; }
 
         // Geschlecht
-        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGeschlecht, DataTypes.Short, MaxLength = 1)]
+        [DataExchangeColumn(DataExchangeSystem.GdtFlatFile, GdtFieldIdentifiers.PatientGeschlecht, DataTypes.Int16, MaxLength = 1)]
         public Int32 Geschlecht { get; set; }
 
         // Größe

@@ -2105,7 +2105,7 @@ namespace QuareVel.PatientManagement
       if (this._printService != null && this.FocusedPatient != null)
       {
         // The print parameters are built before DataSource is set.
-        var reportPrintParameter = GetReportPrintParameter(this.FocusedPatient.AudiologyTestInformations, ReportCategory.BasicTestOverview, _context);
+        var reportPrintParameter = GetReportPrintParameter(this.FocusedPatient.AudiologyTestInformations, ReportCategory.MasterDetailOverview, _context);
         this._printService.PrintParameters = reportPrintParameter;
         try
         {
@@ -2140,7 +2140,7 @@ namespace QuareVel.PatientManagement
       {
         // The active viewer is passed so that its own print parameters come first in the
         // dictionary.
-        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.DetailedTestOverview, _context, _viewerOfFocusedTest);
+        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.MasterSelectedDetails, _context, _viewerOfFocusedTest);
 
         this._printService.PrintParameters = reportPrintParameter;
 
@@ -2165,7 +2165,7 @@ namespace QuareVel.PatientManagement
       var selectedTests = SelectedAudiologyTestInformation;
             if (this._printService != null && selectedTests != null)
       {
-        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.TestComparison, _context, _viewerOfFocusedTest);
+        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.SideBySide, _context, _viewerOfFocusedTest);
 
         this._printService.PrintParameters = reportPrintParameter;
 
@@ -2207,7 +2207,7 @@ namespace QuareVel.PatientManagement
 
       if (this._printService != null)
       {
-        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.ImmittanceTesting, _context);
+        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.Immittance, _context);
         // GetReportPrintParameter returns an empty dictionary only when it receives no tests. In
         // that case the patient is added alone, so the report still has a patient to show.
         if (reportPrintParameter.Count() == 0)
@@ -2260,7 +2260,7 @@ namespace QuareVel.PatientManagement
 
       if (this._printService != null)
       {
-        var reportPrintParameter = GetReportPrintParameter(selectedTests, combined ? ReportCategory.CombinedAudiogram : ReportCategory.Audiogram, _context);
+        var reportPrintParameter = GetReportPrintParameter(selectedTests, combined ? ReportCategory.AudiogramHistoryCombined : ReportCategory.AudiogramHistorySideBySide, _context);
         if (reportPrintParameter.Count() == 0)
         {
           reportPrintParameter.Add(new PrintParameter { Name = Signatures.PrintParameterPatient, Value = FocusedPatient });
@@ -2297,7 +2297,7 @@ namespace QuareVel.PatientManagement
 
         if (this._printService != null)
       {
-        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.ImmittanceTesting, _context);
+        var reportPrintParameter = GetReportPrintParameter(selectedTests, ReportCategory.Immittance, _context);
         if (reportPrintParameter.Count() == 0)
         {
           reportPrintParameter.Add(new PrintParameter { Name = Signatures.PrintParameterPatient, Value = FocusedPatient });
@@ -3346,7 +3346,7 @@ namespace QuareVel.PatientManagement
             }
 
                 #region Prepare report data
-                if (reportCategory == ReportCategory.BasicTestOverview)
+                if (reportCategory == ReportCategory.MasterDetailOverview)
                 {
                     // The patient is taken from the first test, so all tests are expected to
                     // belong to one patient. Without a patient, the result stops here without the
@@ -3409,8 +3409,8 @@ namespace QuareVel.PatientManagement
                 {
                     var currentPatient = audiologyTestInformationList.Select(p => p.Patient).FirstOrDefault();
 
-                    if (reportCategory == ReportCategory.DetailedTestOverview
-                      || reportCategory == ReportCategory.BaseTestOverview)
+                    if (reportCategory == ReportCategory.MasterSelectedDetails
+                      || reportCategory == ReportCategory.MasterOneDetail)
                     {
                         if (currentPatient != null
                           && currentPatient.PredefinedCommentAssociations != null

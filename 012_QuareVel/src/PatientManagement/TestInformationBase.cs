@@ -107,7 +107,7 @@ namespace QuareVel.PatientManagement
         
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.PrimaryRecordId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbPrimaryKeyColumn]
         public virtual Guid Id
         {
@@ -121,7 +121,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReferenceId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public virtual Guid? PatientId
         {
@@ -136,7 +136,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestedEar,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         public virtual int? Ear
         {
@@ -171,7 +171,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AdditionalTestPatientId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public virtual Guid? BinauralTestInformationId
         {
@@ -186,7 +186,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestTimeStamp,
-            DataType = DataTypes.DATETIME)]
+            DataType = DataTypes.DateTime)]
         [DbColumn]
         public virtual DateTime? TestTimeStamp
         {
@@ -249,7 +249,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestName,
-            DataType = DataTypes.STRING)]
+            DataType = DataTypes.String)]
         [DbColumn]
         public virtual string TestName
         {
@@ -264,7 +264,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestResult,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         [DataMember]
         public virtual int? TestResult
@@ -352,7 +352,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestModuleVersionNumber,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         [DataMember]
         public virtual int? Version
@@ -367,7 +367,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestDuration,
-            DataType = DataTypes.INT)]
+            DataType = DataTypes.Int32)]
         [DbColumn]
         [DataMember]
         public virtual int? Duration
@@ -389,17 +389,17 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.SequenceGuid,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public Guid? SequenceId { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.PresetName,
-            DataType = DataTypes.STRING)]
+            DataType = DataTypes.String)]
         [DbColumn]
         public string TestPresetName { get; set; }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.UserId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public virtual Guid? UserAccountId
         {
@@ -425,7 +425,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.FacilityId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public virtual Guid? FacilityId
         {
@@ -439,7 +439,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.LocationId,
-            DataType = DataTypes.GUID)]
+            DataType = DataTypes.Guid)]
         [DbColumn]
         public virtual Guid? LocationId
         {
@@ -471,7 +471,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.ProbeSerialNumber,
-            DataType = DataTypes.INT)]
+            DataType = DataTypes.Int32)]
         [DbColumn]
         [DataMember]
         public virtual Int64? ProbeSerialNumber
@@ -487,7 +487,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.ProbeType,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         [DataMember]
         public virtual int? ProbeType
@@ -503,7 +503,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.ProbeTestCounter,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         [DataMember]
         public virtual int? ProbeCounter
@@ -518,7 +518,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ProbeCalibrationDate,
-            DataType = DataTypes.DATE)]
+            DataType = DataTypes.Date)]
         [DbColumn]
         [DataMember]
         public virtual DateTime? ProbeCalibrationDate
@@ -533,7 +533,7 @@ namespace QuareVel.PatientManagement
         }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ProbeNextCalibrationDate,
-            DataType = DataTypes.DATE)]
+            DataType = DataTypes.Date)]
         [DbColumn]
         [DataMember]
         public virtual DateTime? ProbeNextCalibrationDate
@@ -554,7 +554,7 @@ namespace QuareVel.PatientManagement
         /// </summary>
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TransducerTypes,
-            DataType = DataTypes.UINT16)]
+            DataType = DataTypes.UInt16Array)]
         [DbColumn(Name = "TransducerTypes")]
         public virtual int[] TransducerTypeList
         {
@@ -599,7 +599,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TransducerLastServiceDates,
-            DataType = DataTypes.TIME)]
+            DataType = DataTypes.DateTimeArray)]
         [DbColumn(Name = "TransducerLastServiceDates")]
         public virtual DateTime[] TransducerLastServiceDateList
         {
@@ -621,7 +621,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TransducerNextServiceDates,
-            DataType = DataTypes.TIME)]
+            DataType = DataTypes.DateTimeArray)]
         [DbColumn(Name = "TransducerNextServiceDates")]
         public virtual DateTime[] TransducerNextServiceDateList
         {
@@ -643,7 +643,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TransducerSerialNumbers,
-            DataType = DataTypes.UINT32)]
+            DataType = DataTypes.UInt32Array)]
         [DbColumn(Name = "TransducerSerialNumbers")]
         public virtual Int64[] TransducerSerialNumberList
         {
@@ -689,7 +689,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TransducerTestCounters,
-            DataType = DataTypes.UINT16)]
+            DataType = DataTypes.UInt16Array)]
         [DbColumn(Name = "TransducerTestcounters")]
         public virtual int[] TransducerTestcounterList
         {
@@ -711,7 +711,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.FirmwareVersion,
-            DataType = DataTypes.Byte)]
+            DataType = DataTypes.UInt8)]
         [DbColumn]
         [DataMember]
         public virtual int? FirmwareVersion
@@ -727,7 +727,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.InstrumentSerialNumberTest,
-            DataType = DataTypes.INT)]
+            DataType = DataTypes.Int32)]
         [DbColumn]
         [DataMember]
         public virtual Int64? InstrumentSerialNumber

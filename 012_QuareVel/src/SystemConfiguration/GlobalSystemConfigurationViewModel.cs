@@ -896,7 +896,7 @@ namespace QuareVel.SystemConfiguration
                 // Missing or unparsable values fall back to Product.
                 if (!systemConfigurationEntries.TryGetValue(KeyDirectPrintReportCategory, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out ReportCategory directPrintReportCategory))
                 {
-                    directPrintReportCategory = ReportCategory.Product;
+                    directPrintReportCategory = ReportCategory.MasterOneDetail;
                 }
 
                 systemConfiguration.DirectPrintReportCategory = directPrintReportCategory;

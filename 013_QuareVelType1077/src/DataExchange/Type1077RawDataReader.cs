@@ -327,7 +327,7 @@ namespace QuareVel.Type1077.DataExchange
                                 // 300-byte text field is not.
                                 if (Logger.IsDebugEnabled)
                                 {
-                                    if (fieldInformation.DataType == DataTypes.Text &&
+                                    if (fieldInformation.DataType == DataTypes.String &&
                                         (rawDataField.FieldData != null &&
                                          rawDataField.FieldData.Length > 2048))
                                     {

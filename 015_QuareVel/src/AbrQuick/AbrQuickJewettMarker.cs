@@ -98,7 +98,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_CreationDate, DataType = DataTypes.Timestamp)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_CreationDate, DataType = DataTypes.DateTime)]
 		public virtual DateTime? CreationDate
 		{
 			get { return _creationDate; }
@@ -141,7 +141,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// FirmwareVersion
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_FirmwareVersion, DataType = DataTypes.StringBinary)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_FirmwareVersion, DataType = DataTypes.String)]
 		public virtual int? FirmwareVersion
 		{
 			get { return _firmwareVersion; }
@@ -286,7 +286,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett1ValidFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett1ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett1ValidFlags
 		{
 			get { return _jewett1ValidFlags; }
@@ -309,7 +309,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett2ValidFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett2ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett2ValidFlags
 		{
 			get { return _jewett2ValidFlags; }
@@ -330,7 +330,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett3ValidFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett3ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett3ValidFlags
 		{
 			get { return _jewett3ValidFlags; }
@@ -351,7 +351,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_JewettSn10ValidFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_JewettSn10ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] JewettSn10ValidFlags
 		{
 			get { return _jewettSn10ValidFlags; }
@@ -379,7 +379,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_EcochgValidFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_EcochgValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] EcochgValidFlags
 		{
 			get { return _ecochgValidFlags; }
@@ -526,7 +526,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceVisibilityFlags, DataType = DataTypes.ByteArray)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceVisibilityFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] AbrTraceVisibilityFlags
 		{
 			get { return _abrTraceVisibilityFlags; }

@@ -39,7 +39,7 @@ namespace QuareVel.AbrQuick
     /// </summary>
     [DataExchangeColumn(Identifier = 
                         Type1077.DataExchange.Column.UniqueFieldNumbers.Epasy,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public override int? TestResult
     {
       get { return base.TestResult; }
@@ -89,7 +89,7 @@ namespace QuareVel.AbrQuick
     /// </summary>
     [DataExchangeColumn(Identifier = 
                            Type1077.DataExchange.Column.UniqueFieldNumbers.TestTypeCode,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public override int? TestTypeCode
     {
       // A stored null reads back as the Rayleigh code, so this getter never returns null and the
@@ -101,7 +101,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusRate,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? NumberOfTraces { get; set; }
 
     /// <summary>
@@ -111,20 +111,20 @@ namespace QuareVel.AbrQuick
     /// </summary>
     [DataExchangeColumn(Identifier = 
                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusInterval,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusInterval2,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? InterStimulusInterval { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.RejectionLevel,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? RateModeLevel { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.RejectionThreshold,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? RejectThreshold { get; set; }
     public virtual byte[] RejectedFrames { get; set; }
 
@@ -135,7 +135,7 @@ namespace QuareVel.AbrQuick
     /// </summary>
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.RejectedFramesList,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] AbrRejectedFramesList
     {
       get { return EntityFrameworkHelper.CastInt32Array(RejectedFrames); }
@@ -152,7 +152,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.PlotEnd,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
                              Type1077.DataExchange.Column.UniqueFieldNumbers.MinTime,
                         DataType = QuareVel.DataExchange.DataTypes.Double)]
@@ -162,7 +162,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusLevel,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] StimulusLevel
     {
       // The getter hands out the stored array itself, so writes into it change this record's data
@@ -175,7 +175,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.MaskingLevel,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] MaskingLevel
     {
       get { return _maskingLevel; }
@@ -319,7 +319,7 @@ namespace QuareVel.AbrQuick
     public virtual int? EegAmplitude { get; set; }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.RmsAmplitudes,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] EegAmplitudes
     {
       get { return EntityFrameworkHelper.CastInt32Array(EegAmplitudesRawData); }
@@ -337,31 +337,31 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.Stimulus,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusType,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? StimulusType { get; set; }
 
     [DataExchangeColumn(Identifier = 
                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusPolarity,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.Polarity,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? StimulusPolarity { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.FrameWidth,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.AnalysisTime,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? MaxFramesPerTrace { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.Options, 
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? Options { get; set; }
 
     [DataExchangeColumn(Identifier = 
@@ -373,7 +373,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.ClickRateCorrection,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] BurstConfiguration
     {
       get { return _burstConfiguration; }
@@ -383,7 +383,7 @@ namespace QuareVel.AbrQuick
     private byte[] _settings;
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.EpromData,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] Settings
     {
       get { return _settings; }
@@ -392,7 +392,7 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier = 
                         Type1077.DataExchange.Column.UniqueFieldNumbers.AgeGroup,
-                        DataType = QuareVel.DataExchange.DataTypes.SByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8)]
     public virtual int? AgeGroup { get; set; }
     public virtual System.Guid? NormAreaId { get; set; }
 
@@ -403,7 +403,7 @@ namespace QuareVel.AbrQuick
     { get; set; }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AgeLatency,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] AbrCriterionList
     {
       get { return EntityFrameworkHelper.CastInt32Array(AbrCriterions); }
@@ -437,7 +437,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ElectrodeImpedance1,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ElectrodeImpedance1List
     {
       get { return EntityFrameworkHelper.CastInt32Array(ElectrodeImpedance1); }
@@ -454,7 +454,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ElectrodeImpedance2,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ElectrodeImpedance2List
     {
       get { return EntityFrameworkHelper.CastInt32Array(ElectrodeImpedance2); }
@@ -484,9 +484,9 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.NumberOfFrames,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseOverlay,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] NumberOfFramesList
     {
       get { return EntityFrameworkHelper.CastInt32Array(NumberOfFrames); }
@@ -494,7 +494,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.TrafficLight,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual int[] TrafficLightStatusList
     {
       get { return EntityFrameworkHelper.CastInt32Array(TrafficLightStatus); }
@@ -503,10 +503,10 @@ namespace QuareVel.AbrQuick
 
     [DataExchangeColumn(Identifier =
                           Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseList,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     [DataExchangeColumn(Identifier =
                           Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseB,
-                        DataType = QuareVel.DataExchange.DataTypes.IntArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ResidualNoiseList
     {
       get { return EntityFrameworkHelper.CastInt32Array(ResidualNoise); }
@@ -514,7 +514,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace1,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace1
     {
       // This getter passes the same argument, 8, as every other average and correlation trace
@@ -524,7 +524,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace2,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace2
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave2, 8); }
@@ -532,7 +532,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace3,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace3
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave3, 8); }
@@ -540,7 +540,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace4,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace4
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave4, 8); }
@@ -548,7 +548,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace5,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace5
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave5, 8); }
@@ -556,7 +556,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace6,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace6
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave6, 8); }
@@ -564,7 +564,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace7,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace7
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave7, 8); }
@@ -572,7 +572,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace8,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace8
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave8, 8); }
@@ -580,7 +580,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace9,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace9
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave9, 8); }
@@ -588,7 +588,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace10,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace10
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave10, 8); }
@@ -596,7 +596,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace11,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace11
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave11, 8); }
@@ -604,7 +604,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace12,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace12
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave12, 8); }
@@ -612,7 +612,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace13,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace13
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave13, 8); }
@@ -620,7 +620,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace14,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace14
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave14, 8); }
@@ -628,7 +628,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace15,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace15
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave15, 8); }
@@ -636,7 +636,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace16,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace16
     {
       get { return EntityFrameworkHelper.CastSByteArray(Wave16, 8); }
@@ -660,7 +660,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA1,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr1
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr1, 8); }
@@ -668,7 +668,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA2,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr2
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr2, 8); }
@@ -676,7 +676,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA3,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr3
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr3, 8); }
@@ -684,7 +684,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA4,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr4
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr4, 8); }
@@ -692,7 +692,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA5,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr5
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr5, 8); }
@@ -700,7 +700,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA6,
-                       DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                       DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr6
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr6, 8); }
@@ -708,7 +708,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA7,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr7
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr7, 8); }
@@ -716,7 +716,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA8,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr8
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr8, 8); }
@@ -724,7 +724,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA9,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr9
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr9, 8); }
@@ -732,7 +732,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA10,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr10
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr10, 8); }
@@ -740,7 +740,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA11,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr11
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr11, 8); }
@@ -748,7 +748,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA12,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr12
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr12, 8); }
@@ -756,7 +756,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA13,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr13
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr13, 8); }
@@ -764,7 +764,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA14,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr14
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr14, 8); }
@@ -772,7 +772,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA15,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr15
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr15, 8); }
@@ -780,7 +780,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA16,
-                        DataType = QuareVel.DataExchange.DataTypes.CastSByte)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr16
     {
       get { return EntityFrameworkHelper.CastSByteArray(WaveCr16, 8); }
@@ -788,22 +788,22 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.EpromData,
-                        DataType = QuareVel.DataExchange.DataTypes.ByteArray)]
+                        DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public byte[] EpromData { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.FinalStimulusFrequency,
-                        DataType = QuareVel.DataExchange.DataTypes.Frequency)]
+                        DataType = QuareVel.DataExchange.DataTypes.Float)]
     public double? MainFrequency { get; set; }
 
     [DataExchangeColumn(Identifier = 
                           Type1077.DataExchange.Column.UniqueFieldNumbers.Ntermoffset,
-              DataType = QuareVel.DataExchange.DataTypes.Int)]
+              DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public int? TransducerAttenuator { get; set; }
 
     [DataExchangeColumn(Identifier = 
                            Type1077.DataExchange.Column.UniqueFieldNumbers.RmsOffset,
-                        DataType = QuareVel.DataExchange.DataTypes.Int)]
+                        DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public int? EhlOffset { get; set; }
     public List<int> OrderedTraceNumbers { get; set; }
 

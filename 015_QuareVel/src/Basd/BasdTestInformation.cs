@@ -86,7 +86,7 @@ namespace QuareVel.Basd
         /// Serialized through ProgressBlob on every access; each get decodes a new array, so
         /// changing its elements does not change the stored bytes.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Progress, DataType = DataTypes.ArrayDouble)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Progress, DataType = DataTypes.FloatArray)]
         public double[] Progress
         {
             get { return ProgressBlob.CastDoubleArray(); }
@@ -123,7 +123,7 @@ namespace QuareVel.Basd
         /// The exchange type is Single while the property is an int, so exported values pass
         /// through a float column.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestLevel, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestLevel, DataType = DataTypes.Float)]
         public virtual int? TestLevel
         {
             get;
@@ -158,7 +158,7 @@ namespace QuareVel.Basd
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CorrectAnswers, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CorrectAnswers, DataType = DataTypes.Float)]
         public virtual int? CorrectAnswers
         {
             get;
@@ -169,7 +169,7 @@ namespace QuareVel.Basd
         /// Like Progress, each read decodes CorrectBlob into a new array; to store a change, assign
         /// the whole array again.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Correct, DataType = DataTypes.ArrayInt32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Correct, DataType = DataTypes.Int32Array)]
         public int[] Correct
         {
             get { return CorrectBlob.CastInt32Array(); }

@@ -42,7 +42,7 @@ namespace QuareVel.DpoaeDiagnostic
         /// This is overridden only to attach the data exchange column mapping; the value is kept in
         /// the base class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestResult, DataType = DataTypes.T1077_Long)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestResult, DataType = DataTypes.Int32)]
         public override int? TestResult
         {
             get { return base.TestResult; }
@@ -53,14 +53,14 @@ namespace QuareVel.DpoaeDiagnostic
         /// This is overridden only to attach the data exchange column mapping; the value is kept in
         /// the base class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.T1077_Long)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get { return base.Version; }
             set { base.Version = value; }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SettingsStructure, DataType = DataTypes.T1077_Binary)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SettingsStructure, DataType = DataTypes.UInt8Array)]
         public virtual byte[] DpdiagSettings { get; set; }
 
         public DpdiagEepromStruct SettingsParsed

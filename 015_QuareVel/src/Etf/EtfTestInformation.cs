@@ -30,7 +30,7 @@ namespace QuareVel.Etf
         /// Overridden only to attach the exchange column attribute; storage stays in the base
         /// class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TypCode, DataType = DataTypes.UnsignedIntegerInt)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TypCode, DataType = DataTypes.UInt32)]
         public override int? TestTypeCode
         {
             get
@@ -43,10 +43,10 @@ namespace QuareVel.Etf
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Ecv, DataType = DataTypes.RealGeneric)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Ecv, DataType = DataTypes.Float)]
         public virtual double? ECV { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Mlz, DataType = DataTypes.UnsignedIntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Mlz, DataType = DataTypes.UInt32)]
         public virtual int? TraceLen { get; set; }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace QuareVel.Etf
         /// </summary>
         public virtual byte[] TracedaPa { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DaPa, DataType = DataTypes.SignedIntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DaPa, DataType = DataTypes.Int32Array)]
         public int[] TracedaPaList
         {
             get
@@ -69,7 +69,7 @@ namespace QuareVel.Etf
 
         public virtual byte[] TraceRe { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Re, DataType = DataTypes.SignedIntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Re, DataType = DataTypes.Int32Array)]
         public int[] TraceReList
         {
             get
@@ -84,7 +84,7 @@ namespace QuareVel.Etf
 
         public virtual byte[] TraceIm { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Im, DataType = DataTypes.SignedIntegerList)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Im, DataType = DataTypes.Int32Array)]
         public int[] TraceImList
         {
             get
@@ -97,7 +97,7 @@ namespace QuareVel.Etf
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UOFAOP, DataType = DataTypes.SignedIntegerArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UOFAOP, DataType = DataTypes.Int8Array)]
         public virtual byte[] ConversionConstantsDB { get; set; }
 
         /// <summary>

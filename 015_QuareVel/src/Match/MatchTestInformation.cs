@@ -89,7 +89,7 @@ namespace QuareVel.Match
         /// Gets the level list.
         /// </summary>
         /// <value>The level list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchRealLevelsList, DataType = DataTypes.DecimalNumberList)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchRealLevelsList, DataType = DataTypes.FloatArray)]
         public double[] LevelList
         {
             get
@@ -130,7 +130,7 @@ namespace QuareVel.Match
         /// Gets the test item list.
         /// </summary>
         /// <value>The test item list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchTestedSymbolsList, DataType = DataTypes.Int32List)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchTestedSymbolsList, DataType = DataTypes.Int32Array)]
         public int[] TestItemList
         {
             // TestItem, Alternatives and ClickItem2 are all read as Int32 arrays, so their byte
@@ -149,7 +149,7 @@ namespace QuareVel.Match
         /// Gets the alternatives list.
         /// </summary>
         /// <value>The alternatives list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAlternativesList, DataType = DataTypes.Int32List)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAlternativesList, DataType = DataTypes.Int32Array)]
         public int[] AlternativesList
         {
             get { return EntityFrameworkHelper.CastInt32Array(this.Alternatives); }
@@ -186,7 +186,7 @@ namespace QuareVel.Match
         /// Gets or sets the click item list.
         /// </summary>
         /// <value>The click item list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchClickedSymbolsList, DataType = DataTypes.Int32List)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchClickedSymbolsList, DataType = DataTypes.Int32Array)]
         public int[] ClickItemList2
         {
             // ClickItemList2 is the list carrying the export column for clicked symbols;
@@ -213,21 +213,21 @@ namespace QuareVel.Match
         /// Gets or sets the threshold.
         /// </summary>
         /// <value>The threshold.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThreshold, DataType = DataTypes.DecimalNumber)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThreshold, DataType = DataTypes.Float)]
         public virtual double? Threshold { get; set; }
 
         /// <summary>
         /// Gets or sets the standard deviation of the threshold.
         /// </summary>
         /// <value>The standard deviation of the threshold.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThresholdStdDev, DataType = DataTypes.DecimalNumber)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThresholdStdDev, DataType = DataTypes.Float)]
         public virtual double? ThresholdStandardDeviation { get; set; }
 
         /// <summary>
         /// Gets or sets the noise mode.
         /// </summary>
         /// <value>The noise mode.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAppliedSpeechType, DataType = DataTypes.TernaryNumber)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAppliedSpeechType, DataType = DataTypes.Int32)]
         public virtual short? NoiseMode { get; set; }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace QuareVel.Match
         /// Gets the reaction time list.
         /// </summary>
         /// <value>The reaction time list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchChoiceTimeList, DataType = DataTypes.Int32List)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchChoiceTimeList, DataType = DataTypes.Int32Array)]
         public uint[] ReactionTimeList
         {
             // Reaction times are decoded as UInt32 although the export column declares Int32
@@ -329,14 +329,14 @@ namespace QuareVel.Match
         /// Gets or sets the adaptive min level.
         /// </summary>
         /// <value>The adaptive min level.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMinLevel, DataType = DataTypes.TernaryNumber)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMinLevel, DataType = DataTypes.Int32)]
         public virtual int? AdaptiveMinLevel { get; set; }
 
         /// <summary>
         /// Gets or sets the adaptive max level.
         /// </summary>
         /// <value>The adaptive max level.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMaxLevel, DataType = DataTypes.TernaryNumber)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMaxLevel, DataType = DataTypes.Int32)]
         public virtual int? AdaptiveMaxLevel { get; set; }
     }
 }

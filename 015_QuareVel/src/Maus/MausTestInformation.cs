@@ -59,14 +59,14 @@ namespace QuareVel.Maus
     /// <summary>
     /// Overridden only to attach an exchange column attribute; storage stays in the base class.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.SmallInt, Identifier = Column.UniqueFieldNumbers.MausPluginResult)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginResult)]
     public override int? TestResult
     {
       get { return base.TestResult; }
       set { base.TestResult = value; }
     }
 
-    [DataExchangeColumn(DataType = DataTypes.SmallInt, Identifier = Column.UniqueFieldNumbers.MausPluginVersion)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginVersion)]
     public override int? Version
     {
       get { return base.Version; }
@@ -77,7 +77,7 @@ namespace QuareVel.Maus
     /// Raw points are stored as a byte blob in Points; each get decodes a new array, so set the
     /// whole array to persist changes.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.SmallIntArray, Identifier = Column.UniqueFieldNumbers.MausPluginPointList)]
+    [DataExchangeColumn(DataType = DataTypes.Int16Array, Identifier = Column.UniqueFieldNumbers.MausPluginPointList)]
     public int[] PointList
     {
       get
@@ -95,7 +95,7 @@ namespace QuareVel.Maus
     /// <summary>
     /// Age reference passed to every result-code lookup below.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.SmallInt, Identifier = Column.UniqueFieldNumbers.MausPluginAgeRef)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginAgeRef)]
     public virtual int? AgeRef { get; set; }
 
     #endregion 

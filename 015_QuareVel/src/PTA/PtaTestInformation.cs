@@ -323,7 +323,7 @@ namespace QuareVel.PTA
         /// <summary>
         /// Raw device settings block; PtaSettingsParsed reads it through PtaEepromStruct.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSettings, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaSettings { get; set; }
 
         #endregion PtaSettings
@@ -334,49 +334,49 @@ namespace QuareVel.PTA
         /// Raw loudness-balance block for 250 Hz, read through PtaAblbStruct. The other frequencies
         /// follow the same scheme.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb250Hz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb250Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb250Hz { get; set; }
 
         #endregion PtaAblb250Hz
 
         #region PtaAblb500Hz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb500Hz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb500Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb500Hz { get; set; }
 
         #endregion PtaAblb500Hz
 
         #region PtaAblb1kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb1kHz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb1kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb1kHz { get; set; }
 
         #endregion PtaAblb1kHz
 
         #region PtaAblb2kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb2kHz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb2kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb2kHz { get; set; }
 
         #endregion PtaAblb2kHz
 
         #region PtaAblb3kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb3kHz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb3kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb3kHz { get; set; }
 
         #endregion PtaAblb3kHz
 
         #region PtaAblb4kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb4kHz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb4kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb4kHz { get; set; }
 
         #endregion PtaAblb4kHz
 
         #region PtaAblb6kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb6kHz, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb6kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb6kHz { get; set; }
 
         #endregion PtaAblb6kHz

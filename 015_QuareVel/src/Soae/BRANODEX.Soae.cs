@@ -177,14 +177,14 @@ namespace QuareVel.Soae
     /// <summary>
     /// Gets or sets the decibel spectrum area (after testing SOAE).
     /// </summary>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeDbA, DataType = DataTypes.Real)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeDbA, DataType = DataTypes.Double)]
     public double DbA { get; set; }
 
     /// <summary>
     /// Gets or sets the spectrum list.
     /// </summary>
     /// <value>Spectrum values after SOAE test.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeSpectrum, DataType = DataTypes.IntegerArray)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeSpectrum, DataType = DataTypes.Int32Array)]
     public int[] SpectrumList
     {
       get { return EntityFrameworkHelper.CastInt32Array(Spectrum); }
@@ -200,7 +200,7 @@ namespace QuareVel.Soae
     /// Gets or sets the criterion list.
     /// </summary>
     /// <value>Criteria values after SOAE test.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCriteria, DataType = DataTypes.IntegerArray)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCriteria, DataType = DataTypes.Int32Array)]
     public int[] CriterionList
     {
       get { return EntityFrameworkHelper.CastInt32Array(Criteria); }
@@ -217,14 +217,14 @@ namespace QuareVel.Soae
     /// Gets or sets the number of candidates.
     /// </summary>
     /// <value>The number of candidates in the candidates list.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeNumberCandidates, DataType = DataTypes.Integer)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeNumberCandidates, DataType = DataTypes.Int32)]
     public virtual int NumberCandidates { get; set; }
 
     /// <summary>
     /// Gets or sets list of Soae candidates.
     /// </summary>
     /// <value>The candidates.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCandidates, DataType = DataTypes.ByteArray)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCandidates, DataType = DataTypes.UInt8Array)]
     public virtual byte[] Candidates
     {
       get

@@ -62,7 +62,7 @@ namespace QuareVel.Sun
         /// <summary>
         /// Do not use [DataExchangeAttribute] here because Sun exports special IEEE754 representation for this field.
         /// </summary>
-        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginTestResult, DataType = DataExchange.DataTypes.Ieee754)]
+        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginTestResult, DataType = DataExchange.DataTypes.Float)]
         public override int? TestResult
         {
             get
@@ -79,7 +79,7 @@ namespace QuareVel.Sun
         /// <summary>
         /// Do not use [DataExchangeAttribute] here because Sun exports special IEEE754 representation for this field.
         /// </summary>
-        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginVersion, DataType = DataExchange.DataTypes.Ieee754)]
+        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginVersion, DataType = DataExchange.DataTypes.Float)]
         public override int? Version
         {
             get

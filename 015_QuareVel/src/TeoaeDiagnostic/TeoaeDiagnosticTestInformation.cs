@@ -152,7 +152,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The graph scale list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraphScaleInDb, DataType = DataTypes.ArrayOfSingle)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraphScaleInDb, DataType = DataTypes.FloatArray)]
         public double[] GraphScaleList
         {
             // Doubles are stored as raw bytes in GraphScale; this property only converts in both
@@ -175,7 +175,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The graph list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraph, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraph, DataType = DataTypes.Int8Array)]
         public sbyte[] GraphList
         {
             // The bytes of Graph are read back as signed values; the 8 is passed to the helper
@@ -206,7 +206,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The energy.
         /// </value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestEnergy, DataType = DataTypes.Single)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestEnergy, DataType = DataTypes.Float)]
         public virtual double? Energy { get; set; }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets FftBinsSignal as Int32[] for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsSignal, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsSignal, DataType = DataTypes.Int8Array)]
         public int[] FftBinsSignalList
         {
             // Exported as Int32 values decoded from the stored bytes, although the column is
@@ -254,7 +254,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets FftBinsNoise as Int32[] for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsNoise, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsNoise, DataType = DataTypes.Int8Array)]
         public int[] FftBinsNoiseList
         {
             // Exported as Int32 values decoded from the stored bytes, although the column is
@@ -391,7 +391,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The noise canceller db.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestNoiseCanceller, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestNoiseCanceller, DataType = DataTypes.Float)]
         public virtual float? NoiseCancellerDb { get; set; }
 
         /// <summary>
@@ -431,7 +431,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets or sets calibration graph scale list
         /// </summary>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraphScaleInDb, DataType = DataTypes.Single)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraphScaleInDb, DataType = DataTypes.Float)]
         public virtual double? CalibrationGraphScale { get; set; }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The calibration graph list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraph, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraph, DataType = DataTypes.Int8Array)]
         public sbyte[] CalibrationGraphList
         {
             // Uses the same signed decoding and the same 8 as GraphList, so both graphs are read

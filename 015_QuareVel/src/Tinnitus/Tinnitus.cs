@@ -93,7 +93,7 @@ namespace QuareVel.Tinnitus
         public override TestType TestType { get { return TestType.TestTinnitusAudiometry; } }
         public override Guid DataExchangeEntitySignature { get { return TestTypeSignature; } }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.TypeInt32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.Int32)]
         public override int? Version { get { return base.Version; } set { base.Version = value; } }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace QuareVel.Tinnitus
         /// it, so the returned array is a new copy and changing its elements does not change the
         /// stored data.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusFrequencyList, DataType = DataTypes.TypeSingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusFrequencyList, DataType = DataTypes.FloatArray)]
         public float[] TinnitusFrequencyList { get { return this.TinnitusFrequencies.CastFloatArray(); } set { this.TinnitusFrequencies = value.CastByteArray(); }  }
         public virtual byte[] TinnitusFrequencies { get; set; }
 
@@ -109,11 +109,11 @@ namespace QuareVel.Tinnitus
         /// Levels, signal types and frequencies are separate blobs, so code that reads them
         /// together relies on each list having one entry per mark in the same order.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusLevelList, DataType = DataTypes.TypeInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusLevelList, DataType = DataTypes.Int32Array)]
         public int[] TinnitusLevelList { get { return this.TinnitusLevels.CastInt32Array(); } set { this.TinnitusLevels = value.CastByteArray(); } }
         public virtual byte[] TinnitusLevels { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusSignalTypeList, DataType = DataTypes.TypeEnumArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusSignalTypeList, DataType = DataTypes.Int32Array)]
         public int[] TinnitusSignalTypeList { get { return this.TinnitusSignalTypes.CastInt32Array(); } set { this.TinnitusSignalTypes = value.CastByteArray(); } }
         public virtual byte[] TinnitusSignalTypes { get; set; }
 
@@ -121,7 +121,7 @@ namespace QuareVel.Tinnitus
         /// The column is declared as a 32-bit integer for data exchange, while the property itself
         /// is a short.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfMarks, DataType = DataTypes.TypeInt32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfMarks, DataType = DataTypes.Int32)]
         public short NumberOfMarks { get; set; }
     }
 	

@@ -61,28 +61,28 @@ namespace QuareVel.Ust
 			get { return TestTypeSignature; }
 		}
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30527)), DataType = DataTypes.Writer16)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30527)), DataType = DataTypes.Int16)]
 		public virtual int? UstMode { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30526)), DataType = DataTypes.Writer32)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30526)), DataType = DataTypes.Int32)]
 		public virtual int? VoiceHearingLevel { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30525)), DataType = DataTypes.Writer32)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30525)), DataType = DataTypes.Int32)]
 		public virtual int? WordUnderstandingLevel { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30512)), DataType = DataTypes.Writer64)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30512)), DataType = DataTypes.Int64)]
 		public virtual int? FixedLevelModeNrTestedLevels { get; set; }
 
 		/// <summary>
 		/// The stored column is the byte array below. This wrapper converts on every get and set,
 		/// so changing an element of the returned array does not write it back.
 		/// </summary>
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30511)), DataType = DataTypes.WriterArray)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30511)), DataType = DataTypes.Int16Array)]
 		public int[] FixedLevelModeSpeechLevelList { get { return EntityFrameworkHelper.CastInt32Array(FixedLevelModeSpeechLevel); } set { FixedLevelModeSpeechLevel = EntityFrameworkHelper.CastByteArray(value); } }
 
 		public virtual byte[] FixedLevelModeSpeechLevel { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30510)), DataType = DataTypes.WriterArray)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30510)), DataType = DataTypes.Int16Array)]
 		public int[] FixedLevelModeNoiseLevelList { get { return EntityFrameworkHelper.CastInt32Array(FixedLevelModeNoiseLevel); } set { FixedLevelModeNoiseLevel = EntityFrameworkHelper.CastByteArray(value); } }
 
 		public virtual byte[] FixedLevelModeNoiseLevel { get; set; }
@@ -91,35 +91,35 @@ namespace QuareVel.Ust
 		/// Correct and total item lists are read by index next to the speech level list, so all
 		/// three are expected to have the same length.
 		/// </summary>
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30509)), DataType = DataTypes.WriterEnum)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30509)), DataType = DataTypes.UInt8Array)]
 		public int[] FixedLevelModeNrCorrectItemsList { get { return EntityFrameworkHelper.CastInt32Array(FixedLevelModeNrCorrectItems); } set { FixedLevelModeNrCorrectItems = EntityFrameworkHelper.CastByteArray(value); } }
 
 		public virtual byte[] FixedLevelModeNrCorrectItems { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30508)), DataType = DataTypes.WriterEnum)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30508)), DataType = DataTypes.UInt8Array)]
 		public int[] FixedLevelModeNrTotalItemsList { get { return EntityFrameworkHelper.CastInt32Array(FixedLevelModeNrTotalItems); } set { FixedLevelModeNrTotalItems = EntityFrameworkHelper.CastByteArray(value); } }
 
 		public virtual byte[] FixedLevelModeNrTotalItems { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30507)), DataType = DataTypes.Writer)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30507)), DataType = DataTypes.Double)]
 		public double FixedLevelModeThreshold { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-32720)), DataType = DataTypes.Writer16)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-32720)), DataType = DataTypes.Int16)]
 		public virtual int? SpeechCalType { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30528)), DataType = DataTypes.Writer16)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30528)), DataType = DataTypes.Int16)]
 		public virtual int? ModulVersion { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30524)), DataType = DataTypes.Writer16)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30524)), DataType = DataTypes.Int16)]
 		public virtual int? MaskingMode { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30513)), DataType = DataTypes.Writer8)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30513)), DataType = DataTypes.Int8)]
 		public virtual int? UstTestType { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30480)), DataType = DataTypes.Writer16)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30480)), DataType = DataTypes.Int16)]
 		public virtual int? TestCategory { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30506)), DataType = DataTypes.WriterEnum)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30506)), DataType = DataTypes.UInt8Array)]
 		public virtual byte[] UstSymbols { get; set; }
 
 		public enum MaskingModeEnum
@@ -190,10 +190,10 @@ namespace QuareVel.Ust
 
 		#region Referenzkurven
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30479)), DataType = DataTypes.WriterEnum)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30479)), DataType = DataTypes.UInt8Array)]
 		public virtual byte[] ReferenceTrace1 { get; set; }
 
-		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30478)), DataType = DataTypes.WriterEnum)]
+		[DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-30478)), DataType = DataTypes.UInt8Array)]
 		public virtual byte[] ReferenceTrace2 { get; set; }
 
 		/// <summary>

@@ -29,7 +29,7 @@ namespace QuareVel.Vemp
 
 		[ DbPrimaryKeyColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.Id, DataType = DataTypes.Id )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.Id, DataType = DataTypes.Guid )]
 		public virtual Guid Id
 		{
 			get
@@ -62,7 +62,7 @@ namespace QuareVel.Vemp
 
 		[ DbColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.ReferenceId, DataType = DataTypes.Id )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.ReferenceId, DataType = DataTypes.Guid )]
 		public virtual Guid ReferenceId
 		{
 			get
@@ -102,7 +102,7 @@ namespace QuareVel.Vemp
 
 		[ DbColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.UserAccountId, DataType = DataTypes.Id )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.UserAccountId, DataType = DataTypes.Guid )]
 		public virtual Guid? UserAccountId
 		{
 			get
@@ -281,7 +281,7 @@ namespace QuareVel.Vemp
 		private byte[] _vempTraceVisibilityFlags;
 		[ DbColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceVisibilityFlags, DataType = DataTypes.Byte_Array )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceVisibilityFlags, DataType = DataTypes.UInt8Array )]
 		public virtual byte[] VempTraceVisibilityFlags
 		{
 			get
@@ -375,7 +375,7 @@ namespace QuareVel.Vemp
 		/// Returns peak value list as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak1Values ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValueList, DataType = DataTypes.Int32_Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValueList, DataType = DataTypes.Int32Array)]
 		public virtual int[] Peak1ValueList
 		{
 			get
@@ -396,7 +396,7 @@ namespace QuareVel.Vemp
 		/// Returns peak value list as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak2Values ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValueList, DataType = DataTypes.Int32_Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValueList, DataType = DataTypes.Int32Array)]
 		public virtual int[] Peak2ValueList
 		{
 			get
@@ -417,7 +417,7 @@ namespace QuareVel.Vemp
 		/// Returns peak valid flags for peak 1 as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak1ValidFlags ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValidFlagList, DataType = DataTypes.Byte_Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValidFlagList, DataType = DataTypes.UInt8Array)]
 		public virtual int[] Peak1ValidFlagList
 		{
 			get
@@ -444,7 +444,7 @@ namespace QuareVel.Vemp
 		/// Returns peak valid flags for peak 2 as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak2ValidFlags ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValidFlagList, DataType = DataTypes.Byte_Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValidFlagList, DataType = DataTypes.UInt8Array)]
 		public virtual int[] Peak2ValidFlagList
 		{
 			get

@@ -50,18 +50,18 @@ namespace QuareVel.Vemp
         public virtual int? NumberOfTraces { get; set; }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.InterStimulusInterval, DataType = DataTypes.Int32)]
         public virtual int? InterStimulusInterval { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EmgLimitVoltages, DataType = DataTypes.Jsonb)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EmgLimitVoltages, DataType = DataTypes.Int32Array)]
         public virtual int[] EmgLimitVoltagesList { get => EntityFrameworkHelper.CastInt32Array(EmgLimitVoltages); set => EmgLimitVoltages = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn]
         public virtual byte[] EmgLimitVoltages { get; set; }
         private int? _plotStart;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStart, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStart, DataType = DataTypes.Float)]
         public virtual int? PlotStart { get => _plotStart; set => _plotStart = value; }
         private int? _plotEnd;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStop, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStop, DataType = DataTypes.Float)]
         public virtual int? PlotEnd { get => _plotEnd; set => _plotEnd = value; }
         private byte[] _stimulusLevel;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.StimuliLevel, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.StimuliLevel, DataType = DataTypes.UInt8Array)]
         public virtual byte[] StimulusLevel { get => _stimulusLevel.Take(NumberOfTraces.Value).ToArray(); set => _stimulusLevel = EntityFrameworkHelper.CloneByteArray(value); }
         public virtual byte[] VempTraceStyles { get; set; }
         public virtual byte[] VempCriterions { get; set; }
@@ -83,7 +83,7 @@ namespace QuareVel.Vemp
         public virtual byte[] Wave14 { get; set; }
         public virtual byte[] Wave15 { get; set; }
         public virtual byte[] Wave16 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MyogenicScalingFactor, DataType = DataTypes.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MyogenicScalingFactor, DataType = DataTypes.FloatArray)]
         public virtual float[] MyogenicScalerList { get => EntityFrameworkHelper.CastFloatArray(MyogenicScaler); set => MyogenicScaler = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn]
         public virtual byte[] MyogenicScaler { get; set; }
@@ -160,7 +160,7 @@ namespace QuareVel.Vemp
         public virtual byte[] WeightSumForTraces { get; set; }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.MaxNumberOfTraces, DataType = DataTypes.Int32)]
         public virtual int? StimulusType { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.toneBurstNumber, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.toneBurstNumber, DataType = DataTypes.UInt8Array)]
         public virtual int[] ExtraStimulusTypesList { get => EntityFrameworkHelper.CastInt32Array(ExtraStimulusTypes).Take(NumberOfTraces.Value).ToArray(); set => ExtraStimulusTypes = EntityFrameworkHelper.CastByteArray(value); }
         public virtual byte[] ExtraStimulusTypes { get; set; }
         /// <summary>
@@ -175,15 +175,15 @@ namespace QuareVel.Vemp
         public virtual int? MaxFramesPerTrace { get; set; }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.Options, DataType = DataTypes.Int32)]
         public virtual int? Options { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseStop, DataType = DataTypes.Single)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseStop, DataType = DataTypes.Float)]
         public virtual int? NoiseStop { get; set; }
         private byte[] _burstConfiguration;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.BurstConfiguration, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.BurstConfiguration, DataType = DataTypes.UInt8Array)]
         public virtual byte[] BurstConfiguration { get => _burstConfiguration; set => _burstConfiguration = EntityFrameworkHelper.CloneByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.UInt8Array)]
         public byte[] EepromSetting { get; set; }
         private byte[] _settings;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.ByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Settings { get => _settings; set => _settings = EntityFrameworkHelper.CloneByteArray(value); }
         [DbBackReferenceRelation(nameof(Id), nameof(VempPeakMarker.ReferenceId))]
         [DataExchangeColumn]
@@ -192,9 +192,9 @@ namespace QuareVel.Vemp
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempCriterion, DataType = DataTypes.Int32Array)]
         public virtual int[] VempCriterionList { get => EntityFrameworkHelper.CastInt32Array(VempCriterions); set => VempCriterions = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceScalingFactor, DataType = DataTypes.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceScalingFactor, DataType = DataTypes.FloatArray)]
         public virtual float[] VempTraceScalingFactorList { get => EntityFrameworkHelper.CastFloatArray(ScalingFactorsForTraces); set => ScalingFactorsForTraces = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceWeightSum, DataType = DataTypes.SingleArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceWeightSum, DataType = DataTypes.FloatArray)]
         public virtual float[] VempTraceWeightSum { get => EntityFrameworkHelper.CastFloatArray(WeightSumForTraces); set => WeightSumForTraces = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ElectrodeImpedance, DataType = DataTypes.Int32Array)]
         public virtual int[] ElectrodeImpedance1List { get => EntityFrameworkHelper.CastInt32Array(ElectrodeImpedance1); set => ElectrodeImpedance1 = EntityFrameworkHelper.CastByteArray(value); }
@@ -228,37 +228,37 @@ namespace QuareVel.Vemp
         public virtual int[] NumberOfFramesList { get => EntityFrameworkHelper.CastInt32Array(NumberOfFrames); set => NumberOfFrames = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ResidualNoise, DataType = DataTypes.Int32Array)]
         public virtual int[] ResidualNoiseList { get => EntityFrameworkHelper.CastInt32Array(ResidualNoise); set => ResidualNoise = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace01, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace01, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace1 { get => EntityFrameworkHelper.CastSByteArray(Wave1, 8); set => Wave1 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace02, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace02, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace2 { get => EntityFrameworkHelper.CastSByteArray(Wave2, 8); set => Wave2 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace03, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace03, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace3 { get => EntityFrameworkHelper.CastSByteArray(Wave3, 8); set => Wave3 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace04, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace04, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace4 { get => EntityFrameworkHelper.CastSByteArray(Wave4, 8); set => Wave4 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace05, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace05, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace5 { get => EntityFrameworkHelper.CastSByteArray(Wave5, 8); set => Wave5 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace06, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace06, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace6 { get => EntityFrameworkHelper.CastSByteArray(Wave6, 8); set => Wave6 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace07, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace07, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace7 { get => EntityFrameworkHelper.CastSByteArray(Wave7, 8); set => Wave7 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace08, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace08, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace8 { get => EntityFrameworkHelper.CastSByteArray(Wave8, 8); set => Wave8 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace09, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace09, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace9 { get => EntityFrameworkHelper.CastSByteArray(Wave9, 8); set => Wave9 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace10, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace10, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace10 { get => EntityFrameworkHelper.CastSByteArray(Wave10, 8); set => Wave10 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace11, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace11, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace11 { get => EntityFrameworkHelper.CastSByteArray(Wave11, 8); set => Wave11 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace12, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace12, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace12 { get => EntityFrameworkHelper.CastSByteArray(Wave12, 8); set => Wave12 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace13, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace13, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace13 { get => EntityFrameworkHelper.CastSByteArray(Wave13, 8); set => Wave13 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace14, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace14, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace14 { get => EntityFrameworkHelper.CastSByteArray(Wave14, 8); set => Wave14 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace15, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace15, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace15 { get => EntityFrameworkHelper.CastSByteArray(Wave15, 8); set => Wave15 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace16, DataType = DataTypes.SByteArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace16, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace16 { get => EntityFrameworkHelper.CastSByteArray(Wave16, 8); set => Wave16 = EntityFrameworkHelper.CastByteArray(value); }
 
         public List<sbyte[]> VempTraces

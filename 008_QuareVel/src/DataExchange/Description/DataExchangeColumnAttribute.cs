@@ -87,14 +87,14 @@ namespace QuareVel.DataExchange.Description
       public bool IsReadOnly { get; set; }
 
       /// <summary>
-      ///    If <see cref="DataType" /> equals <see cref="DataTypes.string" />
+      ///    If <see cref="DataType" /> equals <see cref="DataTypes.String" />
       ///    then this property denotes minimum length that a string
       ///    value must possess in order to be valid
       /// </summary>
       public int MinLength { get; set; }
 
       /// <summary>
-      ///    If <see cref="DataType" /> equals <see cref="DataTypes.string" />
+      ///    If <see cref="DataType" /> equals <see cref="DataTypes.String" />
       ///    then this property denotes maximum length that a string
       ///    value must possess in order to be valid.
       /// </summary>

@@ -98,15 +98,15 @@ namespace QuareVel.Type1077.DataExchange.Column
 				switch (ic.UniqueFieldIdentifier)
 				{
 					case NameFieldIdentifier:
-						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(NameFieldIdentifier, DataTypes.DataTypeDWord, TxtFileIdentifier).ToByteArray());
+						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(NameFieldIdentifier, DataTypes.UInt32, TxtFileIdentifier).ToByteArray());
 						break;
 					case ParameterFieldIdentifier:
-						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(ParameterFieldIdentifier, DataTypes.DataTypeDWord, FileParameters).ToByteArray());
+						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(ParameterFieldIdentifier, DataTypes.UInt32, FileParameters).ToByteArray());
 						break;
 					case DateFieldIdentifier:
 						// The date is taken when the record is serialized, not when the column was
 						// added.
-						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(DateFieldIdentifier, DataTypes.DataTypeDateTime, DateTime.Now).ToByteArray());
+						specialInstrumentColumnBytes.AddRange(new InstrumentColumn(DateFieldIdentifier, DataTypes.DateTime, DateTime.Now).ToByteArray());
 						break;
 					default:
 						specialInstrumentColumnBytes.AddRange(ic.ToByteArray());
@@ -127,10 +127,10 @@ namespace QuareVel.Type1077.DataExchange.Column
 				switch (ic.UniqueFieldIdentifier)
 				{
 					case BlockTypeFieldIdentifier:
-						blockTypeColumnBytes.AddRange(new InstrumentColumn(BlockTypeFieldIdentifier, DataTypes.DataTypeDWord, FileDataStorageType).ToByteArray());
+						blockTypeColumnBytes.AddRange(new InstrumentColumn(BlockTypeFieldIdentifier, DataTypes.UInt32, FileDataStorageType).ToByteArray());
 						break;
 					case RecordLengthFieldIdentifier:
-						blockTypeColumnBytes.AddRange(new InstrumentColumn(RecordLengthFieldIdentifier, DataTypes.DataTypeDWord, recordLength).ToByteArray());
+						blockTypeColumnBytes.AddRange(new InstrumentColumn(RecordLengthFieldIdentifier, DataTypes.UInt32, recordLength).ToByteArray());
 						break;
 					case ConditionalBlockFieldIdentifier:
 						blockTypeColumnBytes.AddRange(ic.ToByteArray());

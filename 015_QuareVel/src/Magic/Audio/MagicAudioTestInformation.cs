@@ -54,7 +54,7 @@ namespace QuareVel.Magic.Audio
         /// <summary>
         /// Raw view of the stored symbols with no fallback; returns null or empty as stored.
         /// </summary>
-        [DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-31720)), DataType = DataTypes.Integer32Array)]
+        [DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-31720)), DataType = DataTypes.Int32Array)]
         public int[] AudiogramSymbolsList
         {
             get { return AudiogramSymbols.CastInt32Array(); }
@@ -69,7 +69,7 @@ namespace QuareVel.Magic.Audio
 
         public byte[] AudiogramThresholds2 { get; set; }
 
-        [DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-31741)), DataType = DataTypes.SignedByteArray)]
+        [DataExchangeColumn(Identifier = unchecked((UniqueFieldNumbers)(-31741)), DataType = DataTypes.Int8Array)]
         public sbyte[] AudiogramThresholdList2
         {
             // Thresholds are exchanged as signed bytes, one per entry.

@@ -218,7 +218,7 @@ namespace QuareVel.Magic.Screen
         /// <summary>
         /// The overall result of the audiogram
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicTestResult, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicTestResult, DataType = DataTypes.Int32)]
         public override int? TestResult
         {
             get { return base.TestResult; }
@@ -228,7 +228,7 @@ namespace QuareVel.Magic.Screen
         /// <summary>
         /// Version of the data protocol as defined in the instrument manual
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicVersion, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicVersion, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get { return base.Version; }
@@ -242,79 +242,79 @@ namespace QuareVel.Magic.Screen
         /// </summary>
         public virtual byte[] AudiogramFrequencies { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramFrequencyList, DataType = DataTypes.INT_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramFrequencyList, DataType = DataTypes.Int32Array)]
         public int[] AudiogramFrequencyList
         {
             get { return EntityFrameworkHelper.CastInt32Array(AudiogramFrequencies); }
             set { AudiogramFrequencies = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramThresholds, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramThresholds, DataType = DataTypes.UInt8Array)]
         public virtual byte[] AudiogramThresholds { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels125Hz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels125Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels125Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels250Hz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels250Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels250Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels500Hz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels500Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels500Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels1kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels1kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels1kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels2kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels2kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels2kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels3kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels3kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels3kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels4kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels4kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels4kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels6kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels6kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels6kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels8kHz, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels8kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels8kHz { get; set; }
 
         public virtual byte[] ResponseTime { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicResponseTimeList, DataType = DataTypes.INT_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicResponseTimeList, DataType = DataTypes.Int32Array)]
         public int[] ResponseTimeList
         {
             get { return EntityFrameworkHelper.CastInt32Array(ResponseTime); }
             set { ResponseTime = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicButtonsPressed, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicButtonsPressed, DataType = DataTypes.UInt8Array)]
         public virtual byte[] ButtonsPressed { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementDuration, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementDuration, DataType = DataTypes.Int32)]
         public virtual int? MeasurementDuration { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementNumber, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementNumber, DataType = DataTypes.Int32)]
         public virtual int? MeasurementNumber { get; set; }
 
         public virtual byte[] MuteCounter { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMuteCounterList, DataType = DataTypes.INT_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMuteCounterList, DataType = DataTypes.Int32Array)]
         public int[] MuteCounterList
         {
             get { return EntityFrameworkHelper.CastInt32Array(MuteCounter); }
             set { MuteCounter = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicPreceedingNo, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicPreceedingNo, DataType = DataTypes.Int32)]
         public virtual int? PreceedingNo { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicBmStimulusType, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicBmStimulusType, DataType = DataTypes.Int32)]
         public virtual int? BmStimulusType { get; set; }
 
         public virtual byte[] FrequencyList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFrequenciesList, DataType = DataTypes.INT_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFrequenciesList, DataType = DataTypes.Int32Array)]
         public int[] FrequenciesList
         {
             get { return EntityFrameworkHelper.CastInt32Array(FrequencyList); }
@@ -340,10 +340,10 @@ namespace QuareVel.Magic.Screen
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreeningLevel, DataType = DataTypes.INT)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreeningLevel, DataType = DataTypes.Int32)]
         public virtual int ScreeningLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFlashSettings, DataType = DataTypes.BYTE_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFlashSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] FlashSettings { get; set; }
 
         public virtual byte[] AudioHistory { get; set; }
@@ -352,7 +352,7 @@ namespace QuareVel.Magic.Screen
         /// Exposed as short values, and compared against levels frequency by frequency in
         /// GetMagicScreenPoints.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioHistoryList, DataType = DataTypes.SHORT_ARRAY)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioHistoryList, DataType = DataTypes.Int16Array)]
         public short[] AudioHistoryList
         {
             get { return EntityFrameworkHelper.CastInt16Array(AudioHistory); }

@@ -555,7 +555,7 @@ namespace QuareVel.Mira.ViewModel
                     return;
                 }
 
-                ReportCategory reportCategory = ReportCategory.Test;
+                ReportCategory reportCategory = ReportCategory.MasterOneDetail;
                 var reportCategoryValue = SystemConfigurationManager.Instance.GetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintReportCategory");
 
                 if (!string.IsNullOrEmpty(reportCategoryValue))

@@ -50,19 +50,19 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms
 
 			switch (reportCategory)
 			{
-				case ReportCategory.Detail:
-				case ReportCategory.DetailExtended:
+				case ReportCategory.MasterOneDetail:
+				case ReportCategory.MasterSelectedDetails:
 				{
 					resultType = typeof (AbrTestReport);
 					break;
 				}
-				case ReportCategory.DetailOverview:
-				case ReportCategory.DetailOverviewExtended:
+				case ReportCategory.SideBySideDetailReport:
+				case ReportCategory.SideBySide:
 				{
 					resultType = typeof(SideBySideAbrQuickDetailSubSubReport);
 					break;
 				}
-				case ReportCategory.Specific:
+				case ReportCategory.MasterDetailOverview:
 				{
 					break;
 				}

@@ -69,25 +69,25 @@ namespace QuareVel.Assr.Viewer.WindowsForms
             switch (reportCategory)
             {
                     // Single-result printing and subreport printing use the same report.
-                    case ReportCategory.SingleResult:
+                    case ReportCategory.MasterOneDetail:
 
-                    case ReportCategory.Subreport:
+                    case ReportCategory.MasterSelectedDetails:
 
                     result = typeof(AssrSubReport);
                     break;
 
                     case ReportCategory.SideBySide:
 
-                    case ReportCategory.SideBySideMemosAndGraphs:
+                    case ReportCategory.SideBySideDetailReport:
 
                     result = typeof(AssrSideBySideReport);
                     break;
 
-                    case ReportCategory.ResultsTable:
+                    case ReportCategory.MasterDetailOverview:
 
                     break;
 
-                    case ReportCategory.DetailedResultsTable:
+                    case ReportCategory.Immittance:
 
                     break;
             }

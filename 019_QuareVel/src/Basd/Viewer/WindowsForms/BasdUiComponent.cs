@@ -57,25 +57,25 @@ namespace QuareVel.Basd.Viewer.WindowsForms
             switch (reportCategory)
             {
                 // PdfDocument reuses the detail sub-report layout rather than a separate one.
-                case Reporting.ReportCategory.PdfDocument:
-                case Reporting.ReportCategory.DetailSubReport:
+                case Reporting.ReportCategory.MasterOneDetail:
+                case Reporting.ReportCategory.MasterSelectedDetails:
                     {
                         reportType = typeof(Report.BasdDetailSubReport);
                         break;
                     }
-                case Reporting.ReportCategory.SideBySideSubReport:
-                case Reporting.ReportCategory.SideBySideDetailSubReport:
+                case Reporting.ReportCategory.SideBySideDetailReport:
+                case Reporting.ReportCategory.SideBySide:
                     {
                         reportType = typeof(Report.SideBySideBasdDetailSubSubReport);
                         break;
                     }
                 // SubReport, Summary and any category not listed fall through to null, meaning
                 // this test offers no layout for that kind.
-                case Reporting.ReportCategory.SubReport:
+                case Reporting.ReportCategory.MasterDetailOverview:
                     {
                         break;
                     }
-                case Reporting.ReportCategory.Summary:
+                case Reporting.ReportCategory.Immittance:
                     {
                         break;
                     }

@@ -78,13 +78,13 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             // for it.
             switch (reportCategory)
             {
-                case ReportCategory.TestResult:
-                case ReportCategory.ExpertTable:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     // The table and expert table categories use the same single-test report.
                     result = typeof (DpoaeDiagnosticDetailSubSubReport);
                 break;
-                case ReportCategory.SideBySideTestResult:
-                case ReportCategory.ExpertSideBySide:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     result = typeof (SideBySideDpoaeDiagnosticDetailSubSubReport);
                 break;
             }

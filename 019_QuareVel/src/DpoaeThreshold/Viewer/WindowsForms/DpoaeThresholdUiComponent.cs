@@ -80,20 +80,20 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
             {
                 // Test and matrix reports share one detail layout; only the GDT variants use a
                 // separate layout.
-                case ReportCategory.TestReport:
-                case ReportCategory.MatrixReport:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     report = typeof(DpoaeThresholdDetailSubReport);
                     break;
 
-                case ReportCategory.GdtTestReport:
-                case ReportCategory.GdtMatrixReport:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     report = typeof(GdtDpoaeThresholdDetailSubReport);
                     break;
 
                 // These categories fall through to the null result on purpose; the break only
                 // keeps them from reaching another case.
-                case ReportCategory.AudiogramReport:
-                case ReportCategory.SummaryReport:
+                case ReportCategory.MasterDetailOverview:
+                case ReportCategory.Immittance:
                     break;
             }
 

@@ -79,25 +79,25 @@ namespace QuareVel.Etf.Viewer.WindowsForms
             switch (reportCategory)
             {
                 // The full and summary detailed reports use the same sub-report type.
-                case ReportCategory.Detailed:
-                case ReportCategory.DetailedSummary:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     {
                         result = typeof(Report.EtfDetailSubReport);
                     }
                     break;
                 // Both side-by-side categories use the same sub-report type.
                 case ReportCategory.SideBySide:
-                case ReportCategory.SideBySideSummary:
+                case ReportCategory.SideBySideDetailReport:
                     {
                         result = typeof(Report.SideBySideEtfDetailSubSubReport);
                     }
                     break;
-                case ReportCategory.Overview:
+                case ReportCategory.MasterDetailOverview:
                     {
                         result = null;
                     }
                     break;
-                case ReportCategory.TestGroupOverview:
+                case ReportCategory.Immittance:
                     {
                         result = null;
                     }

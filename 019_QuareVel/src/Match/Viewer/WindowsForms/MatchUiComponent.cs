@@ -70,17 +70,17 @@ namespace QuareVel.Match.Viewer.WindowsForms
             Type reportType = null;
             switch(reportCategory)
                 {
-                case ReportCategory.Full:
-                case ReportCategory.Detail:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     reportType = typeof (MatchDetailSubReport);
                     break;
-                case ReportCategory.SdBySdFull:
-                case ReportCategory.SdBySdDetail:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     reportType = typeof (SideBySideMatchDetailSubSubReport);
                     break;
-                case ReportCategory.Summary:
+                case ReportCategory.MasterDetailOverview:
                     break;
-                case ReportCategory.SdBySdSummary:
+                case ReportCategory.Immittance:
                     break;
                 }
             return reportType;

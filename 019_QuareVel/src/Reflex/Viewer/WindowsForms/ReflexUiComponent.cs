@@ -47,13 +47,13 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
 
             switch (reportCategory)
             {
-                case QuareVel.Reporting.ReportCategory.OneEarDetails:
-                case QuareVel.Reporting.ReportCategory.OneEarSummary:
+                case QuareVel.Reporting.ReportCategory.MasterOneDetail:
+                case QuareVel.Reporting.ReportCategory.MasterSelectedDetails:
                     xrReport = typeof(Report.ReflexDetailSubReport);
                     break;
 
-                case QuareVel.Reporting.ReportCategory.TwoEarsDetails:
-                case QuareVel.Reporting.ReportCategory.TwoEarsSummary:
+                case QuareVel.Reporting.ReportCategory.SideBySideDetailReport:
+                case QuareVel.Reporting.ReportCategory.SideBySide:
                     xrReport = typeof(Report.SideBySideReflexDetailSubSubReport);
                     break;
             }

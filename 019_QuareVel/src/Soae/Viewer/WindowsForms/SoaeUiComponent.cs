@@ -78,20 +78,20 @@ namespace QuareVel.Soae.Viewer.WindowsForms
 			// Graphic and any unlisted category leave the result null, meaning no report.
 			switch (reportCategory)
 			{
-				case ReportCategory.Snapshot:
-				case ReportCategory.Detail:
+				case ReportCategory.MasterOneDetail:
+				case ReportCategory.MasterSelectedDetails:
 					type = typeof (SoaeDetailSubReport);
 					break;
 
-				case ReportCategory.List:
+				case ReportCategory.MasterDetailOverview:
 					break;
 
-				case ReportCategory.Graphic:
+				case ReportCategory.Immittance:
 					break;
 
 				// Side-by-side reports use their own layout because two tests are shown together.
-				case ReportCategory.SideBySideSnapshot:
-				case ReportCategory.SideBySideDetail:
+				case ReportCategory.SideBySideDetailReport:
+				case ReportCategory.SideBySide:
 					type = typeof (SideBySideSoaeDetailSubSubReport);
 					break;
 			}

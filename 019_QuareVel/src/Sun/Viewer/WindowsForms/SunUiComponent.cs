@@ -91,13 +91,13 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             {
                 // The diagnostics detail and the common detail category both map to the same
                 // detail sub report.
-                case ReportCategory.SignalTheoryDiagnosticsDetails:
-                case ReportCategory.DataCapturingComponentCommonSuDetails:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     reportType = typeof(Report.SunDetailSubReport);
                     break;
                 // Both comparison frames print through the same side-by-side report type.
-                case ReportCategory.SignalTheoryDiagnosticsComparisonOptimizedSignalFrame:
-                case ReportCategory.SignalTheoryDiagnosticsComparisonOptimizedVoltageFrame:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     reportType = typeof(Report.SideBySideSunDetailSubSubReport);
                     break;
             }

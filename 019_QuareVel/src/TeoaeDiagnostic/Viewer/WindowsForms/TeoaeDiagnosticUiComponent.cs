@@ -82,17 +82,17 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
             {
                 // Summary reports deliberately map to no TEOAE layout; the explicit case keeps
                 // this choice visible rather than leaving it to the default.
-                case ReportCategory.SummaryReport:
+                case ReportCategory.MasterDetailOverview:
                     break;
                 // Raw data reports reuse the detail layout, so a change to
                 // TeoaeDiagnosticDetailSubReport also changes raw data output.
-                case ReportCategory.DefaultDetailReport:
-                case ReportCategory.RawDataReport:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     type = typeof(TeoaeDiagnosticDetailSubReport);
                     break;
                 // Both side-by-side categories share one layout; splitting them needs a separate
                 // case here.
-                case ReportCategory.SideBySideReport:
+                case ReportCategory.SideBySide:
                 case ReportCategory.SideBySideDetailReport:
                     type = typeof(SideBySideTeoaeDiagnosticDetailSubSubReport);
                     break;

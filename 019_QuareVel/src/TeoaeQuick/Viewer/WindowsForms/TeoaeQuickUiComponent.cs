@@ -66,20 +66,20 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms
             switch (reportCategory)
             {
                 // Detail and LongDetail share one layout, as do the two side-by-side categories.
-                case ReportCategory.Detail:
-                case ReportCategory.LongDetail:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     type = typeof(TeoaeQuickDetailSubReport);
                     break;
 
                 case ReportCategory.SideBySide:
-                case ReportCategory.LongSideBySide:
+                case ReportCategory.SideBySideDetailReport:
                     type = typeof(SideBySideTeoaeQuickDetailSubSubReport);
                     break;
 
-                case ReportCategory.Short:
+                case ReportCategory.MasterDetailOverview:
                     break;
 
-                case ReportCategory.History:
+                case ReportCategory.Immittance:
                     break;
             }
 

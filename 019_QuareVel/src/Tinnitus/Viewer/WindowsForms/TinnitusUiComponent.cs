@@ -60,19 +60,19 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
 
             switch (reportCategory)
             {
-                case Reporting.ReportCategory.DetailRight:
-                case Reporting.ReportCategory.DetailLeft:
+                case Reporting.ReportCategory.MasterOneDetail:
+                case Reporting.ReportCategory.MasterSelectedDetails:
                     reportType = typeof(Report.TinnitusDetailSubSubReport);
                     break;
-                case Reporting.ReportCategory.DetailSideBySideRight:
-                case Reporting.ReportCategory.DetailSideBySideLeft:
+                case Reporting.ReportCategory.SideBySideDetailReport:
+                case Reporting.ReportCategory.SideBySide:
                     reportType = typeof(Report.SideBySideTinnitusDetailSubSubReport);
                     break;
                 // Summary right and left are listed so they fall out with null, the same as the
                 // default branch.
-                case Reporting.ReportCategory.SummaryRight:
+                case Reporting.ReportCategory.MasterDetailOverview:
                     break;
-                case Reporting.ReportCategory.SummaryLeft:
+                case Reporting.ReportCategory.Immittance:
                     break;
                 default:
                     break;

@@ -56,20 +56,20 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
 
             switch (reportCategory)
             {
-                case ReportCategory.Overview:
-                case ReportCategory.Detail:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     reportModuleType = typeof(TympDetailSubReport);
                     break;
                 
-                case ReportCategory.ChartRight:
-                case ReportCategory.ChartLeft:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     reportModuleType = typeof(SideBySideTympDetailSubSubReport);
                     break;
 
-                case ReportCategory.ChartReverseRight:
+                case ReportCategory.MasterDetailOverview:
                     break;
 
-                case ReportCategory.ChartReverseLeft:
+                case ReportCategory.Immittance:
                     break;
             }
 

@@ -57,18 +57,18 @@ namespace QuareVel.Ust.Viewer.WindowsForms
 			Type result=null;
 			switch (reportCategory)
 			{
-				case ReportCategory.TestDetail:
-				case ReportCategory.Mainreport:
+				case ReportCategory.MasterOneDetail:
+				case ReportCategory.MasterSelectedDetails:
 					result = typeof(UstDetailSubReport);
 					break;
 				case ReportCategory.GroupReport:
 					break;
-				case ReportCategory.SingleReport:
+				case ReportCategory.MasterDetailOverview:
 					break;
 				// Test report and ear channel use the side-by-side variant, while test detail and
 				// main report use the detail sub-report.
-				case ReportCategory.TestReport:
-				case ReportCategory.EarChannel:
+				case ReportCategory.SideBySideDetailReport:
+				case ReportCategory.SideBySide:
 					result = typeof(SideBySideUstDetailSubSubReport);
 					break;
 				default:

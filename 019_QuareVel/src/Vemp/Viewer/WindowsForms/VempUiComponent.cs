@@ -43,18 +43,18 @@ namespace QuareVel.Vemp.Viewer.WindowsForms
             switch (reportCategory)
             {              
                 // UI and DBF output share one report layout.
-                case ReportCategory.UiTestContent:
-                case ReportCategory.DbfContent:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     result = typeof(VempTestReport);
                     break;
-                case ReportCategory.VempDetailTestContent:
+                case ReportCategory.SideBySideDetailReport:
                 // EMG detail content reuses the VEMP side-by-side detail sub-report.
-                case ReportCategory.EmgDetailTestContent:
+                case ReportCategory.SideBySide:
                     result = typeof(SideBySideVempDetailSubSubReport);
                     break;
-                case ReportCategory.CharacteristicsContent:
+                case ReportCategory.MasterDetailOverview:
                     break;
-                case ReportCategory.SummaryTestContent:
+                case ReportCategory.Immittance:
                     break;                
             }
 

@@ -57,17 +57,17 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
             Type type = null;
             switch (reportCategory)
             {
-                case ReportCategory.SingleChannelAudioDetail:
-                case ReportCategory.SingleChannelAudioDetailPortrait:
+                case ReportCategory.MasterOneDetail:
+                case ReportCategory.MasterSelectedDetails:
                     type = typeof(MagicAudioDetailSubSubReport);
                     break;
-                case ReportCategory.SideBySideAudioDetail:
-                case ReportCategory.SideBySideAudioDetailPortrait:
+                case ReportCategory.SideBySideDetailReport:
+                case ReportCategory.SideBySide:
                     type = typeof(SideBySideMagicAudioDetailSubSubReport);
                     break;
-                case ReportCategory.SingleChannelAudioOverview:
+                case ReportCategory.MasterDetailOverview:
                     break;
-                case ReportCategory.SideBySideAudioOverview:
+                case ReportCategory.Immittance:
                     break;
                 default:
                     break;

@@ -49,19 +49,19 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
 			{
 				// Overview and Maintenance share the single-test layout; Compare and SideBySide
 				// share the side-by-side layout.
-				case ReportCategory.Overview:
-				case ReportCategory.Maintenance:
+				case ReportCategory.MasterOneDetail:
+				case ReportCategory.MasterSelectedDetails:
 					reportViewModelType = typeof(MagicScreenDetailSubSubReport);
 					break;
-				case ReportCategory.Compare:
+				case ReportCategory.SideBySideDetailReport:
 				case ReportCategory.SideBySide:
 					{
 						reportViewModelType = typeof(SideBySideMagicScreenDetailSubSubReport);
 						break;
 					}
-				case ReportCategory.Average:
+				case ReportCategory.MasterDetailOverview:
 					break;
-				case ReportCategory.List:
+				case ReportCategory.Immittance:
 					break;
 			}
 			// Average, List and any category not listed leave the type null, so the caller gets
