@@ -119,7 +119,7 @@ namespace QuareVel.Type1077
                     // Success, and any state not listed, return normally.
                     switch (instrumentCommandManager.State)
                     {
-                        case CommandState.Error:
+                        case CommandState.Failed:
                             var message = string.Format(Resources.Type1077Manager_ExecuteCommand_Failed, command.Name);
                             var instrumentMessage = instrumentCommandManager.Message;
                             // The instrument's own message goes on a second line after the
@@ -132,7 +132,7 @@ namespace QuareVel.Type1077
                         case CommandState.TransmissionError:
                             throw ExceptionFactory.Instance.CreateException<InstrumentCommunicationException>(string.Format(
                                 Resources.Type1077Manager_ExecuteCommand_TransmissionError, command.Name));
-                        case CommandState.Timeout:
+                        case CommandState.TimedOut:
                             // With ignoreTimeouts set, a timed out command returns silently. The
                             // caller can tell it apart from success only through
                             // command.ExecutionState.
@@ -142,14 +142,14 @@ namespace QuareVel.Type1077
                                                 Resources.Type1077Manager_ExecuteCommand_Timeout, command.Name));
                             }
                             break;
-                        case CommandState.Aborted:
+                        case CommandState.Canceled:
                             // Aborted is reported as a cancellation rather than a communication
                             // error, so callers can handle it like a cancelled token.
                             throw ExceptionFactory.Instance.CreateException<OperationCanceledException>();
                         case CommandState.InstrumentAbort:
                             throw ExceptionFactory.Instance.CreateException<InstrumentCommunicationException>(string.Format(
                                 Resources.Type1077Manager_ExecuteCommand_InstrumentAbort, communicationPort.PortDescription, command.Name));
-                        case CommandState.Success:
+                        case CommandState.Performed:
                             break;
                     }
                 }
@@ -283,7 +283,7 @@ namespace QuareVel.Type1077
 
                             switch (instrumentCommandManager.State)
                             {
-                                case CommandState.Error:
+                                case CommandState.Failed:
                                     var message = string.Format(Resources.Type1077Manager_ExecuteCommand_Failed, command.Name);
                                     var instrumentMessage = instrumentCommandManager.Message;
                                     message = string.Format("{0}{1}{2}", message, Environment.NewLine,
@@ -293,19 +293,19 @@ namespace QuareVel.Type1077
                                 case CommandState.TransmissionError:
                                     throw ExceptionFactory.Instance.CreateException<InstrumentCommunicationException>(string.Format(
                                         Resources.Type1077Manager_ExecuteCommand_TransmissionError, command.Name));
-                                case CommandState.Timeout:
+                                case CommandState.TimedOut:
                                     if (!ignoreTimeouts)
                                     {
                                         throw ExceptionFactory.Instance.CreateException<InstrumentCommunicationException>(string.Format(
                                                         Resources.Type1077Manager_ExecuteCommand_Timeout, command.Name));
                                     }
                                     break;
-                                case CommandState.Aborted:
+                                case CommandState.Canceled:
                                     throw ExceptionFactory.Instance.CreateException<OperationCanceledException>();
                                 case CommandState.InstrumentAbort:
                                     throw ExceptionFactory.Instance.CreateException<InstrumentCommunicationException>(string.Format(
                                         Resources.Type1077Manager_ExecuteCommand_InstrumentAbort, instrument.CommunicationPort.PortDescription, command.Name));
-                                case CommandState.Success:
+                                case CommandState.Performed:
                                     break;
                             }
                         }

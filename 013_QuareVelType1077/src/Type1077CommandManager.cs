@@ -229,7 +229,7 @@ namespace QuareVel.Type1077
                 // command are never mixed into the new stream.
                 this._isInListeningMode = true;
                 this.Command = null;
-                this.State = CommandState.NotRunning;
+                this.State = CommandState.Unknown;
                 this.Message = string.Empty;
                 this.Exception = null;
                 this._commandData = new List<byte>();
@@ -301,7 +301,7 @@ namespace QuareVel.Type1077
         {
 
             // Results left over from the previous command are cleared before the new one starts.
-            this.State = CommandState.NotRunning;
+            this.State = CommandState.Unknown;
             this.Message = string.Empty;
             this.Exception = null;
 
@@ -334,7 +334,7 @@ namespace QuareVel.Type1077
 
             // Wait: Command ==> Transmit(Data) ==> Transmit Confirmation ==> We wait for communication event
 
-            while (this.State == CommandState.NotRunning || this.State == CommandState.Transmitted || this.State == CommandState.WaitingForAcknowledge)
+            while (this.State == CommandState.Unknown || this.State == CommandState.SendingOut || this.State == CommandState.SentOut)
             {
                 // Busy wait with a 1 ms sleep. It only ends when another thread moves State out of
                 // NotRunning, Transmitted or WaitingForAcknowledge: the receive handler, the
@@ -436,7 +436,7 @@ namespace QuareVel.Type1077
                 // State is set to Transmitted before the write. That way a watchdog timeout that
                 // fires during Write leaves WatchdogTimerTimeout behind, and the check below can
                 // spot it.
-                this.State = CommandState.Transmitted;
+                this.State = CommandState.SendingOut;
                 if (this.WatchDog != null)
                 {
                     Logger.Debug("{0} Restarting watchdog before sending out data.", this._logPrefix);
@@ -450,8 +450,8 @@ namespace QuareVel.Type1077
                 // does not deadlock, and the read-and-change below is atomic against the setter.
                 lock (this._stateLocker)
                 {
-                    if (this.State == CommandState.Transmitted) { this.State = CommandState.WaitingForAcknowledge; }
-                    else if (this.State == CommandState.WatchdogTimerTimeout)
+                    if (this.State == CommandState.SendingOut) { this.State = CommandState.SentOut; }
+                    else if (this.State == CommandState.TimedOut)
                     {
                         Logger.Debug("{0} A timeout occurred while sending out data", this._logPrefix);
                         retransmitAfterTimeout = true;
@@ -484,7 +484,7 @@ namespace QuareVel.Type1077
                 // A write failure ends the command with Failure, which also releases the wait
                 // loop.
                 Logger.Error(e, "{0} Failure while writing data to [{1}]", this._logPrefix, this._communicationScope);
-                this.State = CommandState.Failure;
+                this.State = CommandState.Failed;
             }
         }
 
@@ -603,7 +603,7 @@ namespace QuareVel.Type1077
             var commandName = this.Command != null ? this.Command.Name : "<Unknown>";
             // Data that arrives after the command ended is logged and dropped. It does not go into
             // the buffer.
-            if (this.State == CommandState.Aborted || this.State == CommandState.Failure || this.State == CommandState.Done || this.State == CommandState.WatchdogTimerTimeout)
+            if (this.State == CommandState.Canceled || this.State == CommandState.Failed || this.State == CommandState.Performed || this.State == CommandState.TimedOut)
             {
                 if (Logger.IsDebugEnabled)
                 {
@@ -675,7 +675,7 @@ namespace QuareVel.Type1077
             var executionCommand = this.Command != null ? this.Command.ExecutionCommand : "<Unknown>";
             var commandName = this.Command != null ? this.Command.Name : "<Unknown>";
             // Unlike in command mode, a watchdog timeout does not block further data here.
-            if (this.State == CommandState.Aborted || this.State == CommandState.Failure || this.State == CommandState.Done)
+            if (this.State == CommandState.Canceled || this.State == CommandState.Failed || this.State == CommandState.Performed)
             {
                 if (Logger.IsDebugEnabled)
                 {
@@ -726,7 +726,7 @@ namespace QuareVel.Type1077
                         }
 
                         this.TransmitListenModeStatusBlock(CommandRequestType.Abort);
-                        this.State = CommandState.Aborted;
+                        this.State = CommandState.Canceled;
                     }
                     break;
 
@@ -757,7 +757,7 @@ namespace QuareVel.Type1077
                         }
 
                         this.TransmitListenModeStatusBlock(CommandRequestType.Abort);
-                        this.State = CommandState.Aborted;
+                        this.State = CommandState.Canceled;
                     }
                     break;
 
@@ -815,17 +815,17 @@ namespace QuareVel.Type1077
                                             Logger.Error(ex, "{0} Failure while informing subscribers about command data.", this._logPrefix);
                                             this.Message = Resources.Type1077CommandManager_InvalidInstrumentData;
                                             this.Exception = ex;
-                                            this.State = CommandState.Failure;
+                                            this.State = CommandState.Failed;
                                         }
                                     }
 
                                     // This is reached even after a subscriber failure, so the
                                     // final state is Done in both cases.
-                                    this.State = CommandState.Done;
+                                    this.State = CommandState.Performed;
                                 }
                                 break;
                             case CommandRequestType.Abort:
-                                this.State = CommandState.AbortedByInstrument;
+                                this.State = CommandState.InstrumentAbort;
                                 break;
                             case CommandRequestType.Request:
                                 this._commandData.AddRange(dataBlock.DataBlock);
@@ -850,13 +850,13 @@ namespace QuareVel.Type1077
                                         // they return without error, the manager is reset to
                                         // NotRunning with no command, so the next transfer the
                                         // instrument starts on its own is picked up from scratch.
-                                        this.State = CommandState.Done;
+                                        this.State = CommandState.Performed;
 
                                         try
                                         {
                                             Logger.Debug("{0} Informing subscribers about new data.", this._logPrefix);
                                             this.CommandDataAvailableEventHandler(this, new ChannelDataReceivedEventArgs(e.CommunicationPort, package));
-                                            this.State = CommandState.NotRunning;
+                                            this.State = CommandState.Unknown;
                                             this.Command = null;
                                             this._commandData = new List<byte>();
                                             this._incompleteReceivedData = new List<byte>();
@@ -866,7 +866,7 @@ namespace QuareVel.Type1077
                                             Logger.Error(ex, "{0} Failure while informing subscribers about command data.", this._logPrefix);
                                             this.Message = Resources.Type1077CommandManager_InvalidInstrumentData;
                                             this.Exception = ex;
-                                            this.State = CommandState.Failure;
+                                            this.State = CommandState.Failed;
                                         }
                                     }
                                 }
@@ -995,7 +995,7 @@ namespace QuareVel.Type1077
                             }
 
                             this.TransmitCommandModeStatusBlock(CommandRequestType.Abort);
-                            this.State = CommandState.Aborted;
+                            this.State = CommandState.Canceled;
                         }
                         break;
 
@@ -1041,7 +1041,7 @@ namespace QuareVel.Type1077
                             }
 
                             this.TransmitCommandModeStatusBlock(CommandRequestType.Abort);
-                            this.State = CommandState.Aborted;
+                            this.State = CommandState.Canceled;
                         }
                         break;
 
@@ -1078,7 +1078,7 @@ namespace QuareVel.Type1077
                                         else
                                         {
                                             Logger.Info("{0} PC is aborting communication due to retransmissions errors while exchanging block [{1}] of [{2}] block size [{3}] [retransmission {4}/{5}]. Received status code for block is [{6}].", this._logPrefix, currentBlock.BlockNumber + 1, currentBlock.TotalBlocks, currentBlock.BlockSize, this._blockRetransmissionAttempts, this.MaximumRetransmissionAttempts, currentBlock.StatusCode);
-                                            this.State = CommandState.Aborted;
+                                            this.State = CommandState.Canceled;
                                         }
                                         break;
 
@@ -1126,21 +1126,21 @@ namespace QuareVel.Type1077
                                             Logger.Debug("{0} Command [{1}] has been completed. Received data [{2}]", this._logPrefix, this.Command.ExecutionCommand, this._commandData.ToArray().ToHex());
                                             // A sending command ends once every block has been
                                             // acknowledged.
-                                            this.State = CommandState.Done;
+                                            this.State = CommandState.Performed;
                                         }
                                         break;
                                     case CommandRequestType.Abort:
                                         Logger.Info("{0} Instrument is signaling an communication abort while exchanging block [{1}] of [{2}] block size [{3}] [retransmission {4}/{5}]. Received status code for block is [{6}].", this._logPrefix, currentBlock.BlockNumber + 1, currentBlock.TotalBlocks, currentBlock.BlockSize, this._blockRetransmissionAttempts, this.MaximumRetransmissionAttempts, currentBlock.StatusCode);
-                                        this.State = CommandState.Aborted;
+                                        this.State = CommandState.Canceled;
                                         break;
                                     case CommandRequestType.InstrumentShutdown:
                                         Logger.Info("{0} Instrument is signaling that its about to shutdown an communication abort while exchanging block [{1}] of [{2}] block size [{3}] [retransmission {4}/{5}]. Received status code for block is [{6}].", this._logPrefix, currentBlock.BlockNumber + 1, currentBlock.TotalBlocks, currentBlock.BlockSize, this._blockRetransmissionAttempts, this.MaximumRetransmissionAttempts, currentBlock.StatusCode);
-                                        this.State = CommandState.Aborted;
+                                        this.State = CommandState.Canceled;
                                         break;
                                     case CommandRequestType.Request:
                                         Logger.Info("{0} Stopping communication. Got a command request from instrument while exchanging block [{1}] of [{2}] block size [{3}] [retransmission {4}/{5}]. Received status code for block is [{6}]. A request from an instrument insn't supported.", this._logPrefix, currentBlock.BlockNumber + 1, currentBlock.TotalBlocks, currentBlock.BlockSize, this._blockRetransmissionAttempts, this.MaximumRetransmissionAttempts, currentBlock.StatusCode);
 
-                                        this.State = CommandState.Aborted;
+                                        this.State = CommandState.Canceled;
                                         break;
                                 }
                             }
@@ -1215,25 +1215,25 @@ namespace QuareVel.Type1077
                                                     Logger.Error(ex, @"{0} Failure while informing subscribers about command data.", this._logPrefix);
                                                     this.Message = Resources.Type1077CommandManager_InvalidInstrumentData;
                                                     this.Exception = ex;
-                                                    this.State = CommandState.Failure;
+                                                    this.State = CommandState.Failed;
                                                 }
                                             }
 
-                                            this.State = CommandState.Done;
+                                            this.State = CommandState.Performed;
                                         }
                                         break;
                                     case CommandRequestType.Abort:
-                                        this.State = CommandState.AbortedByInstrument;
+                                        this.State = CommandState.InstrumentAbort;
                                         break;
                                     case CommandRequestType.InstrumentShutdown:
                                         // An instrument shutdown ends a receiving command as a
                                         // failure, not as an abort.
-                                        this.State = CommandState.Failure;
+                                        this.State = CommandState.Failed;
                                         break;
                                     case CommandRequestType.Request:
                                         Logger.Info("{0} Stopping communication. Got a command request from instrument while exchanging block [{1}] of [{2}] block size [{3}] [retransmission {4}/{5}]. Received status code for block is [{6}]. A request from an instrument insn't supported.", this._logPrefix, currentBlock.BlockNumber + 1, currentBlock.TotalBlocks, currentBlock.BlockSize, this._blockRetransmissionAttempts, this.MaximumRetransmissionAttempts, currentBlock.StatusCode);
 
-                                        this.State = CommandState.Aborted;
+                                        this.State = CommandState.Canceled;
                                         break;
                                 }
                             }
@@ -1263,7 +1263,7 @@ namespace QuareVel.Type1077
 
             switch (e.State)
             {
-                case ChannelState.Connected:
+                case ChannelState.Open:
                     // Subscribe to the event.
                     if (!this._communicationScopeReady)
                     {
@@ -1310,7 +1310,7 @@ namespace QuareVel.Type1077
                 if (!this._communicationScopeReady)
                 {
                     if (this.WatchDog != null) { this.WatchDog.DeActivate(); }
-                    this.State = CommandState.WatchdogTimerTimeout;
+                    this.State = CommandState.TimedOut;
                 }
                 else
                 {
@@ -1360,7 +1360,7 @@ namespace QuareVel.Type1077
 
                             this.TransmitCommandModeStatusBlock(CommandRequestType.Abort);
                             if (this.WatchDog != null) { this.WatchDog.DeActivate(); }
-                            this.State = CommandState.WatchdogTimerTimeout;
+                            this.State = CommandState.TimedOut;
                         }
                     }
                     // A timeout on a sending command resends the current block, under the same
@@ -1399,7 +1399,7 @@ namespace QuareVel.Type1077
                                 Logger.Error(msg.ToString());
                             }
                             if (this.WatchDog != null) { this.WatchDog.DeActivate(); }
-                            this.State = CommandState.WatchdogTimerTimeout;
+                            this.State = CommandState.TimedOut;
                         }
                     }
                 }

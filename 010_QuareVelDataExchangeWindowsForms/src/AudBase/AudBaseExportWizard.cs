@@ -423,7 +423,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                     _dialogService.ShowMessage(
                         $"Failure while checking folder name {folderSelection.Text}",
                         "Export Folder",
-                        DialogButton.OK,
+                        DialogButton.Ok,
                         DialogImage.Error);
                 }
                 finally

@@ -368,7 +368,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
                         directoryExists = FileSystemHelper.DoesFolderExist(System.IO.Path.GetDirectoryName(folderSelection.Text));
                     }
                 } catch {
-                    _dialogService.ShowMessage(string.Format("Failure while checking folder name {0}", folderSelection.Text), "Export Folder", DialogButton.OK, DialogImage.Warning);
+                    _dialogService.ShowMessage(string.Format("Failure while checking folder name {0}", folderSelection.Text), "Export Folder", DialogButton.Ok, DialogImage.Warning);
                 } finally {
                     Cursor.Current = Cursors.Default;
                 }

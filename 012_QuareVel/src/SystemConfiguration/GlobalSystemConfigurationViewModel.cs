@@ -888,7 +888,7 @@ namespace QuareVel.SystemConfiguration
                 // Missing or unparsable values fall back to Standard.
                 if (!systemConfigurationEntries.TryGetValue(KeyPageFormat, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out PageFormat pageFormat))
                 {
-                    pageFormat = PageFormat.Standard;
+                    pageFormat = PageFormat.A4;
                 }
 
                 systemConfiguration.PageFormat = pageFormat;
@@ -961,7 +961,7 @@ namespace QuareVel.SystemConfiguration
             {
                 commandAvailable = false;
                 var isSuspend = obj as bool? ?? false;
-                DialogButton dialogButton = isSuspend ? DialogButton.RevertOrDiscardSaveCancel : DialogButton.YesNo;
+                DialogButton dialogButton = isSuspend ? DialogButton.YesNoCancel : DialogButton.YesNo;
                 string caption = isSuspend ? Resources.StoreUnsavedChangesQuestion : Resources.StoreUnsavedChanges;
 
                 var dialogResult = _dialogService.ShowMessage(caption, AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguration_WindowTitle, dialogButton,
@@ -1051,7 +1051,7 @@ namespace QuareVel.SystemConfiguration
                     if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                     {
                         _dialogService.ShowMessage(AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguation_ConfirmMessage,
-                            AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguration_WindowTitle, DialogButton.OK, DialogImage.Information);
+                            AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguration_WindowTitle, DialogButton.Ok, DialogImage.Information);
                     }
 
                     // The order matters. First the shared manager is refreshed from the committed
@@ -1069,7 +1069,7 @@ namespace QuareVel.SystemConfiguration
                 Logger.Error(eException, string.Format("Failure while saving system configuration"));
                 // Save failures are logged and reported to the user but not rethrown. Callers
                 // continue after a failed save.
-                _dialogService.ShowMessage(AppResources.GlobalSystemConfigurationViewModel_SaveFailureMessage, AppResources.ErrorDuringSavingTitle, DialogButton.OK, DialogImage.Error);
+                _dialogService.ShowMessage(AppResources.GlobalSystemConfigurationViewModel_SaveFailureMessage, AppResources.ErrorDuringSavingTitle, DialogButton.Ok, DialogImage.Error);
             }
         }
 

@@ -129,7 +129,7 @@ namespace QuareVel.UserProfileManagement
                     // account or profile leaves the data untouched.
                     if (administrator == null)
                     {
-                        _dialogService.ShowMessage("Reset can't be performed since the user account \"Administrator\" hasn't been found.", AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Warning);
+                        _dialogService.ShowMessage("Reset can't be performed since the user account \"Administrator\" hasn't been found.", AppResources.Common_WindowTitle_Attention, DialogButton.Ok, DialogImage.Warning);
                         return;
                     }
                     // No navigation includes are requested here. The permission associations read
@@ -137,7 +137,7 @@ namespace QuareVel.UserProfileManagement
                     var administrativeProfile = _userProfileRepository.Query(p => p.Id == Signatures.AdministrativeProfileId, null).FirstOrDefault();
                     if (administrativeProfile == null)
                     {
-                        _dialogService.ShowMessage("Reset can't be performed since the administrative profile hasn't been found.", AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Warning);
+                        _dialogService.ShowMessage("Reset can't be performed since the administrative profile hasn't been found.", AppResources.Common_WindowTitle_Attention, DialogButton.Ok, DialogImage.Warning);
                         return;
                     }
                     // reset to defaults
@@ -162,7 +162,7 @@ namespace QuareVel.UserProfileManagement
                     // not rethrown.
                     Logger.Error(ex, "Failure while resetting administrative access");
                     string msg = string.Format("A failure occurred while resetting administrative access. {0}", ex.Message);
-                    _dialogService.ShowMessage(msg, AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Error);
+                    _dialogService.ShowMessage(msg, AppResources.Common_WindowTitle_Attention, DialogButton.Ok, DialogImage.Error);
                 }
             }
         }

@@ -226,7 +226,7 @@ namespace QuareVel.UserProfileManagement
 
             if (!allowed)
             {
-                _dialogService.ShowMessage(message, AppResources.CannotDeleteUser_WindowTitle, DialogButton.OK, DialogImage.Information);
+                _dialogService.ShowMessage(message, AppResources.CannotDeleteUser_WindowTitle, DialogButton.Ok, DialogImage.Information);
                 return;
             }
 
@@ -279,7 +279,7 @@ namespace QuareVel.UserProfileManagement
 
                 if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation == DeletionConfirmation.Yes)
                 {
-                    _dialogService.ShowMessage(AppResources.DeleteUserCommand_ConfirmationDeleteMessage, AppResources.DeleteUserCommand_WindowTitle, DialogButton.OK, DialogImage.Information);
+                    _dialogService.ShowMessage(AppResources.DeleteUserCommand_ConfirmationDeleteMessage, AppResources.DeleteUserCommand_WindowTitle, DialogButton.Ok, DialogImage.Information);
                 }
             }
             catch (Exception e)
@@ -321,7 +321,7 @@ namespace QuareVel.UserProfileManagement
                     }
                     else
                     {
-                        _dialogService.ShowMessage(string.Format(AppResources.UnlockUserAccountCommand_UnlockUserInvalid, errorMessage), AppResources.UnlockUserAccountCommand_UnlockUserInvalidWindowTitle, DialogButton.OK, DialogImage.Warning);
+                        _dialogService.ShowMessage(string.Format(AppResources.UnlockUserAccountCommand_UnlockUserInvalid, errorMessage), AppResources.UnlockUserAccountCommand_UnlockUserInvalidWindowTitle, DialogButton.Ok, DialogImage.Warning);
                     }
                 }
 
@@ -331,7 +331,7 @@ namespace QuareVel.UserProfileManagement
                 {
                     if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                     {
-                        _dialogService.ShowMessage(AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessage, AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessageWindowTitle, DialogButton.OK, DialogImage.Information);
+                        _dialogService.ShowMessage(AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessage, AppResources.UnlockUserAccountCommand_ConfirmationUnlockMessageWindowTitle, DialogButton.Ok, DialogImage.Information);
                     }
                 }
             }
@@ -405,13 +405,13 @@ namespace QuareVel.UserProfileManagement
                                     {
                                         if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                                         {
-                                            _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
+                                            _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.Ok, DialogImage.Information);
                                         }
                                         result = true;
                                     }
                                     else
                                     {
-                                        _dialogService.ShowMessage(string.Format(AppResources.CannotSaveUser, validationMessage), AppResources.CannotSaveUser_WindowTitle, DialogButton.OK, DialogImage.Error);
+                                        _dialogService.ShowMessage(string.Format(AppResources.CannotSaveUser, validationMessage), AppResources.CannotSaveUser_WindowTitle, DialogButton.Ok, DialogImage.Error);
                                     }
                                 }
                                 break;
@@ -557,13 +557,13 @@ namespace QuareVel.UserProfileManagement
                                 {
                                     if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                                     {
-                                        _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
+                                        _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.Ok, DialogImage.Information);
                                     }
                                     result = true;
                                 }
                                 else
                                 {
-                                    _dialogService.ShowMessage(string.Format(AppResources.CannotSaveUser, validationMessage), AppResources.CannotSaveUser_WindowTitle, DialogButton.OK, DialogImage.Error);
+                                    _dialogService.ShowMessage(string.Format(AppResources.CannotSaveUser, validationMessage), AppResources.CannotSaveUser_WindowTitle, DialogButton.Ok, DialogImage.Error);
                                 }
                             }
                             break;
@@ -685,7 +685,7 @@ namespace QuareVel.UserProfileManagement
             {
                 if (SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation == StorageConfirmation.Yes)
                 {
-                    _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.OK, DialogImage.Information);
+                    _dialogService.ShowMessage(AppResources.SaveUserCommand_ConfirmationMessage, AppResources.SaveUser_WindowTitle, DialogButton.Ok, DialogImage.Information);
                 }
 
                 // After the first successful store a new user is treated as an existing one.
@@ -697,7 +697,7 @@ namespace QuareVel.UserProfileManagement
             }
             else
             {
-                _dialogService.ShowMessage(validationMessage, AppResources.ErrorDuringSavingTitle, DialogButton.OK, DialogImage.Error);
+                _dialogService.ShowMessage(validationMessage, AppResources.ErrorDuringSavingTitle, DialogButton.Ok, DialogImage.Error);
             }
 
             return result;

@@ -319,8 +319,8 @@ namespace QuareVel.Type1077.Channel
                 EventHandler<ChannelStateEventArgs> handlerX = ChannelStateChangedEventHandler;
                 if (handlerX != null)
                 {
-                    Logger.Debug("[USB] Firing ChannelStateChanged event. State [{0}]", ChannelState.Opened);
-                    handlerX(this, new ChannelStateEventArgs(ChannelState.Opened));
+                    Logger.Debug("[USB] Firing ChannelStateChanged event. State [{0}]", ChannelState.Open);
+                    handlerX(this, new ChannelStateEventArgs(ChannelState.Open));
                 }
 
                 return;
@@ -449,8 +449,8 @@ namespace QuareVel.Type1077.Channel
             var handler = ChannelStateChangedEventHandler;
             if (handler != null)
             {
-                Logger.Debug("[USB] Firing ChannelStateChanged event. State [{0}]", ChannelState.Opened);
-                handler(this, new ChannelStateEventArgs(ChannelState.Opened));
+                Logger.Debug("[USB] Firing ChannelStateChanged event. State [{0}]", ChannelState.Open);
+                handler(this, new ChannelStateEventArgs(ChannelState.Open));
             }
         }
 

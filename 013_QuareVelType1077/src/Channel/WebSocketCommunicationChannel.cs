@@ -153,8 +153,8 @@ namespace QuareVel.Type1077.Channel
         {
             if (_webSocket != null && _webSocket.IsAlive && ChannelStateChangedEventHandler != null)
             {
-                Logger.Debug("[WebSocket] Firing ChannelStateChanged event. State [{0}]", ChannelState.Connected);
-                ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Connected));
+                Logger.Debug("[WebSocket] Firing ChannelStateChanged event. State [{0}]", ChannelState.Open);
+                ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Open));
                 return;
             }
 
@@ -215,8 +215,8 @@ namespace QuareVel.Type1077.Channel
 
             if (ChannelStateChangedEventHandler != null)
             {
-                Logger.Debug("[WebSocket] Firing ChannelStateChanged event. State [{0}]", ChannelState.Connected);
-                ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Connected));
+                Logger.Debug("[WebSocket] Firing ChannelStateChanged event. State [{0}]", ChannelState.Open);
+                ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Open));
             }
         }
 

@@ -128,7 +128,7 @@ namespace QuareVel.Type1077.Model
 
                         // Only a command that executed and returned data is parsed; silent ports
                         // are skipped.
-                        if (command.ExecutionState == DeviceCommunication.Command.CommandState.Executed && command.ReceivedPayloadData != null && command.ReceivedPayloadData.Any())
+                        if (command.ExecutionState == DeviceCommunication.Command.CommandState.Performed && command.ReceivedPayloadData != null && command.ReceivedPayloadData.Any())
                         {
                             var receivedPayloadData = command.ReceivedPayloadData.ToArray();
                             var instruments = CreateInstruments(communicationPort, _supportedInstrumentTypes, receivedPayloadData, eventLog);

@@ -174,7 +174,7 @@ namespace QuareVel.Type1077.RemoteControl
                 if (_dialogService != null)
                 {
                     _dialogService.ShowMessage ("No remote session to print available.",
-                        AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Information);
+                        AppResources.Common_WindowTitle_Attention, DialogButton.Ok, DialogImage.Information);
                 }
             }
         }

@@ -87,7 +87,7 @@ namespace QuareVel.Type1077.Service
 
       switch (e.State)
       {
-        case ChannelState.Ready:
+        case ChannelState.Open:
           // The ready flag guards against adding the data handler twice when Ready follows Ready
           // without a state in between.
           if (!_communicationScopeReady)

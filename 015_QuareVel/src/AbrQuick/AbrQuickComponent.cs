@@ -223,11 +223,11 @@ namespace QuareVel.AbrQuick
                     // marker has no creation date, or when the incoming one has a date later than
                     // the stored one; an incoming marker without a date never overwrites a dated
                     // one. With neither flag, the existing marker is returned unchanged.
-                    if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.Update))
+                    if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.AlwaysOverwrite))
                     {
                         overwriteData = true;
                     }
-                    else if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.UpdateIfNewer) && (!existingTestInformation.CreationDate.HasValue || (entity.CreationDate.HasValue && entity.CreationDate > existingTestInformation.CreationDate)))
+                    else if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.UserMoreRecent) && (!existingTestInformation.CreationDate.HasValue || (entity.CreationDate.HasValue && entity.CreationDate > existingTestInformation.CreationDate)))
                     {
                         overwriteData = true;
                     }

@@ -192,27 +192,27 @@ namespace QuareVel.Reflex
         /// each set replaces the list, so the cached trace lists are not rebuilt after a load into
         /// an existing instance.
         /// </summary>
-        public virtual byte[] ReflexTraceMetadataDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceMetadata, SerializerType.XmlSerializer); set => ReflexTraceMetadata = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.XmlSerializer); }
+        public virtual byte[] ReflexTraceMetadataDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceMetadata, SerializerType.Compressed); set => ReflexTraceMetadata = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceMetadata { get; set; }
 
-        public virtual byte[] ReflexTraceCurveDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve, SerializerType.XmlSerializer); set => ReflexTraceCurve = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.XmlSerializer); }
+        public virtual byte[] ReflexTraceCurveDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve, SerializerType.Compressed); set => ReflexTraceCurve = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve { get; set; }
 
-        public virtual byte[] ReflexTraceCurve1DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve1, SerializerType.XmlSerializer); set => ReflexTraceCurve1 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.XmlSerializer); }
+        public virtual byte[] ReflexTraceCurve1DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve1, SerializerType.Compressed); set => ReflexTraceCurve1 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve1 { get; set; }
 
-        public virtual byte[] ReflexTraceCurve2DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve2, SerializerType.XmlSerializer); set => ReflexTraceCurve2 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.XmlSerializer); }
+        public virtual byte[] ReflexTraceCurve2DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve2, SerializerType.Compressed); set => ReflexTraceCurve2 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_2, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve2 { get; set; }
 
-        public virtual byte[] ReflexTraceCurve3DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve3, SerializerType.XmlSerializer); set => ReflexTraceCurve3 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.XmlSerializer); }
+        public virtual byte[] ReflexTraceCurve3DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve3, SerializerType.Compressed); set => ReflexTraceCurve3 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_3, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve3 { get; set; }

@@ -242,7 +242,7 @@ namespace QuareVel.Vemp
                     {
                         doUpdate = true;
                     }
-                    else if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.OverwriteIfOlder) &&
+                    else if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.UserMoreRecent) &&
                         ((existingEntity.CreationDate == null) ||
                          (entity.CreationDate != null && existingEntity.CreationDate != null &&
                           entity.CreationDate > existingEntity.CreationDate)))

@@ -310,11 +310,11 @@ namespace QuareVel.ServiceFileIntegrator
                     informationStringBuilder.AppendFormat(AppResources.ServiceFileIntegration_Information_DevExpressVersion, devExpressVersion.Version, Environment.NewLine);
                 }
 
-                _dialogService.ShowMessage(informationStringBuilder.ToString(), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.OK, DialogImage.Information);
+                _dialogService.ShowMessage(informationStringBuilder.ToString(), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.Ok, DialogImage.Information);
             }
             catch (Exception ex)
             {
-                _dialogService.ShowMessage(string.Format("Error: {0}", ex.Message), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.OK, DialogImage.Error);
+                _dialogService.ShowMessage(string.Format("Error: {0}", ex.Message), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.Ok, DialogImage.Error);
             }
         }
 
@@ -351,14 +351,14 @@ namespace QuareVel.ServiceFileIntegrator
                 {
                     // Excel not available or not executable.
                     var message = string.Format(AppResources.ServiceFileIntegration_LogFileSavedTo, fileWithExtension);
-                    _dialogService.ShowMessage(message, AppResources.Common_MessgeBoxTitle_Information, DialogButton.OK, DialogImage.Information);
+                    _dialogService.ShowMessage(message, AppResources.Common_MessgeBoxTitle_Information, DialogButton.Ok, DialogImage.Information);
                 }
             }
             catch (Exception)
             {
                 // Any failure here, including creating the directory or exporting, ends in the
                 // same message, and the exception details are not shown.
-                _dialogService.ShowMessage(AppResources.EventLog_SaveFailure, AppResources.Common_WindowTitle_Attention, DialogButton.OK, DialogImage.Error);
+                _dialogService.ShowMessage(AppResources.EventLog_SaveFailure, AppResources.Common_WindowTitle_Attention, DialogButton.Ok, DialogImage.Error);
             }
         }
 

@@ -104,8 +104,8 @@ namespace QuareVel.Automaton.Guard
                     break;
                 case "AudiologyTestInformation":
                     question = !Equals (entityCount, 1)
-                        ? EnumFormatter.Format (TypesToDelete.AudiologyTestInformations, null)
-                        : EnumFormatter.Format (TypesToDelete.AudiologyTestInformation, null);
+                        ? EnumFormatter.Format (TypesToDelete.Tests, null)
+                        : EnumFormatter.Format (TypesToDelete.Test, null);
                     break;
                 case "User":
                     question = !Equals (entityCount, 1)

@@ -26,10 +26,10 @@ namespace QuareVel.DataExchange.EntityProvenance
 			if (Source != null)
 				switch (provenanceType)
 				{
-					case EntityProvenanceType.Site:
+					case EntityProvenanceType.SiteId:
 						id = Source.SiteId;
 						break;
-					case EntityProvenanceType.Facility:
+					case EntityProvenanceType.FacilityId:
 						id = Source.FacilityId;
 						break;
 				}
@@ -64,10 +64,10 @@ namespace QuareVel.DataExchange.EntityProvenance
 			if (Source != null)
 				switch (provenanceType)
 				{
-					case EntityProvenanceType.Site:
+					case EntityProvenanceType.SiteId:
 						id = Source.SiteId;
 						break;
-					case EntityProvenanceType.Facility:
+					case EntityProvenanceType.FacilityId:
 						id = Source.FacilityId;
 						break;
 				}

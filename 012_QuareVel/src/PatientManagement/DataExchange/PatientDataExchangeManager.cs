@@ -1016,7 +1016,7 @@ namespace QuareVel.PatientManagement.DataExchange
                         if (patientEntityToMerge.BirthSiteId == null)
                         {
                             Guid? birthSiteId;
-                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.BirthSite, out birthSiteId);
+                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.SiteId, out birthSiteId);
                             if (resolved)
                             {
                                 patientEntityToMerge.BirthSiteId = birthSiteId;
@@ -1026,7 +1026,7 @@ namespace QuareVel.PatientManagement.DataExchange
                         if (patientEntityToMerge.BirthFacilityId == null)
                         {
                             Guid? birthFacilityId;
-                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.BirthFacility, out birthFacilityId);
+                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.FacilityId, out birthFacilityId);
                             if (resolved)
                             {
                                 patientEntityToMerge.BirthFacilityId = birthFacilityId;
@@ -1036,7 +1036,7 @@ namespace QuareVel.PatientManagement.DataExchange
                         if (patientEntityToMerge.BirthLocationTypeId == null)
                         {
                             Guid? birthLocationTypeId;
-                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.BirthLocationType, out birthLocationTypeId);
+                            var resolved = sessionConfiguration.EntityProvenanceResolverStrategy.TryResolve(EntityProvenanceType.LocationTypeId, out birthLocationTypeId);
                             if (resolved)
                             {
                                 patientEntityToMerge.BirthLocationTypeId = birthLocationTypeId;

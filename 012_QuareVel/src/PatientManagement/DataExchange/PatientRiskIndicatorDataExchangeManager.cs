@@ -170,7 +170,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
                     // The stored value may only change when the session allows state changes.
                     // Otherwise the existing row is returned unchanged.
-                    if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.AllowStateChange))
+                    if (sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(DataExchangeOverwriteOptions.AlwaysOverwrite))
                     {
                         var prevRiskIndicatorValue = existingRiskIndicator.EPatientRiskIndicatorValue;
                         // The existing value is merged with the incoming one by

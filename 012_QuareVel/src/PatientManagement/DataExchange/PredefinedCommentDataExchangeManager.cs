@@ -168,7 +168,7 @@ namespace QuareVel.PatientManagement.DataExchange
                // other field is overwritten. Without the flag, the stored row stays untouched and
                // nothing is logged.
                if ( sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(
-                  DataExchangeOverwriteOptions.EntireEntity ) )
+                  DataExchangeOverwriteOptions.AlwaysOverwrite ) )
                {
                   // database value = 'FALSE'
                   if ( localPredefinedComment.IsActive == false )

@@ -184,7 +184,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
                // With EntireEntity overwrite, language ids, order number and activation state are
                // replaced by the incoming values. Without it, the stored row is kept unchanged.
-               if ( sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag( DataExchangeOverwriteOptions.EntireEntity ) )
+               if ( sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag( DataExchangeOverwriteOptions.AlwaysOverwrite ) )
                {
                   localRiskIndicator.NameLanguageId = entity.NameLanguageId;
                   localRiskIndicator.DescriptionLanguageId = entity.DescriptionLanguageId;

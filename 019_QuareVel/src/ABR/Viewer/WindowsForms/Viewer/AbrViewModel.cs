@@ -1445,7 +1445,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 isPermittedObj[0] = true;
                 if (DialogService.ShowMessage(PathTestResources.AbrViewer_CustomView_OverwriteWarning,
                                               PathTestResources.AbrViewer_CustomView_OverwriteWarningWindowTitle,
-                                              DialogButton.OKCancel, DialogImage.Warning) == DialogResponse.Cancel)
+                                              DialogButton.OkCancel, DialogImage.Warning) == DialogResponse.Cancel)
                     return false;
             }
             else if (UiAbrTraces?.Any(x => x.Value?.YPositionTemporary != null) == true ||
@@ -1457,7 +1457,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 isPermittedObj[0] = true;
                 if (DialogService.ShowMessage(PathTestResources.AbrViewer_CustomView_OverwriteTemporaryViewWarning,
                                               PathTestResources.AbrViewer_CustomView_OverwriteWarningWindowTitle,
-                                              DialogButton.OKCancel, DialogImage.Warning) == DialogResponse.Cancel)
+                                              DialogButton.OkCancel, DialogImage.Warning) == DialogResponse.Cancel)
                     return false;
             }
 

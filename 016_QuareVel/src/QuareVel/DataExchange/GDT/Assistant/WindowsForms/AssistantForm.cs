@@ -434,7 +434,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
 
             DialogResponse result = _dialogService.ShowMessage(reconnectionInstructionText,
                                                Resources.GDTAssistant_WaitMessage,
-                                               DialogButton.OKCancel,
+                                               DialogButton.OkCancel,
                                                DialogImage.Information);
 
             // OK starts reconnecting by serial number. Any other response ends the wizard with an
