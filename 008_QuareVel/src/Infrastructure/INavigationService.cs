@@ -14,7 +14,7 @@ namespace QuareVel.Infrastructure
 
         bool Navigate(IProvideUserInterfaceModule userInterfaceModule, Trigger trigger);
 
-        bool Navigate(string userInterfaceModule, Trigger trigger, object[] constructorArguments);
+        bool Navigate(string userInterfaceModule, Trigger trigger, params object[] constructorArguments);
 
         bool Navigate(NavigationTarget navigationTarget, Type type, object parameters);
     }

@@ -22,7 +22,7 @@ namespace QuareVel.UserInterface
             return true;
         }
 
-        public bool Navigate(string userInterfaceModule, Trigger trigger, object[] constructorArguments)
+        public bool Navigate(string userInterfaceModule, Trigger trigger, params object[] constructorArguments)
         {
             return true;
         }
