@@ -1,6 +1,5 @@
 using System;
 
-using QuareVel.Automaton.TriggerEventArgsFactory;
 using QuareVel.Command;
 using QuareVel.DataExchange.Excel.Export;
 using QuareVel.DataExchange.Excel.WindowsForms.Export;

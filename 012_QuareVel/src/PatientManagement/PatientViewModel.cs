@@ -13,7 +13,6 @@ namespace QuareVel.PatientManagement
   using System.Windows.Input;
   using QuareVel.Automaton;
   using QuareVel.Automaton.Command;
-  using QuareVel.Automaton.StateMachine;
   using QuareVel.AudiologyTest;
   using QuareVel.DataExchange;
   using QuareVel.DataExchange.PersistenceLayer;

@@ -45,7 +45,7 @@ namespace QuareVel.Automaton.Command
                     SystemConfigurationManager.Instance.UserInterfaceManager.GetHelp(context.MvcView, context.FieldId);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Logged here and rethrown with throw; so the caller still sees the original
                 // exception and stack trace.

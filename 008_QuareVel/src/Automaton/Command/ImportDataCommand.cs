@@ -56,7 +56,7 @@ namespace QuareVel.Automaton.Command
                     dataExchangeCallBack.StartDataExchange(importSourceSelector, null);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while importing data.");
                 throw;

@@ -51,7 +51,7 @@ namespace QuareVel.Automaton.Command
                     getDataSourceCallBackSupporter.GetDataSourceCallBack = callBackContext.CallBack;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while calling a callback for data exchange selection.");
                 throw;

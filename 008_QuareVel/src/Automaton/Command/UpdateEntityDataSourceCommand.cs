@@ -54,8 +54,7 @@ namespace QuareVel.Automaton.Command
                 if (requestContext.EntityId != null)
                 {
                     T entity;
-                    // The id is cast to int before the lookup.
-                    dataSourceProvider.Get((int) requestContext.EntityId, out entity);
+                    dataSourceProvider.Get(requestContext.EntityId.Value, out entity);
 
                     // Whatever Get wrote to entity is handed on without a check, including null.
                     dataSourceConsumer.SetDataSource(entity);

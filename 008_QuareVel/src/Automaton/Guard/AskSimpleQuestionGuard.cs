@@ -79,7 +79,7 @@ namespace QuareVel.Automaton.Guard
                     questionText, string.Empty, possibleAnswerOptionTypes, MessageIcon.Question);
                 return answer == neededAnswerType;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while asking user question.");
                 throw;
@@ -104,8 +104,8 @@ namespace QuareVel.Automaton.Guard
                     break;
                 case "AudiologyTestInformation":
                     question = !Equals (entityCount, 1)
-                        ? EnumFormatter.Format (TypesToDelete.AudiologyTestInformations, null)
-                        : EnumFormatter.Format (TypesToDelete.AudiologyTestInformation, null);
+                        ? EnumFormatter.Format (TypesToDelete.Tests, null)
+                        : EnumFormatter.Format (TypesToDelete.Test, null);
                     break;
                 case "User":
                     question = !Equals (entityCount, 1)

@@ -17,15 +17,15 @@ namespace QuareVel.Automaton.Transition
     /// </summary>
     public class MvcStateMachineConfigurator
     {
-        private readonly StateMachine stateMachine;
-        private readonly IMvcView mvcView;
-        private readonly IModel model;
+        protected readonly StateMachine stateMachine;
+        protected readonly IMvcView mvcView;
+        protected readonly IModel model;
         /// <summary>
         /// This one instance guards go back, add, edit, suspend, refresh, switch module, assistant
         /// and export. Save and discard commands set on it later therefore apply to all of these
         /// transitions.
         /// </summary>
-        private readonly HandleModificationGuard handleModificationGuard;
+        protected readonly HandleModificationGuard handleModificationGuard;
 
         /// <summary>
         /// Both fields stay null until SupportValidationAndSaving runs.
@@ -55,7 +55,7 @@ namespace QuareVel.Automaton.Transition
         /// <param name="viewModeOption">The view mode option.</param>
         /// <param name="transitionGuards">Array of guards. Ignored if empty.
         /// </param>
-        public void SupportViewMode(ViewModeOption viewModeOption, params IGuard[] transitionGuards)
+        public TransitionDefinition SupportViewMode(ViewModeOption viewModeOption, params IGuard[] transitionGuards)
         {
             // The view mode's permission guard is always checked first. Each other view mode that
             // can prevent this one adds one IsViewModeAllowedGuard.
@@ -94,6 +94,7 @@ namespace QuareVel.Automaton.Transition
             {
                 foreach (var transitionGuard in transitionGuards) transitionDefinition.SetGuard(transitionGuard);
             }
+            return transitionDefinition;
         }
 
         public void SupportAddingWithDifferentModule<TEntity>(Type moduleType) where TEntity : class, new()
@@ -207,10 +208,15 @@ namespace QuareVel.Automaton.Transition
 
         public void SupportValidationAndSaving<T>(IGuard isViewValidGuard, IGuard isViewInvalidGuard, IEntityMaintenanceModel<T> savingModel) where T : class, new()
         {
+            SupportValidationAndSaving(isViewValidGuard, isViewInvalidGuard, new SaveCommand<T>(savingModel));
+        }
+
+        protected void SupportValidationAndSaving(IGuard isViewValidGuard, IGuard isViewInvalidGuard, ICommand storeCommand)
+        {
             // After a save the view is put in editing mode, marked as saved, and revert is
             // enabled.
             SaveCommand = new CommandComposition(
-                new SaveCommand<T>(savingModel),
+                storeCommand,
                 new ChangeViewModeCommand(mvcView, ViewModeType.Editing),
                 new SetSavedCommand(),
                 new EnableRevertCommand(true)
@@ -282,14 +288,14 @@ namespace QuareVel.Automaton.Transition
         /// <summary>
         ///     Supports deleting entries.
         /// </summary>
-        public void SupportDeleting<TEntity>(IEntityMaintenanceModel<TEntity> deletingModel, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()
+        public TransitionDefinition SupportDeleting<TEntity>(IEntityMaintenanceModel<TEntity> deletingModel, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()
         {
             // Uses the standard delete confirmation text.
             var question = Resources.ReallyDeleteRecord;
-            SupportDeleting<TEntity>(new DeleteEntityCommand<TEntity>(deletingModel), question, transitionGuards, permissionIds);
+            return SupportDeleting<TEntity>(new DeleteEntityCommand<TEntity>(deletingModel), question, transitionGuards, permissionIds);
         }
 
-        public void SupportDeleting<TEntity>(ICommand deleteCommand, string confirmQuestion, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()
+        public TransitionDefinition SupportDeleting<TEntity>(ICommand deleteCommand, string confirmQuestion, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()
         {
 
             // After deleting, the model is refreshed through the cast to
@@ -321,7 +327,7 @@ namespace QuareVel.Automaton.Transition
             guard.Add(new AskSimpleQuestionGuard<TEntity>(confirmQuestion, AnswerOptionType.YesNo, AnswerType.Yes));
             transitionDefinition.AddGuard(guard);
 
-            transitionDefinition.ApplyTo(stateMachine);
+            return transitionDefinition.ApplyTo(stateMachine);
         }
 
         public void SupportSuspending()
