@@ -21,6 +21,16 @@ namespace QuareVel.Extensions
         }
 
         /// <summary>
+        /// Gets the bytes as a list of hexadecimal numbers, e.g. "[0x02, 0x1F, 0xFF]".
+        /// </summary>
+        /// <param name="data">The bytes.</param>
+        /// <returns>The list; "[]" for no bytes.</returns>
+        public static string ToHexArray(this byte[] data)
+        {
+            return "[" + (data == null ? string.Empty : string.Join(", ", data.Select(b => "0x" + b.ToString("X2", CultureInfo.InvariantCulture)))) + "]";
+        }
+
+        /// <summary>
         /// Gets the value as hexadecimal number with prefix, e.g. "0x1F40".
         /// </summary>
         /// <param name="value">The value.</param>

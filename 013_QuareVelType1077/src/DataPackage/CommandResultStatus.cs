@@ -7,6 +7,11 @@ namespace QuareVel.Type1077.DataPackage
     public enum CommandResultStatus
     {
         /// <summary>
+        /// The command has been carried out.
+        /// </summary>
+        NONE = 0x0000,
+
+        /// <summary>
         /// The hex values skip A–F digits, e.g. 0x8029 is followed by 0x8030.
         /// </summary>
         COMMAND = 0x8019,

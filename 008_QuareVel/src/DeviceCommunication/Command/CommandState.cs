@@ -43,6 +43,23 @@ namespace QuareVel.DeviceCommunication.Command
 
         TransmissionError,
 
-        TimedOut
+        TimedOut,
+
+        /// <summary>the device refused the command because its storage is defect</summary>
+        s_StorageDefect,
+
+        // The names the Type1077 command manager and its callers use for the states above.
+        NotRunning = Unknown,
+        Transmitted = SendingOut,
+        WaitingForAcknowledge = SentOut,
+        Done = Performed,
+        Executed = Performed,
+        Success = Performed,
+        Failure = Failed,
+        Error = Failed,
+        AbortedByInstrument = InstrumentAbort,
+        Aborted = Canceled,
+        WatchdogTimerTimeout = TimedOut,
+        Timeout = TimedOut
     }
 }
