@@ -1,4 +1,3 @@
-using QuareVel.Resources;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,6 +7,11 @@ namespace QuareVel.Communication
     {
         Unknown = -1, 
         Closed = 0, 
-        Open = 1
+        Open = 1,
+
+        // The names the Type1077 channels and command manager use for an open channel.
+        Opened = Open,
+        Connected = Open,
+        Ready = Open
     }
 }

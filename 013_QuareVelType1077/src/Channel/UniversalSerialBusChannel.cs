@@ -93,6 +93,25 @@ namespace QuareVel.Type1077.Channel
         /// </value>
         public CommunicationSpeedType[] SupportedSpeed { get; private set; }
 
+        /// <summary>
+        /// Creates the channel of a port whose name is a location ID, or "@" and an index in the
+        /// driver's device list; the device is opened by Open.
+        /// </summary>
+        public UniversalSerialBusChannel(CommunicationPort communicationPort)
+        {
+            Contract.Requires<ArgumentNullException>(communicationPort != null);
+            CommunicationPort = communicationPort;
+            Name = communicationPort.PortName;
+            Signature = GetUniquePortSignature(Name);
+
+            _portLocker = new object();
+            _readLocker = new object();
+            _waitOneLocker = new object();
+
+            Speed = CommunicationSpeedType.Bps115200;
+            SupportedSpeed = new[] { CommunicationSpeedType.Bps115200, CommunicationSpeedType.Bps1000000, CommunicationSpeedType.Bps3000000 };
+        }
+
         #region ICommunicationChannel Members
 
         public event EventHandler<ChannelStateEventArgs> ChannelStateChangedEventHandler;

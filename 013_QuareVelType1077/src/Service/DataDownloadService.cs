@@ -16,7 +16,6 @@ namespace QuareVel.Type1077.Service
     using QuareVel.Events;
     using QuareVel.Exception;
     using QuareVel.InstrumentManagement;
-    using QuareVel.Security;
 
     /// <summary>
     /// Download service for instrument data from a 1077 instrument.

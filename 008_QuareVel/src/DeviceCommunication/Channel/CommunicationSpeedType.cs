@@ -19,6 +19,8 @@ namespace QuareVel.DeviceCommunication.Channel
 
         Bps1000000 = 1000000,
 
-        Bps3000000 = 3000000
+        Bps3000000 = 3000000,
+
+        Speed_1000000 = Bps1000000
     }
 }

@@ -197,7 +197,12 @@ namespace QuareVel.Type1077.DataExchange.Column
         /// </summary>
         PatientStatusRecord = 0xD100,
 
-        MessageOfTheDayRecord = 0xD100
+        MessageOfTheDayRecord = 0xD100,
+
+        // The names the Type1077 records use for the records above.
+        Instrument = InstrumentInformation,
+        PatientKey = PatientRecord,
+        UserProfileKey = UserProfile
     }
 
 

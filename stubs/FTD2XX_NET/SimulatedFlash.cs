@@ -1,0 +1,91 @@
+// Stand-in of the Type1077 instruments behind the FTDI driver, see README "Stand-ins": the records
+// a simulated instrument has in its flash when it is first used.
+namespace FTD2XX_NET
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Text;
+
+    /// <summary>
+    /// Builds the first flash content of a simulated instrument: two patients and their tests
+    /// (TEOAE, DPOAE and ABR screening records of both ears), as token streams: field number
+    /// (2 bytes), length (2 bytes), data; each record starts with the sync field.
+    /// </summary>
+    internal static class SimulatedFlash
+    {
+        private const ushort TestedEar = 0x8003;
+        private const ushort TestTimeStamp = 0x8007;
+        private const ushort TestName = 0x800B;
+        private const ushort TestResult = 0x8080;
+        private const byte LeftEar = 0x07;
+        private const byte RightEar = 0x70;
+        private const ushort Pass = 0x3377;
+        private const ushort Refer = 0x7777;
+
+        internal static byte[] Create(int index)
+        {
+            var flash = new List<byte>();
+            var day = new DateTime(2024, 3, 4, 9, 30, 0).AddDays(index);
+            var first = Id(index, 1);
+            var second = Id(index, 2);
+            flash.AddRange(Patient(first, "HOSP-" + index + "001", "Jane", "Doe", new DateTime(2024, 2, 27), 2, day));
+            flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), 1, day));
+            flash.AddRange(Test(0x80EE, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
+            flash.AddRange(Test(0x80EE, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
+            flash.AddRange(Test(0x80DD, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));
+            flash.AddRange(Test(0x80CC, Id(index, 14), second, "ABR", RightEar, Pass, day.AddMinutes(31)));
+            return flash.ToArray();
+        }
+
+        private static byte[] Patient(Guid id, string recordNumber, string forename, string surname, DateTime dateOfBirth, int gender, DateTime created)
+        {
+            var record = Header(0x7100, id, null, created);
+            record.AddRange(Text(0x7101, recordNumber));
+            record.AddRange(SimulatedInstrument.Token(0x7102, SimulatedInstrument.Date(dateOfBirth)));
+            record.AddRange(Text(0x7103, forename));
+            record.AddRange(Text(0x7105, surname));
+            record.AddRange(SimulatedInstrument.Token(0x7106, BitConverter.GetBytes(gender)));
+            return record.ToArray();
+        }
+
+        private static byte[] Test(ushort type, Guid id, Guid patient, string name, byte ear, ushort result, DateTime time)
+        {
+            var record = Header(type, id, patient, time);
+            record.AddRange(SimulatedInstrument.Token(TestedEar, new[] { ear }));
+            record.AddRange(SimulatedInstrument.Token(TestTimeStamp, SimulatedInstrument.Date(time)));
+            record.AddRange(Text(TestName, name));
+            record.AddRange(SimulatedInstrument.Token(TestResult, BitConverter.GetBytes(result)));
+            return record.ToArray();
+        }
+
+        private static List<byte> Header(ushort type, Guid id, Guid? reference, DateTime created)
+        {
+            var record = new List<byte>();
+            record.AddRange(SimulatedInstrument.Token(0x6000, BitConverter.GetBytes((ushort)0xC3C3)));
+            record.AddRange(SimulatedInstrument.Token(0x6001, BitConverter.GetBytes(type)));
+            record.AddRange(SimulatedInstrument.Token(0x6003, BitConverter.GetBytes((ushort)0x00F0)));
+            record.AddRange(SimulatedInstrument.Token(0x6005, id.ToByteArray()));
+            if (reference.HasValue)
+            {
+                record.AddRange(SimulatedInstrument.Token(0x6006, reference.Value.ToByteArray()));
+            }
+
+            record.AddRange(SimulatedInstrument.Token(0x6009, SimulatedInstrument.Date(created)));
+            return record;
+        }
+
+        private static byte[] Text(ushort field, string text)
+        {
+            return SimulatedInstrument.Token(field, Encoding.Unicode.GetBytes(text));
+        }
+
+        /// <summary>
+        /// A fixed id per instrument and record, so the same records keep their ids.
+        /// </summary>
+        private static Guid Id(int instrument, int record)
+        {
+            return new Guid(string.Format("5117f1a5-{0:x4}-4077-8000-{1:x12}", instrument, record));
+        }
+    }
+}
