@@ -2,6 +2,7 @@ using System.Diagnostics;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.Type1077
 {
@@ -9,12 +10,9 @@ namespace QuareVel.Type1077
    /// Record representing a free text comment.
    /// </summary>
    [DebuggerDisplay("{PrimaryRecordId} {Name}")]
-   [DataExchangeRecord(Identifier = Column.RecordIdentifiers.Completed)]
+   [DataExchangeRecord(Identifier = Column.RecordIdentifiers.FreeTextCommentRecord)]
    internal class Type1077FreeTextComment : Type1077RecordBase
    {
-      /// <summary>
-      /// The record is registered under the Completed identifier, not a comment identifier.
-      /// </summary>
       [DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.CommentBaseText, DataType = DataTypes.String)]
       public string BaseText { get; set; } 
    }

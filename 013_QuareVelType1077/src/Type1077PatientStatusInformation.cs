@@ -2,6 +2,7 @@ using System;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.Type1077
 {

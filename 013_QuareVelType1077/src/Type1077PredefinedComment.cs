@@ -3,6 +3,7 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using QuareVel.DataExchange.Description;
 using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 using QuareVel.DataExchange;
 
 namespace QuareVel.Type1077

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.Type1077
 {
@@ -10,7 +11,7 @@ namespace QuareVel.Type1077
    /// Record representing an association of a test with a risk indicator.
    /// </summary>
    [DebuggerDisplay("{PrimaryRecordId} {Name}")]
-   [DataExchangeRecord(Identifier = Column.RecordIdentifiers.RiskIndicator)]
+   [DataExchangeRecord(Identifier = Column.RecordIdentifiers.RiskIndicatorAssociationRecord)]
    internal class Type1077RiskIndicatorAssociation : Type1077RecordBase
    {
       /// <summary>

@@ -2,6 +2,7 @@ using System;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.Type1077
 {
@@ -13,21 +14,21 @@ namespace QuareVel.Type1077
 	[System.Diagnostics.DebuggerDisplay("Name={LoginName} Profile={ProfileId}")]
 	internal class Type1077User : Type1077RecordBase
 	{
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LoginName, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginName, DataType = DataTypes.UTF16String)]
 		public string LoginName
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Forename, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserForename, DataType = DataTypes.UTF16String)]
 		public string Forename
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Surname, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserSurname, DataType = DataTypes.UTF16String)]
 		public string Surname
 		{
 			get;
@@ -38,35 +39,35 @@ namespace QuareVel.Type1077
 		/// Nullable, so a user can be held without a profile. The debugger display shows it next to
 		/// LoginName.
 		/// </summary>
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.ProfileId, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserProfileId, DataType = DataTypes.GUID)]
 		public Guid? ProfileId
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.LoginId, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginId, DataType = DataTypes.UTF16String)]
 		public string LoginId
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Language, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLanguage, DataType = DataTypes.UTF16String)]
 		public string Language
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.Password, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPassword, DataType = DataTypes.GUID)]
 		public string Password
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.PasswordSalt, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPasswordSalt, DataType = DataTypes.GUID)]
 		public Guid? PasswordSalt
 		{
 			get;

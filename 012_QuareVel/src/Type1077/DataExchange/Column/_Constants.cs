@@ -202,7 +202,15 @@ namespace QuareVel.Type1077.DataExchange.Column
         // The names the Type1077 records use for the records above.
         Instrument = InstrumentInformation,
         PatientKey = PatientRecord,
-        UserProfileKey = UserProfile
+        UserProfileKey = UserProfile,
+        User = UserRecord,
+        FacilityIdentifier = FacilityRecord,
+        Type1077LocationType = LocationTypeRecord,
+        PredefinedComment = PredefinedCommentRecord,
+        PredefinedCommentAssociation = PredefinedCommentAssociationRecord,
+        RiskIndicator = RiskIndicatorRecord,
+        PatientStatus = PatientStatusRecord,
+        LicenseInformationKey = LicenseInformation
     }
 
 
