@@ -197,7 +197,20 @@ namespace QuareVel.Type1077.DataExchange.Column
         /// </summary>
         PatientStatusRecord = 0xD100,
 
-        MessageOfTheDayRecord = 0xD100
+        MessageOfTheDayRecord = 0xD100,
+
+        // The names the Type1077 records use for the records above.
+        Instrument = InstrumentInformation,
+        PatientKey = PatientRecord,
+        UserProfileKey = UserProfile,
+        User = UserRecord,
+        FacilityIdentifier = FacilityRecord,
+        Type1077LocationType = LocationTypeRecord,
+        PredefinedComment = PredefinedCommentRecord,
+        PredefinedCommentAssociation = PredefinedCommentAssociationRecord,
+        RiskIndicator = RiskIndicatorRecord,
+        PatientStatus = PatientStatusRecord,
+        LicenseInformationKey = LicenseInformation
     }
 
 
