@@ -291,6 +291,19 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 return value.ToString(CultureInfo.CurrentCulture);
             }
 
+            try
+            {
+                return Format(format, value);
+            }
+            catch (FormatException)
+            {
+                // An integer format such as "{0:d}" takes the value rounded to a whole number.
+                return Format(format, (long)Math.Round(value));
+            }
+        }
+
+        private static string Format(string format, IFormattable value)
+        {
             return format.Contains("{") ? string.Format(CultureInfo.CurrentCulture, format, value) : value.ToString(format, CultureInfo.CurrentCulture);
         }
 

@@ -24,7 +24,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
 
         private readonly ChartPainter painter;
         private readonly Timer toolTipTimer = new Timer { Interval = 500 };
-        private readonly ToolTip toolTip = new ToolTip();
+        private ToolTip toolTip;
         private Point toolTipPoint;
         private bool layoutValid;
         private bool initializing;
@@ -199,7 +199,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (e.Location != this.toolTipPoint)
             {
                 this.toolTipPoint = e.Location;
-                this.toolTip.Hide(this);
+                this.toolTip?.Hide(this);
                 this.toolTipTimer.Stop();
                 this.toolTipTimer.Start();
             }
@@ -210,7 +210,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             base.OnMouseLeave(e);
             this.toolTipTimer.Stop();
-            this.toolTip.Hide(this);
+            this.toolTip?.Hide(this);
         }
 
         /// <inheritdoc/>
@@ -219,7 +219,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             if (disposing)
             {
                 this.toolTipTimer.Dispose();
-                this.toolTip.Dispose();
+                this.toolTip?.Dispose();
             }
 
             base.Dispose(disposing);
@@ -234,6 +234,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             this.GetToolTipText?.Invoke(this, args);
             if (!string.IsNullOrEmpty(args.Text))
             {
+                this.toolTip = this.toolTip ?? new ToolTip();
                 this.toolTip.Show(args.Text, this, this.toolTipPoint.X + 12, this.toolTipPoint.Y + 16);
             }
         }

@@ -1320,7 +1320,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 var point = series.Points[index];
                 var x = indexed ? index + 1 : point.XValue;
                 var y = point.YValues.Length > 0 ? point.YValues[0] : 0;
-                if (point.IsEmpty || (area.AxisX.IsLogarithmic && x <= 0) || (area.AxisY.IsLogarithmic && y <= 0) || double.IsNaN(y))
+                if (point.IsEmpty || (area.AxisX.IsLogarithmic && x <= 0) || (area.AxisY.IsLogarithmic && y <= 0) || double.IsNaN(x) || double.IsNaN(y))
                 {
                     continue;
                 }
