@@ -49,13 +49,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
         public int LineWidth { get; set; } = 1;
 
         /// <summary>Gets or sets the colour of lines and frames.</summary>
-        public Color LineColor { get; set; } = Color.Black;
+        internal Color LineColor { get; set; } = Color.Black;
 
         /// <summary>Gets or sets the fill colour.</summary>
         public virtual Color BackColor { get; set; } = Color.Empty;
 
         /// <summary>Gets or sets the colour of text.</summary>
-        public Color ForeColor { get; set; } = Color.Black;
+        internal Color ForeColor { get; set; } = Color.Black;
 
         /// <summary>Gets or sets whether the annotation is drawn.</summary>
         public bool Visible { get => this.visible; set => this.Set(ref this.visible, value); }

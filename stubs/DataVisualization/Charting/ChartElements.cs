@@ -121,7 +121,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>Gets the element or chart that holds the collection.</summary>
-        public object Owner { get; }
+        internal object Owner { get; }
+
+        /// <inheritdoc/>
+        object IChartElementCollection.Owner => this.Owner;
 
         /// <inheritdoc/>
         void IChartElementCollection.CheckName(string name, ChartElement element)
