@@ -238,11 +238,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <param name="name">The name.</param>
         /// <returns>The element.</returns>
         /// <exception cref="ArgumentException">No element has the name.</exception>
-        public T this[string name]
-        {
-            get => this.FindByName(name) ?? throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "A chart element with the name '{0}' could not be found in the '{1}'.", name, this.GetType().Name));
-            set => this[this.IndexOf(this[name])] = value;
-        }
+        public T this[string name] => this.FindByName(name) ?? throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "A chart element with the name '{0}' could not be found in the '{1}'.", name, this.GetType().Name));
 
         /// <summary>Finds the element named <paramref name="name"/>.</summary>
         /// <param name="name">The name.</param>
