@@ -11,8 +11,8 @@ namespace QuareVel.UserInterface.WindowsForms
 {
     /// <summary>
     /// The window shown while the program starts: the name of the program, the step of the start
-    /// and a moving bar. It runs on a thread of its own (see <see cref="SplashScreenManager"/>),
-    /// so the start can go on meanwhile.
+    /// and a moving bar. Shown by the starting thread, it is redrawn at each step; shown through
+    /// <see cref="SplashScreenManager.Show"/>, it runs on a thread of its own.
     /// </summary>
     internal sealed class SplashScreen : Form, ISupportSplashScreen
     {
@@ -63,7 +63,16 @@ namespace QuareVel.UserInterface.WindowsForms
         public string StatusMessage
         {
             get { return this.statusLabel.Text; }
-            set { this.Call(() => this.statusLabel.Text = value ?? string.Empty); }
+            set
+            {
+                this.Call(() =>
+                {
+                    this.statusLabel.Text = value ?? string.Empty;
+                    this.barPosition = (this.barPosition + 40) % this.ClientSize.Width;
+                    this.Invalidate();
+                    this.Update();
+                });
+            }
         }
 
         /// <summary>
@@ -146,17 +155,12 @@ namespace QuareVel.UserInterface.WindowsForms
         /// </summary>
         private void Call(Action action)
         {
-            if (!this.IsHandleCreated || this.IsDisposed)
+            if (this.IsDisposed)
             {
-                if (!this.IsHandleCreated && !this.IsDisposed && !this.InvokeRequired)
-                {
-                    action();
-                }
-
                 return;
             }
 
-            if (this.InvokeRequired)
+            if (this.IsHandleCreated && this.InvokeRequired)
             {
                 this.BeginInvoke(action);
             }

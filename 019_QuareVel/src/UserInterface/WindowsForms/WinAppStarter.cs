@@ -32,6 +32,16 @@ namespace QuareVel.UserInterface.WindowsForms
         /// </summary>
         private readonly Thread startThread;
 
+        /// <summary>
+        /// The splash screen.
+        /// </summary>
+        private readonly SplashScreen splashScreen;
+
+        /// <summary>
+        /// Whether the starter is drawing the splash screen (the idle of that is no end of the start).
+        /// </summary>
+        private bool drawing;
+
         #endregion
 
         #region Constructor
@@ -42,6 +52,7 @@ namespace QuareVel.UserInterface.WindowsForms
         private WinAppStarter()
         {
             this.startThread = Thread.CurrentThread;
+            this.splashScreen = new SplashScreen(Application.ProductName);
         }
 
         #endregion
@@ -49,16 +60,18 @@ namespace QuareVel.UserInterface.WindowsForms
         #region Methods
 
         /// <summary>
-        /// Creates a starter and shows the splash screen; it closes when the program first waits
-        /// for the user (its message loop runs idle) or the start fails.
+        /// Creates a starter and shows the splash screen on the thread that starts the program
+        /// (the window system of Mono takes one thread for all windows); it closes when the program
+        /// first waits for the user (its message loop runs idle) or the start fails.
         /// </summary>
         /// <returns>The starter.</returns>
         public static WinAppStarter Create()
         {
             var starter = new WinAppStarter();
-            SplashScreenManager.Instance.SplashScreen = new SplashScreen(Application.ProductName);
+            SplashScreenManager.Instance.SplashScreen = starter.splashScreen;
             SplashScreenManager.Instance.StatusMessage = string.Format(Resources.WinAppStarter_Starting, Application.ProductName);
-            SplashScreenManager.Instance.Show();
+            starter.splashScreen.Show();
+            starter.DrawSplashScreen();
             Application.Idle += starter.OnApplicationIdle;
             return starter;
         }
@@ -73,6 +86,7 @@ namespace QuareVel.UserInterface.WindowsForms
             if (e != null)
             {
                 SplashScreenManager.Instance.StatusMessage = e.OverallStepDescription ?? e.CurrentStepDescription;
+                this.DrawSplashScreen();
             }
         }
 
@@ -126,10 +140,31 @@ namespace QuareVel.UserInterface.WindowsForms
         /// </summary>
         private void OnApplicationIdle(object sender, EventArgs e)
         {
-            // Only the loop of the thread that starts the program counts, not that of the splash screen.
-            if (Thread.CurrentThread == this.startThread)
+            // Only the loop of the thread that starts the program counts, and not while it draws the splash screen.
+            if (Thread.CurrentThread == this.startThread && !this.drawing)
             {
                 this.CloseSplashScreen();
+            }
+        }
+
+        /// <summary>
+        /// Lets the window system draw the splash screen, as the start keeps the thread busy.
+        /// </summary>
+        private void DrawSplashScreen()
+        {
+            if (Thread.CurrentThread != this.startThread || this.splashScreen.IsDisposed)
+            {
+                return;
+            }
+
+            this.drawing = true;
+            try
+            {
+                Application.DoEvents();
+            }
+            finally
+            {
+                this.drawing = false;
             }
         }
 
@@ -140,6 +175,7 @@ namespace QuareVel.UserInterface.WindowsForms
         {
             Application.Idle -= this.OnApplicationIdle;
             SplashScreenManager.Instance.Close();
+            SplashScreenManager.Instance.SplashScreen = null;
         }
 
         #endregion

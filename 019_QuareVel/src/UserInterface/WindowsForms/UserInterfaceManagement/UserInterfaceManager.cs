@@ -742,7 +742,8 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement
         private void ShowFailure(string module, System.Exception exception)
         {
             Logger.Error(exception, "The module {0} failed.", module);
-            this.ShowMessageBox(string.Format(Resources.Module_Failure, module, exception.Message), Application.ProductName, AnswerOptionType.OK, MessageIcon.Error);
+            var cause = exception is System.Reflection.TargetInvocationException && exception.InnerException != null ? exception.InnerException : exception;
+            this.ShowMessageBox(string.Format(Resources.Module_Failure, module, cause.Message), Application.ProductName, AnswerOptionType.OK, MessageIcon.Error);
         }
 
         #endregion
