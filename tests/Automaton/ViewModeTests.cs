@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using QuareVel.Automaton;
+using QuareVel.Automaton.Guard;
+using QuareVel.Automaton.Transition;
+using QuareVel.UserInterface.Controls;
+using QuareVel.UserInterface.ModelViewController;
+using Xunit;
+
+namespace QuareVel.Tests.Automaton
+{
+    /// <summary>
+    /// View-mode changes of a module, configured as the controllers do it.
+    /// </summary>
+    public class ViewModeTests
+    {
+        /// <summary>
+        /// A view that keeps its view mode and is always valid.
+        /// </summary>
+        private class View : IMvcView
+        {
+            public ViewModeType ViewMode { get; set; }
+            public bool IsViewValid { get { return true; } }
+            public bool ValidateView() { return true; }
+            public Action DiscardChanges { get; set; }
+            public ObservableCollection<object> ContextPageCategories { get { return null; } }
+            public ObservableCollection<object> ToolbarElements { get { return null; } }
+            public List<object> ToolBarOptions { get { return null; } }
+            public List<object> StatusBarElements { get { return null; } }
+            public event EventHandler<TriggerEventArgs> ControllerActionRequesting;
+            public event EventHandler<TriggerEventArgs> ControllerActionRequested;
+            public void RequestControllerAction(object sender, TriggerEventArgs e) { }
+            public void RegisterSubView(IMvcView subMvcView) { }
+            public void CopyUIToModel() { }
+            public void CleanUpView() { }
+            public void AddEditableControl(IControl control) { }
+            public void HandleExternalTrigger(Trigger trigger, TriggerEventArgs tea) { }
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void ViewModeChangesMoveThroughTheirTransitions()
+        {
+            var model = new StateMachineTests.NotingModel();
+            var view = new View();
+            var stateMachine = new StateMachine("Test", States.Idle);
+            var editable = false;
+            var configurator = new StateMachineConfigurator(stateMachine, model, view);
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing).PreventedByViewMode(ViewModeType.Editing));
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Editing, States.Editing)).SetGuard(new IsFuncTrueGuard(() => editable));
+            configurator.SupportAdding();
+            configurator.SupportValidationAndSaving();
+            configurator.SupportSuspending();
+
+            stateMachine.Fire(new TriggerEventArgs(Triggers.StartModule));
+            Assert.Same(States.Viewing, stateMachine.CurrentState);
+            Assert.Equal(ViewModeType.Viewing, view.ViewMode);
+            stateMachine.Fire(new TriggerEventArgs(Triggers.CloseModule));
+            Assert.Same(States.Idle, stateMachine.CurrentState);
+
+            editable = true;
+            stateMachine.Fire(new TriggerEventArgs(Triggers.StartModule));
+            Assert.Same(States.Editing, stateMachine.CurrentState);
+            stateMachine.Fire(new TriggerEventArgs(Triggers.Add));
+            Assert.Same(States.Adding, stateMachine.CurrentState);
+            Assert.Equal(ViewModeType.Adding, view.ViewMode);
+            stateMachine.Fire(new TriggerEventArgs(Triggers.Save));
+            Assert.Same(States.Editing, stateMachine.CurrentState);
+            Assert.Equal(ViewModeType.Editing, view.ViewMode);
+            Assert.Equal(new[] { "Refresh", "Refresh", "PrepareAddItem", "Store" }, model.Calls);
+        }
+    }
+}
