@@ -13,6 +13,7 @@ namespace QuareVel.Tests.Automaton
     /// The engine's jobs: fire a trigger through guards and commands into the follow-up state, and
     /// undo through the command history.
     /// </summary>
+    [Collection("CommandManager")]
     public class StateMachineTests
     {
         /// <summary>

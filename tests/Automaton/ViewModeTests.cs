@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using QuareVel.Automaton;
+using QuareVel.Automaton.Command;
 using QuareVel.Automaton.Guard;
 using QuareVel.Automaton.Transition;
+using QuareVel.SystemConfiguration;
+using QuareVel.UserInterface;
 using QuareVel.UserInterface.Controls;
 using QuareVel.UserInterface.ModelViewController;
 using Xunit;
@@ -13,6 +16,7 @@ namespace QuareVel.Tests.Automaton
     /// <summary>
     /// View-mode changes of a module, configured as the controllers do it.
     /// </summary>
+    [Collection("CommandManager")]
     public class ViewModeTests
     {
         /// <summary>
@@ -37,6 +41,19 @@ namespace QuareVel.Tests.Automaton
             public void AddEditableControl(IControl control) { }
             public void HandleExternalTrigger(Trigger trigger, TriggerEventArgs tea) { }
             public void Dispose() { }
+        }
+
+        /// <summary>
+        /// The user, who gives one answer to every question.
+        /// </summary>
+        private class User : IUserInterfaceManager
+        {
+            public AnswerType Answer;
+            public string HelpUrl { get; set; }
+            public SystemStartUpHelper SystemStartUpHelper { get; set; }
+            public AnswerType ShowMessageBox(string text, string caption, AnswerOptionType answerOptions, MessageIcon icon) { return Answer; }
+            public bool GoBack() { return true; }
+            public void GetHelp(IMvcView view, string fieldId) { }
         }
 
         [Fact]
@@ -69,6 +86,39 @@ namespace QuareVel.Tests.Automaton
             Assert.Same(States.Editing, stateMachine.CurrentState);
             Assert.Equal(ViewModeType.Editing, view.ViewMode);
             Assert.Equal(new[] { "Refresh", "Refresh", "PrepareAddItem", "Store" }, model.Calls);
+        }
+    
+        [Fact]
+        public void UnsavedModificationsAreStoredOrDiscardedOrKeepTheModuleOpen()
+        {
+            var model = new StateMachineTests.NotingModel();
+            var view = new View();
+            var discarded = 0;
+            view.DiscardChanges = () => discarded++;
+            var stateMachine = new StateMachine("Test", States.Idle);
+            var configurator = new StateMachineConfigurator(stateMachine, model, view);
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Editing, States.Editing));
+            configurator.SupportValidationAndSaving();
+            configurator.SupportSuspending();
+            var user = new User();
+            SystemConfigurationManager.Instance.UserInterfaceManager = user;
+            Func<AnswerType, TriggerExecutionState> closeModifiedModule = answer =>
+            {
+                stateMachine.Fire(new TriggerEventArgs(Triggers.StartModule));
+                CommandManager.Instance.Add(new SetSavedCommand());
+                user.Answer = answer;
+                return stateMachine.Fire(new TriggerEventArgs(Triggers.CloseModule));
+            };
+
+            Assert.Equal(TriggerExecutionState.Aborted, closeModifiedModule(AnswerType.Cancel));
+            Assert.Same(States.Editing, stateMachine.CurrentState);
+            Assert.Equal(TriggerExecutionState.Executed, closeModifiedModule(AnswerType.No));
+            Assert.Equal(1, discarded);
+            Assert.DoesNotContain("Store", model.Calls);
+            Assert.Equal(TriggerExecutionState.Executed, closeModifiedModule(AnswerType.Yes));
+            Assert.Contains("Store", model.Calls);
+            Assert.False(CommandManager.Instance.IsUnsaved);
+            SystemConfigurationManager.Instance.UserInterfaceManager = null;
         }
     }
 }
