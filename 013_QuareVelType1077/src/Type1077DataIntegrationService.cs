@@ -107,7 +107,7 @@ namespace QuareVel.Type1077
                     _instrumentRepository = new Repository<IApplicationModelContext, Instrument>(_context);
 
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     // Logs with the concrete type name, then rethrows and keeps the original stack
                     // trace.

@@ -211,7 +211,7 @@ namespace QuareVel.Type1077
                             break;
                     }
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // A bare throw keeps the original stack trace after logging, so the caller
@@ -270,7 +270,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077Patient));
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077Patient)));
@@ -292,7 +292,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // The type named in this log entry is the application comment type.
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(FreeTextComment));
@@ -313,7 +313,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(PredefinedCommentAssociation));
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PredefinedCommentAssociation)));
@@ -334,7 +334,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(PatientRiskIndicator));
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(PatientRiskIndicator)));
@@ -355,7 +355,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077PatientStatusInformation));
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077PatientStatusInformation)));
@@ -377,7 +377,7 @@ namespace QuareVel.Type1077
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while adding data of type {0} to result set.", typeof(Type1077User));
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Resources.Type1077InstrumentComponent_AddToDataExchangeResultSet_Failure_while_converting_data_of_type, typeof(Type1077User)));

@@ -44,7 +44,7 @@ namespace QuareVel.DataExchange.AudBase
                     // Register Unit of Work repository factories here
                     _context.Register(_dataExchangeContextFactory);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for {0}.", GetType().FullName);
                     throw;
@@ -465,7 +465,7 @@ namespace QuareVel.DataExchange.AudBase
                 
                 return ExchangeResult.Successfully;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 eventLog.Add(EventSeverity.Error, "An error occurred while exporting data to XML.", e);
                 return ExchangeResult.Failure;

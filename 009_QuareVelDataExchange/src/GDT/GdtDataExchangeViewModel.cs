@@ -133,7 +133,7 @@ namespace QuareVel.DataExchange.GDT
                 dataExchangeManager.CallBack = OnExporterRequestedDataExchange;
                 dataExchangeManager.StartDataExchange(dataExchangeSourceSelector, EventLog);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 EventLogHelper.Add(EventLog, EventSeverity.Error, string.Format(QuareVel.Properties.AppResources.Export_FailureWhileExportingData, ex.Message), ex);
                 // Any failure is logged to the event log and then cancels the shared token source,
@@ -227,7 +227,7 @@ namespace QuareVel.DataExchange.GDT
                         // Successfully read the GDT file data, pass results back to caller.
                         RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Completed);
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         // On the pipe path a failure shows a message box and is logged, but no
                         // Failed event is raised, so listeners get no completion notice.
@@ -269,7 +269,7 @@ namespace QuareVel.DataExchange.GDT
                         // Successfully read the GDT file data, pass results back to caller.
                         RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Completed);
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         Logger.Error(ex, "Failure while parsing GDT data from file {0}.", _gdtImportFile);
                         RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Failed, ex.Message);
@@ -307,7 +307,7 @@ namespace QuareVel.DataExchange.GDT
                 FileSystemHelper.DeleteFile(_gdtImportFile, true);
                 RaiseCommandProcessingChangedEvent(DeleteImportFileCommand, CommandCompletionStatus.Completed);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, string.Format("Failure while deleting GDT data file {0}.", _gdtImportFile));
                 RaiseCommandProcessingChangedEvent(DeleteImportFileCommand, CommandCompletionStatus.Failed);
@@ -363,7 +363,7 @@ namespace QuareVel.DataExchange.GDT
                     var commandStatusChangedEventArgs = new NotifyCommandCompletionEventArgs(command, commandStatus, additionalInfo);
                     CommandProcessingChanged.BeginInvoke(this, commandStatusChangedEventArgs, null, null);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "A failure occurred while information listeners about a command status. Command {0}, Status: {1}, Additional Info: {2}", command, commandStatus.ToString(), additionalInfo);
                 }

@@ -111,7 +111,7 @@ namespace QuareVel.DataExchange.HearingCoach
                     hearingCoachExporter.ExchangeResultSet(resultSet, dataExchangeSessionConfiguration, dataExchangeTransmission, EventLog);
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 EventLogHelper.Add(EventLog, EventSeverity.Error, String.Format(AppResources.Export_FailureWhileExportingData, exception.Message), exception);
                 // A failure is logged and then signalled to the caller only by cancelling the

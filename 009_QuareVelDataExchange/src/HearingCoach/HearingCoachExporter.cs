@@ -55,7 +55,7 @@ namespace QuareVel.DataExchange.HearingCoach
                     // throws here. That failure is logged and then rethrown.
                     _context.Register(_dataExchangeContextFactory);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while setting context for {0}.", GetType().FullName);
                     throw;
@@ -430,7 +430,7 @@ namespace QuareVel.DataExchange.HearingCoach
                         }
 
                     }
-                    catch (Exception e)
+                    catch (System.Exception e)
                     {
                         // A failure on one patient is logged and skipped. Records already
                         // collected for other patients are still written.
@@ -469,7 +469,7 @@ namespace QuareVel.DataExchange.HearingCoach
                     }
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 EventLogHelper.Add(eventLog, EventSeverity.Error, "An error occurred while exporting data to CSV.", e);
                 return ExchangeResult.Failure;

@@ -121,7 +121,7 @@ namespace QuareVel.DataExchange.Noah
                     context.Save();
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 EventLogHelper.Add(EventLog, EventSeverity.Error, string.Format(AppResources.Export_FailureWhileExportingData, ex.Message), ex);
                 // On failure the error is logged and the operation is cancelled through the token

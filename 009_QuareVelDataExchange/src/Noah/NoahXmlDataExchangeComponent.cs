@@ -68,7 +68,7 @@ namespace QuareVel.DataExchange.Noah
                         Context = _context
                     };
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     // The failure is logged with the concrete type name and then rethrown, so
                     // plugin loading sees the original exception.

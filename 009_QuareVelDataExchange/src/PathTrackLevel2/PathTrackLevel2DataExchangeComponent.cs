@@ -57,7 +57,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                         Context = _context
                     };
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // The failure is logged with the concrete plugin type and then rethrown

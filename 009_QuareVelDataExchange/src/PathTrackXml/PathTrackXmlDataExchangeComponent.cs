@@ -44,7 +44,7 @@ namespace QuareVel.DataExchange.PathTrackXml
                         Context = context
                     };
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // The failure is logged with the plugin type name and then rethrown unchanged,

@@ -305,7 +305,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                         if (!FileSystemHelper.DoesFolderExist(str))
                             str = _viewModel.DefaultPath;
                     }
-                    catch (Exception)
+                    catch (System.Exception)
                     {
                         str = _viewModel.DefaultPath;
                     }
@@ -356,7 +356,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                         Cursor.Current = Cursors.WaitCursor;
                         _exportDataCommand.Execute(csv);
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         // A thrown export is logged as an error and then routed through the same
                         // completion path as a normal finish.
@@ -514,7 +514,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                     }
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
             }
         }

@@ -271,7 +271,7 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
 						if (!FileSystemHelper.DoesFolderExist(folderName))
 							folderName = _viewModel.DefaultPath;
 					}
-					catch (Exception)
+					catch (System.Exception)
 					{
 						// GetDirectoryName throws on malformed paths, and such paths fall back to
 						// the default folder.
@@ -328,7 +328,7 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
 						System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.WaitCursor;
 					    _exportDataCommand.Execute(commandParameters);
 					}
-					catch (Exception exp)
+					catch (System.Exception exp)
 					{
 						EventLogHelper.Add(_eventLog, EventSeverity.Error, string.Format(QuareVel.Properties.AppResources.Export_FailureWhileExportingData, exp.Message), exp);
 						// A thrown export still lands on the completion page, like a finished one.
@@ -489,7 +489,7 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
                     }
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
             }
 		}

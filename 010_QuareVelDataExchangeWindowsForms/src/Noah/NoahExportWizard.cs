@@ -293,7 +293,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
                     try {
                         Cursor.Current = Cursors.WaitCursor;
                         _exportDataCommand.Execute(parameters);
-                    } catch (Exception exception) {
+                    } catch (System.Exception exception) {
                         // A thrown export is recorded as an error and then routed to the
                         // completion page, the same as a normal end.
                         EventLogHelper.Add(_eventLog, EventSeverity.Error, string.Format(QuareVel.Properties.AppResources.Export_FailureWhileExportingData, exception.Message), exception);
@@ -440,7 +440,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
                         }
                     }
                 }
-            } catch (Exception) {}
+            } catch (System.Exception) {}
         }
         #endregion
 

@@ -39,7 +39,7 @@ namespace QuareVel.InstrumentManagement
                     _context.Register (_applicationContextFactory);
                     _instrumentRepository = new Repository<IApplicationModelContext, Instrument>(_context);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error (e, "Failure while setting context for plugin {0}.", GetType().Name);
                     // Rethrown after logging so the caller still sees the failure with its stack

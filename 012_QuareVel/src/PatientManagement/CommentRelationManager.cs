@@ -74,7 +74,7 @@ namespace QuareVel.PatientManagement
                this._predefinedCommentAssociationRepository.Delete(predefinedCommentAssociation);
             }
          }
-         catch (Exception ex)
+         catch (System.Exception ex)
          {
             // A bare throw keeps the original stack trace after the failure is logged.
             Logger.Error(ex, "Failure while delelting comments for reference ID {0}", referenceId);
@@ -111,7 +111,7 @@ namespace QuareVel.PatientManagement
                   new Repository<IApplicationModelContext, PredefinedCommentAssociation>(this._context);
                this.resourceTranslationRepository = new Repository<IResourceContext, ResourceTranslation>(this._context);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                Logger.Error(ex, "Failure while setting context for plugin {0}.", this.GetType().FullName);
                throw;

@@ -46,7 +46,7 @@ namespace QuareVel.PatientManagement
                             _context,
                             ctx => ctx.ContactTypes);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(
                         ex,
@@ -97,7 +97,7 @@ namespace QuareVel.PatientManagement
                     ? ContactTypeRepository.Query(filter).OrderBy(f => f.OrderNumber).ToObservableCollection()
                     : ContactTypeRepository.All().OrderBy(f => f.OrderNumber).ToObservableCollection();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(
                     ex,

@@ -54,7 +54,7 @@ namespace QuareVel.PatientManagement
                         Context = _context
                     };
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(
                         ex,

@@ -41,7 +41,7 @@ namespace QuareVel.PatientManagement
                             _context,
                             ctx => ctx.NurseryTypes);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(
                         ex,
@@ -91,7 +91,7 @@ namespace QuareVel.PatientManagement
                     ? _nurseryTypeRepository.Query(filter).OrderBy(f => f.OrderNumber).ThenBy(f => f.Name).ToObservableCollection()
                     : _nurseryTypeRepository.All().OrderBy(f => f.OrderNumber).ToObservableCollection();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(
                     ex,

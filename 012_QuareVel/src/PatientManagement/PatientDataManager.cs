@@ -58,7 +58,7 @@ namespace QuareVel.PatientManagement
 
                     _patientRepository = new Repository<IApplicationModelContext, Patient>(_context, ctx => ctx.Patients);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while setting context for {0}.", GetType().FullName);
                     throw;

@@ -78,7 +78,7 @@ namespace QuareVel.PatientManagement
                         Context = _context
                     };
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for {0}.", GetType().FullName);
                     throw;

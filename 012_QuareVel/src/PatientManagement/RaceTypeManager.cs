@@ -35,7 +35,7 @@ namespace QuareVel.PatientManagement
           _context.Register(_applicationContextFactory);
           RaceTypeRepository = new Repository<IApplicationModelContext, RaceType>(_context, ctx => ctx.RaceTypes);
         }
-        catch (Exception exception)
+        catch (System.Exception exception)
         {
           Logger.Error(exception, "Failure while setting context for {0}.", GetType().FullName);
           throw;
@@ -73,7 +73,7 @@ namespace QuareVel.PatientManagement
         // Unfiltered results are ordered only by OrderNumber, not also by Name.
         return this.RaceTypeRepository.All().OrderBy(f => f.OrderNumber);
       }
-      catch (Exception exception)
+      catch (System.Exception exception)
       {
         Logger.Error(exception, "Failure while loading race type list.");
         throw;

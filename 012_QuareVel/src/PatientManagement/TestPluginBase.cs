@@ -141,7 +141,7 @@ namespace QuareVel.PatientManagement
                         Context = _context
                     };
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Errors are logged with the concrete plugin type and rethrown so the host
                     // sees the failure.
@@ -210,7 +210,7 @@ namespace QuareVel.PatientManagement
 
                 return testInfo;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while loading test information of type {0} with AudiologyTestID {1}.", typeof(TTestEntity), audiologyTestId);
                 throw;
@@ -245,7 +245,7 @@ namespace QuareVel.PatientManagement
 
                 return testInfoList;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while loading test information of type {0}.", typeof(TTestEntity));
                 throw;
@@ -279,7 +279,7 @@ namespace QuareVel.PatientManagement
                         entity.Id);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while deleting test information of type {0} with AudiologyTestID {1}.", typeof(TTestEntity), audiologyTestId);
                 throw;
@@ -325,7 +325,7 @@ namespace QuareVel.PatientManagement
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while changing reference from {2} to {3} for test information of type {0} with AudiologyTestID {1}.", typeof(TTestEntity), audiologyTestId, oldReferenceId, newReferenceId);
                 throw;
@@ -364,7 +364,7 @@ namespace QuareVel.PatientManagement
 
                 return blob;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while serializing entities of type {0}.", typeof(TTestEntity));
                 throw;
@@ -403,7 +403,7 @@ namespace QuareVel.PatientManagement
 
                 return blob;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 this.Logger.Error(ex, "Failure while serializing entities of type {0}.", typeof(TTestEntity));
                 throw;
@@ -574,7 +574,7 @@ namespace QuareVel.PatientManagement
 
                 return saveResult;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Failures are logged and recorded twice in the event log, once as a short
                 // medium-severity line with the exception message and once as a high-severity
@@ -648,7 +648,7 @@ namespace QuareVel.PatientManagement
                         resultSet.AddResults(testList);
                     }
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while importing serialized test entity of type {0} from blob.", typeof(TTestEntity));
 
@@ -758,7 +758,7 @@ namespace QuareVel.PatientManagement
 
                 dataExchangeResultSet.AddResults<TTestEntity>(testList);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Unlike the import paths, this failure is only logged and recorded in the event
                 // log, not rethrown, so the exchange goes on without these tests.

@@ -567,7 +567,7 @@ namespace QuareVel.PersistenceLayer
                     // An empty string tells the caller that the save succeeded.
                     validationErrors = string.Empty;
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Logs the failure and rethrows the original exception. The caller sees the
                     // failure, and updates already applied to earlier sets stay in place.
@@ -1130,7 +1130,7 @@ namespace QuareVel.PersistenceLayer
         {
             // Both state-based refresh overloads are unsupported in this context and throw once
             // the argument check passes.
-            Contract.Requires<Exception>(entityCollection != null);
+            Contract.Requires<System.Exception>(entityCollection != null);
             throw new NotImplementedException();
         }
 

@@ -66,7 +66,7 @@ namespace QuareVel.SiteAndFacilityManagement
                                                         Context = _context
                                                     };
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // The exception is logged and then rethrown, so the host still sees the
                     // failure.

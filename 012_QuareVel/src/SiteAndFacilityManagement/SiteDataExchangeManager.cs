@@ -68,7 +68,7 @@ namespace QuareVel.SiteAndFacilityManagement
                     _facilityRepository = new Repository<IApplicationModelContext, Facility>(_context);
                     _locationTypeRepository = new Repository<IApplicationModelContext, DomainModel.LocationType>(_context);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -230,7 +230,7 @@ namespace QuareVel.SiteAndFacilityManagement
                 EventLogHelper.Add(eventLog, EventSeverity.Information, message);
                 return cEntityToImport;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // The failure goes to both the technical log and the session event log, and is
                 // then rethrown so the caller sees it.
@@ -430,7 +430,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
                 return cEntityToImport;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while importing facility {0} ({1}).", entity.Id, entity.Name);
                 var eventMessage = string.Format(Properties.AppResources.Import_FacilityImportFailure,
@@ -532,7 +532,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
                 return cEntityToImport;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while importing site {0} ({1}).", entity.Id, entity.Name);
                 var eventMessage = string.Format(Properties.AppResources.Import_SiteImportFailure,

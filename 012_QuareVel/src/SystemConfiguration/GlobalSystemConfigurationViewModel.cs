@@ -539,7 +539,7 @@ namespace QuareVel.SystemConfiguration
                     _userRepository = new Repository<IApplicationModelContext, User>(_context, ctx => ctx.Users);
                     _userRepository.Context.ContextOptions.LazyLoadingEnabled = true;
                 }
-                catch (Exception eException)
+                catch (System.Exception eException)
                 {
                     Logger.Error(eException, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // The exception is rethrown after logging, so a failing context assignment
@@ -905,7 +905,7 @@ namespace QuareVel.SystemConfiguration
                 // leaves the previous SystemConfiguration in place.
                 SystemConfiguration = systemConfiguration;
             }
-            catch (Exception eException)
+            catch (System.Exception eException)
             {
                 Logger.Error(eException, "Failure while getting global system configuration.");
                 throw;
@@ -936,7 +936,7 @@ namespace QuareVel.SystemConfiguration
                 _activeUsers = activeUsers;
                 NotifyPropertyChanged(ActiveUsersNotification);
             }
-            catch (Exception eException)
+            catch (System.Exception eException)
             {
                 Logger.Error(eException, "Failure while getting user list.");
                 throw;
@@ -1064,7 +1064,7 @@ namespace QuareVel.SystemConfiguration
 
                 }
             }
-            catch (Exception eException)
+            catch (System.Exception eException)
             {
                 Logger.Error(eException, string.Format("Failure while saving system configuration"));
                 // Save failures are logged and reported to the user but not rethrown. Callers

@@ -70,7 +70,7 @@ namespace QuareVel.UserProfileManagement
                     _userProfileRepository.Context.ContextOptions.LazyLoadingEnabled = true;
                     _userProfileRepository.Context.ContextOptions.ProxyCreationEnabled = true;
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // The exception is rethrown after logging, so a failed assignment still
@@ -156,7 +156,7 @@ namespace QuareVel.UserProfileManagement
                     // Saved once, after every change has been made in memory.
                     uow.Save();
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // Errors are logged and shown to the user with the exception message, and are
                     // not rethrown.

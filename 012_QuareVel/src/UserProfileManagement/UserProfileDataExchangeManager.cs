@@ -55,7 +55,7 @@ namespace QuareVel.UserProfileManagement
                     _userProfileRepository = new Repository<IApplicationModelContext, UserProfile>(_context);
                     _facilityRepository = new Repository<IApplicationModelContext, Facility>(_context);
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for {0}.",GetType().FullName);
                     throw; 
@@ -94,7 +94,7 @@ namespace QuareVel.UserProfileManagement
                 
                 return null;
             }                  
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while getting user account for {0}.",userAccountId);
                 throw; 
@@ -115,7 +115,7 @@ namespace QuareVel.UserProfileManagement
                 }
                 return string.Empty;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while getting remote login for {0}.", userAccountId);
                 throw;
@@ -275,7 +275,7 @@ namespace QuareVel.UserProfileManagement
 
                 return userToImport;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // The failure is written both to the logger and to the import event log, then
                 // rethrown so the caller still sees it.

@@ -95,7 +95,7 @@ namespace QuareVel.UserProfileManagement
                     // work a second time.
                     _dataExchangeManager = new UserProfileDataExchangeManager(_applicationContextFactory) { Context = _context };
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;

@@ -282,7 +282,7 @@ namespace QuareVel.UserProfileManagement
                     _dialogService.ShowMessage(AppResources.DeleteUserCommand_ConfirmationDeleteMessage, AppResources.DeleteUserCommand_WindowTitle, DialogButton.Ok, DialogImage.Information);
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Any failure, including one in the database save, ends here. The dialog names the
                 // login that could not be deleted.
@@ -335,7 +335,7 @@ namespace QuareVel.UserProfileManagement
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Cannot unlock user");
                 string errorMessage = string.Format(@"Can't unlock user {0}", currentUser != null ? currentUser.LoginName : string.Empty);
@@ -799,7 +799,7 @@ namespace QuareVel.UserProfileManagement
                 // After a successful save nothing counts as unsaved any more.
                 _commandManager.Reset();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Failures from hashing or the database come back as text instead of an exception;
                 // validationFailed stays false for them.
@@ -847,7 +847,7 @@ namespace QuareVel.UserProfileManagement
                 // A null or non-User parameter leaves the focus unchanged.
                 ChangeFocusedUser(obj);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading users.");
                 _dialogService.ShowException(AppResources.UserViewModel_LoadUsersFailure, e, DialogImage.Error);
@@ -860,7 +860,7 @@ namespace QuareVel.UserProfileManagement
             {
                 UserProfiles = new ObservableCollection<UserProfile>(_userProfileRepository.All());
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading user profiles.");
                 _dialogService.ShowException(AppResources.UserViewModel_AvailableUserProfilesLoadingFailure, e, DialogImage.Error);
@@ -874,7 +874,7 @@ namespace QuareVel.UserProfileManagement
                 // A site counts as active while Inactive is null. The result is sorted by name.
                 Sites = _siteRepository.Query(s => s.Inactive == null).OrderBy(s=>s.Name).ToObservableCollection();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading user sites.");
                 _dialogService.ShowException(AppResources.UserViewModel_LoadSites_AvailableSitesLoadingFailure, e, DialogImage.Error);
@@ -887,7 +887,7 @@ namespace QuareVel.UserProfileManagement
             {
                 Facilities = _facilityRepository.Query(s => s.Inactive == null).OrderBy(s => s.Name).ToObservableCollection();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading user facilities.");
                 _dialogService.ShowException(AppResources.UserViewModel_AvailableFacilitiesLoadingFailure, e, DialogImage.Error);
@@ -931,7 +931,7 @@ namespace QuareVel.UserProfileManagement
 
                 SiteFacilities = facilities;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading facilities for a specific site.");
                 _dialogService.ShowException(AppResources.UserViewModel_AvaialbleFacilitiesForSitesLoadingFailure, e, DialogImage.Error);
@@ -944,7 +944,7 @@ namespace QuareVel.UserProfileManagement
             {
                 Languages = SystemConfigurationManager.Instance.SupportedLanguages.ToObservableCollection();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading supported user languages.");
                 _dialogService.ShowException(@"Failure while loading supported languages for a user.", e, DialogImage.Error);
@@ -961,7 +961,7 @@ namespace QuareVel.UserProfileManagement
                     new UserState { Enabled = false, Name = AppResources.UserState_Inactive },
                 };
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading supported user languages.");
                 _dialogService.ShowException(@"Failure while loading supported languages for a user.", e, DialogImage.Error);
@@ -1206,7 +1206,7 @@ namespace QuareVel.UserProfileManagement
 
                     _facilityRepository = new Repository<IApplicationModelContext, Facility>(_context, ctx => ctx.Facilities);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     // Logged and rethrown, so a failing context also fails the constructor.

@@ -69,7 +69,7 @@ namespace QuareVel.Type1077.Model
                 var foundInstruments = await SearchConnectedInstrumentsAsync(_cancellationToken, eventLog, communicationPorts);
                 if (foundInstruments != null && foundInstruments.Any()) { instruments.AddRange(foundInstruments); }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 EventLogHelper.Add(eventLog, EventSeverity.Error, Type1077.Properties.Resources.InstrumentSearchModel_FailureWhileSearchingForConnectedInstruments, ex);
                 Logger.Error(ex, "Failure while searching for connected instruments");
@@ -151,7 +151,7 @@ namespace QuareVel.Type1077.Model
                     {
                         Logger.Debug("Instrument search operation has been canceled");
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         Logger.Error(ex, "Failure while executing an instrument search on {0}", communicationPort.PortDescription);
 
@@ -178,7 +178,7 @@ namespace QuareVel.Type1077.Model
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while logging instruments.");
             }
@@ -309,7 +309,7 @@ namespace QuareVel.Type1077.Model
                     instruments.Add(instrument);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating instrument information from instrument search data.");
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format(Type1077.Properties.Resources.InstrumentSearchViewModel_OnConnectedInstrumentFound_Failure_while_parsing_raw_data_for_instrument, port.PortName), ex);

@@ -122,7 +122,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
 
                     _firmwareAcquisitionService = new FirmwareAcquisitionService(_applicationContextFactory) {Context = _context};
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().Name);
                     throw;
@@ -380,7 +380,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                     return bytes;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while building instrument configuration for instrument with serial {0}", client.SerialNumber);
                 throw;
@@ -443,7 +443,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077PredefinedComments);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating predefined comments for instrument.");
                 throw;
@@ -484,7 +484,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077RiskIndicators);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating risk indicators for instrument.");
                 throw;
@@ -584,7 +584,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(new[] { type1077PatientConfiguration });
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating patient field configuration data for instrument.");
                 throw;
@@ -650,7 +650,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 writer.Write(new[] {userConfiguration});
 
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating instrument configuration data for instrument.");
                 throw;
@@ -707,7 +707,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077Users);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating user data for instrument.");
                 throw;
@@ -794,7 +794,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077UserProfile);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating user profile data for instrument.");
                 throw;
@@ -836,7 +836,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077Facilities);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating facility data for instrument.");
                 throw;
@@ -867,7 +867,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                 var writer = new Type1077GenericStreamWriter(stream);
                 writer.Write(type1077LocationTypes);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating location type data for instrument.");
                 throw;

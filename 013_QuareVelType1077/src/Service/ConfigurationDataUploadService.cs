@@ -227,7 +227,7 @@ namespace QuareVel.Type1077.Service
                             EventLogHelper.Add(_eventLog, EventSeverity.Detail,
                                 string.Format(Resources.InstrumentConfigurationViewModel_CommonConfigurationUpdated));
                         }
-                        catch (Exception exception)
+                        catch (System.Exception exception)
                         {
                             Logger.Error("An error occurred while uploading the instrument configuration.", exception);
                             // The port description goes first, then the command, then the

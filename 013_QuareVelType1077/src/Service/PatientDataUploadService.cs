@@ -130,7 +130,7 @@ namespace QuareVel.Type1077.Service
                 EventLogHelper.Add(_eventLog, EventSeverity.Information,
                     string.Format(Type1077.Properties.Resources.InstrumentDataUploadViewModel_UploadData_Data_has_been_transmitted_));
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Every exception ends here and is only logged, never rethrown. Callers see a
                 // completed task and must read the event log to learn about a failure. A failure

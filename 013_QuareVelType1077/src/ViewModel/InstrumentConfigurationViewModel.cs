@@ -67,7 +67,7 @@ namespace QuareVel.Type1077.ViewModel
                     _context.Register(_applicationContextFactory);
                     _context.Register(_type1077ContextFactory);
                 }
-                catch (Exception exc)
+                catch (System.Exception exc)
                 {
                     Logger.Error(exc, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -408,7 +408,7 @@ namespace QuareVel.Type1077.ViewModel
 
                     RaiseDataDownloadStatusChanged(_uploadInstrumentConfigurationCommand, CommandCompletionStatus.Completed);
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     // Cancellation surfaces as an exception from the awaited services. The token
                     // state decides whether the run is reported as cancelled (CompletedButFailed)

@@ -72,7 +72,7 @@ namespace QuareVel.Type1077.ViewModel
         {
           _context = value;
         }
-        catch (Exception exception)
+        catch (System.Exception exception)
         {
           Logger.Error(exception, "Failure while setting context for {0}.", this.GetType().FullName);
           throw;
@@ -262,7 +262,7 @@ namespace QuareVel.Type1077.ViewModel
 
         this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Completed);
       }
-      catch (Exception)
+      catch (System.Exception)
       {
         // Any exception raised after cancellation was requested, whatever its type, is reported as
         // a cancellation; everything else counts as a failure.

@@ -38,7 +38,7 @@ namespace QuareVel.AbrQuick
                     // place that creates it; until then the marker methods have no repository.
                     _abrQuickJewettRepository = new Repository<IAbrQuickTestInformationContext, AbrQuickJewettMarker>(base.Context);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -124,7 +124,7 @@ namespace QuareVel.AbrQuick
 
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while deleting test information of type {0} with AudiologyTestID {1}.", typeof(AbrQuickTestInformation), audiologyTestId);
                 throw;
@@ -174,7 +174,7 @@ namespace QuareVel.AbrQuick
                         resultSet.AddResults(jewetts);
                     }
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while importing entities of type {0}.", typeof(AbrQuickJewettMarker));
                     throw;
@@ -249,7 +249,7 @@ namespace QuareVel.AbrQuick
                 // overwritten.
                 return markerToImport;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while importing ABR jewett marker {0} for test with ID {1}.", entity.Id, entity.ReferenceId);
                 string message = String.Format(PathTestResources.Importer_AbrJewettImportFailure, entity.Id, entity.ReferenceId);

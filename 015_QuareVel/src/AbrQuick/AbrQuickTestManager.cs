@@ -86,7 +86,7 @@ namespace QuareVel.AbrQuick
                         Context = _context
                     };
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     // Logged with the concrete type name, then rethrown unchanged.
                     Logger.Error(e, "Failure while setting context for plugin {0}.", GetType().FullName);
@@ -233,7 +233,7 @@ namespace QuareVel.AbrQuick
                     _abrQuickInformationRepository.Delete(abrQuickTestInformation);
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Deletions from earlier iterations stay pending in the context when this
                 // rethrows.
@@ -265,7 +265,7 @@ namespace QuareVel.AbrQuick
                     abrQuickTestInformation.PatientId = newPatientId;
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e,
                     "Failure while reassigning ABR test with reference ID {0} (AudiologyTest).",

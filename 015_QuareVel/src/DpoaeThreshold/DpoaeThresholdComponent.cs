@@ -57,7 +57,7 @@ namespace QuareVel.DpoaeThreshold
       TestTypeSignature = DpoaeThresholdTestInformation.TestTypeSignature;
 
       // Initialize resource manager.
-      ResourceProviders = new List<ResourceManager>
+      ResourceProviders = new List<System.Resources.ResourceManager>
       {
         ComponentResourceManagementBase<Resources>.Instance.ResourceManager
       };

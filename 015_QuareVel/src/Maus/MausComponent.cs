@@ -45,7 +45,7 @@ namespace QuareVel.Maus
       InstrumentSignatures = InstrumentManagement.InstrumentSignatures.PathSignatures;
       TestTypeSignature = MausTestInformation.TestTypeSignature;
 
-      ResourceProviders = new List<ResourceManager>()
+      ResourceProviders = new List<System.Resources.ResourceManager>()
       {
         ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager
       };

@@ -43,7 +43,7 @@ namespace QuareVel.Mire
       TestTypeSignature = MireTestInformation.TestTypeSignature;
 
       // Only this assembly's resource manager is exposed to the host through IProvideResources.
-      ResourceProviders = new List<ResourceManager>()
+      ResourceProviders = new List<System.Resources.ResourceManager>()
       {
         ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager
       };

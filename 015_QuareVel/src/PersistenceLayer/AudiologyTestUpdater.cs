@@ -212,7 +212,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AudiologyTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "AudiologyTestInformation");
 
@@ -330,7 +330,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "UstTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Logs with the creation text, although the failure can come from any step in this
                 // method. The event-log entry uses the maintenance failure resource like the other
@@ -408,7 +408,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AssrTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "AssrTestInformation");
 
@@ -491,7 +491,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "TympTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "TympTestInformation");
 
@@ -559,7 +559,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "EtfTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "EtfTestInformation");
 
@@ -628,7 +628,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "BasdTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "BasdTestInformation");
 
@@ -694,7 +694,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MireTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "MireTestInformation");
 
@@ -766,7 +766,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "ReflexTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "ReflexTestInformation");
 
@@ -906,7 +906,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MatchTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "MatchTestInformation");
 
@@ -968,7 +968,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MausTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "MausTestInformation");
 
@@ -1164,7 +1164,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "AbrQuickJewettMarker"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // One failure covers both tables. The event log names only
                 // AbrQuickTestInformation, even when the marker table step failed.
@@ -1239,7 +1239,7 @@ namespace QuareVel.PersistenceLayer
                 systemConfigurationManager.SetSystemConfigurationValue(moduleId, elementName, 1);
                 systemConfigurationManager.StoreConfigurationChanges();
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // A failure is logged and reported against AbrQuickJewettMarker. It is not
                 // rethrown, so the caller sees the update level as finished even though the
@@ -1408,7 +1408,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "VempPeakMarker"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Both tables share one failure entry. The event log names only
                 // VempTestInformation.
@@ -1468,7 +1468,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "DpoaeDiagnosticTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "DpoaeDiagnosticTestInformation");
 
@@ -1510,7 +1510,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "DpoaeThresholdTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "DpoaeThresholdTestInformation");
 
@@ -1603,7 +1603,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "MagicAudioTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "MagicAudioTestInformation");
 
@@ -1673,7 +1673,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "SoaeTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "SoaeTestInformation");
 
@@ -1740,7 +1740,7 @@ namespace QuareVel.PersistenceLayer
                                    string.Format(QuareVel.Properties.Resources.DatabaseTableMaintenance,
                                                  "TinnitusTestInformation"));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, MaintenanceFailureMessage, "TinnitusTestInformation");
 

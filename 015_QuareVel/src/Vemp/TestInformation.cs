@@ -82,7 +82,7 @@ namespace QuareVel.Vemp
                         Context = _context
                     };
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     // The failure is logged and rethrown. If registration fails partway, the new
                     // context is already assigned while the repositories may still belong to the
@@ -235,7 +235,7 @@ namespace QuareVel.Vemp
                     _vempInformationRepository.Delete(vempInformation);
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // The error is logged and rethrown. Deletions already marked stay pending until
                 // Save or a refresh.
@@ -263,7 +263,7 @@ namespace QuareVel.Vemp
                     test.PatientId = newPatientId;
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while reassigning VEMP test with reference ID {0} (AudiologyTest).", audiologyTestInformationId);
                 throw;

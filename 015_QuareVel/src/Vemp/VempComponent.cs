@@ -44,7 +44,7 @@ namespace QuareVel.Vemp
                     // Must follow base.Context so that this.Context returns the new value.
                     _vempPeakRepository = new Repository<Vemp.PersistenceLayer.IVempTestInformationContext, VempPeakMarker>(this.Context);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while setting context for plugin {0}.", this.GetType().FullName);
                     throw;
@@ -136,7 +136,7 @@ namespace QuareVel.Vemp
                     Logger.Debug("Removed test information of type {0} with AudiologyTestID {1} and primary ID {2}.", typeof(VempTestInformation), audiologyTestId, vempTestInformation.Id);
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while deleting test information of type {0} with AudiologyTestID {1}.", typeof(VempTestInformation), audiologyTestId);
                 throw;
@@ -188,7 +188,7 @@ namespace QuareVel.Vemp
                         resultSet.AddResults(peakMarkers);
                     }
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while importing entities of type {0}.", typeof(VempPeakMarker));
                     throw;
@@ -269,7 +269,7 @@ namespace QuareVel.Vemp
 
                 return localEntity;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while importing VEMP peak marker {0} for test with ID {1}.", entity.Id, entity.ReferenceId);
                 var message = string.Format(PathTestResources.Importer_VempPeakImportFailure, entity.Id, entity.ReferenceId);

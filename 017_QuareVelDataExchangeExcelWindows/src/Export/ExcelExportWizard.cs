@@ -241,7 +241,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
                             if (!FileSystem.FileSystemHelper.DoesFolderExist(path))
 						        path = _communicationViewModel.DefaultPath;
 						}
-						catch (Exception)
+						catch (System.Exception)
 						{
 						    path = _communicationViewModel.DefaultPath;
 						}
@@ -296,7 +296,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 				            Cursor.Current = Cursors.WaitCursor;
 				            _exportDataCommand.Execute(parameter);
 				        }
-				        catch (Exception ex)
+				        catch (System.Exception ex)
 				        {
 				            // A thrown command is recorded in the wizard's own log, and the
 				            // completion page is shown instead of the exception propagating.
@@ -461,7 +461,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 						}
 				}
 			}
-			catch (Exception)
+			catch (System.Exception)
 			{
 			}
 		}

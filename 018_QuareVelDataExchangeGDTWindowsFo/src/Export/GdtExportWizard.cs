@@ -260,7 +260,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Export
 				{
 					_exportDataCommand.Execute( exportCommandParameters );
 				}
-				catch( Exception ex )
+				catch( System.Exception ex )
 				{
 					EventLogHelper.Add( _eventLog, EventSeverity.Error, string.Format( QuareVel.Properties.AppResources.Export_FailureWhileExportingData, ex.Message ), ex );
 					OnExportCompleted( this, EventArgs.Empty );

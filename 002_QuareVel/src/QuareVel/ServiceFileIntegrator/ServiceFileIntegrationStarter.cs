@@ -89,7 +89,7 @@ namespace QuareVel.ServiceFileIntegrator
 
                 Application.Run(mainView);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // The helper is null when the failure happened inside the startup chain itself,
                 // before the assignment completed.

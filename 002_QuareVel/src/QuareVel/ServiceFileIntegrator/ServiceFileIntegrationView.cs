@@ -312,7 +312,7 @@ namespace QuareVel.ServiceFileIntegrator
 
                 _dialogService.ShowMessage(informationStringBuilder.ToString(), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.Ok, DialogImage.Information);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 _dialogService.ShowMessage(string.Format("Error: {0}", ex.Message), AppResources.ServiceFileIntegration_Information_WindowTitle, DialogButton.Ok, DialogImage.Error);
             }
@@ -354,7 +354,7 @@ namespace QuareVel.ServiceFileIntegrator
                     _dialogService.ShowMessage(message, AppResources.Common_MessgeBoxTitle_Information, DialogButton.Ok, DialogImage.Information);
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 // Any failure here, including creating the directory or exporting, ends in the
                 // same message, and the exception details are not shown.

@@ -31,7 +31,7 @@ namespace QuareVel.Automaton.Command
                     this.mvcView.CleanUpView();
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 if (this.mvcView != null)
                 {

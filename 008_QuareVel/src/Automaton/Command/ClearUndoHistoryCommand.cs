@@ -23,7 +23,7 @@ namespace QuareVel.Automaton.Command
                 CommandManager.Instance.Reset();
                 UserInterface.ObjectHistory.Instance.Reset();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while cleaning up the undo history.");
                 throw;

@@ -25,7 +25,7 @@ namespace QuareVel.Automaton.Command
             {
                 this.mvcView.CopyUIToModel();
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while copying UI {0} to model data.", this.mvcView);
             }

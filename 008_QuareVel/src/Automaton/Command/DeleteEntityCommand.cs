@@ -47,7 +47,7 @@ namespace QuareVel.Automaton.Command
                 }
 
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error(ex, "Failure while deleting entity of type {0}", typeof(TEntity));
                 throw;

@@ -30,7 +30,7 @@ namespace QuareVel.Automaton.Command
                     mvcView.DiscardChanges();
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // The failure is logged with the view and then rethrown.
                 Logger.Error(ex, "Failure while discarding changes in view {0}.", mvcView);

@@ -46,7 +46,7 @@ namespace QuareVel.Automaton.Command
                     this.model.RevertModifications();
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while discarding modification in view {0} / model {1}.", this.mvcView, this.model);
                 throw;

@@ -32,7 +32,7 @@ namespace QuareVel.Automaton.Command
                 CommandManager.Instance.Execute(currentCommand);
   
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while executing a dynamic command.");
                 throw;

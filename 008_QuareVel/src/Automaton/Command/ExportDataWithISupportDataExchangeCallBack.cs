@@ -37,7 +37,7 @@ namespace QuareVel.Automaton.Command
                 }
 
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while exporting data.");
                 throw;

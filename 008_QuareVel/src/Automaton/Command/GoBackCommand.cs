@@ -24,7 +24,7 @@ namespace QuareVel.Automaton.Command
                                                                                            string.Empty, AnswerOptionType.OK, MessageIcon.Information);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Falure while going back to previous module");
                 throw;

@@ -38,7 +38,7 @@ namespace QuareVel.Automaton.Guard
                     result = supporter.AreEntitiesAvailable ();
                 return result;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while executing availability for entities of type {0}.", typeof(TEntity));
                 throw;

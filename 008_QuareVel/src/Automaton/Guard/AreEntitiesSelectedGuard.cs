@@ -47,7 +47,7 @@ namespace QuareVel.Automaton.Guard
                     result = supporter.AreEntitiesSelected ();
                 return result;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while checking if entities of type {0} are selected.", typeof(TEntity));
                 throw;

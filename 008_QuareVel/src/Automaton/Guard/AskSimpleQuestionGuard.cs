@@ -79,7 +79,7 @@ namespace QuareVel.Automaton.Guard
                     questionText, string.Empty, possibleAnswerOptionTypes, MessageIcon.Question);
                 return answer == neededAnswerType;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while asking user question.");
                 throw;

@@ -58,7 +58,7 @@ namespace QuareVel.Automaton.Guard
                 // executed.
                 return this.guards.All(g => g.Execute(e));
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while executing guard composition.");
                 throw;

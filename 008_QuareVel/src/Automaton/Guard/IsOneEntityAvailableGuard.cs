@@ -46,7 +46,7 @@ namespace QuareVel.Automaton.Guard
                     result = checkEntityAvailability.IsEntityFocused ();
                 return result;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while checking entitiy availablity of type {0}.", typeof(TEntity));
                 throw;

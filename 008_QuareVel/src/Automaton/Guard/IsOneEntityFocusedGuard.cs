@@ -46,7 +46,7 @@ namespace QuareVel.Automaton.Guard
                     result = checkEntityAvailability.IsEntityFocused ();
                 return result;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while checking if an entity of type {0} is focused.", typeof(TEntity));
                 throw;

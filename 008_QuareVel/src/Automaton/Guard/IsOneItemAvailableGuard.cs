@@ -65,7 +65,7 @@ namespace QuareVel.Automaton.Guard
                 }
                 return result;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 logger.Error (ex, "Failure while checking if an entity of type {0} is available.", typeof(TEntity));
                 throw;

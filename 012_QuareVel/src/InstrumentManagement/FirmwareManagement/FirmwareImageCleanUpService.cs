@@ -63,7 +63,7 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
                     _firmwareImageRepository = new Repository<IApplicationModelContext, FirmwareImage>(_context);
                 }
 
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -111,7 +111,7 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
             // ReSharper restore AssignNullToNotNullAttribute
             // ReSharper restore PossibleNullReferenceException
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while deleting firmare images.");
                 EventLogHelper.Add(eventLog, EventSeverity.Warning,

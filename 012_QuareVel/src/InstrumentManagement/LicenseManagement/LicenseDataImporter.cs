@@ -88,7 +88,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                     _speechDataImporter = new SpeechDataImporter(_applicationContextFactory) {Context = _context};
                 }
 
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -273,7 +273,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                         throw;
                     }
 
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         Logger.Error(ex, "Failure while importing license file {0}.", entry);
                         EventLogHelper.Add(eventLog, EventSeverity.Warning, String.Format(AppResources.LicenseManagement_LicenseImportFailure, entry.FileName, null));
@@ -281,7 +281,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                 }
             }
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while loading license files archive.");
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, AppResources.LicenseManagement_LicenseLoadFailure);
@@ -318,7 +318,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                 EventLogHelper.Add(eventLog, EventSeverity.Information, String.Format("Finished import of Nexora service file {0}.", zippedLicenseFilesArchiveFileName, null));
             }
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while loading license files archive {0}.", zippedLicenseFilesArchiveFileName);
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, String.Format(AppResources.LicenseManagement_ArchiveLicenseLoadFailure, zippedLicenseFilesArchiveFileName, null));
@@ -347,7 +347,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                 return true;
             }
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while reading license file {0}.", plainLicenseFileName);
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, String.Format(AppResources.LicenseManagement_FileReadError, plainLicenseFileName, null));
@@ -481,7 +481,7 @@ namespace QuareVel.InstrumentManagement.LicenseManagement
                 return true;
             }
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while importing license.");
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, AppResources.LicenseManagement_CommonLicenseImportFailure);

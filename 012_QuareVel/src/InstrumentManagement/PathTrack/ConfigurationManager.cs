@@ -32,7 +32,7 @@ namespace QuareVel.InstrumentManagement.PathTrack {
                     // registration services.
                     _instrumentRepository = new Repository<IApplicationModelContext, Instrument>(_context);
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -59,7 +59,7 @@ namespace QuareVel.InstrumentManagement.PathTrack {
                 // caller gets a materialised list.
                 return _instrumentRepository.Query(i => i.SiteId == siteId).ToList();
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while loading site instruments.");
                 throw;
@@ -109,7 +109,7 @@ namespace QuareVel.InstrumentManagement.PathTrack {
                     }
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while importing instruments.");
                 throw;

@@ -39,7 +39,7 @@ namespace QuareVel.InstrumentManagement.Services {
                     _context.Register(_applicationContextFactory);
                     _instrumentRepository = new Repository<IApplicationModelContext, Instrument>(_context, ctx => ctx.Instruments);
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting context for {0}.", GetType().FullName);
                     throw;

@@ -40,7 +40,7 @@ namespace QuareVel.InstrumentManagement.Services {
                     _context.Register(_applicationContextFactory);
                     _instrumentRepository = new Repository<IApplicationModelContext, Instrument>(_context, ctx => ctx.Instruments);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for {0}.", GetType().FullName);
                     throw;
@@ -136,7 +136,7 @@ namespace QuareVel.InstrumentManagement.Services {
                     _instrumentRepository.Add(newInstrument);
                 }
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
                 // Failures are logged to the event log and swallowed, so one bad instrument does
                 // not stop the rest of the batch.

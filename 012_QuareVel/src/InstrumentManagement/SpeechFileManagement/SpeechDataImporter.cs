@@ -51,7 +51,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
 
                     _instrumentSpeechFileRepository = new Repository<IApplicationModelContext, SpeechImage>(_context);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     Logger.Error(ex, "Failure while setting context for plugin {0}.", GetType().FullName);
                     throw;
@@ -169,7 +169,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                 // warning, so the folder loop moves on to the next archive.
                 Import(zipFile, eventLog);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, AppResources.SpeechDataImport_ArchiveFileReadError, speechImportFile);
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, string.Format(AppResources.SpeechDataImport_ArchiveFileReadError, speechImportFile), null);
@@ -211,7 +211,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
 
                 return true;
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while loading speech files archive.");
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, AppResources.SpeechDataImport_SpeechFileReadError, null);
@@ -323,7 +323,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                         _instrumentSpeechFileRepository.Delete(obsoleteSpeechFile);
                         EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImporter_RemovedOutdatedSpeechFile, speechFileName), null);
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         Logger.Error(ex, "Failure while removing old speech image {0}", obsoleteSpeechFile.Id);
                         EventLogHelper.Add(eventLog, EventSeverity.Warning, string.Format(AppResources.SpeechDataImporter_RemoveOutdatedSpeechFileFailure, speechFileName), null);
@@ -383,14 +383,14 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
 
                         Context.Save();
                     }
-                    catch (Exception ex)
+                    catch (System.Exception ex)
                     {
                         Logger.Error(ex, "Failure while importing speech file {0}.", zipEntry);
                         EventLogHelper.Add(eventLog, EventSeverity.Warning, string.Format(AppResources.SpeechDataImporter_SpeechFileImportFailure, zipEntry), ex);
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while importing license files");
                 EventLogHelper.Add(eventLog, EventSeverity.Warning, AppResources.SpeechDataImporter_ImportFailure, ex);

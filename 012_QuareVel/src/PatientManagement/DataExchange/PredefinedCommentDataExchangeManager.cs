@@ -101,7 +101,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
                _predefinedCommentRepository = new Repository< IApplicationModelContext, PredefinedComment >( _context );
             }
-            catch ( Exception ex )
+            catch ( System.Exception ex )
             {
                Logger.Error( ex, "Failure while setting context for {0}.", GetType().FullName );
                throw;
@@ -189,7 +189,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
             return localPredefinedComment;
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             // The failure goes to both the logger and the event log and is then rethrown, so the
             // caller still sees it.
@@ -264,7 +264,7 @@ namespace QuareVel.PatientManagement.DataExchange
                resultSet.AddResults( predefinedComments );
             }
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             // Failures here are logged and recorded in the event log but not rethrown. The caller
             // still receives the type array.

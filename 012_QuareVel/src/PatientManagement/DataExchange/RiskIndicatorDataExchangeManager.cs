@@ -122,7 +122,7 @@ namespace QuareVel.PatientManagement.DataExchange
                _riskIndicatorRepository = new Repository< IApplicationModelContext, RiskIndicator >( _context, ctx => ctx.RiskIndicators );
                _resourceTranslationRepository = new Repository< IResourceContext, ResourceTranslation >( Context, ctx => ctx.ResourceTranslations );
             }
-            catch ( Exception ex )
+            catch ( System.Exception ex )
             {
                Logger.Error( ex, "Failure while setting context for {0}.", GetType().FullName );
                throw;
@@ -207,7 +207,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
             return localRiskIndicator;
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             // The failure goes to both the logger and the event log and is then rethrown.
             Logger.Error( ex, "Failure while importing risk indicator {0} ({1}).", entity.Id, entity.Name );
@@ -296,7 +296,7 @@ namespace QuareVel.PatientManagement.DataExchange
                EventLogHelper.Add( eventLog, EventSeverity.Warning, noMatchingElementMessage );
             }
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             Logger.Error( ex, "Failure while changing activation status of risk indicator {0} ({1}).", entity.Id, entity.Name );
 
@@ -390,7 +390,7 @@ namespace QuareVel.PatientManagement.DataExchange
                resultSet.AddResults( riskIndicators );
             }
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             // Failures here are logged and recorded in the event log but not rethrown.
             Logger.Error( ex, "Failure while importing data exchange token sets with risk indicator." );
@@ -431,7 +431,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
             return riskIndicator;
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             Logger.Error( ex, "Failure while loading risk indicator with ID {0}.", riskIndicatorId );
             throw;
@@ -469,7 +469,7 @@ namespace QuareVel.PatientManagement.DataExchange
                     r.Culture == baseLanguage )
                .FirstOrDefault();
          }
-         catch ( Exception ex )
+         catch ( System.Exception ex )
          {
             Logger.Error( ex, "Failure while getting resource translation for ID {0}.", resourceName );
             throw;

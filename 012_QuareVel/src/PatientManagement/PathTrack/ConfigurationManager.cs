@@ -52,7 +52,7 @@ namespace QuareVel.PatientManagement.PathTrack
                     _resourceTranslationRepository = new Repository<IResourceContext, ResourceTranslation>(_context,
                                                                                                            ctx => ctx.ResourceTranslations);
                 }
-                catch (Exception exp)
+                catch (System.Exception exp)
                 {
                     // Logged, then rethrown with "throw;" so the caller still sees the original
                     // exception and stack trace. The other catch blocks in this class do the same.
@@ -141,7 +141,7 @@ namespace QuareVel.PatientManagement.PathTrack
                     }
                 }
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while importing predefined comments.");
                 throw;
@@ -158,7 +158,7 @@ namespace QuareVel.PatientManagement.PathTrack
                 // rather than wherever the caller enumerates.
                 return _predefinedCommentRepository.Query(r => r.IsActive == true).ToList();
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while delivering predefined comments.");
                 throw;
@@ -212,7 +212,7 @@ namespace QuareVel.PatientManagement.PathTrack
                     }
                 }
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while importing risk indicators.");
                 throw;
@@ -227,7 +227,7 @@ namespace QuareVel.PatientManagement.PathTrack
             {
                 return _riskIndicatorRepository.Query(r => r.IsActive == true).ToList();
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while delivering risk indicators.");
                 throw;
@@ -272,7 +272,7 @@ namespace QuareVel.PatientManagement.PathTrack
                     }
                 }
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while importing resource translations.");
                 throw;
@@ -306,7 +306,7 @@ namespace QuareVel.PatientManagement.PathTrack
 
                 return allResourceTranslations;
             }
-            catch (Exception exp)
+            catch (System.Exception exp)
             {
                 Logger.Error(exp, "Failure while delivering resource translations.");
                 throw;

@@ -33,7 +33,7 @@ namespace QuareVel.PatientManagement.Services
 
                     _patientRepository = new Repository<IApplicationModelContext, Patient>(_context, ctx => ctx.Patients);
                 }
-                catch(Exception){
+                catch(System.Exception){
                     throw;
                 }
             }

@@ -55,7 +55,7 @@ namespace QuareVel.PatientManagement.TestDetail
 
                 return testInfomraion;
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
                 _logger.Error(exc, "Failure while loading test information of type {0} for export.", 
                                 typeof(TEntity));
@@ -97,7 +97,7 @@ namespace QuareVel.PatientManagement.TestDetail
                 // 3.
                 return importedCount;
             }
-            catch (Exception exc)
+            catch (System.Exception exc)
             {
                 _logger.Error(exc, "Failure while importing test inforamtion of type {0}.", typeof(TEntity));
                 throw;
@@ -128,7 +128,7 @@ namespace QuareVel.PatientManagement.TestDetail
 
                 return blob;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 throw;
             }
@@ -152,7 +152,7 @@ namespace QuareVel.PatientManagement.TestDetail
                 if (result != null && result is List<TEntity>)
                     testInformation = result as List<TEntity>;
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 throw;
             }

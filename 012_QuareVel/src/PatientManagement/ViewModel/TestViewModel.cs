@@ -218,7 +218,7 @@ namespace QuareVel.PatientManagement.ViewModel
                     _predefinedCommentAssociationRepository = new Repository<IApplicationModelContext, PredefinedCommentAssociation>(_commentUnitOfWork, ctx => ctx.PredefinedCommentAssociations);
                     _resourceTranslationRepository = new Repository<IResourceContext, ResourceTranslation>(_commentUnitOfWork, ctx => ctx.ResourceTranslations);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     // The exception is logged and rethrown. If it is thrown part way through, the
                     // fields assigned before that point keep their new values.
@@ -630,7 +630,7 @@ namespace QuareVel.PatientManagement.ViewModel
                 // that failed to persist.
                 TestEntity.PredefinedCommentAssociations.Add(ppdCommentAssociation);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while saving a predefined comment association.");
             }
@@ -659,7 +659,7 @@ namespace QuareVel.PatientManagement.ViewModel
                     CommandManager.SetSaved();
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, string.Format("Failure while saving entity of type {0}", typeof(TEntity)));
 

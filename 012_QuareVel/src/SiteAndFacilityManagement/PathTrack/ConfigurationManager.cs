@@ -40,7 +40,7 @@ namespace QuareVel.SiteAndFacilityManagement.PathTrack
                     _siteRepository = new Repository<IApplicationModelContext, Site>(_context, ctx => ctx.Sites);
                     _facilityRepository = new Repository<IApplicationModelContext, Facility>(_context, ctx => ctx.Facilities);
                 }
-                catch (Exception e)
+                catch (System.Exception e)
                 {
                     Logger.Error(e, "Failure while setting context for plugin {0}.", GetType().Name);
                     // Rethrows the original exception after logging, which keeps its stack trace.
@@ -76,7 +76,7 @@ namespace QuareVel.SiteAndFacilityManagement.PathTrack
                 var site = _siteRepository.Query(s => (s.Code == siteCode) && (s.Inactive == null)).FirstOrDefault();
                 return site;
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while loading site with code {0}", siteCode);
                 throw;

@@ -36,7 +36,7 @@ namespace QuareVel.Abr.Service
                         if(currentGenericTransducerType == GenericTransducerType.BoneTransducer)
                             isBoneTemp = true;
                     }
-                    catch (Exception exp)
+                    catch (System.Exception exp)
                     {
                         // A code that cannot be converted is logged and skipped.
                         Logger.Error(exp,

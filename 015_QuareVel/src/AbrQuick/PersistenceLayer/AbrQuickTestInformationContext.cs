@@ -135,7 +135,7 @@ namespace QuareVel.AbrQuick.PersistenceLayer
 
                 return string.Format("ABR test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while storing ABR data.");
                 throw;
@@ -273,7 +273,7 @@ namespace QuareVel.AbrQuick.PersistenceLayer
         /// </summary>
         void IUnitOfWork.Refresh(System.Data.Entity.Core.Objects.RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
             base.Refresh(refreshMode, collection);
         }
 

@@ -78,7 +78,7 @@ namespace QuareVel.Assr.PersistenceLayer
 
                 return string.Format("ASSR test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while storing ASSR data.");
                 // Rethrowing keeps the original exception and stack trace after it is logged.
@@ -164,7 +164,7 @@ namespace QuareVel.Assr.PersistenceLayer
         /// </summary>
         void IUnitOfWork.Refresh(RefreshMode refreshMode, IEnumerable entityCollection)
         {
-            Contract.Requires<Exception>(entityCollection != null);
+            Contract.Requires<System.Exception>(entityCollection != null);
             base.Refresh(refreshMode, entityCollection);
         }
 

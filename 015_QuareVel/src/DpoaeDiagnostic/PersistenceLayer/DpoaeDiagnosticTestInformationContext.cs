@@ -72,7 +72,7 @@ namespace QuareVel.DpoaeDiagnostic.PersistenceLayer
 
                 return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while storing test data for {0}.", GetType());
                 throw;
@@ -167,7 +167,7 @@ namespace QuareVel.DpoaeDiagnostic.PersistenceLayer
 
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
-            Contract.Requires<Exception>(collection != null);
+            Contract.Requires<System.Exception>(collection != null);
             base.Refresh(refreshMode, collection);
         }
 

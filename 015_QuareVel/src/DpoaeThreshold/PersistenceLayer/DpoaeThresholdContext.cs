@@ -101,7 +101,7 @@ namespace QuareVel.DpoaeThreshold.PersistenceLayer
                     return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // The exception is logged here and rethrown unchanged, so callers still see the
                 // original failure.

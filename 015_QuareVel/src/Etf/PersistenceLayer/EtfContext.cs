@@ -104,7 +104,7 @@ namespace QuareVel.Etf.PersistenceLayer
         // Indicate entities that caused validation errors.
         return string.Format("Test data not saved due to validation errors: {0}", errors);
       }
-      catch (Exception ex)
+      catch (System.Exception ex)
       {
         // The failure is logged with the concrete context type and then rethrown unchanged, so
         // callers still see the original exception and stack.
@@ -246,7 +246,7 @@ namespace QuareVel.Etf.PersistenceLayer
     {
       // A null collection raises a plain Exception here, unlike the ArgumentNullException used by
       // the other methods.
-      Contract.Requires<Exception>(collection != null);
+      Contract.Requires<System.Exception>(collection != null);
 
       base.Refresh(refreshMode, collection);
     }

@@ -85,7 +85,7 @@ namespace QuareVel.Mire.PersistenceLayer
 
         return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
       }
-      catch (Exception ex)
+      catch (System.Exception ex)
       {
         Logger.Error(ex, "Failure while storing test data for {0}.", this.GetType());
         throw;
@@ -176,7 +176,7 @@ namespace QuareVel.Mire.PersistenceLayer
 
     void IUnitOfWork.Refresh(RefreshMode refreshMode, IEnumerable collection)
     {
-      Contract.Requires<Exception>(collection != null);
+      Contract.Requires<System.Exception>(collection != null);
       base.Refresh(refreshMode, collection);
     }
 

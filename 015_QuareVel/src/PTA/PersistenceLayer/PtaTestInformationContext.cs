@@ -77,7 +77,7 @@ namespace QuareVel.PTA.PersistenceLayer
 
                 return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while storing test data for {0}.", this.GetType());
                 throw;
@@ -158,7 +158,7 @@ namespace QuareVel.PTA.PersistenceLayer
 
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
-            Contract.Requires<Exception>(collection != null);
+            Contract.Requires<System.Exception>(collection != null);
             base.Refresh(refreshMode, collection);
         }
 

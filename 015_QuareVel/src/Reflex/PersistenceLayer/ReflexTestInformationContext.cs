@@ -75,7 +75,7 @@ namespace QuareVel.Reflex.PersistenceLayer
                 return
                     String.Format("Reflex test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while storing Reflex data.");
                 // Logged and rethrown so callers still see the failure.
@@ -153,7 +153,7 @@ namespace QuareVel.Reflex.PersistenceLayer
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
             // Throws a plain Exception rather than ArgumentNullException, unlike the other guards.
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
             base.Refresh(refreshMode, collection);
         }
 

@@ -118,7 +118,7 @@ namespace QuareVel.TeoaeDiagnostic.PersistenceLayer
                     return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // The failure is logged and then rethrown, so callers still see the original
                 // exception.
@@ -193,7 +193,7 @@ namespace QuareVel.TeoaeDiagnostic.PersistenceLayer
         /// <param name="collection">The entity collection.</param>
         void IUnitOfWork.Refresh(RefreshMode refreshMode, IEnumerable collection)
         {
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
             base.Refresh(refreshMode, collection);
         }
 

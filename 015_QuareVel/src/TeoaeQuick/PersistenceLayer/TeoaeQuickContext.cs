@@ -79,7 +79,7 @@ namespace QuareVel.TeoaeQuick.PersistenceLayer
 
                 return string.Empty;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // Logs the concrete context type, then rethrows the original exception, so the
                 // caller gets no return value.
@@ -192,7 +192,7 @@ namespace QuareVel.TeoaeQuick.PersistenceLayer
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
             // A null collection raises a plain Exception here, not ArgumentNullException.
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
 
             Refresh(refreshMode, collection);
         }

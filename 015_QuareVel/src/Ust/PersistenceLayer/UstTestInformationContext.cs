@@ -99,7 +99,7 @@ namespace QuareVel.UST.PersistenceLayer
                 return string.Format ("Test data not saved due to validation errors: {0}", validationErrors);
             }
 
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error (ex, "Failure while storing test data for {0}.", GetType ());
 
@@ -251,7 +251,7 @@ namespace QuareVel.UST.PersistenceLayer
         {
             // This contract throws a plain Exception, unlike the ArgumentNullException used
             // elsewhere, so a catch block for ArgumentNullException will not see it.
-            Contract.Requires<Exception> (collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception> (collection != null, "entityCollection != null");
 
             this.Refresh (refreshMode, collection);
         }

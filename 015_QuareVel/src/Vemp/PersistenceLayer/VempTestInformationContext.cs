@@ -124,7 +124,7 @@ namespace QuareVel.Vemp.PersistenceLayer
                 // This branch cannot be reached while ValidateBeforeSave always returns true.
                 return string.Format("VEMP test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // The error is logged and rethrown, so callers see database failures as
                 // exceptions, not as error text.
@@ -243,7 +243,7 @@ namespace QuareVel.Vemp.PersistenceLayer
         {
             // Here a null collection raises a plain Exception, unlike the ArgumentNullException
             // used elsewhere.
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
 
             base.Refresh(refreshMode, collection);
         }

@@ -270,7 +270,7 @@ namespace QuareVel.Mira.ViewModel
 
                     Logger.Info("Started Tray daemons.");
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     // A partial start leaves the objects already created in their fields. Failed
                     // keeps Start disabled and Stop enabled, and StopDaemons null-checks each
@@ -337,7 +337,7 @@ namespace QuareVel.Mira.ViewModel
 
                     Logger.Info("Stopped Tray daemons.");
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     DaemonState = DaemonStateType.Failed;
                     Logger.Error(ex, "Failure while stopping Tray daemons.");
@@ -381,7 +381,7 @@ namespace QuareVel.Mira.ViewModel
 
                     Logger.Info("Resumed Tray discovery...");
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     DaemonState = DaemonStateType.Failed;
                     Logger.Error(ex, "Failed resuming Tray discovery......");
@@ -430,7 +430,7 @@ namespace QuareVel.Mira.ViewModel
 
                     Logger.Info("Stopped Tray discovery.");
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     DaemonState = DaemonStateType.Failed;
                     Logger.Error(ex, "Failure while stopping Tray discovery.");
@@ -510,7 +510,7 @@ namespace QuareVel.Mira.ViewModel
                         break;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating Direct Print output object");
                 // The failure is shown in ReportInformation and not rethrown, so the job that
@@ -601,7 +601,7 @@ namespace QuareVel.Mira.ViewModel
                     PrintJob = new PrintJob(reportSelector.ReportType, printParameter, printTarget);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating patient report.");
                 ReportInformation = string.Format(Resources.DirectPrint_ReportCreationFailure, ex.Message);
@@ -740,7 +740,7 @@ namespace QuareVel.Mira.ViewModel
                 printParameters.Add(PrintParameter.Create(Signatures.PrintParameterSubReportTypes, subReportTypes));
                 printParameters.Add(PrintParameter.Create(Signatures.PrintParameterReportCategory, reportCategory));
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while gathering print parameters.");
                 // The exception is rethrown so that PrintPatientReport reports the failure and
@@ -803,7 +803,7 @@ namespace QuareVel.Mira.ViewModel
                     ReportInformation = string.Format("AudBase export successful: {0}", audBaseExporter.FileName);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating Audbase file.");
                 ReportInformation = string.Format("Failure while creating AudBase file. {0}", ex.Message);
@@ -862,7 +862,7 @@ namespace QuareVel.Mira.ViewModel
                     ReportInformation = string.Format("OHCscan export successful: {0}", hearingCoachExporter.FileName);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while creating OHCscan file.");
                 ReportInformation = string.Format("Failure while creating OHCscan file. {0}", ex.Message);

@@ -101,7 +101,7 @@ namespace QuareVel.Abr.Service.Layout
 
                 _systemConifgurationWritingService.Set(Signatures.ComponentPatientTestManagement, configSettingName, base64Layout);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, @"Failure while storing docking layout for test viewer");
             }

@@ -76,7 +76,7 @@ namespace QuareVel.Magic.Audio.PersistenceLayer
                 else
                     return $"Test data not saved due to validation errors: {validationErrors}";
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while storing test data for {0}.", GetType());
                 throw;
@@ -164,7 +164,7 @@ namespace QuareVel.Magic.Audio.PersistenceLayer
         void IUnitOfWork.Refresh(RefreshMode refreshMode, System.Collections.IEnumerable collection)
         {
             // A null collection throws a plain Exception, not ArgumentNullException.
-            Contract.Requires<Exception>(collection != null, "entityCollection != null");
+            Contract.Requires<System.Exception>(collection != null, "entityCollection != null");
             base.Refresh(refreshMode, collection);
         }
 

@@ -100,7 +100,7 @@ namespace QuareVel.Magic.Screen.PersistenceLayer
                 // db validation errors
                 return string.Format("Test data not saved due to validation errors: {0}", validationErrors);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Logged and then rethrown, so callers still see the original exception.
                 Logger.Error(ex, "Failure while storing test data for {0}.", GetType());

@@ -73,7 +73,7 @@ namespace QuareVel.Vemp.Service.Layout
 
                 _systemConifgurationWritingService.Set(Signatures.ComponentPatientTestManagement, seetingName, layoutDataString);
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 // Storage failures are logged but not rethrown, so a lost layout never interrupts
                 // the viewer.

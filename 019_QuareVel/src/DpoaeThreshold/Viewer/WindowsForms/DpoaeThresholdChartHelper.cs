@@ -230,7 +230,7 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
         /// </summary>
         public static void AddImagesToChart(Chart chart)
         {
-            ResourceManager resourceManager = ComponentResourceManagementBase<Properties.AppResources>.Instance.ResourceManager;
+            System.Resources.ResourceManager resourceManager = ComponentResourceManagementBase<Properties.AppResources>.Instance.ResourceManager;
             NamedImagesCollection namedImages = chart.Images;
 
             // This list must contain every name that AddMarker can assign.

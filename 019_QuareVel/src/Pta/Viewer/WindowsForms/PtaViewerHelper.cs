@@ -1586,7 +1586,7 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                     // Kopiert die gelocken Daten in ein unmanged Data Array (Uint, Bytes, Float, usw) in Pixels 
                     Marshal.Copy(_iptr, Pixels, 0, Pixels.Length);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     throw ex;
                 }
@@ -1604,7 +1604,7 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                     // Unlock the Bits
                     _source.UnlockBits(_bitmapData);
                 }
-                catch (Exception ex)
+                catch (System.Exception ex)
                 {
                     throw ex;
                 }

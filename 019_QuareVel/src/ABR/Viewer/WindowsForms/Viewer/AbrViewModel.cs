@@ -197,7 +197,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                     if (scalingFactorIndex >= 0)
                         _scalingFactorIndex = scalingFactorIndex;
                 }
-                catch (Exception exception)
+                catch (System.Exception exception)
                 {
                     Logger.Error(exception, "Failure while setting ABR trace scaling factor.");
                 }
@@ -512,7 +512,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 // set.
                 base.LoadTest(obj, RefreshNavigationProperties); //overwrite unsaved data in session context
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while loading ABR test");
             }
@@ -746,7 +746,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 _dockLayoutDataProviderService.SetLayout(TestEntity.TestTypeCode, docKLayoutData);
                 DockLayoutData = docKLayoutData;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while storing docking layout for test viewer");
             }
@@ -760,7 +760,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 // failure leaves the previous layout in place.
                 DockLayoutData = _dockLayoutDataProviderService.GetLayout(TestEntity?.TestTypeCode);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while restoring docking layout for test viewer");
             }
@@ -1081,7 +1081,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 ApplyScalingFactor();
                 AbrTraceSortOption = AbrTraceSortOption;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while decreasing scale factor");
             }
@@ -1336,7 +1336,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
                 IsDataUnsaved = true;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while getting the valid norm area for an ABR test");
                 DialogService?.ShowException(PathTestResources.NormArea_Load_InvalidNormAreaForTest, exception,
@@ -1415,7 +1415,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
                 IsDataUnsaved = true;
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while changing ABR sorting");
             }

@@ -265,7 +265,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 if (_viewModel.SaveLayoutCommand.CanExecute(data))
                     _viewModel.SaveLayoutCommand.Execute(data);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while saving layout of ABR viewer");
                 MessageBox.Show(PathTestResources.UiDocking_FailureSavingLaout);
@@ -285,7 +285,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 if (_viewModel.ResetLayoutCommand.CanExecute(null))
                     _viewModel.ResetLayoutCommand.Execute(null);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while restoring layout of ABR viewer");
                 MessageBox.Show(PathTestResources.Docking_FailureRestoringLayout);
@@ -345,7 +345,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                     }
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 Logger.Error(exception, "Failure while applying layout of viewer");
                 MessageBox.Show(PathTestResources.Docking_FailureApplyingLayout);

@@ -621,7 +621,7 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while getting the valid norm area for an ABR test");
             }

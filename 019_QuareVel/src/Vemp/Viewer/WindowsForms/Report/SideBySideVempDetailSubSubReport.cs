@@ -77,7 +77,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
                     try {
                         subSubFormIsForCurrentTest = ((Guid?[])currentTestIdParam.Value)[index].Value == testDetail.Id;
                     }
-                    catch (Exception) {
+                    catch (System.Exception) {
                         subSubFormIsForCurrentTest = false;
                     }
                 }

@@ -88,7 +88,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
                 {
                     needUpdateViewerSettings = currentTestDetailId[isLeftEar].Value == vempTestInformation.Id;
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     // Any exception during the id comparison counts as "not the shown test".
                     needUpdateViewerSettings = false;

@@ -134,7 +134,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     }
                 }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while creating VEMP traces");
                 // Callers get null rather than a partial dictionary on any failure.

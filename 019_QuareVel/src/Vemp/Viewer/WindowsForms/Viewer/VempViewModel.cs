@@ -317,7 +317,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                   _scalingFactorIndex = index;
                }
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                Logger.Error(e, "Failure while setting VEMP trace scaling factor.");
             }
@@ -841,7 +841,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
             NotifyPropertyChanged("TestEntities");
          }
-         catch (Exception e)
+         catch (System.Exception e)
          {
             Logger.Error(e, "Failure while loading VEMP test");
          }
@@ -989,7 +989,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                         CommandManager.SetSaved();
                      }
                   }
-                  catch (Exception e)
+                  catch (System.Exception e)
                   {
                      Logger.Error(e, $"Failure while saving entity of type {typeof(VempTestInformation)}");
                      // The error is logged and rethrown, and IsDataUnsaved stays true.
@@ -1022,7 +1022,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
             DockLayoutData = layoutData;
          }
-         catch (Exception e)
+         catch (System.Exception e)
          {
             Logger.Error (e, "Failure while storing docking layout for test viewer");
          }
@@ -1035,7 +1035,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          {
             DockLayoutData = _dockLayoutDataProviderService.GetLayout(TestEntity?.TestTypeCode);
          }
-         catch (Exception e)
+         catch (System.Exception e)
          {
             Logger.Error(e, "Failure while restoring docking layout for test viewer");
          }
@@ -1397,7 +1397,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
             ApplyScalingFactor();
             VempTraceSortOption = VempTraceSortOption;
          }
-         catch (Exception e)
+         catch (System.Exception e)
          {
             Logger.Error(e, "Failure while decreasing scale factor");
          }
@@ -1704,7 +1704,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
             IsDataUnsaved = true;
          }
-         catch (Exception e)
+         catch (System.Exception e)
          {
             Logger.Error(e, "Failure while changing VEMP sorting");
          }

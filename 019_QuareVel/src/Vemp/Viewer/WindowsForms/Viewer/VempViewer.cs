@@ -235,7 +235,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                     _viewModel.SaveLayoutCommand.Execute(layoutAsByteArr);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Any failure is logged and shown as a message box instead of escaping the click
                 // handler.
@@ -260,7 +260,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                     _viewModel.ResetLayoutCommand.Execute(null);
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while restoring layout of VEMP viewer");
                 MessageBox.Show(PathTestResources.Docking_FailureRestoringLayout);
@@ -380,7 +380,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                     }
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while applying layout of viewer");
                 MessageBox.Show(PathTestResources.Docking_FailureApplyingLayout);

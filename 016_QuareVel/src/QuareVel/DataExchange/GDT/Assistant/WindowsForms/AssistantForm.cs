@@ -510,7 +510,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                 uploadCommandParameter.Add("EventLog", this._eventLog);
                 _instrumentDataExchangeViewModel.UploadInstrumentDataCommand.Execute(uploadCommandParameter);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 // Update satate image and navigate to completion page.
                 Logger.Error(ex);
@@ -633,7 +633,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                 fileExportCommandParameterSet.Add("SourceSelector", PatientDataExchangeSourceSelectors.NewAudiologyTestInformationSelectedPatient);
                 _dataExchangeViewModel.ExportDataCommand.Execute(fileExportCommandParameterSet);
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex);
                 // This reports exceptions thrown while the export is started; the export's own
@@ -832,7 +832,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     imageControl.Image = image;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex);
             }
@@ -864,7 +864,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     labelControl.Text = text;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex);
             }
@@ -904,7 +904,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     labelControl.Text = text;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex);
             }
@@ -936,7 +936,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     completionWizardPage.Text = title;
                 }
             }
-            catch (Exception ex)
+            catch (System.Exception ex)
             {
                 Logger.Error(ex);
             }

@@ -203,7 +203,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                 parameter.Add("Patients", patients);
                 _instrumentDataExchangeViewModel.UploadInstrumentDataCommand.Execute(parameter);
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // On failure the import file is kept, because it is only deleted after an upload
                 // completes.
@@ -269,7 +269,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                     _gdtViewModel.ExportDataCommand.Execute(commandParameters);
                 }
             }
-            catch (Exception exception)
+            catch (System.Exception exception)
             {
                 // The import file is kept on failure.
                 Logger.Error(exception);

@@ -99,7 +99,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
                     reuseSettings =
                         (Guid) currentTestDetailIdInCurrentViewer == testInformation.Id;
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     reuseSettings = false;
                 }

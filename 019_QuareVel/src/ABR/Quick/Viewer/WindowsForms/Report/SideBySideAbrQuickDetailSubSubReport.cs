@@ -107,7 +107,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 					{
 						sameGuid = (Guid)obj == testDetail.Id;
 					}
-					catch (Exception)
+					catch (System.Exception)
 					{
 						sameGuid = false;
 					}
