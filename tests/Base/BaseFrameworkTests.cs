@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
+using Microsoft.Win32;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.EntityTransformation;
 using QuareVel.Events;
@@ -14,8 +16,11 @@ using QuareVel.Logging;
 using QuareVel.Plugin;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Assembly;
+using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tap;
 using Xunit;
+
+[assembly: System.Reflection.AssemblyFileVersion("5.0.0.17")]
 
 namespace QuareVel.Tests.Base
 {
@@ -196,20 +201,41 @@ namespace QuareVel.Tests.Base
         }
 
         [Fact]
-        public void LogsToAFile()
+        public void StartsTheProgramFromItsAppConfigAndLogsToAFile()
         {
-            string file = Path.Combine(NewFolder(), "Mira_Release.txt");
-            ILogger logger = LogFactory.Instance.Create(Log.Core);
+            string dataFolder = NewFolder();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("ProgramDataFolder", dataFolder);
+            }
+            string configFile = Path.Combine(dataFolder, "Mira.exe.config");
+            File.WriteAllText(configFile,
+                "<configuration><configSections>" +
+                "<section name=\"AssemblyLoaderConfiguration\" type=\"QuareVel.SystemConfiguration.Assembly.AssemblyLoaderConfiguration, QuareVel\" />" +
+                "<section name=\"ComponentLoaderConfiguration\" type=\"QuareVel.SystemConfiguration.Component.ComponentLoaderConfiguration, QuareVel\" />" +
+                "</configSections>" +
+                "<AssemblyLoaderConfiguration><Assembly Name=\"QuareVel.dll\" /></AssemblyLoaderConfiguration>" +
+                "<ComponentLoaderConfiguration>" +
+                "<Component Name=\"QuareVel.SystemConfiguration.SystemConfigurationComponent\" Assembly=\"QuareVel.dll\" Role=\"Core\" />" +
+                "<Component Name=\"QuareVel.Licensed.Module\" Assembly=\"QuareVel.dll\" RegistrySwitch=\"LicensedModule\" />" +
+                "</ComponentLoaderConfiguration></configuration>");
+            var configuration = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = configFile }, ConfigurationUserLevel.None);
+            string programFolder = Path.GetDirectoryName(typeof(CommandLineParser).Assembly.Location);
 
-            logger.LogTo(file, false);
-            logger.Info("Starting logging for {0}...", "Mira");
-            logger.Error(new InvalidOperationException("no database"), "Start failed");
+            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, configuration, typeof(BaseFrameworkTests).Assembly, programFolder)
+                .StartLogging("Mira.log")
+                .AddAssemblySearchPath(programFolder)
+                .Configure();
             LogFactory.Instance.Create(Log.PatientManagement).Warning("Patient {0} not found", 42);
 
-            string text = File.ReadAllText(file);
-            Assert.Contains("Starting logging for Mira...", text);
-            Assert.Contains("no database", text);
-            Assert.Contains("Patient 42 not found", text);
+            Assert.Equal(dataFolder, SystemConfigurationManager.Instance.ApplicationDataDirectory);
+            Assert.Equal(17, SystemConfigurationManager.Instance.ApplicationRevisionNumber);
+            Assert.NotNull(AssemblyManager.Instance.Get("QuareVel.dll"));
+            Assert.Single(ComponentManager.Instance.Plugins, p => p is SystemConfigurationComponent);
+            string log = File.ReadAllText(Path.Combine(dataFolder, "Mira.log"));
+            Assert.Contains("Starting logging...", log);
+            Assert.Contains("switched off", log);
+            Assert.Contains("Patient 42 not found", log);
         }
     }
 }

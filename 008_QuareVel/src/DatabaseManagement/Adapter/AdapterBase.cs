@@ -293,13 +293,23 @@ namespace QuareVel.DatabaseManagement.Adapter
                 }
             }
 
+            // A numeric key of 0 is an identity column: the database gives the new row its key.
+            bool identityKey = !exists && primaryKey.PropertyInfo.PropertyType.IsPrimitive && Convert.ToInt64(primaryKey.GetValue(entity), CultureInfo.InvariantCulture) == 0;
             List<PropertyHelper> columns = helper.Columns.Where(c => !(c.Column is DbGeneratedColumnAttribute) && c != primaryKey).ToList();
+            List<PropertyHelper> written = identityKey ? columns : columns.Concat(new[] { primaryKey }).ToList();
             string sql = exists
                 ? string.Format(CultureInfo.InvariantCulture, "UPDATE [{0}] SET {1} WHERE [{2}] = @P{3}", helper.TableName, string.Join(", ", columns.Select((c, i) => string.Format(CultureInfo.InvariantCulture, "[{0}] = @P{1}", c.ColumnName, i))), primaryKey.ColumnName, columns.Count)
-                : string.Format(CultureInfo.InvariantCulture, "INSERT INTO [{0}] ({1}) VALUES ({2})", helper.TableName, string.Join(", ", columns.Concat(new[] { primaryKey }).Select(c => "[" + c.ColumnName + "]")), string.Join(", ", columns.Concat(new[] { primaryKey }).Select((c, i) => "@P" + i)));
-            if (Execute(sql, columns.Concat(new[] { primaryKey }).Select(c => c.GetValue(entity)).ToArray()) != 1)
+                : string.Format(CultureInfo.InvariantCulture, "INSERT INTO [{0}] ({1}) VALUES ({2})", helper.TableName, string.Join(", ", written.Select(c => "[" + c.ColumnName + "]")), string.Join(", ", written.Select((c, i) => "@P" + i)));
+            if (Execute(sql, (exists ? columns.Concat(new[] { primaryKey }) : written).Select(c => c.GetValue(entity)).ToArray()) != 1)
             {
                 throw ExceptionFactory.Instance.CreateException<ExecutionException>(Resources.CouldNotWriteRecordToDatabase);
+            }
+            if (identityKey)
+            {
+                using (DbCommand command = CreateCommand("SELECT @@IDENTITY"))
+                {
+                    primaryKey.SetValue(entity, command.ExecuteScalar());
+                }
             }
 
             helper.LoadInformation?.SetValue(entity, new EntityLoadInformation(now, (DateTime?)helper.UpdateTimestamp?.GetValue(entity)));
