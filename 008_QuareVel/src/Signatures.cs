@@ -1257,6 +1257,21 @@ namespace QuareVel
         public static readonly string EAbrViewerLayoutConfigurationSettingName = "EAbrViewerLayoutConfiguration";
 
         /// <summary>
+        /// Test type code of the quick ABR tests with headphone (record 0x80C7).
+        /// </summary>
+        public static readonly int AbrQuickAuditoryBrainstemResponseHeadphoneTestSchemaCode = 0x80C7;
+
+        /// <summary>
+        /// Test type code of the quick ABR tests with bone conductor (record 0x80C0).
+        /// </summary>
+        public static readonly int AbrQuickAuditoryBrainstemResponseBoneTestSchemaCode = 0x80C0;
+
+        /// <summary>
+        /// Test type code of the EAbr tests (record 0x80D8).
+        /// </summary>
+        public static readonly int TestTypeCodeEAbr = 0x80D8;
+
+        /// <summary>
         /// Vemp viewer layout configuration setting name
         /// </summary>
         public static readonly string VempViewerLayoutConfigurationSettingName = "VempViewerLayoutConfiguration";

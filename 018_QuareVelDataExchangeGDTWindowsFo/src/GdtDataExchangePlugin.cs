@@ -70,7 +70,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms {
 
             // Export opens GdtExportWizard in the main window. Name, description and shortcut come
             // from the export module resources.
-            ExportCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.MainWindow,
+            ExportCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.MainScreen,
                 Resources.GdtExportModule_ModuleName,
                 Resources.GdtExportModule_ModuleDescription,
                 Resources.GdtExportModule_ModuleShortcutName,
@@ -84,7 +84,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms {
             // The configuration editor is exposed twice: as a module type and as a toolbar
             // command.
             ConfigurationModule = typeof(GdtConfigurationEditor);
-            ShowConfigurationCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.Toolbar, 
+            ShowConfigurationCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.MainScreen, 
   Resources.GdtConfigurationModule_GdtConfigurationModule_PluginShortcutName,
                 Resources.Export, typeof(GdtConfigurationEditor));
         }

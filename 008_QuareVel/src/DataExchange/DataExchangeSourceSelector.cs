@@ -12,7 +12,7 @@ namespace QuareVel.DataExchange
     {
         private readonly Func<string> _nameProvider;
 
-        public DataExchangeSourceSelector(Guid id, Func<string> nameProvider, DataExchangeType dataExchangeType,  bool processOnDetails=false)
+        public DataExchangeSourceSelector(Guid id, Func<string> nameProvider, DataExchangeType dataExchangeType = DataExchangeType.Export, bool isTestDetailsSelector = false)
         {
             Contract.Requires<ArgumentNullException>(id != Guid.Empty);
             Contract.Requires<ArgumentNullException>(nameProvider != null);
@@ -20,7 +20,7 @@ namespace QuareVel.DataExchange
             this.Id = id;
             this._nameProvider = nameProvider;
             this.DataExchangeType = dataExchangeType;
-            this.ProcessOnDetails = processOnDetails;
+            this.ProcessOnDetails = isTestDetailsSelector;
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace QuareVel.DataPersistence
         /// Returns a new array, so changing the copy leaves the stored blob untouched. Null stays
         /// null.
         /// </summary>
-        public static byte[] CloneByteArray(byte[] value)
+        public static byte[] CloneByteArray(this byte[] value)
         {
             if (value == null)
             {
@@ -41,7 +41,7 @@ namespace QuareVel.DataPersistence
         /// Reads signed bytes stored either as 8-byte Int64 slots (the default) or as one byte
         /// each.
         /// </summary>
-        public static sbyte[] CastSByteArray(byte[] rawData, int dataTypeSizeInByte = sizeof(Int64))
+        public static sbyte[] CastSByteArray(this byte[] rawData, int dataTypeSizeInByte = sizeof(Int64))
         {
             if (rawData == null)
             {
@@ -90,7 +90,7 @@ namespace QuareVel.DataPersistence
         /// Each signed byte is widened to an Int64 and fills 8 bytes. This matches the default slot
         /// size of CastSByteArray, so -1 becomes eight 0xFF bytes.
         /// </summary>
-        public static byte[] CastByteArray(sbyte[] rawData)
+        public static byte[] CastByteArray(this sbyte[] rawData)
         {
             if (rawData == null)
             {
@@ -117,7 +117,7 @@ namespace QuareVel.DataPersistence
         /// Reads 8-byte doubles, and the blob length must be a multiple of 8. Any exception inside
         /// is rethrown unchanged.
         /// </summary>
-        public static double[] CastDoubleArray(byte[] rawData)
+        public static double[] CastDoubleArray(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -149,7 +149,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Inverse of CastDoubleArray, writing 8 bytes per value.
         /// </summary>
-        public static byte[] CastByteArray(double[] rawData)
+        public static byte[] CastByteArray(this double[] rawData)
         {
             if (rawData == null)
             {
@@ -176,7 +176,7 @@ namespace QuareVel.DataPersistence
         /// Reads one short per 8-byte Int64 slot, matching CastByteArray(short[]). A slot outside
         /// the short range makes Convert.ToInt16 throw OverflowException, which is rethrown.
         /// </summary>
-        public static short[] CastInt16Array(byte[] rawData)
+        public static short[] CastInt16Array(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -210,7 +210,7 @@ namespace QuareVel.DataPersistence
         /// Each short is widened to an Int64 so that it fills the 8-byte slot read by
         /// CastInt16Array.
         /// </summary>
-        public static byte[] CastByteArray(short[] rawData)
+        public static byte[] CastByteArray(this short[] rawData)
         {
             if (rawData == null)
             {
@@ -237,7 +237,7 @@ namespace QuareVel.DataPersistence
         /// Uses the same 8-byte slot layout as CastInt16Array. A negative slot or one above 65535
         /// throws OverflowException.
         /// </summary>
-        public static ushort[] CastUInt16Array(byte[] rawData)
+        public static ushort[] CastUInt16Array(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -269,7 +269,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Inverse of CastUInt16Array, writing 8 bytes per value.
         /// </summary>
-        public static byte[] CastByteArray(ushort[] rawData)
+        public static byte[] CastByteArray(this ushort[] rawData)
         {
             if (rawData == null)
             {
@@ -296,7 +296,7 @@ namespace QuareVel.DataPersistence
         /// Reads one Int32 per 8-byte slot. A slot outside the Int32 range throws
         /// OverflowException.
         /// </summary>
-        public static int[] CastInt32Array(byte[] rawData)
+        public static int[] CastInt32Array(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -328,7 +328,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Inverse of CastInt32Array, writing 8 bytes per value.
         /// </summary>
-        public static byte[] CastByteArray(int[] rawData)
+        public static byte[] CastByteArray(this int[] rawData)
         {
             if (rawData == null)
             {
@@ -354,7 +354,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Reads one UInt32 per 8-byte slot. A negative slot throws OverflowException.
         /// </summary>
-        public static UInt32[] CastUInt32Array(byte[] rawData)
+        public static UInt32[] CastUInt32Array(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -387,7 +387,7 @@ namespace QuareVel.DataPersistence
         /// Widening to Int64 keeps every UInt32, so values up to 4294967295 survive the round trip
         /// through CastUInt32Array.
         /// </summary>
-        public static byte[] CastByteArray(UInt32[] rawData)
+        public static byte[] CastByteArray(this UInt32[] rawData)
         {
             if (rawData == null)
             {
@@ -413,7 +413,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// The slot size equals the element size here, so no range conversion happens.
         /// </summary>
-        public static Int64[] CastInt64Array(byte[] rawData)
+        public static Int64[] CastInt64Array(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -442,7 +442,7 @@ namespace QuareVel.DataPersistence
             }
         }
 
-        public static byte[] CastByteArray(Int64[] rawData)
+        public static byte[] CastByteArray(this Int64[] rawData)
         {
             if (rawData == null)
             {
@@ -470,7 +470,7 @@ namespace QuareVel.DataPersistence
         /// CastByteArray(float[]). Narrowing back with Convert.ToSingle can round a double that was
         /// not written from a float.
         /// </summary>
-        public static float[] CastFloatArray(byte[] rawData)
+        public static float[] CastFloatArray(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -502,7 +502,7 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Each float is widened to a double, giving 8 bytes per value with no loss on write.
         /// </summary>
-        public static byte[] CastByteArray(float[] rawData)
+        public static byte[] CastByteArray(this float[] rawData)
         {
             if (rawData == null)
             {
@@ -531,7 +531,7 @@ namespace QuareVel.DataPersistence
         /// and sub-millisecond ticks are not stored, so a round trip keeps the value only to the
         /// millisecond. For example, 18 bytes give 2 values.
         /// </summary>
-        public static DateTime[] CastDateTimeArray(byte[] rawData)
+        public static DateTime[] CastDateTimeArray(this byte[] rawData)
         {
             if (rawData == null)
             {
@@ -592,7 +592,7 @@ namespace QuareVel.DataPersistence
         /// Writes the 9-byte record read by CastDateTimeArray, in the same field order. Year and
         /// millisecond always fit in an Int16.
         /// </summary>
-        public static byte[] CastByteArray(DateTime[] rawData)
+        public static byte[] CastByteArray(this DateTime[] rawData)
         {
             if (rawData == null)
             {

@@ -21,7 +21,7 @@ namespace QuareVel.Events
         /// <param name="severity">The severity.</param>
         /// <param name="text">The event message text.</param>
         /// <param name="exception">The exception (optional).</param>
-        public static void Add(EventLog eventLog, EventSeverity severity, [Localizable(true)]string text,  System.Exception exception  = null)
+        public static void Add(this EventLog eventLog, EventSeverity severity, [Localizable(true)]string text,  System.Exception exception  = null)
         {
             // With Code Contracts rewriting enabled, a broken precondition throws
             // ArgumentNullException.
@@ -55,7 +55,7 @@ namespace QuareVel.Events
             eventLog.EventInformations.Add(eventInfo);
         }
 
-        public static void AddRange(EventLog eventLog, IEnumerable<EventInformation> eventInformation)
+        public static void AddRange(this EventLog eventLog, IEnumerable<EventInformation> eventInformation)
         {
             Contract.Requires<ArgumentNullException>(eventLog != null);
             Contract.Requires<ArgumentNullException>(eventLog.EventInformations != null);

@@ -17,7 +17,7 @@ namespace QuareVel.Extensions
         /// <param name="arr">Array to populate.</param>
         /// <param name="value">Value to populate with.</param>
         /// <returns>Filled array.</returns>
-        public static T[] Populate<T>(this T[] arr, T value )
+        public static T[] Populate<T>(this T[] arr, T value = default(T))
         {
             // Overwrites every slot in place and returns the same array, so calls can be chained;
             // an empty array is returned unchanged.

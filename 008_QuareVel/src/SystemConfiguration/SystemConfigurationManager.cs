@@ -16,6 +16,8 @@ using QuareVel.ResourceManager;
 using QuareVel.Singleton;
 using QuareVel.SystemConfiguration.Assembly;
 using QuareVel.SystemConfiguration.Component;
+using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.SystemConfiguration.Services;
 using QuareVel.UserInterface;
 
 namespace QuareVel.SystemConfiguration
@@ -272,7 +274,56 @@ namespace QuareVel.SystemConfiguration
     }
 
     /// <summary>
-    /// Forgets the settings read, so the next read takes them from the table again.
+    /// Gets the value of a setting of a component as number; <c>null</c> if it isn't set or no number.
+    /// </summary>
+    public int? GetSystemConfigurationValueAsInt(Guid componentId, string key)
+    {
+      return int.TryParse(GetSystemConfigurationValue(componentId, key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value) ? value : (int?)null;
+    }
+
+    /// <summary>
+    /// Changes the value of a setting of a component; <see cref="StoreConfigurationChanges"/> writes it.
+    /// </summary>
+    public void SetSystemConfigurationValue(Guid componentId, string key, object value)
+    {
+      if (_systemConfigurationEntries == null)
+      {
+        LoadSystemConfigurationEntries();
+      }
+
+      var entry = _systemConfigurationEntries.FirstOrDefault(e => e.ComponentId == componentId && string.Equals(e.Key, key, StringComparison.OrdinalIgnoreCase));
+      if (entry == null)
+      {
+        entry = new SystemConfigurationEntry { Id = Guid.NewGuid(), ComponentId = componentId, Key = key };
+        _systemConfigurationEntries.Add(entry);
+      }
+      entry.Value = Convert.ToString(value, CultureInfo.InvariantCulture);
+      entry.IsChanged = true;
+    }
+
+    /// <summary>
+    /// Writes the changed settings to the SystemConfiguration table.
+    /// </summary>
+    public void StoreConfigurationChanges()
+    {
+      if (_systemConfigurationEntries == null)
+      {
+        return;
+      }
+
+      using (var context = SystemConfigurationContext.Create())
+      {
+        var writingService = new SystemConfigurationWritingService(context);
+        foreach (var entry in _systemConfigurationEntries.Where(e => e.IsChanged))
+        {
+          writingService.Set(entry.ComponentId ?? Guid.Empty, entry.Key, entry.Value);
+          entry.IsChanged = false;
+        }
+      }
+    }
+
+    /// <summary>
+    /// Forgets the settings read and the changes not stored, so the next read takes them from the table again.
     /// </summary>
     public void ResetConfigurationChanges()
     {

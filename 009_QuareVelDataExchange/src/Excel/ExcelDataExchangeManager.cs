@@ -145,7 +145,7 @@ namespace QuareVel.DataExchange.Excel
                 // reflects whatever state the export left behind.
                 if (Changed != null)
                 {
-                    Changed(this, UserInterface.ModelViewController.ModelChangedEventArgs.Create(_eventLog, UserInterface.ModelViewController.ChangeType.Refresh));
+                    Changed(this, UserInterface.ModelViewController.ModelChangedEventArgs.Create(_eventLog, UserInterface.ModelViewController.ChangeType.ListLoaded));
                 }
             }
         }

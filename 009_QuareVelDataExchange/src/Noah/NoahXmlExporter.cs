@@ -193,7 +193,7 @@ namespace QuareVel.DataExchange.Noah
                 var iUclLoop = 0;
                 // The registry key that holds the Noah installation folder depends on which
                 // application system is configured.
-                string installationPath =SystemConfiguration.SystemConfigurationManager.Instance.ApplicationSystem == SystemConfiguration.ApplicationSystem.MindMirror
+                string installationPath =SystemConfiguration.SystemConfigurationManager.Instance.ApplicationSystem == SystemConfiguration.ApplicationSystem.Mira
                      ? Signatures.MiraRegistryPath
                      : Signatures.BioLinkRegistryPath;
                 string ifp = this._registryReadService.GetHKeyLocalMachineStringValue(installationPath, "NoahInstallationFolder", string.Empty);

@@ -1356,7 +1356,7 @@ namespace QuareVel.PersistenceLayer
 
 				// For the Screener system, the default picture is overwritten on every startup,
 				// which replaces any migrated or user-chosen value.
-				if (SystemConfigurationManager.Instance.ApplicationSystem == QuareVel.SystemConfiguration.ApplicationSystem.Screener)
+				if (SystemConfigurationManager.Instance.ApplicationSystem == QuareVel.SystemConfiguration.ApplicationSystem.PathTrack)
 				{
 					// Overwrite the default report picture with the PATH logo
 					var imageString = GlobalSystemConfiguration.ImageToBase64(QuareVel.Properties.AppResources.pathLogo);

@@ -84,7 +84,7 @@ namespace QuareVel.Type1077.Service
           var image = firmwareImage.FirmwareImageBlob.Image;
 
           // Switch  speed
-          Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, DeviceCommunication.Channel.CommunicationSpeedType.Speed_1000000, eventLog);
+          Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, DeviceCommunication.Channel.CommunicationSpeedType.Bps1000000, eventLog);
 
           //Show open message on instrument
           cmd = InstrumentCommands.OpenMessagePanel;
@@ -192,7 +192,7 @@ namespace QuareVel.Type1077.Service
         {
           // cmd names the last command started, so the trace shows which step failed; it is null
           // if the failure came before the first command.
-          Events.EventLogHelper.Add(_eventLog, Events.EventSeverity.Trace, string.Format("{1} - {0} : {2}", cmd, commPortName, ex.Message));
+          Events.EventLogHelper.Add(_eventLog, Events.EventSeverity.Detail, string.Format("{1} - {0} : {2}", cmd, commPortName, ex.Message));
           Events.EventLogHelper.Add(_eventLog, Events.EventSeverity.Error, Properties.Resources.InstrumentConfiguration_FirmwareUpdateFailure, ex);
           throw;
         }

@@ -156,7 +156,7 @@ namespace QuareVel.Type1077.Service
                       if ( forceUpdate )
                       {
                         _instrumentStorage.QueueForAdd( si );
-                        EventLogHelper.Add( _eventLog, QuareVel.Events.EventSeverity.Note,
+                        EventLogHelper.Add( _eventLog, QuareVel.Events.EventSeverity.Information,
                                             string.Format( Resources.SpeechFileSync_ForceUpdateSpeechFile,
                                                            speechFileNameWithImage, instrument.SerialNumber ) );
                         Logger.Debug( "Putting speech file {0} into queue for updates of instrument with serial {1} "
@@ -202,7 +202,7 @@ namespace QuareVel.Type1077.Service
 
                             _instrumentStorage.QueueForRemove( dirEntry );
 
-                            EventLogHelper.Add( eventLog, QuareVel.Events.EventSeverity.Note,
+                            EventLogHelper.Add( eventLog, QuareVel.Events.EventSeverity.Information,
                                                 string.Format( Resources
                                                                .InstrumentConfigurationViewModel_InvalidSpeechFileSizeOnInstrument,
                                                                instrument.SerialNumber, dirEntry.FileName,
@@ -214,7 +214,7 @@ namespace QuareVel.Type1077.Service
                         } // if
 
                         EventLogHelper.Add(eventLog, 
-                                           QuareVel.Events.EventSeverity.OK,
+                                           QuareVel.Events.EventSeverity.Information,
                                            string.Format(Resources.InstrumentConfigurationViewModel_SpeechFileUpToDate,
                                            instrument.SerialNumber,
                                            dirEntry.FileName,
@@ -244,7 +244,7 @@ namespace QuareVel.Type1077.Service
                         // the resource's placeholders.
                         var message = string.Format(Resources.InstrumentConfigurationViewModel_NotEnoughStorageForSpeechFiles, requiredSpace, freeSpaceOnStorage);
                         
-                        EventLogHelper.Add(_eventLog, QuareVel.Events.EventSeverity.OK, message);
+                        EventLogHelper.Add(_eventLog, QuareVel.Events.EventSeverity.Information, message);
                         
                         // Throwing after logging lets the caller stop the transfer while the event
                         // log still records why.

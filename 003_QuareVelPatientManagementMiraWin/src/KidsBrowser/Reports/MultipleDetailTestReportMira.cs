@@ -49,7 +49,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             // Only non-commercial release types get the evaluation text watermark. Commercial
             // builds print without one.
-            if (SystemConfiguration.SystemConfigurationManager.Instance.ReleaseType != SystemConfiguration.Assembly.AssemblyReleaseType.ForCommercialUse)
+            if (SystemConfiguration.SystemConfigurationManager.Instance.ReleaseType != SystemConfiguration.Assembly.AssemblyReleaseType.Release)
             {
                 Watermark.CopyFrom(ReportHelper.CreateTextWatermark(QuareVel.Properties.AppResources.ForEvaluationOnly));
             }

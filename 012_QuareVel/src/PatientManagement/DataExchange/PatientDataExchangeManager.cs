@@ -382,7 +382,7 @@ namespace QuareVel.PatientManagement.DataExchange
                     var printParameters = PatientViewModel.GetReportPrintParameter(new List<AudiologyTestInformation> { test }, reportSelector.ReportCategory,this._context);
                     printParameters.Add(new PrintParameter()
                                             {
-                                                Name = QuareVel.SystemConfiguration.Signatures.PrintParameterReportType,
+                                                Name = QuareVel.Signatures.PrintParameterReportType,
                                                 Value = reportSelector
                                             });
                     // Keywords take the form "[TestName][ETestObject][FullName]". This needs the
@@ -426,7 +426,7 @@ namespace QuareVel.PatientManagement.DataExchange
                         var printParameters = PatientViewModel.GetReportPrintParameter(testList, reportCategory, this._context);
                         printParameters.Add(new PrintParameter()
                                                 {
-                                                    Name =QuareVel.SystemConfiguration.Signatures.PrintParameterReportType,
+                                                    Name =QuareVel.Signatures.PrintParameterReportType,
  
                                                     Value = reportSelector
                                                 });
