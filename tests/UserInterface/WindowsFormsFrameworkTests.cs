@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
+using QuareVel.FileSystem;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;

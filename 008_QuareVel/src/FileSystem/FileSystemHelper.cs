@@ -53,7 +53,7 @@ namespace QuareVel.FileSystem
 			return exists;
 		}
 
-		public static bool DoesFolderExist(string folderName) {
+		public static bool DoesFolderExist(this string folderName) {
 			bool exists = false;
 
 			if (string.IsNullOrEmpty(folderName)) {

@@ -396,7 +396,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                 exportWizzardControl.SelectedPage = pageSelectExportType;
             }
 
-            CommandManager.Instance.Reset();
+            Automaton.Command.CommandManager.Instance.Reset();
         }
 
         private void OnFolderSelectionButtonClick(object sender, ButtonPressedEventArgs e)

@@ -68,7 +68,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Configuration
         /// hosts that create the module without arguments.
         /// </summary>
         public GdtConfigurationEditor()
-            : this(new GdtConfigurationViewModel(new NavigationService(), new DialogService(), new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create), CommandManager.Instance))
+            : this(new GdtConfigurationViewModel(new NavigationService(), new DialogService(), new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create), Automaton.Command.CommandManager.Instance))
         {
         }
 

@@ -29,7 +29,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
 
         private readonly TestViewModel<ReflexTestInformation, IReflexTestInformationContext> _viewModel;
         private readonly TestSettingViewer _testSettingViewer;
-        private readonly AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer _testCommentViewer;
+        private readonly global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer _testCommentViewer;
 
         #endregion Components
 
@@ -83,7 +83,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
                 // reference to this control for as long as the view model lives.
                 _viewModel.PropertyChanged += OnTestViewModelPropertyChanged;
 
-                _testCommentViewer = new AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer(_viewModel) {Dock = DockStyle.Fill};
+                _testCommentViewer = new global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer(_viewModel) {Dock = DockStyle.Fill};
                 tabComments.Controls.Add(_testCommentViewer);
             }
         }

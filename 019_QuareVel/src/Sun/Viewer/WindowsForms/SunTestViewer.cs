@@ -14,9 +14,7 @@ using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.Properties;
 using QuareVel.Sun.PersistenceLayer;
-using QuareVel.UserInterface.WindowsForms.Presenters;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
-using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.ComplexControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 
 namespace QuareVel.Sun.Viewer.WindowsForms
@@ -28,7 +26,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
 
         private readonly TestViewModel<SunTestInformation, ISunTestInformationContext> _viewModel;
         private readonly TestSettingViewer _testSettingViewer;
-        private readonly AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer _testCommentViewer;
+        private readonly global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer _testCommentViewer;
 
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraLayout.LayoutControl TestLayout;
@@ -139,7 +137,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                 // The handler stays attached for the life of the view model.
                 _viewModel.PropertyChanged += OnTestViewModelPropertyChanged;
 
-                _testCommentViewer = new AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer(_viewModel) { Dock = DockStyle.Fill };
+                _testCommentViewer = new global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer(_viewModel) { Dock = DockStyle.Fill };
                 tabComments.Controls.Add(_testCommentViewer);
             }
         }

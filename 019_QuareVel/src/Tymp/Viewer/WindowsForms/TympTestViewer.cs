@@ -6,7 +6,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
     using System.Diagnostics.Contracts;
     using System.Windows.Forms;
     using System.Windows.Forms.DataVisualization.Charting;
-    using AudiologyTest.Viewer.WindowsForms;
+    using global::AudiologyTest.Viewer.WindowsForms;
     using DevExpress.XtraGrid.Columns;
     using QuareVel.PatientManagement;
     using QuareVel.PatientManagement.ViewModel;

@@ -14,7 +14,6 @@ using AudiologyTest.Viewer.WindowsForms.DpGramView;
 using QuareVel.DpoaeThreshold;
 using QuareVel.UserInterface.WindowsForms.Reports;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.Microsoft;
-using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.Xml;
 using AudiologyTest.Viewer.WindowsForms.DpChart;
 
 namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms.Report

@@ -7,9 +7,9 @@ namespace QuareVel.Soae.Viewer.WindowsForms.Report
   using System.Linq;
   using System.Linq.Expressions;
   using System.Windows.Forms;
-  using AudiologyTest.Viewer.WindowsForms;
-  using AudiologyTest.Viewer.WindowsForms.CommonTestInformationReport;
-  using AudiologyTest.Viewer.WindowsForms.TestCommentsReport;
+  using global::AudiologyTest.Viewer.WindowsForms;
+  using global::AudiologyTest.Viewer.WindowsForms.CommonTestInformationReport;
+  using global::AudiologyTest.Viewer.WindowsForms.TestCommentsReport;
   using DevExpress.XtraEditors;
   using DevExpress.XtraReports.UI;
   using Properties;
