@@ -10,7 +10,7 @@ namespace QuareVel.UserInterface
         /// </summary>
         DialogResponse ShowException(string message, System.Exception exception, DialogImage image = DialogImage.Error);
         
-        DialogResponse ShowMessage(string message, string windowTitle, DialogButton button, DialogImage image = DialogImage.Information);
+        DialogResponse ShowMessage(string message, string windowTitle, DialogButton button = DialogButton.Ok, DialogImage image = DialogImage.Information);
         
         string SelectFolderDialog(string caption, bool modal);
 

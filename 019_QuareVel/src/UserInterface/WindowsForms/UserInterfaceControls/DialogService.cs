@@ -59,7 +59,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
         /// <param name="button">The buttons offered.</param>
         /// <param name="image">The icon.</param>
         /// <returns>The answer.</returns>
-        public DialogResponse ShowMessage(string message, string windowTitle, DialogButton button, DialogImage image = DialogImage.Information)
+        public DialogResponse ShowMessage(string message, string windowTitle, DialogButton button = DialogButton.Ok, DialogImage image = DialogImage.Information)
         {
             var result = MessageBox.Show(this.Owner, message ?? string.Empty, string.IsNullOrEmpty(windowTitle) ? Application.ProductName : windowTitle, ToButtons(button), ToIcon(image));
             switch (result)
