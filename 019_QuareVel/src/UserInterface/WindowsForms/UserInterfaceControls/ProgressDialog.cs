@@ -82,7 +82,8 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
                 this.progressBar.Value = System.Math.Max(0, System.Math.Min(100, e.CurrentStepCompletion));
             }
 
-            this.Update();
+            // The operation keeps the thread of the window busy, so the window is drawn at once.
+            this.Refresh();
         }
 
         #endregion
