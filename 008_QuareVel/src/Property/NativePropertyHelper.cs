@@ -74,7 +74,7 @@ namespace QuareVel.Property
             Type type = Nullable.GetUnderlyingType(targetType) ?? targetType;
             if (type.IsEnum)
             {
-                return value is string text ? Enum.Parse(type, text) : Enum.ToObject(type, value);
+                return value is string text ? Enum.Parse(type, text, true) : Enum.ToObject(type, value);
             }
             if (type == typeof(Guid))
             {

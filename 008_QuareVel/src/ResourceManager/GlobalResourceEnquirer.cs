@@ -44,5 +44,16 @@ namespace QuareVel.ResourceManager
                 .Select(rm => rm.GetResourceByResourceName(resourceName, CultureInfo.CurrentUICulture))
                 .FirstOrDefault(r => r != null);
         }
+
+        /// <summary>
+        /// Gets the resource of the name in the current UI culture; <c>null</c> if no registered
+        /// resource manager has it.
+        /// </summary>
+        public object GetResourceByName(string resourceName)
+        {
+            return _resourceManagers.ToList()
+                .Select(rm => rm.GetResourceByResourceName(resourceName, CultureInfo.CurrentUICulture))
+                .FirstOrDefault(r => r != null);
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace QuareVel.Maus
     public class MausTestManager : IModel
     {
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(MausTestManager));
-        private readonly ModelHelper<MausTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<MausTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Gets the instance.
@@ -37,7 +37,7 @@ namespace QuareVel.Maus
         /// </summary>
         private MausTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<MausTestInformation, TestInformationAdapter>(this.OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<MausTestInformation, TestInformationAdapter>(this.OnModelChanged);
         }
 
         /// <summary>

@@ -327,7 +327,7 @@ namespace QuareVel.Soae
   public class SoaeTestManager : IModel
   {
     private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(SoaeTestManager));
-    private readonly ModelHelper<SoaeTestInformation, TestInformationAdapter> detailDataModelHelper;
+    private readonly SingleSelectionModelHelper<SoaeTestInformation, TestInformationAdapter> detailDataModelHelper;
 
     /// <summary>
     /// Gets the singleton event instance used for notification.
@@ -342,7 +342,7 @@ namespace QuareVel.Soae
     {
       // The helper reports its own changes through OnModelChanged, which forwards them to the
       // Changed subscribers.
-      detailDataModelHelper = new ModelHelper<SoaeTestInformation, TestInformationAdapter>(OnModelChanged);
+      detailDataModelHelper = new SingleSelectionModelHelper<SoaeTestInformation, TestInformationAdapter>(OnModelChanged);
     }
 
 

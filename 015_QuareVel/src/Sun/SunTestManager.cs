@@ -33,7 +33,7 @@ namespace QuareVel.Sun
         /// </summary>
         private SunTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<SunTestInformation, TestInformationAdapter>(
+            this.detailDataModelHelper = new SingleSelectionModelHelper<SunTestInformation, TestInformationAdapter>(
                 OnModelChanged);
         }
 
@@ -237,7 +237,7 @@ namespace QuareVel.Sun
 
         #region Private Fields
 
-        private readonly ModelHelper<SunTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<SunTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(SunTestManager));
 

@@ -23,7 +23,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// The data model helper for detail test information
         /// </summary>
-        private readonly ModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="TeoaeDiagnosticTestManager" /> class.
@@ -31,7 +31,7 @@ namespace QuareVel.TeoaeDiagnostic
         private TeoaeDiagnosticTestManager()
         {
             // create new data model helper
-            this.detailDataModelHelper = new ModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter>(this.OnModelChanged );
+            this.detailDataModelHelper = new SingleSelectionModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter>(this.OnModelChanged );
         }
 
         /// <summary>

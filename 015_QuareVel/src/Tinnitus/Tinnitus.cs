@@ -132,7 +132,7 @@ namespace QuareVel.Tinnitus
 	public class TinnitusTestManager : IModel
 	{
 		private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(TinnitusTestManager));
-		private readonly ModelHelper<TinnitusTestInformation, TestInformationAdapter> detailDataModelHelper;
+		private readonly SingleSelectionModelHelper<TinnitusTestInformation, TestInformationAdapter> detailDataModelHelper;
 
 		public static TinnitusTestManager Instance { get { return Singleton<TinnitusTestManager>.Instance; } }
 
@@ -141,7 +141,7 @@ namespace QuareVel.Tinnitus
 		/// </summary>
 		private TinnitusTestManager()
 		{
-            this.detailDataModelHelper = new ModelHelper<TinnitusTestInformation, TestInformationAdapter>(this.OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<TinnitusTestInformation, TestInformationAdapter>(this.OnModelChanged);
 		}
 		
 		private void OnPatientManagerChanged(object sender, ModelChangedEventArgs e)

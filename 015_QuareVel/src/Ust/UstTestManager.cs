@@ -22,14 +22,14 @@ namespace QuareVel.Ust
         #region Fields
 
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(UstTestManager));
-        private readonly ModelHelper<UstTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<UstTestInformation, TestInformationAdapter> detailDataModelHelper;
         public static UstTestManager Instance { get { return Singleton<UstTestManager>.Instance; } }
         #endregion
 
         #region Constructor
         private UstTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<UstTestInformation, TestInformationAdapter>(OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<UstTestInformation, TestInformationAdapter>(OnModelChanged);
         }
         #endregion
 
