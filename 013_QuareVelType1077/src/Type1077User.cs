@@ -14,21 +14,21 @@ namespace QuareVel.Type1077
 	[System.Diagnostics.DebuggerDisplay("Name={LoginName} Profile={ProfileId}")]
 	internal class Type1077User : Type1077RecordBase
 	{
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginName, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginName, DataType = DataTypes.String)]
 		public string LoginName
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserForename, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserForename, DataType = DataTypes.String)]
 		public string Forename
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserSurname, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserSurname, DataType = DataTypes.String)]
 		public string Surname
 		{
 			get;
@@ -39,35 +39,35 @@ namespace QuareVel.Type1077
 		/// Nullable, so a user can be held without a profile. The debugger display shows it next to
 		/// LoginName.
 		/// </summary>
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserProfileId, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserProfileId, DataType = DataTypes.Guid)]
 		public Guid? ProfileId
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginId, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLoginId, DataType = DataTypes.String)]
 		public string LoginId
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLanguage, DataType = DataTypes.UTF16String)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserLanguage, DataType = DataTypes.String)]
 		public string Language
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPassword, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPassword, DataType = DataTypes.Guid)]
 		public string Password
 		{
 			get;
 			set;
 		}
 
-		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPasswordSalt, DataType = DataTypes.GUID)]
+		[DataExchangeColumn(Identifier = Column.UniqueFieldNumbers.UserPasswordSalt, DataType = DataTypes.Guid)]
 		public Guid? PasswordSalt
 		{
 			get;

@@ -84,7 +84,7 @@ namespace QuareVel.Type1077.Service
           var image = firmwareImage.FirmwareImageBlob.Image;
 
           // Switch  speed
-          Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, DeviceCommunication.Channel.CommunicationSpeedType.Speed_1000000, eventLog);
+          Type1077CommandExecutionHelper.ChangeCommunicationSpeed(instrument, DeviceCommunication.Channel.CommunicationSpeedType.Bps1000000, eventLog);
 
           //Show open message on instrument
           cmd = InstrumentCommands.OpenMessagePanel;
