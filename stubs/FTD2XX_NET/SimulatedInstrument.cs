@@ -55,7 +55,7 @@ namespace FTD2XX_NET
         private const long StorageCapacity = 64L * 1024 * 1024;
 
         /// <summary>The commands whose data the instrument sends; it sends and the computer acknowledges.</summary>
-        private static readonly HashSet<string> SendingToComputer = new HashSet<string> { "GETTIME", "GETFLASH", "GETDIR", "PRINTREQ" };
+        private static readonly HashSet<string> SendingToComputer = new HashSet<string> { "GETTIME", "GETFLASH", "GETDIR", "GETLIC", "PRINTREQ" };
 
         private static readonly Dictionary<string, SimulatedInstrument> Instruments = new Dictionary<string, SimulatedInstrument>();
 
@@ -86,6 +86,9 @@ namespace FTD2XX_NET
         private byte[] _pendingFlash;
         private TimeSpan _clockOffset;
 
+        /// <summary>Looks for a print request (instrument-N.print) while the instrument is open.</summary>
+        private readonly Timer _printRequestWatch;
+
         #endregion
 
         #region Construction
@@ -106,6 +109,8 @@ namespace FTD2XX_NET
             {
                 File.WriteAllBytes(this._basePath + ".flash", SimulatedFlash.Create(index));
             }
+
+            this._printRequestWatch = new Timer(t => this.SendPrintRequest(), null, 500, 500);
         }
 
         /// <summary>
@@ -557,6 +562,16 @@ namespace FTD2XX_NET
 
                     directory.AddRange(Token(FreeStorage, BitConverter.GetBytes((uint)(StorageCapacity - used))));
                     return directory.ToArray();
+                case "GETLIC":
+                    // The licence record: no licence installed, the modules the firmware supports.
+                    var license = new List<byte>();
+                    license.AddRange(Token(Sync, BitConverter.GetBytes((ushort)0xC3C3)));
+                    license.AddRange(Token(RecordIdentifier, BitConverter.GetBytes((ushort)0xD000)));
+                    license.AddRange(Token(RecordState, BitConverter.GetBytes((ushort)0x00F0)));
+                    license.AddRange(Token(0xD001, BitConverter.GetBytes(0u)));
+                    license.AddRange(Token(0xD002, new byte[0]));
+                    license.AddRange(Token(0xD003, Latin1(this.Setting("SupportedModules"))));
+                    return license.ToArray();
                 default:
                     return payload;
             }
@@ -648,6 +663,32 @@ namespace FTD2XX_NET
                 case "REBOOT":
                     this.Log("   rebooting");
                     return true;
+                case "SETLIC":
+                    // Licence codes are made for real instruments: the simulated one can't verify
+                    // any and refuses them.
+                    this.Log("   licence refused: " + DescribeTokens(payload));
+                    return false;
+                case "DELFILE":
+                    var name = Encoding.ASCII.GetString(payload).TrimEnd('\0');
+                    var removed = this.StorageFiles().FirstOrDefault(f => string.Equals(f.Name, name, StringComparison.OrdinalIgnoreCase));
+                    if (removed != null)
+                    {
+                        removed.Delete();
+                    }
+
+                    this.Log("   file removed: " + name);
+                    return true;
+                case "COPYFILE":
+                    if (payload.Length < 512)
+                    {
+                        return false;
+                    }
+
+                    var fileName = Encoding.ASCII.GetString(payload, 0, 14).TrimEnd('\0');
+                    var size = (int)Math.Min(BitConverter.ToUInt32(payload, 14), payload.Length - 512);
+                    File.WriteAllBytes(Path.Combine(this._basePath + ".storage", Path.GetFileName(fileName)), payload.Skip(512).Take(size).ToArray());
+                    this.Log(string.Format("   file written: {0} ({1} bytes)", fileName, size));
+                    return true;
                 case "QFORMAT":
                     foreach (var file in this.StorageFiles())
                     {
@@ -699,6 +740,27 @@ namespace FTD2XX_NET
 
             record.AddRange(Token(Terminator, new byte[0]));
             return record.ToArray();
+        }
+
+        /// <summary>
+        /// Sends a print request, as when the user asks the instrument to print: the records of its
+        /// flash, in blocks the computer acknowledges one by one. It is started by the file
+        /// instrument-N.print, which it removes.
+        /// </summary>
+        private void SendPrintRequest()
+        {
+            lock (this._sync)
+            {
+                var trigger = this._basePath + ".print";
+                if (this.Owner == null || !this.IsConnected || this._transfer != null || !File.Exists(trigger))
+                {
+                    return;
+                }
+
+                File.Delete(trigger);
+                this.Log("Print request");
+                this.StartTransfer("PRINTREQ", this.Flash.Concat(Token(Terminator, new byte[0])).ToArray(), Request);
+            }
         }
 
         private bool TakeSimulatedLineError()
@@ -869,6 +931,7 @@ namespace FTD2XX_NET
                 { "LanguagePackName", "EN" },
                 { "Language", "EN" },
                 { "Languages", "EN, DE, FR" },
+                { "SupportedModules", string.Empty },
                 { "DeviceReady", "0000" },
                 { "NakBlocks", "0" },
                 { "Silent", "0" },

@@ -39,6 +39,10 @@ namespace QuareVel.Type1077.InstrumentCommand
             { "REBOOT", () => Sending("REBOOT", Resources.InstrumentCommands_RebootInstrument_Reboot_Device, Resources.InstrumentCommands_RebootInstrument_Rebooting___) },
             { "GETDIR", () => Receiving("GETDIR", Resources.InstrumentCommands_GetDirectoryFileNames_Get_Directory, Resources.InstrumentCommands_GetDirectoryFileNames_Reading_storage_content) },
             { "QFORMAT", () => WithTimeouts(Sending("QFORMAT", Resources.InstrumentCommands_QuickFormat_Quick_format_storage, Resources.InstrumentCommands_QuickFormat_Initializing_storage), 30000, 30000) },
+            { "GETLIC", () => Receiving("GETLIC", Resources.InstrumentCommands_GetLicense_Get_License, Resources.InstrumentCommands_GetLicense_Getting_license_information) },
+            { "SETLIC", () => Sending("SETLIC", Resources.InstrumentCommands_SetLicense_Set_License, Resources.InstrumentCommands_SetLicense_Set_License) },
+            { "DELFILE", () => Sending("DELFILE", Resources.InstrumentCommands_DeleteFile_Remove_Data, Resources.InstrumentCommands_DeleteFile_Remove_Data) },
+            { "COPYFILE", () => WithTimeouts(Sending("COPYFILE", Resources.InstrumentCommands_CopyToFile_Copy_Data, Resources.InstrumentCommands_CopyToFile_Copy_Data), 10000, 10000) },
             { "PRINTREQ", () => Receiving("PRINTREQ", Resources.InstrumentCommands_GetInstrumentFlash_Get_Flash_Data, Resources.InstrumentCommands_GetInstrumentFlash_Getting_data) },
         };
 
@@ -150,6 +154,27 @@ namespace QuareVel.Type1077.InstrumentCommand
         /// Formats the external storage.
         /// </summary>
         public static BinaryInstrumentCommand QuickFormat { get { return Commands["QFORMAT"](); } }
+
+        /// <summary>
+        /// Reads the licence record of the instrument.
+        /// </summary>
+        public static BinaryInstrumentCommand GetLicense { get { return Commands["GETLIC"](); } }
+
+        /// <summary>
+        /// Installs a module licence; the payload is its installation time, module name and licence code.
+        /// </summary>
+        public static BinaryInstrumentCommand SetLicense { get { return Commands["SETLIC"](); } }
+
+        /// <summary>
+        /// Removes a file from the external storage; the payload is its name (14 bytes).
+        /// </summary>
+        public static BinaryInstrumentCommand DeleteFile { get { return Commands["DELFILE"](); } }
+
+        /// <summary>
+        /// Writes a file to the external storage; the payload is a 512 byte block of name (14 bytes)
+        /// and size (4 bytes), then the content.
+        /// </summary>
+        public static BinaryInstrumentCommand CopyToFile { get { return Commands["COPYFILE"](); } }
 
         /// <summary>
         /// The print request the instrument sends on its own; the payload is the records to print.
