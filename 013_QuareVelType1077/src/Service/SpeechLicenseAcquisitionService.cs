@@ -7,6 +7,7 @@ namespace QuareVel.Type1077.Service
     using System.Linq;
     using System.Threading;
     using DataExchange;
+    using QuareVel.DataExchange;
     using DataPersistence;
     using Events;
     using InstrumentManagement.LicenseManagement;

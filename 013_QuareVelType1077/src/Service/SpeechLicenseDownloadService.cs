@@ -8,6 +8,7 @@ namespace QuareVel.Type1077.Service
     using System.Threading.Tasks;
     using Communication;
     using DataExchange;
+    using QuareVel.DataExchange;
     using Events;
     using InstrumentCommand;
     using Logging;

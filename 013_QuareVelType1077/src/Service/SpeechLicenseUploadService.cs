@@ -8,6 +8,7 @@ namespace QuareVel.Type1077.Service
     using System.Threading;
     using System.Threading.Tasks;
     using DataExchange;
+    using QuareVel.DataExchange;
     using DataExchange.Column;
     using Events;
     using InstrumentCommand;

@@ -7,6 +7,7 @@ namespace QuareVel.Type1077.Service
     using System.Threading;
     using System.Threading.Tasks;
     using DataExchange;
+    using QuareVel.DataExchange;
     using Events;
     using InstrumentCommand;
     using Logging;
