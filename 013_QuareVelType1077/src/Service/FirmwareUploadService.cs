@@ -144,10 +144,7 @@ namespace QuareVel.Type1077.Service
               getDateTimeCommand.FirstAcknowledgeTimeout = 500;
               getDateTimeCommand.LastAcknowledgeTimeout = 500;
               getDateTimeCommand.ExecutionTimeout = 500;
-              // The shortened timeouts are set on the object read from GetDateTime, while the call
-              // reads GetDateTime again; they take effect only if both reads give back the same
-              // instance.
-              Type1077CommandExecutionHelper.ExecuteCommand(instrument, InstrumentCommands.GetDateTime, cancellationToken, eventLog);
+              Type1077CommandExecutionHelper.ExecuteCommand(instrument, getDateTimeCommand, cancellationToken, eventLog);
 
               // Any successful reply ends the wait; every failure is swallowed until more than
               // 120000 ms have passed.

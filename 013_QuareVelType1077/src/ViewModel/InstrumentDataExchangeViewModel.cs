@@ -781,8 +781,8 @@ namespace QuareVel.Type1077.ViewModel
     {
       get
       {
-        return(this._cancelUploadInstrumentDataCommand ?? (this._cancelUploadInstrumentDataCommand = new RelayCommand(this.CancelDataDownload,
-                                                                                                                      this.IsCancelDataDownloadAvailable)));
+        return(this._cancelUploadInstrumentDataCommand ?? (this._cancelUploadInstrumentDataCommand = new RelayCommand(o => this._instrumentDataUploadViewModel.CancelUploadInstrumentDataCommand.Execute(o),
+                                                                                                                      o => this._instrumentDataUploadViewModel.CancelUploadInstrumentDataCommand.CanExecute(o))));
       }
     }
 
