@@ -267,9 +267,8 @@ namespace QuareVel.Type1077.Service
                 timeout = (int)(Math.Ceiling((float)usedStorage / UInt16.MaxValue) * 12); // in seconds
             }
 
-            // Whole seconds are turned into milliseconds and cast to ushort, so any result above
-            // 65535 ms wraps; 65 or more seconds of computed timeout no longer fit.
-            deleteBlockCommand.ExecutionTimeout = (ushort)(timeout * 1000); // timeout in ms
+            // Whole seconds are turned into milliseconds.
+            deleteBlockCommand.ExecutionTimeout = (uint)(timeout * 1000); // timeout in ms
             // The first acknowledge gets the same window as the whole execution, since the device
             // may only answer once the erase is done.
             deleteBlockCommand.FirstAcknowledgeTimeout = deleteBlockCommand.ExecutionTimeout;
