@@ -223,10 +223,9 @@ namespace QuareVel.Type1077.Model
 
             try
             {
-                var reader = new Type1077RawDataReader(rawData);
                 // instrumentList holds every parsed entry; only the entries that pass the checks
                 // below go into instruments, which is what gets returned.
-                instrumentList = reader.FetchAll<Type1077Instrument>().ToList();
+                instrumentList = new List<Type1077Instrument> { Type1077Instrument.CreateType1077Instrument(rawData) };
 
                 foreach (var instrument in instrumentList)
                 {
@@ -262,41 +261,39 @@ namespace QuareVel.Type1077.Model
 
                     switch (instrumentType)
                     {
-                        case InstrumentTypes.AccuSandRemover:
-                        case InstrumentTypes.AccuSeeker:
+                        case InstrumentTypes.AccuScreenFeatureInstrument:
+                        case InstrumentTypes.AccuScreenBasicInstrument:
                             instrument.Image = Type1077.Properties.Resources.AccuScreen;
                             break;
-                        case InstrumentTypes.Demo:
-                        case InstrumentTypes.SentiPen:
+                        case InstrumentTypes.Senti:
+                        case InstrumentTypes.SentiPlus:
                             instrument.Image = Type1077.Properties.Resources.Senti_64x64;
                             break;
-                        case InstrumentTypes.SentiEyePen:
-                        case InstrumentTypes.SentiEar:
-                        case InstrumentTypes.SentiMD:
+                        case InstrumentTypes.SentieroScreen:
+                        case InstrumentTypes.SentieroPlus:
+                        case InstrumentTypes.SentieroTymp:
                         case InstrumentTypes.Sentiero:
-                        case InstrumentTypes.Senti24:
-                        case InstrumentTypes.Senti24MD:
+                        case InstrumentTypes.SentieroTympScreen:
+                        case InstrumentTypes.SentieroAbrScreen:
                         case InstrumentTypes.SentieroAdvanced:
                             instrument.Image = Type1077.Properties.Resources.Sentiero_64x64;
                             break;
                         case InstrumentTypes.Vero:
-                        case InstrumentTypes.VeroII:
-                        case InstrumentTypes.Vero360:
-                        case InstrumentTypes.Vero360Mini:
-                        case InstrumentTypes.Verobella:
-                        case InstrumentTypes.Verobella360:
+                        case InstrumentTypes.Vero2:
+                        case InstrumentTypes.Vero2019:
+                        case InstrumentTypes.Vera:
                             instrument.Image = Type1077.Properties.Resources.vero64;
                             break;
-                        case InstrumentTypes.BioLogic_AuDX:
+                        case InstrumentTypes.BiologicAudX:
                             instrument.Image = Type1077.Properties.Resources.BioLogic_AuDX;
                             break;
-                        case InstrumentTypes.BioLogic_AuDXPro:
+                        case InstrumentTypes.BiologicAudXPro:
                             instrument.Image = Type1077.Properties.Resources.BioLogic_AuDXPro;
                             break;
-                        case InstrumentTypes.BioLogic_AuDXProFlex:
+                        case InstrumentTypes.BiologicAudXProFlex:
                             instrument.Image = Type1077.Properties.Resources.BioLogic_AuDXProFlex;
                             break;
-                        case InstrumentTypes.BioLogic_NavProOne:
+                        case InstrumentTypes.BiologicNavProOne:
                             instrument.Image = Type1077.Properties.Resources.BioLogic_NavProOne;
                             break;
 
