@@ -87,6 +87,19 @@ namespace QuareVel.DatabaseManagement.SQLServer
 
         public int LoadPriority { get; set; }
 
+        public UnitOfWork Context
+        {
+            get
+            {
+                throw new NotSupportedException();
+            }
+
+            set
+            {
+                throw new NotSupportedException();
+            }
+        }
+
         #endregion
 
         #region Public Methods and Operators

@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
+using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.Login;
 using QuareVel.Property;

@@ -183,7 +183,7 @@ namespace QuareVel.PatientManagement
         /// <summary>
         /// Date and time of creation
         /// </summary>
-        [DbTimestampColumn]
+        [DbTimestampColumn(TimestampSetOption.OnInsert)]
         [DataExchangeColumn]
         [DataMember]
         public virtual DateTime Created
@@ -385,7 +385,7 @@ namespace QuareVel.PatientManagement
         /// Cloning of a FreeTextComment object
         /// </summary>
         /// <returns></returns>
-        [Pure]
+        [System.Diagnostics.Contracts.Pure]
         public object Clone()
         {
             Contract.Ensures(Contract.Result<object>() != null);

@@ -104,7 +104,7 @@ namespace QuareVel.PersistenceLayer
                 DatabaseUpdater.ProvideIndices(tableName, indices);
                 EventLogHelper.Add(EventLog, EventSeverity.Information, string.Format(ResourcesStrings.DatabaseTableMaintenance, tableName));
             }
-            catch (Exception e)
+            catch (System.Exception e)
             {
                 Logger.Error(e, "Failure while maintaining {0} table", tableName);
 
@@ -125,7 +125,7 @@ namespace QuareVel.PersistenceLayer
                 File.WriteAllBytes(fileInfo.FullName, resourceData);
                 ret = true;
             }
-            catch (Exception failure)
+            catch (System.Exception failure)
             {
                 Logger.Error(failure);
             }

@@ -156,7 +156,7 @@ namespace QuareVel.SiteAndFacilityManagement
 		///         The timestamp of the last modification of this record.
 		///     </para>
 		/// </value>
-		[ DbTimestampColumn ]
+		[ DbTimestampColumn( TimestampSetOption.OnUpdate )]
 		public virtual DateTime Modified { get; set; }
 		#endregion -	Modified	-
 		#region -	CollectionProperties	-
