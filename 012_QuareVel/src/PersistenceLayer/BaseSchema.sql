@@ -712,3 +712,36 @@ CREATE TABLE [SunTestInformation] (
   [Modified] datetime NULL,
   CONSTRAINT [PK_SunTestInformation] PRIMARY KEY ([Id])
 );
+
+-- The rows that the installed database shipped and no updater inserts. The administrative and the
+-- standard profile (the updater grants its newer permissions to them) with their users: the
+-- administrator account that AccessRecoveryViewModel resets (login Admin) and the standard user,
+-- both without a password until one is set. The access permissions that the code checks and that
+-- the updater does not add (system configuration, sites and facilities, users and profiles, the
+-- instrument's patient and test permissions), all granted to the administrative profile.
+INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('29FEC285-F8BD-4eae-937A-888B8B8DC92B', 'Administrator', 'All access permissions', GETDATE(), GETDATE());
+INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('D9E01228-B83D-477d-BF7C-7006982DA8E4', 'Standard user', 'Daily work', GETDATE(), GETDATE());
+INSERT INTO [User] ([Id], [LoginName], [Surname], [IsActive], [ProfileId], [Created], [Modified]) VALUES ('5CEA63CB-F36F-4325-BC39-FC96B3FBC38B', 'Admin', 'Administrator', 1, '29FEC285-F8BD-4eae-937A-888B8B8DC92B', GETDATE(), GETDATE());
+INSERT INTO [User] ([Id], [LoginName], [Surname], [IsActive], [ProfileId], [Created], [Modified]) VALUES ('24E0BF29-6DDF-49fa-B8D0-F222A280A947', 'User', 'Standard user', 1, 'D9E01228-B83D-477d-BF7C-7006982DA8E4', GETDATE(), GETDATE());
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('3AAE3BDD-F2A1-456b-B042-41F68A12C6CB', '2FD02C7C-E616-4a89-AAF0-E455C5928C74');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('486BEA8A-EE94-4610-AB58-3E70BFA12BC9', '2FD02C7C-E616-4a89-AAF0-E455C5928C74');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('322E47A8-B502-4535-966F-E08D6914C536', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('9C2874CB-2529-4fc9-8144-AF69BD526161', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('482C1981-94DC-4c5c-B425-D13DF14EF7CA', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('DD30B85E-4877-4293-8D1D-59F00EF03256', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('16DD1F67-0117-4e88-BAF6-5E15009A134F', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('BABBAB6E-2E3A-4f6f-A48F-9AD2E44D9795', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('991D165C-A702-4729-8B30-5898E3CEAB2B', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('1A594128-5655-4d8b-98FC-036E614C5145', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('51AD22BD-2512-49e7-A9C0-6EE58E6EBFB9', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('BBB96902-EE62-44c7-ADD9-045B2DA35C73', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('3EE48430-8256-41D7-B54C-7B4B50D1355B', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('226FE84C-BCA6-4d59-9DC8-345785871B24', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('884D720F-54BF-41dc-BFD1-7D72AD57710A', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('AAF8FAE9-0FC8-401f-B5D8-B23533D13AAE', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('1EEB95DC-6A1D-471d-A3F4-CF21B3214584', '0135E402-053D-4696-B68B-F574A1096246');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('b096ce4b-f0ef-425d-bfd8-2d3dd28e7881', '2178072C-96BA-4358-8B9C-1FAE63B45796');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('70408fad-0a8f-4373-a66d-be4c16e2ccaa', '2178072C-96BA-4358-8B9C-1FAE63B45796');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('f19e159c-a77c-4d8b-805b-f8a8089ff5d4', '2178072C-96BA-4358-8B9C-1FAE63B45796');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('b3ee7aad-5707-4645-a55f-ef16ce28dec1', '2178072C-96BA-4358-8B9C-1FAE63B45796');
+INSERT INTO [ProfileAccessPermissionAssociation] ([ProfileId], [AccessPermissionId], [AccessPermissionFlag]) SELECT '29FEC285-F8BD-4eae-937A-888B8B8DC92B', [Id], 1 FROM [AccessPermission];
