@@ -2,46 +2,42 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using QuareVel.DataExchange;
-using QuareVel.Extensions;
 
 namespace QuareVel.Reflection
 {
     /// <summary>
-    /// Serializes the properties of an entity that are marked with an attribute, for the entities
-    /// that implement <see cref="ISerializable"/>. A <see cref="DataExchangeColumnFilterRule"/> passed
-    /// as the context's additional data leaves out the properties it doesn't allow.
+    /// Serializes an entity for ISerializable: the public properties that carry the attribute
+    /// TAttribute are written under their names, and read back into the same properties.
     /// </summary>
     public static class SerializationHelper
     {
         /// <summary>
-        /// Writes the marked properties of <paramref name="instance"/> into <paramref name="info"/>.
+        /// Writes the values of the entity's properties marked with TAttribute into info.
         /// </summary>
-        public static void Serialize<TAttribute>(SerializationInfo info, StreamingContext context, object instance) where TAttribute : Attribute
+        public static void Serialize<TAttribute>(this SerializationInfo info, StreamingContext context, object entity) where TAttribute : Attribute
         {
-            var filterRule = context.Context as DataExchangeColumnFilterRule;
-            foreach (PropertyInfo property in instance.GetType().GetPropertiesWithAttribute<TAttribute>().Where(p => p.CanRead))
+            foreach (PropertyInfo property in GetProperties<TAttribute>(entity))
             {
-                if (filterRule == null || filterRule.IsFieldAllowed(property.Name))
-                {
-                    info.AddValue(property.Name, property.GetValue(instance, null), property.PropertyType);
-                }
+                info.AddValue(property.Name, property.GetValue(entity, null), property.PropertyType);
             }
         }
 
         /// <summary>
-        /// Sets the marked properties of <paramref name="instance"/> from the values in <paramref name="info"/>.
+        /// Sets the entity's properties marked with TAttribute from the values in info.
         /// </summary>
-        public static void Create<TAttribute>(SerializationInfo info, StreamingContext context, object instance) where TAttribute : Attribute
+        public static void Create<TAttribute>(this SerializationInfo info, StreamingContext context, object entity) where TAttribute : Attribute
         {
-            var properties = instance.GetType().GetPropertiesWithAttribute<TAttribute>().Where(p => p.CanWrite).ToDictionary(p => p.Name);
-            foreach (SerializationEntry entry in info)
+            foreach (PropertyInfo property in GetProperties<TAttribute>(entity).Where(p => p.CanWrite))
             {
-                if (properties.TryGetValue(entry.Name, out PropertyInfo property))
-                {
-                    property.SetValue(instance, info.GetValue(entry.Name, property.PropertyType), null);
-                }
+                property.SetValue(entity, info.GetValue(property.Name, property.PropertyType), null);
             }
+        }
+
+        private static PropertyInfo[] GetProperties<TAttribute>(object entity) where TAttribute : Attribute
+        {
+            return entity.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                         .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.IsDefined(typeof(TAttribute), true))
+                         .ToArray();
         }
     }
 }
