@@ -25,8 +25,18 @@ using Xunit;
 namespace QuareVel.Tests.Base
 {
     /// <summary>
+    /// The tests load assemblies and start the program: they run alone, since Mono
+    /// crashes now and then when two threads load referenced assemblies at once.
+    /// </summary>
+    [CollectionDefinition("BaseFramework", DisableParallelization = true)]
+    public class BaseFrameworkCollection
+    {
+    }
+
+    /// <summary>
     /// The jobs of the base framework (part 008).
     /// </summary>
+    [Collection("BaseFramework")]
     public class BaseFrameworkTests
     {
         private static string NewFolder()
