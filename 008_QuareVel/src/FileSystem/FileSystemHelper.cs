@@ -17,7 +17,7 @@ namespace QuareVel.FileSystem
 		/// </summary>
 		/// <param name="fileName">path to a folder or file to query if it exists</param>
 		/// <returns>true if we can determine that it exists</returns>
-		public static bool DoesFileExist(string fileName) {
+		public static bool DoesFileExist(this string fileName) {
 			bool exists = false;
 
 			if (string.IsNullOrEmpty(fileName)) {
@@ -53,7 +53,7 @@ namespace QuareVel.FileSystem
 			return exists;
 		}
 
-		public static bool DoesFolderExist(string folderName) {
+		public static bool DoesFolderExist(this string folderName) {
 			bool exists = false;
 
 			if (string.IsNullOrEmpty(folderName)) {

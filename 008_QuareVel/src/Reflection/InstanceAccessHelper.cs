@@ -364,7 +364,7 @@ namespace QuareVel.Reflection
                     isCreated = true;
                 }
             }
-            catch (Exception)
+            catch (System.Exception)
             {
                 isCreated = false;
             }
@@ -613,7 +613,7 @@ namespace QuareVel.Reflection
                         isSet = true;
                     }
                 }
-                catch (Exception)
+                catch (System.Exception)
                 {
                     // No solution here
                 }

@@ -15,11 +15,9 @@ namespace QuareVel.DataExchange.Excel
     using QuareVel.DataExchange.Set;
     using QuareVel.Localization;
     using QuareVel.Logging;
-    using QuareVel.Path;
     using QuareVel.Plugin;
     using QuareVel.Singleton;
     using QuareVel.SystemConfiguration.PersistenceLayer;
-    using QuareVel.Utils;
 
     /// <summary>
     /// Represents an excel data exchange cell.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using System.Reflection;
 using System.Resources;
-using QuareVel.Configuration;
 using QuareVel.DataPersistence;
 using QuareVel.DataExchange.Map;
 using QuareVel.Infrastructure;

@@ -5,7 +5,6 @@ using System.Diagnostics.Contracts;
 using QuareVel.DataExchange.Tokens;
 using QuareVel.DataExchange.GDT.PersistenceLayer;
 using QuareVel.PatientManagement;
-using QuareVel.Extension;
 
 namespace QuareVel.DataExchange.GDT
 {

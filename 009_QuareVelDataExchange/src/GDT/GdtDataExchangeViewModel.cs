@@ -2,14 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using QuareVel.DataExchange.DataSource;
 using QuareVel.Tap;
 using System.Windows.Input;
 using QuareVel.Contracts.Command;
 using QuareVel.PatientManagement;
 using QuareVel.FileSystem;
 using QuareVel.PatientManagement.DataExchange;
-using QuareVel.DataExchange.Settings;
 using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataExchange.Contracts.ViewModels;
 using QuareVel.DataExchange.Tokens;
@@ -406,7 +404,7 @@ namespace QuareVel.DataExchange.GDT
         /// Unlike getNoahData, this hands the open pipe back as the stream to parse and leaves it
         /// open. It stays referenced by pipeStream until the next call replaces it.
         /// </summary>
-        private Stream getNoahDataStream(string s)
+        private System.IO.Stream getNoahDataStream(string s)
         {
             // Open named Pipe Client
             

@@ -3,14 +3,12 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using System.IO;
 using System.Text;
-using QuareVel.DataExchange.Configuration;
 using QuareVel.DataExchange.Properties;
 using QuareVel.DataExchange.Tokens;
 using QuareVel.Exception;
 using QuareVel.FileSystem;
 using QuareVel.Logging;
 using QuareVel.DataExchange.Stream;
-using QuareVel.DataExchange.WinForms;
 
 
 namespace QuareVel.DataExchange.GDT

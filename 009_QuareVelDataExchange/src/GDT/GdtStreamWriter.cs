@@ -2,7 +2,6 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using System.Text;
 using QuareVel.DataExchange.Description;
-using QuareVel.DataExchange.Exception;
 using QuareVel.DataExchange.Map;
 using QuareVel.DataExchange.Properties;
 using QuareVel.DataExchange.Set;

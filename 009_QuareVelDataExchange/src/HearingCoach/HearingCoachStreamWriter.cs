@@ -6,7 +6,6 @@ using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataExchange.Stream;
 using QuareVel.DataExchange.Tokens;
 using QuareVel.DataPersistence;
-using QuareVel.Extension;
 using QuareVel.Logging;
 
 namespace QuareVel.DataExchange.HearingCoach

@@ -68,7 +68,7 @@ namespace QuareVel.DataExchange.ResultSet
         // stack intact, so the calling plugin loop sees it.
         EventLogHelper.Add ( eventLog
                            , EventSeverity.Error
-                           , String.Format(Properties.Resources.Import_EntityImportFailure, typeof ( TEntity ))
+                           , String.Format(QuareVel.Properties.Resources.Import_EntityImportFailure, typeof ( TEntity ))
                            , null );
         throw;
       }
@@ -128,7 +128,7 @@ namespace QuareVel.DataExchange.ResultSet
       {
         // Format arguments are total, entities name, successes, failures. For example, 10 entities
         // with 2 failing give 10, name, 8, 2.
-        string message = String.Format ( Properties.Resources.DatabaseResultSetImportHelper_ImportEntities_Import_of__0___1__completed___2__successfully____3__failed___
+        string message = String.Format ( QuareVel.Properties.Resources.DatabaseResultSetImportHelper_ImportEntities_Import_of__0___1__completed___2__successfully____3__failed___
                                        , numberOfImports
                                        , entitiesName
                                        , numberOfSuccessfullyImports

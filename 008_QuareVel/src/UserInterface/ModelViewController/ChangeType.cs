@@ -9,6 +9,7 @@ namespace QuareVel.UserInterface.ModelViewController
         ItemEdited,
         ItemDeleted,   
         SelectionChanged,
-        ListLoaded
+        ListLoaded,
+        Refresh
     }
 }
