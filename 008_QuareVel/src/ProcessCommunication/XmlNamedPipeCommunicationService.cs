@@ -32,8 +32,9 @@ namespace QuareVel.ProcessCommunication
 				pipe.Connect(15000);
 				serializer.Serialize(pipe, data);
 				// Blocks until the reader has taken everything, so the dispose below does not cut
-				// the message short.
-				pipe.WaitForPipeDrain();
+				// the message short; where the platform can't wait (Mono), a written message counts
+				// as sent.
+				try { pipe.WaitForPipeDrain(); } catch (PlatformNotSupportedException) { }
 			}
 			catch (System.Exception e) {
 				Logger.Error(e, "Failure while sending out data over named pipe");

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
-using QuareVel.Configuration;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
@@ -23,7 +22,7 @@ namespace QuareVel.DataExchange.AudBase
         private static readonly ILogger Logger = LogFactory.Instance.Create(Log.DataExchange);
         private readonly UnitOfWorkFactory<IDataExchangeContext> _dataExchangeContextFactory;
         private UnitOfWork _context;
-        private readonly Stream _exportStream;
+        private readonly System.IO.Stream _exportStream;
 
         public string FileName { get; set; }
 
@@ -63,7 +62,7 @@ namespace QuareVel.DataExchange.AudBase
         /// <summary>
         /// Initializes a new instance of AudBaseExporter.
         /// </summary>
-        public AudBaseExporter(UnitOfWorkFactory<IDataExchangeContext> dataExchangeContextFactory, Stream exportStream = null)
+        public AudBaseExporter(UnitOfWorkFactory<IDataExchangeContext> dataExchangeContextFactory, System.IO.Stream exportStream = null)
         {
             // The export stream is optional. When it is null, the output goes to a file instead.
             Contract.Requires<ArgumentNullException>(dataExchangeContextFactory != null);

@@ -389,7 +389,7 @@ namespace QuareVel.DataExchange.GDT
 
             writer.WriteLine(s);
             // Waits until the server has read the request before the reply is read.
-            pipeStream.WaitForPipeDrain();
+            try { pipeStream.WaitForPipeDrain(); } catch (PlatformNotSupportedException) { }
 
             var sr = new StreamReader(pipeStream);
             var bytes = sr.CurrentEncoding.GetBytes(sr.ReadLine());
@@ -422,7 +422,7 @@ namespace QuareVel.DataExchange.GDT
             
 
             writer.WriteLine(s);
-            pipeStream.WaitForPipeDrain();
+            try { pipeStream.WaitForPipeDrain(); } catch (PlatformNotSupportedException) { }
 
             var sr = new StreamReader(pipeStream);
             var inputStream = sr.BaseStream;

@@ -17,7 +17,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
         protected static readonly ILogger Logger = LogFactory.Instance.Create(Log.DataExchange);
 
         /// <summary>The factory for the application model context.</summary>
-        private readonly UnitOfWorkFactory<PersistenceLayer.IApplicationModelContext> _applicationContextFactory;
+        private readonly UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext> _applicationContextFactory;
 
         /// <summary>The factory for the resource context.</summary>
         private readonly UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext> _resourceContextFactory;
@@ -69,7 +69,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
 
         /// <summary>Initializes a new instance of the <see cref="PathTrackLevel2DataExchangeComponent" /> class.</summary>
         public PathTrackLevel2DataExchangeComponent()
-            : this(new UnitOfWorkFactory<PersistenceLayer.IApplicationModelContext>(PersistenceLayer.ApplicationModelContext.Create),
+            : this(new UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext>(QuareVel.PersistenceLayer.ApplicationModelContext.Create),
                   new UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext>(ResourceManager.PersistenceLayer.ResourceContext.Create))
         {
         }
@@ -78,7 +78,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
         /// <param name="applicationContextFactory">The application context factory.</param>
         /// <param name="resourceContextFactory">The resource context factory.</param>
         /// <exception cref="ArgumentNullException">Throws if either <paramref name="applicationContextFactory"/> or <paramref name="resourceContextFactory"/> is null.</exception>
-        public PathTrackLevel2DataExchangeComponent(UnitOfWorkFactory<PersistenceLayer.IApplicationModelContext> applicationContextFactory,
+        public PathTrackLevel2DataExchangeComponent(UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext> applicationContextFactory,
                                                     UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext> resourceContextFactory)
         {
             // Both factories are registered on each new unit of work in the Context setter, so a

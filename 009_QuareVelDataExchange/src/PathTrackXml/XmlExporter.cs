@@ -19,7 +19,6 @@ using QuareVel.PersistenceLayer;
 using QuareVel.ResourceManager;
 using QuareVel.ResourceManager.PersistenceLayer;
 using QuareVel.SiteAndFacilityManagement;
-using QuareVel.TestSequenceManagement;
 using QuareVel.UserProfileManagement;
 using QuareVel.DataExchange.Properties;
 
