@@ -107,6 +107,19 @@ namespace QuareVel.Type1077
 
         public InstrumentLicenseInformation LicenseInformation { get; set; }
 
+        /// <summary>
+        /// The languages installed on the instrument, by slot.
+        /// </summary>
+        private readonly Dictionary<int, string> _languages = new Dictionary<int, string>();
+
+        /// <summary>
+        /// Sets the language installed in a slot of the instrument.
+        /// </summary>
+        public void SetLanguage(int slot, string language)
+        {
+            _languages[slot] = language;
+        }
+
 
         /// <summary>
         /// A list of external Files on that instrument

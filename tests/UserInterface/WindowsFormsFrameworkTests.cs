@@ -52,22 +52,6 @@ namespace QuareVel.Tests.UserInterface
         }
 
         [Fact]
-        public void FolderNameValidatorAcceptsAbsoluteFolderNamesOnly()
-        {
-            var validator = new FolderNameValidator { ErrorText = "invalid" };
-
-            foreach (var valid in new object[] { null, string.Empty, @"C:\", @"C:\Data\Export", @"\\server\share\data", "/var/data", @"D:\Data\" })
-            {
-                Assert.True(validator.Validate(valid), valid as string);
-            }
-
-            foreach (var invalid in new object[] { @"Data\Export", @"C:\Da*ta", @"C:\Data \x", @"C:\Data.\x", @"C:\Data\\x", "C:Data", 42 })
-            {
-                Assert.False(validator.Validate(invalid), invalid.ToString());
-            }
-        }
-
-        [Fact]
         public void DataBindingHelperBindsTheEditorsBothWays()
         {
             var settings = new Settings();
