@@ -62,10 +62,10 @@ namespace QuareVel
             bool needsFrequency;
             switch (lippTestMode)
             {
-                case LippTestMode.AdaptiveDifferenceLimen:
-                case LippTestMode.AdaptiveIntensity:
-                case LippTestMode.AdaptiveFrequency:
-                case LippTestMode.AdaptiveGap:
+                case LippTestMode.Dt:
+                case LippTestMode.Dl:
+                case LippTestMode.Df:
+                case LippTestMode.DSam:
                     needsFrequency = true;
                     break;
                 default:
@@ -109,14 +109,14 @@ namespace QuareVel
                 string unit = null;
                 switch (lippTestMode)
                 {
-                    case LippTestMode.AdaptiveDifferenceLimen:
+                    case LippTestMode.Dt:
                         unit = PathTestResources.Common_millisec;
                         break;
-                    case LippTestMode.AdaptiveIntensity:
+                    case LippTestMode.Dl:
                         unit = PathTestResources.Common_db;
                         break;
-                    case LippTestMode.AdaptiveFrequency:
-                    case LippTestMode.AdaptiveGap:
+                    case LippTestMode.Df:
+                    case LippTestMode.DSam:
                         unit = PathTestResources.Common_Abrevation_Hertz;
                         break;
                 }

@@ -86,5 +86,7 @@ namespace QuareVel.AudiologyTest
         /// </summary>
         Soae=0x11,
         Tinnitus=0x21,
+        MagicScreen=0x32,
+        MagicAudio=0x33,
     }
 }

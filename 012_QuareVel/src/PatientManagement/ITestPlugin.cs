@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using QuareVel.AudiologyTest;
-using QuareVel.Data;
 using QuareVel.InstrumentManagement;
 using QuareVel.Plugin;
 using QuareVel.Reporting;

@@ -301,17 +301,17 @@ namespace QuareVel.PatientManagement
                 if (TestResult.HasValue)
                 {
 
-                    if (TestResult == (int) T1077AudiologyTestResult.T1077Passed)
+                    if (TestResult == (int) T1077AudiologyTestResult.Pass)
                     {
-                        result = AudiologyTestResult.Passed;
+                        result = AudiologyTestResult.Pass;
                     }
-                    else if (TestResult == (int) T1077AudiologyTestResult.T1077Cancelled)
+                    else if (TestResult == (int) T1077AudiologyTestResult.Abort)
                     {
-                        result = AudiologyTestResult.Cancelled;
+                        result = AudiologyTestResult.Incomplete;
                     }
                     else
                     {
-                        result = AudiologyTestResult.Failed;
+                        result = AudiologyTestResult.Refer;
                     }
                 }
 

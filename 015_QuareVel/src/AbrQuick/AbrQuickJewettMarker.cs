@@ -9,7 +9,6 @@ using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement.Adapter;
-using QuareVel.InformationCenter;
 using QuareVel.Infrastructure;
 using QuareVel.Login;
 using QuareVel.Property;
@@ -26,7 +25,7 @@ namespace QuareVel.AbrQuick
 	/// AbrQuick marker data
 	/// </summary>
 	[DbTable]
-	[DataExchangeRecord(Identifier = Type1077.DataExchange.Column.RecordIdentifiers.AbrQuickJewettMarker)]
+	[DataExchangeRecord(Identifier = Type1077.DataExchange.Column.RecordIdentifiers.AbrJewettRecord)]
 	public class AbrQuickJewettMarker: IExchangeEntityData, INotifyPropertyChanging, INotifyPropertyChanged, INotifyPropertyValueChanged
 	{
 		/// <summary>
@@ -56,7 +55,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbPrimaryKeyColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker, DataType = DataTypes.Guid)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.PrimaryRecordId, DataType = DataTypes.Guid)]
 		public virtual Guid Id
 		{
 			get { return _id; }
@@ -77,7 +76,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_ReferenceID, DataType = DataTypes.Guid)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ReferenceId, DataType = DataTypes.Guid)]
 		public virtual Guid ReferenceId
 		{
 			get { return _referenceId; }
@@ -98,7 +97,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_CreationDate, DataType = DataTypes.DateTime)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.CreationDate, DataType = DataTypes.DateTime)]
 		public virtual DateTime? CreationDate
 		{
 			get { return _creationDate; }
@@ -119,7 +118,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Examinator, DataType = DataTypes.Guid)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.UserId, DataType = DataTypes.Guid)]
 		public virtual Guid? UserAccountId
 		{
 			get { return _userAccountId; }
@@ -141,7 +140,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// FirmwareVersion
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_FirmwareVersion, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.FirmwareVersion, DataType = DataTypes.String)]
 		public virtual int? FirmwareVersion
 		{
 			get { return _firmwareVersion; }
@@ -286,7 +285,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett1ValidFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett1ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett1ValidFlags
 		{
 			get { return _jewett1ValidFlags; }
@@ -309,7 +308,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett2ValidFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett2ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett2ValidFlags
 		{
 			get { return _jewett2ValidFlags; }
@@ -330,7 +329,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett3ValidFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett3ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] Jewett3ValidFlags
 		{
 			get { return _jewett3ValidFlags; }
@@ -351,7 +350,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_JewettSn10ValidFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettSn10ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] JewettSn10ValidFlags
 		{
 			get { return _jewettSn10ValidFlags; }
@@ -379,7 +378,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_EcochgValidFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGMarkersValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] EcochgValidFlags
 		{
 			get { return _ecochgValidFlags; }
@@ -426,97 +425,97 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel1, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel1, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel1 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel2, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel2, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel2 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel3, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel3, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel3 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel4, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel4, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel4 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel5, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel5, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel5 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel6, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel6, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel6 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel7, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel7, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel7 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel8, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel8, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel8 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel9, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel9, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel9 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel10, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel10, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel10 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel11, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel11, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel11 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel12, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel12, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel12 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel13, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel13, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel13 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel14, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel14, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel14 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel15, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel15, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel15 { get; set; }
 
 		/// <summary>
 		/// AbrTrace label
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceLabel16, DataType = DataTypes.String)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveLabel16, DataType = DataTypes.String)]
 		public virtual string AbrTraceLabel16 { get; set; }
 
 		private byte[] _abrTraceVisibilityFlags;
@@ -526,7 +525,7 @@ namespace QuareVel.AbrQuick
 		/// </summary>
 		[DbColumn]
 		[DataMember]
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_AbrTraceVisibilityFlags, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickTraceHide, DataType = DataTypes.UInt8Array)]
 		public virtual byte[] AbrTraceVisibilityFlags
 		{
 			get { return _abrTraceVisibilityFlags; }
@@ -610,7 +609,7 @@ namespace QuareVel.AbrQuick
 		/// Returns Jewett1Values as List of Int32
 		/// </summary>
         [DbColumn(Name = "Jewett1Values")]
-        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett1Values_AsInt32, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett1Values, DataType = DataTypes.Int32Array)]
 		public virtual int[] Jewett1ValueList
 		{
 			get
@@ -637,7 +636,7 @@ namespace QuareVel.AbrQuick
         /// Returns Jewett2Values as List of Int32
         /// </summary>
         [DbColumn(Name = "Jewett2Values")]
-        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett2Values_AsInt32, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett2Values, DataType = DataTypes.Int32Array)]
 		public virtual int[] Jewett3ValueList
 		{
 			get
@@ -659,7 +658,7 @@ namespace QuareVel.AbrQuick
         /// Returns Jewett3Values as List of Int32
         /// </summary>
         [DbColumn(Name = "Jewett3Values")]
-        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_Jewett3Values_AsInt32, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewett3Values, DataType = DataTypes.Int32Array)]
 		public virtual int[] Jewett5ValueList
 		{
 			get
@@ -680,7 +679,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// Returns JewettSn10Values as List of Int32
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_JewettSn10Values_AsInt32, DataType = DataTypes.Int32Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettSn10, DataType = DataTypes.Int32Array)]
 		public virtual int[] JewettSn10ValueList
 		{
 			get
@@ -701,7 +700,7 @@ namespace QuareVel.AbrQuick
 		/// <summary>
 		/// Returns EcochgMarker response as List of Int32
 		/// </summary>
-		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickJewettMarker_EcochgMarkerValues_AsInt32, DataType = DataTypes.Int32Array)]
+		[DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGMarkersPos, DataType = DataTypes.Int32Array)]
 		public virtual int[] EcochgMarkerValueList
 		{
 			get

@@ -6,7 +6,6 @@ using System.Linq;
 
 using QuareVel.Extensions;
 using QuareVel.Logging;
-using QuareVel.Spreadsheets.Elements;
 using QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.AbrQuick {
@@ -683,10 +682,10 @@ namespace QuareVel.AbrQuick {
         return 4;
       }
       switch (tt.Value) {
-      case RecordIdentifiers.IdentifierAbrAc:
-      case RecordIdentifiers.IdentifierAbrTimbreImg:     return 4;
-      case RecordIdentifiers.IdentifierEp:               return 0;
-      case RecordIdentifiers.IdentifierEcochgStd:        return 7;
+      case RecordIdentifiers.AbrRecord:
+      case RecordIdentifiers.QuickAbrRecord:     return 4;
+      case RecordIdentifiers.EAbrRecord:               return 0;
+      case RecordIdentifiers.ECochGRecord:        return 7;
       }
       Logger.Warning("Unknown ABR quick test type {0} for test ID {1}", testInformation.TestTypeCode, testInformation.Id);
       return 4;

@@ -22,13 +22,13 @@ namespace QuareVel.AbrQuick
   /// </summary>
   [DebuggerDisplay("AbrQuick {Id} Patient {PatientId}")]
   [DataExchangeRecord(Identifier = 
-                          Type1077.DataExchange.Column.RecordIdentifiers.Rayleigh)]
+                          Type1077.DataExchange.Column.RecordIdentifiers.AbrRecord)]
   [DataExchangeRecord(Identifier = 
-                          Type1077.DataExchange.Column.RecordIdentifiers.QuickAbr)]
+                          Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord)]
   [DataExchangeRecord(Identifier = 
-                          Type1077.DataExchange.Column.RecordIdentifiers.EAbr)]
+                          Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord)]
   [DataExchangeRecord(Identifier = 
-                          Type1077.DataExchange.Column.RecordIdentifiers.ECochG)]
+                          Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord)]
   public class AbrQuickTestInformation : TestInformationBase, 
                                          INotifyPropertyChanging,
                                          INotifyPropertyChanged,
@@ -38,7 +38,7 @@ namespace QuareVel.AbrQuick
     /// This override only attaches the exchange column. The value itself is kept by the base class.
     /// </summary>
     [DataExchangeColumn(Identifier = 
-                        Type1077.DataExchange.Column.UniqueFieldNumbers.Epasy,
+                        Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickTestResult,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public override int? TestResult
     {
@@ -68,12 +68,12 @@ namespace QuareVel.AbrQuick
         // as Rayleigh. TestTypeCode never returns null, so the cast always has a value to work on.
         switch ((Type1077.DataExchange.Column.RecordIdentifiers) TestTypeCode)
         {
-          case Type1077.DataExchange.Column.RecordIdentifiers.QuickAbr:
-            return TestType.QuickAbr;
-          case Type1077.DataExchange.Column.RecordIdentifiers.EAbr:
-            return TestType.EAbr;
+          case Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord:
+            return TestType.AbrQuick;
+          case Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord:
+            return TestType.EABR;
           default:
-            return TestType.Rayleigh;
+            return TestType.AbrDiagnostic;
         }
       }
     }
@@ -88,19 +88,19 @@ namespace QuareVel.AbrQuick
     /// read.
     /// </summary>
     [DataExchangeColumn(Identifier = 
-                           Type1077.DataExchange.Column.UniqueFieldNumbers.TestTypeCode,
+                           Type1077.DataExchange.Column.UniqueFieldNumbers.RecordIdentifier,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public override int? TestTypeCode
     {
       // A stored null reads back as the Rayleigh code, so this getter never returns null and the
       // Is* checks compare against a real number. Setting null still stores null in the base
       // property.
-      get { return base.TestTypeCode ?? (int) Type1077.DataExchange.Column.RecordIdentifiers.Rayleigh; }
+      get { return base.TestTypeCode ?? (int) Type1077.DataExchange.Column.RecordIdentifiers.AbrRecord; }
       set { base.TestTypeCode = value; }
     }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusRate,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickNumberOfTraces,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? NumberOfTraces { get; set; }
 
@@ -110,20 +110,20 @@ namespace QuareVel.AbrQuick
     /// ResidualNoiseList.
     /// </summary>
     [DataExchangeColumn(Identifier = 
-                         Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusInterval,
+                         Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickInterStimulusInterval,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
-                         Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusInterval2,
+                         Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGIsi,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? InterStimulusInterval { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.RejectionLevel,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrRateModeLevel,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? RateModeLevel { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.RejectionThreshold,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrRejectVoltage,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? RejectThreshold { get; set; }
     public virtual byte[] RejectedFrames { get; set; }
@@ -134,7 +134,7 @@ namespace QuareVel.AbrQuick
     /// instead. The same holds for the other int[] and float[] properties that wrap a byte[].
     /// </summary>
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.RejectedFramesList,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrRejectedFrames,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] AbrRejectedFramesList
     {
@@ -143,25 +143,25 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.PlotStart,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickPlotStart,
                         DataType = QuareVel.DataExchange.DataTypes.Double)]
     [DataExchangeColumn(Identifier = 
-                             Type1077.DataExchange.Column.UniqueFieldNumbers.MaxTime,
+                             Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGPlotStart,
                         DataType = QuareVel.DataExchange.DataTypes.Double)]
     public virtual int? PlotStart { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.PlotEnd,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickPlotEnd,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
-                             Type1077.DataExchange.Column.UniqueFieldNumbers.MinTime,
+                             Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGPlotEnd,
                         DataType = QuareVel.DataExchange.DataTypes.Double)]
     public virtual int? PlotEnd { get; set; }
 
     private byte[] _stimulusLevel;
 
     [DataExchangeColumn(Identifier = 
-                         Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusLevel,
+                         Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickStimulusLevel,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] StimulusLevel
     {
@@ -174,7 +174,7 @@ namespace QuareVel.AbrQuick
     private byte[] _maskingLevel;
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.MaskingLevel,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickMaskingLevel,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] MaskingLevel
     {
@@ -318,7 +318,7 @@ namespace QuareVel.AbrQuick
     [System.Obsolete("Has been replaced with EegAmplitudes")]
     public virtual int? EegAmplitude { get; set; }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.RmsAmplitudes,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickEegAmplitude,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] EegAmplitudes
     {
@@ -336,43 +336,43 @@ namespace QuareVel.AbrQuick
     public virtual byte[] WeightSumForTraces { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.Stimulus,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickStimulusType,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusType,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGStimType,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? StimulusType { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                         Type1077.DataExchange.Column.UniqueFieldNumbers.StimulusPolarity,
+                         Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickStimulusPolarity,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.Polarity,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGStimPolarity,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? StimulusPolarity { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.FrameWidth,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickMaxFramesPerTrace,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.AnalysisTime,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGMaxFrames,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? MaxFramesPerTrace { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.Options, 
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickOptions, 
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public virtual int? Options { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.StopNoise,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickNoiseStop,
                         DataType = QuareVel.DataExchange.DataTypes.Double)]
     public virtual int? NoiseStop { get; set; }
 
     private byte[] _burstConfiguration;
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.ClickRateCorrection,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickBurstConfig,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] BurstConfiguration
     {
@@ -382,7 +382,7 @@ namespace QuareVel.AbrQuick
 
     private byte[] _settings;
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.EpromData,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrEpromData,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual byte[] Settings
     {
@@ -391,7 +391,7 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier = 
-                        Type1077.DataExchange.Column.UniqueFieldNumbers.AgeGroup,
+                        Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickAgeGroup,
                         DataType = QuareVel.DataExchange.DataTypes.Int8)]
     public virtual int? AgeGroup { get; set; }
     public virtual System.Guid? NormAreaId { get; set; }
@@ -402,7 +402,7 @@ namespace QuareVel.AbrQuick
     public virtual ObservableCollection<AbrQuickJewettMarker> AbrQuickJewettMarkers 
     { get; set; }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AgeLatency,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickAbrCriterion,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] AbrCriterionList
     {
@@ -414,7 +414,7 @@ namespace QuareVel.AbrQuick
     /// This is a float view over ScalingFactorsForTraces, which also carries its own bare exchange
     /// column. Both describe the same bytes.
     /// </summary>
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ScalingFactorsForTraces,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickScalingFactorsForTraces,
                         DataType = QuareVel.DataExchange.DataTypes.FloatArray)]
     public virtual float[] AbrTraceScalingFactorList
     {
@@ -425,7 +425,7 @@ namespace QuareVel.AbrQuick
       set { ScalingFactorsForTraces = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.WeightsForTraces,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWeightSum,
                         DataType = QuareVel.DataExchange.DataTypes.FloatArray)]
     public virtual float[] AbrTraceWeightSum
     {
@@ -436,7 +436,7 @@ namespace QuareVel.AbrQuick
       set { WeightSumForTraces = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ElectrodeImpedance1,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickElectrodeImpedance1,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ElectrodeImpedance1List
     {
@@ -453,7 +453,7 @@ namespace QuareVel.AbrQuick
       get { return ConvertImpedanceListToOhm(ElectrodeImpedance1List); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ElectrodeImpedance2,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickElectrodeImpedance2,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ElectrodeImpedance2List
     {
@@ -483,9 +483,9 @@ namespace QuareVel.AbrQuick
       return impedanceListInOhm;
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.NumberOfFrames,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickNumberOfFrames,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseOverlay,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGFrames,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] NumberOfFramesList
     {
@@ -493,7 +493,7 @@ namespace QuareVel.AbrQuick
       set { NumberOfFrames = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.TrafficLight,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickTrafficLightStatus,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public virtual int[] TrafficLightStatusList
     {
@@ -502,10 +502,10 @@ namespace QuareVel.AbrQuick
     }
 
     [DataExchangeColumn(Identifier =
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseList,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickResidualNoiseInNv,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     [DataExchangeColumn(Identifier =
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.ResidualNoiseB,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.ECochGResidualNoiseInNv,
                         DataType = QuareVel.DataExchange.DataTypes.Int32Array)]
     public virtual int[] ResidualNoiseList
     {
@@ -513,7 +513,7 @@ namespace QuareVel.AbrQuick
       set { ResidualNoise = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace1,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave1,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace1
     {
@@ -523,7 +523,7 @@ namespace QuareVel.AbrQuick
       set { Wave1 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace2,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave2,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace2
     {
@@ -531,7 +531,7 @@ namespace QuareVel.AbrQuick
       set { Wave2 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace3,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave3,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace3
     {
@@ -539,7 +539,7 @@ namespace QuareVel.AbrQuick
       set { Wave3 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace4,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave4,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace4
     {
@@ -547,7 +547,7 @@ namespace QuareVel.AbrQuick
       set { Wave4 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace5,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave5,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace5
     {
@@ -555,7 +555,7 @@ namespace QuareVel.AbrQuick
       set { Wave5 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace6,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave6,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace6
     {
@@ -563,7 +563,7 @@ namespace QuareVel.AbrQuick
       set { Wave6 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace7,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave7,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace7
     {
@@ -571,7 +571,7 @@ namespace QuareVel.AbrQuick
       set { Wave7 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace8,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave8,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace8
     {
@@ -579,7 +579,7 @@ namespace QuareVel.AbrQuick
       set { Wave8 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace9,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave9,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace9
     {
@@ -587,7 +587,7 @@ namespace QuareVel.AbrQuick
       set { Wave9 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace10,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave10,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace10
     {
@@ -595,7 +595,7 @@ namespace QuareVel.AbrQuick
       set { Wave10 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace11,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave11,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace11
     {
@@ -603,7 +603,7 @@ namespace QuareVel.AbrQuick
       set { Wave11 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace12,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave12,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace12
     {
@@ -611,7 +611,7 @@ namespace QuareVel.AbrQuick
       set { Wave12 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace13,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave13,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace13
     {
@@ -619,7 +619,7 @@ namespace QuareVel.AbrQuick
       set { Wave13 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace14,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave14,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace14
     {
@@ -627,7 +627,7 @@ namespace QuareVel.AbrQuick
       set { Wave14 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace15,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave15,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace15
     {
@@ -635,7 +635,7 @@ namespace QuareVel.AbrQuick
       set { Wave15 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AverageOfTrace16,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrQuickWave16,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTrace16
     {
@@ -659,7 +659,7 @@ namespace QuareVel.AbrQuick
       }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA1,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr1,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr1
     {
@@ -667,7 +667,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr1 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA2,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr2,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr2
     {
@@ -675,7 +675,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr2 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA3,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr3,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr3
     {
@@ -683,7 +683,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr3 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA4,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr4,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr4
     {
@@ -691,7 +691,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr4 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA5,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr5,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public sbyte[] AbrTraceCr5
     {
@@ -699,7 +699,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr5 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA6,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr6,
                        DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr6
     {
@@ -707,7 +707,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr6 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA7,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr7,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr7
     {
@@ -715,7 +715,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr7 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA8,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr8,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr8
     {
@@ -723,7 +723,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr8 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA9,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr9,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr9
     {
@@ -731,7 +731,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr9 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA10,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr10,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr10
     {
@@ -739,7 +739,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr10 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA11,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr11,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr11
     {
@@ -747,7 +747,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr11 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA12,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr12,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr12
     {
@@ -755,7 +755,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr12 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA13,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr13,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr13
     {
@@ -763,7 +763,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr13 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA14,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr14,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr14
     {
@@ -771,7 +771,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr14 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA15,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr15,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr15
     {
@@ -779,7 +779,7 @@ namespace QuareVel.AbrQuick
       set { WaveCr15 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrCorrelationA16,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrWaveCr16,
                         DataType = QuareVel.DataExchange.DataTypes.Int8Array)]
     public virtual sbyte[] AbrTraceCr16
     {
@@ -787,22 +787,22 @@ namespace QuareVel.AbrQuick
       set { WaveCr16 = EntityFrameworkHelper.CastByteArray(value); }
     }
 
-    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.EpromData,
+    [DataExchangeColumn(Identifier = Type1077.DataExchange.Column.UniqueFieldNumbers.AbrEpromData,
                         DataType = QuareVel.DataExchange.DataTypes.UInt8Array)]
     public byte[] EpromData { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.FinalStimulusFrequency,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrMainFrequency,
                         DataType = QuareVel.DataExchange.DataTypes.Float)]
     public double? MainFrequency { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                          Type1077.DataExchange.Column.UniqueFieldNumbers.Ntermoffset,
+                          Type1077.DataExchange.Column.UniqueFieldNumbers.AbrTransducerAttenuator,
               DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public int? TransducerAttenuator { get; set; }
 
     [DataExchangeColumn(Identifier = 
-                           Type1077.DataExchange.Column.UniqueFieldNumbers.RmsOffset,
+                           Type1077.DataExchange.Column.UniqueFieldNumbers.AepEhlOffset,
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public int? EhlOffset { get; set; }
     public List<int> OrderedTraceNumbers { get; set; }
@@ -859,17 +859,17 @@ namespace QuareVel.AbrQuick
     /// </summary>
     public bool IsEAbr
     {
-      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.EAbr; }
+      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord; }
     }
 
     public bool IsECochG
     {
-      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.ECochG; }
+      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord; }
     }
 
     public bool IsQuickAbr
     {
-      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.QuickAbr; }
+      get { return TestTypeCode == (int) Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord; }
     }
 
     public bool IsRateModeEnabled

@@ -13,7 +13,7 @@ namespace QuareVel.Basd
     /// HasHistory is false, so no history rows are kept for this table.
     /// </summary>
     [DbTable(Name = "BasdTestInformation", HasHistory = false)]
-    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.BasdTest)]
+    [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.BasdRecord)]
     public class BasdTestInformation : TestInformationBase
     {
         public static Guid TestTypeSignature
@@ -40,14 +40,14 @@ namespace QuareVel.Basd
 		/// Overridden only to attach the exchange column; the stored value is still held by the
 		/// base class.
 		/// </summary>
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.AudiologyTestResult, DataType = DataTypes.Int32)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestResult, DataType = DataTypes.Int32)]
 		public override int? TestResult
 		{
 			get { return base.TestResult; }
 			set { base.TestResult = value; }
 		}
 		
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.AudiologyTestVersion, DataType = DataTypes.Int32)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.LippVersion, DataType = DataTypes.Int32)]
 		public override int? Version
 		{
 			get { return base.Version; }
@@ -55,7 +55,7 @@ namespace QuareVel.Basd
 		}
 		#region Mapped Fields
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Mode, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestMode, DataType = DataTypes.Int32)]
         public virtual int? TestMode
         {
             get;
@@ -75,7 +75,7 @@ namespace QuareVel.Basd
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Threshold, DataType = DataTypes.Double)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippThreshold, DataType = DataTypes.Double)]
         public virtual double? Threshold
         {
             get;
@@ -86,7 +86,7 @@ namespace QuareVel.Basd
         /// Serialized through ProgressBlob on every access; each get decodes a new array, so
         /// changing its elements does not change the stored bytes.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Progress, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippProgress, DataType = DataTypes.FloatArray)]
         public double[] Progress
         {
             get { return ProgressBlob.CastDoubleArray(); }
@@ -103,7 +103,7 @@ namespace QuareVel.Basd
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PresentationMode, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippEarMode, DataType = DataTypes.Int32)]
         public virtual int? PresentationMode
         {
             get;
@@ -123,42 +123,42 @@ namespace QuareVel.Basd
         /// The exchange type is Single while the property is an int, so exported values pass
         /// through a float column.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestLevel, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestLevel, DataType = DataTypes.Float)]
         public virtual int? TestLevel
         {
             get;
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestFrequency, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestFreq, DataType = DataTypes.Int32)]
         public virtual int? TestFrequency
         {
             get;
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestAlt, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestAlt, DataType = DataTypes.Int32)]
         public virtual int? TestAlt
         {
             get;
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trials, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTrials, DataType = DataTypes.Int32)]
         public virtual int? Trials
         {
             get;
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Reversals, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippReversals, DataType = DataTypes.Int32)]
         public virtual int? Reversals
         {
             get;
             set;
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CorrectAnswers, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippCorrect, DataType = DataTypes.Float)]
         public virtual int? CorrectAnswers
         {
             get;
@@ -169,7 +169,7 @@ namespace QuareVel.Basd
         /// Like Progress, each read decodes CorrectBlob into a new array; to store a change, assign
         /// the whole array again.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Correct, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippCorrectList, DataType = DataTypes.Int32Array)]
         public int[] Correct
         {
             get { return CorrectBlob.CastInt32Array(); }

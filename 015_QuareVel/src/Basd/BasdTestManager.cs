@@ -17,7 +17,7 @@ namespace QuareVel.Basd
             get { return Singleton<BasdTestManager>.Instance; }
 		}
 
-        readonly ModelHelper<BasdTestInformation, TestInformationAdapter> detailDataModelHelper;
+        readonly SingleSelectionModelHelper<BasdTestInformation, TestInformationAdapter> detailDataModelHelper;
 
 		#region Constructors
 
@@ -26,7 +26,7 @@ namespace QuareVel.Basd
 	    /// </summary>
 	    BasdTestManager()
         {
-            detailDataModelHelper = new ModelHelper<BasdTestInformation, TestInformationAdapter>(OnModelChanged);
+            detailDataModelHelper = new SingleSelectionModelHelper<BasdTestInformation, TestInformationAdapter>(OnModelChanged);
         }
 
         void OnPatientManagerChanged(object sender, ModelChangedEventArgs e)

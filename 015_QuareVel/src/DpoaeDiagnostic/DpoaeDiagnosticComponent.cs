@@ -77,7 +77,7 @@ namespace QuareVel.DpoaeDiagnostic
         {
             get
             {
-                return QuareVel.AudiologyTest.TestType.DpDiag;
+                return QuareVel.AudiologyTest.TestType.DpoaeDiagnostic;
             }
         }
         #endregion

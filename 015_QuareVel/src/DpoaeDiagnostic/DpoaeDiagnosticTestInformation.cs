@@ -11,9 +11,9 @@ namespace QuareVel.DpoaeDiagnostic
     /// Defines the <see cref="DpoaeDiagnosticTestInformation" /> class, a data model containing test information for the DPOAE diagnostic test type.
     /// </summary>
     [DbTable(HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestDpdiagAri)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestDpdiag2qAri)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestDpdiagLge)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.DpoaeDiagnosticRecord)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.DpoaeQuickRecord)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.DpoaeFineStructureRecord)]
     public class DpoaeDiagnosticTestInformation : DpoaeThreshold.DpoaeThresholdTestInformation
     {
         #region Properties
@@ -35,7 +35,7 @@ namespace QuareVel.DpoaeDiagnostic
         /// </value>
         public override QuareVel.AudiologyTest.TestType TestType
         {
-            get { return QuareVel.AudiologyTest.TestType.DpDiag; }
+            get { return QuareVel.AudiologyTest.TestType.DpoaeDiagnostic; }
         }
 
         /// <summary>
@@ -53,14 +53,14 @@ namespace QuareVel.DpoaeDiagnostic
         /// This is overridden only to attach the data exchange column mapping; the value is kept in
         /// the base class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticVersion, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get { return base.Version; }
             set { base.Version = value; }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SettingsStructure, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpdiagEepromSetting, DataType = DataTypes.UInt8Array)]
         public virtual byte[] DpdiagSettings { get; set; }
 
         public DpdiagEepromStruct SettingsParsed

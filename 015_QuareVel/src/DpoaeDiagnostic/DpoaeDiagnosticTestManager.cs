@@ -21,7 +21,7 @@ namespace QuareVel.DpoaeDiagnostic
         {
             get { return Singleton<DpoaeDiagnosticTestManager>.Instance; }
         }
-        private readonly ModelHelper<DpoaeDiagnosticTestInformation, DpoaeDiagnosticTestInformationAdapter> _detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<DpoaeDiagnosticTestInformation, DpoaeDiagnosticTestInformationAdapter> _detailDataModelHelper;
 
         #endregion
        
@@ -31,7 +31,7 @@ namespace QuareVel.DpoaeDiagnostic
         /// </summary>
         private DpoaeDiagnosticTestManager()
         {
-            _detailDataModelHelper = new ModelHelper<DpoaeDiagnosticTestInformation, DpoaeDiagnosticTestInformationAdapter>(this.OnModelHelperChanged);
+            _detailDataModelHelper = new SingleSelectionModelHelper<DpoaeDiagnosticTestInformation, DpoaeDiagnosticTestInformationAdapter>(this.OnModelHelperChanged);
         }
         #endregion
 

@@ -100,15 +100,15 @@ namespace QuareVel.DpoaeDiagnostic
         public static AudiologyTestResult GetAudiologyTestResult(int testDetailResult)
         {
             // Any value other than OK or Failed counts as Skipped.
-            AudiologyTestResult result = AudiologyTestResult.Skipped;
+            AudiologyTestResult result = AudiologyTestResult.Empty;
 
             switch (testDetailResult)
             {
-                case (int)T1077AudiologyTestResult.OK:
-                    result = AudiologyTestResult.OK;
+                case (int)T1077AudiologyTestResult.Pass:
+                    result = AudiologyTestResult.Pass;
                     break;
-                case (int)T1077AudiologyTestResult.Failed:
-                    result = AudiologyTestResult.Failed;
+                case (int)T1077AudiologyTestResult.Referred:
+                    result = AudiologyTestResult.Refer;
                     break;
             }
 
@@ -126,9 +126,9 @@ namespace QuareVel.DpoaeDiagnostic
         {
             switch (result)
             {
-                case T1077AudiologyTestResult.OK:
+                case T1077AudiologyTestResult.Pass:
                     return AppResources.TestResultPass;
-                case T1077AudiologyTestResult.Failed:
+                case T1077AudiologyTestResult.Referred:
                     return AppResources.TestResultRefer;
                 default:
                     return AppResources.TestResultSkipped;

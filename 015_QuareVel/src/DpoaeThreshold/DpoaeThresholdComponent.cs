@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using System.Reflection;
 using System.Resources;
-using QuareVel.Application;
 using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
 using QuareVel.DataPersistence;
-using QuareVel.Default;
 using QuareVel.DpoaeThreshold.PersistenceLayer;
 using QuareVel.Infrastructure;
 using QuareVel.InstrumentManagement;

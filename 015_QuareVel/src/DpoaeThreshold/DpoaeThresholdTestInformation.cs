@@ -16,7 +16,7 @@ namespace QuareVel.DpoaeThreshold
     /// with a typed array that is converted on every get and set.
     /// </summary>
     [DbTable(HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestDpoaeThreshold)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.DpoaeThresholdRecord)]
     public class DpoaeThresholdTestInformation : TestInformationBase
     {
         #region Eigenschaften
@@ -37,7 +37,7 @@ namespace QuareVel.DpoaeThreshold
 
         public override TestType TestType
         {
-            get { return TestType.ScreenDpoaeThreshold; }
+            get { return TestType.DpoaeThreshold; }
         }
 
         public override Guid DataExchangeEntitySignature
@@ -56,7 +56,7 @@ namespace QuareVel.DpoaeThreshold
         /// The overridden Version is written to the exchange field for the number of tested
         /// frequencies, so this value also travels under that identifier.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfTestedFrequencies, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticVersion, DataType = DataTypes.Int32)]
         public override Int32? Version
         {
             get { return base.Version; }
@@ -67,7 +67,7 @@ namespace QuareVel.DpoaeThreshold
         /// Bit field of test options read by the four flags below; a null value reads as all flags
         /// off.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeSettings, DataType = DataTypes.Int32)]
         public Int32? Settings { get; set; }
 
         public Boolean IsDpoaeFrequencyModulated {
@@ -94,14 +94,14 @@ namespace QuareVel.DpoaeThreshold
         }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpOverallCriterion, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeQuickOverallCriterion, DataType = DataTypes.Int32)]
         public virtual Int32? DpOverallCriterion { get; set; }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpSingleCriterion, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeSingleCriterion, DataType = DataTypes.Int32)]
         public virtual Int32? DpSingleCriterion { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LeakCheckStatus, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.OaeLeakCheckStatus, DataType = DataTypes.Int32)]
         public virtual Int32? LeakCheckStatus { get; set; }
 
         public Boolean LeakCheckStatusBool
@@ -111,28 +111,28 @@ namespace QuareVel.DpoaeThreshold
             get { return GetLeakCheckStatus(LeakCheckStatus); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Recalibrations, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeRecalibrations, DataType = DataTypes.Int32)]
         public virtual Int32? Recalibrations { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationResult, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeCalibrationResult, DataType = DataTypes.Int32)]
         public virtual Int32? CalibrationResult { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.LdpMin, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticLdpMin, DataType = DataTypes.Int32)]
         public virtual Int32? LdpMin { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MinMeasurementTime, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticTmin, DataType = DataTypes.Int32)]
         public virtual Int32? MinMeasurementTime { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MaxMeasurementTime, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticTmax, DataType = DataTypes.Int32)]
         public virtual Int32? MaxMeasurementTime { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpDiagnosticMode, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticMode, DataType = DataTypes.Int32)]
         public virtual Int32? DpDiagnosticMode { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfFrequncies, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticNumberOfFrequencies, DataType = DataTypes.Int32)]
         public virtual Int32? NumberOfFrequncies { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfPoints, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticNumberOfPoints, DataType = DataTypes.Int32)]
         public virtual Int32? NumberOfPoints { get; set; }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace QuareVel.DpoaeThreshold
         /// <summary>
         /// Frequency2ArrayList.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2ArrayList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticF2Array, DataType = DataTypes.Int32Array)]
         public Int32[] F2ArrayList
         {
             get
@@ -166,7 +166,7 @@ namespace QuareVel.DpoaeThreshold
         /// </summary>
         public virtual Byte[] EstimatedThresholdTypecodes { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdTypecodeList, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticEstimatedThresholdTypeCodes, DataType = DataTypes.UInt32Array)]
         public Int32[] EstimatedThresholdTypeCodeList
         {
             get
@@ -182,7 +182,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual byte[] EstimatedThresholdValues { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdValueList, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticEstimatedThresholdValues, DataType = DataTypes.UInt32Array)]
         public Int32[] EstimatedThresholdValueList
         {
             get
@@ -197,7 +197,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual byte[] EstimatedThresholdL2Minimums { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EstimatedThresholdL2MinimumList, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticEstimatedThresholdL2Min, DataType = DataTypes.UInt32Array)]
         public Int32[] EstimatedThresholdL2MinimumList
         {
             get
@@ -218,7 +218,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual byte[] QuickModeSingleResults { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since revision 3163", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.QuickModeSingleResultList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticQuickModeSingleResults, DataType = DataTypes.Int32Array)]
         public Int32[] QuickModeSingleResultList
         {
             get
@@ -231,16 +231,16 @@ namespace QuareVel.DpoaeThreshold
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FrequencySamplingRate, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequencySamplingRate, DataType = DataTypes.Int32)]
         public virtual Int32? FrequencySamplingRate { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationFrames, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationFrames, DataType = DataTypes.Int32)]
         public virtual Int32? CalibrationFrames { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationValues, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationValues, DataType = DataTypes.Int32)]
         public virtual Int32? CalibrationValues { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationGraphScale, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationGraphScale, DataType = DataTypes.Float)]
         public virtual Double? CalibrationGraphScale { get; set; }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace QuareVel.DpoaeThreshold
         /// </summary>
         public virtual Byte[] CalibrationGraph { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.CalibrationGraphList, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticCalibrationGraph, DataType = DataTypes.Int8Array)]
         public SByte[] CalibrationGraphList
         {
             get
@@ -266,7 +266,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] Frequency1List { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1List, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency1List, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency1Elements
         {
             get
@@ -287,7 +287,7 @@ namespace QuareVel.DpoaeThreshold
         /// </summary>
         public virtual Byte[] Frequency2List { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2List, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency2List, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency2Elements
         {
             get
@@ -308,7 +308,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] NormalizedFrequency1List { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NormalizedFrequency1List, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency1NormalizedList, DataType = DataTypes.Int32Array)]
         public Int32[] NormalizedFrequency1Elements
         {
             get
@@ -326,7 +326,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] NormalizedFrequency2List { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NormalizedFrequency2List, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency2NormalizedList, DataType = DataTypes.Int32Array)]
         public Int32[] NormalizedFrequency2Elements
         {
             get
@@ -342,7 +342,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual Byte[] Frequency1NominalLevels { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1NominalLevel, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency1NominalLevels, DataType = DataTypes.UInt32Array)]
         public Int32[] Frequency1NominalLevelElements
         {
             get
@@ -357,7 +357,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual Byte[] Frequency2NominalLevels { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2NominalLevel, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency2NominalLevels, DataType = DataTypes.UInt32Array)]
         public Int32[]  Frequency2NominalLevelElements
         {
             get
@@ -373,7 +373,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] Frequency1DspmultList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1DspmultList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency1Dspmults, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency1DspMultElements
         {
             get
@@ -389,7 +389,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] Frequency2DspmultList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2DspmultList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency2Dspmults, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency2DspMultElements
         {
             get
@@ -407,7 +407,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] Frequency1AttList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency1AttList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency1Atts, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency1AttElements
         {
             get
@@ -424,7 +424,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] Frequency2AttList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Frequency2AttList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrequency2Atts, DataType = DataTypes.Int32Array)]
         public Int32[] Frequency2AttElements
         {
             get
@@ -440,7 +440,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual Byte[] SingleResultList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.SingleResultList2, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticSingleResultList, DataType = DataTypes.Int32Array)]
         public Int32[] SingleResultElements
         {
             get
@@ -459,7 +459,7 @@ namespace QuareVel.DpoaeThreshold
         /// </summary>
         public virtual Byte[] DpoaeList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeList2, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticDpoaeList, DataType = DataTypes.FloatArray)]
         public Double[] DpoaeElements
         {
             get
@@ -482,7 +482,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual Byte[] NoiseList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseList2, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticNoiseList, DataType = DataTypes.FloatArray)]
         public Double[] NoiseElements
         {
             get
@@ -507,7 +507,7 @@ namespace QuareVel.DpoaeThreshold
 
         public virtual Byte[] FrameCounterList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.FrameCounter2, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticFrameCounterList, DataType = DataTypes.Int32Array)]
         public Int32[] FrameCounterElements
         {
             get
@@ -523,7 +523,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] ReList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReList, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticReList, DataType = DataTypes.FloatArray)]
         public Double[] ReElements
         {
             get
@@ -539,7 +539,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] ImList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", true)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ImList, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticImList, DataType = DataTypes.FloatArray)]
         public Double[] ImElements
         {
             get
@@ -560,7 +560,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] EnergyList { get; set; }
 
         [Obsolete("Not deliverd by Northwind firmware anymore since 04/13 (revision < 5511)", false)]
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EnergyList, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticEnergyList, DataType = DataTypes.FloatArray)]
         public Double[] EnergyElements
         {
             get

@@ -16,7 +16,7 @@ namespace QuareVel.DpoaeThreshold
     {
         #region Felder
 
-        private readonly ModelHelper<DpoaeThresholdTestInformation, DpoaeThresholdTestInformationAdapter> _detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<DpoaeThresholdTestInformation, DpoaeThresholdTestInformationAdapter> _detailDataModelHelper;
 
         #endregion 
 
@@ -40,7 +40,7 @@ namespace QuareVel.DpoaeThreshold
         private DpoaeThresholdTestManager()
         {
             // Changes inside the helper reach listeners through OnModelChanged.
-            _detailDataModelHelper = new ModelHelper<DpoaeThresholdTestInformation, DpoaeThresholdTestInformationAdapter>(OnModelChanged, new string[0]);
+            _detailDataModelHelper = new SingleSelectionModelHelper<DpoaeThresholdTestInformation, DpoaeThresholdTestInformationAdapter>(OnModelChanged, new string[0]);
         }
         #endregion
 

@@ -14,8 +14,8 @@ namespace QuareVel.Etf
     /// ETF detail record, exchanged in the Excel system under two record identifiers.
     /// </summary>
     [DbTable(Name = "EtfTestInformation", HasHistory = false)]
-    [DataExchangeRecord(DataExchangeSystem.Excel, RecordIdentifiers.Wipp163)]
-    [DataExchangeRecord(DataExchangeSystem.Excel, RecordIdentifiers.Wipp65)]
+    [DataExchangeRecord(DataExchangeSystem.Excel, RecordIdentifiers.EtfNonPerforatedRecord)]
+    [DataExchangeRecord(DataExchangeSystem.Excel, RecordIdentifiers.EtfPerforatedRecord)]
     public class EtfTestInformation : TestInformationBase
     {
         public static Guid TestTypeSignature => Signatures.TestEtf;
@@ -30,7 +30,7 @@ namespace QuareVel.Etf
         /// Overridden only to attach the exchange column attribute; storage stays in the base
         /// class.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TypCode, DataType = DataTypes.UInt32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataType = DataTypes.UInt32)]
         public override int? TestTypeCode
         {
             get
@@ -43,10 +43,10 @@ namespace QuareVel.Etf
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Ecv, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympECV, DataType = DataTypes.Float)]
         public virtual double? ECV { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Mlz, DataType = DataTypes.UInt32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympTraceLen, DataType = DataTypes.UInt32)]
         public virtual int? TraceLen { get; set; }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace QuareVel.Etf
         /// </summary>
         public virtual byte[] TracedaPa { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.DaPa, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympTracedaPa, DataType = DataTypes.Int32Array)]
         public int[] TracedaPaList
         {
             get
@@ -69,7 +69,7 @@ namespace QuareVel.Etf
 
         public virtual byte[] TraceRe { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Re, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympTraceRe, DataType = DataTypes.Int32Array)]
         public int[] TraceReList
         {
             get
@@ -84,7 +84,7 @@ namespace QuareVel.Etf
 
         public virtual byte[] TraceIm { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Im, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympTraceIm, DataType = DataTypes.Int32Array)]
         public int[] TraceImList
         {
             get
@@ -97,7 +97,7 @@ namespace QuareVel.Etf
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UOFAOP, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympConversionConstants, DataType = DataTypes.Int8Array)]
         public virtual byte[] ConversionConstantsDB { get; set; }
 
         /// <summary>

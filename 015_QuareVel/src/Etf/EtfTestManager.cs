@@ -19,7 +19,7 @@ namespace QuareVel.Etf
 
         private EtfTestManager()
         {
-            detailDataModelHelper = new ModelHelper<EtfTestInformation, TestInformationAdapter>(OnModelChanged);
+            detailDataModelHelper = new SingleSelectionModelHelper<EtfTestInformation, TestInformationAdapter>(OnModelChanged);
         }
 
         #endregion
@@ -32,7 +32,7 @@ namespace QuareVel.Etf
 
         #region Model handling
 
-        readonly ModelHelper<EtfTestInformation, TestInformationAdapter> detailDataModelHelper;
+        readonly SingleSelectionModelHelper<EtfTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Loads the detail record only for ETF audiology tests, matching rows by TestDetailId; the

@@ -21,7 +21,7 @@ namespace QuareVel.Match
     [DbTable(Name = "MatchTestInformation", HasHistory = false)]
     [DataExchangeRecord(
         DataExchangeSystem.Type1077Instrument,
-        RecordIdentifiers.MatchTestInformation)]
+        RecordIdentifiers.MatchRecord)]
     public class MatchTestInformation : TestInformationBase
     {
         /// <summary>
@@ -72,7 +72,7 @@ namespace QuareVel.Match
         /// Gets or sets the version.
         /// </summary>
         /// <value>The version.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TestVersion, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchVersion, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get { return base.Version; }
@@ -89,7 +89,7 @@ namespace QuareVel.Match
         /// Gets the level list.
         /// </summary>
         /// <value>The level list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchRealLevelsList, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchLevelList, DataType = DataTypes.FloatArray)]
         public double[] LevelList
         {
             get
@@ -130,7 +130,7 @@ namespace QuareVel.Match
         /// Gets the test item list.
         /// </summary>
         /// <value>The test item list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchTestedSymbolsList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestItemList, DataType = DataTypes.Int32Array)]
         public int[] TestItemList
         {
             // TestItem, Alternatives and ClickItem2 are all read as Int32 arrays, so their byte
@@ -149,7 +149,7 @@ namespace QuareVel.Match
         /// Gets the alternatives list.
         /// </summary>
         /// <value>The alternatives list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAlternativesList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchAlternativesList, DataType = DataTypes.Int32Array)]
         public int[] AlternativesList
         {
             get { return EntityFrameworkHelper.CastInt32Array(this.Alternatives); }
@@ -186,7 +186,7 @@ namespace QuareVel.Match
         /// Gets or sets the click item list.
         /// </summary>
         /// <value>The click item list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchClickedSymbolsList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchClickItemList, DataType = DataTypes.Int32Array)]
         public int[] ClickItemList2
         {
             // ClickItemList2 is the list carrying the export column for clicked symbols;
@@ -199,35 +199,35 @@ namespace QuareVel.Match
         /// Gets or sets the total items.
         /// </summary>
         /// <value>The total items.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchTotalNumSymbols, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTotalItems, DataType = DataTypes.Int32)]
         public virtual int? TotalItems { get; set; }
 
         /// <summary>
         /// Gets or sets the correct items.
         /// </summary>
         /// <value>The correct items.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchCorrectlyClickedSymbols, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchCorrectItems, DataType = DataTypes.Int32)]
         public virtual int? CorrectItems { get; set; }
         
         /// <summary>
         /// Gets or sets the threshold.
         /// </summary>
         /// <value>The threshold.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThreshold, DataType = DataTypes.Float)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchThreshold, DataType = DataTypes.Float)]
         public virtual double? Threshold { get; set; }
 
         /// <summary>
         /// Gets or sets the standard deviation of the threshold.
         /// </summary>
         /// <value>The standard deviation of the threshold.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchThresholdStdDev, DataType = DataTypes.Float)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchThresholdStandardDeviation, DataType = DataTypes.Float)]
         public virtual double? ThresholdStandardDeviation { get; set; }
 
         /// <summary>
         /// Gets or sets the noise mode.
         /// </summary>
         /// <value>The noise mode.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAppliedSpeechType, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestNoiseMode, DataType = DataTypes.Int32)]
         public virtual short? NoiseMode { get; set; }
 
         /// <summary>
@@ -240,7 +240,7 @@ namespace QuareVel.Match
         /// Gets the reaction time list.
         /// </summary>
         /// <value>The reaction time list.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchChoiceTimeList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchReactionTimeList, DataType = DataTypes.Int32Array)]
         public uint[] ReactionTimeList
         {
             // Reaction times are decoded as UInt32 although the export column declares Int32
@@ -253,21 +253,21 @@ namespace QuareVel.Match
         /// Gets or sets the test time.
         /// </summary>
         /// <value>The test time.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchCompleteTime, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestTime, DataType = DataTypes.Int32)]
         public virtual int? TestTime { get; set; }
 
         /// <summary>
         /// Gets or sets the language id.
         /// </summary>
         /// <value>The language id.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchLanguageID, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchLanguageId, DataType = DataTypes.Int32)]
         public virtual int? LanguageId { get; set; }
 
         /// <summary>
         /// Gets or sets the test mode.
         /// </summary>
         /// <value>The test mode.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchTestMode, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestMode, DataType = DataTypes.Int32)]
         public virtual int? TestMode { get; set; }
 
         /// <summary>
@@ -329,14 +329,14 @@ namespace QuareVel.Match
         /// Gets or sets the adaptive min level.
         /// </summary>
         /// <value>The adaptive min level.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMinLevel, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestAdaptiveMinLevel, DataType = DataTypes.Int32)]
         public virtual int? AdaptiveMinLevel { get; set; }
 
         /// <summary>
         /// Gets or sets the adaptive max level.
         /// </summary>
         /// <value>The adaptive max level.</value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.ExportMatchAdaptiveMaxLevel, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.MatchTestAdaptiveMaxLevel, DataType = DataTypes.Int32)]
         public virtual int? AdaptiveMaxLevel { get; set; }
     }
 }

@@ -20,7 +20,7 @@ namespace QuareVel.Match
         /// <summary>
         /// Helper handling the data model items
         /// </summary>
-        private readonly ModelHelper<MatchTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<MatchTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Gets the singleton instance
@@ -37,7 +37,7 @@ namespace QuareVel.Match
         private MatchTestManager()
         {
             // The helper calls OnModelChanged whenever its items or selection change.
-            this.detailDataModelHelper = new ModelHelper<MatchTestInformation, TestInformationAdapter>(
+            this.detailDataModelHelper = new SingleSelectionModelHelper<MatchTestInformation, TestInformationAdapter>(
                 this.OnModelChanged, new string[0]);
         }
 

@@ -69,7 +69,7 @@ namespace QuareVel.Maus
     {
       get
       {
-        return TestType.MausShortReport;
+        return TestType.Maus;
       }
     }
 

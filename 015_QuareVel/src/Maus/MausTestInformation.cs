@@ -2,12 +2,11 @@ using System.ComponentModel.DataAnnotations.Schema;
 using QuareVel.DataExchange;
 using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.DataExchange.Description;
-using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 using QuareVel.PatientManagement;
 using System;
 using QuareVel.DataPersistence;
 using QuareVel.AudiologyTest;
-using QuareVel.Subject.Localization;
 using System.Xml.Serialization;
 using System.Diagnostics.Contracts;
 using QuareVel.Infrastructure;
@@ -42,7 +41,7 @@ namespace QuareVel.Maus
     {
       get
       {
-        return TestType.MausShortReport;
+        return TestType.Maus;
       }
     }
 
@@ -59,14 +58,14 @@ namespace QuareVel.Maus
     /// <summary>
     /// Overridden only to attach an exchange column attribute; storage stays in the base class.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginResult)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausTestResult)]
     public override int? TestResult
     {
       get { return base.TestResult; }
       set { base.TestResult = value; }
     }
 
-    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginVersion)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausVersion)]
     public override int? Version
     {
       get { return base.Version; }
@@ -77,7 +76,7 @@ namespace QuareVel.Maus
     /// Raw points are stored as a byte blob in Points; each get decodes a new array, so set the
     /// whole array to persist changes.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.Int16Array, Identifier = Column.UniqueFieldNumbers.MausPluginPointList)]
+    [DataExchangeColumn(DataType = DataTypes.Int16Array, Identifier = Column.UniqueFieldNumbers.MausPointList)]
     public int[] PointList
     {
       get
@@ -95,7 +94,7 @@ namespace QuareVel.Maus
     /// <summary>
     /// Age reference passed to every result-code lookup below.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausPluginAgeRef)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MausAgeRef)]
     public virtual int? AgeRef { get; set; }
 
     #endregion 

@@ -21,7 +21,7 @@ namespace QuareVel.Maus
     public class MausTestManager : IModel
     {
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(MausTestManager));
-        private readonly ModelHelper<MausTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<MausTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Gets the instance.
@@ -37,7 +37,7 @@ namespace QuareVel.Maus
         /// </summary>
         private MausTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<MausTestInformation, TestInformationAdapter>(this.OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<MausTestInformation, TestInformationAdapter>(this.OnModelChanged);
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace QuareVel.Maus
                     // load the detailed MAUS test of the current active audiological test
                     this.detailDataModelHelper.LoadItems(
                        adapter =>
-                       adapter.FetchEntities<MausTestInformation>(
+                       adapter.FetchEntities(
                                                               t =>
                                                               t.AudiologyTestId == currentAudiologicalTest.TestDetailId));
 
@@ -137,7 +137,7 @@ namespace QuareVel.Maus
                 // load the detailed MAUS test of the current active audiological test
                 this.detailDataModelHelper.LoadItems(
                     adapter =>
-                    adapter.FetchEntities<MausTestInformation>(
+                    adapter.FetchEntities(
                         t => t.AudiologyTestId == currentDetailTest.AudiologyTestId));
 
                 this.detailDataModelHelper.SelectedItem = this.detailDataModelHelper.Items.FirstOrDefault();
@@ -161,15 +161,15 @@ namespace QuareVel.Maus
             switch (mausTestInformation.TestResult)
             {
                 case 13175:
-                    testResultValue = AudiologyTestResult.bestanden;
+                    testResultValue = AudiologyTestResult.Pass;
                     break;
 
                 case 30583:
-                    testResultValue = AudiologyTestResult.nichtbestanden;
+                    testResultValue = AudiologyTestResult.Refer;
                     break;
 
                 default:
-                    testResultValue = AudiologyTestResult.keineAngabe;
+                    testResultValue = AudiologyTestResult.Empty;
                     break;
                     
             }
@@ -184,19 +184,19 @@ namespace QuareVel.Maus
             if (mausTestInformation.Ear == 0x07)
             {
                 leftEarTestResult = testResultValue;
-                testObject = TestObject.linkesOhr;
+                testObject = TestObject.LeftEar;
             }
             else
             {
                 rightEarTestResult = testResultValue;
-                testObject = TestObject.rechtesOhr;
+                testObject = TestObject.RightEar;
             }
 
             if (mausTestInformation.Ear == 0x77)
             {
                 rightEarTestResult = testResultValue;
                 leftEarTestResult = testResultValue;
-                testObject = TestObject.beideOhren;
+                testObject = TestObject.BothEars;
             }
 
             // Duration is multiplied by 1000, so 12 becomes 12000. A missing duration gives 0.

@@ -67,7 +67,7 @@ namespace QuareVel.Mire
     {
       get
       {
-        return TestType.MiReShortReport;
+        return TestType.Mire;
       }
     }
 

@@ -2,7 +2,7 @@ using System.ComponentModel.DataAnnotations.Schema;
 using QuareVel.DataExchange;
 using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.DataExchange.Description;
-using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 using QuareVel.PatientManagement;
 using System;
 using QuareVel.DataPersistence;
@@ -37,7 +37,7 @@ namespace QuareVel.Mire
     {
       get
       {
-        return TestType.MiReShortReport;
+        return TestType.Mire;
       }
     }
 
@@ -55,20 +55,20 @@ namespace QuareVel.Mire
       }
     }
 
-    [DataExchangeColumn(DataType = DataTypes.Float, Identifier = Column.UniqueFieldNumbers.MirePluginSNR)]
+    [DataExchangeColumn(DataType = DataTypes.Float, Identifier = Column.UniqueFieldNumbers.MireSNR)]
     public virtual double? SNR { get; set; }
 
-    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MirePluginProtectorType)]
+    [DataExchangeColumn(DataType = DataTypes.Int16, Identifier = Column.UniqueFieldNumbers.MireType)]
     public virtual int? ProtectorType { get; set; }
 
-    [DataExchangeColumn(DataType = DataTypes.Float, Identifier = Column.UniqueFieldNumbers.MirePluginLevel)]
+    [DataExchangeColumn(DataType = DataTypes.Float, Identifier = Column.UniqueFieldNumbers.MireLevel)]
     public virtual double? Level { get; set; }
 
     /// <summary>
     /// Array is not mapped directly; it round-trips through FrequenciesBlob, and each get builds a
     /// new array, so changing an element of the returned array does not persist.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.Int32Array, Identifier = Column.UniqueFieldNumbers.MirePluginFrequencies)]
+    [DataExchangeColumn(DataType = DataTypes.Int32Array, Identifier = Column.UniqueFieldNumbers.MireFrequencies)]
     public int[] Frequencies
     {
       get
@@ -90,7 +90,7 @@ namespace QuareVel.Mire
     /// Same blob pattern as Frequencies: write the whole array back through the setter to persist
     /// changes.
     /// </summary>
-    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MirePluginResiduals)]
+    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MireResiduals)]
     public double[] Residuals
     {
       get
@@ -105,7 +105,7 @@ namespace QuareVel.Mire
 
     public virtual byte[] ResidualsBlob { get; set; }
 
-    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MirePluginMicValuesInner)]
+    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MireMicValuesInner)]
     public double[] MicValuesInner
     {
       get
@@ -120,7 +120,7 @@ namespace QuareVel.Mire
 
     public virtual byte[] MicValuesInnerBlob { get; set; }
 
-    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MirePluginMicValuesOuter)]
+    [DataExchangeColumn(DataType = DataTypes.FloatArray, Identifier = Column.UniqueFieldNumbers.MireMicValuesOuter)]
     public double[] MicValuesOuter
     {
       get

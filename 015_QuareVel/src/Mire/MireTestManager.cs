@@ -18,7 +18,7 @@ namespace QuareVel.Mire
 
     #endregion
 
-    private readonly ModelHelper<MireTestInformation, TestInformationAdapter> detailDataModelHelper;
+    private readonly SingleSelectionModelHelper<MireTestInformation, TestInformationAdapter> detailDataModelHelper;
 
     #region Singleton 
 
@@ -36,7 +36,7 @@ namespace QuareVel.Mire
 
     private MireTestManager()
     {
-      this.detailDataModelHelper = new ModelHelper<MireTestInformation, TestInformationAdapter>(this.OnModelChanged);
+      this.detailDataModelHelper = new SingleSelectionModelHelper<MireTestInformation, TestInformationAdapter>(this.OnModelChanged);
     }
 
     #endregion 

@@ -42,7 +42,7 @@ namespace QuareVel.PTA
                 .AddMap(QuareVel.DataExchange.XmlHelper.GetResourceEmbeddedDocument(System.Reflection.Assembly.GetExecutingAssembly(), "QuareVel.Pta.DataExchange.ExcelDataMapping.xml"));
         }
 
-        public override QuareVel.AudiologyTest.TestType TestType => QuareVel.AudiologyTest.TestType.PureToneAudiometry;
+        public override QuareVel.AudiologyTest.TestType TestType => QuareVel.AudiologyTest.TestType.Audiogram;
 
         /// <summary>
         /// Set once in the constructor; holds only this plugin's Resources manager.

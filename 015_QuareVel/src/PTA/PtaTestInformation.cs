@@ -12,7 +12,7 @@ namespace QuareVel.PTA
 {
     [Serializable]
     [DbTable(Name = "PtaTestInformation", HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.PtaTestInformation)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.PtaRecord)]
     public class PtaTestInformation : TestInformationBase
     {
         #region Enum
@@ -68,7 +68,7 @@ namespace QuareVel.PTA
         {
             get
             {
-                return TestType.Pta;
+                return TestType.Audiogram;
             }
         }
 
@@ -125,7 +125,7 @@ namespace QuareVel.PTA
         /// converts the bytes anew, so changing an element of the returned array does not reach the
         /// entity.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramFrequencies, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramFrequencyList, DataType = DataTypes.Int32Array)]
         public int[] AudiogramFrequencyList
         {
             get
@@ -153,7 +153,7 @@ namespace QuareVel.PTA
         /// The exchange type here is Int16Array, while the stored form uses the same int conversion
         /// as the Int32Array lists.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholds, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdList, DataType = DataTypes.Int16Array)]
         public int[] AudiogramThresholdList
         {
             get
@@ -173,7 +173,7 @@ namespace QuareVel.PTA
 
         #region AudiogramThresholdResultList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdResult, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAudiogramThresholdResultList, DataType = DataTypes.Int32Array)]
         public int[] AudiogramThresholdResultList
         {
             get
@@ -193,7 +193,7 @@ namespace QuareVel.PTA
 
         #region ThresholdsBoneList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaThresholdsBone, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaThresholdsBoneList, DataType = DataTypes.Int16Array)]
         public int[] ThresholdsBoneList
         {
             get
@@ -213,7 +213,7 @@ namespace QuareVel.PTA
 
         #region SymbolsBoneList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSymbolsBone, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSymbolsBoneList, DataType = DataTypes.Int32Array)]
         public int[] SymbolsBoneList
         {
             get
@@ -233,7 +233,7 @@ namespace QuareVel.PTA
 
         #region MaskingAirList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingAir, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingAirList, DataType = DataTypes.Int16Array)]
         public int[] MaskingAirList
         {
             get
@@ -253,7 +253,7 @@ namespace QuareVel.PTA
 
         #region MaskingBoneList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingBone, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaMaskingBoneList, DataType = DataTypes.Int16Array)]
         public int[] MaskingBoneList
         {
             get
@@ -273,14 +273,14 @@ namespace QuareVel.PTA
 
         #region StimType
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaStimType, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaStimulusType, DataType = DataTypes.Int32)]
         public int? StimType { get; set; }
 
         #endregion StimType
 
         #region UclLevelList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UclLevel, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAirUclList, DataType = DataTypes.Int16Array)]
         public int[] UclLevelList
         {
             get
@@ -300,7 +300,7 @@ namespace QuareVel.PTA
 
         #region UclSymbolList
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.UclSymbol, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaUclSymbolsList, DataType = DataTypes.Int16Array)]
         public int[] UclSymbolList
         {
             get
@@ -323,7 +323,7 @@ namespace QuareVel.PTA
         /// <summary>
         /// Raw device settings block; PtaSettingsParsed reads it through PtaEepromStruct.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaSettings, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaEepromSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaSettings { get; set; }
 
         #endregion PtaSettings
@@ -334,49 +334,49 @@ namespace QuareVel.PTA
         /// Raw loudness-balance block for 250 Hz, read through PtaAblbStruct. The other frequencies
         /// follow the same scheme.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb250Hz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb250, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb250Hz { get; set; }
 
         #endregion PtaAblb250Hz
 
         #region PtaAblb500Hz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb500Hz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb500, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb500Hz { get; set; }
 
         #endregion PtaAblb500Hz
 
         #region PtaAblb1kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb1kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb1k, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb1kHz { get; set; }
 
         #endregion PtaAblb1kHz
 
         #region PtaAblb2kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb2kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb2k, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb2kHz { get; set; }
 
         #endregion PtaAblb2kHz
 
         #region PtaAblb3kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb3kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb3k, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb3kHz { get; set; }
 
         #endregion PtaAblb3kHz
 
         #region PtaAblb4kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb4kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb4k, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb4kHz { get; set; }
 
         #endregion PtaAblb4kHz
 
         #region PtaAblb6kHz
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb6kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PtaAblb6k, DataType = DataTypes.UInt8Array)]
         public virtual byte[] PtaAblb6kHz { get; set; }
 
         #endregion PtaAblb6kHz

@@ -26,10 +26,10 @@ namespace QuareVel.PTA
         #endregion Singleton Members
         
 
-        private readonly ModelHelper<PtaTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<PtaTestInformation, TestInformationAdapter> detailDataModelHelper;
         private PtaTestManager()
         {
-            detailDataModelHelper = new ModelHelper<PtaTestInformation, TestInformationAdapter>(OnModelChanged);
+            detailDataModelHelper = new SingleSelectionModelHelper<PtaTestInformation, TestInformationAdapter>(OnModelChanged);
         }
 
         /// <summary>

@@ -24,7 +24,7 @@ namespace QuareVel.Reflex
         /// </summary>
         public override AudiologyTest.TestType TestType
         {
-            get { return AudiologyTest.TestType.ReflexMetrics; }
+            get { return AudiologyTest.TestType.Reflex; }
         }
 
 

@@ -15,11 +15,11 @@ namespace QuareVel.Reflex
     /// Results from all four reflex record identifiers map onto this one entity; only
     /// TestReflexPATHPATH changes the reported TestType.
     /// </summary>
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestReflexSI)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestReflexPATH)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.ReflexRecord)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.ReflexDecayRecord)]
 
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestReflexSIPATH)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TestReflexPATHPATH)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.ReflexLatencyRecord)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.EReflexRecord)]
 
     public class ReflexTestInformation : TestInformationBase
     {
@@ -35,22 +35,22 @@ namespace QuareVel.Reflex
             {
                 // TestTypeCode is read with .Value, so a null code throws here instead of falling
                 // back to Reflex.
-                if (TestTypeCode.Value == (int)RecordIdentifiers.TestReflexPATHPATH)
-                    return AudiologyTest.TestType.Reflex2X2;
+                if (TestTypeCode.Value == (int)RecordIdentifiers.EReflexRecord)
+                    return AudiologyTest.TestType.ESRT;
                 return AudiologyTest.TestType.Reflex;
             }
         }
         public override Guid DataExchangeEntitySignature => TestTypeSignature;
 
         /// <summary>
-        /// The column identifier is UniqueFieldNumbers.Today with a DateTime data type even though
+        /// The column identifier is UniqueFieldNumbers.RecordIdentifier with a DateTime data type even though
         /// the property is an int code; the exchange layer matches on the identifier.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Today, DataType = DataTypes.DateTime)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataType = DataTypes.DateTime)]
         public override int? TestTypeCode { get => base.TestTypeCode; set => base.TestTypeCode = value; }
 
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Reflex_Pressure, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TympPeakdaPa, DataType = DataTypes.Int32)]
         public virtual int? ReflexPressure { get; set; }
 
 
@@ -194,27 +194,27 @@ namespace QuareVel.Reflex
         /// </summary>
         public virtual byte[] ReflexTraceMetadataDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceMetadata, SerializerType.Compressed); set => ReflexTraceMetadata = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceMetadata, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceMetadata { get; set; }
 
         public virtual byte[] ReflexTraceCurveDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve, SerializerType.Compressed); set => ReflexTraceCurve = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve { get; set; }
 
         public virtual byte[] ReflexTraceCurve1DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve1, SerializerType.Compressed); set => ReflexTraceCurve1 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve1 { get; set; }
 
         public virtual byte[] ReflexTraceCurve2DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve2, SerializerType.Compressed); set => ReflexTraceCurve2 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_2, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve2, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve2 { get; set; }
 
         public virtual byte[] ReflexTraceCurve3DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve3, SerializerType.Compressed); set => ReflexTraceCurve3 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTrace1_3, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve3, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
         public List<byte[]> ReflexTraceCurve3 { get; set; }
         /// <summary>
         /// Persisted storage; ReflexMfFrqs converts to and from it on every access, so the int

@@ -28,7 +28,7 @@ namespace QuareVel.Soae
   /// <summary>
   /// SOAE test information.
   /// </summary>
-  [Serializable, DbTable(Name = "SoaeTestInformation", HasHistory = false), DataExchangeRecord(Identifier = RecordIdentifiers.TestSoae)]
+  [Serializable, DbTable(Name = "SoaeTestInformation", HasHistory = false), DataExchangeRecord(Identifier = RecordIdentifiers.SoaeRecord)]
   public class SoaeTestInformation : TestInformationBase
   {
     /// <summary>
@@ -65,7 +65,7 @@ namespace QuareVel.Soae
     /// </summary>
     public override TestType TestType
     {
-      get { return TestType.SOAE; }
+      get { return TestType.Soae; }
     }
 
     
@@ -90,7 +90,7 @@ namespace QuareVel.Soae
     /// 4  Criterion max value
     /// 5  Crit line
     /// 6  Db limit</remarks>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeParameters, DataType = DataTypes.Int32Array)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeParameters, DataType = DataTypes.Int32Array)]
     public int[] ParameterList
     {
       // Decodes the stored byte buffer on every read, so each call returns a fresh array; reading
@@ -177,14 +177,14 @@ namespace QuareVel.Soae
     /// <summary>
     /// Gets or sets the decibel spectrum area (after testing SOAE).
     /// </summary>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeDbA, DataType = DataTypes.Double)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeDbA, DataType = DataTypes.Double)]
     public double DbA { get; set; }
 
     /// <summary>
     /// Gets or sets the spectrum list.
     /// </summary>
     /// <value>Spectrum values after SOAE test.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeSpectrum, DataType = DataTypes.Int32Array)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeSpectrum, DataType = DataTypes.Int32Array)]
     public int[] SpectrumList
     {
       get { return EntityFrameworkHelper.CastInt32Array(Spectrum); }
@@ -200,7 +200,7 @@ namespace QuareVel.Soae
     /// Gets or sets the criterion list.
     /// </summary>
     /// <value>Criteria values after SOAE test.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCriteria, DataType = DataTypes.Int32Array)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeCriterion, DataType = DataTypes.Int32Array)]
     public int[] CriterionList
     {
       get { return EntityFrameworkHelper.CastInt32Array(Criteria); }
@@ -217,14 +217,14 @@ namespace QuareVel.Soae
     /// Gets or sets the number of candidates.
     /// </summary>
     /// <value>The number of candidates in the candidates list.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeNumberCandidates, DataType = DataTypes.Int32)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeNumberCandidates, DataType = DataTypes.Int32)]
     public virtual int NumberCandidates { get; set; }
 
     /// <summary>
     /// Gets or sets list of Soae candidates.
     /// </summary>
     /// <value>The candidates.</value>
-    [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestSoaeCandidates, DataType = DataTypes.UInt8Array)]
+    [DataExchangeColumn(Identifier = UniqueFieldNumbers.SoaeCandidates, DataType = DataTypes.UInt8Array)]
     public virtual byte[] Candidates
     {
       get
@@ -327,7 +327,7 @@ namespace QuareVel.Soae
   public class SoaeTestManager : IModel
   {
     private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(SoaeTestManager));
-    private readonly ModelHelper<SoaeTestInformation, TestInformationAdapter> detailDataModelHelper;
+    private readonly SingleSelectionModelHelper<SoaeTestInformation, TestInformationAdapter> detailDataModelHelper;
 
     /// <summary>
     /// Gets the singleton event instance used for notification.
@@ -342,7 +342,7 @@ namespace QuareVel.Soae
     {
       // The helper reports its own changes through OnModelChanged, which forwards them to the
       // Changed subscribers.
-      detailDataModelHelper = new ModelHelper<SoaeTestInformation, TestInformationAdapter>(OnModelChanged);
+      detailDataModelHelper = new SingleSelectionModelHelper<SoaeTestInformation, TestInformationAdapter>(OnModelChanged);
     }
 
 
@@ -425,10 +425,10 @@ namespace QuareVel.Soae
           testResult = AudiologyTestResult.Pass;
           break;
         case 30583:
-          testResult = AudiologyTestResult.Fail;
+          testResult = AudiologyTestResult.Refer;
           break;
         default:
-          testResult = AudiologyTestResult.NotTested;
+          testResult = AudiologyTestResult.Empty;
           break;
       }
 
@@ -437,7 +437,7 @@ namespace QuareVel.Soae
       TestObject testObject;
       // Any Ear value other than Left, including unknown values, is filed as the right ear; the
       // other ear's result stays null.
-      if (SoaeTestInformation.Ear == (int) Ear.Left)
+      if (SoaeTestInformation.Ear == (int) DeviceEarCode.LeftEar)
       {
         leftResult = testResult;
         testObject = TestObject.LeftEar;
@@ -455,7 +455,7 @@ namespace QuareVel.Soae
       var audiologyTestInformation = new AudiologyTestInformation
       {
         TestDetailId = Guid.NewGuid(),
-        ETestType = TestType.SOAE,
+        ETestType = TestType.Soae,
         ETestObject = testObject,
         TestTypeSignature = QuareVel.Soae.SoaeTestInformation.TestTypeSignature,
         PatientId = SoaeTestInformation.PatientId,

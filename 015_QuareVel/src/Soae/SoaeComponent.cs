@@ -14,7 +14,6 @@ namespace QuareVel.Soae
     using QuareVel.ResourceManager;
     using QuareVel.Soae.PersistenceLayer;
     using QuareVel.Type1077.DataExchange.Column;
-    using QuareVel.ValueManagement;
     using System.Collections.Generic;
     using System.Resources;
 
@@ -73,7 +72,7 @@ namespace QuareVel.Soae
         {
             get
             {
-                return TestType.NewbornSoaeTest;
+                return TestType.Soae;
             }
         }
 

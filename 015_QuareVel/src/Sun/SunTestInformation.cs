@@ -18,7 +18,7 @@ namespace QuareVel.Sun
     /// Stored in its own table without history rows and exported as the Sun plugin data record.
     /// </summary>
     [DbTable(Name = "SunTestInformation", HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.PluginDataSun)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.SunRecord)]
     public class SunTestInformation : TestInformationBase
     {
         #region Public Properties
@@ -47,7 +47,7 @@ namespace QuareVel.Sun
         {
             get
             {
-                return TestType.SunTest;
+                return TestType.Sun;
             }
         }
 
@@ -62,7 +62,7 @@ namespace QuareVel.Sun
         /// <summary>
         /// Do not use [DataExchangeAttribute] here because Sun exports special IEEE754 representation for this field.
         /// </summary>
-        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginTestResult, DataType = DataExchange.DataTypes.Float)]
+        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.SunTestResult, DataType = DataExchange.DataTypes.Float)]
         public override int? TestResult
         {
             get
@@ -79,7 +79,7 @@ namespace QuareVel.Sun
         /// <summary>
         /// Do not use [DataExchangeAttribute] here because Sun exports special IEEE754 representation for this field.
         /// </summary>
-        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.PluginVersion, DataType = DataExchange.DataTypes.Float)]
+        [DataExchange.Description.DataExchangeColumn(Identifier = UniqueFieldNumbers.SunVersion, DataType = DataExchange.DataTypes.Float)]
         public override int? Version
         {
             get

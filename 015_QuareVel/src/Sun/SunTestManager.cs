@@ -33,7 +33,7 @@ namespace QuareVel.Sun
         /// </summary>
         private SunTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<SunTestInformation, TestInformationAdapter>(
+            this.detailDataModelHelper = new SingleSelectionModelHelper<SunTestInformation, TestInformationAdapter>(
                 OnModelChanged);
         }
 
@@ -93,7 +93,7 @@ namespace QuareVel.Sun
             // TotalNr of exactly 11 counts as a pass whatever TestResult holds.
             if (sunTestInformation.TotalNr != null && sunTestInformation.TotalNr == 11)
             {
-                testResult = AudiologyTestResult.Success;
+                testResult = AudiologyTestResult.Pass;
             }
             else
             {
@@ -102,13 +102,13 @@ namespace QuareVel.Sun
                 switch (sunTestInformation.TestResult)
                 {
                     case 0x3377:
-                        testResult = AudiologyTestResult.FailRight;
+                        testResult = AudiologyTestResult.Pass;
                         break;
                     case 0x7777:
-                        testResult = AudiologyTestResult.FailLeft;
+                        testResult = AudiologyTestResult.Refer;
                         break;
                     default:
-                        testResult = AudiologyTestResult.FailBoth;
+                        testResult = AudiologyTestResult.Incomplete;
                         break;
                 }
             }
@@ -123,18 +123,18 @@ namespace QuareVel.Sun
                 case 7:
                     resultLeft = testResult;
 
-                    testObject = TestObject.TestLeftEar;
+                    testObject = TestObject.LeftEar;
                     break;
                 case 112:
                     resultRight = testResult;
 
-                    testObject = TestObject.TestRightEar;
+                    testObject = TestObject.RightEar;
                     break;
                 case 119:
                     resultRight = testResult;
                     resultLeft = testResult;
 
-                    testObject = TestObject.TestBothEars;
+                    testObject = TestObject.BothEars;
                     break;
                 default:
                     break;
@@ -147,7 +147,7 @@ namespace QuareVel.Sun
             AudiologyTestInformation audiologyTest = new AudiologyTestInformation
             {
                 TestDetailId = Guid.NewGuid(),
-                ETestType = TestType.SunTest,
+                ETestType = TestType.Sun,
                 ETestObject = testObject,
                 TestTypeSignature = SunTestInformation.TestTypeSignature,
                 PatientId = sunTestInformation.PatientId,
@@ -237,7 +237,7 @@ namespace QuareVel.Sun
 
         #region Private Fields
 
-        private readonly ModelHelper<SunTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<SunTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(SunTestManager));
 

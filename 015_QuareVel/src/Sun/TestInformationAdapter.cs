@@ -4,7 +4,6 @@ namespace QuareVel.Sun
 
     using QuareVel.DatabaseManagement;
     using QuareVel.DatabaseManagement.Adapter;
-    using QuareVel.DatabaseManagement.Scheme;
 
     #endregion Using Directives
 

@@ -9,12 +9,10 @@ using QuareVel.DataExchange;
 using QuareVel.DataPersistence;
 using QuareVel.InstrumentManagement;
 using QuareVel.Infrastructure;
-using QuareVel.NotificationSystem;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
 using QuareVel.ResourceManager;
 using QuareVel.TeoaeDiagnostic.PersistenceLayer;
-using QuareVel.TestApplicationFramework;
 
 namespace QuareVel.TeoaeDiagnostic
 {

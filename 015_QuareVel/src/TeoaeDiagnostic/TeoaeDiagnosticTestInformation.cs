@@ -14,7 +14,7 @@ namespace QuareVel.TeoaeDiagnostic
     /// </summary>
     [Serializable]
     [DbTable(Name = "TEOAEDiagnosticTestInformation", HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.TeoaeDiagnostic)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.TeoaeDiagnosticRecord)]
     public class TeoaeDiagnosticTestInformation : TestInformationBase
     {
         /// <summary>
@@ -84,7 +84,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets or sets the version of the test
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestVersion, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticVersion, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get
@@ -106,7 +106,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The progress.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestProgress, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticProgress, DataType = DataTypes.Int32)]
         public virtual int? Progress { get; set; }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The noise.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestNoise, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticNoise, DataType = DataTypes.Int32)]
         public virtual int? Noise { get; set; }
 
         /// <summary>
@@ -124,13 +124,13 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The Teoaeth.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestTeoaeth, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTeoae, DataType = DataTypes.Int32)]
         public virtual int? Teoae { get; set; }
 
         /// <summary>
         /// Gets or sets leak level after test (bit mask)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestLeakCheckStatus, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.OaeLeakCheckStatus, DataType = DataTypes.Int32)]
         public virtual int? LeakCheckStatus { get; set; }
 
         /// <summary>
@@ -152,7 +152,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The graph scale list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraphScaleInDb, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticGraphListScaleList, DataType = DataTypes.FloatArray)]
         public double[] GraphScaleList
         {
             // Doubles are stored as raw bytes in GraphScale; this property only converts in both
@@ -175,7 +175,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The graph list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestGraph, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticGraphList, DataType = DataTypes.Int8Array)]
         public sbyte[] GraphList
         {
             // The bytes of Graph are read back as signed values; the 8 is passed to the helper
@@ -197,7 +197,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets or sets the number of frames used
         /// </summary>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestFrames, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticFrames, DataType = DataTypes.Int32)]
         public virtual int? Frames { get; set; }
 
         /// <summary>
@@ -206,37 +206,37 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The energy.
         /// </value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestEnergy, DataType = DataTypes.Float)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticEnergy, DataType = DataTypes.Float)]
         public virtual double? Energy { get; set; }
 
         /// <summary>
         /// Gets or sets the frequency sampling rate
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestFrequencySamplingRate, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticFrequencySamplingRate, DataType = DataTypes.Int32)]
         public virtual int? FrequencySamplingRate { get; set; }
 
         /// <summary>
         /// Gets or sets the theoretical peak indexes
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPeakIndexes, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticPeakIndex, DataType = DataTypes.Int16Array)]
         public virtual byte[] PeakIndex { get; set; }
 
         /// <summary>
         /// Gets or sets artefact level
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestArtefact, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticArtefact, DataType = DataTypes.Int32)]
         public virtual int? Artefact { get; set; }
 
         /// <summary>
         /// Gets or sets stability level (percent)
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestStability, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticStability, DataType = DataTypes.Int32)]
         public virtual int? Stability { get; set; }
 
         /// <summary>
         /// Gets FftBinsSignal as Int32[] for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsSignal, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticFftBinsSignal, DataType = DataTypes.Int8Array)]
         public int[] FftBinsSignalList
         {
             // Exported as Int32 values decoded from the stored bytes, although the column is
@@ -254,7 +254,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets FftBinsNoise as Int32[] for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestPsychoacousticsFftBinsNoise, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticFftBinsNoise, DataType = DataTypes.Int8Array)]
         public int[] FftBinsNoiseList
         {
             // Exported as Int32 values decoded from the stored bytes, although the column is
@@ -271,7 +271,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets or sets the overall criterium ( signal++ noise-- )
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestOverallCriterium, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticIloTeoaeOverallCrit, DataType = DataTypes.Int32)]
         public virtual int? OverallCriterium { get; set; }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets IloNoise as NoiseFloor for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestSensoricNoise, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticIloBinsNoise, DataType = DataTypes.Int32Array)]
         public int[] IloNoiseList
         {
             // The four sensory arrays are all kept as byte blobs and decoded as Int32 on export;
@@ -322,7 +322,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets IloSignal as List for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestSensoricSignal, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticIloBinsSignal, DataType = DataTypes.Int32Array)]
         public int[] IloSignalList
         {
             get { return EntityFrameworkHelper.CastInt32Array (IloSignal); }
@@ -337,7 +337,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets IloSnr as List for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestSensoricSNR, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticIloBinSnr, DataType = DataTypes.Int16Array)]
         public int[] IloSnrList
         {
             // Decoded as Int32 although the column is declared as an Int16 array; the stored bytes
@@ -354,7 +354,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// Gets IloFrequency as List for DataExchange
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestSensoricFrequency, DataType = DataTypes.UInt32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticIloBinFreq, DataType = DataTypes.UInt32Array)]
         public int[] IloFrequencyList
         {
             // Decoded as signed Int32 although the column is declared as an unsigned array.
@@ -373,7 +373,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The signal level.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestSignalLevel, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticStimulusLevel, DataType = DataTypes.Int32)]
         public virtual int? StimulusLevel { get; set; }
 
         /// <summary>
@@ -382,7 +382,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The type of the test stimulus.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestStimulusType, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticStimulusType, DataType = DataTypes.Int32)]
         public virtual int? StimulusType { get; set; }
 
         /// <summary>
@@ -391,7 +391,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The noise canceller db.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestNoiseCanceller, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseCancellerDb, DataType = DataTypes.Float)]
         public virtual float? NoiseCancellerDb { get; set; }
 
         /// <summary>
@@ -416,7 +416,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The calibration frame count.
         /// </value>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationFrames, DataType = DataTypes.Int32)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticCalibrationFrames, DataType = DataTypes.Int32)]
         public virtual int? CalibrationFrames { get; set; }
 
         /// <summary>
@@ -425,13 +425,13 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The calibration values.
         /// </value>
-        [DataExchangeColumnAttribute( Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationValues, DataType = DataTypes.Int32 )]
+        [DataExchangeColumnAttribute( Identifier = UniqueFieldNumbers.TeoaeDiagnosticCalibrationValues, DataType = DataTypes.Int32 )]
         public virtual int? CalibrationValues { get; set; }
 
         /// <summary>
         /// Gets or sets calibration graph scale list
         /// </summary>
-        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraphScaleInDb, DataType = DataTypes.Float)]
+        [DataExchangeColumnAttribute(Identifier = UniqueFieldNumbers.TeoaeDiagnosticCalibrationGraphListScale, DataType = DataTypes.Float)]
         public virtual double? CalibrationGraphScale { get; set; }
 
         /// <summary>
@@ -440,7 +440,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <value>
         /// The calibration graph list.
         /// </value>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticTestCalibrationGraph, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TeoaeDiagnosticCalibrationGraphList, DataType = DataTypes.Int8Array)]
         public sbyte[] CalibrationGraphList
         {
             // Uses the same signed decoding and the same 8 as GraphList, so both graphs are read

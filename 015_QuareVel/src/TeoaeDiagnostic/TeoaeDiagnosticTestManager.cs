@@ -23,7 +23,7 @@ namespace QuareVel.TeoaeDiagnostic
         /// <summary>
         /// The data model helper for detail test information
         /// </summary>
-        private readonly ModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="TeoaeDiagnosticTestManager" /> class.
@@ -31,7 +31,7 @@ namespace QuareVel.TeoaeDiagnostic
         private TeoaeDiagnosticTestManager()
         {
             // create new data model helper
-            this.detailDataModelHelper = new ModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter>(this.OnModelChanged );
+            this.detailDataModelHelper = new SingleSelectionModelHelper<TeoaeDiagnosticTestInformation, TestInformationAdapter>(this.OnModelChanged );
         }
 
         /// <summary>
@@ -67,7 +67,7 @@ namespace QuareVel.TeoaeDiagnostic
             }
 
             // load detail test data
-            detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities<TeoaeDiagnosticTestInformation>(t => t.AudiologyTestId == audiologyTest.TestDetailId));
+            detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities(t => t.AudiologyTestId == audiologyTest.TestDetailId));
             detailDataModelHelper.SelectedItem = detailDataModelHelper.Items.FirstOrDefault();
         }
 
@@ -130,7 +130,7 @@ namespace QuareVel.TeoaeDiagnostic
                 // and the id is still needed in the filter.
                 var currentDetailTest = this.detailDataModelHelper.SelectedItem;
 
-                this.detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities<TeoaeDiagnosticTestInformation>(t => t.AudiologyTestId == currentDetailTest.AudiologyTestId));
+                this.detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities(t => t.AudiologyTestId == currentDetailTest.AudiologyTestId));
                 this.detailDataModelHelper.SelectedItem = this.detailDataModelHelper.Items.FirstOrDefault();
             }
         }

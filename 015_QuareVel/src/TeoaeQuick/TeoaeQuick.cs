@@ -54,7 +54,7 @@ namespace QuareVel.TeoaeQuick
             }
 	 
 	 	public DataExchangeRegistrationSet DataExchangeRegistrationSet { get; private set; }
-        public override TestType TestType { get { return TestType.TestTeoaeQuick; } }
+        public override TestType TestType { get { return TestType.TeoaeQuick; } }
         public List<ResourceManager> ResourceProviders { get; private set; }
 	}
 
@@ -62,7 +62,7 @@ namespace QuareVel.TeoaeQuick
 	/// Quick records use a separate table and record identifier, though the class inherits every
 	/// stored field from the diagnostic test record.
 	/// </summary>
-	[Serializable, DbTable(Name = "TEOAEQuickTestInformation", HasHistory = false), DataExchangeRecord(Identifier = Type1077.DataExchange.Column.RecordIdentifiers.AudiologyTestTeoaeQuick)]
+	[Serializable, DbTable(Name = "TEOAEQuickTestInformation", HasHistory = false), DataExchangeRecord(Identifier = Type1077.DataExchange.Column.RecordIdentifiers.TeoaeQuickRecord)]
 	public class TeoaeQuickTestInformation : TeoaeDiagnosticTestInformation
 	{
 		public TeoaeQuickTestInformation()
@@ -74,7 +74,7 @@ namespace QuareVel.TeoaeQuick
         /// as their own test type instead of the diagnostic type.
         /// </summary>
         public static Guid TestTypeSignature { get { return Signatures.TestTeoaeQuick; } }
-        public override TestType TestType { get { return TestType.TestTeoaeQuick; } }
+        public override TestType TestType { get { return TestType.TeoaeQuick; } }
         public override Guid DetailTestTypeSignature { get { return TestTypeSignature; } }
         public override Guid DataExchangeEntitySignature { get { return TestTypeSignature; } }
     }	

@@ -1,23 +1,16 @@
 using System.Diagnostics.Contracts;
 
-using QuareVel.ApplicationModel;
-using QuareVel.ApplicationModel.EarlyHearingDetectionIntervention;
 using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.AudiologyTest;
-using QuareVel.AudiologyTest.DataAnalysis;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.PatientManagement;
-using QuareVel.PatientManagement.Adapter;
-using QuareVel.PatientManagement.Model;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.PersistenceLayer;
 using QuareVel.ResourceManager;
 using QuareVel.ResourceManager.PersistenceLayer;
-using QuareVel.TeoaeDiagnostic.BusinessLayer.DataAnalysis;
 using QuareVel.TeoaeQuick.PersistenceLayer;
-using QuareVel.Type1077.SignalAnalysis;
 
 namespace QuareVel.TeoaeQuick
 {

@@ -3,9 +3,7 @@ using System.Diagnostics.Contracts;
 using QuareVel.Automaton;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.Adapter;
-using QuareVel.ObservableObject;
 using QuareVel.PatientManagement.ViewModel;
-using QuareVel.Type1077.SignalAnalysis;
 
 namespace QuareVel.TeoaeQuick
 {

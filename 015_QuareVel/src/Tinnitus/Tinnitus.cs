@@ -65,7 +65,7 @@ namespace QuareVel.Tinnitus
 	  	public DataExchangeRegistrationSet DataExchangeRegistrationSet { get; private set; }
 	 	public override TestType TestType 
 		{
-			get { return TestType.TestTinnitus; }
+			get { return TestType.Tinnitus; }
 		}
 		
         public List<ResourceManager> ResourceProviders { get; private set; }
@@ -78,7 +78,7 @@ namespace QuareVel.Tinnitus
 	/// </summary>
 	[Serializable]
 	[DbTable(Name = "TinnitusTestInformation", HasHistory = false)]
-	[DataExchangeRecord(Identifier = RecordIdentifiers.AudiologyTestTinnitus)]
+	[DataExchangeRecord(Identifier = RecordIdentifiers.TinnitusRecord)]
 	public class TinnitusTestInformation : TestInformationBase
 	{
 		public TinnitusTestInformation()
@@ -90,10 +90,10 @@ namespace QuareVel.Tinnitus
         /// TestType here differs from TinnitusComponent.TestType; the component reports
         /// TestTinnitus and the record reports TestTinnitusAudiometry.
         /// </summary>
-        public override TestType TestType { get { return TestType.TestTinnitusAudiometry; } }
+        public override TestType TestType { get { return TestType.Tinnitus; } }
         public override Guid DataExchangeEntitySignature { get { return TestTypeSignature; } }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Version, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusVersion, DataType = DataTypes.Int32)]
         public override int? Version { get { return base.Version; } set { base.Version = value; } }
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace QuareVel.Tinnitus
         /// The column is declared as a 32-bit integer for data exchange, while the property itself
         /// is a short.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfMarks, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TinnitusNumberOfMarks, DataType = DataTypes.Int32)]
         public short NumberOfMarks { get; set; }
     }
 	
@@ -132,7 +132,7 @@ namespace QuareVel.Tinnitus
 	public class TinnitusTestManager : IModel
 	{
 		private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(TinnitusTestManager));
-		private readonly ModelHelper<TinnitusTestInformation, TestInformationAdapter> detailDataModelHelper;
+		private readonly SingleSelectionModelHelper<TinnitusTestInformation, TestInformationAdapter> detailDataModelHelper;
 
 		public static TinnitusTestManager Instance { get { return Singleton<TinnitusTestManager>.Instance; } }
 
@@ -141,7 +141,7 @@ namespace QuareVel.Tinnitus
 		/// </summary>
 		private TinnitusTestManager()
 		{
-            this.detailDataModelHelper = new ModelHelper<TinnitusTestInformation, TestInformationAdapter>(this.OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<TinnitusTestInformation, TestInformationAdapter>(this.OnModelChanged);
 		}
 		
 		private void OnPatientManagerChanged(object sender, ModelChangedEventArgs e)

@@ -95,7 +95,7 @@ namespace QuareVel.Tymp
         /// </value>
         public override TestType TestType
         {
-            get { return TestType.Tympanometry; }
+            get { return TestType.Tymp; }
         }
         #endregion /** TestPluginBase **/
 

@@ -9,7 +9,7 @@ using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataPersistence;
 using QuareVel.PatientManagement;
-using QuareVel.Type1077.DataExchange;
+using Column = QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.Tymp
 {
@@ -17,8 +17,8 @@ namespace QuareVel.Tymp
     /// Audiology test-specific data for Tympanometry tests.
     /// </summary>
     [DbTable (Name = "TympTestInformation", HasHistory = false)]
-    [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.PAP1)]
-    [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.IMP1)]
+    [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.TympRecord)]
+    [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.TympRecord)]
     public class TympTestInformation : TestInformationBase
     {
         /// <summary>
@@ -62,7 +62,7 @@ namespace QuareVel.Tymp
         /// </value>
         public override TestType TestType
         {
-            get { return TestType.Tympanometry; }
+            get { return TestType.Tymp; }
         }
         #endregion
 
@@ -84,7 +84,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The type code of test.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._24577, DataType = DataTypes.UInt32)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.RecordIdentifier, DataType = DataTypes.UInt32)]
         public override int? TestTypeCode {
             get { return base.TestTypeCode; }
 
@@ -99,7 +99,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The compliance volume.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35845, DataType = DataTypes.Float)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympECV, DataType = DataTypes.Float)]
         public virtual double? ECV { get; set; }
 
         /// <summary>
@@ -108,7 +108,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The peak compliance.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35846, DataType = DataTypes.Float)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympPeakml, DataType = DataTypes.Float)]
         public virtual double? Peakml { get; set; }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The peak pressure.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35847, DataType = DataTypes.Int32)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympPeakdaPa, DataType = DataTypes.Int32)]
         public virtual int? PeakdaPa { get; set; }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The total number of compliance values in the trace.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35851, DataType = DataTypes.Int32)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympTraceLen, DataType = DataTypes.Int32)]
         public virtual int? TraceLen { get; set; }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The EEPROM settings.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35852, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Settings { get; set; }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace QuareVel.Tymp
         /// <summary>
         /// Gets the converted pressure trace measured by the device.
         /// </summary>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35848, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympTracedaPa, DataType = DataTypes.Int32Array)]
         public int[] TracedaPaList
         {
             // The pressure trace is stored as raw bytes and exposed as Int32 values. Writing the
@@ -174,7 +174,7 @@ namespace QuareVel.Tymp
         /// <summary>
         /// Gets the array of unconverted real part of tympanometric measurements.
         /// </summary>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35849, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympTraceRe, DataType = DataTypes.Int32Array)]
         public int[] TraceReList
         {
             get {
@@ -197,7 +197,7 @@ namespace QuareVel.Tymp
         /// <summary>
         /// Gets the array of unconverted imaginary part of tympanometric measurements.
         /// </summary>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35850, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympTraceIm, DataType = DataTypes.Int32Array)]
         public int[] TraceImList
         {
             get {
@@ -221,7 +221,7 @@ namespace QuareVel.Tymp
         /// <summary>
         /// The pressure of the pressure peak the probe recognized
         /// </summary>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35843, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympEtfPeakIndex, DataType = DataTypes.Int32Array)]
         public int[] EtfPeakIndexList
         {
             get
@@ -241,7 +241,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The tymp state.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35854, DataType = DataTypes.UInt32)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympState, DataType = DataTypes.UInt32)]
         public int? TympState { get; set; }
 
         /// <summary>
@@ -255,7 +255,7 @@ namespace QuareVel.Tymp
                 // the comparison, so PeakValid is not set.
                 if (TympState == null)
                 {
-                    var state = (int)TympStateType.Valid;
+                    var state = (int)TympStateType.EcvValid;
 
 					if (Peakml > 0)
                     {
@@ -275,7 +275,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The total number of values in the trace.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35844, DataType = DataTypes.Int32)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympTw, DataType = DataTypes.Int32)]
         public int? TympTw { get; set; }
 
         /// <summary>
@@ -284,7 +284,7 @@ namespace QuareVel.Tymp
         /// <value>
         /// The conversion constants from database.
         /// </value>
-        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers._35853, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn (Identifier = Column.UniqueFieldNumbers.TympConversionConstants, DataType = DataTypes.UInt8Array)]
         public virtual byte[] ConversionConstantsDB { get; set; }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace QuareVel.Tymp
 		/// <summary>
         /// Tymp (detail) data model, encapsulates the details of the data access model and routines for managing the current test of given type.
         /// </summary>
-        private readonly ModelHelper<TympTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<TympTestInformation, TestInformationAdapter> detailDataModelHelper;
 		#endregion /**       Fields       **/
       
         /// <summary>
@@ -40,7 +40,7 @@ namespace QuareVel.Tymp
         /// </summary>
         private TympTestManager ()
 		{
-			this.detailDataModelHelper = new ModelHelper<TympTestInformation, TestInformationAdapter> (this.OnModelChanged);
+			this.detailDataModelHelper = new SingleSelectionModelHelper<TympTestInformation, TestInformationAdapter> (this.OnModelChanged);
 		}
 
         /// <summary>

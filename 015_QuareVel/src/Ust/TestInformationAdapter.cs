@@ -4,25 +4,14 @@ using QuareVel.AudiologyTest;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.Adapter;
-using QuareVel.DatabaseManagement.Model;
-using QuareVel.Device.Ear;
 using QuareVel.Infrastructure.Model;
 using QuareVel.Logging;
 using QuareVel.PatientManagement;
-using QuareVel.UserInterface.Config;
-using QuareVel.Messaging;
 using QuareVel.UserInterface.ModelViewController;
 using QuareVel.Vemp.Contracts.Service;
 using QuareVel.ResourceManager.PersistenceLayer;
-using QuareVel.UserInterface.Valuation;
-using QuareVel.TimeInterval;
 using QuareVel.Infrastructure;
 using QuareVel.UserInterface.Formatter;
-using QuareVel.Q.Model;
-using QuareVel.AudiometryTest;
-using QuareVel.UserInterface.SystemModel;
-using QuareVel.EventBus;
-using QuareVel.UserInterface.SystemModel.Contracts;
 using QuareVel.ResourceManager;
 
 namespace QuareVel.Ust

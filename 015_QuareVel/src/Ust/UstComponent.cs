@@ -60,7 +60,7 @@ namespace QuareVel.UST
 
         public DataExchangeRegistrationSet DataExchangeRegistrationSet { get; private set; }
 
-        public override TestType TestType { get { return TestType.TestUst; } }
+        public override TestType TestType { get { return TestType.Ust; } }
 
         public List<System.Resources.ResourceManager> ResourceProviders { get; private set; }
         #endregion

@@ -8,9 +8,6 @@ using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
 using QuareVel.DataExchange.Map;
 using QuareVel.DataPersistence;
-using QuareVel.DataPersistence.Interface;
-using QuareVel.EntityKey;
-using QuareVel.Instrument.Firmware;
 using QuareVel.InstrumentManagement;
 using QuareVel.PatientManagement;
 using QuareVel.Type1077.DataExchange.Column;
@@ -21,9 +18,9 @@ namespace QuareVel.Ust
 	/// The class is registered as three data exchange record kinds, all on the basic path, so one
 	/// entity type serves audiology, calibration and retest records.
 	/// </summary>
-	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.AudiologyTest)]
-	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.CalData)]
-	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.RetestData)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.UstRecord)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.LiveSpeechRecord)]
+	[DataExchangeRecord(DataExchangeSystem.Type1077Instrument, RecordIdentifiers.CdPlayerRecord)]
 	public class UstTestInformation : TestInformationBase
 	{
 		/// <summary>
@@ -52,7 +49,7 @@ namespace QuareVel.Ust
 		{
 			get
 			{
-				return TestType.TestUst;
+				return TestType.Ust;
 			}
 		}
 

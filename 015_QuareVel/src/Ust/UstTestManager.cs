@@ -7,7 +7,6 @@ using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Map;
 using QuareVel.DataPersistence;
-using QuareVel.DataPersistence.Interface;
 using QuareVel.Exception;
 using QuareVel.InstrumentManagement;
 using QuareVel.Logging;
@@ -22,14 +21,14 @@ namespace QuareVel.Ust
         #region Fields
 
         private static readonly ILogger Logger = LogFactory.Instance.Create(typeof(UstTestManager));
-        private readonly ModelHelper<UstTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<UstTestInformation, TestInformationAdapter> detailDataModelHelper;
         public static UstTestManager Instance { get { return Singleton<UstTestManager>.Instance; } }
         #endregion
 
         #region Constructor
         private UstTestManager()
         {
-            this.detailDataModelHelper = new ModelHelper<UstTestInformation, TestInformationAdapter>(OnModelChanged);
+            this.detailDataModelHelper = new SingleSelectionModelHelper<UstTestInformation, TestInformationAdapter>(OnModelChanged);
         }
         #endregion
 
@@ -127,13 +126,13 @@ namespace QuareVel.Ust
             switch (ustTestInformation.TestResult)
             {
                 case 0x3377:
-                    testResult = AudiologyTestResult.ResultPass;
+                    testResult = AudiologyTestResult.Pass;
                     break;
                 case 0x7777:
-                    testResult = AudiologyTestResult.ResultRefer;
+                    testResult = AudiologyTestResult.Refer;
                     break;
                 default:
-                    testResult = AudiologyTestResult.ResultIncomplete;
+                    testResult = AudiologyTestResult.Incomplete;
                     break;
             }
 
@@ -143,22 +142,22 @@ namespace QuareVel.Ust
             TestObject testObject;
             // Any ear value that is not left is first treated as right. The both-ears check below
             // then overrides that.
-            if (ustTestInformation.Ear == (int)EarType.EarTypeLeft)
+            if (ustTestInformation.Ear == (int)DeviceEarCode.LeftEar)
             {
                 latestLeftEarTestResult = testResult;
-                testObject = TestObject.TestObjectEar;
+                testObject = TestObject.LeftEar;
             }
             else
             {
                 latestRightEarTestResult = testResult;
-                testObject = TestObject.TestObjectContraController;
+                testObject = TestObject.RightEar;
             }
 
-            if (ustTestInformation.Ear == (int)EarType.EarTypeBoth)
+            if (ustTestInformation.Ear == (int)DeviceEarCode.BothEars)
             {
                 latestRightEarTestResult = testResult;
                 latestLeftEarTestResult = testResult;
-                testObject = TestObject.TestObjectEarEar;
+                testObject = TestObject.BothEars;
             }
 
             // Duration is multiplied by 1000 when it is copied, so 3 becomes 3000. A missing
@@ -168,7 +167,7 @@ namespace QuareVel.Ust
             var audioTest = new AudiologyTestInformation
             {
                 TestDetailId = Guid.NewGuid(),
-                ETestType = TestType.TestUst,
+                ETestType = TestType.Ust,
                 ETestObject = testObject,
                 TestTypeSignature = UstTestInformation.TestTypeSignature,
                 PatientId = ustTestInformation.PatientId,

@@ -1,5 +1,4 @@
 using QuareVel.Automaton.Command;
-using QuareVel.DataPersistence.Interface;
 using QuareVel.DataPersistence;
 using QuareVel.PatientManagement.ViewModel;
 

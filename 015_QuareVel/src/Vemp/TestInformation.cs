@@ -6,19 +6,14 @@ using System.Linq;
 using System.Xml.Serialization;
 using QuareVel.AudiologyTest;
 using QuareVel.DataPersistence;
-using QuareVel.DataPersistence.Model;
 using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.DatabaseManagement;
-using QuareVel.Device.Ear;
 using QuareVel.PatientManagement;
 using QuareVel.Logging;
 using QuareVel.UserInterface.ModelViewController;
 using QuareVel.Vemp.PersistenceLayer;
 using QuareVel.ResourceManager.PersistenceLayer;
 using QuareVel.Infrastructure;
-using QuareVel.TimeInterval;
-using QuareVel.UserInterface.Config;
-using QuareVel.UserInterface.Valuation;
 
 namespace QuareVel.Vemp
 {

@@ -100,7 +100,7 @@ namespace QuareVel.Vemp
 
         public override TestType TestType
         {
-            get { return TestType.VestibularEvokedMyogenicPotential; }
+            get { return TestType.Vemp; }
         }
 
         #endregion

@@ -20,7 +20,7 @@ namespace QuareVel.Vemp
 	/// numbered 1 to 16.
 	/// </summary>
 	[DbTable]
-	[DataExchangeRecord( Identifier = RecordIdentifiers.VempPeakMarker )]
+	[DataExchangeRecord( Identifier = RecordIdentifiers.VempPeakRecord )]
 	public class VempPeakMarker : IExchangeEntityData, INotifyPropertyChanging, INotifyPropertyChanged, INotifyPropertyValueChanged
 	{
 		#region Primary Key Members
@@ -29,7 +29,7 @@ namespace QuareVel.Vemp
 
 		[ DbPrimaryKeyColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.Id, DataType = DataTypes.Guid )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.PrimaryRecordId, DataType = DataTypes.Guid )]
 		public virtual Guid Id
 		{
 			get
@@ -102,7 +102,7 @@ namespace QuareVel.Vemp
 
 		[ DbColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.UserAccountId, DataType = DataTypes.Guid )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.UserId, DataType = DataTypes.Guid )]
 		public virtual Guid? UserAccountId
 		{
 			get
@@ -241,37 +241,37 @@ namespace QuareVel.Vemp
 				NotifyPropertyChanged( oldValue, value );
 			}
 		}
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel1, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel1, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel1 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel2, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel2, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel2 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel3, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel3, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel3 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel4, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel4, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel4 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel5, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel5, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel5 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel6, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel6, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel6 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel7, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel7, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel7 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel8, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel8, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel8 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel9, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel9, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel9 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel10, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel10, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel10 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel11, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel11, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel11 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel12, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel12, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel12 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel13, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel13, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel13 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel14, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel14, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel14 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel15, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel15, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel15 { get; set; }
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceLabel16, DataType = DataTypes.String )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempWaveLabel16, DataType = DataTypes.String )]
 		public virtual string VempTraceLabel16 { get; set; }
 
 		/// <summary>
@@ -281,7 +281,7 @@ namespace QuareVel.Vemp
 		private byte[] _vempTraceVisibilityFlags;
 		[ DbColumn( )]
 		[ DataMember( )]
-		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceVisibilityFlags, DataType = DataTypes.UInt8Array )]
+		[ DataExchangeColumn( Identifier = UniqueFieldNumbers.VempTraceHideFlags, DataType = DataTypes.UInt8Array )]
 		public virtual byte[] VempTraceVisibilityFlags
 		{
 			get
@@ -375,7 +375,7 @@ namespace QuareVel.Vemp
 		/// Returns peak value list as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak1Values ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValueList, DataType = DataTypes.Int32Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPeak1Values, DataType = DataTypes.Int32Array)]
 		public virtual int[] Peak1ValueList
 		{
 			get
@@ -396,7 +396,7 @@ namespace QuareVel.Vemp
 		/// Returns peak value list as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak2Values ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValueList, DataType = DataTypes.Int32Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPeak2Values, DataType = DataTypes.Int32Array)]
 		public virtual int[] Peak2ValueList
 		{
 			get
@@ -417,7 +417,7 @@ namespace QuareVel.Vemp
 		/// Returns peak valid flags for peak 1 as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak1ValidFlags ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak1ValidFlagList, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPeak1ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual int[] Peak1ValidFlagList
 		{
 			get
@@ -444,7 +444,7 @@ namespace QuareVel.Vemp
 		/// Returns peak valid flags for peak 2 as array of integers.
 		/// </summary>
 		[ DbColumn( Name = nameof( Peak2ValidFlags ) )]
-		[DataExchangeColumn(Identifier = UniqueFieldNumbers.Peak2ValidFlagList, DataType = DataTypes.UInt8Array)]
+		[DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPeak2ValidFlags, DataType = DataTypes.UInt8Array)]
 		public virtual int[] Peak2ValidFlagList
 		{
 			get

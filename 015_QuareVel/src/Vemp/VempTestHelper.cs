@@ -211,7 +211,7 @@ namespace QuareVel.Vemp
             // peaks, and unknown codes are also logged.
             switch (testInformation.TestTypeCode)
             {
-                case (int)RecordIdentifiers.TestTypeEcg:
+                case (int)RecordIdentifiers.VempRecord:
                     return EcgAmpSmooth;
                 default:
                     Logger.Warning(

@@ -19,7 +19,7 @@ using System;
 namespace QuareVel.Vemp
 {
     [DebuggerDisplay("Vemp {Id} Patient {PatientId}")]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.Vemp)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.VempRecord)]
     public class VempTestInformation : TestInformationBase, INotifyPropertyChanging, INotifyPropertyChanged, INotifyPropertyValueChanged
     {
 
@@ -37,31 +37,31 @@ namespace QuareVel.Vemp
             get => base.TestResult;
             set => base.TestResult = value;
         }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestType, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.RecordIdentifier, DataType = DataTypes.Int32)]
         public override int? TestTypeCode {
             // When the base has no code stored, reads return a fixed default instead of null, so
             // assigning null restores that default on the next read.
             get => base.TestTypeCode ?? 32985;
             set => base.TestTypeCode = value;
         }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TestProtocol, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTestProtocol, DataType = DataTypes.Int32)]
         public virtual int? TestProtocol { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfTraces, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempNumberOfTraces, DataType = DataTypes.Int32)]
         public virtual int? NumberOfTraces { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.InterStimulusInterval, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempInterStimulusInterval, DataType = DataTypes.Int32)]
         public virtual int? InterStimulusInterval { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EmgLimitVoltages, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempEmgLimitVoltages, DataType = DataTypes.Int32Array)]
         public virtual int[] EmgLimitVoltagesList { get => EntityFrameworkHelper.CastInt32Array(EmgLimitVoltages); set => EmgLimitVoltages = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn]
         public virtual byte[] EmgLimitVoltages { get; set; }
         private int? _plotStart;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStart, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPlotStart, DataType = DataTypes.Float)]
         public virtual int? PlotStart { get => _plotStart; set => _plotStart = value; }
         private int? _plotEnd;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.PlotStop, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempPlotEnd, DataType = DataTypes.Float)]
         public virtual int? PlotEnd { get => _plotEnd; set => _plotEnd = value; }
         private byte[] _stimulusLevel;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.StimuliLevel, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempStimulusLevel, DataType = DataTypes.UInt8Array)]
         public virtual byte[] StimulusLevel { get => _stimulusLevel.Take(NumberOfTraces.Value).ToArray(); set => _stimulusLevel = EntityFrameworkHelper.CloneByteArray(value); }
         public virtual byte[] VempTraceStyles { get; set; }
         public virtual byte[] VempCriterions { get; set; }
@@ -83,7 +83,7 @@ namespace QuareVel.Vemp
         public virtual byte[] Wave14 { get; set; }
         public virtual byte[] Wave15 { get; set; }
         public virtual byte[] Wave16 { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MyogenicScalingFactor, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempMyogenicScaler, DataType = DataTypes.FloatArray)]
         public virtual float[] MyogenicScalerList { get => EntityFrameworkHelper.CastFloatArray(MyogenicScaler); set => MyogenicScaler = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn]
         public virtual byte[] MyogenicScaler { get; set; }
@@ -148,7 +148,7 @@ namespace QuareVel.Vemp
             }
         }
         public virtual int[] VempTraceStyleList { get => EntityFrameworkHelper.CastInt32Array(VempTraceStyles); set => VempTraceStyles = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.EegAmplitudes, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempEegAmplitudes, DataType = DataTypes.Int32Array)]
         public virtual int[] EegAmplitudesList { get => EntityFrameworkHelper.CastInt32Array(EegAmplitudes); set => EegAmplitudes = EntityFrameworkHelper.CastByteArray(value); }
         [DataExchangeColumn]
         public virtual byte[] EegAmplitudes { get; set; }
@@ -158,9 +158,9 @@ namespace QuareVel.Vemp
         public virtual byte[] TrafficLightStatus { get; set; }
         public virtual byte[] ResidualNoise { get; set; }
         public virtual byte[] WeightSumForTraces { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MaxNumberOfTraces, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempStimulusType, DataType = DataTypes.Int32)]
         public virtual int? StimulusType { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.toneBurstNumber, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempExtraStimulusTypes, DataType = DataTypes.UInt8Array)]
         public virtual int[] ExtraStimulusTypesList { get => EntityFrameworkHelper.CastInt32Array(ExtraStimulusTypes).Take(NumberOfTraces.Value).ToArray(); set => ExtraStimulusTypes = EntityFrameworkHelper.CastByteArray(value); }
         public virtual byte[] ExtraStimulusTypes { get; set; }
         /// <summary>
@@ -169,40 +169,40 @@ namespace QuareVel.Vemp
         /// </summary>
         public List<string> StimulusNames { get => GetStimulusNames(); }
         public List<int> StimulusFrequencies { get => GetStimulusFrequencies(); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.StimulusPolarity, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempStimulusPolarity, DataType = DataTypes.Int32)]
         public virtual int? StimulusPolarity { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MaxFramesPerTrace, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempMaxFramesPerTrace, DataType = DataTypes.Int32)]
         public virtual int? MaxFramesPerTrace { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Options, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempOptions, DataType = DataTypes.Int32)]
         public virtual int? Options { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NoiseStop, DataType = DataTypes.Float)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempNoiseStop, DataType = DataTypes.Float)]
         public virtual int? NoiseStop { get; set; }
         private byte[] _burstConfiguration;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.BurstConfiguration, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempBurstConfig, DataType = DataTypes.UInt8Array)]
         public virtual byte[] BurstConfiguration { get => _burstConfiguration; set => _burstConfiguration = EntityFrameworkHelper.CloneByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempEepromSetting, DataType = DataTypes.UInt8Array)]
         public byte[] EepromSetting { get; set; }
         private byte[] _settings;
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Settings, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempEepromSetting, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Settings { get => _settings; set => _settings = EntityFrameworkHelper.CloneByteArray(value); }
         [DbBackReferenceRelation(nameof(Id), nameof(VempPeakMarker.ReferenceId))]
         [DataExchangeColumn]
         [DataMember]
         public virtual ObservableCollection<VempPeakMarker> VempPeakMarkers { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempCriterion, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempCriterions, DataType = DataTypes.Int32Array)]
         public virtual int[] VempCriterionList { get => EntityFrameworkHelper.CastInt32Array(VempCriterions); set => VempCriterions = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceScalingFactor, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempScalingFactorsForTraces, DataType = DataTypes.FloatArray)]
         public virtual float[] VempTraceScalingFactorList { get => EntityFrameworkHelper.CastFloatArray(ScalingFactorsForTraces); set => ScalingFactorsForTraces = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTraceWeightSum, DataType = DataTypes.FloatArray)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWeightSum, DataType = DataTypes.FloatArray)]
         public virtual float[] VempTraceWeightSum { get => EntityFrameworkHelper.CastFloatArray(WeightSumForTraces); set => WeightSumForTraces = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ElectrodeImpedance, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempElectrodeImpedance1, DataType = DataTypes.Int32Array)]
         public virtual int[] ElectrodeImpedance1List { get => EntityFrameworkHelper.CastInt32Array(ElectrodeImpedance1); set => ElectrodeImpedance1 = EntityFrameworkHelper.CastByteArray(value); }
         /// <summary>
         /// Read-only view, rebuilt on each read from ElectrodeImpedance1List.
         /// </summary>
         public virtual int[] ElectrodeImpedance1OhmList { get => ConvertImpedanceListToOhm(ElectrodeImpedance1List); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Impedance, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempElectrodeImpedance2, DataType = DataTypes.Int32Array)]
         public virtual int[] ElectrodeImpedance2List { get => EntityFrameworkHelper.CastInt32Array(ElectrodeImpedance2); set => ElectrodeImpedance2 = EntityFrameworkHelper.CastByteArray(value); }
         /// <summary>
         /// Same conversion as ElectrodeImpedance1OhmList, applied to the second electrode.
@@ -224,41 +224,41 @@ namespace QuareVel.Vemp
             }
             return returnValues;
         }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.NumberOfFrames, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempNumberOfFrames, DataType = DataTypes.Int32Array)]
         public virtual int[] NumberOfFramesList { get => EntityFrameworkHelper.CastInt32Array(NumberOfFrames); set => NumberOfFrames = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.ResidualNoise, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempResidualNoiseInNv, DataType = DataTypes.Int32Array)]
         public virtual int[] ResidualNoiseList { get => EntityFrameworkHelper.CastInt32Array(ResidualNoise); set => ResidualNoise = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace01, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave1, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace1 { get => EntityFrameworkHelper.CastSByteArray(Wave1, 8); set => Wave1 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace02, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave2, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace2 { get => EntityFrameworkHelper.CastSByteArray(Wave2, 8); set => Wave2 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace03, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave3, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace3 { get => EntityFrameworkHelper.CastSByteArray(Wave3, 8); set => Wave3 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace04, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave4, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace4 { get => EntityFrameworkHelper.CastSByteArray(Wave4, 8); set => Wave4 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace05, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave5, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace5 { get => EntityFrameworkHelper.CastSByteArray(Wave5, 8); set => Wave5 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace06, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave6, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace6 { get => EntityFrameworkHelper.CastSByteArray(Wave6, 8); set => Wave6 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace07, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave7, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace7 { get => EntityFrameworkHelper.CastSByteArray(Wave7, 8); set => Wave7 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace08, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave8, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace8 { get => EntityFrameworkHelper.CastSByteArray(Wave8, 8); set => Wave8 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace09, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave9, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace9 { get => EntityFrameworkHelper.CastSByteArray(Wave9, 8); set => Wave9 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace10, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave10, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace10 { get => EntityFrameworkHelper.CastSByteArray(Wave10, 8); set => Wave10 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace11, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave11, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace11 { get => EntityFrameworkHelper.CastSByteArray(Wave11, 8); set => Wave11 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace12, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave12, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace12 { get => EntityFrameworkHelper.CastSByteArray(Wave12, 8); set => Wave12 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace13, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave13, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace13 { get => EntityFrameworkHelper.CastSByteArray(Wave13, 8); set => Wave13 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace14, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave14, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace14 { get => EntityFrameworkHelper.CastSByteArray(Wave14, 8); set => Wave14 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace15, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave15, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace15 { get => EntityFrameworkHelper.CastSByteArray(Wave15, 8); set => Wave15 = EntityFrameworkHelper.CastByteArray(value); }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.Trace16, DataType = DataTypes.Int8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempWave16, DataType = DataTypes.Int8Array)]
         public virtual sbyte[] VempTrace16 { get => EntityFrameworkHelper.CastSByteArray(Wave16, 8); set => Wave16 = EntityFrameworkHelper.CastByteArray(value); }
 
         public List<sbyte[]> VempTraces
@@ -273,9 +273,9 @@ namespace QuareVel.Vemp
             };
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MainFrequency, DataType = DataTypes.Double)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.AbrMainFrequency, DataType = DataTypes.Double)]
         public double? MainFrequency { get; set; }
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.TransducerAttenuator, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTransducerAttenuator, DataType = DataTypes.Int32)]
         public int? TransducerAttenuator { get; set; }
 
         public List<int> OrderedTraceNumbers { get; set; }

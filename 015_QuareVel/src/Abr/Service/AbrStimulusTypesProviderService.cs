@@ -33,24 +33,29 @@ namespace QuareVel.Abr.Service
                         _abrStimulusTypes = new ObservableCollection<NameValueObject<string, AbrStimulusType>>
                                                       {
                                                           new NameValueObject<string, AbrStimulusType>(
-                                                              AbrStimulusType.Click.Format(), AbrStimulusType.Click),
+                                                              EnumFormatter.Format(AbrStimulusType.Click), AbrStimulusType.Click),
                                                           new NameValueObject<string, AbrStimulusType>(
-                                                              AbrStimulusType.Chirp.Format(), AbrStimulusType.Chirp),
+                                                              EnumFormatter.Format(AbrStimulusType.Chirp), AbrStimulusType.Chirp),
                                                           new NameValueObject<string, AbrStimulusType>(
-                                                              AbrStimulusType.BrainStemChirp2005.Format(), AbrStimulusType.BrainStemChirp2005),
+                                                              EnumFormatter.Format(AbrStimulusType.HiChirp), AbrStimulusType.HiChirp),
                                                           new NameValueObject<string, AbrStimulusType>(
-                                                              AbrStimulusType.BrainStemChirp2005Narrow.Format(),
-                                                              AbrStimulusType.BrainStemChirp2005Narrow),
+                                                              EnumFormatter.Format(AbrStimulusType.LoChirp), AbrStimulusType.LoChirp),
                                                           new NameValueObject<string, AbrStimulusType>(
-                                                              AbrStimulusType.AdultChirp2009.Format(),
-                                                              AbrStimulusType.AdultChirp2009),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.AdultIntenseChirp2009.Format(), AbrStimulusType.AdultIntenseChirp2009),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.PediatricChirp2009.Format(), AbrStimulusType.PediatricChirp2009),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.PediatricIntenseChirp2009.Format(), AbrStimulusType.PediatricIntenseChirp2009),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.FlexChirp500Hz.Format(), AbrStimulusType.FlexChirp500Hz),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.FlexChirp1000Hz.Format(), AbrStimulusType.FlexChirp1000Hz),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.FlexChirp2000Hz.Format(), AbrStimulusType.FlexChirp2000Hz),
-                                                          new NameValueObject<string, AbrStimulusType>(AbrStimulusType.FlexChirp4000Hz.Format(), AbrStimulusType.FlexChirp4000Hz)
+                                                              EnumFormatter.Format(AbrStimulusType.MidChirp), AbrStimulusType.MidChirp),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst500), AbrStimulusType.ToneBurst500),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst750), AbrStimulusType.ToneBurst750),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst1000), AbrStimulusType.ToneBurst1000),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst1500), AbrStimulusType.ToneBurst1500),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst2000), AbrStimulusType.ToneBurst2000),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst3000), AbrStimulusType.ToneBurst3000),
+                                                          new NameValueObject<string, AbrStimulusType>(
+                                                              EnumFormatter.Format(AbrStimulusType.ToneBurst4000), AbrStimulusType.ToneBurst4000)
                                                       };
                     }
                 }

@@ -28,9 +28,9 @@ namespace QuareVel.Abr.Service
             Guid insertEarPhoneId, Guid earProbeId, Guid boneId)
         {
             AddEntry(patientType, stimulusType, GenericTransducerType.Headphone, headPhoneId);
-            AddEntry(patientType, stimulusType, GenericTransducerType.InsertEarphone, insertEarPhoneId);
+            AddEntry(patientType, stimulusType, GenericTransducerType.InsertEarPhone, insertEarPhoneId);
             AddEntry(patientType, stimulusType, GenericTransducerType.EarProbe, earProbeId);
-            AddEntry(patientType, stimulusType, GenericTransducerType.BoneTransducer, boneId);
+            AddEntry(patientType, stimulusType, GenericTransducerType.BoneConductor, boneId);
 
             return this;
         }

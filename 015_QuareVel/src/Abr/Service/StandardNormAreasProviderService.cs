@@ -41,17 +41,17 @@ namespace QuareVel.Abr.Service
 
             var abrStimulusTypes = new List<AbrStimulusType>()
             { AbrStimulusType.Click,
-              AbrStimulusType.Alternating,
-              AbrStimulusType.Rarefaction,
-              AbrStimulusType.Condensation,
-              AbrStimulusType.Tone500Hz,
-              AbrStimulusType.Tone1000Hz,
-              AbrStimulusType.Tone2000Hz,
-              AbrStimulusType.Tone4000Hz,
-              AbrStimulusType.ToneBurst500Hz,
-              AbrStimulusType.ToneBurst1000Hz,
-              AbrStimulusType.ToneBurst2000Hz,
-              AbrStimulusType.ToneBurst4000Hz };
+              AbrStimulusType.Chirp,
+              AbrStimulusType.HiChirp,
+              AbrStimulusType.LoChirp,
+              AbrStimulusType.MidChirp,
+              AbrStimulusType.ToneBurst500,
+              AbrStimulusType.ToneBurst750,
+              AbrStimulusType.ToneBurst1000,
+              AbrStimulusType.ToneBurst1500,
+              AbrStimulusType.ToneBurst2000,
+              AbrStimulusType.ToneBurst3000,
+              AbrStimulusType.ToneBurst4000 };
             foreach (NormAreaPatientType normAreaPatientType in normAreaPatientTypes)
             {
                 foreach (var stimulusType in abrStimulusTypes)
@@ -78,12 +78,12 @@ namespace QuareVel.Abr.Service
         {
             IEnumerable<NormAreaSet> normAreas = Instance.NormAreas;
 
-            if (genericTransducerType != GenericTransducerType.Unknown)
+            if (genericTransducerType != GenericTransducerType.NotValid)
             {
                 normAreas = normAreas.Where(n => n.GenericTransducerType == genericTransducerType);
             }
 
-            if (stimulusType != AbrStimulusType.Unknown)
+            if (stimulusType != AbrStimulusType.Empty)
             {
                 normAreas = normAreas.Where(n => n.StimulusType == stimulusType);
             }
@@ -182,11 +182,11 @@ namespace QuareVel.Abr.Service
                     try
                     {
                         var currentGenericTransducerType = TransducerTypeHelper.GetTransducerType((ProbeTypes)transducerType);
-                        if (currentGenericTransducerType != GenericTransducerType.Unknown)
+                        if (currentGenericTransducerType != GenericTransducerType.NotValid)
                         {
                             genericTransducerTypes.Add(currentGenericTransducerType);
                         }
-                        if (currentGenericTransducerType == GenericTransducerType.BoneTransducer)
+                        if (currentGenericTransducerType == GenericTransducerType.BoneConductor)
                             isBoneTemp = true;
                     }
                     catch (System.Exception exp)
@@ -199,7 +199,7 @@ namespace QuareVel.Abr.Service
 
             // bone always has the highest priority
             if (isBoneTemp)
-                genericTransducerType = GenericTransducerType.BoneTransducer;
+                genericTransducerType = GenericTransducerType.BoneConductor;
             return genericTransducerType;
         }
 

@@ -29,11 +29,11 @@ namespace QuareVel.Abr.Service
                     {
                         var currentGenericTransducerType =
                             TransducerTypeHelper.GetTransducerType((ProbeTypes) transducerTypeItem);
-                        if (currentGenericTransducerType != GenericTransducerType.Unknown)
+                        if (currentGenericTransducerType != GenericTransducerType.NotValid)
                         {
                             genericTransducerTypes.Add(currentGenericTransducerType);
                         }
-                        if(currentGenericTransducerType == GenericTransducerType.BoneTransducer)
+                        if(currentGenericTransducerType == GenericTransducerType.BoneConductor)
                             isBoneTemp = true;
                     }
                     catch (System.Exception exp)
@@ -48,7 +48,7 @@ namespace QuareVel.Abr.Service
 
             // bone always has the highest priority
             if (isBoneTemp)
-                genericTransducerType = GenericTransducerType.BoneTransducer;
+                genericTransducerType = GenericTransducerType.BoneConductor;
 
             return null;
         }

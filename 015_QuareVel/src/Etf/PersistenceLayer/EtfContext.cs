@@ -5,7 +5,6 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Data.Entity.Core.Objects;
-using QuareVel.Application;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement;
 using QuareVel.Extensions;

@@ -15,7 +15,7 @@ namespace QuareVel.Magic.Audio
     /// under the MagicAudio record identifier.
     /// </summary>
     [DbTable(Name = "MagicAudioTestInformation", HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.MagicAudio)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.MagicAudioRecord)]
     public class MagicAudioTestInformation : MagicScreenTestInformation
     {
         public static Guid TestTypeSignature => Signatures.TestMagicAudio;

@@ -15,13 +15,13 @@ namespace QuareVel.Magic.Audio
     {
         private static readonly Logging.ILogger Logger = Logging.LogFactory.Instance.Create(typeof(MagicAudioTestManager));
 
-        private readonly ModelHelper<MagicAudioTestInformation, TestInformationAdapter> _detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<MagicAudioTestInformation, TestInformationAdapter> _detailDataModelHelper;
 
         public static MagicAudioTestManager Instance => Singleton<MagicAudioTestManager>.Instance;
 
         private MagicAudioTestManager()
         {
-            _detailDataModelHelper = new ModelHelper<MagicAudioTestInformation, TestInformationAdapter>(OnModelChanged);
+            _detailDataModelHelper = new SingleSelectionModelHelper<MagicAudioTestInformation, TestInformationAdapter>(OnModelChanged);
         }
 
         /// <summary>

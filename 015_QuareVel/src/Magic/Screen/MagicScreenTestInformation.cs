@@ -3,19 +3,13 @@ using System.Collections.Generic;
 using System.Linq;
 using QuareVel.Automaton;
 using QuareVel.AudiologyTest;
-using QuareVel.Collection;
 using QuareVel.DataPersistence;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
-using QuareVel.DataExchange.Description.Manager;
-using QuareVel.DataExchange.Persistence.FileSystem.Serialization;
 using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.Logging;
-using QuareVel.Mathematics;
-using QuareVel.AudiologyMeasurement;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
-using QuareVel.Serialization;
 using QuareVel.Type1077.DataExchange;
 using QuareVel.Type1077.DataExchange.Column;
 
@@ -25,7 +19,7 @@ namespace QuareVel.Magic.Screen
     /// The MAGIC analysis results
     /// </summary>
     [DbTable(Name = "MagicScreenTestInformation", HasHistory = false)]
-    [DataExchangeRecord(Identifier = RecordIdentifiers.MagicScreenIdentifier)]
+    [DataExchangeRecord(Identifier = RecordIdentifiers.MagicScreenRecord)]
     public class MagicScreenTestInformation : TestInformationBase
     {
         /// <summary>
@@ -218,7 +212,7 @@ namespace QuareVel.Magic.Screen
         /// <summary>
         /// The overall result of the audiogram
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicTestResult, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenTestResult, DataType = DataTypes.Int32)]
         public override int? TestResult
         {
             get { return base.TestResult; }
@@ -228,7 +222,7 @@ namespace QuareVel.Magic.Screen
         /// <summary>
         /// Version of the data protocol as defined in the instrument manual
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicVersion, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenVersion, DataType = DataTypes.Int32)]
         public override int? Version
         {
             get { return base.Version; }
@@ -242,79 +236,79 @@ namespace QuareVel.Magic.Screen
         /// </summary>
         public virtual byte[] AudiogramFrequencies { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramFrequencyList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramFrequenciesList, DataType = DataTypes.Int32Array)]
         public int[] AudiogramFrequencyList
         {
             get { return EntityFrameworkHelper.CastInt32Array(AudiogramFrequencies); }
             set { AudiogramFrequencies = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudiogramThresholds, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudiogramThresholds, DataType = DataTypes.UInt8Array)]
         public virtual byte[] AudiogramThresholds { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels125Hz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels125Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels125Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels250Hz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels250Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels250Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels500Hz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels500Hz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels500Hz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels1kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels1kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels1kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels2kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels2kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels2kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels3kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels3kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels3kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels4kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels4kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels4kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels6kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels6kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels6kHz { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicLevels8kHz, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenLevels8kHz, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Levels8kHz { get; set; }
 
         public virtual byte[] ResponseTime { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicResponseTimeList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenResponseTimeList, DataType = DataTypes.Int32Array)]
         public int[] ResponseTimeList
         {
             get { return EntityFrameworkHelper.CastInt32Array(ResponseTime); }
             set { ResponseTime = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicButtonsPressed, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenButtonsPressed, DataType = DataTypes.UInt8Array)]
         public virtual byte[] ButtonsPressed { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementDuration, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMeasurementDuration, DataType = DataTypes.Int32)]
         public virtual int? MeasurementDuration { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMeasurementNumber, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMeasurementNumber, DataType = DataTypes.Int32)]
         public virtual int? MeasurementNumber { get; set; }
 
         public virtual byte[] MuteCounter { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicMuteCounterList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenMuteCounterList, DataType = DataTypes.Int32Array)]
         public int[] MuteCounterList
         {
             get { return EntityFrameworkHelper.CastInt32Array(MuteCounter); }
             set { MuteCounter = EntityFrameworkHelper.CastByteArray(value); }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicPreceedingNo, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenPreceedingNo, DataType = DataTypes.Int32)]
         public virtual int? PreceedingNo { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicBmStimulusType, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenBmStimulusType, DataType = DataTypes.Int32)]
         public virtual int? BmStimulusType { get; set; }
 
         public virtual byte[] FrequencyList { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFrequenciesList, DataType = DataTypes.Int32Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFrequenciesList, DataType = DataTypes.Int32Array)]
         public int[] FrequenciesList
         {
             get { return EntityFrameworkHelper.CastInt32Array(FrequencyList); }
@@ -340,10 +334,10 @@ namespace QuareVel.Magic.Screen
             }
         }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreeningLevel, DataType = DataTypes.Int32)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenScreeningLevel, DataType = DataTypes.Int32)]
         public virtual int ScreeningLevel { get; set; }
 
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicFlashSettings, DataType = DataTypes.UInt8Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenFlashSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] FlashSettings { get; set; }
 
         public virtual byte[] AudioHistory { get; set; }
@@ -352,7 +346,7 @@ namespace QuareVel.Magic.Screen
         /// Exposed as short values, and compared against levels frequency by frequency in
         /// GetMagicScreenPoints.
         /// </summary>
-        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicAudioHistoryList, DataType = DataTypes.Int16Array)]
+        [DataExchangeColumn(Identifier = UniqueFieldNumbers.MagicScreenAudioHistory, DataType = DataTypes.Int16Array)]
         public short[] AudioHistoryList
         {
             get { return EntityFrameworkHelper.CastInt16Array(AudioHistory); }

@@ -21,14 +21,14 @@ namespace QuareVel.Magic.Screen
         /// <summary>
         /// The model helper for the test selected within the hierarchical tree.
         /// </summary>
-        private readonly ModelHelper<MagicScreenTestInformation, TestInformationAdapter> detailDataModelHelper;
+        private readonly SingleSelectionModelHelper<MagicScreenTestInformation, TestInformationAdapter> detailDataModelHelper;
 
         /// <summary>
         /// The model manager constructor
         /// </summary>
         private MagicScreenTestManager()
         {
-            detailDataModelHelper = new ModelHelper<MagicScreenTestInformation, TestInformationAdapter>(OnModelChanged);
+            detailDataModelHelper = new SingleSelectionModelHelper<MagicScreenTestInformation, TestInformationAdapter>(OnModelChanged);
         }
 
         /// <summary>

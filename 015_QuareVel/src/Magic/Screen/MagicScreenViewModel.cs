@@ -1,14 +1,10 @@
 using System.Linq.Expressions;
 using QuareVel.Automaton.Command;
-using QuareVel.Collection;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
-using QuareVel.DataExchange.Description.Builder;
-using QuareVel.DataExchange.Description.Container;
-using QuareVel.DataExchange.Description.Manager;
 using QuareVel.Magic.Screen.PersistenceLayer;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.PersistenceLayer;

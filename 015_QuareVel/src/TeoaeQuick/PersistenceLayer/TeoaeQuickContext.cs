@@ -12,7 +12,6 @@ using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement;
 using QuareVel.Extensions;
 using QuareVel.Logging;
-using QuareVel.PatientManagement.Model;
 
 namespace QuareVel.TeoaeQuick.PersistenceLayer
 {

@@ -7,7 +7,6 @@ using System.Linq;
 using JetBrains.Annotations;
 
 using QuareVel.DataPersistence;
-using QuareVel.DataPersistence.Model;
 using QuareVel.DatabaseManagement;
 using QuareVel.Logging;
 using QuareVel.Extensions;

@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using JetBrains.Annotations;
 using QuareVel.AudiologyTest;
-using QuareVel.DatabaseManagement.Model;
 using QuareVel.Infrastructure;
 using QuareVel.Infrastructure.Model;
 using QuareVel.UserInterface.Formatter;
@@ -29,26 +28,27 @@ namespace QuareVel.Vemp.Service
                 {
                     if (_vempStimulusTypes == null)
                     {
-                        // This order is the display order. Tone bursts on the left ear offer only
-                        // 500 and 1000, while the right ear also offers 2000.
+                        // This order is the display order: every stimulus type of the VEMP test.
                         _vempStimulusTypes = new ObservableCollection<NameValueObject<string, VempStimulusType>>
                         {
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ClickRightEar), VempStimulusType.ClickRightEar),
+                                EnumFormatter.Format(VempStimulusType.Click), VempStimulusType.Click),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ClickLeftEar), VempStimulusType.ClickLeftEar),
+                                EnumFormatter.Format(VempStimulusType.Chirp), VempStimulusType.Chirp),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ClickBothEars), VempStimulusType.ClickBothEars),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst500), VempStimulusType.ToneBurst500),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ToneBurstLeftEar500), VempStimulusType.ToneBurstLeftEar500),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst750), VempStimulusType.ToneBurst750),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ToneBurstLeftEar1000), VempStimulusType.ToneBurstLeftEar1000),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst1000), VempStimulusType.ToneBurst1000),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ToneBurstRightEar500), VempStimulusType.ToneBurstRightEar500),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst1500), VempStimulusType.ToneBurst1500),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ToneBurstRightEar1000), VempStimulusType.ToneBurstRightEar1000),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst2000), VempStimulusType.ToneBurst2000),
                             new NameValueObject<string, VempStimulusType>(
-                                EnumFormatter.Format(VempStimulusType.ToneBurstRightEar2000), VempStimulusType.ToneBurstRightEar2000),
+                                EnumFormatter.Format(VempStimulusType.ToneBurst3000), VempStimulusType.ToneBurst3000),
+                            new NameValueObject<string, VempStimulusType>(
+                                EnumFormatter.Format(VempStimulusType.ToneBurst4000), VempStimulusType.ToneBurst4000),
                         };
                     }
                 }

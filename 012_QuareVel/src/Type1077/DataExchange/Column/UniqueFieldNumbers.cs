@@ -672,6 +672,7 @@ namespace QuareVel.Type1077.DataExchange.Column {
         LippTrials,
         LippCorrect,
         LippReversals,
+        LippCorrectList,
         // VEMP
         VempTestProtocol = 33362,
         VempTestResult = 33281,

@@ -7,12 +7,8 @@ using System.Linq;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseManagement;
 using QuareVel.DataExchange.Description;
-using QuareVel.DataExchange.Description.Attributes;
-using QuareVel.DataExchange.Description.Reflection;
-using QuareVel.Enumerator;
 using QuareVel.Extensions;
 using QuareVel.Logging;
-using QuareVel.Mathematics;
 using QuareVel.Type1077.DataExchange;
 using Log = QuareVel.Logging.Log;
 
