@@ -1,6 +1,4 @@
 using QuareVel.Automaton.Command;
-using QuareVel.Collections;
-using QuareVel.Data;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataPersistence;
 using QuareVel.PatientManagement.Mira.WindowsForms.Properties;
@@ -16,7 +14,6 @@ using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress;
-using QuareVel.Utility;
 using DevExpress.Data;
 using DevExpress.Utils;
 using DevExpress.XtraBars;

@@ -79,7 +79,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
             var plugin = ComponentManager.Instance.Get<IFullTestPlugin>().FirstOrDefault(p =>
             {
                 var test = audiologyTestInformation.TestTypeSignature;
-                return test.HasValue && p.TestTypeSignature == test.Value;
+                return p.TestTypeSignature == test;
             });
             if (plugin == null)
             {

@@ -99,9 +99,9 @@ namespace QuareVel.DataExchange
 				string filename = null;
 				if (commandParameter != null)
 				{
-					commandParameter.Get<IProvideDataExchangeSource>("DataExchangeSource", ref dataExchangeSourceProvider);
-					commandParameter.Get<DataExchangeSourceSelector>("SourceSelector", ref dataExchangeSourceSelector);
-					commandParameter.Get<string>("FileName", ref filename);
+					commandParameter.Get<IProvideDataExchangeSource>("DataExchangeSource", out dataExchangeSourceProvider);
+					commandParameter.Get<DataExchangeSourceSelector>("SourceSelector", out dataExchangeSourceSelector);
+					commandParameter.Get<string>("FileName", out filename);
 				}
 
 				// All three parameters are required; missing any of them ends the command

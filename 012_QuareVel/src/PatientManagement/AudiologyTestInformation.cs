@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Linq;
 using System.Runtime.Serialization;
 using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
@@ -7,6 +9,7 @@ using QuareVel.DataExchange.Description;
 using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.DatabaseManagement.Attributes;
 using QuareVel.Login;
+using QuareVel.Properties;
 using QuareVel.Property;
 
 namespace QuareVel.PatientManagement
@@ -263,6 +266,26 @@ namespace QuareVel.PatientManagement
         public string ExaminerOrEmpty
         {
             get { return Examiner ?? string.Empty; }
+        }
+
+        /// <summary>
+        /// The picture of the test's result as the test list shows it: pass, refer or unknown. A
+        /// test of both ears refers when one ear refers and passes when both pass.
+        /// </summary>
+        public Bitmap TestResultImage
+        {
+            get
+            {
+                var results = new[] { ELeftEarTestResult, ERightEarTestResult }.Where(r => r.HasValue).Select(r => (int)r.Value).ToList();
+                if (results.Any(r => r == (int)AudiologyTestResult.Refer || r == (int)AudiologyTestResult.DiagnosticInvalidResponse || r == (int)AudiologyTestResult.HearingLossSevere))
+                {
+                    return AppResources.PATH_TestRefer;
+                }
+
+                return results.Any() && results.All(r => r == (int)AudiologyTestResult.Pass || r == (int)AudiologyTestResult.DiagnosticValidResponse || r == (int)AudiologyTestResult.HearingLossNormalHearing)
+                    ? AppResources.PATH_TestPass
+                    : AppResources.PATH_TestUnknownResult;
+            }
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
@@ -339,6 +340,33 @@ namespace QuareVel.PatientManagement
 
             var association = PatientContactAssociations.FirstOrDefault(a => a != null && a.ERelationToPatient == relation);
             return association != null ? association.Contact : null;
+        }
+
+        #endregion
+
+        #region Comments
+
+        /// <summary>
+        /// The free-text and predefined comments of the patient in one list, ordered by their
+        /// creation date (free-text comments first on equal dates), as the reports list them.
+        /// </summary>
+        public List<Comment> Comments
+        {
+            get
+            {
+                var comments = new List<Comment>();
+                if (FreeTextComments != null)
+                {
+                    comments.AddRange(FreeTextComments.Where(c => c != null).Select(Comment.Create));
+                }
+
+                if (PredefinedCommentAssociations != null)
+                {
+                    comments.AddRange(PredefinedCommentAssociations.Where(c => c != null).Select(Comment.Create));
+                }
+
+                return comments.OrderBy(c => c.CreationDate).ToList();
+            }
         }
 
         #endregion

@@ -6,24 +6,20 @@ namespace QuareVel.PatientManagement
     using System.Linq;
     using System.Reflection;
     using System.Runtime.CompilerServices;
-    using DataExchange;
-    using DataExchange.ResultSet;
-    using DataExchange.Tokens;
-    using DataExchange.Map;
-    using DataExchange.PersistenceLayer;
+    using QuareVel.DataExchange;
+    using QuareVel.DataExchange.ResultSet;
+    using QuareVel.DataExchange.Tokens;
+    using QuareVel.DataExchange.Map;
+    using QuareVel.DataExchange.PersistenceLayer;
     using DataPersistence;
     using Events;
     using Infrastructure;
     using Logging;
-    using Patient;
     using PatientManagement.DataExchange;
     using PersistenceLayer;
     using Plugin;
-    using RiskIndicator;
-    using Patient.Reporting;
     using ResourceManager;
     using ResourceManager.PersistenceLayer;
-    using Utils;
     using SystemConfiguration;
     using Reporting;
 
@@ -36,11 +32,11 @@ namespace QuareVel.PatientManagement
         IProvideDataExchangeSourceSelection,
         IImportDataExchangeResultSet,
         ISupportDataExchangeEntityExporter,
-        IActivateEntities<RiskIndicator.RiskIndicator>,
+        IActivateEntities<RiskIndicator>,
         ITransformDataExchangeTokenSets,
-        IImportNativeEntities<Patient.Patient>,
+        IImportNativeEntities<Patient>,
         IImportNativeEntities<PatientRiskIndicator>,
-        IImportNativeEntities<RiskIndicator.RiskIndicator>,
+        IImportNativeEntities<RiskIndicator>,
         IImportNativeEntities<PredefinedComment>,
         IImportNativeEntities<PredefinedCommentAssociation>,
         IImportNativeEntities<FreeTextComment>
@@ -211,8 +207,8 @@ namespace QuareVel.PatientManagement
             // default namespace and folder path, so moving or renaming that file changes the name
             // this call needs.
             this.DataExchangeRegistrationSet = new DataExchangeRegistrationSet()
-                                                   .AddType(typeof(Patient.Patient))
-                                                   .AddType(typeof(RiskIndicator.RiskIndicator))
+                                                   .AddType(typeof(Patient))
+                                                   .AddType(typeof(RiskIndicator))
                                                    .AddType(typeof(FreeTextComment))
                                                    .AddType(typeof(PredefinedCommentAssociation))
                                                    .AddType(typeof(PatientRiskIndicator))
@@ -253,13 +249,13 @@ namespace QuareVel.PatientManagement
             this._patientDataExchangeManager.Export(dataExchangeEntityExporter, dataExchangeSourceSelector, recordMap, reportSelector, selectedData);
         }
 
-        public void ActivateEntity(RiskIndicator.RiskIndicator entity, ref EventLog eventLog, bool activate = true)
+        public void ActivateEntity(RiskIndicator entity, ref EventLog eventLog, bool activate = true)
         {
             // eventLog is passed by ref, so a log the manager replaces reaches the caller.
             this._riskIndicatorDataExchangeManager.ActivateEntity(entity, ref eventLog, activate);
         }
 
-        public void ActivateEntities(IEnumerable<RiskIndicator.RiskIndicator> entities, ref EventLog eventLog, bool deActivateOther = false)
+        public void ActivateEntities(IEnumerable<RiskIndicator> entities, ref EventLog eventLog, bool deActivateOther = false)
         {
             // deActivateOther defaults to false and is forwarded as given. eventLog is passed by
             // ref, as in ActivateEntity.
@@ -275,7 +271,7 @@ namespace QuareVel.PatientManagement
         /// <param name="dataExchangeTransmission">DataExchange transmission instance to be used</param>
         /// <param name="eventLog">Eventlog</param>
         /// <returns>Imported object instance</returns>
-        public Patient.Patient ImportEntity(Patient.Patient entity, IRegisterEntityMerge<Patient.Patient> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)
+        public Patient ImportEntity(Patient entity, IRegisterEntityMerge<Patient> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)
         {
             // entityMergeRegistrar is not checked here and reaches the manager as given, possibly
             // null. The other ImportEntity overloads follow the same pattern.
@@ -292,7 +288,7 @@ namespace QuareVel.PatientManagement
         /// Imports the provided <see cref="DataExchangeResultSetImporterParameter{TEntity}"/> instance
         /// </summary>
         /// <param name="importerParameter">Parameter to import</param>
-        public void ImportEntities(DataExchangeResultSetImporterParameter<Patient.Patient> importerParameter)
+        public void ImportEntities(DataExchangeResultSetImporterParameter<Patient> importerParameter)
         {
             // A null parameter is rejected before any manager is reached. The call goes to the
             // patient manager created by the most recent Context assignment.
@@ -301,7 +297,7 @@ namespace QuareVel.PatientManagement
             this._patientDataExchangeManager.ImportEntities(importerParameter);
         }
 
-        public RiskIndicator.RiskIndicator ImportEntity(RiskIndicator.RiskIndicator entity, IRegisterEntityMerge<RiskIndicator.RiskIndicator> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)
+        public RiskIndicator ImportEntity(RiskIndicator entity, IRegisterEntityMerge<RiskIndicator> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)
         {
             Contract.Requires<ArgumentNullException>(entity != null);
             Contract.Requires<ArgumentNullException>(sessionConfiguration != null);
@@ -316,7 +312,7 @@ namespace QuareVel.PatientManagement
         /// Imports the provided <see cref="DataExchangeResultSetImporterParameter{TEntity}"/> instance
         /// </summary>
         /// <param name="importerParameter">Parameter to import</param>
-        public void ImportEntities(DataExchangeResultSetImporterParameter<RiskIndicator.RiskIndicator> importerParameter)
+        public void ImportEntities(DataExchangeResultSetImporterParameter<RiskIndicator> importerParameter)
         {
             Contract.Requires<ArgumentNullException>(importerParameter != null);
 
@@ -498,7 +494,7 @@ namespace QuareVel.PatientManagement
             // The same six types are returned whether or not anything was imported, so an empty
             // result set still yields this array and the non-null guarantee above holds on every
             // path.
-            var importedTypes = new[] { typeof(Patient.Patient), typeof(RiskIndicator.RiskIndicator), typeof(PatientRiskIndicator), typeof(PredefinedComment), typeof(PredefinedCommentAssociation), typeof(FreeTextComment) };
+            var importedTypes = new[] { typeof(Patient), typeof(RiskIndicator), typeof(PatientRiskIndicator), typeof(PredefinedComment), typeof(PredefinedCommentAssociation), typeof(FreeTextComment) };
 
             // With an empty result set no manager is called and nothing is written.
             if (dataExchangeResultSet.Any())
@@ -507,16 +503,16 @@ namespace QuareVel.PatientManagement
                 // indicators and patients come before the patient risk indicators and predefined
                 // comment associations that link them, and free-text comments come last. Keep any
                 // new link type after the types it joins.
-                dataExchangeResultSet.Import<PredefinedComment>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
-                dataExchangeResultSet.Import<RiskIndicator.RiskIndicator>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
-                dataExchangeResultSet.Import<Patient.Patient>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                DatabaseResultSetImportHelper.Import<PredefinedComment>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                DatabaseResultSetImportHelper.Import<RiskIndicator>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                DatabaseResultSetImportHelper.Import<Patient>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
                 // On the Aitpros application system patient risk indicators are not imported, yet
                 // the returned array still lists PatientRiskIndicator, so callers cannot tell from
                 // the result whether that step ran.
                 if (SystemConfigurationManager.Instance.ApplicationSystem != ApplicationSystem.Aitpros)
-                    dataExchangeResultSet.Import<PatientRiskIndicator>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
-                dataExchangeResultSet.Import<PredefinedCommentAssociation>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
-                dataExchangeResultSet.Import<FreeTextComment>(sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                    DatabaseResultSetImportHelper.Import<PatientRiskIndicator>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                DatabaseResultSetImportHelper.Import<PredefinedCommentAssociation>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
+                DatabaseResultSetImportHelper.Import<FreeTextComment>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, this.ImportEntities);
             }
 
             return importedTypes;

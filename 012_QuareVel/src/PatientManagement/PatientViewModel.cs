@@ -29,16 +29,11 @@ namespace QuareVel.PatientManagement
   using QuareVel.Reporting;
   using QuareVel.ResourceManager;
   using QuareVel.ResourceManager.PersistenceLayer;
-  using QuareVel.Scripting;
-  using QuareVel.Scripting.ViewModel;
-  using QuareVel.Serialization;
-  using QuareVel.Serialization.Archiving;
   using QuareVel.SystemConfiguration;
   using QuareVel.Tap;
   using QuareVel.UserInterface;
   using QuareVel.UserInterface.ModelViewController;
   using QuareVel.UserInterface.Services;
-  using BRANODEX.Core.ExtensionMethods;
   using QuareVel.Permission;
   using QuareVel.UserProfileManagement;
   using ICommand = System.Windows.Input.ICommand;
@@ -1435,14 +1430,14 @@ namespace QuareVel.PatientManagement
         }
         else
         {
-          testPlugin = TestPluginHelper.GetTestPlugin(_focusedTest.TestTypeSignature.Value);
+          testPlugin = TestPluginHelper.GetTestPlugin(_focusedTest.TestTypeSignature);
 
           if (testPlugin != null)
           {
             // The plugin gets the current context before the viewer loads the test through it.
             testPlugin.Context = this._context;
 
-            var testViewerPlugin = TestPluginHelper.GetTestViewerPlugin(_focusedTest.TestTypeSignature.Value);
+            var testViewerPlugin = TestPluginHelper.GetTestViewerPlugin(_focusedTest.TestTypeSignature);
 
             var testViewModel = testViewerPlugin?.CreateViewModel();
             if (testViewModel != null)
@@ -3283,7 +3278,7 @@ namespace QuareVel.PatientManagement
             Dictionary<AudiologyTestInformation, ITestInformation> selectedTestDictionary = new Dictionary<AudiologyTestInformation, ITestInformation>();
 
             //Get a list of test types
-            var testTypes = audiologyTestInformationList.Select(t => t.TestTypeSignature).Distinct().ToList();
+            var testTypes = audiologyTestInformationList.Select(t => (Guid?)t.TestTypeSignature).Distinct().ToList();
 
             //If there are no modified or new tests, no data is available
             if (!testTypes.Any())
@@ -3333,7 +3328,7 @@ namespace QuareVel.PatientManagement
                         {
                           // A fresh viewer view model loads each test so the plugin data is
                           // prepared. The view model itself is not kept.
-                          var vm = TestPluginHelper.GetTestViewerPlugin(audiologyTestInformation.TestTypeSignature.Value)?.CreateViewModel();
+                          var vm = TestPluginHelper.GetTestViewerPlugin(audiologyTestInformation.TestTypeSignature)?.CreateViewModel();
                           vm?.LoadTestCommand.Execute(audiologyTestInformation);
                         }
                         // Dictionary.Add throws ArgumentException if the same test occurs twice in

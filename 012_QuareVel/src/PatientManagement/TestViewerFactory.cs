@@ -34,7 +34,7 @@ namespace QuareVel.PatientManagement
 
             try
             {
-                result = ReflectionHelper.GetClass<TViewerType>(testViewerConfiguration);
+                result = ReflectionHelper.GetClass<TViewerType>(new object[] { testViewerConfiguration });
             }
             catch (System.Exception ex)
             {

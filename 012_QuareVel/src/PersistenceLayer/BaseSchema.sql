@@ -717,7 +717,7 @@ CREATE TABLE [SunTestInformation] (
 -- standard profile (the updater grants its newer permissions to them) with their users: the
 -- administrator account that AccessRecoveryViewModel resets (login Admin) and the standard user,
 -- both without a password until one is set. The access permissions that the code checks and that
--- the updater does not add (system configuration, sites and facilities, users and profiles, the
+-- the updater does not add (system configuration, patients, sites and facilities, users and profiles, the
 -- instrument's patient and test permissions), all granted to the administrative profile.
 INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('29FEC285-F8BD-4eae-937A-888B8B8DC92B', 'Administrator', 'All access permissions', GETDATE(), GETDATE());
 INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('D9E01228-B83D-477d-BF7C-7006982DA8E4', 'Standard user', 'Daily work', GETDATE(), GETDATE());
@@ -744,4 +744,7 @@ INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('b096ce4b-f0ef-425d
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('70408fad-0a8f-4373-a66d-be4c16e2ccaa', '2178072C-96BA-4358-8B9C-1FAE63B45796');
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('f19e159c-a77c-4d8b-805b-f8a8089ff5d4', '2178072C-96BA-4358-8B9C-1FAE63B45796');
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('b3ee7aad-5707-4645-a55f-ef16ce28dec1', '2178072C-96BA-4358-8B9C-1FAE63B45796');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('A4212D3E-3595-43C7-ACE0-CD8DAB44BE70', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('F13515FB-0046-4185-8F3F-28894858277E', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('8A9AEC5B-8F00-422B-9CC9-D36AAA5DCC6D', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
 INSERT INTO [ProfileAccessPermissionAssociation] ([ProfileId], [AccessPermissionId], [AccessPermissionFlag]) SELECT '29FEC285-F8BD-4eae-937A-888B8B8DC92B', [Id], 1 FROM [AccessPermission];

@@ -116,7 +116,7 @@ namespace QuareVel.SiteAndFacilityManagement
 
             ResourceProviders = new List<System.Resources.ResourceManager>
             {
-                Properties.Resources.Instance.ResourceManager
+                Properties.Resources.ResourceManager
             };
 
             // Only Site, Facility and LocationType are registered for data exchange. The record
@@ -126,7 +126,7 @@ namespace QuareVel.SiteAndFacilityManagement
                 .AddType(typeof(Site))
                 .AddType(typeof(Facility))
                 .AddType(typeof(LocationType))
-                .AddRecordDescription(System.Reflection.Assembly.GetExecutingAssembly().GetResourceEmbeddedDocument("QuareVel.SiteAndFacilityManagement.DataExchange.PluginDataDescription.xml"));
+                .AddRecordDescription(XmlHelper.GetResourceEmbeddedDocument(System.Reflection.Assembly.GetExecutingAssembly(), "QuareVel.SiteAndFacilityManagement.DataExchange.PluginDataDescription.xml"));
         }
         #endregion
 

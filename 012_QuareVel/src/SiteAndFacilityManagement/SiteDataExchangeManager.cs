@@ -4,12 +4,11 @@ using System.Linq;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataPersistence;
-using QuareVel.DomainModel;
 using QuareVel.Events;
 using QuareVel.Infrastructure;
 using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
-using DomainModel = QuareVel.DomainModel;
+using DomainModel = QuareVel.SiteAndFacilityManagement;
 using JetBrains.Annotations;
 using QuareVel.Logging;
 

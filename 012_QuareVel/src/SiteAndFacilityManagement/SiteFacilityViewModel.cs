@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using JetBrains.Annotations;
 using QuareVel.SystemConfiguration;
-using QuareVel.DomainModel;
 using QuareVel.Properties;
 using QuareVel.DataPersistence;
 using QuareVel.PersistenceLayer;

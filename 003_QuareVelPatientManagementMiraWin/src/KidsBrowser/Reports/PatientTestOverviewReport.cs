@@ -10,6 +10,7 @@ using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports.SubCommon
 using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports.SubPatientReports;
 using QuareVel.PatientManagement.Mira.WindowsForms.Properties;
 using QuareVel.Properties;
+using Resources = QuareVel.PatientManagement.Mira.WindowsForms.Properties.Resources;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Assembly;
 using QuareVel.UserInterface;

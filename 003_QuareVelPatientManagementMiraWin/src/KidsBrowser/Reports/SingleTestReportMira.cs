@@ -110,9 +110,9 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 Guid testType = Guid.Empty;
                 try
                 {
-                    if (testInformation.TestTypeSignature.HasValue)
+                    if (testInformation.TestTypeSignature != Guid.Empty)
                     {
-                        testType = testInformation.TestTypeSignature.Value;
+                        testType = testInformation.TestTypeSignature;
                     }
                 }
                 catch (InvalidOperationException)

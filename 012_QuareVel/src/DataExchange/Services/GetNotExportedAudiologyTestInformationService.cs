@@ -56,7 +56,7 @@ namespace QuareVel.DataExchange.Services
 					var entityTimes = _dataExchangeContext.DataExchangeEntities.Where(dee =>
 						testIds.Contains(dee.ReferenceId) &&
 						dee.EntitySignature == AudiologyTestInformation.EntitySignature &&
-						dee.DataExchangeTransmission != null && dee.DataExchangeTransmission.DataExchangeType == DataExchangeType.Export &&
+						dee.DataExchangeTransmission != null && dee.DataExchangeTransmission.DataExchangeType == (short)DataExchangeType.Export &&
 						dee.DataExchangeTransmission.DataExchangePluginId == dataExchangeSignature).Select(dee => new { dee.ReferenceId, dee.Modified }).OrderByDescending(dee => dee.Modified).DistinctBy(dee => dee.ReferenceId);
 					foreach (var test in availEntityTimes)
 					{

@@ -8,13 +8,14 @@ namespace QuareVel.PatientManagement.DataExchange
     using System.Linq;
     using System.Linq.Expressions;
     using System.Text;
-    using DataExchange;
-    using DataExchange.Contracts.Services;
-    using DataExchange.Map;
-    using DataExchange.PersistenceLayer;
-    using DataExchange.ResultSet;
-    using DataExchange.Services;
-    using DataExchange.Tokens;
+    using QuareVel.DataExchange;
+    using QuareVel.DataExchange.Contracts.Services;
+    using QuareVel.DataExchange.EntityProvenance;
+    using QuareVel.DataExchange.Map;
+    using QuareVel.DataExchange.PersistenceLayer;
+    using QuareVel.DataExchange.ResultSet;
+    using QuareVel.DataExchange.Services;
+    using QuareVel.DataExchange.Tokens;
     using DataPersistence;
     using Exception;
     using Events;
@@ -22,14 +23,12 @@ namespace QuareVel.PatientManagement.DataExchange
     using Infrastructure;
     using Logging;
     using QuareVel.SystemConfiguration;
-    using Persistence;
     using PersistenceLayer;
     using Properties;
     using Reporting;
     using ResourceManager;
     using ResourceManager.PersistenceLayer;
     using UserInterface;
-    using ITestInformation = Infrastructure.ITestInformation;
 
 
 

@@ -1,5 +1,4 @@
 using QuareVel.DataPersistence;
-using QuareVel.Exceptions;
 using QuareVel.Logging;
 using QuareVel.PersistenceLayer;
 using System;
