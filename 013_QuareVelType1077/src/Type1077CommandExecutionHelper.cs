@@ -183,7 +183,7 @@ namespace QuareVel.Type1077
             // at the requested speed, are switched. Everything else is left as is without a
             // message.
             if (
-                type1077Instrument.InstrumentTypeSignature.HasValue && QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures.Contains(type1077Instrument.InstrumentTypeSignature.Value) &&
+                QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures.Contains(type1077Instrument.InstrumentTypeSignature) &&
                 type1077Instrument.CommunicationPort.IsSpeedSupported(speed))
             {
                 try

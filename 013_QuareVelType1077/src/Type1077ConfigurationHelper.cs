@@ -7,12 +7,10 @@ using System.Diagnostics.Contracts;
 using System.Linq;
 using System.Text;
 using QuareVel.DataExchange;
-using QuareVel.DataExchange.Writer;
 using QuareVel.DataPersistence;
 using QuareVel.InstrumentManagement;
 using QuareVel.InstrumentManagement.FirmwareManagement;
 using QuareVel.InstrumentManagement.LicenseManagement;
-using QuareVel.InstrumentManagement.ProfileManagement;
 using QuareVel.InstrumentManagement.SpeechFileManagement;
 using QuareVel.Logging;
 using QuareVel.Type1077.DataExchange;
@@ -28,7 +26,7 @@ namespace QuareVel.Type1077
     /// </summary>
     public static class Type1077ConfigurationHelper
     {
-        internal static IEnumerable<InstrumentLicense> GetModuleLicenses(Repository<PersistenceLayer.IApplicationModelContext, InstrumentLicense> licenseRepository, Instrument instrument)
+        internal static IEnumerable<InstrumentLicense> GetModuleLicenses(Repository<QuareVel.PersistenceLayer.IApplicationModelContext, InstrumentLicense> licenseRepository, Instrument instrument)
         {
             Contract.Requires<ArgumentNullException>(licenseRepository != null);
             Contract.Requires<ArgumentNullException>(instrument != null);
@@ -132,7 +130,7 @@ namespace QuareVel.Type1077
         /// The new firmware image if update is needed 
         /// else null.
         /// </returns>
-        public static FirmwareImage GetNewFirmwareImage(Repository<PersistenceLayer.IApplicationModelContext, FirmwareImage> firmwareRepository, Instrument instrument)
+        public static FirmwareImage GetNewFirmwareImage(Repository<QuareVel.PersistenceLayer.IApplicationModelContext, FirmwareImage> firmwareRepository, Instrument instrument)
         {
             Contract.Requires<ArgumentNullException>(firmwareRepository != null);
             Contract.Requires<ArgumentNullException>(instrument != null);

@@ -78,7 +78,7 @@ namespace QuareVel.DataExchange.ResultSet
           if ( dataExchangeResultSetEntity != null )
             dataExchangeResultSetEntity.Add ( result );
           else
-            throw ExceptionFactory.Instance.CreateException<InvalidOperationException> ( Properties.Resources.DataExchange_InvalidResultSet );
+            throw ExceptionFactory.Instance.CreateException<InvalidOperationException> ( QuareVel.Properties.Resources.DataExchange_InvalidResultSet );
         } // if
       } // lock
     } // AddResult
@@ -104,7 +104,7 @@ namespace QuareVel.DataExchange.ResultSet
           if (dataExchangeResultSetEntity != null)
             dataExchangeResultSetEntity.AddRange(results);
           else
-            throw ExceptionFactory.Instance.CreateException<InvalidOperationException>(Properties.Resources.DataExchange_InvalidResultSet);
+            throw ExceptionFactory.Instance.CreateException<InvalidOperationException>(QuareVel.Properties.Resources.DataExchange_InvalidResultSet);
         }
       }
     }
@@ -137,7 +137,7 @@ namespace QuareVel.DataExchange.ResultSet
           if ( dataExchangeResultSetEntity != null )
             dataExchangeResultSetEntity.AddRange ( results );
           else
-            throw ExceptionFactory.Instance.CreateException<InvalidOperationException> ( Properties.Resources.DataExchange_InvalidResultSet );
+            throw ExceptionFactory.Instance.CreateException<InvalidOperationException> ( QuareVel.Properties.Resources.DataExchange_InvalidResultSet );
         } // if
       } // lock
     } // AddResults
