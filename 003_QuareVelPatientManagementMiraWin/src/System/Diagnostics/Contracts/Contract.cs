@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 [assembly: InternalsVisibleTo("Mira")]
 [assembly: InternalsVisibleTo("ServiceFileIntegrator")]
 [assembly: InternalsVisibleTo("GdtAssistant")]
+[assembly: InternalsVisibleTo("QuareVel.Tests")]
 
 namespace System.Diagnostics.Contracts
 {
