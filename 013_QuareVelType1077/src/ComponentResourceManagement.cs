@@ -1,4 +1,3 @@
-using QuareVel.Resources;
 
 namespace QuareVel.Type1077
 {

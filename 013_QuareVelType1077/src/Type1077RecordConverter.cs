@@ -62,9 +62,9 @@ namespace QuareVel.Type1077
       // Codes other than the two listed are not mapped, so ENicuStatus keeps whatever value a new
       // Patient starts with.
       if (type1077Patient.NicuStatus == 19970) // Forbidden n. 19970
-        patient.ENicuStatus = NicuStatus.Forbidden;
+        patient.ENicuStatus = NicuStatus.No;
       else if (type1077Patient.NicuStatus == 28960) // Permission n. 28960
-        patient.ENicuStatus = NicuStatus.Permission;
+        patient.ENicuStatus = NicuStatus.Yes;
 
       #endregion
 
@@ -73,11 +73,11 @@ namespace QuareVel.Type1077
       // Unlike the other code mappings, any unrecognised consent code is explicitly turned into
       // NotSet rather than left at the default.
       if (type1077Patient.ConsentState == 17153) // NotInformed n. 17153
-        patient.EConsentState = ConsentStatus.Blocked;
+        patient.EConsentState = ConsentStatus.None;
       else if (type1077Patient.ConsentState == 17154) // Informed n. 17154
-        patient.EConsentState = ConsentStatus.InformationAndConsent;
+        patient.EConsentState = ConsentStatus.Full;
       else
-        patient.EConsentState = ConsentStatus.NotSet;
+        patient.EConsentState = ConsentStatus.None;
 
       #endregion
 
@@ -86,9 +86,9 @@ namespace QuareVel.Type1077
       // Screening consent uses small codes, unlike the five-digit codes of the other fields. Any
       // other value leaves EScreeningConsent at its default.
       if (type1077Patient.ScreeningConsent == 2) // Blocked n. 2
-        patient.EScreeningConsent = ScreeningConsentType.Blocked;
+        patient.EScreeningConsent = ScreeningConsentType.No;
       else if (type1077Patient.ScreeningConsent == 1) // Accepted n. 1
-        patient.EScreeningConsent = ScreeningConsentType.Accepted;
+        patient.EScreeningConsent = ScreeningConsentType.Yes;
 
       #endregion
 
@@ -96,11 +96,11 @@ namespace QuareVel.Type1077
 
       // Only these three codes are mapped; any other value leaves ETrackingConsent untouched.
       if (type1077Patient.TrackingConsent == 21505) // Blocked n. 21505
-        patient.ETrackingConsent = TrackingConsentType.Blocked;
+        patient.ETrackingConsent = TrackingConsentType.FullTracking;
       else if (type1077Patient.TrackingConsent == 21506) // Accepted n. 21506
-        patient.ETrackingConsent = TrackingConsentType.Accepted;
+        patient.ETrackingConsent = TrackingConsentType.SimpleTracking;
       else if (type1077Patient.TrackingConsent == 21507) // NotAsked n. 21507
-        patient.ETrackingConsent = TrackingConsentType.NotAsked;
+        patient.ETrackingConsent = TrackingConsentType.NoTracking;
 
       #endregion
 
@@ -111,9 +111,9 @@ namespace QuareVel.Type1077
       // including a missing flag, becomes SCREENING. The reverse conversion below writes both
       // fields together so that either test recognises the record.
       if (type1077Patient.IsTrackingPatient == 1 || string.Empty.Equals(type1077Patient.IsTrackingPatientHack))
-        patient.EPatientType = PatientType.TRACKING;
+        patient.EPatientType = PatientType.ManagedByTrackingSystem;
       else
-        patient.EPatientType = PatientType.SCREENING;
+        patient.EPatientType = PatientType.ManagedLocally;
 
       #endregion
 
@@ -121,7 +121,7 @@ namespace QuareVel.Type1077
 
       // In Type 1077 each patient has only one contact associated,
       // therefor we need to create one before-hand
-      var patientContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.Child);
+      var patientContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.Patient);
       patientContact.DateOfBirth = type1077Patient.DateOfBirth;           
       patientContact.Forename1 = type1077Patient.Forename;
       patientContact.Surname = type1077Patient.Surname;
@@ -131,11 +131,11 @@ namespace QuareVel.Type1077
       // Gender codes outside the three listed leave EGender at the contact's default. The outbound
       // mapping uses the same three numbers, so these values round-trip.
       if (type1077Patient.Gender == 18177) // male n. 18177
-        patientContact.EGender = Gender.MALE;
+        patientContact.EGender = Gender.Male;
       else if (type1077Patient.Gender == 18178) // female n. 18178
-        patientContact.EGender = Gender.FEMALE;
+        patientContact.EGender = Gender.Female;
       else if (type1077Patient.Gender == 18179) // unknown n. 18179
-        patientContact.EGender = Gender.UNKNOWN;
+        patientContact.EGender = Gender.Indeterminate;
 
       #endregion
 
@@ -172,7 +172,7 @@ namespace QuareVel.Type1077
 
       // Mother and carer contacts are always created, even when every source field for them is
       // empty.
-      var parentContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.Parent);
+      var parentContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.BirthMother);
       parentContact.Forename1 = type1077Patient.MotherForename;
       parentContact.Surname = type1077Patient.MotherSurname;
       parentContact.DateOfBirth = type1077Patient.MotherDoB;
@@ -186,7 +186,7 @@ namespace QuareVel.Type1077
       #endregion
       #region carer conversion
 
-      var carerContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.Carer);
+      var carerContact = PatientFactory.CreatePatientContact(patient, ContactRelationType.LegalGuardian);
       carerContact.Forename1 = type1077Patient.CarerForename;
       carerContact.Surname = type1077Patient.CarerSurname;
       
@@ -245,11 +245,11 @@ namespace QuareVel.Type1077
         #region gender conversion
 
         // Gender values other than these three leave Type1077Patient.Gender at its default.
-        if (contact.EGender == Gender.MALE)
+        if (contact.EGender == Gender.Male)
           type1077Patient.Gender = 18177;
-        else if (contact.EGender == Gender.FEMALE)
+        else if (contact.EGender == Gender.Female)
           type1077Patient.Gender = 18178;
-        else if (contact.EGender == Gender.UNKNOWN)
+        else if (contact.EGender == Gender.Indeterminate)
           type1077Patient.Gender = 18179;
 
         #endregion
@@ -271,15 +271,15 @@ namespace QuareVel.Type1077
       // Type1077Patient.
       if(patient.EPatientType != null)
       {
-        var patientType = patient.EPatientType.Value;
-        if (patientType == PatientType.SCREENING)
+        var patientType = patient.EPatientType;
+        if (patientType == PatientType.ManagedLocally)
         {
           type1077Patient.IsTrackingPatient = 0;
           // Null here, not an empty string, because an empty string alone would make the inbound
           // conversion classify the patient as TRACKING.
           type1077Patient.IsTrackingPatientHack = null;
         }
-        else if (patientType == PatientType.TRACKING)
+        else if (patientType == PatientType.ManagedByTrackingSystem)
         {
           // Both fields are set so a reader that checks only the numeric flag, or only the string
           // field, still sees a tracking patient. The empty string must not become null, or the

@@ -22,6 +22,8 @@ namespace FTD2XX_NET
         private const byte RightEar = 0x70;
         private const ushort Pass = 0x3377;
         private const ushort Refer = 0x7777;
+        private const int Male = 18177;
+        private const int Female = 18178;
 
         internal static byte[] Create(int index)
         {
@@ -29,8 +31,8 @@ namespace FTD2XX_NET
             var day = new DateTime(2024, 3, 4, 9, 30, 0).AddDays(index);
             var first = Id(index, 1);
             var second = Id(index, 2);
-            flash.AddRange(Patient(first, "HOSP-" + index + "001", "Jane", "Doe", new DateTime(2024, 2, 27), 2, day));
-            flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), 1, day));
+            flash.AddRange(Patient(first, "HOSP-" + index + "001", "Jane", "Doe", new DateTime(2024, 2, 27), Female, day));
+            flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), Male, day));
             flash.AddRange(Test(0x80EE, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
             flash.AddRange(Test(0x80EE, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
             flash.AddRange(Test(0x80DD, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));

@@ -15,7 +15,6 @@ using QuareVel.DeviceCommunication.Channel;
 using QuareVel.Exception;
 using QuareVel.Extensions;
 using QuareVel.Logging;
-using QuareVel.Time;
 
 using WebSocketSharp;
 

@@ -11,6 +11,7 @@ namespace QuareVel.Type1077.ModuleLicense
     using System.Linq;
     using System.Reflection;
     using System.Xml.Schema;
+    using JetBrains.Annotations;
 
     using QuareVel.DataExchange;
     using QuareVel.DataExchange.Stream;

@@ -2,6 +2,7 @@ namespace QuareVel.Type1077.ModuleLicense
 {
     using System;
     using System.Diagnostics.Contracts;
+    using JetBrains.Annotations;
 
     using QuareVel.Automaton.Command;
     using QuareVel.DataPersistence;

@@ -153,7 +153,7 @@ namespace QuareVel.Type1077.Service
 
                             // The old configuration block is removed by its type code before the
                             // new data is appended and committed.
-                            BinaryInstrumentCommand deleteBlockCommand = CreateDeleteBlockByTypeCommand(instrument.UsedStorage,
+                            BinaryInstrumentCommand deleteBlockCommand = CreateDeleteBlockByTypeCommand(instrument.UsedStorage ?? 0,
                                 8447);
                             Type1077CommandExecutionHelper.ExecuteCommand
                                 (

@@ -104,7 +104,7 @@ namespace QuareVel.Type1077.Service
                 {
                     try
                     {
-                        var latestFirmware = this.GetLatestFirmware(instrument.InstrumentTypeSignature.Value, instrument.LanguagePackName);
+                        var latestFirmware = this.GetLatestFirmware(instrument.InstrumentTypeSignature, instrument.LanguagePackName);
                         if (latestFirmware != null)
                         {
                             // Only a strictly higher build counts as new. An equal or lower build

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using QuareVel.Contract;
 using QuareVel.Logging;
 using QuareVel.Type1077.InstrumentCommand;
 using QuareVel.UserInterface;

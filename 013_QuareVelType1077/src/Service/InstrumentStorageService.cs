@@ -88,7 +88,7 @@ namespace QuareVel.Type1077.Service
                             catch (InstrumentCommunicationException)
                             {
                                 // Was the command rejected because of defect storage?
-                                if (command.ExecutionState != Command.CommandState.Failed ||
+                                if (command.ExecutionState != DeviceCommunication.Command.CommandState.Failed ||
                                     !repeat)
                                 {
                                     // No, just throw

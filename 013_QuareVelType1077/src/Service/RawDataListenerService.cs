@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using QuareVel.Communication;
-using QuareVel.Contract;
 using QuareVel.DeviceCommunication;
 using QuareVel.Extensions;
 using QuareVel.Logging;

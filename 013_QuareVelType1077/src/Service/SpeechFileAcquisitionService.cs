@@ -10,12 +10,14 @@ namespace QuareVel.Type1077.Service
     using System.Threading;
     using System.Threading.Tasks;
     using DataExchange;
+    using QuareVel.DataExchange;
     using DataPersistence;
     using Extensions;
     using Events;
     using InstrumentManagement.SpeechFileManagement;
     using Logging;
     using PersistenceLayer;
+    using QuareVel.PersistenceLayer;
     using Properties;
     using UserInterface;
 

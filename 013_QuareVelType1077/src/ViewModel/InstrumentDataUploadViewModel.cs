@@ -133,11 +133,11 @@ namespace QuareVel.Type1077.ViewModel {
                 // contact name and record number and dropped; null entries are also dropped here,
                 // but only when at least one trace patient is present.
                 if (instrument.IsTrackingMember()) {
-                    if (patients.Any(p => p.EPatientType == PatientType.Trace)) {
+                    if (patients.Any(p => p.EPatientType == PatientType.ManagedByTrackingSystem)) {
                         List<Patient> patientsToUpload = new List<Patient>();
                         foreach(var patient in patients) {
                             if (patient != null) {
-                                if (patient.EPatientType == PatientType.Trace) {
+                                if (patient.EPatientType == PatientType.ManagedByTrackingSystem) {
                                     var name = patient.ContactOfPatient == null ? string.Empty : patient.ContactOfPatient.FullName;
                                     EventLogHelper.Add(EventLog, EventSeverity.Information,
                                         String.Format(Type1077.Properties.Resources.InstrumentPatientDataUpload_SkippedPatientUploadBecausePathTrack, name, patient.PatientRecordNumber));
