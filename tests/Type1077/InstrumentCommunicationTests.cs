@@ -110,6 +110,24 @@ namespace QuareVel.Tests.Type1077
         }
 
         [Fact]
+        public void APrintRequestOfTheInstrumentBecomesAPrintJob()
+        {
+            var port = Connected().CommunicationPort;
+            var service = new ClientCommandBrokerService();
+            using (var jobAvailable = new ManualResetEventSlim())
+            {
+                Guid? signature = null;
+                service.JobQueueEntityAvailable += (sender, e) => { signature = e.CommandSignature; jobAvailable.Set(); };
+                service.Add(port);
+                File.WriteAllText(Path.Combine(_folder, "instrument-1.print"), string.Empty);
+
+                Assert.True(jobAvailable.Wait(10000));
+                service.Remove(port);
+                Assert.Equal(Signatures.PrintPatientReportCommandSignature, signature);
+            }
+        }
+
+        [Fact]
         public void AnInstrumentThatDoesNotAnswerTimesOut()
         {
             var instrument = Connected();
