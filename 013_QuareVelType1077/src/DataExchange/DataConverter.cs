@@ -338,6 +338,17 @@ namespace QuareVel.Type1077.DataExchange
 
             try
             {
+                if (value is byte[])
+                {
+                    return ((byte[])value).ToArray();
+                }
+
+                // The elements of an array follow one another, each in the layout of the type.
+                if (value is Array)
+                {
+                    return ((Array)value).Cast<object>().SelectMany(v => GetByteArray(v, dataType)).ToArray();
+                }
+
                 if (IsText(dataType))
                 {
                     var text = Convert.ToString(value);

@@ -839,6 +839,13 @@ namespace QuareVel.Type1077.DataExchange.Column {
         Permission9 = ProfilePermission9,
         Permission10 = ProfilePermission10,
 
+        // The names the patient field setup uses.
+        PatientHospitalId = HospitalId,
+        PatientDob = PatientDateOfBirth,
+        MotherDob = MotherDateOfBirth,
+        Nicu = NicuState,
+        RiskIndicators = RiskIndicatorSummary,
+
         // The names the comment, risk indicator, facility, location type and patient status records use.
         CommentBaseText = BaseText,
         PredefinedCommentName0 = Localization1,
