@@ -717,12 +717,16 @@ CREATE TABLE [SunTestInformation] (
 -- standard profile (the updater grants its newer permissions to them) with their users: the
 -- administrator account that AccessRecoveryViewModel resets (login Admin) and the standard user,
 -- both without a password until one is set. The access permissions that the code checks and that
--- the updater does not add (system configuration, sites and facilities, users and profiles, the
--- instrument's patient and test permissions), all granted to the administrative profile.
+-- the updater does not add (patients, system configuration, sites and facilities, users and
+-- profiles, the instrument's patient and test permissions), all granted to the administrative
+-- profile.
 INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('29FEC285-F8BD-4eae-937A-888B8B8DC92B', 'Administrator', 'All access permissions', GETDATE(), GETDATE());
 INSERT INTO [UserProfile] ([Id], [Name], [Description], [Created], [Modified]) VALUES ('D9E01228-B83D-477d-BF7C-7006982DA8E4', 'Standard user', 'Daily work', GETDATE(), GETDATE());
 INSERT INTO [User] ([Id], [LoginName], [Surname], [IsActive], [ProfileId], [Created], [Modified]) VALUES ('5CEA63CB-F36F-4325-BC39-FC96B3FBC38B', 'Admin', 'Administrator', 1, '29FEC285-F8BD-4eae-937A-888B8B8DC92B', GETDATE(), GETDATE());
 INSERT INTO [User] ([Id], [LoginName], [Surname], [IsActive], [ProfileId], [Created], [Modified]) VALUES ('24E0BF29-6DDF-49fa-B8D0-F222A280A947', 'User', 'Standard user', 1, 'D9E01228-B83D-477d-BF7C-7006982DA8E4', GETDATE(), GETDATE());
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('A4212D3E-3595-43C7-ACE0-CD8DAB44BE70', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('F13515FB-0046-4185-8F3F-28894858277E', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
+INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('8A9AEC5B-8F00-422B-9CC9-D36AAA5DCC6D', '0BF386E1-2DA1-423a-9D1E-658F24B753E4');
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('3AAE3BDD-F2A1-456b-B042-41F68A12C6CB', '2FD02C7C-E616-4a89-AAF0-E455C5928C74');
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('486BEA8A-EE94-4610-AB58-3E70BFA12BC9', '2FD02C7C-E616-4a89-AAF0-E455C5928C74');
 INSERT INTO [AccessPermission] ([Id], [ComponentId]) VALUES ('322E47A8-B502-4535-966F-E08D6914C536', '4C8A53F4-F225-4F81-9744-E7DC52FF8B19');
