@@ -1,40 +1,109 @@
 using System;
+using System.Collections.ObjectModel;
+using System.Configuration;
+using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Microsoft.Win32;
+using QuareVel.Automaton.Command;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.GDT;
+using QuareVel.DataExchange.GDT.PersistenceLayer;
+using QuareVel.DataPersistence;
+using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Encryption;
+using QuareVel.Events;
+using QuareVel.PatientManagement;
 using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.Component;
+using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using Xunit;
 
 namespace QuareVel.Tests.DataExchange
 {
     /// <summary>
-    /// GDT (part 009): reading request files, writing result files.
+    /// GDT (part 009): configuring, reading request files, writing result files.
     /// </summary>
     public class GdtTests
     {
         static GdtTests()
         {
             SystemConfigurationManager.Instance.SetLanguageSupport("en", "en");
-            DataExchangeHelper.RegisterRegistrationSet(new DataExchangeRegistrationSet().AddRecordDescription(typeof(GdtExaminationRequest6302)));
+        }
+
+        /// <summary>
+        /// A new database in a new folder (as an installation makes it), maintained, with the GDT
+        /// component loaded; returns the folder.
+        /// </summary>
+        internal static string StartOnNewDatabase()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "quarevel-dx-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            new SqlCeEngine("Data Source=" + Path.Combine(folder, "QuareVel.sdf")).CreateDatabase();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("ProgramDataFolder", folder);
+                key.SetValue("DatabaseLocation", "%DataDirectory%");
+                key.SetValue("DatabaseName", "QuareVel.sdf");
+            }
+            string programFolder = Path.GetDirectoryName(typeof(DataExchangeManager).Assembly.Location);
+            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(GdtTests).Assembly, programFolder)
+                .AddAssemblySearchPath(programFolder)
+                .Configure()
+                .ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            // The export history's tables, as ApplicationModelDatabaseUpdater (012, not built yet) makes them.
+            var database = new DatabaseUpdateManager();
+            if (!database.DoesTableExist("DataExchangeTransmission"))
+            {
+                database.ExecuteSql("CREATE TABLE DataExchangeTransmission (Id uniqueIdentifier NOT NULL, DataExchangePluginId uniqueIdentifier NOT NULL, DataExchangeType smallint, Information nvarchar(255), UserId uniqueIdentifier NOT NULL, Created DATETIME NOT NULL, Modified DATETIME NOT NULL, ComponentId uniqueIdentifier, ComponentEntityReferenceId uniqueIdentifier, CONSTRAINT PK_DataExchangeTransmission PRIMARY KEY (Id))");
+                database.ExecuteSql("CREATE TABLE DataExchangeEntity (Id uniqueIdentifier NOT NULL, DataExchangeTransmissionId uniqueIdentifier NOT NULL, ReferenceId uniqueIdentifier NOT NULL, EntitySignature uniqueIdentifier NOT NULL, Created DATETIME NOT NULL, Modified DATETIME NOT NULL, CONSTRAINT PK_DataExchangeEntity PRIMARY KEY (Id), CONSTRAINT FK_DEE_DataExchangeTransmission FOREIGN KEY (DataExchangeTransmissionId) REFERENCES DataExchangeTransmission(Id))");
+            }
+
+            SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation = StorageConfirmation.No;
+            if (!ComponentManager.Instance.Plugins.OfType<GdtDataExchangeComponent>().Any())
+            {
+                ComponentManager.Instance.Add(new GdtDataExchangeComponent());
+            }
+
+            return folder;
+        }
+
+        /// <summary>
+        /// Configures GDT as the configuration editor does: loads, edits and saves the settings.
+        /// </summary>
+        private static void Configure(string folder)
+        {
+            var viewModel = new GdtConfigurationViewModel(new NavigationService(), new DialogService(),
+                new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create), CommandManager.Instance);
+            viewModel.LoadGdtConfigurationCommand.Execute(null);
+            viewModel.GdtConfiguration.SenderId = "QUAREVEL";
+            viewModel.GdtConfiguration.ReceiverId = "PRAXIS01";
+            viewModel.GdtConfiguration.Folder = folder;
+            viewModel.GdtConfiguration.SpoolFolder = folder;
+            viewModel.GdtConfiguration.EEncoding = GdtEncoding.Cp437;
+            viewModel.GdtConfiguration.GdtMapping = "2";
+            viewModel.SaveCommand.Execute(null);
         }
 
         /// <summary>
         /// GDT lines "LLLFFFFdata": LLL counts the whole line with CR LF.
         /// </summary>
-        internal static MemoryStream GdtFile(params string[] fields)
+        private static byte[] GdtFile(params string[] fields)
         {
-            var text = string.Concat(fields.Select(f => string.Format("{0:000}{1}\r\n", f.Length + 5, f)));
-            return new MemoryStream(Encoding.GetEncoding(437).GetBytes(text));
+            return Encoding.GetEncoding(437).GetBytes(string.Concat(fields.Select(f => string.Format("{0:000}{1}\r\n", f.Length + 5, f))));
         }
 
         [Fact]
-        public void ReadsARequestIntoTokenSetsAndRequests()
+        public void ReadsARequestFileIntoRequestsAndPatientIds()
         {
-            GdtParser.Instance.Encoding = GdtConfigurationHelper.GetEncoding(GdtEncoding.Cp437);
-            var tokenSets = GdtParser.Instance.Parse(GdtFile("80006302", "8100000158", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980", "31102", "9999ignored"));
+            string folder = StartOnNewDatabase();
+            Configure(folder);
+            string requestFile = Path.Combine(folder, "PRAXIS01QUAREVEL.GDT");
+            File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980", "31102", "9999ignored"));
+
+            var tokenSets = GdtDataExchangeManager.Import(requestFile).ToList();
 
             var request = DataExchangeManager.Instance.FetchFromTokenSets<GdtExaminationRequest6302>(tokenSets).Single();
             Assert.Equal("P-4711", request.Patientennummer);
@@ -42,20 +111,65 @@ namespace QuareVel.Tests.DataExchange
             Assert.Equal(new DateTime(1980, 12, 24), request.Geburtsdatum);
             Assert.Equal(2, request.Geschlecht);
             Assert.Equal(new Guid(MD5Engine.GetMd5HashBinary("P-4711")), request.PatientId);
+            Assert.Equal(new[] { request.PatientId }, GdtDataExchangeManager.GetPatientIds(tokenSets));
         }
 
         [Fact]
         public void RejectsARequestWhoseMandatoryLineHasABadLength()
         {
-            var file = GdtFile("80006302", "921802.10", "3000P-4711", "3102Anna", "310324121980");
-            var bad = new MemoryStream();
-            var badLine = Encoding.ASCII.GetBytes("0993101Müller\r\n");
-            file.CopyTo(bad);
-            bad.Write(badLine, 0, badLine.Length);
-            bad.Position = 0;
+            var file = new MemoryStream();
+            file.Write(GdtFile("80006302", "921802.10", "3000P-4711", "3102Anna", "310324121980"), 0, 61);
+            file.Write(Encoding.ASCII.GetBytes("0993101Mueller\r\n"), 0, 16);
+            file.Position = 0;
 
-            var error = Assert.Throws<InvalidDataException>(() => GdtParser.Instance.Parse(bad));
+            var error = Assert.Throws<InvalidDataException>(() => GdtParser.Instance.Parse(file));
             Assert.Contains("3101", error.Message);
+        }
+
+        [Fact]
+        public void WritesTheResultFileOfATestAndRecordsTheExport()
+        {
+            string folder = StartOnNewDatabase();
+            Configure(folder);
+            var test = new AudiologyTestInformation { TestDetailId = Guid.NewGuid(), TestName = "PTA", TestDate = new DateTime(2024, 3, 5, 14, 7, 9) };
+            var patient = new Patient
+                              {
+                                  Id = Guid.NewGuid(),
+                                  PatientRecordNumber = "P-4711",
+                                  PatientContactAssociations = new ObservableCollection<PatientContactAssociation>
+                                      {
+                                          new PatientContactAssociation { ERelationToPatient = ContactRelationType.Patient, Contact = new Contact { Surname = "Müller", Forename1 = "Anna", DateOfBirth = new DateTime(1980, 12, 24) } }
+                                      }
+                              };
+            var entity = test.GetDataExchangeEntity();
+            entity.Add(patient.GetDataExchangeEntity("Patient"));
+
+            var manager = new GdtDataExchangeManager { CallBack = (exporter, selector, report, map) => exporter.Export(new[] { entity }, map) };
+            manager.StartDataExchange(null, EventLogHelper.Create());
+
+            byte[] written = File.ReadAllBytes(Path.Combine(folder, "QUAREVELPRAXIS01.GDT"));
+            string text = Encoding.GetEncoding(437).GetString(written);
+            Assert.StartsWith("01380006310\r\n014810000" + written.Length.ToString("000") + "\r\n014921802.10\r\n", text);
+            GdtParser.Instance.Encoding = Encoding.GetEncoding(437);
+            var record = GdtParser.Instance.Parse(new MemoryStream(written)).Single();
+            Assert.Equal("6310", record.RecordDescription.Identifier);
+            Assert.Equal(new[] { "8000", "8100", "9218", "3000", "3101", "3102", "3103", "6200", "6201", "8402", "8410" }, record.Tokens.Select(t => t.UniqueIdentifier));
+            Assert.Equal(new object[] { "Müller", "Anna", "24121980", "05032024", "140709" }, record.Tokens.Skip(4).Take(5).Select(t => t.Data));
+
+            var history = new DataExchangeTransmissionManager { Context = new UnitOfWork() };
+            Assert.Equal(new[] { test.TestDetailId }, history.GetExportedEntityIdList(Signatures.DataExchangeGdt, AudiologyTestInformation.EntitySignature, DataExchangeType.Export));
+        }
+
+        [Fact]
+        public void RefusesAMissingRequestFileAndAnUnconfiguredFolder()
+        {
+            string folder = StartOnNewDatabase();
+            Configure(folder);
+            Assert.Throws<DataExchangeException>(() => GdtDataExchangeManager.Import(Path.Combine(folder, "missing.gdt")));
+
+            Configure(string.Empty);
+            var manager = new GdtDataExchangeManager { CallBack = (exporter, selector, report, map) => Assert.True(false, "no export without a GDT folder") };
+            Assert.Throws<InvalidOperationException>(() => manager.StartDataExchange(null, EventLogHelper.Create()));
         }
     }
 }

@@ -16,12 +16,19 @@ namespace QuareVel.Property
         /// <summary>
         /// Gets the value of the property <paramref name="propertyName"/> of <paramref name="instance"/>.
         /// </summary>
-        /// <param name="propertyName">The name of the property.</param>
+        /// <param name="propertyName">The name of the property; a path such as "ContactOfPatient.Surname" reads through the properties named (null on the way gives null).</param>
         /// <param name="instance">The instance to read from.</param>
         /// <returns>The property value.</returns>
         /// <exception cref="PropertyNotFoundException">The type of the instance has no such readable property.</exception>
         public static object GetPropertyValue(string propertyName, object instance)
         {
+            int separator = propertyName == null ? -1 : propertyName.IndexOf('.');
+            if (separator > 0)
+            {
+                object owner = GetPropertyValue(propertyName.Substring(0, separator), instance);
+                return owner == null ? null : GetPropertyValue(propertyName.Substring(separator + 1), owner);
+            }
+
             PropertyInfo propertyInfo = GetProperty(propertyName, instance);
             if (!propertyInfo.CanRead)
             {

@@ -68,9 +68,9 @@ namespace QuareVel.DataExchange.GDT
             this.RecordMap = map;
             this.RecordDescription = map.ToRecordDescription;
             this._exportStream = stream;
-            // Every line length adds Separator.Length, but the fixed header offset 13 only fits a
-            // 2-character separator.
-            this.Separator = Environment.NewLine;
+            // GDT lines end with CR LF on every platform; every line length adds Separator.Length,
+            // and the fixed header offset 13 relies on these 2 characters.
+            this.Separator = "\r\n";
             this._gdtEncoding = gdtEncoding;
             this._encoding = GdtConfigurationHelper.GetEncoding(gdtEncoding);
 
