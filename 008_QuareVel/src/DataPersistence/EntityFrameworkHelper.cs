@@ -800,7 +800,7 @@ namespace QuareVel.DataPersistence
         /// are ignored. For example, 6 values with 2x3 give rows {0,1,2} and {3,4,5}. If rowCount *
         /// colCount exceeds the input length, every row stays null instead of throwing.
         /// </summary>
-        public static T[][] MakeJaggedArray<T>(T[] input, int rowCount, int colCount)
+        public static T[][] MakeJaggedArray<T>(this T[] input, int rowCount, int colCount)
         {
             if (input == null)
             {
@@ -827,7 +827,7 @@ namespace QuareVel.DataPersistence
         /// past rowCount and columns past colCount are dropped. Slots not copied from input keep
         /// what Populate set from filler, including those for null, short or missing rows.
         /// </summary>
-        public static T[] Make1DArray<T>(T[][] input, int rowCount, int colCount, T filler)
+        public static T[] Make1DArray<T>(this T[][] input, int rowCount, int colCount, T filler = default(T))
         {
             var array = new T[rowCount * colCount].Populate<T>(filler);
             if (input != null)

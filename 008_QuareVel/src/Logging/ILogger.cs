@@ -62,6 +62,11 @@ namespace QuareVel.Logging
         void Warning([Localizable(false)] string format, params object[] args);
 
         /// <summary>
+        /// Writes a warning entry with an exception.
+        /// </summary>
+        void Warning(System.Exception exception, [Localizable(false)] string format, params object[] args);
+
+        /// <summary>
         /// Writes an error entry.
         /// </summary>
         void Error([Localizable(false)] string format, params object[] args);

@@ -111,6 +111,12 @@ namespace QuareVel.Logging
         }
 
         /// <inheritdoc />
+        public void Warning(System.Exception exception, string format, params object[] args)
+        {
+            Write(LevelSwitch.TraceWarning, "WARN", exception, format, args);
+        }
+
+        /// <inheritdoc />
         public void Error(string format, params object[] args)
         {
             Write(IsErrorEnabled, "ERROR", null, format, args);

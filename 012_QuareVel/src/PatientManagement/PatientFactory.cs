@@ -53,7 +53,7 @@ namespace QuareVel.PatientManagement
 
             // The address starts empty apart from its Id.
             var newContactAddress = new ContactAddress {Id = Guid.NewGuid()};
-            var newContactAssociation = Create(newContact, newContactAddress, AddressType.Main);
+            var newContactAssociation = Create(newContact, newContactAddress, AddressType.Primary);
             newContact.ContactToContactAddressAssociations.Add(newContactAssociation);
 
             return newContact;

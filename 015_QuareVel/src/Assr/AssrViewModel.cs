@@ -20,7 +20,7 @@ namespace QuareVel.Assr
             : this(new UnitOfWorkFactory<IAssrTestInformationContext>(AssrTestInformationContext.Create),
                    new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                   CommandManager.Instance)
+                   QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

@@ -20,7 +20,7 @@ namespace QuareVel.Basd
 		/// </summary>
 		public BasdViewModel()
             : this(new UnitOfWorkFactory<IBasdContext>(BasdContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), 
-                new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+                new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
 		{}
 
         public BasdViewModel(UnitOfWorkFactory<IBasdContext> testUnitOfWorkFactory, 

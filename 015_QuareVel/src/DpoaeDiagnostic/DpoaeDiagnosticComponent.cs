@@ -54,7 +54,7 @@ namespace QuareVel.DpoaeDiagnostic
             // Fingerprint and TestTypeSignature identify this plugin; TestTypeSignature must match
             // the one on DpoaeDiagnosticTestInformation so that tests are routed to it.
             Fingerprint = Signatures.TestComponentDpoaeDiagnostic;
-            InstrumentSignatures = InstrumentSignatures.PathSignatures;
+            InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             TestTypeSignature = DpoaeDiagnosticTestInformation.TestTypeSignature;
             ResourceProviders = new List<System.Resources.ResourceManager>() { ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager };
             // The record descriptions and the map are embedded resources looked up by name;

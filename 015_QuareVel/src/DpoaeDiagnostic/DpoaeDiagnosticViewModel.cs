@@ -21,7 +21,7 @@ namespace QuareVel.DpoaeDiagnostic
             : this(new UnitOfWorkFactory<IDpoaeDiagnosticTestInformationContext>(DpoaeDiagnosticTestInformationContext.Create),
                    new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                   CommandManager.Instance)
+                   QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

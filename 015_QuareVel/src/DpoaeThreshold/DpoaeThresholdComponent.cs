@@ -45,7 +45,7 @@ namespace QuareVel.DpoaeThreshold
 
       // Identifies this component; it is kept separate from the instrument signatures and the test
       // type signature set below.
-      Fingerprint = QuareVel.Default.Signatures.TestComponentDpoaeThreshold;
+      Fingerprint = Signatures.TestComponentDpoaeThreshold;
 
       // Lists the instruments this test supports; here it is the shared path instrument
       // signatures.

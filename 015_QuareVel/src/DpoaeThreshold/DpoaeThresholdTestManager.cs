@@ -56,7 +56,7 @@ namespace QuareVel.DpoaeThreshold
             if (e.Type == typeof(AudiologyTestInformation) && e.ChangedObject is AudiologyTestInformation)
             {
                 AudiologyTestInformation audiologyTest = e.ChangedObject as AudiologyTestInformation;
-                if (audiologyTest.TestTypeSignature.HasValue && audiologyTest.TestTypeSignature.Value == DpoaeThresholdTestInformation.TestTypeSignature)
+                if (audiologyTest.TestTypeSignature == DpoaeThresholdTestInformation.TestTypeSignature)
                 {
                     _detailDataModelHelper.LoadItems((adapter) => adapter.FetchEntities(t => t.AudiologyTestId == audiologyTest.TestDetailId));
                     // At most one record per test is expected; the first is selected, or null if

@@ -21,7 +21,7 @@ namespace QuareVel.DpoaeThreshold
             : this(new UnitOfWorkFactory<IDpoaeThresholdContext>(DpoaeThresholdContext.Create),
                    new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                   CommandManager.Instance)
+                   QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

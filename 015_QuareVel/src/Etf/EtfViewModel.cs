@@ -15,7 +15,7 @@ namespace QuareVel.Etf
     public class EtfViewModel : TestViewModel<EtfTestInformation, IEtfContext>
     {
         public EtfViewModel()
-            : this(new UnitOfWorkFactory<IEtfContext>(EtfContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+            : this(new UnitOfWorkFactory<IEtfContext>(EtfContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

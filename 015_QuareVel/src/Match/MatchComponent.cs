@@ -3,7 +3,6 @@ namespace QuareVel.Match
     using System.Collections.Generic;
     using System.Diagnostics.CodeAnalysis;
     using System.Reflection;
-    using Automaton.TestComponent;
     using DataExchange;
     using InstrumentManagement;
     using PatientManagement;

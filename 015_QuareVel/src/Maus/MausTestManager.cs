@@ -205,7 +205,7 @@ namespace QuareVel.Maus
             AudiologyTestInformation newStandardTestDetail = new AudiologyTestInformation
                                                                         {
                                                                             TestDetailId = Guid.NewGuid(),
-                                                                            ETestType = MausType.MAUS,
+                                                                            ETestType = MausType.Maus,
                                                                             ETestObject = testObject,
                                                                             TestTypeSignature = MausTestInformation.TestTypeSignature,
                                                                             PatientId = mausTestInformation.PatientId,

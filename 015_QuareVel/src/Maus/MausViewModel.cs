@@ -20,7 +20,7 @@ namespace QuareVel.Maus
             new UnitOfWorkFactory<IMausTestInformationContext>(MausTestInformationContext.Create), 
             new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), 
             new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), 
-            CommandManager.Instance)
+            QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

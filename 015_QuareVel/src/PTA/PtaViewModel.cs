@@ -15,7 +15,7 @@ namespace QuareVel.Pta
         /// Default wiring with production context factories and the shared CommandManager.
         /// </summary>
         public PtaViewModel()
-            : this(new UnitOfWorkFactory<QuareVel.PTA.PersistenceLayer.IPtaTestInformationContext>(PtaTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+            : this(new UnitOfWorkFactory<QuareVel.PTA.PersistenceLayer.IPtaTestInformationContext>(PtaTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

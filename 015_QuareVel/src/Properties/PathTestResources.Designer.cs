@@ -1177,6 +1177,24 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to vEMP/Peak {0} of test {1} has been updated..
+        /// </summary>
+        public static string Importer_UpdatedVempPeak {
+            get {
+                return ResourceManager.GetString("Importer_UpdatedVempPeak", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to vEMP/Peak {0} has been kept: the stored one of {1} is not older than the imported one of {2}..
+        /// </summary>
+        public static string Importer_KeptExistingVempPeak {
+            get {
+                return ResourceManager.GetString("Importer_KeptExistingVempPeak", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to There is no ABR/Jewett data to import..
         /// </summary>
         public static string Importer_NoAbrJewettsToImport {

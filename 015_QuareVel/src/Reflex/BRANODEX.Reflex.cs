@@ -50,7 +50,7 @@ namespace QuareVel.Reflex
             this.Fingerprint = Signatures.TestComponentReflex;
             InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             TestTypeSignature = ReflexTestInformation.TestTypeSignature;
-            ResourceProviders = new List<System.Resources.ResourceManager> { ReflexResourceManagement.Instance.ResourceManager };
+            ResourceProviders = new List<System.Resources.ResourceManager> { ComponentResourceManagementBase<QuareVel.Properties.Resources>.Instance.ResourceManager };
             // The type, mapping and record descriptions are registered together; the resource
             // names must match the embedded resource names in this assembly or loading them fails.
             DataExchangeRegistrationSet = new DataExchangeRegistrationSet()

@@ -18,7 +18,7 @@ namespace QuareVel.Reflex
         /// CommandManager; the other overload lets callers supply substitutes.
         /// </summary>
         public ReflexViewModel()
-            : this(new UnitOfWorkFactory<IReflexTestInformationContext>(ReflexTestInformationContext.Create), new UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext>(QuareVel.PersistenceLayer.ApplicationModelContext.Create), new UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext>(ResourceManager.PersistenceLayer.ResourceContext.Create), CommandManager.Instance) { }
+            : this(new UnitOfWorkFactory<IReflexTestInformationContext>(ReflexTestInformationContext.Create), new UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext>(QuareVel.PersistenceLayer.ApplicationModelContext.Create), new UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext>(ResourceManager.PersistenceLayer.ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance) { }
 
         public ReflexViewModel(UnitOfWorkFactory<IReflexTestInformationContext> testUnitOfWorkFactory, UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext> applicationModelContextFactory, UnitOfWorkFactory<ResourceManager.PersistenceLayer.IResourceContext> resourceContextFactory, ICommandManager commandManager)
             : base(testUnitOfWorkFactory, applicationModelContextFactory, resourceContextFactory, commandManager)

@@ -513,7 +513,7 @@ namespace QuareVel.Soae
     /// </summary>
     public SoaeViewModel()
       : this(new UnitOfWorkFactory<ISoaeContext>(SoaeContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
-        new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+        new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
     { }
 
    /// <summary>

@@ -43,7 +43,7 @@ namespace QuareVel.Soae
             Name = PathTestResources.SoaeComponentName;
             Description = PathTestResources.SoaeComponentDescription;
             Fingerprint = Signatures.TestComponentSoae;
-            InstrumentSignatures = InstrumentSignatures.PathSignatures;
+            InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             TestTypeSignature = SoaeTestInformation.TestTypeSignature;
 
             ResourceProviders = new List<ResourceManager>(

@@ -26,7 +26,7 @@ namespace QuareVel.Sun
             : this(new UnitOfWorkFactory<ISunTestInformationContext>(SunTestInformationContext.Create),
                    new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                   CommandManager.Instance)
+                   QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

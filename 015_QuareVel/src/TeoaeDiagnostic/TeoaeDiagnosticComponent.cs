@@ -53,7 +53,7 @@ namespace QuareVel.TeoaeDiagnostic
 			InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             TestTypeSignature = TeoaeDiagnosticTestInformation.TestTypeSignature;
             // Only this assembly's resource manager is offered.
-            ResourceProviders = new List<System.Resources.ResourceManager>() { Properties.Resources.Instance.ResourceManager };
+            ResourceProviders = new List<System.Resources.ResourceManager>() { ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager };
 
             // The XML documents are read from this assembly's embedded resources. Each name must
             // match the full embedded resource name, namespace and folder included. The record

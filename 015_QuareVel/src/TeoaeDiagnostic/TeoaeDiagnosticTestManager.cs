@@ -61,7 +61,7 @@ namespace QuareVel.TeoaeDiagnostic
             var audiologyTest = e.ChangedObject as AudiologyTestInformation;
             // Only audiology tests that carry this plug-in's signature lead to a reload; tests
             // without a signature are ignored.
-            if ( !audiologyTest.TestTypeSignature.HasValue || audiologyTest.TestTypeSignature.Value != TeoaeDiagnosticTestInformation.TestTypeSignature )
+            if ( audiologyTest.TestTypeSignature != TeoaeDiagnosticTestInformation.TestTypeSignature )
             {
                 return;
             }

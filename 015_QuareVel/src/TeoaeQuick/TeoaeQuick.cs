@@ -38,7 +38,7 @@ namespace QuareVel.TeoaeQuick
             this.Description = PathTestResources.TeoaeQuickComponent_ComponentDescription;
 			this.Fingerprint = Signatures.TestComponentTeoaeQuick;
 
-            this.InstrumentSignatures = InstrumentSignatures.PathSignatures;
+            this.InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             this.TestTypeSignature = TeoaeQuickTestInformation.TestTypeSignature;
 
             this.ResourceProviders = new List<ResourceManager>() { ComponentResourceManagementBase<QuareVel.Properties.Resources>.Instance.ResourceManager };

@@ -28,7 +28,7 @@ namespace QuareVel.TeoaeQuick
             : this(new UnitOfWorkFactory<ITeoaeQuickContext>(TeoaeQuickContext.Create),
                 new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                 new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                CommandManager.Instance)
+                QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

@@ -48,7 +48,7 @@ namespace QuareVel.Tinnitus
             // localized texts.
             this.ResourceProviders = new List<ResourceManager>() { ComponentResourceManagementBase<QuareVel.Properties.Resources>.Instance.ResourceManager };
 
-            this.InstrumentSignatures = InstrumentSignatures.PathSignatures;
+            this.InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
             this.TestTypeSignature = TinnitusTestInformation.TestTypeSignature;
 
             // The data exchange description and the spreadsheet mapping are read from resources
@@ -209,7 +209,7 @@ namespace QuareVel.Tinnitus
 	public class TinnitusViewModel : TestViewModel<TinnitusTestInformation, ITinnitusTestInformationContext>
 	{
         public TinnitusViewModel()
-			: this(new UnitOfWorkFactory<ITinnitusTestInformationContext>(TinnitusTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+			: this(new UnitOfWorkFactory<ITinnitusTestInformationContext>(TinnitusTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

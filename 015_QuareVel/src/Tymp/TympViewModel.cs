@@ -26,7 +26,7 @@ namespace QuareVel.Tymp
                 testUnitOfWorkFactory: new UnitOfWorkFactory<ITympContext> (TympContext.Create),
                 applicationModelContextFactory: new UnitOfWorkFactory<IApplicationModelContext> (ApplicationModelContext.Create),
                 resourceContextFactory: new UnitOfWorkFactory<IResourceContext> (ResourceContext.Create),
-                commandManager: CommandManager.Instance)
+                commandManager: QuareVel.Automaton.Command.CommandManager.Instance)
 		{
 		}
 

@@ -37,7 +37,7 @@ namespace QuareVel.UST
           
             this.Description =  "UST";
 			this.Fingerprint = Signatures.TestComponentUst;
-			this.InstrumentSignatures = InstrumentSignatures.PathSignatures;
+			this.InstrumentSignatures = QuareVel.InstrumentManagement.InstrumentSignatures.PathSignatures;
 			this.TestTypeSignature = UstTestInformation.TestTypeSignature;
 
             this.ResourceProviders = new List<System.Resources.ResourceManager>

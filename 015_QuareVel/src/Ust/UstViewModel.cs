@@ -19,7 +19,7 @@ namespace QuareVel.UST
         /// TestViewModel.
         /// </summary>
         public UstViewModel()
-            : this(new UnitOfWorkFactory<IUstTestInformationContext>(UstTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext> (ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+            : this(new UnitOfWorkFactory<IUstTestInformationContext>(UstTestInformationContext.Create), new UnitOfWorkFactory<IApplicationModelContext> (ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

@@ -22,9 +22,9 @@ using QuareVel.Properties;
 namespace QuareVel.Vemp
 {
     /// <summary>
-    /// MEF export under this contract name lets the host find the VEMP plugin as an ITestPlugin.
+    /// MEF export under this contract name lets the host find the VEMP plugin as an IProvideTestPlugin.
     /// </summary>
-    [Export("QuareVel.Vemp:TestComponent", typeof(ITestPlugin))]
+    [Export("QuareVel.Vemp:TestComponent", typeof(IProvideTestPlugin))]
     public class VempComponent : TestPluginBase<VempTestInformation, Vemp.PersistenceLayer.IVempTestInformationContext>, IProvideDataExchangeRegistration, QuareVel.Infrastructure.IProvideResources, IImportNativeEntities<VempPeakMarker>
     {
         #region Properties
@@ -389,7 +389,7 @@ namespace QuareVel.Vemp
 
 
                 // import
-                DatabaseResultSetImportHelper.Import(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
+                DatabaseResultSetImportHelper.Import<VempPeakMarker>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
             }
 
             return types;

@@ -16,7 +16,7 @@ namespace QuareVel.Magic.Audio
     public class MagicAudioViewModel : TestViewModel<MagicAudioTestInformation, IMagicAudioContext>
     {
         public MagicAudioViewModel()
-            : this(new UnitOfWorkFactory<IMagicAudioContext>(MagicAudioContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), CommandManager.Instance)
+            : this(new UnitOfWorkFactory<IMagicAudioContext>(MagicAudioContext.Create), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create), QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 

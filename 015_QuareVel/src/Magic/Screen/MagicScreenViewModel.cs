@@ -29,7 +29,7 @@ namespace QuareVel.Magic.Screen
                 new UnitOfWorkFactory<IMagicScreenContext>(MagicScreenContext.Create),
                 new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                 new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
-                CommandManager.Instance)
+                QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 
