@@ -3,29 +3,15 @@ using System;
 namespace QuareVel.PatientManagement
 {
     /// <summary>
-    /// Fixed identifiers for the patient and test permissions. A permission is known only by its
-    /// Guid; ModifyTests is added to existing databases by the database updater.
+    /// Each Guid identifies one permission of the patient and test management. Changing a value
+    /// turns it into a different permission for anything that refers to the old one.
     /// </summary>
     public static class PatientManagementPermissions
     {
-        /// <summary>
-        /// View patients and their tests
-        /// </summary>
-        public static readonly Guid ViewPatients = new Guid("7A147B81-3B0F-4F63-979D-919C7397FF02");
+        public static readonly Guid ViewPatients = new Guid("A4212D3E-3595-43C7-ACE0-CD8DAB44BE70");
+        public static readonly Guid AddAndEditPatients = new Guid("F13515FB-0046-4185-8F3F-28894858277E");
+        public static readonly Guid DeletePatients = new Guid("8A9AEC5B-8F00-422B-9CC9-D36AAA5DCC6D");
 
-        /// <summary>
-        /// Add and edit patients
-        /// </summary>
-        public static readonly Guid AddAndEditPatients = new Guid("0F9371DD-43C3-4ABE-B325-317489C954D1");
-
-        /// <summary>
-        /// Delete patients
-        /// </summary>
-        public static readonly Guid DeletePatients = new Guid("E08AF7CA-CE3D-4D78-B9D6-E08E58FCBC66");
-
-        /// <summary>
-        /// Modify tests: comments, markers, deleting and moving tests
-        /// </summary>
-        public static readonly Guid ModifyTests = new Guid("259D6877-2A9C-4BC9-9CBE-A665C56C0304");
+        public static readonly Guid ModifyTests = new Guid("47D9E8C4-E147-4C2D-89EC-24E37D364677");
     }
 }

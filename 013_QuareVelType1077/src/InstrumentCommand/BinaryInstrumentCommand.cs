@@ -51,7 +51,7 @@ namespace QuareVel.Type1077.InstrumentCommand
             this.LastAcknowledgeTimeout = 5000;
             this.MaximumNumberOfPackageRetransmissions = 3;
             this.BlockSize = DefaultBlockSize;
-            this.ExecutionState = CommandState.NotRunning;
+            this.ExecutionState = CommandState.Unknown;
 
             this._payload = new List<byte>();
             this.ReceivedPayloadData = new List<byte>();
