@@ -459,10 +459,7 @@ namespace QuareVel.AbrQuick {
     /// <returns></returns>
     public static int ConvertSeriesIndexToJewettMs(int index, int? pStart) {
       var xValue = ConvertSeriesIndexToXValue(index, pStart);
-      // Unlike ConvertSeriesIndexToXValue, a null pStart makes the whole sum null, so the result
-      // is 0.
-      var jewettValue = index + pStart;
-      return jewettValue ?? 0;
+      return ConvertXValueToJewettMs(xValue);
     }
 
 
