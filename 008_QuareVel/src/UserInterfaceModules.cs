@@ -20,7 +20,7 @@ namespace QuareVel
         /// <summary>
         ///     The default name of mira patient manageemnt windows form assembly
         /// </summary>
-        public static string MiraPatientEditorAssemblyName = "BRANODEX.PatientManagement.Mira.WindowsForms.dll";
+        public static string MiraPatientEditorAssemblyName = "QuareVel.dll";
 
 
         /// <summary>

@@ -501,6 +501,33 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Add comment.
+        /// </summary>
+        internal static string PatientEditor_AddComment {
+            get {
+                return ResourceManager.GetString("PatientEditor_AddComment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Add predefined comment.
+        /// </summary>
+        internal static string PatientEditor_AddPredefinedComment {
+            get {
+                return ResourceManager.GetString("PatientEditor_AddPredefinedComment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Delete comment.
+        /// </summary>
+        internal static string PatientEditor_DeleteComment {
+            get {
+                return ResourceManager.GetString("PatientEditor_DeleteComment", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to The test date can&apos;t be changed here. You have to open the test and change the assessment date using the audiogram view..
         /// </summary>
         internal static string PatientEditor_InformationText {
