@@ -1,9 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 
+using QuareVel.ResourceManager.Database;
+using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.UserInterface.WindowsForms;
+using QuareVel.UserInterface.WindowsForms.Culture;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.Mira.Properties;
 
 namespace QuareVel.Mira
@@ -14,6 +21,97 @@ namespace QuareVel.Mira
     public class MiraApplicationStarter
     {
         #region Static Methods
+
+        /// <summary>
+        /// Starts Mira: one instance at a time, not once expired; configures it from its app.config
+        /// and its installation's registry values, updates its database, and shows the main window
+        /// with the main modules of the plug-ins.
+        /// </summary>
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            Application.ThreadException += OnHandleException;
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            var appStarter = WinAppStarter.Create();
+            SystemStartUpHelper systemStartUpHelper = null;
+            try
+            {
+                if (ApplicationHelper.Instance.IsApplicationAlreadyActive(Signatures.MiraApplicationName))
+                {
+                    MessageBox.Show(Resources.ApplicationStarter_Main_Application_already_active_, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return 1;
+                }
+
+                systemStartUpHelper = SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, Assembly.GetExecutingAssembly(), Application.StartupPath);
+
+                string expirationMessage;
+                bool isExpired = systemStartUpHelper.IsApplicationExpired(out expirationMessage);
+                if (!string.IsNullOrEmpty(expirationMessage))
+                {
+                    MessageBox.Show(expirationMessage, Resources.Common_ApplicationExpirationDialogTitle, MessageBoxButtons.OK, isExpired ? MessageBoxIcon.Error : MessageBoxIcon.Warning);
+                }
+                if (isExpired)
+                {
+                    return 1;
+                }
+
+                Configure(systemStartUpHelper.SubscribeProgressInformation(appStarter.ShowProgressInformation))
+                    .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
+
+                UserInterfaceManager.Instance.ShowMainWindow();
+                Application.Run(UserInterfaceManager.Instance.MainWindow);
+            }
+            catch (System.Exception ex)
+            {
+                if (systemStartUpHelper != null)
+                {
+                    systemStartUpHelper.UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
+                }
+
+                appStarter.HandleException(ex);
+                return 1;
+            }
+            finally
+            {
+                ApplicationHelper.Instance.DeactivateApplication();
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// The start-up chain of Mira: logging into its data folder, the assemblies, database
+        /// connector, components and maintenance components of its app.config, user authorization,
+        /// the database updates with Mira's parameters, the revision check, the language, and the
+        /// user interface, printing and culture services.
+        /// </summary>
+        /// <param name="systemStartUpHelper">The start-up helper created for Mira.</param>
+        /// <returns>The start-up helper.</returns>
+        public static SystemStartUpHelper Configure(SystemStartUpHelper systemStartUpHelper)
+        {
+            return systemStartUpHelper
+                .StartLogging()
+                .AddAssemblySearchPath(systemStartUpHelper.ApplicationRootDirectory)
+                .AddAssemblySearchPath(Path.Combine(systemStartUpHelper.ApplicationRootDirectory, "Base"))
+                .AddAssemblySearchPath(Path.Combine(systemStartUpHelper.ApplicationRootDirectory, "Plugin"))
+                .Configure()
+                .ConfigureUserAuthorization()
+                .ApplyDatabaseUpdates(new DatabaseResourceTransformer(), RegisterDatabaseUpdateParameter)
+                .VerifyRequiredDatabaseRevision()
+                .SetSystemLanguage()
+                .PrepareStartup(UserInterfaceManager.Instance, PrintService.Instance, new CultureManager(), "Help\\Mira_{0}.pdf");
+        }
+
+        /// <summary>
+        /// Shows an exception raised on the user interface thread and ends the program.
+        /// </summary>
+        private static void OnHandleException(object sender, ThreadExceptionEventArgs e)
+        {
+            MessageBox.Show(string.Format(Resources.ApplicationStarter_Dialog_Exception, e.Exception.Message), Resources.ApplicationStarter_Dialog_Title, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            Application.Exit();
+        }
 
         private static void RegisterDatabaseUpdateParameter()
         {
