@@ -54,6 +54,7 @@ namespace QuareVel.Tests.Start
                 {
                     values.Keys.ToList().ForEach(name => key.DeleteValue(name, false));
                 }
+                DatabaseProviderFactory.Instance.DatabaseProvider = null;
                 Directory.Delete(folder, true);
             }
         }
