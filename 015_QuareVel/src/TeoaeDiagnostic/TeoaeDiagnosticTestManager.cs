@@ -67,7 +67,7 @@ namespace QuareVel.TeoaeDiagnostic
             }
 
             // load detail test data
-            detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities<TeoaeDiagnosticTestInformation>(t => t.AudiologyTestId == audiologyTest.TestDetailId));
+            detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities(t => t.AudiologyTestId == audiologyTest.TestDetailId));
             detailDataModelHelper.SelectedItem = detailDataModelHelper.Items.FirstOrDefault();
         }
 
@@ -130,7 +130,7 @@ namespace QuareVel.TeoaeDiagnostic
                 // and the id is still needed in the filter.
                 var currentDetailTest = this.detailDataModelHelper.SelectedItem;
 
-                this.detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities<TeoaeDiagnosticTestInformation>(t => t.AudiologyTestId == currentDetailTest.AudiologyTestId));
+                this.detailDataModelHelper.LoadItems(adapter => adapter.FetchEntities(t => t.AudiologyTestId == currentDetailTest.AudiologyTestId));
                 this.detailDataModelHelper.SelectedItem = this.detailDataModelHelper.Items.FirstOrDefault();
             }
         }
