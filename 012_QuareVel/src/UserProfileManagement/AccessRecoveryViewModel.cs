@@ -6,7 +6,6 @@ using System.Windows.Input;
 using QuareVel.DataPersistence;
 using QuareVel.Logging;
 using QuareVel.Login;
-using QuareVel.MessageBroker;
 using QuareVel.PersistenceLayer;
 using QuareVel.Properties;
 using QuareVel.Tap;
