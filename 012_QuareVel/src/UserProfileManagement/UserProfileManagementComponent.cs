@@ -46,7 +46,7 @@ namespace QuareVel.UserProfileManagement
             Name = AppResources.UserProfileManagementComponent_ComponentName;
             Description = AppResources.UserProfileManagementComponent_ComponentDescription;
 
-            Fingerprint = QuareVel.UserProfileManagement.Signatures.ComponentUserProfileManagement;
+            Fingerprint = Signatures.ComponentUserProfileManagement;
 
             // Xml resource files
             ResourceProviders = new List<System.Resources.ResourceManager>
