@@ -38,6 +38,7 @@ namespace QuareVel.SystemConfiguration
         private DataModificationWarning _displayDataModificationWarning;
         private PageFormat _pageFormat;
         private ReportCategory _directPrintReportCategory;
+        private string _remoteInstruments;
 
         #endregion
 
@@ -235,6 +236,15 @@ namespace QuareVel.SystemConfiguration
         {
             get { return _directPrintReportCategory; }
             set { Set(ref _directPrintReportCategory, value, nameof(DirectPrintReportCategory)); }
+        }
+
+        /// <summary>
+        /// The instruments reached over the network. Not stored: the screen keeps its editor hidden.
+        /// </summary>
+        public string RemoteInstruments
+        {
+            get { return _remoteInstruments; }
+            set { Set(ref _remoteInstruments, value, nameof(RemoteInstruments)); }
         }
 
         #endregion
