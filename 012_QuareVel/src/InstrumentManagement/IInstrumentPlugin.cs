@@ -5,9 +5,9 @@ using QuareVel.Plugin;
 namespace QuareVel.InstrumentManagement
 {
     /// <summary>
-    /// A plug-in of an instrument type: the commands that navigate to its modules for downloading
-    /// and uploading data, synchronizing the configuration, importing firmware files and remote
-    /// control. A command the instrument type does not offer is null.
+    /// A plug-in of an instrument family: the commands that show its screens. A command is null
+    /// where the plug-in offers no such screen; the callers hand their navigation service to the
+    /// commands that are NavigationCommands.
     /// </summary>
     public interface IInstrumentPlugin : IPlugin
     {
