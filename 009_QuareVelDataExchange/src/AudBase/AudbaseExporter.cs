@@ -117,7 +117,7 @@ namespace QuareVel.DataExchange.AudBase
                 if (!alltest_tymp.Any() && !alltest_reflex.Any() && !alltest_decay.Any())
                 {
                     // no test data
-                    eventLog.Add(EventSeverity.Error, Properties.AppResources.DataExchange_NoPatientAndTestData, null);
+                    eventLog.Add(EventSeverity.Error, QuareVel.Properties.AppResources.DataExchange_NoPatientAndTestData, null);
                     return ExchangeResult.Failure;
                 }
                 // Only the first distinct patient is exported. If there is none, the dereference

@@ -87,7 +87,7 @@ namespace QuareVel.DataExchange.PathTrackXml
             // of this assembly, which is used directly for the name and description.
             ResourceProviders = new List<System.Resources.ResourceManager>
             {
-                global::QuareVel.Properties.Resources.Instance.ResourceManager
+                global::QuareVel.Properties.Resources.ResourceManager
             };
         }
 

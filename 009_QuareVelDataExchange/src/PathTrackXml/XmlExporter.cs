@@ -442,30 +442,30 @@ namespace QuareVel.DataExchange.PathTrackXml
             }
             if (patient.ConsentState != null && patient.ConsentState.HasValue)
             {
-                if (patient.EConsentState == ConsentStatus.GivenScreeningAndTracking)
+                if (patient.EConsentState == ConsentStatus.Full)
                 {
                     result.ConsentState = ConsentStateType.Full;
                 }
-                else if (patient.EConsentState == ConsentStatus.GivenScreeningOnly)
+                else if (patient.EConsentState == ConsentStatus.Screening)
                 {
                     result.ConsentState = ConsentStateType.Screening;
                 }
-                else if (patient.EConsentState == ConsentStatus.NotGiven)
+                else if (patient.EConsentState == ConsentStatus.None)
                 {
                     result.ConsentState = ConsentStateType.None;
                 }
             }
             if (patient.TrackingConsent != null && patient.TrackingConsent.HasValue)
             {
-                if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.GivenScreeningAndTracking)
+                if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.FullTracking)
                 {
                     result.TrackingConsent = TrackingConsentType.FullTracking;
                 }
-                else if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.GivenScreeningOnly)
+                else if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.SimpleTracking)
                 {
                     result.TrackingConsent = TrackingConsentType.SimpleTracking;
                 }
-                else if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.NotGiven)
+                else if (patient.ETrackingConsent == PatientManagement.TrackingConsentType.NoTracking)
                 {
                     result.TrackingConsent = TrackingConsentType.NoTracking;
                 }
@@ -473,11 +473,11 @@ namespace QuareVel.DataExchange.PathTrackXml
 
             if (patient.ScreeningConsent != null && patient.ScreeningConsent.HasValue)
             {
-                if (patient.EScreeningConsent == ScreeningConsentType.Given)
+                if (patient.EScreeningConsent == ScreeningConsentType.Yes)
                 {
                     result.ScreeningConsent = YesNoType.Yes;
                 }
-                else if (patient.EScreeningConsent == ScreeningConsentType.NotGiven)
+                else if (patient.EScreeningConsent == ScreeningConsentType.No)
                 {
                     result.ScreeningConsent = YesNoType.No;
                 }
@@ -543,11 +543,11 @@ namespace QuareVel.DataExchange.PathTrackXml
                         {
                             exportContact.Type = ContactTypeType.Patient;
                         }
-                        else if (pca.ERelationToPatient == ContactRelationType.Mother)
+                        else if (pca.ERelationToPatient == ContactRelationType.BirthMother)
                         {
                             exportContact.Type = ContactTypeType.Mother;
                         }
-                        else if (pca.ERelationToPatient == ContactRelationType.Caregiver)
+                        else if (pca.ERelationToPatient == ContactRelationType.LegalGuardian)
                         {
                             exportContact.Type = ContactTypeType.Caregiver;
                         }
@@ -833,9 +833,9 @@ namespace QuareVel.DataExchange.PathTrackXml
                 {
                     case T1077AudiologyTestResult.Pass:
                         return TestResultType.Pass;
-                    case T1077AudiologyTestResult.Refer:
+                    case T1077AudiologyTestResult.Referred:
                         return TestResultType.Refer;
-                    case T1077AudiologyTestResult.Incomplete:
+                    case T1077AudiologyTestResult.Abort:
                     default:
                         return TestResultType.Incomplete;
                 }
