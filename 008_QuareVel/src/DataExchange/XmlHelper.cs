@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.Contracts;
+using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Xml.Linq;
@@ -18,29 +19,30 @@ namespace QuareVel.DataExchange
         /// <summary>
         /// Gets the root element of the embedded XML document <paramref name="resourceName"/>
         /// (namespace and folder path of the file, e.g. "QuareVel.DataExchange.GDT.GdtDataExchangeMap.xml"),
-        /// or null when the assembly holds no such resource.
+        /// or null when the assembly holds no such resource. The name is matched ignoring case, as
+        /// the parts spell some namespaces differently from their folders (Pta, PTA).
         /// </summary>
         public static XElement GetResourceEmbeddedDocument(Assembly assembly, string resourceName)
         {
             Contract.Requires<ArgumentNullException>(assembly != null);
             Contract.Requires<ArgumentNullException>(!string.IsNullOrEmpty(resourceName));
 
-            using (var stream = assembly.GetManifestResourceStream(resourceName))
+            using (var stream = GetResourceStream(assembly, resourceName))
             {
                 return stream == null ? null : XDocument.Load(stream).Root;
             }
         }
 
         /// <summary>
-        /// Gets the embedded XML schema <paramref name="resourceName"/>, or null when the assembly
-        /// holds no such resource.
+        /// Gets the embedded XML schema <paramref name="resourceName"/> (matched ignoring case), or
+        /// null when the assembly holds no such resource.
         /// </summary>
         public static XmlSchema GetResourceEmbeddedSchema(Assembly assembly, string resourceName)
         {
             Contract.Requires<ArgumentNullException>(assembly != null);
             Contract.Requires<ArgumentNullException>(!string.IsNullOrEmpty(resourceName));
 
-            using (var stream = assembly.GetManifestResourceStream(resourceName))
+            using (var stream = GetResourceStream(assembly, resourceName))
             {
                 return stream == null ? null : XmlSchema.Read(stream, null);
             }
@@ -80,6 +82,12 @@ namespace QuareVel.DataExchange
             message = messages.ToString();
 
             return message.Length == 0;
+        }
+
+        private static System.IO.Stream GetResourceStream(Assembly assembly, string resourceName)
+        {
+            var name = assembly.GetManifestResourceNames().FirstOrDefault(n => string.Equals(n, resourceName, StringComparison.OrdinalIgnoreCase));
+            return name == null ? null : assembly.GetManifestResourceStream(name);
         }
 
         #endregion
