@@ -30,7 +30,7 @@ namespace QuareVel.Tests.Database
         /// Does what an installation does (a new database file, its location under the program's
         /// registry key) and starts the program's configuration from its app.config.
         /// </summary>
-        private static SystemStartUpHelper StartOnNewDatabase()
+        internal static SystemStartUpHelper StartOnNewDatabase()
         {
             string folder = Path.Combine(Path.GetTempPath(), "quarevel-db-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);

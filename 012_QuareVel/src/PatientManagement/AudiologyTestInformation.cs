@@ -46,6 +46,14 @@ namespace QuareVel.PatientManagement
         public virtual Guid TestTypeSignature { get; set; }
 
         /// <summary>
+        /// The test plug-in's signature under the name the exports group tests by
+        /// </summary>
+        public Guid DetailTestTypeSignature
+        {
+            get { return TestTypeSignature; }
+        }
+
+        /// <summary>
         /// Database column <c>PatientId</c>
         /// </summary>
         [DbColumn]

@@ -120,6 +120,7 @@ CREATE TABLE [AudiologyTestInformation] (
   [TestType] int NULL,
   [TestObject] int NULL,
   [TestDate] datetime NULL,
+  [TestName] nvarchar(255) NULL,
   [LeftEarTestResult] int NULL,
   [RightEarTestResult] int NULL,
   [Duration] int NULL,
