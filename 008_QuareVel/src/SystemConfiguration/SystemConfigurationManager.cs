@@ -52,12 +52,15 @@ namespace QuareVel.SystemConfiguration
     #region Ctor
 
     /// <summary>
-    /// The settings start with the values that apply while the table holds none.
+    /// The settings start with the values that apply while the table holds none, the languages
+    /// with those of the program's app.config (the components that the start loads read the base
+    /// language).
     /// </summary>
     private SystemConfigurationManager()
     {
       CurrentLanguage = CultureInfo.CurrentUICulture;
       SupportedLanguages = new List<CultureInfo>();
+      SetLanguageSupport(System.Configuration.ConfigurationManager.AppSettings[Signatures.ApplicationSettingMultiLanguageBaseKey], System.Configuration.ConfigurationManager.AppSettings[Signatures.ApplicationSettingMultiLanguageSupportKey]);
       ApplySettings(new Dictionary<string, SystemConfigurationEntry>());
     }
 

@@ -529,6 +529,9 @@ namespace QuareVel.SystemConfiguration
         ConfigurationManager.AppSettings["MultiLanguageBase"],
         ConfigurationManager.AppSettings["MultiLanguageSupport"]);
       SystemConfigurationManager.Instance.SetLanguage(SystemConfigurationManager.Instance.CurrentLanguage);
+      // The global settings (auto login, confirmations, USB support, ...) of this start; the
+      // maintenance reads them only when it runs.
+      SystemConfigurationManager.Instance.LoadSystemConfigurationEntries();
 
       ExceptionFactory.Instance.CultureManager = cultureManager;
 

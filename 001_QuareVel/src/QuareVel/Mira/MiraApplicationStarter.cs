@@ -5,13 +5,16 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+using QuareVel.Login;
 using QuareVel.ResourceManager.Database;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms;
 using QuareVel.UserInterface.WindowsForms.Culture;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.Mira.Properties;
+using QuareVel.Mira.View;
 
 namespace QuareVel.Mira
 {
@@ -40,6 +43,7 @@ namespace QuareVel.Mira
             {
                 if (ApplicationHelper.Instance.IsApplicationAlreadyActive(Signatures.MiraApplicationName))
                 {
+                    SplashScreenManager.Instance.Close();
                     MessageBox.Show(Resources.ApplicationStarter_Main_Application_already_active_, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
                     return 1;
                 }
@@ -59,6 +63,11 @@ namespace QuareVel.Mira
 
                 Configure(systemStartUpHelper.SubscribeProgressInformation(appStarter.ShowProgressInformation))
                     .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
+
+                if (!LogIn())
+                {
+                    return 0;
+                }
 
                 UserInterfaceManager.Instance.ShowMainWindow();
                 Application.Run(UserInterfaceManager.Instance.MainWindow);
@@ -102,6 +111,33 @@ namespace QuareVel.Mira
                 .VerifyRequiredDatabaseRevision()
                 .SetSystemLanguage()
                 .PrepareStartup(UserInterfaceManager.Instance, PrintService.Instance, new CultureManager(), "Help\\Mira_{0}.pdf");
+        }
+
+        /// <summary>
+        /// Logs the user in where the authorization configuration attaches a login verifier: the
+        /// user of the auto login setting, else the one whose account the login view is given.
+        /// </summary>
+        /// <returns>False when the user gave up.</returns>
+        private static bool LogIn()
+        {
+            if (LoginManager.Instance.LoginVerifier == null)
+            {
+                return true;
+            }
+
+            var autoLoginUserId = SystemConfigurationManager.Instance.AutoLoginUserId;
+            if (autoLoginUserId.HasValue && LoginManager.Instance.AutoLogin(autoLoginUserId.Value).Kind == LoginResultKind.Successful)
+            {
+                return true;
+            }
+
+            // The start waits for the user: the splash screen closes first (under Mono a window
+            // can't be closed while a dialog is shown).
+            SplashScreenManager.Instance.Close();
+            using (var loginView = new LoginView())
+            {
+                return loginView.ShowDialog() == DialogResult.OK;
+            }
         }
 
         /// <summary>

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
 using QuareVel.Exception;
+using QuareVel.Infrastructure;
 using QuareVel.Logging;
 using QuareVel.Plugin;
 using QuareVel.RegistryManagement;
+using QuareVel.ResourceManager;
 using QuareVel.Singleton;
 
 namespace QuareVel.SystemConfiguration.Component
@@ -64,6 +66,9 @@ namespace QuareVel.SystemConfiguration.Component
       if (plugin != null && _plugins.All(p => p.Fingerprint != plugin.Fingerprint))
       {
         _plugins.Add(plugin);
+        // The texts of the plug-in (names of enum members, of tests, ...) become available to
+        // all, as GlobalResourceEnquirer looks them up.
+        (plugin as IProvideResources)?.ResourceProviders?.ForEach(GlobalResourceEnquirer.Instance.RegisterResourceManager);
       }
     }
 
