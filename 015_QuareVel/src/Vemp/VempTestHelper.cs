@@ -641,6 +641,15 @@ namespace QuareVel.Vemp
         {
             for (int i = 0; i < numberOfTraces; i++)
             {
+                // Peaks past the end of the trace are moved to its last sample. The peaks are not
+                // put in order: an oVEMP marks N10 before P15.
+                for (int j = 1; j <= numberOfPeaksPerTrace; j++)
+                {
+                    if (peakValues[j][i] > peakValues[numberOfPeaksPerTrace + 1][i])
+                    {
+                        FixValue(i, j, peakValues[numberOfPeaksPerTrace + 1][i], peakValues, peakValidities);
+                    }
+                }
             }
         }
 
