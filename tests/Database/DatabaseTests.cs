@@ -1,13 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Configuration;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.SQLServer;
 using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Events;
+using QuareVel.PatientManagement;
+using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
 using QuareVel.UserProfileManagement;
@@ -26,6 +30,12 @@ namespace QuareVel.Tests.Database
     /// </summary>
     public class DatabaseTests
     {
+        static DatabaseTests()
+        {
+            ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater", "QuareVel.dll");
+            ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.AudiologyTestUpdater", "QuareVel.dll");
+        }
+
         /// <summary>
         /// Does what an installation does (a new database file, its location under the program's
         /// registry key) and starts the program's configuration from its app.config.
@@ -69,10 +79,35 @@ namespace QuareVel.Tests.Database
 
             var database = new DatabaseUpdateManager();
             Assert.True(database.DoesTableExist("Patient"));
+            Assert.True(database.DoesColumnExist("User", "SiteId"));
             Assert.True(database.DoesRowExist("User", new Dictionary<string, object> { { "Id", Signatures.AdministratorUserId }, { "ProfileId", Signatures.AdministrativeProfileId } }));
             Assert.True(database.DoesAccessPermissionExist(UserProfileManagementPermissions.ViewUsers));
             Assert.Equal("17", database.GetValue("SystemConfiguration", "Value", "ID", Signatures.DatabaseVersion));
             Assert.True(ConfigurationMaintenanceManager.Instance.IsRequiredMaintenanceRevision());
+        }
+
+        [Fact]
+        public void ReadsASavedPatientWithItsContactAndCommentInANewContext()
+        {
+            StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            var patient = new Patient { PatientRecordNumber = "MRN-1", PatientContactAssociations = new ObservableCollection<PatientContactAssociation>() };
+            using (var context = new ApplicationModelContext())
+            {
+                var contact = new Contact { Surname = "Doe", Forename1 = "Jane" };
+                context.Patients.AddObject(patient);
+                context.Contacts.AddObject(contact);
+                patient.PatientContactAssociations.Add(new PatientContactAssociation { Patient = patient, Contact = contact });
+                context.FreeTextComments.AddObject(new FreeTextComment { Id = Guid.NewGuid(), Patient = patient, Text = "First visit" });
+                Assert.Equal(string.Empty, context.Save());
+            }
+
+            using (var context = new ApplicationModelContext())
+            {
+                Patient stored = context.Patients.Single(p => p.Id == patient.Id);
+                Assert.Equal("MRN-1", stored.PatientRecordNumber);
+                Assert.Equal("Doe", stored.PatientContactAssociations.Single().Contact.Surname);
+                Assert.Equal("First visit", stored.FreeTextComments.Single().Text);
+            }
         }
 
         [Fact]
