@@ -49,6 +49,7 @@ namespace QuareVel.Tests.DataExchange
                 key.SetValue("DatabaseName", "QuareVel.sdf");
             }
             string programFolder = Path.GetDirectoryName(typeof(DataExchangeManager).Assembly.Location);
+            Database.DatabaseTests.RegisterMaintenanceComponents();
             SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(GdtTests).Assembly, programFolder)
                 .AddAssemblySearchPath(programFolder)
                 .Configure()

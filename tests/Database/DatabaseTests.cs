@@ -14,6 +14,8 @@ using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.Tymp;
+using QuareVel.Tymp.PersistenceLayer;
 using QuareVel.UserProfileManagement;
 using Xunit;
 
@@ -30,6 +32,23 @@ namespace QuareVel.Tests.Database
     /// </summary>
     public class DatabaseTests
     {
+        private static bool maintenanceComponentsRegistered;
+
+        /// <summary>
+        /// Registers the maintenance components of the main program's App.config once for the test
+        /// run: each start from a configuration listing them would register them again, and
+        /// ApplyDatabaseUpdates runs each registration.
+        /// </summary>
+        internal static void RegisterMaintenanceComponents()
+        {
+            if (!maintenanceComponentsRegistered)
+            {
+                ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater", "QuareVel.dll");
+                ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.AudiologyTestUpdater", "QuareVel.dll");
+                maintenanceComponentsRegistered = true;
+            }
+        }
+
         static DatabaseTests()
         {
             ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater", "QuareVel.dll");
@@ -52,6 +71,7 @@ namespace QuareVel.Tests.Database
                 key.SetValue("DatabaseName", "QuareVel.sdf");
             }
             string programFolder = Path.GetDirectoryName(typeof(DatabaseProviderFactory).Assembly.Location);
+            RegisterMaintenanceComponents();
 
             return SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(DatabaseTests).Assembly, programFolder)
                 .AddAssemblySearchPath(programFolder)
@@ -107,6 +127,25 @@ namespace QuareVel.Tests.Database
                 Assert.Equal("MRN-1", stored.PatientRecordNumber);
                 Assert.Equal("Doe", stored.PatientContactAssociations.Single().Contact.Surname);
                 Assert.Equal("First visit", stored.FreeTextComments.Single().Text);
+            }
+        }
+
+        [Fact]
+        public void ReadsATestRecordSavedThroughItsTestTypesContext()
+        {
+            StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            var test = new TympTestInformation { Id = Guid.NewGuid(), AudiologyTestId = Guid.NewGuid(), PatientId = Guid.NewGuid(), ECV = 1.25, PeakdaPa = -40 };
+            using (var context = new TympContext())
+            {
+                context.TympTestInformation.AddObject(test);
+                Assert.Equal(string.Empty, context.Save());
+            }
+
+            using (var context = new TympContext())
+            {
+                TympTestInformation stored = context.TympTestInformation.Single(t => t.AudiologyTestId == test.AudiologyTestId);
+                Assert.Equal(1.25, stored.ECV);
+                Assert.Equal(-40, stored.PeakdaPa);
             }
         }
 
