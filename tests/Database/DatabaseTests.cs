@@ -49,12 +49,6 @@ namespace QuareVel.Tests.Database
             }
         }
 
-        static DatabaseTests()
-        {
-            ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater", "QuareVel.dll");
-            ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.AudiologyTestUpdater", "QuareVel.dll");
-        }
-
         /// <summary>
         /// Does what an installation does (a new database file, its location under the program's
         /// registry key) and starts the program's configuration from its app.config.
