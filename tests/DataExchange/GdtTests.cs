@@ -96,7 +96,7 @@ namespace QuareVel.Tests.DataExchange
         }
 
         [Fact]
-        public void ReadsARequestFileIntoRequestsAndPatientIds()
+        public void ReadsARequestFileIntoTheRequestedPatients()
         {
             string folder = StartOnNewDatabase();
             Configure(folder);
@@ -105,13 +105,13 @@ namespace QuareVel.Tests.DataExchange
 
             var tokenSets = GdtDataExchangeManager.Import(requestFile).ToList();
 
-            var request = DataExchangeManager.Instance.FetchFromTokenSets<GdtExaminationRequest6302>(tokenSets).Single();
-            Assert.Equal("P-4711", request.Patientennummer);
-            Assert.Equal("Müller", request.Name);
-            Assert.Equal(new DateTime(1980, 12, 24), request.Geburtsdatum);
-            Assert.Equal(2, request.Geschlecht);
-            Assert.Equal(new Guid(MD5Engine.GetMd5HashBinary("P-4711")), request.PatientId);
-            Assert.Equal(new[] { request.PatientId }, GdtDataExchangeManager.GetPatientIds(tokenSets));
+            var patient = GdtDataExchangeHelper.CreateInstrumentPatients(tokenSets).Single();
+            Assert.Equal(new Guid(MD5Engine.GetMd5HashBinary("P-4711")), patient.Id);
+            Assert.Equal("P-4711", patient.PatientRecordNumber);
+            Assert.Equal(new[] { "Müller", "Anna" }, new[] { patient.ContactOfPatient.Surname, patient.ContactOfPatient.Forename1 });
+            Assert.Equal(new DateTime(1980, 12, 24), patient.ContactOfPatient.DateOfBirth);
+            Assert.Equal((short)4, patient.ContactOfPatient.Gender);
+            Assert.Equal(new[] { patient.Id }, GdtDataExchangeManager.GetPatientIds(tokenSets));
         }
 
         [Fact]
