@@ -8,21 +8,24 @@ using Microsoft.Win32;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.SQLServer;
 using QuareVel.DatabaseUpdateManagement;
+using QuareVel.Login;
 using QuareVel.Mira;
+using QuareVel.Permission;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.UserProfileManagement;
 using Xunit;
 
 namespace QuareVel.Tests.Start
 {
     /// <summary>
-    /// The start of the main program (part 001).
+    /// The start of the main program (part 001), on a new installation: its own data folder with
+    /// an empty database, and the installation's registry values, which the test removes again.
     /// </summary>
     public class StartTests
     {
-        [Fact]
-        public void StartsMiraFromItsConfigurationOnANewInstallation()
+        private static void StartMiraOnANewInstallation(Action<string> check)
         {
             string folder = Path.Combine(Path.GetTempPath(), "quarevel-start-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -37,16 +40,8 @@ namespace QuareVel.Tests.Start
             {
                 string programFolder = AppDomain.CurrentDomain.BaseDirectory;
                 ComponentManager.Instance.Reset();
-
                 MiraApplicationStarter.Configure(SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(Path.Combine(programFolder, "Mira.exe")), typeof(MiraApplicationStarter).Assembly, programFolder));
-
-                Assert.True(File.Exists(Path.Combine(folder, "Mira_Undefined.txt")));
-                Assert.StartsWith("Data Source=" + Path.Combine(folder, "Mira.sdf"), Assert.IsType<DatabaseProviderCe>(DatabaseProviderFactory.Instance.DatabaseProvider).ConnectionString);
-                Assert.Equal("4623", new DatabaseUpdateManager().GetValue("SystemConfiguration", "Value", "ID", Signatures.DatabaseVersion));
-                Assert.Single(ComponentManager.Instance.Plugins.OfType<SystemConfigurationComponent>());
-                Assert.True(ConfigurationMaintenanceManager.Instance.TryGetMaintenanceParameters("ResourcesUpdates", out IEnumerable<Func<object>> updates));
-                var languages = (Dictionary<string, Stream>)updates.Last()();
-                Assert.Equal(12, languages.Count(l => l.Value != null));
+                check(folder);
             }
             finally
             {
@@ -57,6 +52,46 @@ namespace QuareVel.Tests.Start
                 DatabaseProviderFactory.Instance.DatabaseProvider = null;
                 Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void StartsMiraFromItsConfigurationOnANewInstallation()
+        {
+            StartMiraOnANewInstallation(folder =>
+            {
+                Assert.True(File.Exists(Path.Combine(folder, "Mira_Undefined.txt")));
+                Assert.StartsWith("Data Source=" + Path.Combine(folder, "Mira.sdf"), Assert.IsType<DatabaseProviderCe>(DatabaseProviderFactory.Instance.DatabaseProvider).ConnectionString);
+                Assert.Equal("4623", new DatabaseUpdateManager().GetValue("SystemConfiguration", "Value", "ID", Signatures.DatabaseVersion));
+                Assert.Single(ComponentManager.Instance.Plugins.OfType<SystemConfigurationComponent>());
+                Assert.True(ConfigurationMaintenanceManager.Instance.TryGetMaintenanceParameters("ResourcesUpdates", out IEnumerable<Func<object>> updates));
+                var languages = (Dictionary<string, Stream>)updates.Last()();
+                Assert.Equal(12, languages.Count(l => l.Value != null));
+            });
+        }
+
+        [Fact]
+        public void LogsInWithTheAccountsOfTheDatabaseAndTheirProfilesPermissions()
+        {
+            StartMiraOnANewInstallation(folder =>
+            {
+                Assert.Equal(LoginResultKind.UnknownUser, LoginManager.Instance.Login("Nobody", string.Empty).Kind);
+                Assert.Equal(LoginResultKind.WrongPassword, LoginManager.Instance.Login("Admin", "secret").Kind);
+                Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", string.Empty).Kind);
+                Assert.Equal(Signatures.AdministratorUserId, LoginManager.Instance.LoggedInUserData.Id);
+                Assert.True(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
+
+                var database = new DatabaseUpdateManager();
+                var standardUser = new Dictionary<string, object> { { "Id", Signatures.StandardUserId } };
+                Guid salt = Guid.NewGuid();
+                database.UpdateRow("User", new Dictionary<string, object> { { "Password", LoginManager.Instance.EncryptPassword("pw", salt) }, { "PasswordSalt", salt } }, standardUser);
+                Assert.Equal(LoginResultKind.WrongPassword, LoginManager.Instance.Login("User", string.Empty).Kind);
+                Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("User", "pw").Kind);
+                Assert.False(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
+
+                database.UpdateRow("User", new Dictionary<string, object> { { "LockTimestamp", DateTime.Now } }, standardUser);
+                Assert.Equal(LoginResultKind.UserLocked, LoginManager.Instance.Login("User", "pw").Kind);
+                Assert.Null(LoginManager.Instance.LoggedInUserData);
+            });
         }
     }
 }
