@@ -27,8 +27,9 @@ namespace QuareVel.Mira
 
         /// <summary>
         /// Starts Mira: one instance at a time, not once expired; configures it from its app.config
-        /// and its installation's registry values, updates its database, and shows the main window
-        /// with the main modules of the plug-ins.
+        /// and its installation's registry values, updates its database, keeps its command line
+        /// for the plug-ins, logs the user in and shows the main window with the main modules of
+        /// the plug-ins.
         /// </summary>
         [STAThread]
         public static int Main(string[] args)
@@ -63,6 +64,7 @@ namespace QuareVel.Mira
 
                 Configure(systemStartUpHelper.SubscribeProgressInformation(appStarter.ShowProgressInformation))
                     .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
+                SystemConfigurationManager.Instance.CommandLineArguments = appStarter.ParseCommandLineParameters(args);
 
                 if (!LogIn())
                 {
