@@ -328,5 +328,77 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.Properties {
                 return ((System.Drawing.Bitmap)(obj));
             }
         }
+        /// <summary>
+        ///   Looks up a localized string similar to Add profile.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_AddProfile {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_AddProfile", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Delete profile.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_DeleteProfile {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_DeleteProfile", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Name.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_ProfileName {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_ProfileName", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Description.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_ProfileDescription {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_ProfileDescription", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Access permission.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_AccessPermission {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_AccessPermission", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Access permissions.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_AccessPermissions {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_AccessPermissions", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Granted.
+        /// </summary>
+        public static string ProfileMasterDetailBrowser_Granted {
+            get {
+                return ResourceManager.GetString("ProfileMasterDetailBrowser_Granted", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Rule for new passwords.
+        /// </summary>
+        public static string ConfigurationEditor_PasswordRule {
+            get {
+                return ResourceManager.GetString("ConfigurationEditor_PasswordRule", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Wrong passwords that lock an account.
+        /// </summary>
+        public static string ConfigurationEditor_FailedLoginsUntilLock {
+            get {
+                return ResourceManager.GetString("ConfigurationEditor_FailedLoginsUntilLock", resourceCulture);
+            }
+        }
     }
 }
