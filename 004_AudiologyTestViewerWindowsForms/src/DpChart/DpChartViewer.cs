@@ -14,6 +14,7 @@ using QuareVel.Properties;
 using QuareVel.SystemConfiguration;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using AudiologyTest.Viewer.WindowsForms.Properties;
+using Resources = AudiologyTest.Viewer.WindowsForms.Properties.Resources;
 using QuareVel.UserInterface.ModelViewController;
 using System.Windows.Forms.DataVisualization.Charting;
 
@@ -190,8 +191,8 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                 _userHintMessage = string.Empty;
 
                 // Any ear other than Left is drawn in the right-ear red shades.
-                _activeDpBarChartColor = dpoaeTestInformation.EEar == DeviceEarCode.Left ? LeftEarBarColor1 : RightEarBarColor1;
-                _activeNoiseChartColor = dpoaeTestInformation.EEar == DeviceEarCode.Left ? LeftEarBarColor2 : RightEarBarColor2;
+                _activeDpBarChartColor = dpoaeTestInformation.EEar == DeviceEarCode.LeftEar ? LeftEarBarColor1 : RightEarBarColor1;
+                _activeNoiseChartColor = dpoaeTestInformation.EEar == DeviceEarCode.LeftEar ? LeftEarBarColor2 : RightEarBarColor2;
 
                 // Reset members and UI widgets
                 theChart.ChartAreas.Clear();

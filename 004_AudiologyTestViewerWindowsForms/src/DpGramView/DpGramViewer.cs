@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using AudiologyTest.Viewer.WindowsForms.Properties;
+using Resources = AudiologyTest.Viewer.WindowsForms.Properties.Resources;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using QuareVel.AudiologyTest;
@@ -542,9 +543,9 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
         {
             Contract.Requires<ArgumentNullException>(singleTestResultDictionary != null, "singleTestResultDictionary != null");
             var i = 0;
-            // Every level starts from this base colour. RightAndLeft data uses blue with cross
+            // Every level starts from this base colour. Left-ear data uses blue with cross
             // markers, and any other ear value, including null, uses red with circles.
-            var seriesColor = ear == DeviceEarCode.RightAndLeft ? Color.Blue : Color.Red;
+            var seriesColor = ear == DeviceEarCode.LeftEar ? Color.Blue : Color.Red;
             var seriesCounter = 0;
             var totalNumSeries = singleTestResultDictionary.Keys.Count;
             var result = new Dictionary<int, DpGramStimulusData>();
@@ -582,11 +583,11 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                     ChartType = SeriesChartType.Line,
                     BorderWidth = 2,
                     ToolTip = string.Format(Resources.DpGramViewer_DpStimulusLevelSeries_Tooltip, stimulusLevelUserFriendly),
-                    MarkerStyle = ear == DeviceEarCode.RightAndLeft ? MarkerStyle.Cross : MarkerStyle.Circle,
+                    MarkerStyle = ear == DeviceEarCode.LeftEar ? MarkerStyle.Cross : MarkerStyle.Circle,
                     Color = seriesColor,
                     MarkerColor = seriesColor,
-                    MarkerSize = ear == DeviceEarCode.RightAndLeft ? 12 : 7,
-                    MarkerBorderWidth = ear == DeviceEarCode.RightAndLeft ? 0 : 1
+                    MarkerSize = ear == DeviceEarCode.LeftEar ? 12 : 7,
+                    MarkerBorderWidth = ear == DeviceEarCode.LeftEar ? 0 : 1
                 };
                 data.NormativeData = new Series
                 {
@@ -663,7 +664,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                     // Frequencies without a norm value are skipped, so the band may have gaps. The
                     // band runs from mean - sd to mean + sd; for example, mean 5 and sd 3 give 2
                     // to 8 dB.
-                    if (DpoaeHelper.GetSmurzinskyNormAreaValues(frequency, stimulusLevel, ref mean, ref sd))
+                    if (DpoaeHelper.GetSmurzinskyNormAreaValues(frequency, stimulusLevel, out mean, out sd))
                     {
                         var normativePoint = new DataPoint(frequency, new[] { mean - sd, mean + sd });
                         data.NormativeData.Points.Add(normativePoint);

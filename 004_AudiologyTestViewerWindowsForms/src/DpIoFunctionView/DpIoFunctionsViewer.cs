@@ -431,7 +431,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                     // Only Correct results join the line. Any other result becomes a separate
                     // point without a connecting line, with a tooltip naming its level and
                     // frequency.
-                    if (trial.TestResult == (int)SingleScanResult.Correct)
+                    if (trial.TestResult == (int)QuareVel.AudiologyTest.T1077AudiologyTestResult.Pass)
                     {
                         // All good
                         series.Points.Add(p);

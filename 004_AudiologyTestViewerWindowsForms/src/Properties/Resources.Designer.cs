@@ -57,6 +57,87 @@ namespace AudiologyTest.Viewer.WindowsForms.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Date.
+        /// </summary>
+        internal static string CommonTestInformation_Date {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Date", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Duration.
+        /// </summary>
+        internal static string CommonTestInformation_Duration {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Duration", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} min {1} s.
+        /// </summary>
+        internal static string CommonTestInformation_DurationFormat {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_DurationFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ear.
+        /// </summary>
+        internal static string CommonTestInformation_Ear {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Ear", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Examiner.
+        /// </summary>
+        internal static string CommonTestInformation_Examiner {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Examiner", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Instrument.
+        /// </summary>
+        internal static string CommonTestInformation_Instrument {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Instrument", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Ser.# {0}, firmware {1}.
+        /// </summary>
+        internal static string CommonTestInformation_InstrumentFormat {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_InstrumentFormat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Result.
+        /// </summary>
+        internal static string CommonTestInformation_Result {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Result", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Transducers.
+        /// </summary>
+        internal static string CommonTestInformation_Transducers {
+            get {
+                return ResourceManager.GetString("CommonTestInformation_Transducers", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Hz.
         /// </summary>
         internal static string DpGramViewer_AxisX_Title {
