@@ -1,6 +1,5 @@
 using QuareVel.DatabaseManagement.Adapter;
 using QuareVel.DatabaseManagement.Attributes;
-using QuareVel.DataExchange.Service;
 using System;
 
 namespace QuareVel.Type1077

@@ -24,6 +24,8 @@ using QuareVel.UserProfileManagement;
 
 namespace QuareVel.Type1077
 {
+    using Resources = QuareVel.Type1077.Properties.Resources;
+
     /// <summary>
     /// Provide core functionality required for integration of instruments supporting the Type 1077 protocol
     /// </summary>
@@ -163,35 +165,35 @@ namespace QuareVel.Type1077
                             // Tku, the kit scanner or the TKA types.
                             _type1077Manager.SupportInstruments(new[]
                                 {
-                                    InstrumentTypes.IoHexalProbe, InstrumentTypes.IoHexal, InstrumentTypes.IoMic,
-                                    InstrumentTypes.GFRMicPiccolo2, InstrumentTypes.IoOpticsPiccolo2, InstrumentTypes.IoNanoclearPiccolo2,
-                                    InstrumentTypes.IoDietaryPiccolo2, InstrumentTypes.Io99mTcPiccolo2, InstrumentTypes.IoRenalPiccolo2,
-                                    InstrumentTypes.IoTransKitProbePiccolo2, InstrumentTypes.IoBasePiccolo2, InstrumentTypes.IoSet2Piccolo2,
-                                    InstrumentTypes.IoHandleProbePiccolo2, InstrumentTypes.IoBluetoothAdapter,
-                                    InstrumentTypes.IoHexalRepository, InstrumentTypes.IoHexalBackup, InstrumentTypes.IoHexalWorkspace
+                                    InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
+                                    InstrumentTypes.SentieroScreen, InstrumentTypes.SentieroAdvanced, InstrumentTypes.SentieroPlus,
+                                    InstrumentTypes.SentieroTymp, InstrumentTypes.SentieroTympScreen, InstrumentTypes.SentieroAbrScreen,
+                                    InstrumentTypes.Vero, InstrumentTypes.Vero2, InstrumentTypes.Vero2019,
+                                    InstrumentTypes.Vera, InstrumentTypes.WirelessModemAccuScreen,
+                                    InstrumentTypes.WirelessModemSentieroAdvanced, InstrumentTypes.WirelessModemEchoScreen, InstrumentTypes.AccuScreenDockingStationWithWirelessModem
                                 });
                             break;
                         case ApplicationSystem.GfrServer:
                             // The server edition gets the common set plus Tku and the kit scanner.
                             _type1077Manager.SupportInstruments(new[]
                                 {
-                                    InstrumentTypes.IoHexalProbe, InstrumentTypes.IoHexal, InstrumentTypes.IoMic,
-                                    InstrumentTypes.GFRMicPiccolo2, InstrumentTypes.IoOpticsPiccolo2, InstrumentTypes.IoNanoclearPiccolo2,
-                                    InstrumentTypes.IoDietaryPiccolo2, InstrumentTypes.Io99mTcPiccolo2, InstrumentTypes.IoRenalPiccolo2,
-                                    InstrumentTypes.IoTransKitProbePiccolo2, InstrumentTypes.IoBasePiccolo2, InstrumentTypes.IoSet2Piccolo2,
-                                    InstrumentTypes.IoHandleProbePiccolo2, InstrumentTypes.Tku, InstrumentTypes.IoHexalKitScanner
+                                    InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
+                                    InstrumentTypes.SentieroScreen, InstrumentTypes.SentieroAdvanced, InstrumentTypes.SentieroPlus,
+                                    InstrumentTypes.SentieroTymp, InstrumentTypes.SentieroTympScreen, InstrumentTypes.SentieroAbrScreen,
+                                    InstrumentTypes.Vero, InstrumentTypes.Vero2, InstrumentTypes.Vero2019,
+                                    InstrumentTypes.Vera, InstrumentTypes.AlphaOaePlus, InstrumentTypes.AlphaOae
                                 });
                             break;
-                        case ApplicationSystem.PackErpEdition:
+                        case ApplicationSystem.Mira:
                             // This edition gets the server set plus Tka and TKA2.
                             _type1077Manager.SupportInstruments(new[]
                                 {
-                                    InstrumentTypes.IoHexalProbe, InstrumentTypes.IoHexal, InstrumentTypes.IoMic,
-                                    InstrumentTypes.GFRMicPiccolo2, InstrumentTypes.IoOpticsPiccolo2, InstrumentTypes.IoNanoclearPiccolo2,
-                                    InstrumentTypes.IoDietaryPiccolo2, InstrumentTypes.Io99mTcPiccolo2, InstrumentTypes.IoRenalPiccolo2,
-                                    InstrumentTypes.IoTransKitProbePiccolo2, InstrumentTypes.IoBasePiccolo2, InstrumentTypes.IoSet2Piccolo2,
-                                    InstrumentTypes.IoHandleProbePiccolo2, InstrumentTypes.Tku, InstrumentTypes.IoHexalKitScanner,
-                                    InstrumentTypes.Tka, InstrumentTypes.TKA2
+                                    InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
+                                    InstrumentTypes.SentieroScreen, InstrumentTypes.SentieroAdvanced, InstrumentTypes.SentieroPlus,
+                                    InstrumentTypes.SentieroTymp, InstrumentTypes.SentieroTympScreen, InstrumentTypes.SentieroAbrScreen,
+                                    InstrumentTypes.Vero, InstrumentTypes.Vero2, InstrumentTypes.Vero2019,
+                                    InstrumentTypes.Vera, InstrumentTypes.AlphaOaePlus, InstrumentTypes.AlphaOae,
+                                    InstrumentTypes.AccuScreenFeatureInstrument, InstrumentTypes.AccuScreenBasicInstrument
                                 });
                             break;
                         case ApplicationSystem.ScAbledConsole:
@@ -199,14 +201,14 @@ namespace QuareVel.Type1077
                             // types, with no probes.
                             _type1077Manager.SupportInstruments(new[]
                                 {
-                                    InstrumentTypes.IoBluetoothAdapter, InstrumentTypes.IoHexalRepository,
-                                    InstrumentTypes.IoHexalBackup, InstrumentTypes.IoHexalWorkspace
+                                    InstrumentTypes.WirelessModemAccuScreen, InstrumentTypes.WirelessModemSentieroAdvanced,
+                                    InstrumentTypes.WirelessModemEchoScreen, InstrumentTypes.AccuScreenDockingStationWithWirelessModem
                                 });
                             break;
                         default:
                             _type1077Manager.SupportInstruments(new[]
                                 {
-                                    InstrumentTypes.Tka, InstrumentTypes.TKA2
+                                    InstrumentTypes.AccuScreenFeatureInstrument, InstrumentTypes.AccuScreenBasicInstrument
                                 });
                             break;
                     }

@@ -13,6 +13,7 @@ using QuareVel.InstrumentManagement;
 using QuareVel.Logging;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
+using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tap;
 using QuareVel.Type1077.Model;
 using QuareVel.Type1077.PersistenceLayer;
@@ -40,7 +41,12 @@ namespace QuareVel.Type1077
         private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationContextFactory;
         private readonly InstrumentSearchModel _searchModel;
         private UnitOfWork _context;
-        private InstrumentTypes[] _supportedInstrumentTypes;
+
+        /// <summary>
+        /// The instrument types of the program's edition, shared by all managers: the instrument
+        /// component sets them when it gets its unit of work.
+        /// </summary>
+        private static InstrumentTypes[] _supportedInstrumentTypes;
 
         #endregion
 
@@ -58,7 +64,6 @@ namespace QuareVel.Type1077
             _type1077ContextFactory = type1077ContextFactory;
             _applicationContextFactory = new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create);
             _searchModel = new InstrumentSearchModel();
-            _supportedInstrumentTypes = new InstrumentTypes[0];
             FoundInstruments = new ObservableCollection<IClient>();
             EventLog = EventLogHelper.Create();
         }
@@ -117,7 +122,7 @@ namespace QuareVel.Type1077
         #region Methods
 
         /// <summary>
-        /// Sets the instrument types the search accepts.
+        /// Sets the instrument types the search of every manager accepts.
         /// </summary>
         public void SupportInstruments(InstrumentTypes[] instrumentTypes)
         {
@@ -125,12 +130,22 @@ namespace QuareVel.Type1077
         }
 
         /// <summary>
-        /// Searches the ports for connected instruments of the supported types.
+        /// Searches the ports for connected instruments of the supported types (when none are set
+        /// yet, the instrument component of the program gets this unit of work and sets those of the
+        /// edition).
         /// </summary>
         public void SearchInstruments()
         {
             EventLog = EventLogHelper.Create();
-            var instruments = _searchModel.SearchConnectedInstrumentsAsync(_supportedInstrumentTypes, EventLog, CancellationToken.None).Result;
+            if (_supportedInstrumentTypes == null)
+            {
+                foreach (var component in ComponentManager.Instance.Get<Type1077InstrumentComponent>())
+                {
+                    component.Context = Context;
+                }
+            }
+
+            var instruments = _searchModel.SearchConnectedInstrumentsAsync(_supportedInstrumentTypes ?? new InstrumentTypes[0], EventLog, CancellationToken.None).Result;
             FoundInstruments = new ObservableCollection<IClient>(instruments);
             Refresh();
         }

@@ -51,6 +51,14 @@ namespace QuareVel.ViewModel
             }
         }
 
+        /// <summary>
+        ///     Raises the property changed event for the property that <paramref name="propertyExpression"/> reads
+        /// </summary>
+        protected void NotifyPropertyChanged<T>(System.Linq.Expressions.Expression<System.Func<T>> propertyExpression)
+        {
+            NotifyPropertyChanged(ViewModelPropertyUtility.GetName(propertyExpression));
+        }
+
         #endregion
 
         #region INotifyPropertyChanging Member
@@ -74,6 +82,14 @@ namespace QuareVel.ViewModel
             {
                 PropertyChanging(this, new PropertyChangingEventArgs(propertyName));
             }
+        }
+
+        /// <summary>
+        ///     Raises the property changing event for the property that <paramref name="propertyExpression"/> reads
+        /// </summary>
+        protected void NotifyPropertyChanging<T>(System.Linq.Expressions.Expression<System.Func<T>> propertyExpression)
+        {
+            NotifyPropertyChanging(ViewModelPropertyUtility.GetName(propertyExpression));
         }
 
         #endregion

@@ -7,7 +7,6 @@ using QuareVel.DataExchange;
 using QuareVel.DataPersistence;
 using QuareVel.Infrastructure;
 using QuareVel.Logging;
-using QuareVel.ObjectModel;
 using QuareVel.Plugin;
 using QuareVel.PersistenceLayer;
 using QuareVel.ResourceManager;

@@ -97,55 +97,55 @@ namespace QuareVel.Type1077.ViewModel {
 
             IsAsync = true;
 
-            // Checks run in order and later matches overwrite earlier ones, so MedBase or the
+            // Checks run in order and later matches overwrite earlier ones, so Mira or the
             // allow-all setting always yields the full list; any other edition without allow-all
             // leaves the array null.
             if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.PathDesk) {
                 SupportedInstrumentTypes = new[] {
-                    InstrumentTypes.PathCompAC,
-                    InstrumentTypes.PathSpecAC,
-                    InstrumentTypes.PathSpecBC,
-                    InstrumentTypes.PathSpecFH,
-                    InstrumentTypes.PathSpecTF,
-                    InstrumentTypes.PathSpecWBA,
-                    InstrumentTypes.PathSpecAC2,
-                    InstrumentTypes.PathSpecBC2,
-                    InstrumentTypes.PathSpecCA,
-                    InstrumentTypes.PathSpecUPA,
-                    InstrumentTypes.PathSpecMR,
-                    InstrumentTypes.PathSpecMB,
-                    InstrumentTypes.PathSpecBU
+                    InstrumentTypes.Senti,
+                    InstrumentTypes.SentiPlus,
+                    InstrumentTypes.Sentiero,
+                    InstrumentTypes.SentieroScreen,
+                    InstrumentTypes.SentieroAdvanced,
+                    InstrumentTypes.SentieroPlus,
+                    InstrumentTypes.SentieroTymp,
+                    InstrumentTypes.SentieroTympScreen,
+                    InstrumentTypes.SentieroAbrScreen,
+                    InstrumentTypes.Vero,
+                    InstrumentTypes.Vero2,
+                    InstrumentTypes.Vero2019,
+                    InstrumentTypes.Vera
                 };
             }
 
             if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.PathMedOutlet) {
                 SupportedInstrumentTypes = new[] {
-                    InstrumentTypes.PathEx,
-                    InstrumentTypes.PathExC7480,
-                    InstrumentTypes.PathExTrack,
-                    InstrumentTypes.PathExS
+                    InstrumentTypes.AccuScreenFeatureInstrument,
+                    InstrumentTypes.AccuScreenBasicInstrument,
+                    InstrumentTypes.AlphaOaePlus,
+                    InstrumentTypes.AlphaOae
                 };
             }
 
-            if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.MedBase || SystemConfigurationManager.Instance.AllowAllInstruments) {
+            if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.Mira || SystemConfigurationManager.Instance.AllowAllInstruments) {
                 SupportedInstrumentTypes = new[] {
-                    InstrumentTypes.PathCompAC,
-                    InstrumentTypes.PathSpecAC,
-                    InstrumentTypes.PathSpecBC,
-                    InstrumentTypes.PathSpecFH,
-                    InstrumentTypes.PathSpecTF,
-                    InstrumentTypes.PathSpecWBA,
-                    InstrumentTypes.PathSpecAC2,
-                    InstrumentTypes.PathSpecBC2,
-                    InstrumentTypes.PathSpecCA,
-                    InstrumentTypes.PathSpecUPA,
-                    InstrumentTypes.PathSpecMR,
-                    InstrumentTypes.PathSpecMB,
-                    InstrumentTypes.PathSpecBU,
-                    InstrumentTypes.PathEx,
-                    InstrumentTypes.PathExC7480,
-                    InstrumentTypes.PathExTrack,
-                    InstrumentTypes.PathExS
+                    InstrumentTypes.Senti,
+                    InstrumentTypes.SentiPlus,
+                    InstrumentTypes.Sentiero,
+                    InstrumentTypes.SentieroScreen,
+                    InstrumentTypes.SentieroAdvanced,
+                    InstrumentTypes.SentieroPlus,
+                    InstrumentTypes.SentieroTymp,
+                    InstrumentTypes.SentieroTympScreen,
+                    InstrumentTypes.SentieroAbrScreen,
+                    InstrumentTypes.Vero,
+                    InstrumentTypes.Vero2,
+                    InstrumentTypes.Vero2019,
+                    InstrumentTypes.Vera,
+                    InstrumentTypes.AccuScreenFeatureInstrument,
+                    InstrumentTypes.AccuScreenBasicInstrument,
+                    InstrumentTypes.AlphaOaePlus,
+                    InstrumentTypes.AlphaOae
                 };
             }
         }

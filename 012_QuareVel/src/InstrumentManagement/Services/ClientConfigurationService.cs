@@ -632,7 +632,7 @@ namespace QuareVel.InstrumentManagement.Services
     {
       try
       {
-        return _trackingRoleRepository.Query(t => t.State == TrackingState.Active);
+        return _trackingRoleRepository.Query(t => t.State == (int)TrackingState.Active);
       }
       catch (Exception ex)
       {

@@ -9,7 +9,6 @@ using QuareVel.Extensions;
 using QuareVel.InstrumentManagement.Contracts.Services;
 using QuareVel.Logging;
 using QuareVel.PersistenceLayer;
-using QuareVel.Utilities;
 
 namespace QuareVel.InstrumentManagement.Services {
     /// <summary>
