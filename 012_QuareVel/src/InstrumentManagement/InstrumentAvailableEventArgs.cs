@@ -3,7 +3,7 @@ using System;
 namespace QuareVel.InstrumentManagement
 {
     /// <summary>
-    /// Names the instrument that a search found.
+    /// Reports an instrument found by an instrument search.
     /// </summary>
     public class InstrumentAvailableEventArgs : EventArgs
     {
