@@ -1,31 +1,23 @@
 using System;
-using System.Collections.Generic;
-using System.Diagnostics.Contracts;
 using System.Linq;
 using QuareVel.DataPersistence;
 using QuareVel.Login;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
 using QuareVel.Plugin;
+using QuareVel.Properties;
 
 namespace QuareVel.UserProfileManagement
 {
     /// <summary>
-    /// Answers whether the user logged in holds an access permission: one that the profile of the
-    /// user's account grants (the permission manager that the authorization configuration names).
-    /// Nobody logged in holds none. The permissions are read once per user logged in.
+    /// Grants the permissions of the profile of the user logged in (the permission authorization
+    /// that the authorization configuration names): a permission is granted when the profile holds
+    /// it with its flag set. Nobody logged in is granted nothing. Each check reads the database, so
+    /// a changed profile takes effect at once.
     /// </summary>
     public class UserPermissionManager : PluginBase, IPermissionManager
     {
-        /// <summary>
-        /// Factory for the database context.
-        /// </summary>
         private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationContextFactory;
-        /// <summary>
-        /// The user whose permissions are read, and the permissions.
-        /// </summary>
-        private Guid? _permissionsUserId;
-        private HashSet<Guid> _permissions;
 
         public UserPermissionManager()
             : this(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create))
@@ -34,35 +26,38 @@ namespace QuareVel.UserProfileManagement
 
         public UserPermissionManager(UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory)
         {
-            Contract.Requires<ArgumentNullException>(applicationContextFactory != null);
+            if (applicationContextFactory == null) throw new ArgumentNullException("applicationContextFactory");
 
             _applicationContextFactory = applicationContextFactory;
+            Name = AppResources.UserProfileManagementComponent_ComponentName;
+            Description = AppResources.UserProfileManagementComponent_ComponentDescription;
+            Fingerprint = Signatures.ComponentUserProfileManagement;
         }
 
+        /// <summary>
+        /// Not used: each check reads through a unit of work of its own.
+        /// </summary>
         public override UnitOfWork Context { get; set; }
 
         public bool HasPermission(Guid accessPermissionId)
         {
-            var user = LoginManager.Instance.LoggedInUserData;
-            if (user == null)
+            LoggedInUserData loggedInUser = LoginManager.Instance.LoggedInUserData;
+            if (loggedInUser == null)
             {
                 return false;
             }
 
-            if (_permissionsUserId != user.Id)
+            using (var context = new UnitOfWork())
             {
-                using (var unitOfWork = new UnitOfWork())
-                {
-                    unitOfWork.Register(_applicationContextFactory);
-                    var account = new Repository<IApplicationModelContext, User>(unitOfWork, ctx => ctx.Users)
-                        .Query(u => u.Id == user.Id, NavigationPropertyIncluder.Create().Include("UserProfile.ProfileAccessPermissionAssociations"))
-                        .FirstOrDefault();
-                    _permissions = new HashSet<Guid>(account?.UserProfile?.ProfileAccessPermissionAssociations.Where(a => a.AccessPermissionFlag).Select(a => a.AccessPermissionId) ?? Enumerable.Empty<Guid>());
-                    _permissionsUserId = user.Id;
-                }
-            }
+                context.Register(_applicationContextFactory);
+                var user = new Repository<IApplicationModelContext, User>(context, ctx => ctx.Users)
+                    .Query(u => u.Id == loggedInUser.Id, NavigationPropertyIncluder.Create().Include("UserProfile.ProfileAccessPermissionAssociations"))
+                    .FirstOrDefault();
 
-            return _permissions.Contains(accessPermissionId);
+                return user != null
+                       && user.UserProfile != null
+                       && user.UserProfile.ProfileAccessPermissionAssociations.Any(a => a.AccessPermissionId == accessPermissionId && a.AccessPermissionFlag);
+            }
         }
     }
 }
