@@ -235,14 +235,16 @@ namespace QuareVel.Tests.TestTypes
         }
 
         /// <summary>
-        /// Tests into the Excel workbook of the data folder, each into the worksheet of its type.
+        /// Tests into a new Excel workbook, each into the worksheet of its type, as the Excel export
+        /// of the main program starts it.
         /// </summary>
         private static void ExportToExcel(DataExchangeEntity entity)
         {
             var manager = ExcelDataExchangeManager.Instance;
-            manager.ExcelFileName = Path.Combine(SystemConfigurationManager.Instance.ApplicationDataDirectory, "tests.xlsx");
+            manager.ExcelFileName = Path.Combine(Path.GetTempPath(), "quarevel-tests-" + Guid.NewGuid().ToString("N") + ".xlsx");
             manager.Progressing += (sender, e) => { };
-            manager.Export(new[] { entity }, null);
+            manager.CallBack = (exporter, selector, reports, map) => exporter.Export(new[] { entity }, map);
+            manager.StartDataExchange(null);
         }
 
         /// <summary>
