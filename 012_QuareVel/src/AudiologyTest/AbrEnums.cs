@@ -17,7 +17,12 @@ namespace QuareVel.AudiologyTest
         Jitter = 0x4,
         AutoStop = 0x8,
         RateMode = 0x40,
-        HiPassFilter30HzOn = 0x200
+        HiPassFilter30HzOn = 0x200,
+
+        /// <summary>
+        /// The AC (mains) filter of an eABR test is on; the other tests always filter.
+        /// </summary>
+        AlwaysPerformEAbrAcFilter = 0x400
     }
 
     /// <summary>

@@ -16,7 +16,12 @@ namespace QuareVel.AudiologyTest
         Jitter = 0x4,
         AutoStop = 0x8,
         AllowFrequencyChange = 0x1000,
-        InvertRightPolarity = 0x2000
+        InvertRightPolarity = 0x2000,
+
+        /// <summary>
+        /// The amplitudes are scaled by the EMG level of each trace.
+        /// </summary>
+        HasEmgScaling = 0x4000
     }
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.InteropServices;
 using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Description;
@@ -59,6 +60,30 @@ namespace QuareVel.Assr
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AssrSettings, DataType = DataTypes.UInt8Array)]
         public virtual byte[] Settings { get; set; }
+
+        /// <summary>
+        /// Gets the parsed <see cref="Settings"/>, or <c>null</c> when there are none or too few bytes.
+        /// </summary>
+        public AssrSetting AssrSetting
+        {
+            get
+            {
+                if (Settings == null || Settings.Length < Marshal.SizeOf(typeof(AssrSetting)))
+                {
+                    return null;
+                }
+
+                var handle = GCHandle.Alloc(Settings, GCHandleType.Pinned);
+                try
+                {
+                    return (AssrSetting)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(AssrSetting));
+                }
+                finally
+                {
+                    handle.Free();
+                }
+            }
+        }
 
         /// <summary>
         /// Database column <c>AssrPointData</c>: the measured points

@@ -862,5 +862,34 @@ namespace QuareVel.Properties {
                 return ResourceManager.GetString("VempViewerP1Norm", resourceCulture);
             }
         }
+        public static string AbrLatencyDetailsView_LevelBand {
+            get {
+                return ResourceManager.GetString("AbrLatencyDetailsView_LevelBand", resourceCulture);
+            }
+        }
+        
+        public static string AbrLatencyDetailsView_Level {
+            get {
+                return ResourceManager.GetString("AbrLatencyDetailsView_Level", resourceCulture);
+            }
+        }
+        
+        public static string AbrLatencyDetailsView_LatenciesBand {
+            get {
+                return ResourceManager.GetString("AbrLatencyDetailsView_LatenciesBand", resourceCulture);
+            }
+        }
+        
+        public static string AbrLatencyDetailsView_InterpeakBand {
+            get {
+                return ResourceManager.GetString("AbrLatencyDetailsView_InterpeakBand", resourceCulture);
+            }
+        }
+        
+        public static string AbrLatencyDetailsView_InterauralBand {
+            get {
+                return ResourceManager.GetString("AbrLatencyDetailsView_InterauralBand", resourceCulture);
+            }
+        }
     }
 }

@@ -39,5 +39,25 @@ namespace QuareVel.UserInterface.WindowsForms
                 action();
             }
         }
+
+        /// <summary>
+        /// Whether <paramref name="buttons"/> hold the left mouse button.
+        /// </summary>
+        /// <param name="buttons">The buttons of a mouse event.</param>
+        /// <returns><c>true</c> if the left button is pressed.</returns>
+        public static bool IsLeft(this MouseButtons buttons)
+        {
+            return (buttons & MouseButtons.Left) == MouseButtons.Left;
+        }
+
+        /// <summary>
+        /// Whether <paramref name="buttons"/> hold the right mouse button.
+        /// </summary>
+        /// <param name="buttons">The buttons of a mouse event.</param>
+        /// <returns><c>true</c> if the right button is pressed.</returns>
+        public static bool IsRight(this MouseButtons buttons)
+        {
+            return (buttons & MouseButtons.Right) == MouseButtons.Right;
+        }
     }
 }

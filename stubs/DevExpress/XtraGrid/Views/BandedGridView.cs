@@ -180,6 +180,10 @@ namespace DevExpress.XtraGrid.Views.BandedGrid
             this.parent = parent;
         }
 
+        /// <summary>Gets the band of that name, or <c>null</c>.</summary>
+        /// <param name="name">The name of the band.</param>
+        public GridBand this[string name] => this.FirstOrDefault(b => b.Name == name);
+
         /// <summary>Adds a new band.</summary>
         /// <returns>The band.</returns>
         public GridBand Add()

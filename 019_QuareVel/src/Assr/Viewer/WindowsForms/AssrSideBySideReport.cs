@@ -15,7 +15,6 @@ namespace QuareVel.Assr.Viewer.WindowsForms
     using QuareVel.PatientManagement;
     using QuareVel.UserInterface;
     using QuareVel.UserInterface.WindowsForms;
-    using QuareVel.Utility;
     
     /// <summary>
     /// Print report for one ASSR test. When the data covers both ears, the right ear fills the
@@ -91,8 +90,8 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                     if (testDetailInfo.Ear == DeviceEarCode.Undefined)
                     {
                         AssrViewHelper.InitializeAssrAdaptiveChart(this._assrAdaptiveChart2);
-                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart, DeviceEarCode.Right);
-                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart2, DeviceEarCode.Left);
+                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart, DeviceEarCode.RightEar);
+                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart2, DeviceEarCode.LeftEar);
                     }
                     else
                     {
@@ -107,7 +106,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                 if (testDetailInfo.Ear == DeviceEarCode.Undefined)
                 {
                     // Add the Test Results.
-                    var rightEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.Right, testDetailInfo, this.Font);
+                    var rightEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.RightEar, testDetailInfo, this.Font);
                     // Each table is anchored 10 below a control that is still in the band. That is
                     // the settings label when the charts were removed, otherwise the chart
                     // container.
@@ -117,7 +116,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                         !testDetailInfo.IsAssrAdaptiveTest ? this.xrRightEarTestSettings : this.assrAdaptiveChartContainer,
                         10);
 
-                    var leftEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.Left, testDetailInfo, this.Font);
+                    var leftEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.LeftEar, testDetailInfo, this.Font);
                     ReportHelper.AddControlToBand(
                         DetailBand,
                         leftEarTable,

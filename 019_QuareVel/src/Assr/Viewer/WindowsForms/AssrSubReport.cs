@@ -110,7 +110,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                 // The chart is only set up and filled for adaptive tests; otherwise its container
                 // keeps the designed, empty chart.
                 AssrViewHelper.InitializeAssrAdaptiveChart(this._assrAdaptiveChart);
-                AssrViewHelper.UpdateAssrThresholdChart(testDetail, this._assrAdaptiveChart, DeviceEarCode.BiAural);
+                AssrViewHelper.UpdateAssrThresholdChart(testDetail, this._assrAdaptiveChart, DeviceEarCode.BothEars);
             }
 
             // Every branch of the switch below sets this, and the legend is placed under it.
@@ -121,9 +121,9 @@ namespace QuareVel.Assr.Viewer.WindowsForms
             {
                 // All three two-ear codes print a right-ear caption and table, then a left-ear
                 // caption and table.
-                case DeviceEarCode.BiAural:
-                case DeviceEarCode.Both:
-                case DeviceEarCode.Binaural:
+                case DeviceEarCode.BothEars:
+                case DeviceEarCode.BothEarsObsolete:
+                case DeviceEarCode.BothLoudspeakers:
                     {
                         // Right Ear
                         var rightEarCaptionLabel = new DevExpressXtraReports.XRLabel()

@@ -6,8 +6,6 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 	using System.Linq;
 	using System.Windows.Forms;
 	using AudiologyTest;
-	using Charting.Extensions;
-	using Commands;
 	using DevExpress.Charts.Native;
 	using DevExpress.Utils;
 	using DevExpress.XtraEditors.Controls;
@@ -21,7 +19,6 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 	using Properties;
 	using ResourceManager;
 	using UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress;
-	using Utils.DevExpress.CommonCode;
 	using PathTestResources = Properties.PathTestResources;
 
 	public static class AssrViewHelper
@@ -201,7 +198,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
         /// </summary>
         /// <param name="testInformation"></param>
         /// <param name="adaptiveChart"></param>
-		public static void UpdateAssrThresholdChart(AssrTestInformation testInformation, System.Windows.Forms.DataVisualization.Charting.Chart adaptiveChart, AudiologyTest.DeviceEarCode earToShow = AudiologyTest.DeviceEarCode.Both)
+		public static void UpdateAssrThresholdChart(AssrTestInformation testInformation, System.Windows.Forms.DataVisualization.Charting.Chart adaptiveChart, AudiologyTest.DeviceEarCode earToShow = AudiologyTest.DeviceEarCode.BothEars)
 		{
 			System.Diagnostics.Contracts.Contract.Requires<ArgumentNullException>(testInformation != null);
 			System.Diagnostics.Contracts.Contract.Requires<ArgumentNullException>(adaptiveChart != null);
@@ -304,7 +301,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 					System.Windows.Forms.DataVisualization.Charting.Series targetSeries;
 					// Every ear code other than Left, including Both or Unknown, goes to the
 					// right-ear series.
-					if (ap.EarCode == DeviceEarCode.Left)
+					if (ap.EarCode == DeviceEarCode.LeftEar)
 					{
 						switch (ap.ThresholdTypes)
 						{
@@ -348,12 +345,12 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 				}
 
 				var pointsCount = 0;
-				if (earToShow == AudiologyTest.DeviceEarCode.Left || earToShow == AudiologyTest.DeviceEarCode.Both)
+				if (earToShow == AudiologyTest.DeviceEarCode.LeftEar || earToShow == AudiologyTest.DeviceEarCode.BothEars)
 				{
 					adaptiveChart.Series.Add(seriesLeft);
 					pointsCount += seriesLeft.Points.Count;
 				}
-				if (earToShow == AudiologyTest.DeviceEarCode.Right || earToShow == AudiologyTest.DeviceEarCode.Both)
+				if (earToShow == AudiologyTest.DeviceEarCode.RightEar || earToShow == AudiologyTest.DeviceEarCode.BothEars)
 				{
 					adaptiveChart.Series.Add(seriesRight);
 					pointsCount += seriesRight.Points.Count;
@@ -537,7 +534,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 			// Initialize series
 			var seriesCriticalCurve = new System.Windows.Forms.DataVisualization.Charting.Series
 			{
-				Color = assrPoint.EarCode == DeviceEarCode.Left ? Color.Blue : Color.Red,
+				Color = assrPoint.EarCode == DeviceEarCode.LeftEar ? Color.Blue : Color.Red,
 				ChartType = System.Windows.Forms.DataVisualization.Charting.SeriesChartType.Line,
 				BorderWidth = 1,
 			};
@@ -638,7 +635,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
           }
           // Only a single ear is accepted. Both, None and Unknown throw, while a missing argument
           // earlier returns null.
-          if (ear == AudiologyTest.DeviceEarCode.Both || ear == AudiologyTest.DeviceEarCode.None || ear == AudiologyTest.DeviceEarCode.Unknown)
+          if (ear == AudiologyTest.DeviceEarCode.BothEars || ear == AudiologyTest.DeviceEarCode.None || ear == AudiologyTest.DeviceEarCode.Unknown)
           {
               throw QuareVel.Exception.ExceptionFactory.Instance.CreateException<ArgumentOutOfRangeException>();
           }

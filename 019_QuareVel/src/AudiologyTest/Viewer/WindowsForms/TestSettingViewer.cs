@@ -257,7 +257,7 @@ namespace AudiologyTest.Viewer.WindowsForms
 
             // In rate mode the stimulus level is shown in place of the inter-stimulus interval.
             // When Options is null, the interval is shown.
-            if (TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrRateMode))
+            if (TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.RateMode))
             {
                 AddStimulusLevelSetting(testInformation.RateModeLevel, parameterCategory);
             }
@@ -272,18 +272,18 @@ namespace AudiologyTest.Viewer.WindowsForms
             // out rather than shown as disabled.
             if (testInformation.Options.HasValue)
             {
-                AddAutoStopSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrAutoStop),
+                AddAutoStopSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AutoStop),
                     parameterCategory);
-                AddAutoProceedSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrAutoProceed),
+                AddAutoProceedSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AutoProceed),
                     parameterCategory);
-                AddJitteretting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrJitter),
+                AddJitteretting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.Jitter),
                     parameterCategory);
-                AddMaskingLevel(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrMask),
+                AddMaskingLevel(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.Masking),
                     parameterCategory);
                 // Rate mode is shown as its own toggle even though it already chose which row
                 // appeared above.
                 AddEnableRowToParent(PathTestResources.AbrOptionParameter_RateMode,
-                    TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AbrRateMode), parameterCategory);
+                    TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.RateMode), parameterCategory);
             }
 
             AddMinimumNoiseSetting(testInformation.NoiseStop, parameterCategory);
@@ -369,7 +369,7 @@ namespace AudiologyTest.Viewer.WindowsForms
 
                 // Any mode value other than Diagnostic is handled as the non-diagnostic layout,
                 // with time mode instead of overall criterion, fast mode and calibration retries.
-                bool isDiagnosticMode = testInformation.DpDiagnosticMode == (int) DpoaeTestType.Diagnostic;
+                bool isDiagnosticMode = testInformation.DpDiagnosticMode == (int) DpoaeDiagnosticMode.Diagnostic;
                 if (isDiagnosticMode)
                 {
                     AddOverallPassCriterion(testInformation.DpOverallCriterion, testInformation.NumberOfFrequncies,
@@ -469,13 +469,13 @@ namespace AudiologyTest.Viewer.WindowsForms
             {
                 if (testInformation != null)
                 {
-                    // Any ear code other than EarRight is captioned as left.
-                    var side = testInformation.EEar == DeviceEarCode.EarRight ? 
+                    // Any ear code other than RightEar is captioned as left.
+                    var side = testInformation.EEar == DeviceEarCode.RightEar ? 
                                                         PriroVel.VempViewer_Right : PriroVel.VempViewer_Left;
                     var parameterCategory = AddParameterCategory();
 
                     AddVempStimulusTypeOption(testInformation.StimulusType,
-                        TestHelper.IsVempOptionEnabled(testInformation.Options, VempOptions.AudibleStim),
+                        TestHelper.IsVempOptionEnabled(testInformation.Options, VempOptions.AllowFrequencyChange),
                         parameterCategory);
 
 
@@ -635,8 +635,8 @@ namespace AudiologyTest.Viewer.WindowsForms
                         if (i == 0)
                         {
                             heading = PathTestResources.Settings_Transducer_HeadingRightEar;
-                            // The right-ear probe is grayed unless the test's ear is EarRight.
-                            if (testInformation.EEar != DeviceEarCode.EarRight)
+                            // The right-ear probe is grayed unless the test's ear is RightEar.
+                            if (testInformation.EEar != DeviceEarCode.RightEar)
                             {
                                 isRelatedToEar = false;
                             }
@@ -644,8 +644,8 @@ namespace AudiologyTest.Viewer.WindowsForms
                         if (i == 1)
                         {
                             heading = PathTestResources.Settings_Transducer_HeadingLeftEar;
-                            // The left-ear probe is grayed unless the test's ear is EarLeft.
-                            if (testInformation.EEar != DeviceEarCode.EarLeft)
+                            // The left-ear probe is grayed unless the test's ear is LeftEar.
+                            if (testInformation.EEar != DeviceEarCode.LeftEar)
                             {
                                 isRelatedToEar = false;
                             }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using AudiologyTest.Viewer.WindowsForms;
+using TestCommentViewer = AudiologyTest.Viewer.WindowsForms.TestCommentViewer;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGauges.Core.Base;

@@ -1,5 +1,3 @@
-using QuareVel.ComponentModel;
-using QuareVel.DataImportExport;
 using QuareVel.DataPersistence;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;

@@ -4,7 +4,6 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
 {
     using QuareVel.DataPersistence;
     using QuareVel.DpoaeDiagnostic.Viewer.WindowsForms.Report;
-    using QuareVel.DpoaeDiagnostic.WindowsForms;
     using QuareVel.PatientManagement;
     using QuareVel.PatientManagement.ViewModel;
     using QuareVel.PersistenceLayer;

@@ -16,7 +16,6 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
     using DevExpress.XtraReports.UI;
 
     using QuareVel.AudiologyTest;
-    using QuareVel.Dpoae;
     using QuareVel.DpoaeThreshold;
     using QuareVel.Properties;
     using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress;
@@ -204,12 +203,12 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             // A null or unrecognised ear keeps the black DP colour.
             switch (ear)
             {
-                case DeviceEarCode.LeftDeviceEar:
-                case DeviceEarCode.FreeFiledLeft:
+                case DeviceEarCode.LeftEar:
+                case DeviceEarCode.LeftLoudspeaker:
                     dpoaeColor = Color.Blue;
                     break;
-                case DeviceEarCode.RightDeviceEar:
-                case DeviceEarCode.FreeFiledRight:
+                case DeviceEarCode.RightEar:
+                case DeviceEarCode.RightLoudspeaker:
                     dpoaeColor = Color.Red;
                     break;
             }
@@ -278,7 +277,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                         var seriesColor = data.SeriesForeColor;
                         // ReCoulor changes the bitmap it is given, so the shared resource image is
                         // recoloured in place.
-                        Image resultImage = ImageHelper.ReCoulor(((ear == DeviceEarCode.LeftDeviceEar) ? AppResources.DpSignalLeftEarLegendItem32 : AppResources.DpSignalLegendItem32), seriesColor);
+                        Image resultImage = ImageHelper.ReCoulor(((ear == DeviceEarCode.LeftEar) ? AppResources.DpSignalLeftEarLegendItem32 : AppResources.DpSignalLegendItem32), seriesColor);
                         var imageSeries = new XRPictureBox { Image = resultImage, Sizing = ImageSizeMode.AutoSize };
                         legendCell.Controls.Clear();
                         legendCell.Controls.Add(imageSeries);
@@ -290,7 +289,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                     // Without series data the legend is drawn by hand: a filled square of one
                     // third width and height, set one third down, blue for the left ear and red
                     // otherwise.
-                    Color seriesColor = (ear == DeviceEarCode.LeftDeviceEar) ? Color.Blue : Color.Red;
+                    Color seriesColor = (ear == DeviceEarCode.LeftEar) ? Color.Blue : Color.Red;
                     var legend = new Bitmap(AppResources.SingleDpNoiseLegend32.Width, AppResources.SingleDpNoiseLegend32.Height);
                     using (Graphics g = Graphics.FromImage(legend))
                     { 

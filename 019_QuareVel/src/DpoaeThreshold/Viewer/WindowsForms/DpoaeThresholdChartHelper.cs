@@ -1,5 +1,4 @@
 using QuareVel.AudiologyTest;
-using QuareVel.Management;
 using QuareVel.ResourceManager;
 using System;
 using System.Drawing;

@@ -5,7 +5,6 @@ using System.Diagnostics.Contracts;
 using System.Windows.Forms;
 using AudiologyTest.Viewer.WindowsForms;
 using DevExpress.XtraEditors;
-using QuareVel.Core;
 using QuareVel.Etf.PersistenceLayer;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;

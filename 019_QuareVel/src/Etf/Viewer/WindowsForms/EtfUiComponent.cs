@@ -1,7 +1,6 @@
 using System;
 using QuareVel.DataPersistence;
 using QuareVel.Etf.PersistenceLayer;
-using QuareVel.Management;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.Reporting;

@@ -514,11 +514,11 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                     {
                         var resultValue = (testDetail.ProbeType == 2929 ||
                                             testDetail.ProbeType == 2930)
-                            ? ((testDetail.EEar == DeviceEarCode.Left)
+                            ? ((testDetail.EEar == DeviceEarCode.LeftEar)
                                 ? AudiogramThresholdResult.HupfLeftBone
                                 : AudiogramThresholdResult.HupfRightBone)
                             :
-                                (testDetail.EEar == DeviceEarCode.Left
+                                (testDetail.EEar == DeviceEarCode.LeftEar
                                     ? AudiogramThresholdResult.HupfLeftEar
                                     : AudiogramThresholdResult.HupfRightEar);
 
@@ -757,14 +757,14 @@ namespace QuareVel.Pta.Viewer.WindowsForms
 
             foreach (var testDetail in testDetails)
             {
-                // BoneAndSymbolRight counts as the left ear and BoneAndSymbolLeft as the right
-                // ear. The row loop below uses the same mapping.
-                if (testDetail.EEar == DeviceEarCode.Left || testDetail.EEar == DeviceEarCode.BoneAndSymbolRight)
+                // A loudspeaker code counts as the ear of its side. The row loop below uses the
+                // same mapping.
+                if (testDetail.EEar == DeviceEarCode.LeftEar || testDetail.EEar == DeviceEarCode.LeftLoudspeaker)
                 {
                     leftEar = true;
                 }
 
-                if (testDetail.EEar == DeviceEarCode.Right || testDetail.EEar == DeviceEarCode.BoneAndSymbolLeft)
+                if (testDetail.EEar == DeviceEarCode.RightEar || testDetail.EEar == DeviceEarCode.RightLoudspeaker)
                 {
                     rightEar = true;
                 }
@@ -995,11 +995,11 @@ namespace QuareVel.Pta.Viewer.WindowsForms
 
                 // For any other ear code the side string stays empty. The composed property names
                 // then match no property, and the indexer ignores them.
-                if (testDetail.EEar == DeviceEarCode.Left || testDetail.EEar == DeviceEarCode.BoneAndSymbolRight)
+                if (testDetail.EEar == DeviceEarCode.LeftEar || testDetail.EEar == DeviceEarCode.LeftLoudspeaker)
                 {
                     leftOrRightEarString = "Left";
                 }
-                else if (testDetail.EEar == DeviceEarCode.Right || testDetail.EEar == DeviceEarCode.BoneAndSymbolLeft)
+                else if (testDetail.EEar == DeviceEarCode.RightEar || testDetail.EEar == DeviceEarCode.RightLoudspeaker)
                 {
                     leftOrRightEarString = "Right";
                 }

@@ -10,10 +10,10 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
         /// methods, so the host can create the component without arguments.
         /// </summary>
         public ReflexUiComponent()
-            : this(new DataPersistence.UnitOfWorkFactory<PersistenceLayer.IApplicationModelContext>(PersistenceLayer.ApplicationModelContext.Create),
+            : this(new DataPersistence.UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext>(QuareVel.PersistenceLayer.ApplicationModelContext.Create),
             new DataPersistence.UnitOfWorkFactory<Reflex.PersistenceLayer.IReflexTestInformationContext>(Reflex.PersistenceLayer.ReflexTestInformationContext.Create))
         { }
-        public ReflexUiComponent(DataPersistence.UnitOfWorkFactory<PersistenceLayer.IApplicationModelContext> applicationContextFactory,
+        public ReflexUiComponent(DataPersistence.UnitOfWorkFactory<QuareVel.PersistenceLayer.IApplicationModelContext> applicationContextFactory,
             DataPersistence.UnitOfWorkFactory<Reflex.PersistenceLayer.IReflexTestInformationContext> entityContextFactory)
             : base(applicationContextFactory, entityContextFactory)
         {

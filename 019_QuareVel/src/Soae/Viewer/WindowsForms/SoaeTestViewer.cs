@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using AudiologyTest.Viewer.WindowsForms;
+using TestCommentViewer = AudiologyTest.Viewer.WindowsForms.TestCommentViewer;
 using DevExpress.XtraEditors;
 using DevExpress.XtraTab;
 using QuareVel.AudiologyTest;
@@ -13,13 +14,11 @@ using QuareVel.Exception;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.Soae.PersistenceLayer;
-using QuareVel.Soae.Processing.Detector;
 using QuareVel.Properties;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using DataPoint = System.Windows.Forms.DataVisualization.Charting.DataPoint;
 using Label = System.Windows.Forms.Label;
 using Point = System.Drawing.Point;
-using QuareVel.AppTypes;
 
 namespace QuareVel.Soae.Viewer.WindowsForms
 {
@@ -365,7 +364,7 @@ namespace QuareVel.Soae.Viewer.WindowsForms
             
             // The right ear is drawn in red and any other ear code in blue; the candidate markers
             // use the same colours.
-            if (testDetail.EEar== AudiologyTest.DeviceEarCode.Ear_Right)
+            if (testDetail.EEar== AudiologyTest.DeviceEarCode.RightEar)
             {
                 spectrumStart.Color = Color.Red;
             }
@@ -396,7 +395,7 @@ namespace QuareVel.Soae.Viewer.WindowsForms
                 cand1.ChartType = SeriesChartType.Line;
                 cand2.ChartType = SeriesChartType.Line;
 
-                if (testDetail.EEar == AudiologyTest.DeviceEarCode.Ear_Right)
+                if (testDetail.EEar == AudiologyTest.DeviceEarCode.RightEar)
                 {
                     cand1.Color = Color.Red;
                     cand2.Color = Color.Red;

@@ -3,7 +3,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraTab;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
-using QuareVel.Soae.Processing.Detector;
 
 namespace QuareVel.Soae.Viewer.WindowsForms
 {

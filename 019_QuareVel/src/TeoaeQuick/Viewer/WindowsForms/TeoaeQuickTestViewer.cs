@@ -386,7 +386,7 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms {
                     signalSeries.ChartArea = "teoaeSpectrum";
                     signalSeries.ChartType = SeriesChartType.Area;
 
-                    if(testDetail.EEar == DeviceEarCode.Right) {
+                    if(testDetail.EEar == DeviceEarCode.RightEar) {
                         signalSeries.Color = Color.Red;
                     } else {
                         signalSeries.Color = Color.Blue;

@@ -355,10 +355,10 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                 // black.
                 switch (testDetail.Ear.Value)
                 {
-                    case (int)DeviceEarCode.Left:
+                    case (int)DeviceEarCode.LeftEar:
                         highLightLineColor = Color.Blue;
                         break;
-                    case (int)DeviceEarCode.Right:
+                    case (int)DeviceEarCode.RightEar:
                         highLightLineColor = Color.Red;
                         break;
                     default:
@@ -457,12 +457,12 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
             // that occur get a column.
             foreach (TinnitusTestInformation testDetail in testDetails)
             {
-                if (testDetail.EEar == DeviceEarCode.Left || testDetail.EEar == DeviceEarCode.LeftBoth)
+                if (testDetail.EEar == DeviceEarCode.LeftEar || testDetail.EEar == DeviceEarCode.BothEars)
                 {
                     leftEarAvailable = true;
                 }
 
-                if (testDetail.EEar == DeviceEarCode.Right || testDetail.EEar == DeviceEarCode.RightBoth)
+                if (testDetail.EEar == DeviceEarCode.RightEar || testDetail.EEar == DeviceEarCode.BothEars)
                 {
                     rightEarAvailable = true;
                 }
@@ -511,12 +511,12 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
             foreach (TinnitusTestInformation testDetail in testDetails)
             {
                 string ear = string.Empty;
-                if (testDetail.EEar == DeviceEarCode.Left || testDetail.EEar == DeviceEarCode.LeftBoth)
+                if (testDetail.EEar == DeviceEarCode.LeftEar || testDetail.EEar == DeviceEarCode.BothEars)
                 {
                     ear = "Left";
                 }
 
-                if (testDetail.EEar == DeviceEarCode.Right || testDetail.EEar == DeviceEarCode.RightBoth)
+                if (testDetail.EEar == DeviceEarCode.RightEar || testDetail.EEar == DeviceEarCode.BothEars)
                 {
                     ear = "Right";
                 }
@@ -570,7 +570,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                 resultTableData.Add(
                     new TinnitusResultTableRow
                         {
-                            Ear = testDetail.EEar == DeviceEarCode.Right ? PriroVel.TinnitusViewer_Right : PriroVel.TinnitusViewer_Left,
+                            Ear = testDetail.EEar == DeviceEarCode.RightEar ? PriroVel.TinnitusViewer_Right : PriroVel.TinnitusViewer_Left,
                             Frequency = ((int)(testDetail.TinnitusFrequencyList[index])) + PathTestResources.Common_Abrevation_Hertz,
                             SignalType = GetResultText(testDetail.TinnitusSignalTypeList[index]),
                             AirConductionValue = testDetail.TinnitusLevelList[index] + " " + PathTestResources.Common_dbhl
@@ -701,12 +701,12 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
             switch (result)
             {
                 case PtaStimTypes.Narrowband:
-                    point.MarkerImage = ear == DeviceEarCode.Right
+                    point.MarkerImage = ear == DeviceEarCode.RightEar
                                             ? ImageNameRight_Ear_Air_Mask
                                             : ImageNameLeft_Ear_Air_Mask;
                     break;
                 default:
-                    point.MarkerImage = ear == DeviceEarCode.Right
+                    point.MarkerImage = ear == DeviceEarCode.RightEar
                                             ? ImageNameRight_Ear_Air_Threshold
                                             : ImageNameLeft_Ear_Air_Threshold;
                     break;

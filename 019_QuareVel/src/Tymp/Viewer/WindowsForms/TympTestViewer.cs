@@ -7,6 +7,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
     using System.Windows.Forms;
     using System.Windows.Forms.DataVisualization.Charting;
     using global::AudiologyTest.Viewer.WindowsForms;
+    using TestCommentViewer = global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer;
     using DevExpress.XtraGrid.Columns;
     using QuareVel.PatientManagement;
     using QuareVel.PatientManagement.ViewModel;

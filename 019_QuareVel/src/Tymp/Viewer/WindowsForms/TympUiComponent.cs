@@ -26,7 +26,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
             // Default constructor builds fresh factories for the application and tymp contexts.
             // The second constructor lets callers supply their own.
             Fingerprint = Signatures.ViewerTymp;
-            ResourceProviders.Add(Resources.Instance.ResourceManager);
+            ResourceProviders.Add(ComponentResourceManagementBase<Resources>.Instance.ResourceManager);
             TestViewerModule = typeof (TympTestViewer);
         }
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using QuareVel.Properties;
-using QuareVel.TransducerManagement;
+using QuareVel.AudiologyTest;
 
 namespace QuareVel.Tymp.Viewer.WindowsForms
 {
@@ -22,7 +22,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
 
         public static string GetEcvText(TympTestInformation testInformation)
         {
-            if (!isStatusSet(testInformation, TympStateType.Ecv))
+            if (!isStatusSet(testInformation, TympStateType.EcvValid))
             {
                 return string.Empty;
             }
@@ -43,7 +43,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
 
         public static string GetPeakText(TympTestInformation testInformation)
         {
-            if (!isStatusSet(testInformation, TympStateType.Peak))
+            if (!isStatusSet(testInformation, TympStateType.PeakValid))
             {
                 return string.Empty;
             }
@@ -110,7 +110,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
 
         public static string GetTympTw(TympTestInformation testInformation)
         {
-            if (!isStatusSet(testInformation, TympStateType.TW))
+            if (!isStatusSet(testInformation, TympStateType.TwValid))
             {
                 return string.Empty;
             }
@@ -180,7 +180,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
             // a dashed zero-pressure line and the normal-range box from -100 to 50 daPa and 0.3 to
             // 2 ml.
             if (testInformation == null ||
-                testInformation.SettingsParsed.tone_freq == 226 && isStatusSet(testInformation, TympStateType.Ecv))
+                testInformation.SettingsParsed.tone_freq == 226 && isStatusSet(testInformation, TympStateType.EcvValid))
             {
                 // Zero-Line
                 var tympMinus = new Series
@@ -217,7 +217,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
                 if (testInformation.SettingsParsed.tone_freq == 226)
                 {
                     Series tymp = new Series {ChartType = SeriesChartType.Line, BorderWidth = 2};
-                    tymp.Color = testInformation.Ear == (int)EarType.LeftEar ? Color.Blue : Color.Red;
+                    tymp.Color = testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red;
                     // An X value of Int16.MaxValue marks a gap. Adding an empty point breaks the
                     // line there instead of joining across it.
                     for (int i = 0; i < testInformation.TraceY.Length; i++)
@@ -236,7 +236,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
                     }
                     //Gerade innerhalb des Messbereiches
                     Series ecv = new Series { ChartType = SeriesChartType.Line, BorderWidth = 4 };
-                    ecv.Color = testInformation.Ear == (int)EarType.LeftEar ? Color.Blue : Color.Red;
+                    ecv.Color = testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red;
                     // ECV is drawn as a thick vertical bar at the lowest pressure, rising from 0
                     // to the ECV.
                     ecv.Points.Add(new DataPoint(testInformation.SettingsParsed.daPa_min, 0));
@@ -255,7 +255,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
                         ChartType = SeriesChartType.Line,
                         BorderWidth = 2
                     };
-                    abi.Color = testInformation.Ear == (int)EarType.LeftEar ? Color.Blue : Color.Red;
+                    abi.Color = testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red;
                     for (int i = 0; i < testInformation.TraceY.Length; i++)
                     {
                         if (traceX[i] != Int16.MaxValue)

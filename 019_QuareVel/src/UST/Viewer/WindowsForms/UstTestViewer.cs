@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using AudiologyTest.Viewer.WindowsForms;
+using TestCommentViewer = AudiologyTest.Viewer.WindowsForms.TestCommentViewer;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -16,8 +17,6 @@ using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpr
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress;
 using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
-using QuareVel.Barcode;
-using QuareVel.Tympanometry;
 using QuareVel.UST;
 using QuareVel.Ust;
 using QuareVel.PatientManagement;

@@ -1,5 +1,4 @@
 using QuareVel.AbrQuick;
-using QuareVel.AbrQuick.Viewer.WindowsForms.Model;
 using QuareVel.AbrQuick.Viewer.WindowsForms.Viewer;
 using QuareVel.AudiologyTest;
 using QuareVel.Logging;
@@ -10,7 +9,6 @@ using System.Diagnostics.Contracts;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms.DataVisualization.Charting;
-using QuareVel.Utils;
 using QuareVel.Abr.Model;
 using QuareVel.Abr.Model.NormArea;
 
@@ -45,7 +43,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             = new Dictionary<JewettMarkerState, Color?>
             {
                 {JewettMarkerState.Active, JewettMarkerColors.ActiveMarker},
-                {JewettMarkerState.AutoSet, JewettMarkerColors.AutoSetMarker},
+                {JewettMarkerState.ActiveAutoSetByInstrument, JewettMarkerColors.AutoSetMarker},
                 {JewettMarkerState.Inactive, JewettMarkerColors.InactiveMarker}
             };
 
@@ -62,7 +60,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             var markerStates = new Dictionary<JewettMarkerState, string>
             {
                 {JewettMarkerState.Active, "green"},
-                {JewettMarkerState.AutoSet, "black"},
+                {JewettMarkerState.ActiveAutoSetByInstrument, "black"},
                 {JewettMarkerState.Inactive, "gray"}
             };
 
@@ -81,7 +79,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 {
                     // ABR keys run from -1 to 3: -1 maps to the plain state image and 0..3 to the
                     // numbered suffixes, while ECG keys run from 0 to 6 over the wave bases.
-                    var tuple = new MarkerTuple(i - 1, state, JewettMarkerMode.AbrMarker);
+                    var tuple = new MarkerTuple(i - 1, state, JewettMarkerMode.Abr);
                     var markerString =
                         $"marker_{stateString}{markerNumbers[i]}";
                     returnDict[tuple] = markerString;
@@ -89,7 +87,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
 
                 for (var i = 0; i < markerBases.Length; i++)
                 {
-                    var tuple = new MarkerTuple(i, state, JewettMarkerMode.EcgMarker);
+                    var tuple = new MarkerTuple(i, state, JewettMarkerMode.ECochG);
                     var markerString =
                         $"{EcgMarkerPrefix }{stateString}_{markerBases[i]}";
                     returnDict[tuple] = markerString;
@@ -354,11 +352,11 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
         {
             var seriesColor = Color.Black;
 
-            if (earCode == DeviceEarCode.Right)
+            if (earCode == DeviceEarCode.RightEar)
             {
                 seriesColor = Color.Red;
             }
-            else if (earCode == DeviceEarCode.Left)
+            else if (earCode == DeviceEarCode.LeftEar)
             {
                 seriesColor = Color.Blue;
             }
@@ -706,7 +704,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 var xValue = AbrQuickTestHelper.ConvertSeriesIndexToXValue(j, traceXStartPosition);
                 var dataPoint = new DataPoint(xValue, y);
 
-                if (markerMode == JewettMarkerMode.EcgMarker)
+                if (markerMode == JewettMarkerMode.ECochG)
                 {
                     // X values are in samples at 16 per millisecond, so x = 80 shows as "5.00 ms".
                     dataPoint.ToolTip = $"{xValue / 16.0:F2} ms";
@@ -931,12 +929,12 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             // Inactive markers get an image only when showInvalidMarker is set; any other state
             // returns null.
             if (jewettFlag == JewettMarkerState.Active
-                || jewettFlag == JewettMarkerState.AutoSet
+                || jewettFlag == JewettMarkerState.ActiveAutoSetByInstrument
                 || (jewettFlag == JewettMarkerState.Inactive && showInvalidMarker))
             {
                 // Timing markers never get an image or color, so null is returned even for active
                 // markers.
-                if (markerMode != JewettMarkerMode.TimingMarker)
+                if (markerMode != JewettMarkerMode.NoMarkers)
                 {
                     var dict = JewettMarkerTexts.Value;
                     var tuple = new MarkerTuple(jewettNumber, jewettFlag, markerMode);
@@ -945,7 +943,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                         // Fallback for numbers with no image: ECG numbers are clamped into 0..6,
                         // and ABR falls back to -1, the plain image for that state.
                         tuple = new MarkerTuple(
-                            markerMode == JewettMarkerMode.EcgMarker ? Math.Max(0, Math.Min(6, jewettNumber)) : -1,
+                            markerMode == JewettMarkerMode.ECochG ? Math.Max(0, Math.Min(6, jewettNumber)) : -1,
                             jewettFlag, markerMode);
                         dict.TryGetValue(tuple, out markerText);
                     }

@@ -71,7 +71,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             var residualNoise = testEntity.ResidualNoiseList;
             var abrRejectionCriterion = testEntity.AbrCriterionList;
 
-            var isContraInteraural = TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.AbrNoiseOpposite);
+            var isContraInteraural = TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.Masking);
             var isQuickAbr = testEntity.IsQuickAbr;
             var isEAbr = testEntity.IsEAbr;
             var isEcochG = testEntity.IsECochG;
@@ -89,7 +89,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                                         ? PriroVel.AbrQuickViewer_DbValueEhl
                                         : (isEAbr || isEcochG)
                                             ? "{0}"
-                                            : TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.AbrRateToggle)
+                                            : TestHelper.IsAbrOptionEnabled(testOptions, AbrOptions.RateMode)
                                                 ? PriroVel.AbrQuickViewer_RateValueHz
                                                 : PriroVel.AbrQuickViewer_DbValueNhl;
 
@@ -239,11 +239,11 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             {
                 // For reporting, only visible markers count, whether valid or invalid. On screen,
                 // any state except None counts.
-                return flag == JewettMarkerState.VisibleValid || flag == JewettMarkerState.VisibleInvalid;
+                return flag == JewettMarkerState.Active || flag == JewettMarkerState.ActiveAutoSetByInstrument;
             }
             else
             {
-                return flag != JewettMarkerState.None;
+                return flag != JewettMarkerState.Removed;
             }
         }
 

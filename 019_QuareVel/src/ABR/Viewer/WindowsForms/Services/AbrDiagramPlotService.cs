@@ -62,7 +62,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             // the end can refer to them by name.
             this._abrChartImageProviderService.AddResourceImages(chart);
             var isWeightedAverageDiagramSelected = viewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.WeightedAverage
-                || viewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.WeightedAverageUserHistory;
+                || viewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces;
 
             // With no scaling factor in the settings, 300 is used as the amplitude scaling factor.
             int amplitudeScalingFactor = viewerSettings.ScalingFactor ?? 300;
@@ -132,7 +132,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                         break;
                     }
 
-                case (int)AbrTraceSortOption.StackedOverlapped:
+                case (int)AbrTraceSortOption.Overlapped:
                     {
                         this._abrChartDataProviderService.InjectAbrTraceSeriesOverlappedAndOrderedByStimulusLevel(
                             testDetail,
@@ -159,8 +159,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                     }
 
                 // This is the same call as ByStimulusLevel except that the third argument is true,
-                // which chooses the user-history variant.
-                case (int)AbrTraceSortOption.ByStimulusLevelUserHistory:
+                // which chooses the customized variant.
+                case (int)AbrTraceSortOption.CustomizedAbrTraces:
                     {
                         this._abrChartDataProviderService.InjectAbrTraceSeriesOrderedByStimulusLevel(
                             testDetail,
@@ -174,7 +174,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                         break;
                     }
 
-                case (int)AbrTraceSortOption.WeightedAverageUserHistory:
+                case (int)AbrTraceSortOption.CustomizedWeightedAverageTraces:
                     {
                         this._abrChartDataProviderService.InjectAbrWeightedTraceSeriesByStimulusLevel(
                             testDetail,
@@ -238,7 +238,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                         image.Image = "sort_by_intensity_icon_alpha_transparanet_20px_";
                         break;
 
-                    case (int)AbrTraceSortOption.StackedOverlapped:
+                    case (int)AbrTraceSortOption.Overlapped:
                         image.Image = "sort_merge_icon_alpha_22px";
                         break;
 
@@ -246,12 +246,12 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                         image.Image = "sort_average_icon_alpha_22px";
                         break;
 
-                    // Both user-history options show the same user icon.
-                    case (int)AbrTraceSortOption.ByStimulusLevelUserHistory:
+                    // Both customized options show the same user icon.
+                    case (int)AbrTraceSortOption.CustomizedAbrTraces:
                         image.Image = "gender_neutral_user_filled_22";
                         break;
 
-                    case (int)AbrTraceSortOption.WeightedAverageUserHistory:
+                    case (int)AbrTraceSortOption.CustomizedWeightedAverageTraces:
                         image.Image = "gender_neutral_user_filled_22";
                         break;
 

@@ -90,7 +90,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 return;
             }
 
-            bool useWeightedAvgOrder = abrTraceSortOption == AbrTraceSortOption.WeightedAverage || abrTraceSortOption == AbrTraceSortOption.WeightedAverageUserHistory;
+            bool useWeightedAvgOrder = abrTraceSortOption == AbrTraceSortOption.WeightedAverage || abrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces;
             // The norm area band uses the same vertical position as the drawn trace, and the
             // weighted-average options use their own position order.
             var yPosition = this._abrChartDataProviderService.GetYPosition(

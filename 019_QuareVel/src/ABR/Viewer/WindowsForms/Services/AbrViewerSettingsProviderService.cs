@@ -1,7 +1,5 @@
 namespace QuareVel.Abr.Viewer.WindowsForms.Services
 {
-    using global::AudiologyTest.Viewer.WindowsForms.Services;
-    using QuareVel.Abr.DataContracts;
     using QuareVel.Abr.Model;
     using QuareVel.Abr.Viewer.WindowsForms.Viewer;
     using QuareVel.AbrQuick;
@@ -92,8 +90,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             abrViewerSettings.AbrTraceSortOption = (int)abrViewModel.AbrTraceSortOption;
             // Under a weighted sort the Y positions come from the weighted trace dictionary
             // instead of the normal one.
-            bool isWeightedSortUsed = abrViewModel.AbrTraceSortOption == AbrTraceSortOption.Weighted
-                || abrViewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedECochG;
+            bool isWeightedSortUsed = abrViewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage
+                || abrViewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces;
             abrViewerSettings.AbrTracesYPositions = GetYStorePositions(isWeightedSortUsed
                 ? abrViewModel.UiWeightedAbrTraces
                 : abrViewModel.UiAbrTraces);
@@ -249,10 +247,10 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             abrViewerSettings.NormAreaId = abrTestInformation.NormAreaId;
             abrViewerSettings.NormAreasToShow = abrTestInformation.NormAreasToShow;
 
-            // ECochG always uses the ECochG sort, whatever chart type is stored.
+            // ECochG is always shown chronologically, whatever chart type is stored.
             var abrTraceSortOption = abrTestInformation.IsECochG
-                ? AbrTraceSortOption.ECochG
-                : (AbrTraceSortOption)(abrTestInformation.SelectedAbrChartType ?? (int)AbrTraceSortOption.Standard);
+                ? AbrTraceSortOption.Chronologically
+                : (AbrTraceSortOption)(abrTestInformation.SelectedAbrChartType ?? (int)AbrTraceSortOption.Chronologically);
 
             abrViewerSettings.AbrTraceSortOption = (int)abrTraceSortOption;
 
@@ -276,7 +274,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             // Visibility stays null when the test has no Jewett marker.
             abrViewerSettings.AbrTracesToShow = null;
 
-            AbrQuickJewettMarker jewettMarker = abrTestInformation.GetLatestAbrQuickJewettMarker();
+            AbrQuickJewettMarker jewettMarker = AbrQuickTestHelper.GetLatestAbrQuickJewettMarker(abrTestInformation);
             if (jewettMarker != null)
             {
                 if (!abrTestInformation.IsQuickAbr && !abrTestInformation.IsECochG)
@@ -384,7 +382,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 abrTestInformation.AbrTraceStyleList = traceStyles;
             }
 
-            AbrQuickJewettMarker jewettMarker = abrTestInformation.GetLatestAbrQuickJewettMarker();
+            AbrQuickJewettMarker jewettMarker = AbrQuickTestHelper.GetLatestAbrQuickJewettMarker(abrTestInformation);
 
             if (!abrTestInformation.IsQuickAbr && !abrTestInformation.IsECochG)
             {

@@ -1,6 +1,5 @@
 namespace QuareVel.Abr.Viewer.WindowsForms.Services
 {
-    using global::AudiologyTest.Viewer.WindowsForms.Services;
     using QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer;
     using System;
     using System.Drawing;

@@ -30,7 +30,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             // 0 to 90.
             chartArea1.AxisX.Maximum = 95;
             chartArea1.AxisX.Minimum = 0;
-            chartArea1.AxisX.Title = testDetail.Options.IsAbrOptionEnabled(AudiologyTest.AbrOptions.RateMode) ? Properties.PriroVel.AbrViewerRateHz : Properties.PriroVel.AbrViewerLeveldBnHL;
+            chartArea1.AxisX.Title = PatientManagement.TestHelper.IsAbrOptionEnabled(testDetail.Options, AudiologyTest.AbrOptions.RateMode) ? Properties.PriroVel.AbrViewerRateHz : Properties.PriroVel.AbrViewerLeveldBnHL;
             chartArea1.AxisX.MajorTickMark.Enabled = true;
             chartArea1.AxisX.MajorTickMark.Interval = 10;
             chartArea1.AxisX.LabelStyle.Enabled = true;
@@ -78,7 +78,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 normAreaSet = StandardNormAreasProviderService.Instance.GetNormArea(testDetail.NormAreaId.Value);
             }
 
-            bool isRateModeTest = testDetail.Options.IsAbrOptionEnabled(AudiologyTest.AbrOptions.RateMode);
+            bool isRateModeTest = PatientManagement.TestHelper.IsAbrOptionEnabled(testDetail.Options, AudiologyTest.AbrOptions.RateMode);
             // Defaults to 10 without an interval. Otherwise 16000 / interval with integer
             // division, so 400 gives 40. An interval of 0 throws DivideByZeroException.
             int freqScaling = 10;
@@ -174,7 +174,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                     {
                         JewettMarkerState state = traceFlags[j];
 
-                        if (state != JewettMarkerState.Valid1 && state != JewettMarkerState.Valid2)
+                        if (state != JewettMarkerState.Active && state != JewettMarkerState.ActiveAutoSetByInstrument)
                         {
                             continue;
                         }

@@ -29,7 +29,6 @@ using QuareVel.PatientManagement.ViewModel;
 using QuareVel.PersistenceLayer;
 using QuareVel.Properties;
 using QuareVel.ResourceManager.PersistenceLayer;
-using QuareVel.Test.WindowsForms.Viewer;
 using QuareVel.Tap;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
@@ -300,7 +299,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
             }
         }
 
-        public bool IsAbrTraceOrderingByTimeActive => _abrTraceSortOption == AbrTraceSortOption.ByTime;
+        public bool IsAbrTraceOrderingByTimeActive => _abrTraceSortOption == AbrTraceSortOption.Chronologically;
 
         public bool IsAbrTraceOrderingByStimulusLevelActive => _abrTraceSortOption == AbrTraceSortOption.ByStimulusLevel;
 
@@ -440,7 +439,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                    new NormAreaPatientTypeProviderService(),
                    new AbrViewerSettingsProviderService(),
                    new DialogService(),
-                   CommandManager.Instance)
+                   QuareVel.Automaton.Command.CommandManager.Instance)
         {
         }
 
@@ -557,14 +556,14 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
                     // When no norm area is saved, or the saved id or its patient type cannot be
                     // found, the choice falls back to the test's age group. Any age group outside
-                    // the Neonatal..Adults range counts as Neonatal.
+                    // the NewBorn..Adult range counts as NewBorn.
                     if (selectedNormArea == null || selectedPatientType == null)
                     {
-                        var testPatientType = NormAreaPatientType.Neonatal;
+                        var testPatientType = NormAreaPatientType.NewBorn;
 
                         if (_testEntity.AgeGroup != null &&
-                            _testEntity.AgeGroup >= (int)NormAreaPatientType.Neonatal &&
-                            _testEntity.AgeGroup <= (int)NormAreaPatientType.Adults)
+                            _testEntity.AgeGroup >= (int)NormAreaPatientType.NewBorn &&
+                            _testEntity.AgeGroup <= (int)NormAreaPatientType.Adult)
                             testPatientType = (NormAreaPatientType)_testEntity.AgeGroup.Value;
 
                         selectedPatientType = PatientTypes?.FirstOrDefault(pt => pt.Value == testPatientType);
@@ -639,7 +638,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
             switch (abrTraceSortOption)
             {
-                case AbrTraceSortOption.ByTime:
+                case AbrTraceSortOption.Chronologically:
                     _abrChartDataProviderService.InjectAbrTraceSeriesOrderedChronologically(_testEntity, uiAbrTraces,
                                                                                             _scalingFactor, true, AxisYMax,
                                                                                             ref smallestXValue,
@@ -1588,9 +1587,9 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
             // This flips the marker's state. A Valid marker becomes Invalid, and any other state
             // becomes Valid. The tuple check only rejects negative numbers, so a marker number
             // beyond the flags array still throws here.
-            var validity = flags[abrTraceJewettNumber] == JewettMarkerState.Valid
-                               ? JewettMarkerState.Invalid
-                               : JewettMarkerState.Valid;
+            var validity = flags[abrTraceJewettNumber] == JewettMarkerState.Active
+                               ? JewettMarkerState.Inactive
+                               : JewettMarkerState.Active;
             flags[abrTraceJewettNumber] = validity;
 
             var markerMode = abrTrace.MarkerMode;
@@ -1602,7 +1601,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
             // Trace 2 is the trace the ECochG info text reads from. Its peak-to-peak amplitudes
             // are recomputed only in that marker mode.
-            if ((abrTraceNumber == 2) && (markerMode == JewettMarkerMode.EcochgPeakPeakAmplitude))
+            if ((abrTraceNumber == 2) && (markerMode == JewettMarkerMode.ECochG))
             {
                 //reset peak2peak amplitudes on ecochgTrace
                 UiAbrTraceHelper.ComputeEcgAmplitudes(_uiAbrTraces);

@@ -11,7 +11,6 @@ using QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.LatencyDetails;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.LatencyDiagram;
-using QuareVel.AbrQuick.ViewModels;
 using QuareVel.Annotations;
 using QuareVel.Logging;
 using QuareVel.Reporting;
@@ -93,7 +92,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
             {
                 SuspendLayout();
 
-                var chartViewer = new AbrChartViewer(_viewModel)
+                var chartViewer = new AbrChartViewer.AbrChartViewer(_viewModel)
                 {
                     Dock = DockStyle.Fill
                 };

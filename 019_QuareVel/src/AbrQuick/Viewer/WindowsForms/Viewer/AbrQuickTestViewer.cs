@@ -21,12 +21,9 @@ using QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.LatencyDetails;
 using QuareVel.AudiologyTest;
 using QuareVel.Automaton.Command;
-using QuareVel.Configuration;
 using QuareVel.Logging;
-using QuareVel.Patient;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
-using QuareVel.PatientManagement.Views;
 using QuareVel.Permission;
 using QuareVel.Properties;
 using QuareVel.Reporting;
@@ -204,13 +201,13 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
         /// </summary>
         private void OnAbrTraceOrderingChanged(object sender, EventArgs e)
         {
-            var traceSortOption = AbrTraceSortOption.Time;
+            var traceSortOption = AbrTraceSortOption.Chronologically;
             if (sender == _abrTraceOrderingByTime)
-                traceSortOption = AbrTraceSortOption.Time;
+                traceSortOption = AbrTraceSortOption.Chronologically;
             else if (sender == _abrTraceOrderingByStimulusLevel)
-                traceSortOption = AbrTraceSortOption.StimulusLevel;
+                traceSortOption = AbrTraceSortOption.ByStimulusLevel;
             else if (sender == _abrTraceOrderingByWeigthed)
-                traceSortOption = AbrTraceSortOption.Weighted;
+                traceSortOption = AbrTraceSortOption.WeightedAverage;
             else if (sender == _abrTraceOrderingOverlapping)
                 traceSortOption = AbrTraceSortOption.Overlapped;
 
@@ -521,7 +518,7 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
             this.testInformationTabControl.SelectedTabPage = is95Test ? tabAdditonalAbrInformation : tabLatencyInformation;
 
             // When the rate-latency option is set, the level-latency tab is retitled.
-            if (!is95Test && TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.ShowRateLatencyDiagram))
+            if (!is95Test && TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.RateMode))
                 tabLevelLatency.Text = PriroVel.AbrViewer_RateLatencyDiagram;
         }
 

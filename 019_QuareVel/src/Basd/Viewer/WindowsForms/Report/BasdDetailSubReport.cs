@@ -5,8 +5,6 @@ using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using AudiologyTest.Viewer.WindowsForms.CommonTestInformationReport;
 using AudiologyTest.Viewer.WindowsForms.TestCommentsReport;
-using QuareVel.Handy.Helper;
-using QuareVel.Patient;
 using QuareVel.PatientManagement;
 using QuareVel.UserInterface.WindowsForms.Reports;
 

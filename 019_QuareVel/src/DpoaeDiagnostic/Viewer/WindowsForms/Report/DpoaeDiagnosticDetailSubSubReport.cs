@@ -12,12 +12,10 @@ using AudiologyTest.Viewer.WindowsForms.DpGramView;
 using AudiologyTest.Viewer.WindowsForms.TestCommentsReport;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
-using QuareVel.Dpoae;
 using QuareVel.DpoaeThreshold;
 using QuareVel.PatientManagement;
 using QuareVel.SystemConfiguration;
 using QuareVel.UserInterface.WindowsForms.Reports;
-using QuareVel.Utility;
 
 namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms.Report
 {

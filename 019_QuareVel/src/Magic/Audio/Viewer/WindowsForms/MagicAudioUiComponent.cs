@@ -5,7 +5,6 @@ using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.Properties;
 using QuareVel.Reporting;
-using QuareVel.ViewerCockpit;
 
 namespace QuareVel.Magic.Audio.Viewer.WindowsForms
 {

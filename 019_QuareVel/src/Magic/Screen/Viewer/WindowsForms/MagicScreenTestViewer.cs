@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using AudiologyTest.Viewer.WindowsForms;
+using TestCommentViewer = AudiologyTest.Viewer.WindowsForms.TestCommentViewer;
 using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;

@@ -3,7 +3,6 @@ using QuareVel.PersistenceLayer;
 using QuareVel.UserInterface.WindowsForms.Reports;
 using System;
 using System.Drawing.Printing;
-using QuareVel.TransducerManagement;
 
 namespace QuareVel.Tymp.Viewer.WindowsForms.Report
 {

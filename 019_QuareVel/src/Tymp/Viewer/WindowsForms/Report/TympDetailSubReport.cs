@@ -3,7 +3,6 @@ using AudiologyTest.Viewer.WindowsForms.TestCommentsReport;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using QuareVel.Properties;
-using QuareVel.Signals;
 using QuareVel.UserInterface.WindowsForms.Reports;
 using System.ComponentModel;
 using System.Drawing.Printing;

@@ -59,11 +59,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
                 // of the page the detail is drawn on.
                 var index = testDetail.Ear == 112 ? 0 : 1;
 
-                var latestVempPeakMarker = testDetail.GetLatestVempPeakMarker();
+                var latestVempPeakMarker = VempTestHelper.GetLatestVempPeakMarker(testDetail);
                 // Peaks are corrected here, before the traces and charts are built from them, so
                 // every output uses the corrected peaks. A correction is only logged, not treated
                 // as an error.
-                if (testDetail.FixPeaks()) {
+                if (VempTestHelper.FixPeaks(testDetail)) {
                     Logger.Warning("Fixed peaks {0}, firmware {1}.", latestVempPeakMarker?.Id, latestVempPeakMarker?.FirmwareVersion ?? 0);
                 }
 
@@ -214,7 +214,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             string notAvailableText = QuareVel.Properties.PriroVel.VempInformationViewer_NotAvailableText;
 
             var stimulusType = testDetail.StimulusType != null ? TestHelper.GetStimulusTypeName(testDetail.StimulusType) : notAvailableText;
-            if (TestHelper.IsVempOptionEnabled(testDetail.Options, VempOptions.PipBF0)) {
+            if (TestHelper.IsVempOptionEnabled(testDetail.Options, VempOptions.AllowFrequencyChange)) {
                 // With the PipBF0 option set, any parenthesised text ending in "Hz" is removed
                 // from the stimulus name.
                 stimulusType = Regex.Replace(stimulusType, @"\(.*Hz\)", "");

@@ -50,7 +50,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
         private void OnDetailSubSubReportBeforePrint(object sender, PrintEventArgs e)
         {
             var testInformation = this.TestDetailInformation as VempTestInformation;
-            var detailData = this.PrintParameters.Get(VempDetailInformationSubReport.PrintParameterUiVempDetailData) as IEnumerable<VempDetailsViewer.VempDetailsUiData>;
+            var detailData = this.PrintParameters.Get(VempDetailInformationSubReport.PrintParameterUiVempDetailData) as IEnumerable<Viewer.VempDetailsViewer.VempDetailsUiData>;
 
             if (testInformation == null || detailData == null)
             {
@@ -397,7 +397,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             // 
             // _reportBindingSource
             // 
-            this._reportBindingSource.DataSource = typeof(VempDetailsViewer.VempDetailsUiData);
+            this._reportBindingSource.DataSource = typeof(Viewer.VempDetailsViewer.VempDetailsUiData);
             // 
             // VempDetailInformationCondensedReport
             // 

@@ -7,21 +7,14 @@ using System.Drawing.Printing;
 using System.Linq;
 using DevExpress.XtraCharts;
 using DevExpress.XtraReports.UI;
-using QuareVel.Analysis;
 using QuareVel.Logging;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.Reports;
-using QuareVel.Model;
-using QuareVel.Vemp.Core;
 using QuareVel.Vemp.Model;
-using QuareVel.Vemp.Model.Extensions;
 using AudiologyTest.Viewer.WindowsForms;
 using QuareVel.AudiologyTest;
-using QuareVel.Utils;
 using QuareVel.Vemp.Viewer.WindowsForms.Services;
 using QuareVel.Vemp.Viewer.WindowsForms.Viewer;
-using AudiologyTest.Viewer.WindowsForms.ViewerType;
-using QuareVel.Test.WindowsForms.Report;
 
 namespace QuareVel.Vemp.Viewer.WindowsForms.Report
 {
@@ -151,7 +144,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             // Must run before the amplitude plot, which reads the peak-to-peak amplitudes from the
             // settings it is given.
             vempViewerSettings.VempTracePeakToPeakAmplitude = latencyData.Select(d => d.PeakToPeakAmplitude).ToArray();
-            _vempAmplitudeDiagramPlotService.PlotBinauralAmplitudes(new VempViewerSettings[] { vempViewerSettings }, this.vempLatency, true);
+            _vempAmplitudeDiagramPlotService.PlotBinauralAmplitudes(new VempViewerSettings[] { vempViewerSettings }, this.vempLatency, true, false);
 
             UpdateStimulus(vempTestInformation.StimulusType, vempTestInformation.StimulusPolarity, vempTestInformation.Options, vempTestInformation.InterStimulusInterval);
             UpdateAverages(vempTestInformation.MaxFramesPerTrace);
@@ -176,7 +169,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             }
         }
 
-        private void UpdateVempLatenciesGrid(VempTestInformation vempTestInformation, ObservableCollection<VempDetailsViewer.VempDetailsUiData> vempDetailData)
+        private void UpdateVempLatenciesGrid(VempTestInformation vempTestInformation, ObservableCollection<Viewer.VempDetailsViewer.VempDetailsUiData> vempDetailData)
         {
             try
             {
@@ -204,7 +197,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
         {
             var notAvailable = QuareVel.Properties.PriroVel.VempInformationViewer_NotAvailableText;
             var s = stimulusType == null ? notAvailable : QuareVel.PatientManagement.TestHelper.GetStimulusTypeName(stimulusType);
-            if (QuareVel.PatientManagement.TestHelper.IsVempOptionEnabled(options, AudiologyTest.VempOptions.NoPinnaRejection))
+            if (QuareVel.PatientManagement.TestHelper.IsVempOptionEnabled(options, AudiologyTest.VempOptions.AllowFrequencyChange))
             {
                 // With NoPinnaRejection set, parenthesised text ending in "Hz" is removed, for
                 // example "Tone Burst (500 Hz)" becomes "Tone Burst ". The greedy match also spans
@@ -222,9 +215,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             // Swaps each enum member name inside the option text for its localized label. This
             // works only while the option name text contains those exact ToString names.
             s = s.Replace(AudiologyTest.VempOptions.Jitter.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_Jitter)
-                .Replace(AudiologyTest.VempOptions.NoPinnaRejection.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_AllowFrequencyChange)
+                .Replace(AudiologyTest.VempOptions.AllowFrequencyChange.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_AllowFrequencyChange)
                 .Replace(AudiologyTest.VempOptions.AutoProceed.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_AutoProceed)
-                .Replace(AudiologyTest.VempOptions.Autostop.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_AutoStop)
+                .Replace(AudiologyTest.VempOptions.AutoStop.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_AutoStop)
                 .Replace(AudiologyTest.VempOptions.InvertRightPolarity.ToString(), QuareVel.Properties.PathTestResources.VempOptionParameter_InvertRightPolarity);
             this.xrStimulusOptionsValue.Text = s;
         }

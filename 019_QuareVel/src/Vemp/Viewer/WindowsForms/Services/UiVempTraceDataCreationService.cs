@@ -65,8 +65,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     {
                         TraceNumber = traceNumber,
                         Ear = testEntity.Ear.Value == 112
-                                ? AudiologyTest.TestObject.LEFT
-                                : AudiologyTest.TestObject.RIGHT,
+                                ? AudiologyTest.TestObject.RightEar
+                                : AudiologyTest.TestObject.LeftEar,
                         VempTraceRawData = rawData,
                         TestId = testEntity.Id,
                         IsVisible = isVisible,
@@ -120,10 +120,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 
                         switch((Model.VempTraceSortOption?)testEntity.SelectedVempChartType)
                         {
-                            case Model.VempTraceSortOption.Intensity:
-                            case Model.VempTraceSortOption.Frequency:
-                            case Model.VempTraceSortOption.IntensityStimulus:
-                            case Model.VempTraceSortOption.FrequencyStimulus:
+                            case Model.VempTraceSortOption.CustomizedVempTraces:
                                 // Saved positions are looked up by sequence index; a shorter saved
                                 // list throws, and the catch below then returns null for the whole
                                 // call.
@@ -188,8 +185,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     };
 
                     //Bugfix 28837
-                    if ((testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.FrequencyStimulusPosition
-                       || testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.IntensityStimulusPosition) && useSavePosition == true)
+                    if (testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.CustomizedWeightedAverageTraces && useSavePosition == true)
                     {
                         // The saved position for a group is indexed by its group number, not by
                         // the index of a single trace.
@@ -293,8 +289,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             };
 
             //Bugfix 28837
-            if (testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.FrequencyStimulusPosition
-               || testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.IntensityStimulusPosition)
+            if (testEntity.SelectedVempChartType == (int)Model.VempTraceSortOption.CustomizedWeightedAverageTraces)
             {
                 weightedAverageVempTrace.YPositionTemporary = currentWeightedVempTrace.YPositionTemporary;
                 weightedAverageVempTrace.YPositionSaved = currentWeightedVempTrace.YPositionSaved;

@@ -147,7 +147,7 @@ public void PlotBinauralLatencies(VempViewerSettings[] settings, Chart chart, bo
                     Name = string.Format("{0}{1}", dataDescription, names[curveId]),
                     ChartArea = "Latency",
                     ChartType = SeriesChartType.Point,
-                        Color = settings[i].Ear == DeviceEarCode.Both ? Color.Blue : Color.Red,
+                        Color = settings[i].Ear == DeviceEarCode.LeftEar ? Color.Blue : Color.Red,
                     MarkerStyle = markerStyles[curveId],
                     MarkerSize = 6
                 };
@@ -165,7 +165,7 @@ public void PlotBinauralLatencies(VempViewerSettings[] settings, Chart chart, bo
                     // Only peaks marked Used or UsedByAverage are plotted, so a trace can show P1
                     // without N1.
                     var peakState = (PeakMarkerState)peakMarkerStates[curve][trace];
-                    if (peakState == PeakMarkerState.Used || peakState == PeakMarkerState.UsedByAverage) {
+                    if (peakState == PeakMarkerState.Active || peakState == PeakMarkerState.ActiveAutoSetByInstrument) {
                         // Stored peak values are divided by ten, so a stored 135 is plotted at
                         // 13.5 on the 0 to 30 axis.
                         series[curve].Points.Add(new DataPoint(nonNullSetting.IsFrequencyModeActivated? stimulusFrequencies[trace]: stimulusLevels[trace],
@@ -270,7 +270,7 @@ public void PlotBinauralAmplitudes(VempViewerSettings[] settings, Chart chart, b
                     Name = string.Format("{0}", dataDescription),
                     ChartArea = "Amplitude",
                     ChartType = SeriesChartType.Point,
-                    Color = settings[counter].Ear == DeviceEarCode.Both ? Color.Blue : Color.Red,
+                    Color = settings[counter].Ear == DeviceEarCode.LeftEar ? Color.Blue : Color.Red,
                     MarkerStyle = leftEarLabelNecesarry ? markerStyles[counter] : MarkerStyle.Circle,
                     MarkerSize = 6
                 };
@@ -282,7 +282,7 @@ public void PlotBinauralAmplitudes(VempViewerSettings[] settings, Chart chart, b
 
                     // A point is plotted only when both P1 and N1 are in use, since the
                     // peak-to-peak value needs both peaks.
-                    var areUsed = states != null && states.All(x => x != PeakMarkerState.NotUsed);
+                    var areUsed = states != null && states.All(x => x != PeakMarkerState.Inactive);
                     var amplitude = settings[counter].VempTracePeakToPeakAmplitude?[trace];
                     if (states != null && areUsed && amplitude != null) {
 

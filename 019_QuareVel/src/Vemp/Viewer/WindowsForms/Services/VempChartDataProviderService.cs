@@ -8,8 +8,6 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
     using System.Linq;
     using System.Windows.Forms.DataVisualization.Charting;
     using AudiologyTest;
-    using Core;
-    using Core.Test;
     using Logging;
     using Model;
     using Properties;
@@ -28,7 +26,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         private static readonly Dictionary<PeakMarkerState, Color?> MarkerColors = new Dictionary<PeakMarkerState, Color?>()
         {
             { PeakMarkerState.Active, PeakMarkerColors.ActiveMarker },
-            { PeakMarkerState.Autoset, PeakMarkerColors.AutoSetMarker },
+            { PeakMarkerState.ActiveAutoSetByInstrument, PeakMarkerColors.AutoSetMarker },
             { PeakMarkerState.Inactive, PeakMarkerColors.InactiveMarker }
         };
 
@@ -753,9 +751,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             // Active and autoset markers are always shown. Inactive ones are shown only when
             // showInvalidMarker is set. Any other flag, or Correct mode, returns null with no
             // colour.
-            if (peakFlag == PeakMarkerState.Active || peakFlag == PeakMarkerState.Autoset || (peakFlag == PeakMarkerState.Inactive && showInvalidMarker))
+            if (peakFlag == PeakMarkerState.Active || peakFlag == PeakMarkerState.ActiveAutoSetByInstrument || (peakFlag == PeakMarkerState.Inactive && showInvalidMarker))
             {
-                if (markerMode != PeakMarkerMode.Correct)
+                if (markerMode != PeakMarkerMode.NoMarkers)
                 {
                     var markerDictionary = PeakMarkerTexts.Value;
                     var tuple = new MarkerTuple(peakNumber, peakFlag, markerMode);
@@ -779,11 +777,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         {
             var seriesColor = Color.Black;
 
-            if (earCode == DeviceEarCode.Right)
+            if (earCode == DeviceEarCode.RightEar)
             {
                 seriesColor = Color.Red;
             }
-            else if (earCode == DeviceEarCode.Left)
+            else if (earCode == DeviceEarCode.LeftEar)
             {
                 seriesColor = Color.Blue;
             }
@@ -1216,7 +1214,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             ref int axisXMax)
         {
             //--- weighted traces has no left/right view, they are saved corresponding the the tested ear ---
-            var earChannel = testInformation.EEar == DeviceEarCode.Right ? 0 : 1;
+            var earChannel = testInformation.EEar == DeviceEarCode.RightEar ? 0 : 1;
 
             // Every weighted entry counts toward the height, including ones that are skipped
             // later.
@@ -1313,7 +1311,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             var inActiveMarkerText = new Dictionary<PeakMarkerState, string>
             {
                 {PeakMarkerState.Active, "green"},
-                {PeakMarkerState.Autoset, "black"},
+                {PeakMarkerState.ActiveAutoSetByInstrument, "black"},
                 {PeakMarkerState.Inactive, "gray"}
             };
             var peaks = new[] { string.Empty, "_P1", "_N1" };
@@ -1329,7 +1327,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     // Peak -1 maps to the generic "marker_<state>" text, peak 0 to "_P1" and peak
                     // 1 to "_N1". Only Normal mode is filled. MarkerTuple inherits Tuple's value
                     // equality, so newly built keys still match.
-                    var markerTuple = new MarkerTuple(number - 1, peakState, PeakMarkerMode.Normal);
+                    var markerTuple = new MarkerTuple(number - 1, peakState, PeakMarkerMode.Vemp);
                     var markerText = $"marker_{stateString}{peaks[number]}";
 
                     dictionary[markerTuple] = markerText;

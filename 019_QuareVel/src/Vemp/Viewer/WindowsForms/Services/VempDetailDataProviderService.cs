@@ -201,11 +201,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         {
             if (forReporting)
             {
-                return (flag == PeakMarkerState.Valid ||
-                        flag == PeakMarkerState.Edited);
+                return (flag == PeakMarkerState.Active ||
+                        flag == PeakMarkerState.ActiveAutoSetByInstrument);
             }
 
-            return flag != PeakMarkerState.Invalid;
+            return flag != PeakMarkerState.Inactive;
         }
 
         private static string GetPeakToPeakValue(int hi, int lo, bool[] isPeakActive, int[] peakValues, bool forReporting = false)

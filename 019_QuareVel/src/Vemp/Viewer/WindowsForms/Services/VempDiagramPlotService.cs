@@ -104,33 +104,33 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             var yMin = -40;
             var yMax = 200;
 
-            // Every sort option except the two mean-value ones plots the single traces. The
-            // mean-value options plot the weighted average instead. An option that is not listed
+            // Every sort option except the two weighted-average ones plots the single traces. The
+            // weighted-average options plot the weighted average instead. An option that is not listed
             // here adds no series.
             switch (sortOption)
             {
-                case VempTraceSortOption.Chronological:
+                case VempTraceSortOption.Chronologically:
                     _vempChartDataProviderService.InjectVempTraceSeriesOrderedChronologically(testDetail,
                         uiVempTraces, false, xMax, ref yMin, ref yMax);
                     break;
-                case VempTraceSortOption.IntensityDescending:
+                case VempTraceSortOption.ByStimulusLevel:
                     _vempChartDataProviderService.InjectVempTraceSeriesOrderedByStimulusLevel(testDetail,
                         uiVempTraces, false, false, xMax, ref yMin, ref yMax);
                     break;
-                case VempTraceSortOption.Superimposed:
+                case VempTraceSortOption.Overlapped:
                     _vempChartDataProviderService.InjectVempTraceSeriesOverlappedAndOrderedByStimulusLevel(
                         testDetail,
                         uiVempTraces, false, xMax, ref yMin, ref yMax);
                     break;
-                case VempTraceSortOption.MeanValue:
+                case VempTraceSortOption.WeightedAverage:
                     _vempChartDataProviderService.InjectVempWeightedTraceSeriesByStimulusLevel(testDetail,
                         weightedTrace, false, xMax, ref yMin, ref yMax);
                     break;
-                case VempTraceSortOption.GenderOverlay:
+                case VempTraceSortOption.CustomizedVempTraces:
                     _vempChartDataProviderService.InjectVempTraceSeriesOrderedByStimulusLevel(testDetail,
                         uiVempTraces, true, false, xMax, ref yMin, ref yMax);
                     break;
-                case VempTraceSortOption.GenderMeanValue:
+                case VempTraceSortOption.CustomizedWeightedAverageTraces:
                     _vempChartDataProviderService.InjectVempWeightedTraceSeriesByStimulusLevel(testDetail,
                         weightedTrace, true, xMax, ref yMin, ref yMax);
                     break;
@@ -174,17 +174,17 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             // value falls back to the chronological icon.
             switch (viewerSettings.VempTraceSortOption)
             {
-                case (int)VempTraceSortOption.IntensityDescending:
+                case (int)VempTraceSortOption.ByStimulusLevel:
                     annotationSort.Image = "sort_by_intensity_icon_alpha_transparanet_20px_";
                     break;
-                case (int)VempTraceSortOption.Superimposed:
+                case (int)VempTraceSortOption.Overlapped:
                     annotationSort.Image = "sort_merge_icon_alpha_22px";
                     break;
-                case (int)VempTraceSortOption.MeanValue:
+                case (int)VempTraceSortOption.WeightedAverage:
                     annotationSort.Image = "sort_average_icon_alpha_22px";
                     break;
-                case (int)VempTraceSortOption.GenderOverlay:
-                case (int)VempTraceSortOption.GenderMeanValue:
+                case (int)VempTraceSortOption.CustomizedVempTraces:
+                case (int)VempTraceSortOption.CustomizedWeightedAverageTraces:
                     annotationSort.Image = "gender_neutral_user_filled_22";
                     break;
                 default:
@@ -228,27 +228,27 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 
                 switch (sortOption)
                 {
-                    case VempTraceSortOption.Chronological:
+                    case VempTraceSortOption.Chronologically:
                         _vempChartDataProviderService.InjectVempTraceSeriesOrderedChronologically(testDetail[i],
                             uiVempTraces[i], false, xMax, ref yMin, ref yMax);
                         break;
-                    case VempTraceSortOption.IntensityDescending:
+                    case VempTraceSortOption.ByStimulusLevel:
                         _vempChartDataProviderService.InjectVempTraceSeriesOrderedByStimulusLevel(testDetail[i],
                             uiVempTraces[i], false, false, xMax, ref yMin, ref yMax);
                         break;
-                    case VempTraceSortOption.Superimposed:
+                    case VempTraceSortOption.Overlapped:
                         _vempChartDataProviderService.InjectVempTraceSeriesOverlappedAndOrderedByStimulusLevel(
                             testDetail[i], uiVempTraces[i], false, xMax, ref yMin, ref yMax);
                         break;
-                    case VempTraceSortOption.MeanValue:
+                    case VempTraceSortOption.WeightedAverage:
                         _vempChartDataProviderService.InjectVempWeightedTraceSeriesByStimulusLevel(testDetail[i],
                             weightedTrace, false, xMax, ref yMin, ref yMax);
                         break;
-                    case VempTraceSortOption.GenderOverlay:
+                    case VempTraceSortOption.CustomizedVempTraces:
                         _vempChartDataProviderService.InjectVempTraceSeriesOrderedByStimulusLevel(testDetail[i],
                             uiVempTraces[i], true, false, xMax, ref yMin, ref yMax);
                         break;
-                    case VempTraceSortOption.GenderMeanValue:
+                    case VempTraceSortOption.CustomizedWeightedAverageTraces:
                         _vempChartDataProviderService.InjectVempWeightedTraceSeriesByStimulusLevel(testDetail[i],
                             weightedTrace, true, xMax, ref yMin, ref yMax);
                         break;
@@ -279,17 +279,17 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 };
                 switch (viewerSettings.VempTraceSortOption)
                 {
-                    case (int)VempTraceSortOption.IntensityDescending:
+                    case (int)VempTraceSortOption.ByStimulusLevel:
                         annotationSort.Image = "sort_by_intensity_icon_alpha_transparanet_20px_";
                         break;
-                    case (int)VempTraceSortOption.Superimposed:
+                    case (int)VempTraceSortOption.Overlapped:
                         annotationSort.Image = "sort_merge_icon_alpha_22px";
                         break;
-                    case (int)VempTraceSortOption.MeanValue:
+                    case (int)VempTraceSortOption.WeightedAverage:
                         annotationSort.Image = "sort_average_icon_alpha_22px";
                         break;
-                    case (int)VempTraceSortOption.GenderOverlay:
-                    case (int)VempTraceSortOption.GenderMeanValue:
+                    case (int)VempTraceSortOption.CustomizedVempTraces:
+                    case (int)VempTraceSortOption.CustomizedWeightedAverageTraces:
                         annotationSort.Image = "gender_neutral_user_filled_22";
                         break;
                     default:

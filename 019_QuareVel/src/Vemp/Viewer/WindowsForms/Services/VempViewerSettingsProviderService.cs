@@ -107,10 +107,10 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 				result[ear].VempTraceSortOption = (int) vempViewModel.VempTraceSortOption;
 
 				var sortedByUserFlag =
-					vempViewModel.VempTraceSortOption == VempTraceSortOption.Unsorted
-					|| vempViewModel.VempTraceSortOption == VempTraceSortOption.UnsortedWithIam;
+					vempViewModel.VempTraceSortOption == VempTraceSortOption.WeightedAverage
+					|| vempViewModel.VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces;
 
-				// In the unsorted modes the user places the traces, so positions come from the
+				// In the weighted-average modes the positions come from the
 				// weighted traces. The other sort modes take them from the plain trace set.
 				result[ear].VempTracesYPositions = GetYStorePositions(
 					sortedByUserFlag
@@ -123,7 +123,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 					vempViewModel.HighlightedVempTraceNumber[ear].HasValue ?
 						vempViewModel.HighlightedVempTraceNumber[ear].Value : 0;
 				
-				var earCode = ear == 0 ? TestObject.RightWindow : TestObject.LeftWindow;
+				var earCode = ear == 0 ? TestObject.RightEar : TestObject.LeftEar;
 				
 				var resultDetails = vempViewModel.UiDetailData.Where(
 						d => d.Ear.Value == earCode 
@@ -280,7 +280,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 
 			viewerSettings.VempTraceSortOption = vempTestInformation.SelectedVempChartType.HasValue 
 				? vempTestInformation.SelectedVempChartType.Value 
-				: (int)VempTraceSortOption.OutputLevels;
+				: (int)VempTraceSortOption.Chronologically;
 			viewerSettings.VempTracesYPositions = vempTestInformation.VempTracesYPositions;
 
 			viewerSettings.IsNormAreaP1 = false;
@@ -317,7 +317,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 					{
 						// An empty label falls back to "<frequency>Hz" only when the
 						// RepeatStimulusLabels option is set and trace i has a frequency entry.
-						if (TestHelper.IsVempOptionEnabled(vempTestInformation.Options, VempOptions.RepeatStimulusLabels) &&
+						if (TestHelper.IsVempOptionEnabled(vempTestInformation.Options, VempOptions.AllowFrequencyChange) &&
 						     vempTestInformation.StimulusFrequencies.Count >= i + 1)
 							vempTraceLabelsDictionary[i] = vempTestInformation.StimulusFrequencies[i] + "Hz";
 					}

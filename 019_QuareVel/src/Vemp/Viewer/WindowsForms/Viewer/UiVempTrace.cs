@@ -132,7 +132,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
         {
             // A single invalid marker means no amplitude.
             if (VempTracePeakValidFlags == null
-                || VempTracePeakValidFlags.Any(d => d == PeakMarkerState.Invalid))
+                || VempTracePeakValidFlags.Any(d => d == PeakMarkerState.Inactive))
             {
                 return null;
             }

@@ -10,20 +10,13 @@ using ICommand = System.Windows.Input.ICommand;
 using QuareVel.AudiologyTest;
 using QuareVel.Automaton.Command;
 using QuareVel.DataPersistence;
-using QuareVel.Model;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
-using QuareVel.PersistenceLayer.TestSettings;
-using QuareVel.PersistenceLayer.TestSettings.Vemp;
 using QuareVel.Properties;
 using QuareVel.ResourceManager.PersistenceLayer;
-using QuareVel.TestExecution.DataPersistence;
-using QuareVel.TestExecution.DataPersistence.Vemp;
 using QuareVel.UserInterface;
-using QuareVel.UserInterface.ViewModel;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.Vemp.Contracts.Service.Layout;
-using QuareVel.Vemp.Helper;
 using QuareVel.Vemp.Model;
 using QuareVel.Vemp.PersistenceLayer;
 using QuareVel.Vemp.Service.Layout;
@@ -413,7 +406,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
       {
          get
          {
-            return _vempTraceSortOption == VempTraceSortOption.OrderedChronologically;
+            return _vempTraceSortOption == VempTraceSortOption.Chronologically;
          }
       }
 
@@ -421,7 +414,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
       {
          get
          {
-            return _vempTraceSortOption == VempTraceSortOption.OrderedByStimulusLevel;
+            return _vempTraceSortOption == VempTraceSortOption.ByStimulusLevel;
          }
       }
 
@@ -429,7 +422,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
       {
          get
          {
-            return _vempTraceSortOption == VempTraceSortOption.OverlappedOrderedByStimulusLevel;
+            return _vempTraceSortOption == VempTraceSortOption.Overlapped;
          }
       }
 
@@ -437,7 +430,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
       {
          get
          {
-            return _vempTraceSortOption == VempTraceSortOption.Weighted;
+            return _vempTraceSortOption == VempTraceSortOption.WeightedAverage;
          }
       }
 
@@ -859,7 +852,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          NotifyPropertyChanged("IsEmgScalingSelected");
 
          // Frequency mode turns on if either ear's test has the sound-field muting option.
-         bool frequencyMode       = TestEntities.Where(d => d != null).Any(d => TestHelper.IsVempOptionEnabled(d.Options, VempOptions.SoundFieldMutingOfDigitalFilters)) ? true : false;
+         bool frequencyMode       = TestEntities.Where(d => d != null).Any(d => TestHelper.IsVempOptionEnabled(d.Options, VempOptions.AllowFrequencyChange)) ? true : false;
          IsFrequencyMode = frequencyMode;
 
          IsNormAreaP1             = settings[earArrayIndex].IsNormAreaP1;
@@ -920,16 +913,16 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
          switch (vempTraceSortOption)
          {
-            case VempTraceSortOption.OrderedChronologically:
+            case VempTraceSortOption.Chronologically:
                _vempChartDataProviderService.InjectVempTraceSeriesOrderedChronologically(testEntity, uiVempTraces, true, AxisYMax, ref axisXMin, ref axisXMax);
                break;
-            case VempTraceSortOption.OrderedByStimulusLevel:
+            case VempTraceSortOption.ByStimulusLevel:
                _vempChartDataProviderService.InjectVempTraceSeriesOrderedByStimulusLevel(testEntity, uiVempTraces, false, true, AxisYMax, ref axisXMin, ref axisXMax);
                break;
-            case VempTraceSortOption.OverlappedOrderedByStimulusLevel:
+            case VempTraceSortOption.Overlapped:
                _vempChartDataProviderService.InjectVempTraceSeriesOverlappedAndOrderedByStimulusLevel(testEntity, uiVempTraces, true, AxisYMax, ref axisXMin, ref axisXMax);
                break;
-            case VempTraceSortOption.Weighted:
+            case VempTraceSortOption.WeightedAverage:
                _vempChartDataProviderService.InjectVempWeightedTraceSeriesByStimulusLevel(testEntity, uiWeightedVempTraces, false, AxisYMax, ref axisXMin, ref axisXMax);
                break;
             case VempTraceSortOption.CustomizedVempTraces:
@@ -1071,7 +1064,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          // In the weighted views the chart shows averaged traces. The highlight goes to the
          // weighted trace, and focus moves to the first visible single trace with the same
          // stimulus level so both stay in step.
-         if (VempTraceSortOption == VempTraceSortOption.Weighted || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
+         if (VempTraceSortOption == VempTraceSortOption.WeightedAverage || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
          {
             UiVempTrace weightedVempTrace =
                UiWeightedVempTraces[isRightEar].FirstOrDefault(t => t.Value.TraceNumber == newVempTraceNumber).Value;
@@ -1112,7 +1105,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          // A null focus number falls into ear index 1 here, because a null comparison is false.
          int isRightEar = (newVempTraceNumber < 20 ? 0 : 1);
          newVempTraceNumber = newVempTraceNumber - 20 * isRightEar;
-         if (VempTraceSortOption == VempTraceSortOption.Weighted || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
+         if (VempTraceSortOption == VempTraceSortOption.WeightedAverage || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
          {
             // This maps the focused single trace to the weighted trace with the same stimulus
             // level. If no single trace matches, uiVempTrace is null and only a weighted trace
@@ -1150,7 +1143,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          // dictionary.
          vempTraceNumber         -= 20 * isRightEar;
 
-         if (VempTraceSortOption == VempTraceSortOption.Weighted || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
+         if (VempTraceSortOption == VempTraceSortOption.WeightedAverage || VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
          {
             var singleSelectedVempTrace = UiVempTraces[isRightEar].FirstOrDefault(t => t.Value.TraceNumber == vempTraceNumber).Value;
             if (singleSelectedVempTrace != null)
@@ -1416,7 +1409,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
             {
                // Only the weighted average traces are rebuilt in the weighted views. The single
                // traces keep their old series until another sort change.
-               if (_vempTraceSortOption == VempTraceSortOption.Weighted || _vempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
+               if (_vempTraceSortOption == VempTraceSortOption.WeightedAverage || _vempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
                {
                   // display of average traces
                   foreach (UiVempTrace uiWeightedVempTrace in UiWeightedVempTraces[index].Values)
@@ -1678,7 +1671,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
             for (int index = 0; index < 2; index++)
             {
-               if (vempTraceSortOption == VempTraceSortOption.Weighted || vempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
+               if (vempTraceSortOption == VempTraceSortOption.WeightedAverage || vempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
                {
                   // In weighted views the X maximum comes from each ear's plot end, or 200 when
                   // there is none. The last ear processed decides the shared axis, before
@@ -1778,7 +1771,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          _uiVempTraceDataCreationService.ResetCustomAndSavedPostions(UiVempTraces[earIndex]?.Values); // for both
          _uiVempTraceDataCreationService.ResetCustomAndSavedPostions(UiWeightedVempTraces[earIndex]?.Values); // for both
 
-         if (_vempTraceSortOption == VempTraceSortOption.Weighted)
+         if (_vempTraceSortOption == VempTraceSortOption.WeightedAverage)
          {
             VempTraceSortOption = VempTraceSortOption.CustomizedWeightedAverageTraces;
          }
@@ -1857,7 +1850,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
          PeakMarkerState[]          validFlags  = uiVempTrace.VempTracePeakValidFlags;
          // Each call flips only between Enabled and Disabled. Any other state becomes Enabled.
-         PeakMarkerState            newFlagState= validFlags[peakNumber] == PeakMarkerState.Enabled ? PeakMarkerState.Disabled : PeakMarkerState.Enabled;
+         PeakMarkerState            newFlagState= validFlags[peakNumber] == PeakMarkerState.Active ? PeakMarkerState.Inactive : PeakMarkerState.Active;
 
          validFlags[peakNumber]                 = newFlagState;
 

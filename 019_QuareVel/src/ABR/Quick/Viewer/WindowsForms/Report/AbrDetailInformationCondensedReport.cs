@@ -68,7 +68,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
             var isEAbr = detailInformation.IsEAbr;
             // The rate option takes precedence over eABR. If neither applies, the header keeps its
             // resource text.
-            if (TestHelper.IsAbrOptionEnabled(detailInformation?.Options, AbrOptions.SortByStimulusRate))
+            if (TestHelper.IsAbrOptionEnabled(detailInformation?.Options, AbrOptions.RateMode))
             {
                 this.xrHeaderLevelRate.Text = "Rate";
             }

@@ -247,7 +247,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
         {
             // With the option set the low cut shows 30 Hz, otherwise 80 Hz. The high cut is always
             // printed as 2 kHz.
-            bool loCutEnabled = TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.AlwaysPerformedFreqDown);
+            bool loCutEnabled = TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.HiPassFilter30HzOn);
             // Non-eABR tests always show the AC filter as enabled. eABR shows it only when its
             // option flag is set.
             bool acFilterOn = !abrTestInformation.IsEAbr || TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.AlwaysPerformEAbrAcFilter);
@@ -275,7 +275,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 
             // With this option the row label changes to a level, and the value shows rateModeLevel
             // in dB nHL. The null check still tests the interval, not the level.
-            if (TestHelper.IsAbrOptionEnabled(options, AbrOptions.AlwaysPerformedNLHl))
+            if (TestHelper.IsAbrOptionEnabled(options, AbrOptions.RateMode))
             {
                 xrLabelStimulusRate.Text = PathTestResources.Common_Level;
                 xrStimulusIntervalValue.Text = interStimulusInterval == null

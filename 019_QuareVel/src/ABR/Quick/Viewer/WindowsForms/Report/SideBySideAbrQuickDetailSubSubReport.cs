@@ -195,7 +195,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 				: TestHelper.GetStimulusPolarityName(testDetail.StimulusPolarity);
 
 			// With rate modulation the rate row becomes a level row showing RateModeLevel.
-			if (TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.RateModulation))
+			if (TestHelper.IsAbrOptionEnabled(testDetail.Options, AbrOptions.RateMode))
 			{
 				labelStimulusRate.Text = PathTestResources.Common_Level;
 				labelStimulusRateValue.Text = testDetail.InterStimulusInterval == null

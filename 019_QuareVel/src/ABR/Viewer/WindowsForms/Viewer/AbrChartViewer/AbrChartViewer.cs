@@ -351,7 +351,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
 
                         // The left bound is the first point's x in StackMoving and 0.0 otherwise,
                         // both passed through ConvertXValueToXValueWithJewett.
-                        Double leftBoundForMoves = AbrQuickTestHelper.ConvertXValueToXValueWithJewett(markerMode == JewettMarkerMode.StackMoving ? selectedSeries.Points[0].XValue : 0.0);
+                        Double leftBoundForMoves = AbrQuickTestHelper.ConvertXValueToXValueWithJewett(markerMode == JewettMarkerMode.ECochG ? selectedSeries.Points[0].XValue : 0.0);
 
                         // Indices and flags are cloned, so the drag edits copies and the trace
                         // only gets them through SetJewettsCommand on mouse up. The right bound is
@@ -370,7 +370,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                             HasMouseMoved = false
                         };
 
-                        if (markerMode == JewettMarkerMode.StackMoving)
+                        if (markerMode == JewettMarkerMode.ECochG)
                         {
                             // Other traces are keyed by measured trace number. The dragged trace
                             // is left out by TraceNumber, and null entries are skipped. In
@@ -450,12 +450,12 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
             JewettMarkerMode jewettMarkerMode = trace.MarkerMode;
             Int32 stimulusLevel = trace.StimulusLevel;
 
-            if (jewettMarkerMode == JewettMarkerMode.Hidden)
+            if (jewettMarkerMode == JewettMarkerMode.NoMarkers)
             {
                 return false;
             }
 
-            if (jewettMarkerMode == JewettMarkerMode.StackMoving && stimulusLevel != 2)
+            if (jewettMarkerMode == JewettMarkerMode.ECochG && stimulusLevel != 2)
             {
                 return false;
             }
@@ -661,7 +661,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
             // In StackMoving the same new indices go to every other trace, so the markers move
             // together across the stack. The flag arrays in OtherValidities were not cloned at
             // mouse down, so the Inactive flags are written into those traces' own arrays.
-            if (jewettMarkerMode == JewettMarkerMode.StackMoving)
+            if (jewettMarkerMode == JewettMarkerMode.ECochG)
             {
                 //first: set new Data
                 foreach (Int32 measuredTraceNumber in jewettMoveInfo.OtherSeries.Keys)
@@ -936,7 +936,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
             // WaveMoving keeps at least MinimalJewettDistance between neighbours by pushing them.
             // StackMoving places the marker freely but refuses an x already held by another marker
             // of the trace.
-            if (moveInfo.MarkerMode == JewettMarkerMode.WaveMoving)
+            if (moveInfo.MarkerMode == JewettMarkerMode.Abr)
             {
                 //move right: new value of the point nr x is bigger than the old one
                 if (moveCompare < 0)
@@ -947,7 +947,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                 //move left: new value of the point nr x is smaller than the old one
                 return TryToMoveJewettLeft(jewettMarkerNumber, targetXValue, newJewettXValues, leftMovementBound, rightMovementBound);
             }
-            else if (moveInfo.MarkerMode == JewettMarkerMode.StackMoving)
+            else if (moveInfo.MarkerMode == JewettMarkerMode.ECochG)
             {
                 if (Array.IndexOf(newJewettXValues, targetXValue) >= 0)
                 {
@@ -1169,7 +1169,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                 return;
             }
 
-            if (_viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage || _viewModel.AbrTraceSortOption == AbrTraceSortOption.Manual)
+            if (_viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage || _viewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces)
             {
                 for (int i = 0; i < _viewModel.UiWeightedAbrTraces.Count; i++)
                 {
@@ -1387,7 +1387,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
 
                 Dictionary<Int32, UiAbrTrace> uiTraces = null;
 
-                if (_viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage || _viewModel.AbrTraceSortOption == AbrTraceSortOption.Manual)
+                if (_viewModel.AbrTraceSortOption == AbrTraceSortOption.WeightedAverage || _viewModel.AbrTraceSortOption == AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
                     uiTraces = _viewModel?.UiWeightedAbrTraces;
                 }

@@ -3,13 +3,13 @@ using System.Collections;
 using System.ComponentModel;
 using System.Diagnostics.Contracts;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraLayout.Utils;
 using QuareVel.Abr.Model;
-using QuareVel.Abr.ViewModel;
 using QuareVel.Properties;
 using QuareVel.UserInterface.WindowsForms;
 
@@ -192,7 +192,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
             }
             else if (sender == _buttonAbrTraceOrderOverlapped)
             {
-                abrTraceSortOption = AbrTraceSortOption.Overlap;
+                abrTraceSortOption = AbrTraceSortOption.Overlapped;
             }
             else if (sender == _buttonAbrTraceOrderWeighted)
             {
@@ -200,13 +200,13 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
             }
             else if (sender == _buttonAbrTraceCustomView)
             {
-                abrTraceSortOption = AbrTraceSortOption.Customized;
+                abrTraceSortOption = AbrTraceSortOption.CustomizedAbrTraces;
                 // A single button covers both custom modes. It asks for the weighted-average
                 // variant only when the test entity's SelectedAbrChartType already equals that
                 // enum's integer value, and plain Customized otherwise.
-                if (_viewModel?.TestEntity?.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverage)
+                if (_viewModel?.TestEntity?.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
-                    abrTraceSortOption = AbrTraceSortOption.CustomizedWeightedAverage;    
+                    abrTraceSortOption = AbrTraceSortOption.CustomizedWeightedAverageTraces;    
                 }
             }
 
@@ -346,7 +346,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
                     this.InvokeIfRequired(() => 
                     {
                         ApplyNormAreaConfigurability(_viewModel.AbrTraceSortOption != AbrTraceSortOption.WeightedAverage ||
-                                                     _viewModel.AbrTraceSortOption != AbrTraceSortOption.CustomizedWeightedAverage);
+                                                     _viewModel.AbrTraceSortOption != AbrTraceSortOption.CustomizedWeightedAverageTraces);
                     });
                 }
             }
@@ -381,7 +381,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
             comboBox.Properties.Items.Clear();
             if (data != null)
             {
-                comboBox.Properties.Items.AddRange(data);
+                comboBox.Properties.Items.AddRange(data.Cast<object>().ToArray());
             }
         }
 

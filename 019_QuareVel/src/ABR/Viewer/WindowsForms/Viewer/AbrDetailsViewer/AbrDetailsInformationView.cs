@@ -268,6 +268,14 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer
       }
     }
 
+        /// <summary>
+        /// The style value chosen in the image combo box that raised the event, or <c>null</c>.
+        /// </summary>
+        private static int? GetComboValue(object sender)
+        {
+          return (sender as ComboBoxEdit)?.EditValue as int?;
+        }
+
     private static void OnPopupMenuShowing(object sender, PopupMenuShowingEventArgs e)
     {
       // Only the column header menu is emptied; other grid menus are left as they are.
@@ -293,7 +301,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer
         var isEcoG = tep?.IsECochG ?? false;
         var testResult = tep?.TestResult;
 
-        var sweeps = TestHelper.IsAbrOptionEnabled(tep?.Options, AbrOptions.UseQmaxSweeps);
+        var sweeps = TestHelper.IsAbrOptionEnabled(tep?.Options, AbrOptions.RateMode);
         // The averages caption switches as soon as RejectedFrames is non-null, even if it is
         // empty.
         var showRejm = viewModel.TestEntity?.RejectedFrames != null;
@@ -333,11 +341,11 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer
           // Any result other than Valid or Invalid is shown as incomplete.
           switch (testResult)
           {
-            case (int) AbrQuickTestResult.Valid:
+            case (int) T1077AudiologyTestResult.Pass:
               testResultLabel.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse;
               testResultLabel.Appearance.Image = AppResources.PATH_TestPass;
               break;
-            case (int) AbrQuickTestResult.Invalid:
+            case (int) T1077AudiologyTestResult.Referred:
               testResultLabel.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse;
               testResultLabel.Appearance.Image = AppResources.PATH_TestRefer;
               break;

@@ -113,7 +113,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             // The report must be a SideBySideVempDetailSubSubReport, or this cast throws. For
             // tests of both ears the table starts at x 356.
-            x = ((SideBySideVempDetailSubSubReport)subReport).AudiologyTestInformation.ETestObject == AudiologyTest.TestObject.Both ? 356 : x;
+            x = ((SideBySideVempDetailSubSubReport)subReport).AudiologyTestInformation.ETestObject == AudiologyTest.TestObject.BothEars ? 356 : x;
 
             // The float position is truncated to whole units.
             control.Location = new Point((int)x, (int)y + 10); // add some vertical margin

@@ -191,7 +191,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.LatencyDetails
             gridControl1.DataSource = uiVempDetailData;
 
             // The frequency column is shown only when the test runs in frequency mode.
-            var setWrittenWithFrequency = TestHelper.IsVempOptionEnabled(_viewModel?.TestEntity?.Options, AudiologyTest.VempOptions.FrequencyMode);
+            var setWrittenWithFrequency = TestHelper.IsVempOptionEnabled(_viewModel?.TestEntity?.Options, AudiologyTest.VempOptions.AllowFrequencyChange);
             bandedGridView1.Columns.ColumnByName(nameof(frequencyColumn)).Visible = setWrittenWithFrequency;
 
             // A single null entry hides the ear column and the whole interaural band.

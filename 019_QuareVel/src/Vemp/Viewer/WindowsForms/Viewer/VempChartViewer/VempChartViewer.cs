@@ -318,9 +318,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
                         return;
                     }
 
-                    // Right-ear traces are numbered with an offset of 20 and left-ear traces with
-                    // none. HighlightVempTraceSeries subtracts 20 * k to undo this.
-                    var plus = uiVempTrace.Ear == TestObject.Left ? 0 : 20;
+                    // Left-ear traces (ear index 1) are numbered with an offset of 20 and right-ear
+                    // traces (index 0) with none. HighlightVempTraceSeries subtracts 20 * k to undo this.
+                    var plus = uiVempTrace.Ear == TestObject.RightEar ? 0 : 20;
 
                     if (this._viewModel.ChangeHighlightedVempTraceNumberCommand.CanExecute(uiVempTrace.TraceNumber + plus))
                     {
@@ -336,7 +336,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
 
             var markerMode = trace.MarkerMode;
 
-            if (markerMode == PeakMarkerMode.Fixed)
+            if (markerMode == PeakMarkerMode.NoMarkers)
             {
                 return false;
             }
@@ -699,7 +699,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
 
                         var trace = temp.Value;
 
-                        var traceOrderFlag = (_viewModel.VempTraceSortOption == VempTraceSortOption.Customized || _viewModel.VempTraceSortOption == VempTraceSortOption.CustomizedWeighted);
+                        var traceOrderFlag = (_viewModel.VempTraceSortOption == VempTraceSortOption.CustomizedVempTraces || _viewModel.VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces);
 
                         pos = this._vempChartDataProviderService.GetYPosition(
                             traceOrderFlag,
@@ -941,8 +941,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
                 return false;
             }
 
-            // Only PeakMarkerMode.Free lets a marker move. Every other mode returns false here.
-            if (moveInfo.MarkerMode == PeakMarkerMode.Free)
+            // Only PeakMarkerMode.Vemp lets a marker move. Every other mode returns false here.
+            if (moveInfo.MarkerMode == PeakMarkerMode.Vemp)
             {
                 if (compareResult >= 0)
                 {
@@ -1103,8 +1103,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
             {
                 if (this._viewModel.UiVempTraces[k] is not null)
                 {
-                    if (this._viewModel.VempTraceSortOption == VempTraceSortOption.Weighted ||
-                        this._viewModel.VempTraceSortOption == VempTraceSortOption.CustomizedWeighted)
+                    if (this._viewModel.VempTraceSortOption == VempTraceSortOption.WeightedAverage ||
+                        this._viewModel.VempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces)
                     {
                         for (int j = 0; j < this._viewModel.UiWeightedVempTraces[k].Count; j++)
                         {

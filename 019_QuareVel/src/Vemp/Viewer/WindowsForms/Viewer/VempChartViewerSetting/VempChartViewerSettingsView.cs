@@ -179,7 +179,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
         selectedSortOption = VempTraceSortOption.Chronologically;
       }
       else if (sender == _buttonVempTraceOrderByLevel) {
-        selectedSortOption = VempTraceSortOption.ByLevelThenTime;
+        selectedSortOption = VempTraceSortOption.ByStimulusLevel;
       }
       else if (sender == _buttonVempTraceOrderOverlapped) {
         selectedSortOption = VempTraceSortOption.Overlapped;
@@ -190,9 +190,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
       else if (sender == _buttonVempTraceCustomView) {
         // The custom button stands for two sort options. The chart type decides which one is
         // requested.
-        selectedSortOption = VempTraceSortOption.Customized;
+        selectedSortOption = VempTraceSortOption.CustomizedVempTraces;
         if (_viewModel?.TestEntity?.SelectedVempChartType == 101) {
-          selectedSortOption = VempTraceSortOption.CustomizedWeightedAverage;
+          selectedSortOption = VempTraceSortOption.CustomizedWeightedAverageTraces;
         }
       }
 
@@ -301,7 +301,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
           // These UI elements are only visible for frequency mode vemp tests.
           // They are hidden if none of the vemp tests is a frequency mode test.
           var isFrequencyModeAllowed = _viewModel.TestEntities.Where(d => d != null).
-                                                               Any(d => TestHelper.IsVempOptionEnabled(d.Options, VempOptions.Frequencymode));
+                                                               Any(d => TestHelper.IsVempOptionEnabled(d.Options, VempOptions.AllowFrequencyChange));
           this.InvokeIfRequired(() => {
             ApplyFrequencyModeConfigurability(isFrequencyModeAllowed);
           });

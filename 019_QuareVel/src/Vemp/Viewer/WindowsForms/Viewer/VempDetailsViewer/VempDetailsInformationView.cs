@@ -250,6 +250,14 @@ namespace   QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer
       }
     }
 
+    /// <summary>
+    /// The style value chosen in the image combo box that raised the event, or <c>null</c>.
+    /// </summary>
+    static int? GetComboValue( Object sender )
+    {
+      return ( sender as ComboBoxEdit )?.EditValue as int?;
+    }
+
     void ImageComboValueChanged( Object sender, EventArgs e )
     {
       if( _viewModel == null )

@@ -68,7 +68,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                     return null;
 
                 // Any ear other than Right is shown with the Left label.
-                return _ear == TestObject.Right ? PriroVel.VempViewer_Right : PriroVel.VempViewer_Left;
+                return _ear == TestObject.RightEar ? PriroVel.VempViewer_Right : PriroVel.VempViewer_Left;
             }
         }
 
