@@ -5,10 +5,13 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+using QuareVel.Communication;
+using QuareVel.DeviceCommunication.Channel;
 using QuareVel.Login;
 using QuareVel.ResourceManager.Database;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.Type1077.Channel;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms;
 using QuareVel.UserInterface.WindowsForms.Culture;
@@ -69,6 +72,17 @@ namespace QuareVel.Mira
                 if (!LogIn())
                 {
                     return 0;
+                }
+
+                // Only one channel type is registered, as the GDT assistant does: serial ports when
+                // low speed support is Cdc, the USB channel in every other case.
+                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
+                {
+                    CommunicationChannelProvider.Instance.Register<SerialCommunicationChannel>(SerialCommunicationChannel.GetAvailableCommunicationPorts);
+                }
+                else
+                {
+                    CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
                 }
 
                 UserInterfaceManager.Instance.ShowMainWindow();
