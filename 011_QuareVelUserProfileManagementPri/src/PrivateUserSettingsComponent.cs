@@ -1,5 +1,4 @@
 using QuareVel.DataPersistence;
-using QuareVel.DataSelection;
 using QuareVel.PersistenceLayer;
 using QuareVel.Plugin;
 using QuareVel.UserProfileManagement.PrivateUserSettings.Properties;

@@ -312,8 +312,8 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             AddColumn(_profileView, "Description", Resources.ProfileMasterDetailBrowser_ProfileDescription);
             _profileView.FocusedRowChanged += (s, e) => OnProfileFocused(s, e);
 
-            _nameEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true };
-            _descriptionEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true };
+            _nameEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true, IsUndoDisabled = true };
+            _descriptionEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true, IsUndoDisabled = true };
             _nameEdit.ValueChanged += OnFormChanged;
             _descriptionEdit.ValueChanged += OnFormChanged;
 
@@ -323,7 +323,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             AddColumn(_permissionView, "Granted", Resources.ProfileMasterDetailBrowser_Granted);
             _permissionView.FocusedRowChanged += (s, e) => OnPermissionFocused(s, e);
 
-            _grantedEdit = new DevExpressCheckedEdit { Dock = DockStyle.Fill, Text = Resources.ProfileMasterDetailBrowser_Granted };
+            _grantedEdit = new DevExpressCheckedEdit { Dock = DockStyle.Fill, Text = Resources.ProfileMasterDetailBrowser_Granted, IsUndoDisabled = true };
             _grantedEdit.Properties.Caption = Resources.ProfileMasterDetailBrowser_Granted;
             _grantedEdit.ValueChanged += OnFormChanged;
 

@@ -400,5 +400,101 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.Properties {
                 return ResourceManager.GetString("ConfigurationEditor_FailedLoginsUntilLock", resourceCulture);
             }
         }
+        /// <summary>
+        ///   Looks up a localized string similar to Add account.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_AddUser {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_AddUser", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Delete account.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_DeleteUser {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_DeleteUser", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Login name.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_LoginName {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_LoginName", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to First name.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Forename {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Forename", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Last name.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Surname {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Surname", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Profile.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Profile {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Profile", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Locked since.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Locked {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Locked", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to State.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_State {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_State", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to Language.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Language {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Language", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to New password.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_Password {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_Password", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to New password again.
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_PasswordVerification {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_PasswordVerification", resourceCulture);
+            }
+        }
+        /// <summary>
+        ///   Looks up a localized string similar to The new password doesn't follow the password rule..
+        /// </summary>
+        public static string UserAccountMasterDetailBrowser_PasswordRuleBroken {
+            get {
+                return ResourceManager.GetString("UserAccountMasterDetailBrowser_PasswordRuleBroken", resourceCulture);
+            }
+        }
     }
 }

@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
+using QuareVel.Automaton.Command;
 using QuareVel.UserInterface.Fields;
 
 #endregion
@@ -12,7 +13,9 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
 {
     /// <summary>
     /// What the editors of this namespace share: the active and read-only states, the mandatory
-    /// check and the validator, the format of the value and the mark of a value the user changed.
+    /// check and the validator, the format of the value, the mark of a value the user changed and
+    /// the step in the undo history (<see cref="CommandManager"/>) that each such change of a bound
+    /// value adds.
     /// Each editor holds one and hands its editing properties to it.
     /// </summary>
     internal sealed class EditorBehavior
@@ -38,6 +41,11 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// The value last set by the program (not typed by the user).
         /// </summary>
         private object setValue;
+
+        /// <summary>
+        /// The value before the last change.
+        /// </summary>
+        private object lastValue;
 
         private bool isActive = true;
         private bool isReadOnly;
@@ -187,9 +195,29 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// <param name="value">The value now.</param>
         public void OnValueChanged(object value)
         {
+            var oldValue = this.lastValue;
+            this.lastValue = value;
             if (!this.IsValueSetting)
             {
                 this.MarkModified(this.ShowModified && !Equals(value ?? string.Empty, this.setValue ?? string.Empty));
+                if (!this.IsUndoing && !this.IsUndoDisabled && this.editor.ContainsFocus && this.editor.DataBindings.Count > 0)
+                {
+                    // A change by the user (in the editor that has the focus) of a bound value goes
+                    // into the undo history; undoing it sets the value before, which the binding
+                    // writes back.
+                    CommandManager.Instance.Add(new ActionCommand(v => { }, v => this.Undo(oldValue)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets <paramref name="value"/> again as the user's value, without a new undo step.
+        /// </summary>
+        private void Undo(object value)
+        {
+            using (new UndoScope(this.editor))
+            {
+                this.editor.GetType().GetProperty("Value").SetValue(this.editor, value);
             }
         }
 
