@@ -344,7 +344,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             detail.Controls.Add(_permissionGrid, 0, 3);
             detail.Controls.Add(_grantedEdit, 1, 4);
 
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 300 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, Size = new System.Drawing.Size(900, 600), SplitterDistance = 300 };
             split.Panel1.Controls.Add(_profileGrid);
             split.Panel2.Controls.Add(detail);
             Controls.Add(split);

@@ -330,7 +330,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser
 
             detail.RowStyles.Add(new RowStyle(SizeType.Percent, 100));
 
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 480 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, Size = new System.Drawing.Size(900, 600), SplitterDistance = 480 };
             split.Panel1.Controls.Add(_userGrid);
             split.Panel2.Controls.Add(detail);
             Controls.Add(split);

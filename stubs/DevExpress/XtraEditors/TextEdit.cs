@@ -95,7 +95,8 @@ namespace DevExpress.XtraEditors
             this.MaxLength = this.properties.MaxLength > 0 ? this.properties.MaxLength : 32767;
             this.BorderStyle = this.properties.BorderStyle == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : this.properties.BorderStyle == BorderStyles.Simple ? System.Windows.Forms.BorderStyle.FixedSingle : System.Windows.Forms.BorderStyle.Fixed3D;
             var appearance = this.properties.Appearance;
-            if (appearance.Options.UseBackColor && !appearance.BackColor.IsEmpty)
+            // A text box takes opaque colours only: a transparent editor keeps its own.
+            if (appearance.Options.UseBackColor && !appearance.BackColor.IsEmpty && appearance.BackColor.A == 255)
             {
                 this.BackColor = appearance.BackColor;
             }

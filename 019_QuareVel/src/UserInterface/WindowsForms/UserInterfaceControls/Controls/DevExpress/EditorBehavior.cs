@@ -204,8 +204,9 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
                 {
                     // A change by the user (in the editor that has the focus) of a bound value goes
                     // into the undo history; undoing it sets the value before, which the binding
-                    // writes back.
+                    // writes back; the commands check again whether they can run.
                     CommandManager.Instance.Add(new ActionCommand(v => { }, v => this.Undo(oldValue)));
+                    QuareVel.Tap.GlobalCommandManager.Requery(this.editor);
                 }
             }
         }

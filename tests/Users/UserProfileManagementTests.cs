@@ -1,0 +1,185 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using QuareVel.DataExchange;
+using QuareVel.DataPersistence;
+using QuareVel.Events;
+using QuareVel.Login;
+using QuareVel.Permission;
+using QuareVel.PersistenceLayer;
+using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.SystemConfiguration.Services;
+using QuareVel.Tests.Database;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserProfileManagement;
+using Xunit;
+using CommandManager = QuareVel.Automaton.Command.CommandManager;
+using UserConfigurationManager = QuareVel.UserProfileManagement.Viewer.WindowsForms.Configuration.ConfigurationManager;
+
+namespace QuareVel.Tests.Users
+{
+    /// <summary>
+    /// User accounts, profiles, private settings, the administrator's reset and the system
+    /// configuration, each on a new database with the login of the main program's authorization.
+    /// </summary>
+    public class UserProfileManagementTests
+    {
+        /// <summary>
+        /// Answers every question with <see cref="Answer"/> and keeps the messages shown.
+        /// </summary>
+        private sealed class Dialogs : IDialogService
+        {
+            public DialogResponse Answer = DialogResponse.Yes;
+            public readonly List<string> Messages = new List<string>();
+            public DialogResponse ShowException(string message, System.Exception exception, DialogImage image) { Messages.Add(message + exception); return DialogResponse.Ok; }
+            public DialogResponse ShowMessage(string message, string windowTitle, DialogButton button, DialogImage image) { Messages.Add(message); return Answer; }
+            public string SelectFolderDialog(string caption, bool modal) { return null; }
+            public DialogResponse ShowFileSaveDialog(string caption, string filter, string fileName, out string selectedFileName, string initialDirectory, string defaultExtension, bool overwritePrompt, bool checkFileExists, bool checkPathExists, bool addExtension) { selectedFileName = null; return DialogResponse.Cancel; }
+            public void OpenProgressingDialog() { }
+            public void ShowProgressingDialog(ProgressingEventArgs progressingEventArgs) { }
+            public void CloseProgressingDialog() { }
+            public void GetHelp(string helpContext) { }
+        }
+
+        private readonly Dialogs dialogs = new Dialogs();
+
+        public UserProfileManagementTests()
+        {
+            DatabaseTests.StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            CommandManager.Instance.Reset();
+            Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", string.Empty).Kind);
+        }
+
+        private UserViewModel LoadUsers()
+        {
+            var viewModel = new UserViewModel(new NavigationService(), dialogs, new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), CommandManager.Instance);
+            viewModel.LoadUserProfilesCommand.Execute(null);
+            viewModel.LoadUsersCommand.Execute(null);
+            return viewModel;
+        }
+
+        [Fact]
+        public void AddsUnlocksAndDeletesAnAccountWhosePasswordIsHashed()
+        {
+            var viewModel = LoadUsers();
+            viewModel.AddUserCommand.Execute(null);
+            User ann = viewModel.FocusedUser;
+            ann.LoginName = "Ann";
+            ann.IsActive = true;
+            ann.UserProfile = viewModel.UserProfiles.Single(p => p.Id != Signatures.AdministrativeProfileId);
+            ann.EnteredPassword = "Secret12";
+            ann.PasswordVerification = "Secret21";
+            viewModel.SaveCommand.Execute(null);
+            Assert.Equal(LoginResultKind.UnknownUser, LoginManager.Instance.Login("Ann", "Secret12").Kind);
+
+            ann.PasswordVerification = "Secret12";
+            viewModel.SaveCommand.Execute(null);
+            Assert.Equal(LoginManager.Instance.EncryptPassword("Secret12", ann.PasswordSalt), ann.Password);
+            for (int i = 0; i < 5 && LoginManager.Instance.Login("Ann", "wrong").Kind == LoginResultKind.WrongPassword; i++)
+            {
+            }
+            Assert.Equal(LoginResultKind.UserLocked, LoginManager.Instance.Login("Ann", "Secret12").Kind);
+
+            LoginManager.Instance.Login("Admin", string.Empty);
+            viewModel = LoadUsers();
+            viewModel.ChangeFocusedUserCommand.Execute(viewModel.Users.Single(u => u.LoginName == "Ann"));
+            Assert.True(viewModel.UnlockUserCommand.CanExecute(null));
+            viewModel.UnlockUserCommand.Execute(null);
+            Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Ann", "Secret12").Kind);
+
+            // Ann's profile may not add or delete accounts or profiles.
+            Assert.False(viewModel.AddUserCommand.CanExecute(null));
+            Assert.False(viewModel.DeleteUserCommand.CanExecute(null));
+            Assert.False(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditProfiles));
+
+            LoginManager.Instance.Login("Admin", string.Empty);
+            viewModel.DeleteUserCommand.Execute(null);
+            Assert.DoesNotContain(LoadUsers().Users, u => u.LoginName == "Ann");
+        }
+
+        [Fact]
+        public void RefusesAPasswordThatBreaksTheConfiguredRule()
+        {
+            UserConfigurationManager.Instance.Refresh();
+            UserConfigurationManager.Instance.PasswordRule = PasswordRuleType.Complex;
+            UserConfigurationManager.Instance.Store();
+
+            var validator = new PasswordRuleValidator { PasswordRule = UserConfigurationManager.ConfiguredPasswordRule };
+            Assert.False(validator.Validate("secret"));
+            Assert.True(validator.Validate("seCRet1234"));
+        }
+
+        [Fact]
+        public void AddsAProfileWithAPermissionGrantedAndDeletesIt()
+        {
+            var profiles = UserProfileManager.Instance;
+            profiles.Refresh();
+            profiles.PrepareAddItem();
+            profiles.SelectedProfile.Name = "Night shift";
+            AccessPermission viewUsers = profiles.SelectedProfile.ProfileAccessPermissionAssociations.Select(a => a.AccessPermission).Single(p => p.Id == UserProfileManagementPermissions.ViewUsers);
+            profiles.ChangePermissionRight(viewUsers, true);
+            profiles.Store();
+
+            profiles.Refresh();
+            profiles.ChangeSingleSelection(profiles.Profiles.Single(p => p.Name == "Night shift"));
+            Assert.True(profiles.IsGranted(viewUsers));
+            profiles.Delete();
+            profiles.Refresh();
+            Assert.DoesNotContain(profiles.Profiles, p => p.Name == "Night shift");
+        }
+
+        [Fact]
+        public void SavesThePrivateSettingsOfTheUserLoggedIn()
+        {
+            var viewModel = LoadUsers();
+            viewModel.LoggedInUser.Forename = "Ada";
+            viewModel.SavePrivateUserSettingsCommand.Execute(null);
+
+            Assert.Equal("Ada", LoadUsers().LoggedInUser.Forename);
+        }
+
+        [Fact]
+        public void ResetsTheAdministratorAccount()
+        {
+            var viewModel = LoadUsers();
+            User admin = viewModel.Users.Single(u => u.Id == Signatures.AdministratorUserId);
+            admin.LoginName = "Boss";
+            admin.LockTimestamp = DateTime.Now;
+            viewModel.SaveCommand.Execute(admin);
+
+            new AccessRecoveryViewModel(dialogs, new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create)).ResetAdministratorAccountCommand.Execute("Again1");
+
+            Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", "Again1").Kind);
+            Assert.Empty(dialogs.Messages.Where(m => m.Contains("failure")));
+        }
+
+        [Fact]
+        public void SavesAndReadsBackTheSystemConfigurationWithItsReportLogo()
+        {
+            Func<GlobalSystemConfigurationViewModel> load = () =>
+            {
+                var model = new GlobalSystemConfigurationViewModel(new NavigationService(), dialogs, new PrintFileNamePatternProviderService(), new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create),
+                                                                   new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), CommandManager.Instance);
+                model.LoadSystemConfigurationCommand.Execute(null);
+                return model;
+            };
+            var viewModel = load();
+            viewModel.SystemConfiguration.ReportAddress = "Ear Street 1";
+            viewModel.SetReportPictureCommand.Execute(new Bitmap(4, 3));
+            viewModel.SaveCommand.Execute(null);
+
+            viewModel = load();
+            Assert.Equal("Ear Street 1", viewModel.SystemConfiguration.ReportAddress);
+            Assert.Equal(new Size(4, 3), viewModel.SystemConfiguration.ReportPicture.Size);
+
+            viewModel.SetReportPictureCommand.Execute(null);
+            viewModel.SaveCommand.Execute(null);
+            Assert.Null(load().SystemConfiguration.ReportPicture);
+        }
+    }
+}
