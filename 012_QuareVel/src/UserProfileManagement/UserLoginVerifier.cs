@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Security.Cryptography;
-using System.Text;
 using QuareVel.DataPersistence;
+using QuareVel.Encryption;
 using QuareVel.Logging;
 using QuareVel.Login;
 using QuareVel.PersistenceLayer;
@@ -124,16 +122,11 @@ namespace QuareVel.UserProfileManagement
         }
 
         /// <summary>
-        /// The SHA-256 hash of the salt (its "D" text) followed by the password, as hex digits.
+        /// The MD5 hash (MD5Engine) of the salt followed by the password.
         /// </summary>
         public string EncryptPassword(string password, Guid? salt)
         {
-            string text = (salt.HasValue ? salt.Value.ToString("D") : string.Empty) + (password ?? string.Empty);
-
-            using (var sha256 = SHA256.Create())
-            {
-                return string.Concat(sha256.ComputeHash(Encoding.UTF8.GetBytes(text)).Select(b => b.ToString("X2", CultureInfo.InvariantCulture)));
-            }
+            return MD5Engine.GetMD5Hash(string.Concat(salt, password));
         }
 
         public LoggedInUserData GetUserInformation(Guid userId)
