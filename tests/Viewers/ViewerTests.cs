@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Forms;
+using System.Windows.Forms.DataVisualization.Charting;
+using DevExpress.XtraTab;
+using QuareVel.Abr.Viewer.WindowsForms.Viewer;
+using QuareVel.AbrQuick;
+using QuareVel.DataPersistence;
+using QuareVel.Login;
+using QuareVel.PatientManagement;
+using QuareVel.Permission;
+using QuareVel.PersistenceLayer;
+using QuareVel.SystemConfiguration.Component;
+using QuareVel.Tymp;
+using QuareVel.Tymp.Viewer.WindowsForms;
+using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.UserProfileManagement;
+using QuareVel.Vemp;
+using QuareVel.Vemp.Viewer.WindowsForms.Viewer;
+using Xunit;
+using static QuareVel.Tests.TestTypes.TestPluginTests;
+
+namespace QuareVel.Tests.Viewers
+{
+    /// <summary>
+    /// The viewers of the tests (part 019), opened from a record as the patient browser opens them.
+    /// </summary>
+    public class ViewerTests
+    {
+        private static readonly sbyte[] Wave = Enumerable.Range(0, 200).Select(i => (sbyte)(60 * Math.Sin(i / 8.0) * Math.Exp(-i / 120.0))).ToArray();
+
+        /// <summary>
+        /// The main program with the administrator logged in and the records imported.
+        /// </summary>
+        private static void StartWith(QuareVel.DataExchange.ResultSet.DataExchangeResultSet records)
+        {
+            StartMainProgramOnNewDatabase();
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", string.Empty).Kind);
+            Import(records);
+        }
+
+        /// <summary>
+        /// The viewer of the test taken on that date, as the patient browser focuses it (PatientViewModel.ChangeFocusedTest).
+        /// </summary>
+        private static Control Open(UnitOfWork context, DateTime testDate, out object viewModel)
+        {
+            context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
+            var test = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == testDate).Single();
+            var plugin = TestPluginHelper.GetTestPlugin(test.TestTypeSignature);
+            plugin.Context = context;
+            var testViewModel = TestPluginHelper.GetTestViewerPlugin(test.TestTypeSignature).CreateViewModel();
+            var viewer = TestPluginHelper.GetTestViewerModuleType(plugin, testViewModel);
+            testViewModel.LoadTestCommand.Execute(testViewModel.GetType().Name == "VempViewModel" ? new Tuple<AudiologyTestInformation, ObservableCollection<AudiologyTestInformation>>(test, new ObservableCollection<AudiologyTestInformation> { test }) : (object)test);
+            viewModel = testViewModel;
+            return (Control)viewer;
+        }
+
+        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        [Fact]
+        public void PlainTypeViewerShowsResultDeviceAndCommentTabsAndChartsTheRecord()
+        {
+            var constants = new byte[20];
+            BitConverter.GetBytes((ushort)226).CopyTo(constants, 0);
+            BitConverter.GetBytes(100f).CopyTo(constants, 12);
+            var pressures = Enumerable.Range(0, 41).Select(i => 200 - (10 * i)).ToArray();
+            var tymp = new TympTestInformation { Id = Guid.NewGuid(), Ear = 1, TestTimeStamp = new DateTime(2024, 3, 5), ECV = 1.1, Peakml = 1.2, PeakdaPa = -20, TraceLen = 41, ConversionConstantsDB = constants, TracedaPaList = pressures, TraceReList = pressures.Select(p => 80 + Math.Abs(p + 20)).ToArray(), TraceImList = new int[41] };
+            StartWith(Received(tymp));
+
+            using (var context = new UnitOfWork())
+            {
+                var viewer = Assert.IsType<TympTestViewer>(Open(context, tymp.TestTimeStamp.Value, out _));
+                Assert.Equal(3, Descendants(viewer).OfType<XtraTabControl>().Single().TabPages.Count);
+
+                // The admittance trace: 41 points, highest at the peak pressure.
+                var trace = Descendants(viewer).OfType<Chart>().SelectMany(c => c.Series).Single(s => s.Points.Count == 41);
+                Assert.Equal(-20, trace.Points.OrderByDescending(p => p.YValues[0]).First().XValue);
+            }
+        }
+
+        [Fact]
+        public void AbrViewerMovesAJewettMarkerAndSavesItAndVempViewerChartsItsTraces()
+        {
+            var abr = new AbrQuickTestInformation { Id = Guid.NewGuid(), TestTypeCode = (int)RecordIdentifiers.AbrRecord, Ear = 1, NumberOfTraces = 2, PlotStart = 0, AbrTrace1 = Wave, AbrTrace2 = Wave, StimulusLevel = new byte[] { 60, 40 }, TestTimeStamp = new DateTime(2024, 3, 6) };
+            var vemp = new VempTestInformation { Id = Guid.NewGuid(), TestTypeCode = (int)RecordIdentifiers.VempRecord, Ear = 112, TestProtocol = 0, NumberOfTraces = 1, PlotStart = 0, VempTrace1 = Wave, ExtraStimulusTypesList = new[] { 0 }, VempTraceWeightSum = new[] { 1f }, VempTraceScalingFactorList = new[] { 1f }, InterStimulusInterval = 200, NumberOfFramesList = new[] { 100 }, StimulusLevel = new byte[] { 95 }, TestTimeStamp = new DateTime(2024, 3, 7) };
+            var records = Received(abr);
+            records.AddResults(new[] { vemp });
+            StartWith(records);
+
+            using (var context = new UnitOfWork())
+            {
+                Assert.IsType<AbrViewer>(Open(context, abr.TestTimeStamp.Value, out var viewModel));
+                var abrViewModel = (AbrViewModel)viewModel;
+                Assert.Equal(2, abrViewModel.UiAbrTraces.Count);
+
+                // Jewett V of the first trace dragged to sample 90.
+                var trace = abrViewModel.UiAbrTraces[0];
+                var indices = (int[])trace.JewettMarkerIndices.Clone();
+                indices[indices.Length - 1] = 90;
+                abrViewModel.SetJewettsCommand.Execute(Tuple.Create(0, indices, trace.AbrTraceJewettValidFlags, (Dictionary<int, JewettMarkerState[]>)null));
+                Assert.True(abrViewModel.IsDataUnsaved);
+                abrViewModel.SaveCommand.Execute(null);
+                Assert.False(abrViewModel.IsDataUnsaved);
+            }
+
+            using (var context = new UnitOfWork())
+            {
+                Open(context, abr.TestTimeStamp.Value, out var viewModel);
+                Assert.Equal(90, ((AbrViewModel)viewModel).UiAbrTraces[0].JewettMarkerIndices.Last());
+
+                Assert.IsType<VempViewer>(Open(context, vemp.TestTimeStamp.Value, out viewModel));
+                Assert.Equal(95, ((VempViewModel)viewModel).UiVempTraces[0].Values.Single().StimulusLevel);
+            }
+        }
+    }
+}
