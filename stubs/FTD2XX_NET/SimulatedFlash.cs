@@ -33,10 +33,10 @@ namespace FTD2XX_NET
             var second = Id(index, 2);
             flash.AddRange(Patient(first, "HOSP-" + index + "001", "Jane", "Doe", new DateTime(2024, 2, 27), Female, day));
             flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), Male, day));
-            flash.AddRange(Test(0x80EE, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
-            flash.AddRange(Test(0x80EE, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
-            flash.AddRange(Test(0x80DD, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));
-            flash.AddRange(Test(0x80CC, Id(index, 14), second, "ABR", RightEar, Pass, day.AddMinutes(31)));
+            flash.AddRange(Test(0x80E0, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
+            flash.AddRange(Test(0x80E0, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
+            flash.AddRange(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));
+            flash.AddRange(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, Pass, day.AddMinutes(31)));
             return flash.ToArray();
         }
 

@@ -4,8 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using QuareVel.Communication;
+using QuareVel.DataPersistence;
 using QuareVel.Events;
 using QuareVel.InstrumentManagement;
+using QuareVel.PatientManagement;
+using QuareVel.PersistenceLayer;
+using QuareVel.SystemConfiguration.Component;
+using QuareVel.Tests.TestTypes;
 using QuareVel.Type1077;
 using QuareVel.Type1077.Channel;
 using QuareVel.Type1077.DataExchange;
@@ -80,9 +85,72 @@ namespace QuareVel.Tests.Type1077
 
             var reader = new Type1077RawDataReader(raw);
             Assert.Equal(new[] { "Doe", "Mustermann" }, reader.FetchAll<Type1077Patient>().Select(p => p.Surname));
-            Assert.Equal(2, reader.GetRawDataRecords(0x80EE).Count);
-            Assert.Single(reader.GetRawDataRecords(0x80CC));
+            Assert.Equal(2, reader.GetRawDataRecords(0x80E0).Count);
+            Assert.Single(reader.GetRawDataRecords(0x80C5));
             Assert.Contains("message panel opened", Log());
+        }
+
+        /// <summary>
+        /// The main program's components on a new database, whose instrument manager has
+        /// downloaded the measurements of the simulated instrument 1.
+        /// </summary>
+        private Type1077Manager DownloadIntoNewDatabase(Type1077Instrument instrument)
+        {
+            TestPluginTests.StartMainProgramOnNewDatabase();
+
+            // The patient management isn't among the main program's components yet (issue 8): it
+            // imports the patients before the test types import their tests (for this download).
+            var components = ComponentManager.Instance.Plugins.ToList();
+            ComponentManager.Instance.Reset();
+            ComponentManager.Instance.Add(new PatientManagementComponent());
+            components.ForEach(ComponentManager.Instance.Add);
+
+            var manager = new Type1077Manager { Context = new UnitOfWork() };
+            manager.Context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
+            try
+            {
+                manager.DownloadInstrumentData(instrument);
+            }
+            finally
+            {
+                ComponentManager.Instance.Reset();
+                components.ForEach(ComponentManager.Instance.Add);
+            }
+
+            return manager;
+        }
+
+        [Fact]
+        public void DownloadedMeasurementsAppearUnderTheirPatientsInTheDatabase()
+        {
+            var manager = DownloadIntoNewDatabase(Connected());
+
+            var patients = new Repository<IApplicationModelContext, Patient>(manager.Context).All().ToList();
+            var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().ToList();
+            Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1001").Id));
+            Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1002").Id));
+        }
+
+        [Fact]
+        public void ThePatientsOfTheDatabaseAreUploadedToTheInstrument()
+        {
+            var instrument = Connected();
+            DownloadIntoNewDatabase(instrument).UploadInstrumentData(instrument);
+
+            Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Jane Doe"));
+            Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Max Mustermann"));
+        }
+
+        [Fact]
+        public void ABusyInstrumentIsNotDownloaded()
+        {
+            var instrument = Connected();
+            Set("DeviceReady", "8046");
+            var manager = new Type1077Manager();
+            manager.DownloadInstrumentData(instrument);
+
+            Assert.Contains(manager.EventLog.EventInformations, e => e.Text == QuareVel.Type1077.Properties.Resources.InstrumentPatientDataUpload_Device_Busy);
+            Assert.DoesNotContain("GETFLASH", Log());
         }
 
         [Fact]

@@ -2,7 +2,7 @@ using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.Automaton.Transition;
 using QuareVel.DataPersistence;
-using QuareVel.Globalization;
+using QuareVel.InstrumentManagement.Automaton;
 using QuareVel.Type1077.Automaton;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.ModelViewController;

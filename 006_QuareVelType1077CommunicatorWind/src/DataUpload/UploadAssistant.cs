@@ -1,0 +1,90 @@
+using System;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+using QuareVel.Automaton;
+using QuareVel.InstrumentManagement.Automaton;
+using QuareVel.Type1077.Automaton;
+using QuareVel.Type1077.Communicator.WindowsForms.Properties;
+using QuareVel.UserInterface.ModelViewController;
+using QuareVel.UserInterface.WindowsForms.ModelViewController;
+
+namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
+{
+    /// <summary>
+    /// The view of the patient upload: it asks its controller to search the connected instruments,
+    /// lists those the <see cref="Type1077Manager"/> found, and asks to upload the patients to, or
+    /// synchronize the configuration of, the instrument selected; the event log of the last job is
+    /// shown below.
+    /// </summary>
+    [ToolboxItem(false)]
+    public class UploadAssistant : MvcView
+    {
+        private readonly Type1077Manager _model;
+        private readonly ListBox _instrumentList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
+        private readonly ListBox _eventList = new ListBox { Dock = DockStyle.Bottom, Height = 120, IntegralHeight = false };
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="UploadAssistant"/> class.
+        /// </summary>
+        /// <param name="model">The instrument manager.</param>
+        public UploadAssistant(Type1077Manager model)
+        {
+            _model = model;
+            Dock = DockStyle.Fill;
+
+            var buttons = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+            buttons.Controls.Add(CreateButton(Resources.UploadAssistant_Search, InstrumentManagementTriggers.StartInstrumentSearch, false));
+            buttons.Controls.Add(CreateButton(Resources.UploadAssistant_Upload, InstrumentManagementTriggers.StartDataUpload, true));
+            buttons.Controls.Add(CreateButton(Resources.UploadAssistant_Synchronize, InstrumentManagementTriggers.StartConfigurationSynchronization, true));
+            Controls.Add(_instrumentList);
+            Controls.Add(_eventList);
+            Controls.Add(buttons);
+
+            _instrumentList.DisplayMember = "Name";
+            _model.Changed += OnModelChanged;
+        }
+
+        private Button CreateButton(string text, Trigger trigger, bool forSelectedInstrument)
+        {
+            var button = new Button { Text = text, AutoSize = true };
+            button.Click += (s, e) =>
+            {
+                var instrument = _instrumentList.SelectedItem as Type1077Instrument;
+                if (forSelectedInstrument && instrument == null)
+                {
+                    return;
+                }
+
+                RequestControllerAction(this, new TriggerEventArgs(trigger, forSelectedInstrument ? new IntrumentSelectionTriggerContext(instrument) : null));
+                ShowEventLog();
+            };
+            return button;
+        }
+
+        private void OnModelChanged(object sender, ModelChangedEventArgs e)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke((MethodInvoker)(() => OnModelChanged(sender, e)));
+                return;
+            }
+
+            _instrumentList.DataSource = _model.FoundInstruments == null ? null : _model.FoundInstruments.OfType<Type1077Instrument>().ToList();
+            ShowEventLog();
+        }
+
+        private void ShowEventLog()
+        {
+            _eventList.Items.Clear();
+            if (_model.EventLog != null && _model.EventLog.EventInformations != null)
+            {
+                foreach (var information in _model.EventLog.EventInformations)
+                {
+                    _eventList.Items.Add(string.Format("{0}: {1}", information.ESeverity, information.Text));
+                }
+            }
+        }
+    }
+}
