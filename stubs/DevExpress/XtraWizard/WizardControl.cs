@@ -113,10 +113,12 @@ namespace DevExpress.XtraWizard
             }
         }
 
-        /// <summary>Lays the buttons out again (a page's Allow... setting changed).</summary>
+        /// <summary>Lays the buttons out again (a page's Allow... setting changed); not before the
+        /// wizard's window exists, so CustomizeCommandButtons does not reach a caller's handler while
+        /// the caller is still building its own buttons.</summary>
         internal void LayoutButtons()
         {
-            if (this.CancelButton == null)
+            if (this.CancelButton == null || !this.IsHandleCreated)
             {
                 return;
             }
@@ -137,6 +139,13 @@ namespace DevExpress.XtraWizard
             this.PrevButton.Visible = true;
             this.PrevButton.Enabled = (page?.AllowBack ?? false) && this.Pages.IndexOf(page) > 0;
             this.CustomizeCommandButtons?.Invoke(this, new CustomizeCommandButtonsEventArgs(this.PrevButton, this.NextButton, this.FinishButton, this.CancelButton));
+        }
+
+        /// <inheritdoc/>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            this.LayoutButtons();
         }
 
         /// <inheritdoc/>

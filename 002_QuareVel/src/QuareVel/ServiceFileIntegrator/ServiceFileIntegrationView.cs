@@ -3,7 +3,7 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraWizard;
-using QuareVel.Configuration;
+using QuareVel.Events;
 using QuareVel.Contracts.Command;
 using QuareVel.Culture;
 using QuareVel.DataExchange;
@@ -106,9 +106,9 @@ namespace QuareVel.ServiceFileIntegrator
             // ImageIndex must follow the AddImage order above: error, warning, information. Value
             // is a boxed int, so an icon appears only when the bound Severity cell also holds an
             // equal int.
-            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 0, Value = ((int)EventType.Error) });
-            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 1, Value = ((int)EventType.Warning) });
-            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = ((int)EventType.Information) });
+            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 0, Value = ((int)EventSeverity.Error) });
+            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 1, Value = ((int)EventSeverity.Warning) });
+            repositoryItemSeverity.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = ((int)EventSeverity.Information) });
             repositoryItemSeverity.SmallImages = imageCollection;
             repositoryItemSeverity.LargeImages = imageCollection;
 
