@@ -42,7 +42,13 @@ namespace QuareVel.Mira
             SystemStartUpHelper systemStartUpHelper = null;
             try
             {
-                if (ApplicationHelper.Instance.IsApplicationAlreadyActive(Signatures.MiraApplicationName))
+                // "-directprint" starts the direct-print tray instead of the main window, as an
+                // application of its own: one tray at a time (named after the program's assembly),
+                // beside the main program. The tray pauses while the main program or another
+                // print tray (MiraPrintTrayApplicationName) holds its name.
+                var commandLineParameters = appStarter.ParseCommandLineParameters(args);
+                bool isDirectPrint = commandLineParameters.ContainsKey("directprint");
+                if (ApplicationHelper.Instance.IsApplicationAlreadyActive(isDirectPrint ? null : Signatures.MiraApplicationName))
                 {
                     SplashScreenManager.Instance.Close();
                     MessageBox.Show(Resources.ApplicationStarter_Main_Application_already_active_, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -64,7 +70,17 @@ namespace QuareVel.Mira
 
                 Configure(systemStartUpHelper.SubscribeProgressInformation(appStarter.ShowProgressInformation))
                     .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
-                SystemConfigurationManager.Instance.CommandLineArguments = appStarter.ParseCommandLineParameters(args);
+                SystemConfigurationManager.Instance.CommandLineArguments = commandLineParameters;
+
+                if (isDirectPrint)
+                {
+                    // The tray listens to the instruments on USB (TrayViewModel discovers their
+                    // open ports too).
+                    QuareVel.Communication.CommunicationChannelProvider.Instance.Register<QuareVel.Type1077.Channel.UniversalSerialBusChannel>(QuareVel.Type1077.Channel.UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+                    SplashScreenManager.Instance.Close();
+                    Application.Run(new MiraPrintTray());
+                    return 0;
+                }
 
                 if (!LogIn())
                 {

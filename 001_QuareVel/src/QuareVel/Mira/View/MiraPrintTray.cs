@@ -40,7 +40,7 @@ namespace QuareVel.Mira.View
         private ToolStripMenuItem trayMenuItemClose;
 
         public MiraPrintTray()
-            : this(new TrayViewModel(null))
+            : this(new TrayViewModel(QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.PrintService.Instance))
         {
         }
 
@@ -281,6 +281,11 @@ namespace QuareVel.Mira.View
             // printRequestInformationControl
             // 
             printRequestInformationControl.FormShowingEffect = DevExpress.XtraBars.Alerter.AlertFormShowingEffect.SlideHorizontal;
+            printRequestInformationControl.AlertClick += OnPrintFileButtonClick;
+            // 
+            // instrumentConnectionInformationControl
+            // 
+            instrumentConnectionInformationControl.FormLoad += OnShowInstrumentInformationForm;
             // 
             // printTrayNotification
             // 
@@ -304,6 +309,8 @@ namespace QuareVel.Mira.View
             AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             Name = "MiraPrintTray";
             ShowInTaskbar = false;
+            Shown += OnFormShow;
+            SizeChanged += OnWindowSizeChanged;
             trayContextMenu.ResumeLayout(false);
             ResumeLayout(false);
         }
