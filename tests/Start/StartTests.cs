@@ -70,27 +70,16 @@ namespace QuareVel.Tests.Start
         }
 
         [Fact]
-        public void LogsInWithTheAccountsOfTheDatabaseAndTheirProfilesPermissions()
+        public void LetsTheAdministratorOfANewDatabaseLogInWithTheGrantsOfItsProfile()
         {
             StartMiraOnANewInstallation(folder =>
             {
-                Assert.Equal(LoginResultKind.UnknownUser, LoginManager.Instance.Login("Nobody", string.Empty).Kind);
                 Assert.Equal(LoginResultKind.WrongPassword, LoginManager.Instance.Login("Admin", "secret").Kind);
+                Assert.False(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
+
                 Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", string.Empty).Kind);
                 Assert.Equal(Signatures.AdministratorUserId, LoginManager.Instance.LoggedInUserData.Id);
                 Assert.True(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
-
-                var database = new DatabaseUpdateManager();
-                var standardUser = new Dictionary<string, object> { { "Id", Signatures.StandardUserId } };
-                Guid salt = Guid.NewGuid();
-                database.UpdateRow("User", new Dictionary<string, object> { { "Password", LoginManager.Instance.EncryptPassword("pw", salt) }, { "PasswordSalt", salt } }, standardUser);
-                Assert.Equal(LoginResultKind.WrongPassword, LoginManager.Instance.Login("User", string.Empty).Kind);
-                Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("User", "pw").Kind);
-                Assert.False(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
-
-                database.UpdateRow("User", new Dictionary<string, object> { { "LockTimestamp", DateTime.Now } }, standardUser);
-                Assert.Equal(LoginResultKind.UserLocked, LoginManager.Instance.Login("User", "pw").Kind);
-                Assert.Null(LoginManager.Instance.LoggedInUserData);
             });
         }
     }

@@ -312,8 +312,8 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             AddColumn(_profileView, "Description", Resources.ProfileMasterDetailBrowser_ProfileDescription);
             _profileView.FocusedRowChanged += (s, e) => OnProfileFocused(s, e);
 
-            _nameEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true };
-            _descriptionEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true };
+            _nameEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true, IsUndoDisabled = true };
+            _descriptionEdit = new DevExpressTextEdit { Dock = DockStyle.Fill, ShowModified = true, IsUndoDisabled = true };
             _nameEdit.ValueChanged += OnFormChanged;
             _descriptionEdit.ValueChanged += OnFormChanged;
 
@@ -323,7 +323,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             AddColumn(_permissionView, "Granted", Resources.ProfileMasterDetailBrowser_Granted);
             _permissionView.FocusedRowChanged += (s, e) => OnPermissionFocused(s, e);
 
-            _grantedEdit = new DevExpressCheckedEdit { Dock = DockStyle.Fill, Text = Resources.ProfileMasterDetailBrowser_Granted };
+            _grantedEdit = new DevExpressCheckedEdit { Dock = DockStyle.Fill, Text = Resources.ProfileMasterDetailBrowser_Granted, IsUndoDisabled = true };
             _grantedEdit.Properties.Caption = Resources.ProfileMasterDetailBrowser_Granted;
             _grantedEdit.ValueChanged += OnFormChanged;
 
@@ -344,7 +344,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             detail.Controls.Add(_permissionGrid, 0, 3);
             detail.Controls.Add(_grantedEdit, 1, 4);
 
-            var split = new SplitContainer { Dock = DockStyle.Fill, SplitterDistance = 300 };
+            var split = new SplitContainer { Dock = DockStyle.Fill, Size = new System.Drawing.Size(900, 600), SplitterDistance = 300 };
             split.Panel1.Controls.Add(_profileGrid);
             split.Panel2.Controls.Add(detail);
             Controls.Add(split);
