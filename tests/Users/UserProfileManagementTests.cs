@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 using QuareVel.DataExchange;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
@@ -15,6 +16,7 @@ using QuareVel.Tests.Database;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserProfileManagement;
+using QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser;
 using Xunit;
 using CommandManager = QuareVel.Automaton.Command.CommandManager;
 using UserConfigurationManager = QuareVel.UserProfileManagement.Viewer.WindowsForms.Configuration.ConfigurationManager;
@@ -100,6 +102,24 @@ namespace QuareVel.Tests.Users
             LoginManager.Instance.Login("Admin", string.Empty);
             viewModel.DeleteUserCommand.Execute(null);
             Assert.DoesNotContain(LoadUsers().Users, u => u.LoginName == "Ann");
+        }
+
+        [Fact]
+        public void TheAccountBrowserMovingToAnAccountAddedLeavesTheFormerAccountAsItWas()
+        {
+            var viewModel = LoadUsers();
+            using (var form = new Form())
+            {
+                var browser = new UserAccountMasterDetailBrowser(viewModel);
+                form.Controls.Add(browser);
+                form.Show();
+                browser.Start();
+                User admin = viewModel.FocusedUser;
+                viewModel.AddUserCommand.Execute(null);
+
+                Assert.NotSame(admin, viewModel.FocusedUser);
+                Assert.True(admin.IsActive);
+            }
         }
 
         [Fact]

@@ -232,6 +232,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser
             }
 
             _viewModel.SaveCommand.Execute(parameter);
+            _userView.RefreshData();
         }
 
         /// <summary>

@@ -73,6 +73,9 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
                 var former = control.DataBindings[binding.Item2];
                 if (former != null)
                 {
+                    // Mono's binding keeps listening to the control once removed: it must write no
+                    // value of the next data into the former data.
+                    former.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                     control.DataBindings.Remove(former);
                 }
 

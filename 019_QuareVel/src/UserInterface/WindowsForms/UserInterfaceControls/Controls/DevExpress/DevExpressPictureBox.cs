@@ -90,7 +90,12 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         public Image UiValue
         {
             get { return this.Image; }
-            set { this.EditValue = value; }
+            set
+            {
+                // The user's value: a change in the editor that has the focus (a step of the undo history).
+                this.Focus();
+                this.EditValue = value;
+            }
         }
 
         #endregion
