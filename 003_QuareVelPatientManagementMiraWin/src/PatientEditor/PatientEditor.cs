@@ -446,7 +446,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
             };
             this._layoutControl.Controls.Add(control);
             group.Items.Add(item);
-            group.Size = new Size(GroupWidth, top + item.Size.Height + 2 * RowHeight);
+            group.Size = new Size(GroupWidth, top + item.Size.Height + RowHeight + RowHeight / 2);
             return item;
         }
 

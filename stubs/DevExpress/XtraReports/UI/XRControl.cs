@@ -366,7 +366,7 @@ namespace DevExpress.XtraReports.UI
         protected override void InsertItem(int index, XRControl item)
         {
             item.Parent?.Controls.Remove(item);
-            base.InsertItem(index, item);
+            base.InsertItem(Math.Min(index, this.Count), item);
             item.Parent = this.owner;
         }
 

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Configuration;
+using System.Data.SqlServerCe;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using QuareVel.Automaton.Command;
+using QuareVel.DataExchange.PersistenceLayer;
+using QuareVel.DataPersistence;
+using QuareVel.DatabaseManagement;
+using QuareVel.Events;
+using QuareVel.Login;
+using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports;
+using QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor;
+using QuareVel.Permission;
+using QuareVel.PersistenceLayer;
+using QuareVel.Plugin;
+using QuareVel.Reporting;
+using QuareVel.ResourceManager.PersistenceLayer;
+using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.Component;
+using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.Services;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
+using QuareVel.UserProfileManagement;
+using Xunit;
+
+namespace QuareVel.Tests.PatientManagement
+{
+    /// <summary>
+    /// The jobs of patient management (parts 012 and 003): the patient browser's view model and the
+    /// patient editor on a new database, the administrator logged in as the start does it.
+    /// </summary>
+    public class PatientManagementTests
+    {
+        private readonly PatientViewModel viewModel;
+
+        public PatientManagementTests()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "quarevel-patients-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            new SqlCeEngine("Data Source=" + Path.Combine(folder, "QuareVel.sdf")).CreateDatabase();
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("ProgramDataFolder", folder);
+                key.SetValue("DatabaseLocation", "%DataDirectory%");
+                key.SetValue("DatabaseName", "QuareVel.sdf");
+            }
+
+            string programFolder = Path.GetDirectoryName(typeof(DatabaseProviderFactory).Assembly.Location);
+            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(PatientManagementTests).Assembly, programFolder)
+                .AddAssemblySearchPath(programFolder)
+                .Configure()
+                .ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            ComponentManager.Instance.Reset();
+            ComponentManager.Instance.Add(new UserProfileManagementComponent());
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.AutoLogin(Signatures.AdministratorUserId);
+            TypeManager.Instance.RegisterType(UserInterfaceModules.MiraPatientEditorAssemblyName, UserInterfaceModules.MiraPatientEditor);
+            CommandManager.Instance.Reset();
+
+            this.viewModel = CreateViewModel();
+            this.viewModel.LoadPatientsCommand.Execute(null);
+        }
+
+        private static PatientViewModel CreateViewModel()
+        {
+            return new PatientViewModel(new NavigationService(), new DialogService(), PrintService.Instance,
+                new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
+                new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
+                new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create),
+                DockLayoutProviderService.Create(), CommandManager.Instance);
+        }
+
+        /// <summary>
+        /// Clicks <paramref name="button"/> of the message boxes shown while <paramref name="action"/> runs.
+        /// </summary>
+        private static void Answering(string button, Action action)
+        {
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var answer in Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).Where(b => b.Text == button).ToList())
+                    {
+                        answer.PerformClick();
+                    }
+                };
+                timer.Start();
+                action();
+            }
+        }
+
+        private static PatientEditor ShownEditor(Control control)
+        {
+            return control as PatientEditor ?? control.Controls.Cast<Control>().Select(ShownEditor).FirstOrDefault(e => e != null);
+        }
+
+        private static void Type(PatientEditor editor, string field, string text)
+        {
+            ((Control)editor.Editors[field + "FieldConfiguration"]).Text = text;
+        }
+
+        /// <summary>
+        /// Adds a patient through the editor, as the browser's add button does, and goes back.
+        /// </summary>
+        private Patient AddPatient(string recordNumber, string forename, string surname)
+        {
+            this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);
+            var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            Type(editor, "PatientRecordNumber", recordNumber);
+            Type(editor, "PatientForename", forename);
+            Type(editor, "PatientSurname", surname);
+            editor.SaveCommand.Execute(null);
+            this.viewModel.GoBackCommand.Execute(null);
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            return this.viewModel.Patients.Single(p => p.PatientRecordNumber == recordNumber);
+        }
+
+        private AudiologyTestInformation AddTest(Patient patient, string name)
+        {
+            var test = new AudiologyTestInformation { TestDetailId = Guid.NewGuid(), TestTypeSignature = Signatures.TestTymp, PatientId = patient.Id, TestName = name, TestDate = DateTime.Now, ETestType = AudiologyTest.TestType.Tymp, ETestObject = AudiologyTest.TestObject.LeftEar, ELeftEarTestResult = AudiologyTest.AudiologyTestResult.Pass };
+            new Repository<IApplicationModelContext, AudiologyTestInformation>(this.viewModel.Context, c => c.AudiologyTestInformation).Add(test);
+            this.viewModel.Context.Save();
+            return test;
+        }
+
+        [Fact]
+        public void BrowsesFindsAndFiltersPatientsAndKeepsTheFilterPerUser()
+        {
+            var anna = this.AddPatient("R1", "Anna", "Muster");
+            this.AddPatient("R2", "Ben", "Beispiel");
+            this.AddTest(anna, "Tymp");
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single(p => p.Id == anna.Id));
+            Assert.Equal("Tymp", this.viewModel.PatientTests.Single().TestName);
+
+            this.viewModel.ChangeFilterPatientCommand.Execute("Muster");
+            Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
+            this.viewModel.ChangeFilterPatientCommand.Execute("Nobody");
+            Assert.Empty(this.viewModel.Patients);
+            Assert.Null(this.viewModel.FocusedPatient);
+
+            this.viewModel.ChangeFilterPatientCommand.Execute(string.Empty);
+            this.viewModel.ChangeDateOfBirthFilterCommand.Execute(CreationTimeStampFilterType.Completed);
+            Assert.Empty(this.viewModel.Patients);
+            this.viewModel.ChangeDateOfBirthFilterCommand.Execute(CreationTimeStampFilterType.NotScreened);
+            Assert.Equal("R2", this.viewModel.Patients.Single().PatientRecordNumber);
+
+            Assert.True(this.viewModel.SavePatientDoBFilterCommand.CanExecute(null));
+            this.viewModel.SavePatientDoBFilterCommand.Execute(null);
+            LoginManager.Instance.AutoLogin(Signatures.AdministratorUserId);
+            Assert.Equal(CreationTimeStampFilterType.NotScreened, CreateViewModel().UserSpecificDataSelection);
+        }
+
+        [Fact]
+        public void AddsEditsRevertsSavesAndDeletesAPatientWithItsContacts()
+        {
+            this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);
+            var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            Type(editor, "PatientRecordNumber", "R1");
+            Type(editor, "PatientSurname", "Muster");
+            Type(editor, "PatientDateOfBirth", new DateTime(2020, 2, 1).ToShortDateString());
+            Type(editor, "MotherSurname", "Mutter");
+            Type(editor, "MotherCity", "Berlin");
+            Type(editor, "CaregiverSurname", "Vormund");
+            editor.SaveCommand.Execute(null);
+            this.viewModel.GoBackCommand.Execute(null);
+
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            var patient = this.viewModel.Patients.Single();
+            Assert.Equal(new DateTime(2020, 2, 1), patient.ContactOfPatient.DateOfBirth);
+            Assert.Equal("Berlin", patient.ContactOfMother.PrimaryContactAddress.City);
+            Assert.Equal("Vormund", patient.ContactOfCaregiver.Surname);
+
+            this.viewModel.ChangeFocusedPatientCommand.Execute(patient);
+            this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            Type(editor, "PatientSurname", "Muster-Neu");
+            this.viewModel.RevertLastChangeCommand.Execute(null);
+            Assert.Equal("Muster", patient.ContactOfPatient.Surname);
+            Assert.Equal("Muster", ((Control)editor.Editors["PatientSurnameFieldConfiguration"]).Text);
+            Type(editor, "PatientSurname", "Neumann");
+            editor.RevertAllCommand.Execute(null);
+            Assert.Equal("Muster", this.viewModel.Patients.Single().ContactOfPatient.Surname);
+
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single());
+            this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            Type(ShownEditor(UserInterfaceManager.Instance.MainWindow), "PatientSurname", "Neumann");
+            ShownEditor(UserInterfaceManager.Instance.MainWindow).SaveCommand.Execute(null);
+            this.viewModel.GoBackCommand.Execute(null);
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            Assert.Equal("Neumann", this.viewModel.Patients.Single().ContactOfPatient.Surname);
+
+            this.viewModel.ChangeSelectedPatientsCommand.Execute(new ObservableCollection<Patient>(this.viewModel.Patients));
+            Answering("Yes", () => this.viewModel.DeletePatientsCommand.Execute(null));
+            Assert.Empty(this.viewModel.Patients);
+        }
+
+        [Fact]
+        public void RefusesToSaveWhileAMandatoryFieldIsEmpty()
+        {
+            using (var context = new UnitOfWork())
+            {
+                context.Register(new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create));
+                new Repository<ISystemConfigurationContext, SystemConfigurationEntry>(context, c => c.SystemConfigurationEntries)
+                    .Add(new SystemConfigurationEntry { Id = Guid.NewGuid(), ComponentId = Signatures.ComponentPatientTestManagement, Key = "PatientSurnameFieldConfiguration", Value = "MandatoryGroup1" });
+                context.Save();
+            }
+
+            this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);
+            var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            Assert.True(editor.Editors["PatientSurnameFieldConfiguration"].IsMandatory);
+            Type(editor, "PatientForename", "Anna");
+            Answering("OK", () => editor.SaveCommand.Execute(null));
+            Assert.True(CommandManager.Instance.IsUnsaved);
+
+            Type(editor, "PatientSurname", "Muster");
+            editor.SaveCommand.Execute(null);
+            Assert.False(CommandManager.Instance.IsUnsaved);
+        }
+
+        [Fact]
+        public void AddsAFreeTextAndAPredefinedCommentAndDeletesOne()
+        {
+            var predefined = new PredefinedComment { Id = Guid.NewGuid(), BaseText = "Parents informed", IsActive = true };
+            new Repository<IApplicationModelContext, PredefinedComment>(this.viewModel.Context, c => c.PredefinedComments).Add(predefined);
+            this.viewModel.Context.Save();
+            var patient = this.AddPatient("R1", "Anna", "Muster");
+
+            this.viewModel.ChangeFocusedPatientCommand.Execute(patient);
+            this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            this.viewModel.AddCommentToPatientCommand.Execute("Follow-up in 3 months");
+            this.viewModel.AddCommentToPatientCommand.Execute((Guid?)predefined.Id);
+            editor.SaveCommand.Execute(null);
+            this.viewModel.GoBackCommand.Execute(null);
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            patient = this.viewModel.Patients.Single();
+            Assert.Equal(new[] { "Follow-up in 3 months", "Parents informed" }, patient.Comments.Select(c => c.Text).OrderBy(t => t));
+
+            this.viewModel.ChangeFocusedPatientCommand.Execute(patient);
+            this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            this.viewModel.DeleteCommentFromPatientCommand.Execute(patient.Comments.Single(c => c.Source is FreeTextComment));
+            ShownEditor(UserInterfaceManager.Instance.MainWindow).SaveCommand.Execute(null);
+            this.viewModel.GoBackCommand.Execute(null);
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            Assert.Equal("Parents informed", this.viewModel.Patients.Single().Comments.Single().Text);
+        }
+
+        [Fact]
+        public void DeletesATestAndMovesATestToAnotherPatient()
+        {
+            var anna = this.AddPatient("R1", "Anna", "Muster");
+            var ben = this.AddPatient("R2", "Ben", "Beispiel");
+            this.AddTest(anna, "Tymp 1");
+            this.AddTest(anna, "Tymp 2");
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            anna = this.viewModel.Patients.Single(p => p.Id == anna.Id);
+
+            this.viewModel.ChangeFocusedPatientCommand.Execute(anna);
+            this.viewModel.ChangeSelectedTestCommand.Execute(new ObservableCollection<AudiologyTestInformation>(anna.AudiologyTestInformations.Where(t => t.TestName == "Tymp 1")));
+            Answering("Yes", () => this.viewModel.DeleteTestCommand.Execute(null));
+            Assert.Equal("Tymp 2", this.viewModel.PatientTests.Single().TestName);
+
+            this.viewModel.ChangeSelectedTestCommand.Execute(new ObservableCollection<AudiologyTestInformation>(this.viewModel.PatientTests));
+            Answering("OK", () => this.viewModel.CutTestCommand.Execute(null));
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single(p => p.Id == ben.Id));
+            Assert.True(this.viewModel.PasteTestCommand.CanExecute(null));
+            Answering("Yes", () => this.viewModel.PasteTestCommand.Execute(null));
+
+            Assert.Empty(this.viewModel.Patients.Single(p => p.Id == anna.Id).AudiologyTestInformations);
+            Assert.Equal("Tymp 2", this.viewModel.Patients.Single(p => p.Id == ben.Id).AudiologyTestInformations.Single().TestName);
+        }
+
+        [Fact]
+        public void PrintsTheOverviewReportOfThePatientsTests()
+        {
+            var patient = this.AddPatient("R1", "Anna", "Muster");
+            this.AddTest(patient, "Tymp");
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            patient = this.viewModel.Patients.Single();
+
+            var parameters = PatientViewModel.GetReportPrintParameter(patient.AudiologyTestInformations, ReportCategory.MasterDetailOverview, this.viewModel.Context);
+            parameters.Add(new PrintParameter { Name = Signatures.PrintParameterReportType, Value = new ReportSelector(Guid.NewGuid(), () => "Overview", typeof(PatientTestOverviewReport), ReportCategory.MasterDetailOverview) });
+            PrintService.Instance.PrintParameters = parameters;
+            PrintService.Instance.DataSource = patient;
+            Assert.Contains("/Type /Page", File.ReadAllText(PrintService.Instance.Save()));
+        }
+    }
+}
