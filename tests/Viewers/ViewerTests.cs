@@ -8,11 +8,14 @@ using DevExpress.XtraTab;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer;
 using QuareVel.AbrQuick;
 using QuareVel.DataPersistence;
+using QuareVel.DpoaeDiagnostic;
+using QuareVel.DpoaeDiagnostic.Viewer.WindowsForms;
 using QuareVel.Login;
 using QuareVel.PatientManagement;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
-using QuareVel.SystemConfiguration.Component;
+using QuareVel.TeoaeQuick;
+using QuareVel.TeoaeQuick.Viewer.WindowsForms;
 using QuareVel.Tymp;
 using QuareVel.Tymp.Viewer.WindowsForms;
 using QuareVel.Type1077.DataExchange.Column;
@@ -62,23 +65,32 @@ namespace QuareVel.Tests.Viewers
         private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
-        public void PlainTypeViewerShowsResultDeviceAndCommentTabsAndChartsTheRecord()
+        public void PlainTypeViewersShowTheirTabsAndChartTheRecord()
         {
             var constants = new byte[20];
             BitConverter.GetBytes((ushort)226).CopyTo(constants, 0);
             BitConverter.GetBytes(100f).CopyTo(constants, 12);
             var pressures = Enumerable.Range(0, 41).Select(i => 200 - (10 * i)).ToArray();
             var tymp = new TympTestInformation { Id = Guid.NewGuid(), Ear = 1, TestTimeStamp = new DateTime(2024, 3, 5), ECV = 1.1, Peakml = 1.2, PeakdaPa = -20, TraceLen = 41, ConversionConstantsDB = constants, TracedaPaList = pressures, TraceReList = pressures.Select(p => 80 + Math.Abs(p + 20)).ToArray(), TraceImList = new int[41] };
-            StartWith(Received(tymp));
+            var f2 = new[] { 1000, 1500, 2000, 3000, 4000, 6000 };
+            var dpoae = new DpoaeDiagnosticTestInformation { Id = Guid.NewGuid(), Ear = 1, TestTimeStamp = new DateTime(2024, 3, 6), DpDiagnosticMode = DpoaeDiagnosticMode.Diagnostic, NumberOfPoints = 6, Frequency2Elements = f2, Frequency2NominalLevelElements = f2.Select(f => 55).ToArray(), DpoaeElements = new[] { 8.0, 10, 12, 9, 6, 3 }, NoiseElements = new[] { -5.0, -6, -8, -9, -10, -12 }, SingleResultElements = new[] { 1, 1, 1, 1, 1, 0 } };
+            var teoae = new TeoaeQuickTestInformation { Id = Guid.NewGuid(), Ear = 1, TestResult = (int)TeoaeQuickTestResult.ValidResponse, TestTimeStamp = new DateTime(2024, 3, 7), Artefact = 5, Stability = 90, FrequencySamplingRate = 25000, GraphList = Wave.Concat(Wave).Concat(new sbyte[112]).ToArray(), GraphScaleList = new[] { 1.0, 1.0 }, FftBinsSignalList = new[] { 10, 14, 16, 12, 9, 6 }, FftBinsNoiseList = new int[6] };
+            var records = Received(tymp);
+            records.AddResults(new[] { dpoae });
+            records.AddResults(new[] { teoae });
+            StartWith(records);
 
             using (var context = new UnitOfWork())
             {
-                var viewer = Assert.IsType<TympTestViewer>(Open(context, tymp.TestTimeStamp.Value, out _));
-                Assert.Equal(3, Descendants(viewer).OfType<XtraTabControl>().Single().TabPages.Count);
+                // The result, device information and comments tabs; DPOAE adds its DP-gram and I/O functions, TEOAE its calibration.
+                var viewers = new[] { tymp.TestTimeStamp, dpoae.TestTimeStamp, teoae.TestTimeStamp }.Select(date => Open(context, date.Value, out _)).ToList();
+                Assert.Equal(new[] { typeof(TympTestViewer), typeof(DpoaeDiagnosticTestViewer), typeof(TeoaeQuickTestViewer) }, viewers.Select(v => v.GetType()));
+                Assert.Equal(new[] { 3, 5, 4 }, viewers.Select(v => Descendants(v).OfType<XtraTabControl>().Single().TabPages.Count));
 
-                // The admittance trace: 41 points, highest at the peak pressure.
-                var trace = Descendants(viewer).OfType<Chart>().SelectMany(c => c.Series).Single(s => s.Points.Count == 41);
+                // Tymp: the admittance trace, highest at the peak pressure; TEOAE: both channels of the response wave.
+                var trace = Descendants(viewers[0]).OfType<Chart>().SelectMany(c => c.Series).Single(s => s.Points.Count == 41);
                 Assert.Equal(-20, trace.Points.OrderByDescending(p => p.YValues[0]).First().XValue);
+                Assert.Equal(2, Descendants(viewers[2]).OfType<Chart>().SelectMany(c => c.Series).Count(s => s.Points.Count == 216));
             }
         }
 

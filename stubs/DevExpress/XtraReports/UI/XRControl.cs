@@ -365,8 +365,9 @@ namespace DevExpress.XtraReports.UI
         /// <inheritdoc/>
         protected override void InsertItem(int index, XRControl item)
         {
+            // A control added again (a designer adding a band its base already added) moves to the end.
             item.Parent?.Controls.Remove(item);
-            base.InsertItem(index, item);
+            base.InsertItem(Math.Min(index, this.Count), item);
             item.Parent = this.owner;
         }
 

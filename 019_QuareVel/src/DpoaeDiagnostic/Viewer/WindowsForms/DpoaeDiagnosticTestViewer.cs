@@ -58,7 +58,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             testResultImage.Items.Clear();
             testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 0, Value = AudiologyTestResult.Pass });
             testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 1, Value = AudiologyTestResult.Refer });
-            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = AudiologyTestResult.NotSpecified });
+            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = AudiologyTestResult.Empty });
             testResultImage.SmallImages = testResultImages;
 
             Dock = DockStyle.Fill;
@@ -159,7 +159,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             // A single level and frequency has no input/output curve, so the grid item, its
             // splitter and the I/O tab are hidden; the else branch restores them because the same
             // viewer is reused for the next test.
-            if (dpoaeDiagnosticTestInformation.DpDiagnosticMode == DpDiagnosticMode.OneLevelOneFrequency)
+            if (dpoaeDiagnosticTestInformation.DpDiagnosticMode == DpoaeDiagnosticMode.OneLevelOneFrequency)
             {
                 layoutControlItem1.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 splitterItem1.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
@@ -177,7 +177,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             // The chart viewer decides whether it has anything to show, but single level and
             // frequency mode hides the tab regardless of that answer.
             tabDpChart.PageVisible = showBarChart;
-            if (dpoaeDiagnosticTestInformation.DpDiagnosticMode == DpDiagnosticMode.OneLevelOneFrequency)
+            if (dpoaeDiagnosticTestInformation.DpDiagnosticMode == DpoaeDiagnosticMode.OneLevelOneFrequency)
             {
                 tabDpChart.PageVisible = false;
             }

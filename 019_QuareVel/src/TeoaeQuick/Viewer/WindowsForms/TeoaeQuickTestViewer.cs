@@ -128,14 +128,14 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms {
             }
             catch(InvalidCastException) {
             }
-            // Only Pass and IncompleteTest have their own text and icon. Every other value is
+            // Only a valid and an incomplete response have their own text and icon. Every other value is
             // shown as a refer.
             switch(testResult) {
-                case TeoaeQuickTestResult.Pass:
+                case TeoaeQuickTestResult.ValidResponse:
                     testResultLabel.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse;
                     testResultLabel.Appearance.Image = AppResources.PATH_TestPass;
                     break;
-                case TeoaeQuickTestResult.IncompleteTest:
+                case TeoaeQuickTestResult.IncompleteResponse:
                     testResultLabel.Text = PathTestResources.QuareVel__TeoaeQuick__TeoaeQuickTestResult__IncompleteResponse;
                     testResultLabel.Appearance.Image = AppResources.PATH_TestUnknownResult;
                     break;

@@ -51,22 +51,22 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms.Report
 			artefactValue.Text = string.Format("{0:##0} %", teoaeQuickTestInformation.Artefact);
 			stabilityValue.Text = string.Format("{0:##0} %", teoaeQuickTestInformation.Stability);
 
-			var testResult = TeoaeQuickTestResult.NotTested;
+			var testResult = TeoaeQuickTestResult.None;
 			try {
-				// An absent result stays NotTested, so it falls through to the default case below.
+				// An absent result stays None, so it falls through to the default case below.
 				if (teoaeQuickTestInformation.TestResult.HasValue) testResult = (TeoaeQuickTestResult) teoaeQuickTestInformation.TestResult.Value;
 			} catch (InvalidCastException) {
 			}
 
 
 			switch(testResult) {
-				case TeoaeQuickTestResult.Pass:
+				case TeoaeQuickTestResult.ValidResponse:
 					resultValue.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse;
 					break;
-				case TeoaeQuickTestResult.Incomplete:
+				case TeoaeQuickTestResult.IncompleteResponse:
 					resultValue.Text = PathTestResources.QuareVel__TeoaeQuick__TeoaeQuickTestResult__IncompleteResponse;
 					break;
-				// NotTested and any other unmatched value print the invalid-response text, the
+				// None and any other unmatched value print the invalid-response text, the
 				// same as a fail.
 				default:
 					resultValue.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse;
