@@ -1,7 +1,5 @@
 using System;
 
-using QuareVel.Command;
-using QuareVel.DataExchange.Excel.Export;
 using QuareVel.DataExchange.Excel.WindowsForms.Export;
 using QuareVel.Infrastructure;
 using QuareVel.Plugin;

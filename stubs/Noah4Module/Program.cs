@@ -44,7 +44,11 @@ namespace QuareVel.Noah4Module
             var exportFolder = GetSetting(args, "out", "ExportFolder", AppDomain.CurrentDomain.BaseDirectory);
             var gdtRequestFile = GetSetting(args, "gdt", "GdtRequestFile", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NoahPatient.gdt"));
             Directory.CreateDirectory(exportFolder);
-            if (IsPipeServed())
+            // One module serves the pipe. Under Mono a second server would take the pipe's name
+            // over (the exports start the module each time, as they can't see it running), so the
+            // module holds a lock (released when its process ends) and a second one leaves at once.
+            var instanceLock = new FileStream(Path.Combine(Path.GetTempPath(), PipeName + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+            if (!TryLock(instanceLock) || IsPipeServed())
             {
                 Console.WriteLine("Noah module stand-in: pipe {0} is served already", PipeName);
                 return;
@@ -111,6 +115,19 @@ namespace QuareVel.Noah4Module
         /// can't see that one runs (under Mono every process run by mono is named "mono-sgen"). The
         /// probe sends nothing, so the serving module writes no file for it.
         /// </summary>
+        private static bool TryLock(FileStream instanceLock)
+        {
+            try
+            {
+                instanceLock.Lock(0, 1);
+                return true;
+            }
+            catch (IOException)
+            {
+                return false;
+            }
+        }
+
         private static bool IsPipeServed()
         {
             using (var probe = new NamedPipeClientStream(".", PipeName, PipeDirection.Out))

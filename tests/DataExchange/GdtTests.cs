@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Configuration;
 using System.Data.SqlServerCe;
@@ -113,6 +114,31 @@ namespace QuareVel.Tests.DataExchange
             Assert.Equal(new DateTime(1980, 12, 24), patient.ContactOfPatient.DateOfBirth);
             Assert.Equal((short)4, patient.ContactOfPatient.Gender);
             Assert.Equal(new[] { patient.Id }, GdtDataExchangeManager.GetPatientIds(tokenSets));
+        }
+
+        [Fact]
+        public void ReadsTheRequestOverTheNoahPipe()
+        {
+            string folder = StartOnNewDatabase();
+            string requestFile = Path.Combine(folder, "NoahPatient.gdt");
+            File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3000P-0815", "3101Weiss", "3102Ben", "310302011975", "31101"));
+            var module = XmlExportTests.StartNoahModule("gdt=" + requestFile);
+            try
+            {
+                SystemConfigurationManager.Instance.CommandLineArguments = new Dictionary<string, string> { { "noah", string.Empty } };
+                var viewModel = new GdtDataExchangeViewModel();
+
+                viewModel.LoadCommandLineParametersCommand.Execute(null);
+
+                var patient = viewModel.RequestedTestPatients.Single();
+                Assert.Equal("P-0815", patient.PatientRecordNumber);
+                Assert.Equal(new[] { "Weiss", "Ben" }, new[] { patient.ContactOfPatient.Surname, patient.ContactOfPatient.Forename1 });
+            }
+            finally
+            {
+                module.Kill();
+                SystemConfigurationManager.Instance.CommandLineArguments = null;
+            }
         }
 
         [Fact]

@@ -1,22 +1,31 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.IO.Pipes;
 using System.Linq;
+using System.Threading;
+using Microsoft.Win32;
+using QuareVel.AudiologyTest;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.AudBase;
 using QuareVel.DataExchange.Factories;
+using QuareVel.DataExchange.Noah;
+using QuareVel.DataExchange.Noah.Audiogram;
 using QuareVel.DataExchange.PathTrackXml;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataExchange.Stream;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
+using QuareVel.PTA;
+using QuareVel.SystemConfiguration;
 using QuareVel.Tymp;
 using Xunit;
 
 namespace QuareVel.Tests.DataExchange
 {
     /// <summary>
-    /// The XML exports of part 009 (AudBase, PathTrack): result sets written and read back as the
+    /// The XML exports of part 009 (AudBase, PathTrack, Noah): result sets written and read back as the
     /// formats' documents.
     /// </summary>
     public class XmlExportTests
@@ -81,6 +90,94 @@ namespace QuareVel.Tests.DataExchange
             Assert.Equal(ContactTypeType.Patient, contact.Type);
             Assert.Equal("Müller", contact.Surname);
             Assert.Equal(new DateTime(1980, 12, 24), contact.DateOfBirth);
+        }
+
+        /// <summary>
+        /// Starts the Noah module (stand-in), which serves the pipe and writes each message into
+        /// its folder, once it serves; the export finds it through the Noah installation folder of
+        /// the registry.
+        /// </summary>
+        internal static Process StartNoahModule(string arguments)
+        {
+            string programFolder = AppDomain.CurrentDomain.BaseDirectory;
+            SystemConfigurationManager.Instance.ApplicationSystem = ApplicationSystem.Mira;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("NoahInstallationFolder", programFolder);
+            }
+            var module = Process.Start(new ProcessStartInfo(Path.Combine(programFolder, "QuareVel.Noah4Module.exe"), arguments) { UseShellExecute = false });
+            using (var probe = new NamedPipeClientStream(".", Signatures.DefaultNoahNamedPipeName, PipeDirection.Out))
+            {
+                probe.Connect(20000);
+            }
+            Assert.False(module.WaitForExit(1000), "another Noah module serves the pipe");
+            return module;
+        }
+
+        [Fact]
+        public void ExportsAudiogramsToNoahOverThePipe()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "quarevel-noah-" + Guid.NewGuid().ToString("N"));
+            var module = StartNoahModule("out=" + folder);
+            try
+            {
+                var anna = HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24));
+                var ben = HearingCoachTests.Patient("P-2", "Schmidt", "Ben", new DateTime(1975, 1, 2));
+                var resultSet = new DataExchangeResultSet();
+                resultSet.AddResults(new[] { anna, ben });
+                resultSet.AddResults(new[] { Pta(anna, DeviceEarCode.RightEar, 20), Pta(ben, DeviceEarCode.LeftEar, 35) });
+                var transmission = Transmission(Signatures.DataExchangeNoah);
+
+                var started = DateTime.Now;
+                var result = new NoahXmlExporter().ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), transmission, EventLogHelper.Create());
+                // Under Mono the export starts the module once more (it can't see it running by
+                // name); that one leaves at once while this one serves: wait for it.
+                foreach (var other in Process.GetProcessesByName(module.ProcessName).Where(p => p.Id != module.Id && p.StartTime >= started.AddSeconds(-1)))
+                {
+                    other.WaitForExit(10000);
+                }
+
+                Assert.Equal(ExchangeResult.Successfully, result);
+                Assert.Equal(2, transmission.DataExchangeEntities.Count);
+                string file = null;
+                for (int wait = 0; wait < 100 && file == null; wait++, Thread.Sleep(100))
+                {
+                    file = Directory.Exists(folder) ? Directory.GetFiles(folder, "Noah-*.xml").FirstOrDefault() : null;
+                }
+                HIMSAAudiometricStandard document;
+                using (var stream = File.OpenRead(file))
+                {
+                    document = new XmlStreamReader<HIMSAAudiometricStandard>().Import(stream);
+                }
+                var right = document.ToneThresholdAudiogram[0];
+                Assert.Equal(SignalOutput_Type.AirConductorRight, right.AudMeasurementConditions.StimulusSignalOutput);
+                Assert.Equal(AudioMetricMeasurementConditions_TypeStimulusSignalType.PureTone, right.AudMeasurementConditions.StimulusSignalType);
+                Assert.Equal(new[] { "500", "1000" }, right.TonePoints.Select(p => p.StimulusFrequency));
+                Assert.Equal(new[] { 20, 20 }, right.TonePoints.Select(p => p.StimulusLevel));
+                Assert.Equal(new[] { "Normal", "NoResponse" }, right.TonePoints.Select(p => p.TonePointStatus.ToString()));
+                Assert.Equal(SignalOutput_Type.AirConductorLeft, document.ToneThresholdAudiogram[1].AudMeasurementConditions.StimulusSignalOutput);
+                Assert.Equal("4711", document.ToneNotes.AudiometerSerialNumber);
+            }
+            finally
+            {
+                module.Kill();
+            }
+        }
+
+        /// <summary>
+        /// A pure tone audiogram of one ear (air conduction): 500 Hz heard, 1000 Hz not heard,
+        /// 2000 Hz not measured.
+        /// </summary>
+        private static PtaTestInformation Pta(PatientManagement.Patient patient, DeviceEarCode ear, int threshold)
+        {
+            return new PtaTestInformation
+                       {
+                           AudiologyTestId = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, StimType = (int)PtaStimTypes.Sin, InstrumentSerialNumber = 4711,
+                           TransducerLastServiceDateList = new[] { new DateTime(2024, 1, 2) },
+                           AudiogramFrequencyList = new[] { 500, 1000, 2000 }, AudiogramThresholdList = new[] { threshold, threshold, -20 },
+                           AudiogramThresholdResultList = new[] { (int)AudiogramThresholdResult.AirConductRight, (int)AudiogramThresholdResult.AirConductRightNotHeard, 0 },
+                           MaskingAirList = new[] { -20, -20, -20 }
+                       };
         }
     }
 }

@@ -5,11 +5,8 @@ using System.Configuration;
 using System.Linq;
 using System.Threading;
 using QuareVel.Events;
-using QuareVel.Input;
 using QuareVel.Logging;
 using QuareVel.Properties;
-using QuareVel.UserInterface.Entity;
-using QuareVel.UserInterface.ViewModel;
 
 #endregion
 

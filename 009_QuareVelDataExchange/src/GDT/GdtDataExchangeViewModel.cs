@@ -21,6 +21,7 @@ using QuareVel.SystemConfiguration;
 using QuareVel.DataExchange.Properties;
 using QuareVel.UserInterface;
 using System.Windows;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 
 namespace QuareVel.DataExchange.GDT

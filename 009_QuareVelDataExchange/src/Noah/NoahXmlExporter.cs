@@ -611,23 +611,23 @@ namespace QuareVel.DataExchange.Noah
             // Free-field outputs ignore isAc. An ear code not listed here maps to Unknown.
             switch (ear)
             {
-                case AudiologyTest.DeviceEarCode.Left:
+                case AudiologyTest.DeviceEarCode.LeftEar:
                     return isAc
                                ? SignalOutput_Type.AirConductorLeft
                                : SignalOutput_Type.BoneConductorLeft;
-                case AudiologyTest.DeviceEarCode.Right:
+                case AudiologyTest.DeviceEarCode.RightEar:
                     return isAc
                                ? SignalOutput_Type.AirConductorRight
                                : SignalOutput_Type.BoneConductorRight;
-                case AudiologyTest.DeviceEarCode.Binaural:
+                case AudiologyTest.DeviceEarCode.BothEars:
                     return isAc
                         ? SignalOutput_Type.AirConductorBinaural
                         : SignalOutput_Type.BoneConductorBinaural;
-                case AudiologyTest.DeviceEarCode.FreeFieldLeft:
+                case AudiologyTest.DeviceEarCode.LeftLoudspeaker:
                     return SignalOutput_Type.FreeFieldLeft;
-                case AudiologyTest.DeviceEarCode.FreeFieldRight:
+                case AudiologyTest.DeviceEarCode.RightLoudspeaker:
                     return SignalOutput_Type.FreeFieldRight;
-                case AudiologyTest.DeviceEarCode.FreeFieldBinaural:
+                case AudiologyTest.DeviceEarCode.BothLoudspeakers:
                     return SignalOutput_Type.FreeFieldBinaural;
                 default:
                     return SignalOutput_Type.Unknown;
@@ -654,11 +654,11 @@ namespace QuareVel.DataExchange.Noah
             // An amplitude-modulated tone is reported as a plain pure tone.
             switch ((AudiologyTest.PtaStimTypes)signal.Value)
             {
-                case AudiologyTest.PtaStimTypes.Tone:
-                case AudiologyTest.PtaStimTypes.Tone_AM:
+                case AudiologyTest.PtaStimTypes.Sin:
+                case AudiologyTest.PtaStimTypes.PulsedSin:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.PureTone;
 
-                case AudiologyTest.PtaStimTypes.Warble:
+                case AudiologyTest.PtaStimTypes.Fm:
                     return AudioMetricMeasurementConditions_TypeStimulusSignalType.Warble;
 
                 default:
@@ -681,27 +681,27 @@ namespace QuareVel.DataExchange.Noah
             // other value, including unknown ones, is reported as a normal threshold.
             switch ((AudiologyTest.AudiogramThresholdResult)symbol)
             {
-                case AudiologyTest.AudiogramThresholdResult.Nr:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Masked:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Pulsed:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Pulsed_Masked:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness_Mask:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loude_Mask_Same:
-                case AudiologyTest.AudiogramThresholdResult.NrMaskedMax:
-                case AudiologyTest.AudiogramThresholdResult.NrNt:
-                case AudiologyTest.AudiogramThresholdResult.NrNt_Masked:
-                case AudiologyTest.AudiogramThresholdResult.NrNt_Masked_Max:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Acc:
-                case AudiologyTest.AudiogramThresholdResult.Masked_Suprath:
-                case AudiologyTest.AudiogramThresholdResult.MaskedMaxEb:
-                case AudiologyTest.AudiogramThresholdResult.Nr_Masked_Maxeb:
-                case AudiologyTest.AudiogramThresholdResult.Nt:
-                case AudiologyTest.AudiogramThresholdResult.Nt_Masked:
-                case AudiologyTest.AudiogramThresholdResult.Nt_Masked_Maxeb:
-                case AudiologyTest.AudiogramThresholdResult.Nt_Masked_Outside:
-                case AudiologyTest.AudiogramThresholdResult.Nt_Masked_Same_Level:
-                case AudiologyTest.AudiogramThresholdResult.Masked_Bin_Loude_Pulse:
+                case AudiologyTest.AudiogramThresholdResult.AirConductRightNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.AirConductLeftNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.AirConductRightMaskNotHeared:
+                case AudiologyTest.AudiogramThresholdResult.AirConductLeftMaskNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductRightMastoidNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductLeftMastoidNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BoneConductForeheadNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.NotHeard:
+                case AudiologyTest.AudiogramThresholdResult.NotHeardRight:
+                case AudiologyTest.AudiogramThresholdResult.NotHearedLeft:
+                case AudiologyTest.AudiogramThresholdResult.LoudspeakerRightNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.LoudspeakerLeftNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.LoudspeakerBothNotHeard:
+                case AudiologyTest.AudiogramThresholdResult.BcRMastoidNotHeardIso:
+                case AudiologyTest.AudiogramThresholdResult.BcLMastoidNotHeardIso:
+                case AudiologyTest.AudiogramThresholdResult.BcRMastoidMaskNotHeardIso:
+                case AudiologyTest.AudiogramThresholdResult.BcLMastoidMaskNotHeardIso:
                     return PointStatus_Type.NoResponse;
 
                 default:
@@ -722,18 +722,8 @@ namespace QuareVel.DataExchange.Noah
         /// </remarks>
         private void CheckForNoahCompatibility(int sym, int frq, Events.EventLog eventLog)
         {
-            // Nr_Bin_Loudness_Mask is also used as the binaural loudness difference symbol, so it
-            // triggers the unsupported-test notice too. The notice text is formatted with the
-            // frequency.
-            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loude_Mask_Same || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness_Mask || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Masked || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Pulsed)
-            {
-                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceTestsNotSupportedByNoah, frq), null);
-            }
-
-            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin || sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin_Loude_Pulse)
-            {
-                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceBinauralTestsNotSupportedByNoah, frq), null);
-            }
+            // The instrument's symbols (AudiogramThresholdResult) hold no MCL, binaural loudness
+            // differential or masked binaural symbol: no point of its audiograms is one Noah can't take.
         }
 
 

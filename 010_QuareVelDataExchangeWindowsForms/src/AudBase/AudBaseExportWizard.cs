@@ -438,7 +438,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                         "Save File As",
                         "Column Separated Values (*.xml)|*.xml",
                         System.IO.Path.GetFileName(folderSelection.Text),
-                        ref fileName,
+                        out fileName,
                         initialDirectory,
                         _viewModel.DefaultExtension,
                         true))

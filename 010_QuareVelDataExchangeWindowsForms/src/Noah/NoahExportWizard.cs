@@ -376,7 +376,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
                 string directory = (directoryExists) ? System.IO.Path.GetDirectoryName(folderSelection.Text) : string.Empty;
 
                  // The current file name is offered as the suggested name.
-                 if (DialogResponse.Ok == _dialogService.ShowFileSaveDialog("Save File As", filter, System.IO.Path.GetFileName(folderSelection.Text), ref outputFile, directory, _viewModel.DefaultExtension, true, false, true, true)) {
+                 if (DialogResponse.Ok == _dialogService.ShowFileSaveDialog("Save File As", filter, System.IO.Path.GetFileName(folderSelection.Text), out outputFile, directory, _viewModel.DefaultExtension, true, false, true, true)) {
                     try {
                         // The finally block restores the flag even if setting the text throws.
                         // Without it, later typed paths would skip the existence check.

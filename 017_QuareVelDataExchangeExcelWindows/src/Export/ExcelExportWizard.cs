@@ -21,6 +21,7 @@ using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress;
 using QuareVel.ViewModel;
 using QuareVel.Events;
+using Resources = QuareVel.DataExchange.Excel.WindowsForms.Properties.Resources;
 
 namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 {
