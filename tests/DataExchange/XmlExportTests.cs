@@ -168,7 +168,7 @@ namespace QuareVel.Tests.DataExchange
         /// A pure tone audiogram of one ear (air conduction): 500 Hz heard, 1000 Hz not heard,
         /// 2000 Hz not measured.
         /// </summary>
-        private static PtaTestInformation Pta(PatientManagement.Patient patient, DeviceEarCode ear, int threshold)
+        private static PtaTestInformation Pta(QuareVel.PatientManagement.Patient patient, DeviceEarCode ear, int threshold)
         {
             return new PtaTestInformation
                        {
