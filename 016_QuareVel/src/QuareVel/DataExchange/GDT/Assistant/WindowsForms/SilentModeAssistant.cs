@@ -296,7 +296,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
             }
 
             // Determine error messages
-            var errorMessages = eventLog.Entries(QuareVel.Events.EventSeverity.Error).ToList();
+            var errorMessages = QuareVel.Events.EventLogHelper.Entries(eventLog, QuareVel.Events.EventSeverity.Error).ToList();
             bool hasError = errorMessages.Any();
             
 

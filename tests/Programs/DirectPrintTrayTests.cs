@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using QuareVel.Communication;
+using QuareVel.Mira.ViewModel;
+using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.Component;
+using QuareVel.Tests.DataExchange;
+using QuareVel.Type1077;
+using QuareVel.Type1077.Channel;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
+using Xunit;
+
+namespace QuareVel.Tests.Programs
+{
+    /// <summary>
+    /// The direct-print tray of the main program (part 001) over the simulated instrument of
+    /// stubs/FTD2XX_NET: an instrument's print request becomes the output that the setting
+    /// DirectPrintOutputSystem selects.
+    /// </summary>
+    [Collection("Type1077 instruments")]
+    public class DirectPrintTrayTests
+    {
+        [Fact]
+        public void APrintRequestOfTheInstrumentIsExportedByTheSelectedOutputSystem()
+        {
+            string folder = GdtTests.StartOnNewDatabase();
+            string simulator = Path.Combine(folder, "instruments");
+            Environment.SetEnvironmentVariable("FTD2XX_SIMULATOR_DIRECTORY", simulator);
+            if (!ComponentManager.Instance.Plugins.OfType<Type1077InstrumentComponent>().Any())
+            {
+                ComponentManager.Instance.Add(new Type1077InstrumentComponent());
+            }
+
+            CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+            CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(true);
+            SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintOutputSystem", "ohcscan");
+            SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintDataFolder", folder);
+            SystemConfigurationManager.Instance.StoreConfigurationChanges();
+
+            var tray = new TrayViewModel(PrintService.Instance);
+            using (var reported = new ManualResetEventSlim())
+            {
+                tray.PropertyChanged += (sender, e) => { if (e.PropertyName == "ReportInformation") reported.Set(); };
+                tray.StartDaemonsCommand.Execute(null);
+                try
+                {
+                    Thread.Sleep(2000);
+                    File.WriteAllText(Path.Combine(simulator, "instrument-1.print"), string.Empty);
+                    Assert.True(reported.Wait(60000));
+                }
+                finally
+                {
+                    tray.StopDaemonsCommand.Execute(null);
+                    tray.Dispose();
+                }
+            }
+
+            Assert.Equal("OHCscan export successful: " + Path.Combine(folder, "ILOAsciiExport.Txt"), tray.ReportInformation);
+        }
+    }
+}
