@@ -9,6 +9,7 @@ using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tests.DataExchange;
 using QuareVel.Type1077;
 using QuareVel.Type1077.Channel;
+using QuareVel.Tymp;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using Xunit;
 
@@ -28,9 +29,15 @@ namespace QuareVel.Tests.Programs
             string folder = GdtTests.StartOnNewDatabase();
             string simulator = Path.Combine(folder, "instruments");
             Environment.SetEnvironmentVariable("FTD2XX_SIMULATOR_DIRECTORY", simulator);
+            // The components that read the print request's records: patients and tympanograms.
             if (!ComponentManager.Instance.Plugins.OfType<Type1077InstrumentComponent>().Any())
             {
                 ComponentManager.Instance.Add(new Type1077InstrumentComponent());
+            }
+
+            if (!ComponentManager.Instance.Plugins.OfType<TympComponent>().Any())
+            {
+                ComponentManager.Instance.Add(new TympComponent());
             }
 
             CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
@@ -58,6 +65,7 @@ namespace QuareVel.Tests.Programs
             }
 
             Assert.Equal("OHCscan export successful: " + Path.Combine(folder, "ILOAsciiExport.Txt"), tray.ReportInformation);
+            Assert.True(File.Exists(Path.Combine(folder, "dataTYMP.xlsx")));
         }
     }
 }

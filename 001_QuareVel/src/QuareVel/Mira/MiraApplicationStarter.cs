@@ -79,7 +79,7 @@ namespace QuareVel.Mira
                 {
                     // The tray listens to the instruments on USB (TrayViewModel discovers their
                     // open ports too).
-                    QuareVel.Communication.CommunicationChannelProvider.Instance.Register<QuareVel.Type1077.Channel.UniversalSerialBusChannel>(QuareVel.Type1077.Channel.UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+                    CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
                     SplashScreenManager.Instance.Close();
                     Application.Run(new MiraPrintTray());
                     return 0;
