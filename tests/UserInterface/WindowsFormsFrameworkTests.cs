@@ -77,6 +77,14 @@ namespace QuareVel.Tests.UserInterface
                 Assert.Equal(@"C:\Export", settings.Folder);
                 Assert.True(settings.Smooth);
                 Assert.Equal(Paper.A4, settings.Paper);
+
+                // Bound to other data (the next row of a master-detail view), the former keeps its values.
+                var next = new Settings();
+                binding.ApplyDataSource(new BindingSource { DataSource = next });
+                folder.Text = @"C:\Next";
+                Assert.Equal(@"C:\Export", settings.Folder);
+                Assert.Equal(Paper.A4, settings.Paper);
+                Assert.Equal(@"C:\Next", next.Folder);
             }
         }
 

@@ -73,6 +73,9 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
                 var former = control.DataBindings[binding.Item2];
                 if (former != null)
                 {
+                    // Under Mono a removed binding still follows its control: it must no longer
+                    // write the next data's values into the former data.
+                    former.DataSourceUpdateMode = DataSourceUpdateMode.Never;
                     control.DataBindings.Remove(former);
                 }
 
