@@ -161,6 +161,7 @@ namespace QuareVel.Type1077
                 instrument.Language = instrInformation.InstrumentLanguage;
                 instrument.InstrumentType = instrInformation.InstrumentType;
                 instrument.ClientSignature = QuareVel.InstrumentManagement.InstrumentSignatures.GetInstrumentSignature(instrInformation.InstrumentType, instrInformation.HardwareVersion);
+                instrument.InstrumentTypeSignature = instrument.ClientSignature ?? Guid.Empty;
                 instrument.UsedStorage = instrInformation.UsedMemory;
                 instrument.TotalStorage = instrInformation.TotalMemory;
                 instrument.BatteryState = (uint)instrInformation.BatteryState;

@@ -3,8 +3,14 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
+using Ionic.Zip;
 using QuareVel.Communication;
 using QuareVel.DataPersistence;
+using QuareVel.Encryption;
+using QuareVel.Login;
+using QuareVel.Permission;
+using QuareVel.UserProfileManagement;
 using QuareVel.Events;
 using QuareVel.InstrumentManagement;
 using QuareVel.PatientManagement;
@@ -14,6 +20,7 @@ using QuareVel.Tests.TestTypes;
 using QuareVel.Type1077;
 using QuareVel.Type1077.Channel;
 using QuareVel.Type1077.DataExchange;
+using QuareVel.Type1077.Firmware;
 using QuareVel.Type1077.InstrumentCommand;
 using QuareVel.Type1077.Model;
 using QuareVel.Type1077.Service;
@@ -139,6 +146,45 @@ namespace QuareVel.Tests.Type1077
 
             Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Jane Doe"));
             Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Max Mustermann"));
+        }
+
+        [Fact]
+        public void TheConfigurationOfTheDatabaseIsSynchronizedWithTheInstrument()
+        {
+            var instrument = Connected();
+            var manager = DownloadIntoNewDatabase(instrument);
+
+            // The configuration asks for the permissions of the user logged in, as in the program.
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.Login("Admin", string.Empty);
+            manager.ConfigureInstrument(instrument, true);
+
+            Assert.Contains("configuration committed", Log());
+        }
+
+        [Fact]
+        public void AnImportedFirmwareImageIsSentToAnInstrumentOfAnOlderBuild()
+        {
+            var instrument = Connected();
+            TestPluginTests.StartMainProgramOnNewDatabase();
+            var image = Convert.ToBase64String(new byte[] { 1, 2, 3, 4 });
+            var firmware = new XElement("Firmware",
+                new XElement("InstrumentType", instrument.InstrumentTypeSignature), new XElement("Date", "2024-03-01"), new XElement("CheckSum", MD5Engine.GetMD5Hash(image)),
+                new XElement("Version", "7.6"), new XElement("LanguagePack", new XAttribute("ID", instrument.LanguagePackName), new XElement("Language", "en")),
+                new XElement("BuildNumber", instrument.FirmwareBuildNumber + 1), new XElement("UrgentBelow", string.Empty), new XElement("Image", image));
+            using (var zip = new ZipFile { Password = "<firmware-archive-password>" })
+            {
+                zip.AddEntry("Image.xml", firmware.ToString());
+                zip.Save(Path.Combine(_folder, "Update.firmware.ZIP"));
+            }
+
+            FirmwareManager.Instance.ImportFromFolder = _folder;
+            FirmwareManager.Instance.StartImport();
+            Assert.Equal(ProcessState.Completed, FirmwareManager.Instance.State);
+
+            new Type1077Manager { Context = new UnitOfWork() }.UpdateFirmware(instrument);
+            Assert.Contains("firmware image of", Log());
         }
 
         [Fact]
