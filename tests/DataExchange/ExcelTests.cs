@@ -22,17 +22,17 @@ namespace QuareVel.Tests.DataExchange
             // A test type's registrations as its component embeds them: the test's record, the
             // worksheet's record and the map between them.
             DataExchangeHelper.RegisterDescription(XElement.Parse(
-                @"<RecordDescriptionSet Name='MATCH'><RecordDescription Identifier='MATCH'>
+                @"<RecordDescriptionSet Name='ASSR'><RecordDescription Identifier='ASSR'>
                     <TextColumn Identifier='Patient.PatientRecordNumber' /><TextColumn Identifier='TestDate' DataType='DateTime' /><NumericColumn Identifier='Thresholds' DataType='Int32Array' />
                   </RecordDescription></RecordDescriptionSet>"));
             DataExchangeHelper.RegisterDescription(XElement.Parse(
-                @"<RecordDescriptionSet Name='MATCH-XLS'><RecordDescription Identifier='MATCH' Description='Match'>
+                @"<RecordDescriptionSet Name='ASSR-XLS'><RecordDescription Identifier='ASSR' Description='Assr'>
                     <TextColumn Identifier='Number' Description='Patient number' /><TextColumn Identifier='Date' Format='{0:yyyy-MM-dd}' Description='Test date' />
                     <NumericColumn Identifier='Threshold' DataType='Int32' Format='{0} dB' Description='Threshold' /><TextColumn Identifier='Kind' Description='Kind' />
                   </RecordDescription></RecordDescriptionSet>"));
             DataExchangeHelper.RegisterMap(XElement.Parse(
-                @"<DataExchangeSetMaps><DataExchangeSetMap Name='MATCH-XLS' From='MATCH' To='MATCH-XLS'><RecordMap Identifier='MATCH' From='MATCH' To='MATCH'>
-                    <ColumnMap From='Patient.PatientRecordNumber' To='Number' /><ColumnMap From='TestDate' To='Date' /><ColumnMap From='Thresholds' To='Threshold' /><Literal To='Kind' Value='Match' />
+                @"<DataExchangeSetMaps><DataExchangeSetMap Name='ASSR-XLS' From='ASSR' To='ASSR-XLS'><RecordMap Identifier='ASSR' From='ASSR' To='ASSR'>
+                    <ColumnMap From='Patient.PatientRecordNumber' To='Number' /><ColumnMap From='TestDate' To='Date' /><ColumnMap From='Thresholds' To='Threshold' /><Literal To='Kind' Value='Assr' />
                   </RecordMap></DataExchangeSetMap></DataExchangeSetMaps>"));
             var tests = new[] { Test("P-1", new DateTime(2024, 3, 5), 10, 20), Test("P-2", new DateTime(2024, 3, 6), 30) };
 
@@ -41,10 +41,10 @@ namespace QuareVel.Tests.DataExchange
             manager.Progressing += (sender, e) => { };
             manager.Export(tests, null);
 
-            var sheet = new XLWorkbook(manager.ExcelFileName).Worksheet("Match");
+            var sheet = new XLWorkbook(manager.ExcelFileName).Worksheet("Assr");
             Assert.Equal(new[] { "Patient number", "Test date", "Threshold [00]", "Threshold [01]", "Kind" }, new[] { 1, 2, 3, 4, 5 }.Select(c => sheet.Cell(1, c).GetString()));
-            Assert.Equal(new[] { "P-1", "2024-03-05", "10 dB", "20 dB", "Match" }, new[] { 1, 2, 3, 4, 5 }.Select(c => sheet.Cell(2, c).GetString()));
-            Assert.Equal(new[] { "P-2", "2024-03-06", "30 dB", "", "Match" }, new[] { 1, 2, 3, 4, 5 }.Select(c => sheet.Cell(3, c).GetString()));
+            Assert.Equal(new[] { "P-1", "2024-03-05", "10 dB", "20 dB", "Assr" }, new[] { 1, 2, 3, 4, 5 }.Select(c => sheet.Cell(2, c).GetString()));
+            Assert.Equal(new[] { "P-2", "2024-03-06", "30 dB", "", "Assr" }, new[] { 1, 2, 3, 4, 5 }.Select(c => sheet.Cell(3, c).GetString()));
         }
 
         /// <summary>
@@ -54,11 +54,11 @@ namespace QuareVel.Tests.DataExchange
         {
             var values = new Dictionary<string, object>
                              {
-                                 { "DetailTestTypeSignature", Signatures.TestMatch },
+                                 { "DetailTestTypeSignature", Signatures.TestAssr },
                                  { "TestDate", date },
                                  { "Thresholds", thresholds }
                              };
-            var test = new DataExchangeEntity(Signatures.TestMatch, Guid.NewGuid(), null, name => values[name], (name, value) => values[name] = value);
+            var test = new DataExchangeEntity(Signatures.TestAssr, Guid.NewGuid(), null, name => values[name], (name, value) => values[name] = value);
             test.Add(new DataExchangeEntity(Guid.NewGuid(), Guid.NewGuid(), "Patient", name => patientNumber, (name, value) => { }));
             return test;
         }

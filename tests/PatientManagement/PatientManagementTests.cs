@@ -36,8 +36,19 @@ namespace QuareVel.Tests.PatientManagement
     /// The jobs of patient management (parts 012 and 003): the patient browser's view model and the
     /// patient editor on a new database, the administrator logged in as the start does it.
     /// </summary>
-    public class PatientManagementTests
+    public class PatientManagementTests : IDisposable
     {
+        /// <summary>
+        /// Logs the administrator out, so that the commands the test leaves behind ask no database for permissions.
+        /// </summary>
+        public void Dispose()
+        {
+            if (LoginManager.Instance.LoggedInUserData != null)
+            {
+                LoginManager.Instance.AutoLogin(Guid.Empty);
+            }
+        }
+
         private readonly PatientViewModel viewModel;
 
         public PatientManagementTests()

@@ -80,6 +80,7 @@ namespace QuareVel.Tests.Start
                 Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("Admin", string.Empty).Kind);
                 Assert.Equal(Signatures.AdministratorUserId, LoginManager.Instance.LoggedInUserData.Id);
                 Assert.True(PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.ViewUsers));
+                LoginManager.Instance.AutoLogin(Guid.Empty);
             });
         }
     }

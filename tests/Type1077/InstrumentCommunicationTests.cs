@@ -47,6 +47,10 @@ namespace QuareVel.Tests.Type1077
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("FTD2XX_SIMULATED_INSTRUMENTS", null);
+            if (LoginManager.Instance.LoggedInUserData != null)
+            {
+                LoginManager.Instance.AutoLogin(Guid.Empty);
+            }
         }
 
         private static IEnumerable<IClient> Search()

@@ -27,8 +27,19 @@ namespace QuareVel.Tests.Users
     /// User accounts, profiles, private settings, the administrator's reset and the system
     /// configuration, each on a new database with the login of the main program's authorization.
     /// </summary>
-    public class UserProfileManagementTests
+    public class UserProfileManagementTests : IDisposable
     {
+        /// <summary>
+        /// Logs the administrator out, so that the commands the test leaves behind ask no database for permissions.
+        /// </summary>
+        public void Dispose()
+        {
+            if (LoginManager.Instance.LoggedInUserData != null)
+            {
+                LoginManager.Instance.AutoLogin(Guid.Empty);
+            }
+        }
+
         /// <summary>
         /// Answers every question with <see cref="Answer"/> and keeps the messages shown.
         /// </summary>

@@ -30,8 +30,19 @@ namespace QuareVel.Tests.Viewers
     /// <summary>
     /// The viewers of the tests (part 019), opened from a record as the patient browser opens them.
     /// </summary>
-    public class ViewerTests
+    public class ViewerTests : IDisposable
     {
+        /// <summary>
+        /// Logs the administrator out, so that the commands the test leaves behind ask no database for permissions.
+        /// </summary>
+        public void Dispose()
+        {
+            if (LoginManager.Instance.LoggedInUserData != null)
+            {
+                LoginManager.Instance.AutoLogin(Guid.Empty);
+            }
+        }
+
         private static readonly sbyte[] Wave = Enumerable.Range(0, 200).Select(i => (sbyte)(60 * Math.Sin(i / 8.0) * Math.Exp(-i / 120.0))).ToArray();
 
         /// <summary>
