@@ -15,6 +15,7 @@ using QuareVel.Events;
 using QuareVel.InstrumentManagement;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
+using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tests.TestTypes;
 using QuareVel.Type1077;
@@ -23,6 +24,11 @@ using QuareVel.Type1077.DataExchange;
 using QuareVel.Type1077.Firmware;
 using QuareVel.Type1077.InstrumentCommand;
 using QuareVel.Type1077.Model;
+using QuareVel.Type1077.ModuleLicense;
+using QuareVel.Type1077.PersistenceLayer;
+using QuareVel.Type1077.SpeechFiles;
+using QuareVel.Type1077.ViewModel;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.Type1077.Service;
 using Xunit;
 
@@ -161,6 +167,70 @@ namespace QuareVel.Tests.Type1077
             manager.ConfigureInstrument(instrument, true);
 
             Assert.Contains("configuration committed", Log());
+        }
+
+        [Fact]
+        public void AnImportedModuleLicenceTheInstrumentRefusesStaysRefused()
+        {
+            var instrument = Connected();
+            TestPluginTests.StartMainProgramOnNewDatabase();
+            new XElement("PathLicenseFile",
+                new XElement("InstrumentSignature", instrument.InstrumentTypeSignature), new XElement("SerialNumber", instrument.SerialNumber), new XElement("UnixDate", "1700000000"),
+                new XElement("RequiredFirmwareBuild", "7000"), new XElement("Licenses", new XElement("License", new XElement("Module", "SPCH"), new XElement("Key", "0123-4567")))).Save(Path.Combine(_folder, "module.palc"));
+            var importer = new LicenseDataImporter { Context = new UnitOfWork(), LicenseFileSource = _folder };
+            importer.ImportLicenseFiles();
+            importer.Context.Save();
+
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.Login("Admin", string.Empty);
+            var manager = new Type1077Manager { Context = new UnitOfWork() };
+            manager.ConfigureInstrument(instrument, true);
+
+            Assert.Contains(Log().Split('\n'), l => l.Contains("licence refused"));
+            Assert.Contains(manager.EventLog.EventInformations, e => e.Text == QuareVel.Type1077.Properties.Resources.InstrumentConfiguration_LicenseUpdateFailure);
+        }
+
+        [Fact]
+        public void SpeechFilesOfAnArchiveAreImportedIntoTheDatabase()
+        {
+            TestPluginTests.StartMainProgramOnNewDatabase();
+            Directory.CreateDirectory(_folder);
+            using (var zip = new ZipFile { Password = "<speech-archive-password>" })
+            {
+                zip.AddEntry("SPDE0012.dat", new byte[] { 1, 2, 3 });
+                zip.Save(Path.Combine(_folder, "German.speech"));
+            }
+
+            var importer = new SpeechFileDataImporter { Context = new UnitOfWork() };
+            importer.Import(_folder);
+
+            Assert.Equal(1, importer.GetSpeechFilesInDatabase());
+        }
+
+        [Fact]
+        public void TheSupportFileHoldsTheInstrumentAndTheEventLog()
+        {
+            var instrument = Connected();
+            Set("DeviceReady", "8046");
+            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            var model = new InstrumentDataExchangeViewModel(new DialogService(), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IType1077Context>(Type1077Context.Create));
+            using (var downloadCanceled = new ManualResetEventSlim())
+            {
+                model.DataDownloadCanceled += (sender, e) => downloadCanceled.Set();
+                model.DownloadInstrumentDataCommand.Execute(instrument);
+                Assert.True(downloadCanceled.Wait(10000));
+            }
+
+            var file = Path.Combine(_folder, "support.dump");
+            model.ProvideSupportFileCommand.Execute(Tuple.Create(instrument.SerialNumber, file));
+            using (var zip = ZipFile.Read(file))
+            using (var text = new MemoryStream())
+            {
+                zip["TextFile_0"].ExtractWithPassword(text, instrument.SerialNumber);
+                Assert.Contains("Serial / Hardware: 770001", System.Text.Encoding.UTF8.GetString(text.ToArray()));
+                Assert.NotNull(zip["EventLog_0"]);
+            }
         }
 
         [Fact]
