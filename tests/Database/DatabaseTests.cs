@@ -1,15 +1,21 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Configuration;
 using System.Data.SqlServerCe;
 using System.IO;
+using System.Linq;
 using Microsoft.Win32;
 using QuareVel.DatabaseManagement;
 using QuareVel.DatabaseManagement.SQLServer;
 using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Events;
+using QuareVel.PatientManagement;
+using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.Tymp;
+using QuareVel.Tymp.PersistenceLayer;
 using QuareVel.UserProfileManagement;
 using Xunit;
 
@@ -26,11 +32,28 @@ namespace QuareVel.Tests.Database
     /// </summary>
     public class DatabaseTests
     {
+        private static bool maintenanceComponentsRegistered;
+
+        /// <summary>
+        /// Registers the maintenance components of the main program's App.config once for the test
+        /// run: each start from a configuration listing them would register them again, and
+        /// ApplyDatabaseUpdates runs each registration.
+        /// </summary>
+        internal static void RegisterMaintenanceComponents()
+        {
+            if (!maintenanceComponentsRegistered)
+            {
+                ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater", "QuareVel.dll");
+                ConfigurationMaintenanceManager.Instance.Register("QuareVel.PersistenceLayer.AudiologyTestUpdater", "QuareVel.dll");
+                maintenanceComponentsRegistered = true;
+            }
+        }
+
         /// <summary>
         /// Does what an installation does (a new database file, its location under the program's
         /// registry key) and starts the program's configuration from its app.config.
         /// </summary>
-        private static SystemStartUpHelper StartOnNewDatabase()
+        internal static SystemStartUpHelper StartOnNewDatabase()
         {
             string folder = Path.Combine(Path.GetTempPath(), "quarevel-db-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
@@ -42,6 +65,7 @@ namespace QuareVel.Tests.Database
                 key.SetValue("DatabaseName", "QuareVel.sdf");
             }
             string programFolder = Path.GetDirectoryName(typeof(DatabaseProviderFactory).Assembly.Location);
+            RegisterMaintenanceComponents();
 
             return SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(DatabaseTests).Assembly, programFolder)
                 .AddAssemblySearchPath(programFolder)
@@ -69,10 +93,54 @@ namespace QuareVel.Tests.Database
 
             var database = new DatabaseUpdateManager();
             Assert.True(database.DoesTableExist("Patient"));
+            Assert.True(database.DoesColumnExist("User", "SiteId"));
             Assert.True(database.DoesRowExist("User", new Dictionary<string, object> { { "Id", Signatures.AdministratorUserId }, { "ProfileId", Signatures.AdministrativeProfileId } }));
             Assert.True(database.DoesAccessPermissionExist(UserProfileManagementPermissions.ViewUsers));
             Assert.Equal("17", database.GetValue("SystemConfiguration", "Value", "ID", Signatures.DatabaseVersion));
             Assert.True(ConfigurationMaintenanceManager.Instance.IsRequiredMaintenanceRevision());
+        }
+
+        [Fact]
+        public void ReadsASavedPatientWithItsContactAndCommentInANewContext()
+        {
+            StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            var patient = new Patient { PatientRecordNumber = "MRN-1", PatientContactAssociations = new ObservableCollection<PatientContactAssociation>() };
+            using (var context = new ApplicationModelContext())
+            {
+                var contact = new Contact { Surname = "Doe", Forename1 = "Jane" };
+                context.Patients.AddObject(patient);
+                context.Contacts.AddObject(contact);
+                patient.PatientContactAssociations.Add(new PatientContactAssociation { Patient = patient, Contact = contact });
+                context.FreeTextComments.AddObject(new FreeTextComment { Id = Guid.NewGuid(), Patient = patient, Text = "First visit" });
+                Assert.Equal(string.Empty, context.Save());
+            }
+
+            using (var context = new ApplicationModelContext())
+            {
+                Patient stored = context.Patients.Single(p => p.Id == patient.Id);
+                Assert.Equal("MRN-1", stored.PatientRecordNumber);
+                Assert.Equal("Doe", stored.PatientContactAssociations.Single().Contact.Surname);
+                Assert.Equal("First visit", stored.FreeTextComments.Single().Text);
+            }
+        }
+
+        [Fact]
+        public void ReadsATestRecordSavedThroughItsTestTypesContext()
+        {
+            StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            var test = new TympTestInformation { Id = Guid.NewGuid(), AudiologyTestId = Guid.NewGuid(), PatientId = Guid.NewGuid(), ECV = 1.25, PeakdaPa = -40 };
+            using (var context = new TympContext())
+            {
+                context.TympTestInformation.AddObject(test);
+                Assert.Equal(string.Empty, context.Save());
+            }
+
+            using (var context = new TympContext())
+            {
+                TympTestInformation stored = context.TympTestInformation.Single(t => t.AudiologyTestId == test.AudiologyTestId);
+                Assert.Equal(1.25, stored.ECV);
+                Assert.Equal(-40, stored.PeakdaPa);
+            }
         }
 
         [Fact]

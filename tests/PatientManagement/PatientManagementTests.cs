@@ -1,11 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Configuration;
-using System.Data.SqlServerCe;
-using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataPersistence;
@@ -18,11 +14,11 @@ using QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
 using QuareVel.Plugin;
-using QuareVel.Reporting;
 using QuareVel.ResourceManager.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.Tests.Database;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.Services;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
@@ -36,27 +32,13 @@ namespace QuareVel.Tests.PatientManagement
     /// The jobs of patient management (parts 012 and 003): the patient browser's view model and the
     /// patient editor on a new database, the administrator logged in as the start does it.
     /// </summary>
-    public class PatientManagementTests
+    public class PatientManagementTests : IDisposable
     {
         private readonly PatientViewModel viewModel;
 
         public PatientManagementTests()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "quarevel-patients-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            new SqlCeEngine("Data Source=" + Path.Combine(folder, "QuareVel.sdf")).CreateDatabase();
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
-            {
-                key.SetValue("ProgramDataFolder", folder);
-                key.SetValue("DatabaseLocation", "%DataDirectory%");
-                key.SetValue("DatabaseName", "QuareVel.sdf");
-            }
-
-            string programFolder = Path.GetDirectoryName(typeof(DatabaseProviderFactory).Assembly.Location);
-            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(PatientManagementTests).Assembly, programFolder)
-                .AddAssemblySearchPath(programFolder)
-                .Configure()
-                .ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            DatabaseTests.StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
             ComponentManager.Instance.Reset();
             ComponentManager.Instance.Add(new UserProfileManagementComponent());
             LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
@@ -67,6 +49,15 @@ namespace QuareVel.Tests.PatientManagement
 
             this.viewModel = CreateViewModel();
             this.viewModel.LoadPatientsCommand.Execute(null);
+        }
+
+        /// <summary>
+        /// Leaves the editor with no change pending, so that the next test's screens find none of this one.
+        /// </summary>
+        public void Dispose()
+        {
+            CommandManager.Instance.Reset();
+            UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
         }
 
         private static PatientViewModel CreateViewModel()
@@ -280,18 +271,31 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         [Fact]
-        public void PrintsTheOverviewReportOfThePatientsTests()
+        public void PreviewsTheOverviewReportOfThePatientsTests()
         {
             var patient = this.AddPatient("R1", "Anna", "Muster");
             this.AddTest(patient, "Tymp");
             this.viewModel.LoadPatientsCommand.Execute(null);
-            patient = this.viewModel.Patients.Single();
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single());
+            this.viewModel.BasicOverallPatientTestReportType = typeof(PatientTestOverviewReport);
 
-            var parameters = PatientViewModel.GetReportPrintParameter(patient.AudiologyTestInformations, ReportCategory.MasterDetailOverview, this.viewModel.Context);
-            parameters.Add(new PrintParameter { Name = Signatures.PrintParameterReportType, Value = new ReportSelector(Guid.NewGuid(), () => "Overview", typeof(PatientTestOverviewReport), ReportCategory.MasterDetailOverview) });
-            PrintService.Instance.PrintParameters = parameters;
-            PrintService.Instance.DataSource = patient;
-            Assert.Contains("/Type /Page", File.ReadAllText(PrintService.Instance.Save()));
+            int pages = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
+                    {
+                        pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
+                        preview.Close();
+                    }
+                };
+                timer.Start();
+                this.viewModel.PrintBasicPatientTestOverviewReportCommand.Execute(null);
+            }
+
+            Assert.True(pages > 0);
         }
+
     }
 }
