@@ -163,7 +163,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         public override bool Suspend(bool force = false)
         {
             if (!force && this._commandManager.IsUnsaved && this._commandManager.CanUndo
-                && new DialogService().ShowMessage(AppResources.DataNotCompleteKeepOrDiscard, AppResources.Common_WindowTitle_Attention, DialogButton.YesNo, DialogImage.Question) == DialogResponse.Yes)
+                && new DialogService().ShowMessage(string.Format(AppResources.DataNotCompleteKeepOrDiscard, string.Empty), AppResources.Common_WindowTitle_Attention, DialogButton.YesNo, DialogImage.Question) == DialogResponse.Yes)
             {
                 return false;
             }
