@@ -34,17 +34,6 @@ namespace QuareVel.Tests.PatientManagement
     /// </summary>
     public class PatientManagementTests : IDisposable
     {
-        /// <summary>
-        /// Logs the administrator out, so that the commands the test leaves behind ask no database for permissions.
-        /// </summary>
-        public void Dispose()
-        {
-            if (LoginManager.Instance.LoggedInUserData != null)
-            {
-                LoginManager.Instance.AutoLogin(Guid.Empty);
-            }
-        }
-
         private readonly PatientViewModel viewModel;
 
         public PatientManagementTests()
@@ -63,12 +52,14 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         /// <summary>
-        /// Leaves the editor with no change pending, so that the next test's screens find none of this one.
+        /// Leaves the editor with no change pending and logs the administrator out, so that the next
+        /// test's screens find none of this one and the commands left behind ask no database for permissions.
         /// </summary>
         public void Dispose()
         {
             CommandManager.Instance.Reset();
             UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+            LoginManager.Instance.AutoLogin(Guid.Empty);
         }
 
         private static PatientViewModel CreateViewModel()

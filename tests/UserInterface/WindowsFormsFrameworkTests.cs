@@ -86,6 +86,10 @@ namespace QuareVel.Tests.UserInterface
             var manager = UserInterfaceManager.Instance;
             var browser = new CountingModule();
             var editor = new CountingModule { MayLeave = false };
+            while (manager.GoBack())
+            {
+                // Leaves the screens that earlier tests left behind.
+            }
 
             Assert.True(manager.ShowModule(browser, null));
             Assert.True(manager.ShowModule(editor, "edit"));
