@@ -5,10 +5,13 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
+using QuareVel.Communication;
+using QuareVel.DeviceCommunication.Channel;
 using QuareVel.Login;
 using QuareVel.ResourceManager.Database;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Maintenance;
+using QuareVel.Type1077.Channel;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms;
 using QuareVel.UserInterface.WindowsForms.Culture;
@@ -42,7 +45,13 @@ namespace QuareVel.Mira
             SystemStartUpHelper systemStartUpHelper = null;
             try
             {
-                if (ApplicationHelper.Instance.IsApplicationAlreadyActive(Signatures.MiraApplicationName))
+                // "-directprint" starts the direct-print tray instead of the main window, as an
+                // application of its own: one tray at a time (named after the program's assembly),
+                // beside the main program. The tray pauses while the main program or another
+                // print tray (MiraPrintTrayApplicationName) holds its name.
+                var commandLineParameters = appStarter.ParseCommandLineParameters(args);
+                bool isDirectPrint = commandLineParameters.ContainsKey("directprint");
+                if (ApplicationHelper.Instance.IsApplicationAlreadyActive(isDirectPrint ? null : Signatures.MiraApplicationName))
                 {
                     SplashScreenManager.Instance.Close();
                     MessageBox.Show(Resources.ApplicationStarter_Main_Application_already_active_, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -64,11 +73,32 @@ namespace QuareVel.Mira
 
                 Configure(systemStartUpHelper.SubscribeProgressInformation(appStarter.ShowProgressInformation))
                     .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
-                SystemConfigurationManager.Instance.CommandLineArguments = appStarter.ParseCommandLineParameters(args);
+                SystemConfigurationManager.Instance.CommandLineArguments = commandLineParameters;
+
+                if (isDirectPrint)
+                {
+                    // The tray listens to the instruments on USB (TrayViewModel discovers their
+                    // open ports too).
+                    QuareVel.Communication.CommunicationChannelProvider.Instance.Register<QuareVel.Type1077.Channel.UniversalSerialBusChannel>(QuareVel.Type1077.Channel.UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+                    SplashScreenManager.Instance.Close();
+                    Application.Run(new MiraPrintTray());
+                    return 0;
+                }
 
                 if (!LogIn())
                 {
                     return 0;
+                }
+
+                // Only one channel type is registered, as the GDT assistant does: serial ports when
+                // low speed support is Cdc, the USB channel in every other case.
+                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
+                {
+                    CommunicationChannelProvider.Instance.Register<SerialCommunicationChannel>(SerialCommunicationChannel.GetAvailableCommunicationPorts);
+                }
+                else
+                {
+                    CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
                 }
 
                 UserInterfaceManager.Instance.ShowMainWindow();
