@@ -126,6 +126,7 @@ namespace QuareVel.Tests.Users
                 form.Show();
                 browser.Start();
                 User admin = viewModel.FocusedUser;
+                CommandManager.Instance.Reset();
                 viewModel.AddUserCommand.Execute(null);
 
                 Assert.NotSame(admin, viewModel.FocusedUser);
