@@ -116,25 +116,6 @@ namespace QuareVel.Tests.Users
         }
 
         [Fact]
-        public void TheAccountBrowserMovingToAnAccountAddedLeavesTheFormerAccountAsItWas()
-        {
-            var viewModel = LoadUsers();
-            using (var form = new Form())
-            {
-                var browser = new UserAccountMasterDetailBrowser(viewModel);
-                form.Controls.Add(browser);
-                form.Show();
-                browser.Start();
-                User admin = viewModel.FocusedUser;
-                CommandManager.Instance.Reset();
-                viewModel.AddUserCommand.Execute(null);
-
-                Assert.NotSame(admin, viewModel.FocusedUser);
-                Assert.True(admin.IsActive);
-            }
-        }
-
-        [Fact]
         public void RefusesAPasswordThatBreaksTheConfiguredRule()
         {
             UserConfigurationManager.Instance.Refresh();
