@@ -154,9 +154,9 @@ namespace QuareVel.SiteAndFacilityManagement
         public virtual Site Site { get; set; }
 
         /// <summary>
-        /// The location types of the facility
+        /// The location types of the facility (none in a new one)
         /// </summary>
-        public virtual ObservableCollection<LocationType> LocationTypes { get; set; }
+        public virtual ObservableCollection<LocationType> LocationTypes { get; set; } = new ObservableCollection<LocationType>();
 
         #endregion
 

@@ -332,8 +332,8 @@ namespace QuareVel.SiteAndFacilityManagement
             {
                 // Import
                 DatabaseResultSetImportHelper.Import<Site>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
-                DatabaseResultSetImportHelper.Import<Facility>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
                 DatabaseResultSetImportHelper.Import<LocationType>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
+                DatabaseResultSetImportHelper.Import<Facility>(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog, ImportEntities);
             }
 
             // All three types are always reported as processed, even when the result set was empty

@@ -212,7 +212,7 @@ namespace QuareVel.SystemConfiguration.Services
             {
                 // This comes from the injected provider, unlike the examination date fallback,
                 // which reads the system clock directly.
-                return $"{_dateTimeProviderService.Now:yyyyMMddhhmmss}";
+                return $"{_dateTimeProviderService.Now:yyyyMMddHHmmss}";
             }
             // This is reached only for text outside AllKeywords, which GetFileName never passes.
             return string.Empty;
