@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Pipes;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Microsoft.Win32;
 using QuareVel.AudiologyTest;
@@ -18,7 +20,9 @@ using QuareVel.DataExchange.Stream;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
 using QuareVel.PTA;
+using QuareVel.Reflex;
 using QuareVel.SystemConfiguration;
+using QuareVel.Type1077.DataExchange;
 using QuareVel.Tymp;
 using Xunit;
 
@@ -64,6 +68,41 @@ namespace QuareVel.Tests.DataExchange
             Assert.Equal(EarsideType.Right, measured.EarSide);
             Assert.Equal(new object[] { -25.0, 0.76, 1.2 }, measured.Items);
             Assert.Equal(new[] { -200.0, 0.0, 200.0 }, measured.Measurement.Single().Items.Cast<MeasuredDataTypeMeasurementXYZData>().Select(p => p.X));
+        }
+
+        [Fact]
+        public void ExportsReflexGrowthAndDecayOfInstrumentRecordsToAudBase()
+        {
+            // Two reflex records (growth, decay) as the instrument sends them in a print request: per
+            // measurement a metadata field (state: bit 1 contralateral, bit 4 reflex seen; level;
+            // frequency; decay time in ms) and a trace field, both repeated.
+            Func<ushort, byte[], byte[]> token = (field, data) => BitConverter.GetBytes(field).Concat(BitConverter.GetBytes((ushort)data.Length)).Concat(data).ToArray();
+            Func<ushort, IEnumerable<byte>> record = type => new[]
+                    {
+                        token(0x6000, new byte[] { 0xC3, 0xC3 }), token(0x6001, BitConverter.GetBytes(type)), token(0x6003, new byte[] { 0xF0, 0 }),
+                        token(0x6005, Guid.NewGuid().ToByteArray()), token(0x8003, new byte[] { 0x70 }), token(0x800B, Encoding.Unicode.GetBytes("Reflex")),
+                        token(0x8007, new byte[] { 0xE8, 0x07, 3, 5, 14, 7, 9 }),
+                        token(36016, new byte[] { 0, 85, 0xE8, 0x03, 120, 0 }), token(36016, new byte[] { 4, 90, 0xE8, 0x03, 80, 0 }), token(36016, new byte[] { 5, 95, 0xD0, 0x07, 60, 0 }),
+                        token(36017, new byte[] { 0, 100, 0xFF }), token(36017, new byte[] { 0, 100, 0xFF }), token(36017, new byte[] { 0, 100, 0xFF })
+                    }.SelectMany(t => t);
+            var resultSet = new DataExchangeResultSet();
+            resultSet.AddResults(new[] { HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24)) });
+            var eventLog = EventLogHelper.Create();
+            new ReflexComponent().AddToDataExchangeResultSet(new Type1077RawDataReader(record(0x80C6).Concat(record(0x80C8)).ToArray(), false), eventLog, resultSet);
+            var stream = new MemoryStream();
+
+            var result = new AudBaseExporter(new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create), stream)
+                .ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), Transmission(Signatures.DataExchangeAudBase), eventLog);
+
+            Assert.Equal(ExchangeResult.Successfully, result);
+            var tests = new XmlStreamReader<DataType>().Import(stream).Session.Single().Test;
+            Assert.Equal(new[] { "Reflex", "Reflex decay" }, tests.Select(t => t.TestName));
+            var growth = tests[0].Data.Single();
+            Assert.Equal(new[] { "Ipsi", "Contra" }, ((StandardReflexType)growth.Settings.TypeSettings.Item).SubReflex.Select(r => r.Output.ToString()));
+            Assert.Equal(new object[] { 0, 1, 90, 0.0, StimulusType._1_kHz, OutputType.Ipsi, true }, growth.Measured[1].Items);
+            Assert.Equal(EarsideType.Right, growth.Measured[2].EarSide);
+            Assert.Equal(new[] { 0.0, 2500.0, 5000.0 }, growth.Measured[0].Measurement.Single().Items.Cast<XYData>().Select(p => p.X));
+            Assert.Equal(new object[] { 1, 0, 95, 0.0, StimulusType._2_kHz, OutputType.Contra, 60.0 }, tests[1].Data.Single().Measured[2].Items);
         }
 
         [Fact]

@@ -146,7 +146,9 @@ namespace QuareVel.Type1077.DataExchange
 
         /// <summary>
         /// Reads a field of the instrument in the layout of <paramref name="dataType"/> and converts
-        /// it to <paramref name="propertyType"/>. Empty data gives null.
+        /// it to <paramref name="propertyType"/>. Empty data gives null. For a list type (the
+        /// property of a repeatable field, filled one field at a time) the field is converted to
+        /// the list's element type.
         /// </summary>
         /// <exception cref="DataConverterException">The data can't be converted.</exception>
         public static object GetValue(Type propertyType, DataTypes dataType, byte[] data)
@@ -157,6 +159,11 @@ namespace QuareVel.Type1077.DataExchange
             }
 
             var targetType = Nullable.GetUnderlyingType(propertyType) ?? propertyType;
+            if (targetType.IsGenericType && targetType.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                return GetValue(targetType.GetGenericArguments()[0], dataType, data);
+            }
+
             try
             {
                 if (targetType == typeof(string))
