@@ -188,11 +188,14 @@ namespace QuareVel.Tests.DataExchange
         }
 
         [Fact]
-        public void RefusesAMissingRequestFileAndAnUnconfiguredFolder()
+        public void RefusesAMissingRequestFileARequestWithoutPatientNumberAndAnUnconfiguredFolder()
         {
             string folder = StartOnNewDatabase();
             Configure(folder);
             Assert.Throws<DataExchangeException>(() => GdtDataExchangeManager.Import(Path.Combine(folder, "missing.gdt")));
+            string requestFile = Path.Combine(folder, "PRAXIS01QUAREVEL.GDT");
+            File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3101Müller", "3102Anna", "310324121980"));
+            Assert.Contains("3000", Assert.Throws<DataExchangeException>(() => GdtDataExchangeManager.Import(requestFile).ToList()).Message);
 
             Configure(string.Empty);
             var manager = new GdtDataExchangeManager { CallBack = (exporter, selector, report, map) => Assert.True(false, "no export without a GDT folder") };

@@ -106,6 +106,34 @@ namespace QuareVel.Tests.DataExchange
         }
 
         [Fact]
+        public void RefusesExportsWithoutTheirTestsOrWithoutTheNoahModule()
+        {
+            var anna = HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24));
+            var patientOnly = new DataExchangeResultSet();
+            patientOnly.AddResults(new[] { anna });
+            var eventLog = EventLogHelper.Create();
+
+            Assert.Equal(ExchangeResult.Failure, new AudBaseExporter(new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create), new MemoryStream())
+                .ExchangeResultSet(patientOnly, new DataExchangeSessionConfiguration(), Transmission(Signatures.DataExchangeAudBase), eventLog));
+            Assert.Equal(QuareVel.Properties.AppResources.DataExchange_NoPatientAndTestData, eventLog.EventInformations.Last().Text);
+            Assert.Equal(ExchangeResult.Failure, new NoahXmlExporter().ExchangeResultSet(patientOnly, new DataExchangeSessionConfiguration(), Transmission(Signatures.DataExchangeNoah), eventLog));
+            Assert.Contains("no audiograms", eventLog.EventInformations.Last().Text);
+
+            // Noah's installation folder without the module.
+            SystemConfigurationManager.Instance.ApplicationSystem = ApplicationSystem.Mira;
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("NoahInstallationFolder", Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "quarevel-noah-" + Guid.NewGuid().ToString("N"))).FullName);
+            }
+
+            var withAudiogram = new DataExchangeResultSet();
+            withAudiogram.AddResults(new[] { anna });
+            withAudiogram.AddResults(new[] { Pta(anna, DeviceEarCode.RightEar, 20) });
+            Assert.Equal(ExchangeResult.Failure, new NoahXmlExporter().ExchangeResultSet(withAudiogram, new DataExchangeSessionConfiguration(), Transmission(Signatures.DataExchangeNoah), eventLog));
+            Assert.Contains("Noah module was not found", eventLog.EventInformations.Last().Text);
+        }
+
+        [Fact]
         public void ExportsPatientsToPathTrackXml()
         {
             var session = new DataExchangeSessionConfiguration();
