@@ -223,7 +223,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
 
             switch (testInformation.ETestMode)
             {
-                case LippTestMode.FrequencyMod:
+                case LippTestMode.Dt:
                     yMin = 0;
                     yMax = testInformation.Progress.Max() + 0.2;
                     yInterval = 50;
@@ -231,7 +231,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
                     axisTitle = "ms";
                     break;
 
-                case LippTestMode.IntensityMod:
+                case LippTestMode.Dl:
                     yMin = 0;
                     yMax = testInformation.Progress.Max() + 1.2;
                     yInterval = 5;
@@ -240,8 +240,8 @@ namespace QuareVel.Basd.Viewer.WindowsForms
 
                 // These two modes use a log10 Y axis in Hz with hand-made labels, set up further
                 // down.
-                case LippTestMode.TwoTone:
-                case LippTestMode.GapDetection:
+                case LippTestMode.Df:
+                case LippTestMode.DSam:
                     useLogarythmic = true;
                     axisTitle = "Hz";
                     break;

@@ -32,7 +32,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
             Fingerprint = Signatures.ViewerBasd;
 
             // Adds this assembly's resource texts so they can be looked up alongside the others.
-            ResourceProviders.Add(Properties.Resources.Instance.ResourceManager);
+            ResourceProviders.Add(ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager);
 
             TestViewerModule = typeof(BasdTestViewer);
         }

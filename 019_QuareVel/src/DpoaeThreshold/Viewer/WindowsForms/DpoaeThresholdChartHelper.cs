@@ -145,7 +145,7 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
 
             Series series = new Series
             {
-                Color = (testDetail.Ear == (int)Ear.Left ? Color.Blue : Color.Red)
+                Color = (testDetail.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red)
             };
 
             DataPointCollection points = series.Points;
@@ -191,29 +191,29 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
             // A code with no case below leaves the point without a marker image.
             switch ((DpoaeThresholdResult)(short)result)
             {
-                case DpoaeThresholdResult.Failure:
+                case DpoaeThresholdResult.NotHeardGrey:
                     marker = DpThresholdVGrey;
                     break;
 
-                case DpoaeThresholdResult.Pass:
+                case DpoaeThresholdResult.NotExtrapolatedWithSkippedLevels:
                     marker = DpThresholdSquareGrey;
                     break;
 
-                case DpoaeThresholdResult.Unknown:
+                case DpoaeThresholdResult.ExtrapolatedWithSkippedLevels:
                     // An ear value that is null or not left is treated as right.
-                    marker = ear == (int)Ear.Left ? DpThresholdXGrey : DpThresholdCircleGrey;
+                    marker = ear == (int)DeviceEarCode.LeftEar ? DpThresholdXGrey : DpThresholdCircleGrey;
                     break;
 
-                case DpoaeThresholdResult.BPFail:
-                    marker = ear == (int)Ear.Left ? ThresholdVBlue : ThresholdVRed;
+                case DpoaeThresholdResult.NotHeard:
+                    marker = ear == (int)DeviceEarCode.LeftEar ? ThresholdVBlue : ThresholdVRed;
                     break;
 
-                case DpoaeThresholdResult.BPMask:
-                    marker = ear == (int)Ear.Left ? LeftEarAirMask : DpThresholdSquareRed;
+                case DpoaeThresholdResult.NotExtrapolatedResult:
+                    marker = ear == (int)DeviceEarCode.LeftEar ? LeftEarAirMask : DpThresholdSquareRed;
                     break;
 
-                case DpoaeThresholdResult.BPOK:
-                    marker = ear == (int)Ear.Left ? LeftEarAirThreshold : RightEarAirThreshold;
+                case DpoaeThresholdResult.ExtrapolatedResult:
+                    marker = ear == (int)DeviceEarCode.LeftEar ? LeftEarAirThreshold : RightEarAirThreshold;
                     break;
             }
 

@@ -1,4 +1,5 @@
 using QuareVel.AudiologyTest;
+using QuareVel.Type1077.DataExchange.Column;
 using QuareVel.PatientManagement;
 using System.Drawing;
 using System.Windows.Forms.DataVisualization.Charting;
@@ -55,12 +56,12 @@ namespace QuareVel.Etf.Viewer.WindowsForms
             {
                 ChartType = SeriesChartType.Line,
                 BorderWidth = 2,
-                Color = (testInformation.Ear == (int)Ear.Left ? Color.Blue : Color.Red)
+                Color = (testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red)
             };
 
             // Tone decay plots volume in ml over 20 s. calculateTraces must run before TraceY is
             // read, and ECV must have a value.
-            if (testInformation.TestTypeCode == (int)TestTypeCode.EtfToneDecay)
+            if (testInformation.TestTypeCode == (int)RecordIdentifiers.EtfPatulousRecord)
             {
                 testInformation.calculateTraces();
                 etfChartArea.AxisY.Maximum = 0.2;

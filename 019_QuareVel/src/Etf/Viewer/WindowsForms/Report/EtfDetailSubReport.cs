@@ -2,6 +2,7 @@ using QuareVel.AudiologyTest;
 using QuareVel.PatientManagement;
 using QuareVel.Properties;
 using QuareVel.Reporting;
+using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.Reports;
 using System.Windows.Forms.DataVisualization.Charting;
 using DevExpress.XtraReports.UI;

@@ -59,9 +59,9 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
             imageCollection.AddImage(AppResources.TestResultSkipped);
 
             testResultImage.Items.Clear();
-            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 0, Value = MagicSingleTestResult.Pass });
-            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 1, Value = MagicSingleTestResult.Refer });
-            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = MagicSingleTestResult.Skip });
+            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 0, Value = MagicSingleTestResult.ValidResponse });
+            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 1, Value = MagicSingleTestResult.InvalidResponse });
+            testResultImage.Items.Add(new ImageComboBoxItem { ImageIndex = 2, Value = MagicSingleTestResult.Incomplete });
 
             testResultImage.SmallImages = imageCollection;
 
@@ -212,7 +212,7 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
         /// Builds a frequency column header based on
         /// the curve's frequency
         /// </summary>
-        private static string GetFrequencyColumnHeader(int frequency)
+        internal static string GetFrequencyColumnHeader(int frequency)
         {
             // Converts a frequency in Hz into a column header. At 1000 Hz and above the value is
             // divided by 1000 using integer division, so 4000 gives "4 kHz", 1500 gives "1 kHz",

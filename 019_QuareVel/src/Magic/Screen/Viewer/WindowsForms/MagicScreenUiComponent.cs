@@ -23,7 +23,7 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
 			: base(applicationContextFactory, entityContextFactory)
 		{
 			Fingerprint = Signatures.ViewerMagicScreen;   // component ui always written in application time so that fingerprint must be available as early as constructor is called
-			ResourceProviders.Add(Properties.Resources.Instance.ResourceManager);    // WARNING! Don't try to pass Resources.ResourceManager as an item to the constructor above
+			ResourceProviders.Add(ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager);    // WARNING! Don't try to pass Resources.ResourceManager as an item to the constructor above
 
 			this.TestViewerModule = typeof(MagicScreenTestViewer);
 		}
