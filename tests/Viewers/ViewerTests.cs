@@ -48,7 +48,7 @@ namespace QuareVel.Tests.Viewers
         /// <summary>
         /// The main program with the administrator logged in and the records imported.
         /// </summary>
-        private static void StartWith(QuareVel.DataExchange.ResultSet.DataExchangeResultSet records)
+        internal static void StartWith(QuareVel.DataExchange.ResultSet.DataExchangeResultSet records)
         {
             StartMainProgramOnNewDatabase();
             LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
@@ -60,7 +60,7 @@ namespace QuareVel.Tests.Viewers
         /// <summary>
         /// The viewer of the test taken on that date, as the patient browser focuses it (PatientViewModel.ChangeFocusedTest).
         /// </summary>
-        private static Control Open(UnitOfWork context, DateTime testDate, out object viewModel)
+        internal static Control Open(UnitOfWork context, DateTime testDate, out object viewModel)
         {
             context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
             var test = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == testDate).Single();
@@ -73,7 +73,7 @@ namespace QuareVel.Tests.Viewers
             return (Control)viewer;
         }
 
-        private static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        internal static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
 
         [Fact]
         public void PlainTypeViewersShowTheirTabsAndChartTheRecord()

@@ -127,7 +127,7 @@ namespace QuareVel.PatientManagement
         /// <param name="testInformation"></param>
         /// <returns></returns>
         public static Boolean IsRightSide(
-            ITestInformation testInformation)
+            this ITestInformation testInformation)
         {
             // Some ear values satisfy both this check and IsLeftSide, so a single test can count
             // as both sides.
@@ -149,7 +149,7 @@ namespace QuareVel.PatientManagement
         /// <param name="testInformation"></param>
         /// <returns></returns>
         public static Boolean IsLeftSide(
-            ITestInformation testInformation)
+            this ITestInformation testInformation)
         {
             return testInformation != null
                    && testInformation.Ear != null

@@ -20,7 +20,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
             // These three settings are assigned after the base constructor has finished, so base
             // construction never sees them set.
             this.Fingerprint = Signatures.ViewerReflex;
-            ResourceProviders.Add(Properties.Resources.Instance.ResourceManager);
+            ResourceProviders.Add(ComponentResourceManagementBase<Properties.Resources>.Instance.ResourceManager);
             this.TestViewerModule = typeof(ReflexTestViewer);
         }
         public Type TestViewerModule

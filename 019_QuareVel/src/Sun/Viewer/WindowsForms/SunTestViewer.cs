@@ -245,7 +245,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
 
             // Unknown is the fallback whenever no rule below decides. That covers a failed cast
             // and any language outside the listed ones.
-            SunTestResult testResult = SunTestResult.Unknown;
+            SunTestResult testResult = SunTestResult.None;
 
             try
             {
@@ -258,30 +258,30 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                 {
                     if (testInformation.Score >= 9)
                     {
-                        testResult = SunTestResult.Valid;
+                        testResult = SunTestResult.ValidResponse;
                     }
                     else if (testInformation.Score < 7)
                     {
-                        testResult = SunTestResult.Invalid;
+                        testResult = SunTestResult.InvalidResponse;
                     }
                     else
                     {
-                        testResult = SunTestResult.Unknown;
+                        testResult = SunTestResult.None;
                     }
                 }
                 else if (testInformation.LanguageId != null && (testInformation.LanguageId == 0x6465/*de*/ || testInformation.LanguageId == 0x616D/*am*/))
                 {
                     if (testInformation.Score >= 11)
                     {
-                        testResult = SunTestResult.Valid;
+                        testResult = SunTestResult.ValidResponse;
                     }
                     else if (testInformation.Score < 8)
                     {
-                        testResult = SunTestResult.Invalid;
+                        testResult = SunTestResult.InvalidResponse;
                     }
                     else
                     {
-                        testResult = SunTestResult.Unknown;
+                        testResult = SunTestResult.None;
                     }
                 }
             }
@@ -294,7 +294,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             // update.
             switch (testResult)
             {
-                case SunTestResult.Valid:
+                case SunTestResult.ValidResponse:
                     // The labels are cleared in every branch, so the lamps alone carry the result.
                     validResponseScore.Text = string.Empty;
                     invalidResponseScore.Text = string.Empty;
@@ -303,7 +303,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                     testResultIndicator.Indicators[1].StateIndex = 0;
                     testResultIndicator.Indicators[2].StateIndex = 1;
                     break;
-                case SunTestResult.Invalid:
+                case SunTestResult.InvalidResponse:
                     invalidResponseScore.Text = string.Empty;
                     validResponseScore.Text = string.Empty;
                     unknownResponseScore.Text = string.Empty;

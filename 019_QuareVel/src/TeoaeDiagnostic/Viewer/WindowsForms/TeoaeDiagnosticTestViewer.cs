@@ -152,7 +152,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
             this.stabilityLabel.Text = string.Format("{0:##0} %", testDetail.Stability);
 
             // 테스트결과가 잘못된 저장돼었을경우 exception이 발생하나, 비지니스로직을 강제하지 않는다.
-            var testResult = TeoaeDiagnosticTestResult.Unknown;
+            var testResult = TeoaeDiagnosticTestResult.None;
             try
             {
                 if (testDetail.TestResult != null)
@@ -166,7 +166,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
 
             switch (testResult)
             {
-                case TeoaeDiagnosticTestResult.DiagnosticValidResponse:
+                case TeoaeDiagnosticTestResult.ValidResponse:
                     this.testResultLabel.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse;
                     this.testResultLabel.Appearance.Image = AppResources.PATH_TestPass;
                     break;

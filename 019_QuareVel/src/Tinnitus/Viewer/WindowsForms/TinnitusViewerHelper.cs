@@ -700,7 +700,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
         {
             switch (result)
             {
-                case PtaStimTypes.Narrowband:
+                case PtaStimTypes.Nbn:
                     point.MarkerImage = ear == DeviceEarCode.RightEar
                                             ? ImageNameRight_Ear_Air_Mask
                                             : ImageNameLeft_Ear_Air_Mask;
@@ -752,16 +752,16 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
             // type text for them.
             switch ((PtaStimTypes)result)
             {
-                case PtaStimTypes.PulsedTone:
+                case PtaStimTypes.PulsedSin:
                     resultText = PriroVel.TinnitusViewer_PulsedTone;
                     break;
-                case PtaStimTypes.FrequencyModul:
+                case PtaStimTypes.Fm:
                     resultText = PriroVel.TinnitusViewer_FM;
                     break;
-                case PtaStimTypes.PureTone:
+                case PtaStimTypes.Sin:
                     resultText = PriroVel.TinnitusViewer_PureTone;
                     break;
-                case PtaStimTypes.Narrowband:
+                case PtaStimTypes.Nbn:
                     resultText = PriroVel.TinnitusViewer_NarrowBandNoise;
                     break;
             }

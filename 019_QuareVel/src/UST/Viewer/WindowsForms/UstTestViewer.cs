@@ -19,6 +19,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 using QuareVel.UST;
 using QuareVel.Ust;
+using QuareVel.AudiologyTest;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.ViewModel;
 using QuareVel.UST.PersistenceLayer;
@@ -195,7 +196,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
 
                 // Ipsilateral noise plots speech minus noise, so the range becomes -30 to 30 with
                 // a 5 dB grid. Tick marks and labels keep their 10 dB interval set above.
-                if (testInformation.MaskingMode == (int) MaskingMode.NoiseIpsi)
+                if (testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
                 {
                     ca.AxisX.MajorGrid.Interval = 5;
                     ca.AxisX.Maximum = 30;
@@ -203,7 +204,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                 }
 
                 /******** NVA *******/
-                if (testInformation.TestCategory == (int) UstCategory.NumbersVsWords)
+                if (testInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
                 {
                     chart.Titles.Add(UstViewerHelper.ustNvaHeader);
                     chart.Titles.Last().Font = new Font("Microsoft Sans Serif", 10);
@@ -211,7 +212,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                     ca.AxisX.TitleAlignment = StringAlignment.Center;
                     ca.AxisY.Title = UstViewerHelper.ustNvaScore;
 
-                    if (testInformation.MaskingMode == (int) MaskingMode.NoiseIpsi)
+                    if (testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
                     {
                         ca.AxisX.Title = UstViewerHelper.ustNvaSnr;
                     }
@@ -228,7 +229,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                     ca.AxisX.TitleAlignment = StringAlignment.Center;
                     ca.AxisY.Title = UstViewerHelper.ustFbgScore;
 
-                    if (testInformation.MaskingMode == (int) MaskingMode.NoiseIpsi)
+                    if (testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
                     {
                         ca.AxisX.Title = UstViewerHelper.ustFbgSnr;
                     }
@@ -350,31 +351,29 @@ namespace QuareVel.UST.Viewer.WindowsForms
                 chart.ChartAreas.Add(ca);
             }
 
-            // Only UstEar.Left gives blue; the Both cases below override the colour to black.
-            var lineColor = (testInformation.Ear == (int)UstEar.Left ? Color.Blue : Color.Red);
+            // Only the left ear gives blue; the Both cases below override the colour to black.
+            var lineColor = (testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red);
             var le_dot = MarkerStyle.Circle;
             var le_dot_color = Color.Transparent;
 
-            // Each case lists both an AudiometryEar and a UstEar value. This only compiles while
-            // the two enums give these members different numbers, because duplicate case labels
-            // are an error.
+            // Each case lists the loudspeaker and the ear code of one side.
             switch (testInformation.Ear)
             {
-                case (int)AudiometryEar.Left:
-                case (int)UstEar.Left:
+                case (int)DeviceEarCode.LeftLoudspeaker:
+                case (int)DeviceEarCode.LeftEar:
                     // Left ear shows a hollow square with contralateral noise, and otherwise a
                     // cross filled with the line colour.
-                    le_dot = testInformation.MaskingMode == (int)MaskingMode.NoiseContralateral ? MarkerStyle.Square : MarkerStyle.Cross;
+                    le_dot = testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskContra ? MarkerStyle.Square : MarkerStyle.Cross;
                     le_dot_color = le_dot == MarkerStyle.Cross ? lineColor : le_dot_color;
                     break;
-                case (int)AudiometryEar.Right:
-                case (int)UstEar.Right:
+                case (int)DeviceEarCode.RightLoudspeaker:
+                case (int)DeviceEarCode.RightEar:
                     // The right-ear markers keep the transparent fill, so triangle and circle are
                     // drawn hollow.
-                    le_dot = testInformation.MaskingMode == (int)MaskingMode.NoiseContralateral ? MarkerStyle.Triangle : MarkerStyle.Circle;
+                    le_dot = testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskContra ? MarkerStyle.Triangle : MarkerStyle.Circle;
                     break;
-                case (int)AudiometryEar.Both:
-                case (int)UstEar.Both:
+                case (int)DeviceEarCode.BothLoudspeakers:
+                case (int)DeviceEarCode.BothEars:
                     lineColor = Color.Black;
                     break;
             }
@@ -397,7 +396,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
             var nvaListQuietDb = UstViewerHelper.NvaListQuietDb;
             var nvaListQuietPc = UstViewerHelper.NvaListQuietPc;
 
-            if (testInformation.MaskingMode == (int) MaskingMode.NoiseIpsi)
+            if (testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
             {
                 nvaListQuietDb = UstViewerHelper.NvaListNoiseDb;
                 nvaListQuietPc = UstViewerHelper.NvaListNoisePc;
@@ -415,7 +414,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                 }
             }
             // Built-in reference curves exist only for Freiburger and numbers-versus-words tests.
-            if (UstViewerHelper.isFreiburger(testInformation.TestName) || testInformation.TestCategory == (int)UstCategory.NumbersVsWords)
+            if (UstViewerHelper.isFreiburger(testInformation.TestName) || testInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
             {
                 for (var i = 0; i < nvaListQuietDb.Length; i++)
                 {
@@ -479,7 +478,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
             // also changes nvaListSpeechLevel. Every later read of either name sees speech minus
             // noise. For example, speech 65 with noise 60 is plotted at x = 5.
             var localnvaListSpeechLevel = nvaListSpeechLevel;
-            if (testInformation.MaskingMode == (int) MaskingMode.NoiseIpsi)
+            if (testInformation.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
             {
                 for (var j = 0; j < localnvaListSpeechLevel.Length; ++j)
                 {
@@ -688,7 +687,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
             wordUnderstandingLevel.Text = UstViewerHelper.GetLevelTextWithDb(testInformation.WordUnderstandingLevel);
             threshold.Text = UstViewerHelper.SetThresholdText(testInformation);
 
-            if ( testInformation.TestCategory == (int)UstCategory.NumbersVsWords)
+            if ( testInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
             {
                 TestResultHeader.Text = UstViewerHelper.ustNvaTestName;
                 string a, b;

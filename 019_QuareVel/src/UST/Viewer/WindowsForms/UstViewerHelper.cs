@@ -96,9 +96,9 @@ namespace QuareVel.UST.Viewer.WindowsForms
             {
                 return UstViewerHelper.GetThresholdText(thresholdVal);
             }
-            else if (ti.TestCategory == (int)VPT.VocodedPlanetsTestCategory.Nva) // NVA List Type choosed
+            else if (ti.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test) // NVA List Type choosed
             {
-                if (ti.MaskingMode == (int)VPT.FixedLevelMode.SNR)
+                if (ti.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi)
                     thresholdVal = thresholdVal - UstViewerHelper.NvaNoise50;
                 else
                     thresholdVal = thresholdVal - UstViewerHelper.NvaQuiet50;
@@ -126,7 +126,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                     arrScorePercent[arrCount] = 100 * ti.FixedLevelModeNrCorrectItemsList[i] / ti.FixedLevelModeNrTotalItemsList[i];
                     // In SNR mode the reported level is the speech-to-noise difference. For
                     // example, 65 dB speech against 70 dB noise gives -5 dB.
-                    if (ti.MaskingMode == (int)VPT.FixedLevelMode.SNR) // SNR
+                    if (ti.MaskingMode == (int)UstTestInformation.MaskingModeEnum.maskIpsi) // SNR
                         arrScore[arrCount] = (ti.FixedLevelModeSpeechLevelList[i] - ti.FixedLevelModeNoiseLevelList[i]);
                     else
                         arrScore[arrCount] = ti.FixedLevelModeSpeechLevelList[i];

@@ -72,7 +72,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 				levelText.Text = string.Format("{0} dB HL", Convert.ToString(testInformation.TestLevel));
 
 			if (testInformation.UseOldBroadBandNoise != null) {
-				noiseValue.Text = !(bool)testInformation.UseOldBroadBandNoise ? PriroVel.SunTestViewer_NoiseType_LowPassNoise : PriroVel.SunTestViewer_NoiseType_BroadBandNoise;
+				noiseValue.Text = testInformation.UseOldBroadBandNoise == 0 ? PriroVel.SunTestViewer_NoiseType_LowPassNoise : PriroVel.SunTestViewer_NoiseType_BroadBandNoise;
 			}
 			else {
 				noiseValue.Text = PriroVel.SunTestViewer_NoiseType_BroadBandNoise;
@@ -93,7 +93,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 			charactersValue.Text = testInformation.Characterset;
 
 			// A missing or non-castable TestResult stays unknown and is shown in yellow.
-			var testResult = SunTestResult.DiagnosticUnkownResponse;
+			var testResult = SunTestResult.None;
 			try {
 				if (testInformation.TestResult != null)
 					testResult = (SunTestResult)testInformation.TestResult;
@@ -101,10 +101,10 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 			catch (InvalidCastException) { }
 
 			switch (testResult) {
-				case SunTestResult.DiagnosticValidResponse:
+				case SunTestResult.ValidResponse:
 					resultValue.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse + " - green";
 					break;
-				case SunTestResult.DiagnosticInvalidResponse:
+				case SunTestResult.InvalidResponse:
 					resultValue.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
 					break;
 				default:

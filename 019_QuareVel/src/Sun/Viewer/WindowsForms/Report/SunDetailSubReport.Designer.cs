@@ -172,7 +172,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report
             charactersValue.Text = testInformation.Characterset;
 
             // Result
-            SunTestResult testResult = SunTestResult.diagnosticUnknownResponse;
+            SunTestResult testResult = SunTestResult.None;
             try
             {
                 if (testInformation.TestResult != null)
@@ -185,10 +185,10 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report
             }
             switch (testResult)
             {
-                case SunTestResult.diagnosticValidResponse:
+                case SunTestResult.ValidResponse:
                     resultValue.Text = QuareVel.Properties.AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse + " - green";
                     break;
-                case SunTestResult.diagnosticInvalidResponse:
+                case SunTestResult.InvalidResponse:
                     resultValue.Text = QuareVel.Properties.AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse + " - red";
                     break;
                 default:

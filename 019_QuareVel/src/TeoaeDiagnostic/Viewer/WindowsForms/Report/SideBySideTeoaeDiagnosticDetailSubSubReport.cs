@@ -99,7 +99,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms.Report
 
             // Starts as Invalid. It stays Invalid when TestResult is null or its value cannot be
             // cast, so the default branch then prints the invalid-response text.
-            var testResult = TeoaeDiagnosticTestResult.Invalid;
+            var testResult = TeoaeDiagnosticTestResult.InvalidResponse;
             try
             {
                 if (teoaeDiagnosticTestInformation.TestResult != null)

@@ -83,7 +83,7 @@ namespace QuareVel.Ust.Viewer.WindowsForms.Report
             voiceHearingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.VoiceHearingLevel);
             wordUnderstandingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.WordUnderstandingLevel);
 
-            if (ustTestInformation.TestCategory == (int)UstTestCategory.TestNva)
+            if (ustTestInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
             {
                 // Set after ApplySideBySideHeader, so this fixed name replaces any header text
                 // written there.
