@@ -200,6 +200,8 @@ namespace DevExpress.XtraReports.UI
             this.look = look;
         }
 
+        private static float Resolution(float dpi) => dpi > 0 ? dpi : 96F;
+
         public override PrintItem Offset(float x, float y) => new ImageItem(new RectangleF(this.Bounds.X + x, this.Bounds.Y + y, this.Bounds.Width, this.Bounds.Height), this.image, this.sizing, this.look);
 
         public override void Draw(Graphics graphics, int page, int pages)
@@ -211,7 +213,8 @@ namespace DevExpress.XtraReports.UI
             }
 
             var inner = this.look.Padding.Deflate(this.Bounds);
-            var natural = new SizeF(this.image.Width * 100F / this.image.HorizontalResolution, this.image.Height * 100F / this.image.VerticalResolution);
+            // A picture that tells no resolution (libgdiplus reads 0 from some streams) is taken at 96 dpi: its size would be infinite.
+            var natural = new SizeF(this.image.Width * 100F / Resolution(this.image.HorizontalResolution), this.image.Height * 100F / Resolution(this.image.VerticalResolution));
             RectangleF target;
             switch (this.sizing)
             {

@@ -124,8 +124,17 @@ namespace DevExpress.XtraReports.UI
                     NewPage();
                 }
 
-                block.PlaceAt(page, margins.Left, y);
-                y += block.Height;
+                // A block taller than the rest of the page (a long sub report) goes on over the next pages.
+                var part = block;
+                while (part.Height > bottom - y && part.CutAt(bottom - y) is Block rest)
+                {
+                    part.PlaceAt(page, margins.Left, y);
+                    NewPage();
+                    part = rest;
+                }
+
+                part.PlaceAt(page, margins.Left, y);
+                y += part.Height;
                 empty = false;
                 if (block.BreakAfter)
                 {
@@ -476,6 +485,23 @@ namespace DevExpress.XtraReports.UI
             public bool BreakAfter { get; set; }
 
             public void PlaceAt(List<PrintItem> target, float x, float y) => target.AddRange(this.Items.Select(i => i.Offset(x, y)));
+
+            /// <summary>Keeps what fits in <paramref name="room"/> and returns the rest, cut above the first item that reaches past it (null: no such cut).</summary>
+            public Block CutAt(float room)
+            {
+                var over = this.Items.Where(i => i.Bounds.Bottom > room + 0.5F).ToList();
+                float cut = over.Count == 0 ? 0 : over.Min(i => i.Bounds.Top);
+                if (cut <= 0)
+                {
+                    return null;
+                }
+
+                var rest = new Block { Height = this.Height - cut };
+                rest.Items.AddRange(this.Items.Where(i => i.Bounds.Top >= cut).Select(i => i.Offset(0, -cut)));
+                this.Items.RemoveAll(i => i.Bounds.Top >= cut);
+                this.Height = cut;
+                return rest;
+            }
         }
 
         /// <summary>The data a band prints: a source and member, the current row and its index.</summary>
