@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Forms;
+using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataPersistence;
@@ -9,6 +11,7 @@ using QuareVel.DatabaseManagement;
 using QuareVel.Events;
 using QuareVel.Login;
 using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.Command;
 using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports;
 using QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor;
 using QuareVel.Permission;
@@ -72,15 +75,15 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         /// <summary>
-        /// Clicks <paramref name="button"/> of the message boxes shown while <paramref name="action"/> runs.
+        /// Clicks <paramref name="button"/> (or <paramref name="other"/>) of the message boxes shown while <paramref name="action"/> runs.
         /// </summary>
-        private static void Answering(string button, Action action)
+        private static void Answering(string button, Action action, string other = null)
         {
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
-                    foreach (var answer in Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).Where(b => b.Text == button).ToList())
+                    foreach (var answer in Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).Where(b => b.Text == button || b.Text == other).ToList())
                     {
                         answer.PerformClick();
                     }
@@ -270,6 +273,27 @@ namespace QuareVel.Tests.PatientManagement
 
             Assert.Empty(this.viewModel.Patients.Single(p => p.Id == anna.Id).AudiologyTestInformations);
             Assert.Equal("Tymp 2", this.viewModel.Patients.Single(p => p.Id == ben.Id).AudiologyTestInformations.Single().TestName);
+        }
+
+        [Fact]
+        public void DeletesCutsAndPastesTestsThroughThePatientCommands()
+        {
+            var anna = this.AddPatient("R1", "Anna", "Muster");
+            var ben = this.AddPatient("R2", "Ben", "Beispiel");
+            var first = this.AddTest(anna, "Tymp 1");
+            var second = this.AddTest(anna, "Tymp 2");
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single(p => p.Id == anna.Id));
+            var manager = new PatientManager(this.viewModel, PrintService.Instance);
+            Func<object, TriggerEventArgs> trigger = entity => new TriggerEventArgs(null, entity as TriggerContext ?? new EntityTriggerContext<IEnumerable<AudiologyTestInformation>>(this.viewModel.PatientTests.Where(t => t.TestDetailId == (Guid)entity).ToList()));
+
+            Answering("Yes", () => new QuareVel.PatientManagement.Command.DeleteEntityCommand<AudiologyTestInformation>(manager) { TriggerEventArgs = trigger(first.TestDetailId) }.Execute());
+            Assert.Equal("Tymp 2", this.viewModel.PatientTests.Single().TestName);
+            new CutEntityCommand<AudiologyTestInformation>(manager) { TriggerEventArgs = trigger(second.TestDetailId) }.Execute();
+            Answering("Yes", () => new PasteTestCommand(manager) { TriggerEventArgs = trigger(new EntityTriggerContext<Patient>(this.viewModel.Patients.Single(p => p.Id == ben.Id))) }.Execute(), "OK");
+            new SearchPatientCommand(manager) { TriggerEventArgs = trigger(new SearchTriggerContext("Beispiel")) }.Execute();
+
+            Assert.Equal("Tymp 2", this.viewModel.Patients.Single().AudiologyTestInformations.Single().TestName);
         }
 
         [Fact]
