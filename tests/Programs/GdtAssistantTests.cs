@@ -39,11 +39,14 @@ namespace QuareVel.Tests.Programs
             SystemConfigurationManager.Instance.CommandLineArguments = new Dictionary<string, string> { { "load", request }, { "upload", "true" }, { "silent", "true" } };
 
             new SilentModeAssistant();
+            // The assistant ends with Application.Exit, which closes the open forms. Mono posts its quit
+            // message to the first thread that ran a message loop only, so the test waits in a dialog.
+            using (var waiting = new Form { ShowInTaskbar = false, Opacity = 0 })
             using (var timeout = new Timer { Interval = 60000 })
             {
-                timeout.Tick += (sender, e) => Application.Exit();
-                timeout.Start();
-                Application.Run();
+                timeout.Tick += (sender, e) => waiting.Close();
+                waiting.Shown += (sender, e) => timeout.Start();
+                waiting.ShowDialog();
             }
 
             Assert.False(File.Exists(request));

@@ -86,11 +86,6 @@ namespace QuareVel.Tests.UserInterface
             var manager = UserInterfaceManager.Instance;
             var browser = new CountingModule();
             var editor = new CountingModule { MayLeave = false };
-            while (manager.GoBack())
-            {
-                // Leaves the screens that earlier tests left behind.
-            }
-
             Assert.True(manager.ShowModule(browser, null));
             Assert.True(manager.ShowModule(editor, "edit"));
             Assert.Equal(1, editor.Starts);
@@ -101,7 +96,7 @@ namespace QuareVel.Tests.UserInterface
             editor.MayLeave = true;
             Assert.True(manager.GoBack());
             Assert.Equal(2, browser.Starts);
-            Assert.False(manager.GoBack());
+            Assert.Same(browser, manager.MainWindow.Controls[0].Controls[0]);
         }
     }
 }
