@@ -16,7 +16,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
     /// </summary>
     public static ReportSelector SingleTestDetailReport = new ReportSelector(
       Signatures.SingleTestDetailReportSelector, 
-      () => Resources.PatientReportSelectors_SingleTestDetailReport_Name, 
+      () => Properties.Resources.PatientReportSelectors_SingleTestDetailReport_Name, 
       typeof(SingleTestReportMira), 
       ReportCategory.MasterOneDetail);
 
@@ -25,7 +25,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
     /// </summary>
     public static ReportSelector TestOverviewBasicReport = new ReportSelector(
       Signatures.TestOverviewBasicReportSelector, 
-      () => Resources.PatientReportSelectors_BasicTestOverviewReport_Name,
+      () => Properties.Resources.PatientReportSelectors_BasicTestOverviewReport_Name,
       typeof(PatientTestOverviewReport),
       ReportCategory.MasterDetailOverview);
 
@@ -34,7 +34,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
     /// </summary>
     public static ReportSelector SideBySideDetailReport = new ReportSelector(
       Signatures.SideBySideDetailReportSelector, 
-      () => Resources.PatientReportSelectors_SideBySideDetailReport_Name, 
+      () => Properties.Resources.PatientReportSelectors_SideBySideDetailReport_Name, 
       typeof(MultipleDetailTestReportMira), 
       ReportCategory.SideBySideDetailReport);
 

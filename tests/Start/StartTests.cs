@@ -10,6 +10,8 @@ using QuareVel.DatabaseManagement.SQLServer;
 using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Login;
 using QuareVel.Mira;
+using QuareVel.PatientManagement.Mira.WindowsForms;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser;
 using QuareVel.Permission;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
@@ -63,6 +65,7 @@ namespace QuareVel.Tests.Start
                 Assert.StartsWith("Data Source=" + Path.Combine(folder, "Mira.sdf"), Assert.IsType<DatabaseProviderCe>(DatabaseProviderFactory.Instance.DatabaseProvider).ConnectionString);
                 Assert.Equal("4623", new DatabaseUpdateManager().GetValue("SystemConfiguration", "Value", "ID", Signatures.DatabaseVersion));
                 Assert.Single(ComponentManager.Instance.Plugins.OfType<SystemConfigurationComponent>());
+                Assert.Equal(typeof(KidsTestBrowser), Assert.Single(ComponentManager.Instance.Plugins.OfType<PatientManagementComponent>()).MainModule);
                 Assert.True(ConfigurationMaintenanceManager.Instance.TryGetMaintenanceParameters("ResourcesUpdates", out IEnumerable<Func<object>> updates));
                 var languages = (Dictionary<string, Stream>)updates.Last()();
                 Assert.Equal(12, languages.Count(l => l.Value != null));

@@ -88,5 +88,9 @@ namespace QuareVel.AudiologyTest
         Tinnitus=0x21,
         MagicScreen=0x32,
         MagicAudio=0x33,
+        /// <summary>
+        /// The printout of several tests of both ears on one page
+        /// </summary>
+        ExpressPrint=0x34,
     }
 }

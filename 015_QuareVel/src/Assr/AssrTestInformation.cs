@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
 using QuareVel.AudiologyTest;
@@ -90,6 +91,89 @@ namespace QuareVel.Assr
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.AssrPoints, DataType = DataTypes.UInt8Array)]
         public virtual byte[] AssrPointData { get; set; }
+
+        /// <summary>
+        /// Gets the measured points parsed from <see cref="AssrPointData"/>; an incomplete rest is
+        /// ignored.
+        /// </summary>
+        public List<AssrPoint> AssrPointList
+        {
+            get
+            {
+                var points = new List<AssrPoint>();
+                if (AssrPointData == null)
+                {
+                    return points;
+                }
+
+                var size = Marshal.SizeOf(typeof(AssrPoint));
+                var handle = GCHandle.Alloc(AssrPointData, GCHandleType.Pinned);
+                try
+                {
+                    for (var offset = 0; offset + size <= AssrPointData.Length; offset += size)
+                    {
+                        points.Add((AssrPoint)Marshal.PtrToStructure(handle.AddrOfPinnedObject() + offset, typeof(AssrPoint)));
+                    }
+                }
+                finally
+                {
+                    handle.Free();
+                }
+
+                return points;
+            }
+        }
+
+        /// <summary>
+        /// Gets the thresholds of both ears: per entry of <see cref="ThresholdFrequencies"/> (16 bit
+        /// each) the level and the type of each ear at the same index (16 bit each).
+        /// </summary>
+        public List<AssrThresholdPoint> ThresholdFrequencyPointList
+        {
+            get
+            {
+                var points = new List<AssrThresholdPoint>();
+                AddThresholdPoints(points, DeviceEarCode.RightEar, ThresholdValuesRightEar, ThresholdTypesRightEar);
+                AddThresholdPoints(points, DeviceEarCode.LeftEar, ThresholdValuesLeftEar, ThresholdTypesLeftEar);
+                return points;
+            }
+        }
+
+        private void AddThresholdPoints(List<AssrThresholdPoint> points, DeviceEarCode ear, byte[] values, byte[] types)
+        {
+            if (ThresholdFrequencies == null || values == null || types == null)
+            {
+                return;
+            }
+
+            for (var i = 0; 2 * i + 1 < ThresholdFrequencies.Length && 2 * i + 1 < values.Length && 2 * i + 1 < types.Length; i++)
+            {
+                points.Add(new AssrThresholdPoint
+                {
+                    EarCode = ear,
+                    Frequency = BitConverter.ToUInt16(ThresholdFrequencies, 2 * i),
+                    Level = BitConverter.ToInt16(values, 2 * i),
+                    ThresholdTypes = (AssrThresholdTypes)BitConverter.ToUInt16(types, 2 * i)
+                });
+            }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the test is a quick ASSR (its record type).
+        /// </summary>
+        public bool IsQuickAssr
+        {
+            get { return TestTypeCode == (int)RecordIdentifiers.QuickAssrRecord; }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether the test searched thresholds adaptively, i.e. holds
+        /// threshold frequencies.
+        /// </summary>
+        public bool IsAssrAdaptiveTest
+        {
+            get { return ThresholdFrequencies != null && ThresholdFrequencies.Length > 0; }
+        }
 
         /// <summary>
         /// Database column <c>ThresholdFrequencies</c>

@@ -774,6 +774,13 @@ namespace DevExpress.XtraGrid
                 this.Add(item);
             }
         }
+
+        /// <summary>Gets the editor settings of the given name, or null.</summary>
+        /// <param name="name">The name of the settings.</param>
+        public RepositoryItem this[string name]
+        {
+            get { return this.FirstOrDefault(item => item.Name == name); }
+        }
     }
 
     /// <summary>A master-detail level of a grid (kept).</summary>

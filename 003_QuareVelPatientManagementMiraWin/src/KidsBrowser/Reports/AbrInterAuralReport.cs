@@ -101,12 +101,12 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             // with no header.
             if (GetPrintParameterValue<Patient>(PrintParameterPatient) == null)
             {
-                throw ExceptionFactory.Instance.CreateException<ArgumentOutOfRangeException>(Resources.MultipleDetailTestReportMira_SingleTestReportBeforePrint_No_tests_to_print_available_);
+                throw ExceptionFactory.Instance.CreateException<ArgumentOutOfRangeException>(Properties.Resources.MultipleDetailTestReportMira_SingleTestReportBeforePrint_No_tests_to_print_available_);
             }
             var subRecordIdentifiers = new List<RecordIdentifiers>()
             {
-                RecordIdentifiers.NormalAbrWaveFormAndReferenceValuesId,
-                RecordIdentifiers.EnhancedAbrResultsId,
+                RecordIdentifiers.AbrRecord,
+                RecordIdentifiers.EAbrRecord,
             };
 
 
@@ -114,11 +114,11 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             // The first pass only accepts tests whose type code is one of the sub-record
             // identifiers above. The pairing step below may then replace the result for one ear.
-            TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.Rechts, out AbrQuickTestInformation rightEarAbrTestInformation, out rightEarAbrAudiologyTestInformation, subRecordIdentifiers);
+            TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.RightEar, out AbrQuickTestInformation rightEarAbrTestInformation, out rightEarAbrAudiologyTestInformation, subRecordIdentifiers);
 
             AudiologyTestInformation leftEarAbrAudiologyTestInformation;
             AbrQuickTestInformation leftEarAbrTestInformation;
-            TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.Links, out leftEarAbrTestInformation, out leftEarAbrAudiologyTestInformation, subRecordIdentifiers);
+            TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.LeftEar, out leftEarAbrTestInformation, out leftEarAbrAudiologyTestInformation, subRecordIdentifiers);
 
             // Ensure both tests are generated at the same level in ABR rate-mode
             // The test type and rate-mode of the more recent ear test determine the test used for the other ear.
@@ -133,7 +133,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                     bool AbrFilterQuery(AbrQuickTestInformation aqt) => (aqt.TestTypeCode == leftEarAbrTestInformation.TestTypeCode) && (TestHelper.IsAbrOptionEnabled(aqt.Options, AbrOptions.RateMode) == leftEarRateModeEnabled);
                     // This replaces the right-ear result found earlier, and it may become null
                     // when no right-ear test matches the left ear's type and rate mode.
-                    TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.Rechts, out rightEarAbrTestInformation, out rightEarAbrAudiologyTestInformation, null, AbrFilterQuery);
+                    TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.RightEar, out rightEarAbrTestInformation, out rightEarAbrAudiologyTestInformation, null, AbrFilterQuery);
                 }
                 else
                 {
@@ -152,7 +152,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                     bool AbrFilterQuery(AbrQuickTestInformation aqt) => (aqt.TestTypeCode == rightEarAbrTestInformation.TestTypeCode) && (TestHelper.IsAbrOptionEnabled(aqt.Options, AbrOptions.RateMode) == rightEarRateModeEnabled);
                     // This replaces the left-ear result found earlier, and it may become null when
                     // no left-ear test matches the right ear's type and rate mode.
-                    TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.Links, out leftEarAbrTestInformation, out leftEarAbrAudiologyTestInformation, null, AbrFilterQuery);
+                    TryGetLatestTestDetailInformation(testDictionary, TestAbrQuick, TestObject.LeftEar, out leftEarAbrTestInformation, out leftEarAbrAudiologyTestInformation, null, AbrFilterQuery);
                 }
                 else
                 {
@@ -462,12 +462,12 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             if (leftEarAbrTest != null && leftEarDetailData != null)
             {
-                leftEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
+                leftEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
             }
 
             if (righEarAbrTest != null && rightEarDetailData != null)
             {
-                rightEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
+                rightEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
             }
             SideBySideHelper.AppendSideBySideReport(this, leftEarSubReport, rightEarSubReport);
         }
@@ -576,7 +576,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         {
             // Standard quick ABR results hide only the value label; the averages caption stays
             // visible.
-            if (testDetail.TestTypeCode == (int)RecordIdentifiers.StandardQabrResultsId)
+            if (testDetail.TestTypeCode == (int)RecordIdentifiers.QuickAbrRecord)
             {
                 xrAverageLabel.Visible = false;
                 return;

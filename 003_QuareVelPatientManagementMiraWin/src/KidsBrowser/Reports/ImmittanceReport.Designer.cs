@@ -110,11 +110,11 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             // Show all selected immittance tests:
             List<Type1077.DataExchange.Column.RecordIdentifiers> tymRecordIds = new List<Type1077.DataExchange.Column.RecordIdentifiers>()
             {
-                Type1077.DataExchange.Column.RecordIdentifiers.Tymp,
+                Type1077.DataExchange.Column.RecordIdentifiers.TympRecord,
             };
             List<Type1077.DataExchange.Column.RecordIdentifiers> reflexRecordIds = new List<Type1077.DataExchange.Column.RecordIdentifiers>()
             {
-                Type1077.DataExchange.Column.RecordIdentifiers.Reflex,
+                Type1077.DataExchange.Column.RecordIdentifiers.ReflexRecord,
             };
             // Looking for ImmittanceRightEar test information
             Tymp.TympTestInformation tympTestInfoRight;

@@ -109,7 +109,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                         // go at 0.
                         switch (audiologyTest.ETestObject)
                         {
-                            case AudiologyTest.TestObject.Right:
+                            case AudiologyTest.TestObject.RightEar:
                                 right += 55;
                                 top = right;
                                 if (audiologyTest.TestTypeSignature == Signatures.TestVemp)
@@ -121,12 +121,12 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                                     left = 356;
                                 }
                                 break;
-                            case AudiologyTest.TestObject.Left:
+                            case AudiologyTest.TestObject.LeftEar:
                                 max += 55;
                                 top = max;
                                 left = 0;
                                 break;
-                            case AudiologyTest.TestObject.Both:
+                            case AudiologyTest.TestObject.BothEars:
                                 // Tests for both ears first line up the two cursors, then take a
                                 // row below both. For example, right 60 and left 115 become 170
                                 // for both.

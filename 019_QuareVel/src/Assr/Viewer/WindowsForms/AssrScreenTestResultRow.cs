@@ -31,11 +31,11 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 
             // Maps each device result to its icon; one shared bitmap instance is reused across all
             // rows.
-            var imageList = new Dictionary<T1077AudiologyTestResult, Bitmap>
+            var imageList = new Dictionary<DeviceTestResultCode, Bitmap>
             {
-                { T1077AudiologyTestResult.Pass, AppResources.TestResultPass },
-                { T1077AudiologyTestResult.Refer, AppResources.TestResultRefer },
-                { T1077AudiologyTestResult.Skipped, AppResources.TestResultSkipped }
+                { DeviceTestResultCode.Pass, AppResources.TestResultPass },
+                { DeviceTestResultCode.Fail, AppResources.TestResultRefer },
+                { DeviceTestResultCode.Untested, AppResources.TestResultSkipped }
             };
 
             foreach (var ap in assrPointGroupList)
@@ -60,7 +60,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                     // TryGetValue leaves image null and exits false for any DeviceTestResult other
                     // than Pass, Refer or Skipped, so that frequency's image property keeps its
                     // previous value, null on a new row.
-                    var exits = imageList.TryGetValue(point.DeviceTestResult, out image);
+                    var exits = imageList.TryGetValue((DeviceTestResultCode)point.DeviceTestResult, out image);
 
                     // Only the nine listed frequencies are mapped; a point at any other frequency
                     // is silently dropped. If two points in a group share a frequency, the later

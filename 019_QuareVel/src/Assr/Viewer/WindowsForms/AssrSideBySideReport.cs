@@ -85,9 +85,9 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                 {
                     AssrViewHelper.InitializeAssrAdaptiveChart(this._assrAdaptiveChart);
 
-                    // An Undefined ear means the data holds both ears, so each chart shows one
+                    // A both-ears test holds the data of both ears, so each chart shows one
                     // ear.
-                    if (testDetailInfo.Ear == DeviceEarCode.Undefined)
+                    if (testDetailInfo.EEar == DeviceEarCode.BothEars)
                     {
                         AssrViewHelper.InitializeAssrAdaptiveChart(this._assrAdaptiveChart2);
                         AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart, DeviceEarCode.RightEar);
@@ -98,12 +98,12 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                         // For a single ear only the first column is kept.
                         ReportHelper.RemoveControlFromBand(DetailBand, this.assrAdaptiveChartContainer2);
                         ReportHelper.RemoveControlFromBand(DetailBand, this.labelHeader2);
-                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart, DeviceEarCode.Undefined);
+                        AssrViewHelper.UpdateAssrThresholdChart(testDetailInfo, this._assrAdaptiveChart, testDetailInfo.EEar ?? DeviceEarCode.BothEars);
                     }
                 }
 
                 // If the data is for both ears, the report is configured side-by-side
-                if (testDetailInfo.Ear == DeviceEarCode.Undefined)
+                if (testDetailInfo.EEar == DeviceEarCode.BothEars)
                 {
                     // Add the Test Results.
                     var rightEarTable = AssrViewHelper.CreateDetailXrTable(DeviceEarCode.RightEar, testDetailInfo, this.Font);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Diagnostics.Contracts;
 using System.Windows.Forms;
 using AudiologyTest.Viewer.WindowsForms;
@@ -262,11 +263,11 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                     {
                         switch (testResult.Value)
                         {
-                            case (int)TestResult.Pass:
+                            case (int)AudiologyTestResult.Pass:
                                 testResultHeader.Text += AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticValidResponse;
                                 testResultHeader.Appearance.Image = AppResources.PATH_TestPass;
                                 break;
-                            case (int)TestResult.Refer:
+                            case (int)AudiologyTestResult.Refer:
                                 testResultHeader.Text += AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse;
                                 testResultHeader.Appearance.Image = AppResources.PATH_TestRefer;
                                 break;
@@ -290,7 +291,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                     _pageFixedMode.Text = PathTestResources.Assr_AdaptiveMode;
                     // The chart is filled before its page is selected, so the page never shows
                     // empty.
-                    AssrViewHelper.UpdateAssrThresholdChart(testInformation, _chartAssrThreshold, DeviceEarCode.Unspecified);
+                    AssrViewHelper.UpdateAssrThresholdChart(testInformation, _chartAssrThreshold, DeviceEarCode.BothEars);
                     _tabControlAssrTest.SelectedTabPage = _pageAssrThresholdChart;
                 }
                 else

@@ -2,6 +2,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Diagnostics;
 	using System.Drawing;
 	using System.Linq;
 	using System.Windows.Forms;
@@ -305,10 +306,10 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 					{
 						switch (ap.ThresholdTypes)
 						{
-							case AssrThresholdTypes.NoResponse:
+							case AssrThresholdTypes.Worsethan:
 								uniqueImage = "Threshold_v_blue";
 								break;
-							case AssrThresholdTypes.OutOfRange:
+							case AssrThresholdTypes.BetterEqual:
 								uniqueImage = "AssrBlueSquareArr";
 								break;
 							default:
@@ -321,10 +322,10 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 					{
 						switch (ap.ThresholdTypes)
 						{
-							case AssrThresholdTypes.NoResponse:
+							case AssrThresholdTypes.Worsethan:
 								uniqueImage = "Threshold_v_red";
 								break;
-							case AssrThresholdTypes.OutOfRange:
+							case AssrThresholdTypes.BetterEqual:
 								uniqueImage = "AssrRedSquareArr";
 								break;
 							default:
@@ -633,9 +634,9 @@ namespace QuareVel.Assr.Viewer.WindowsForms
           {
               return null;
           }
-          // Only a single ear is accepted. Both, None and Unknown throw, while a missing argument
+          // Only a single ear is accepted. Both and codes that name no ear throw, while a missing argument
           // earlier returns null.
-          if (ear == AudiologyTest.DeviceEarCode.BothEars || ear == AudiologyTest.DeviceEarCode.None || ear == AudiologyTest.DeviceEarCode.Unknown)
+          if (ear == AudiologyTest.DeviceEarCode.BothEars || !Enum.IsDefined(typeof(AudiologyTest.DeviceEarCode), ear.Value))
           {
               throw QuareVel.Exception.ExceptionFactory.Instance.CreateException<ArgumentOutOfRangeException>();
           }

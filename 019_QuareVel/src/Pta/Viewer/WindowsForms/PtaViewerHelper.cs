@@ -515,12 +515,12 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                         var resultValue = (testDetail.ProbeType == 2929 ||
                                             testDetail.ProbeType == 2930)
                             ? ((testDetail.EEar == DeviceEarCode.LeftEar)
-                                ? AudiogramThresholdResult.HupfLeftBone
-                                : AudiogramThresholdResult.HupfRightBone)
+                                ? AudiogramThresholdResult.BoneConductLeftMastoid
+                                : AudiogramThresholdResult.BoneConductRightMastoid)
                             :
                                 (testDetail.EEar == DeviceEarCode.LeftEar
-                                    ? AudiogramThresholdResult.HupfLeftEar
-                                    : AudiogramThresholdResult.HupfRightEar);
+                                    ? AudiogramThresholdResult.AirConductLeft
+                                    : AudiogramThresholdResult.AirConductRight);
 
                         AddMarker(resultValue, currentAudiogramPoint, shadedCurve);
                     }
@@ -651,7 +651,7 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                 }
 
                 // At most 8 left/right pairs are read per frequency, even when len is larger.
-                minValueCount = Math.Min(ablbValueSets[frequencyIndex].len, 8);
+                minValueCount = Math.Min((int)ablbValueSets[frequencyIndex].len, 8);
 
                 var frequency = testDetail.PtaAblbFrequencies[frequencyIndex];
 
@@ -670,8 +670,8 @@ namespace QuareVel.Pta.Viewer.WindowsForms
 
                     // Markers are the ear air-threshold symbols, chosen by side rather than by any
                     // stored symbol.
-                    AddMarker(AudiogramThresholdResult.HupfLeftEar, newPointLeft, shadedCurve);
-                    AddMarker(AudiogramThresholdResult.HupfRightEar, newPointRight, shadedCurve);
+                    AddMarker(AudiogramThresholdResult.AirConductLeft, newPointLeft, shadedCurve);
+                    AddMarker(AudiogramThresholdResult.AirConductRight, newPointRight, shadedCurve);
                 }
             }
 
@@ -1230,136 +1230,136 @@ namespace QuareVel.Pta.Viewer.WindowsForms
             // A result value not listed here leaves MarkerImage unchanged.
             switch (result)
             {
-                case AudiogramThresholdResult.HupfLeftEar:
+                case AudiogramThresholdResult.AirConductLeft:
                     point.MarkerImage = ImageNameLeft_Ear_Air_Threshold;
                     break;
-                case AudiogramThresholdResult.MaskLeftEar:
+                case AudiogramThresholdResult.AirConductLeftMask:
                     point.MarkerImage = ImageNameLeft_Ear_Air_Mask;
                     break;
-                case AudiogramThresholdResult.MaskLeftEarNotHeard:
+                case AudiogramThresholdResult.AirConductLeftMaskNotHeard:
                     point.MarkerImage = ImageNameLeft_Ear_Air_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfLeftEarNotHeard:
+                case AudiogramThresholdResult.AirConductLeftNotHeard:
                     point.MarkerImage = ImageNameLeft_Ear_Air_Not_Heared;
                     break;
-                case AudiogramThresholdResult.HupfRightEar:
+                case AudiogramThresholdResult.AirConductRight:
                     point.MarkerImage = ImageNameRight_Ear_Air_Threshold;
                     break;
-                case AudiogramThresholdResult.MaskRightEar:
+                case AudiogramThresholdResult.AirConductRightMask:
                     point.MarkerImage = ImageNameRight_Ear_Air_Mask;
                     break;
-                case AudiogramThresholdResult.MaskRightEarNotHeard:
+                case AudiogramThresholdResult.AirConductRightMaskNotHeared:
                     point.MarkerImage = ImageNameRight_Ear_Air_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfRightEarNotHeard:
+                case AudiogramThresholdResult.AirConductRightNotHeard:
                     point.MarkerImage = ImageNameRight_Ear_Air_Not_Heared;
                     break;
-                case AudiogramThresholdResult.BoneForeheadThreshold:
+                case AudiogramThresholdResult.BoneConductForehead:
                     point.MarkerImage = ImageNameBone_Forehead;
                     break;
-                case AudiogramThresholdResult.BoneForeheadNotHeard:
+                case AudiogramThresholdResult.BoneConductForeheadNotHeard:
                     point.MarkerImage = ImageNameBone_Forehead_Not_Heard;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneforehead:
+                case AudiogramThresholdResult.BoneConductLeftForeheadMask:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Forehead_Mask;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneforeheadNotHeard:
+                case AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Forehead_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfLeftBone:
+                case AudiogramThresholdResult.BoneConductLeftMastoid:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Threshold;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneMastoid:
+                case AudiogramThresholdResult.BoneConductLeftMastoidMask:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Mastoid_Mask;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneMastoidNotHeard:
+                case AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Mastoid_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfLeftBoneNotHeard:
+                case AudiogramThresholdResult.BoneConductLeftMastoidNotHeard:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Not_Heard;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneForehead:
+                case AudiogramThresholdResult.BoneConductRightForeheadMask:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Forehead_Mask;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneForeheadNotHeard:
+                case AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Forehead_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfRightBone:
+                case AudiogramThresholdResult.BoneConductRightMastoid:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Threshold;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneMastoid:
+                case AudiogramThresholdResult.BoneConductRightMastoidMask:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Mastoid_Mask;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneMastoidNotHeard:
+                case AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Mastoid_Mask_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfRightBoneNotHeard:
+                case AudiogramThresholdResult.BoneConductRightMastoidNotHeard:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Not_Heard;
                     break;
                 case AudiogramThresholdResult.NotHeard:
                     point.MarkerImage = ImageNameNot_Heard;
                     break;
-                case AudiogramThresholdResult.HupfRightEarNotHeard2:
+                case AudiogramThresholdResult.NotHeardRight:
                     point.MarkerImage = ImageNameRight_Ear_Not_Heard;
                     break;
-                case AudiogramThresholdResult.HupfLeftEarNotHeard2:
+                case AudiogramThresholdResult.NotHearedLeft:
                     point.MarkerImage = ImageNameLeft_Ear_Not_Heard;
                     break;
-                case AudiogramThresholdResult.LoudspeakerLeftEar:
+                case AudiogramThresholdResult.LoudspeakerLeft:
                     point.MarkerImage = ImageNameAudiogramLoudspeakerLeft;
                     break;
-                case AudiogramThresholdResult.LoudspeakerRightEar:
+                case AudiogramThresholdResult.LoudspeakerRight:
                     point.MarkerImage = ImageNameAudiogramLoudspeakerRight;
                     break;
-                case AudiogramThresholdResult.LoudspeakerBothEar:
+                case AudiogramThresholdResult.LoudspeakerBoth:
                     point.MarkerImage = ImageNameAudiogramLoudspeakerBoth;
                     break;
-                // All three reserve values share the generic not-heard symbol.
-                case AudiogramThresholdResult.ReserveLeft:
-                case AudiogramThresholdResult.ReserveRight:
-                case AudiogramThresholdResult.ReserveBoth:
+                // All three loudspeaker not-heard values share the generic not-heard symbol.
+                case AudiogramThresholdResult.LoudspeakerLeftNotHeard:
+                case AudiogramThresholdResult.LoudspeakerRightNotHeard:
+                case AudiogramThresholdResult.LoudspeakerBothNotHeard:
                     point.MarkerImage = ImageNameNot_Heard;
                     break;
-                case AudiogramThresholdResult.HupfRightEarIso:
+                case AudiogramThresholdResult.BoneConductRightMastoidIso:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Threshold_Iso;
                     break;
-                case AudiogramThresholdResult.HupfLeftEarIso:
+                case AudiogramThresholdResult.BoneConductLeftMastoidIso:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Threshold_Iso;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneMastoidIso:
+                case AudiogramThresholdResult.BoneConductRightMastoidMaskIso:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Mastoid_Mask_Iso;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneMastoidIso:
+                case AudiogramThresholdResult.BoneConductLeftMastoidMaskIso:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Mastoid_Mask_Iso;
                     break;
-                case AudiogramThresholdResult.HupfLeftEar_Soundfield_SRT1000:
+                case AudiogramThresholdResult.ArrowUpBlack:
                     point.MarkerImage = ImageNamepfeil_hoch_sw;
                     break;
-                case AudiogramThresholdResult.HupfRightEar_Soundfield_SRT1000:
+                case AudiogramThresholdResult.ArrowUpRed:
                     point.MarkerImage = ImageNamepfeil_hoch_rot;
                     break;
-                case AudiogramThresholdResult.HupfBoth_Soundfield_SRT1000:
+                case AudiogramThresholdResult.ArrowUpBlue:
                     point.MarkerImage = ImageNamepfeil_hoch_blau;
                     break;
-                case AudiogramThresholdResult.u_rt:
+                case AudiogramThresholdResult.UclRight:
                     point.MarkerImage = ImageNameu_rt;
                     break;
-                case AudiogramThresholdResult.u_bl:
+                case AudiogramThresholdResult.UclLeft:
                     point.MarkerImage = ImageNameu_bl;
                     break;
-                case AudiogramThresholdResult.u_sw:
+                case AudiogramThresholdResult.UclBoth:
                     point.MarkerImage = ImageNameu_sw;
                     break;
-                case AudiogramThresholdResult.HupfRightBoneIsoNotHeard:
+                case AudiogramThresholdResult.BcRMastoidNotHeardIso:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Not_Heard_Iso;
                     break;
-                case AudiogramThresholdResult.HupfLeftBoneIsoNotHeard:
+                case AudiogramThresholdResult.BcLMastoidNotHeardIso:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Not_Heared_Iso;
                     break;
-                case AudiogramThresholdResult.MaskRightBoneMastoidIsoNotHeard:
+                case AudiogramThresholdResult.BcRMastoidMaskNotHeardIso:
                     point.MarkerImage = ImageNameRight_Ear_Bone_Mastoid_Mask_Not_Heard_Iso;
                     break;
-                case AudiogramThresholdResult.MaskLeftBoneMastoidIsoNotHeard:
+                case AudiogramThresholdResult.BcLMastoidMaskNotHeardIso:
                     point.MarkerImage = ImageNameLeft_Ear_Bone_Mastoid_Mask_Not_Heard_Iso;
                     break;
             }
@@ -1398,27 +1398,27 @@ namespace QuareVel.Pta.Viewer.WindowsForms
 
             switch (result)
             {
-                case (int) AudiogramThresholdResult.HupfRightEarNotHeard:
-                case (int) AudiogramThresholdResult.HupfLeftEarNotHeard:
-                case (int) AudiogramThresholdResult.MaskRightEarNotHeard:
-                case (int) AudiogramThresholdResult.MaskLeftEarNotHeard:
-                case (int) AudiogramThresholdResult.HupfRightBoneNotHeard:
-                case (int) AudiogramThresholdResult.HupfLeftBoneNotHeard:
-                case (int) AudiogramThresholdResult.MaskRightBoneMastoidNotHeard:
-                case (int) AudiogramThresholdResult.MaskLeftBoneMastoidNotHeard:
-                case (int) AudiogramThresholdResult.MaskRightBoneForeheadNotHeard:
-                case (int) AudiogramThresholdResult.MaskLeftBoneforeheadNotHeard:
-                case (int) AudiogramThresholdResult.BoneForeheadNotHeard:
+                case (int) AudiogramThresholdResult.AirConductRightNotHeard:
+                case (int) AudiogramThresholdResult.AirConductLeftNotHeard:
+                case (int) AudiogramThresholdResult.AirConductRightMaskNotHeared:
+                case (int) AudiogramThresholdResult.AirConductLeftMaskNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductRightMastoidNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductLeftMastoidNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard:
+                case (int) AudiogramThresholdResult.BoneConductForeheadNotHeard:
                 case (int) AudiogramThresholdResult.NotHeard:
-                case (int) AudiogramThresholdResult.HupfRightEarNotHeard2:
-                case (int) AudiogramThresholdResult.HupfLeftEarNotHeard2:
-                case (int) AudiogramThresholdResult.ReserveLeft:
-                case (int) AudiogramThresholdResult.ReserveRight:
-                case (int) AudiogramThresholdResult.ReserveBoth:
-                case (int) AudiogramThresholdResult.HupfRightBoneIsoNotHeard:
-                case (int) AudiogramThresholdResult.HupfLeftBoneIsoNotHeard:
-                case (int) AudiogramThresholdResult.MaskRightBoneMastoidIsoNotHeard:
-                case (int) AudiogramThresholdResult.MaskLeftBoneMastoidIsoNotHeard:
+                case (int) AudiogramThresholdResult.NotHeardRight:
+                case (int) AudiogramThresholdResult.NotHearedLeft:
+                case (int) AudiogramThresholdResult.LoudspeakerLeftNotHeard:
+                case (int) AudiogramThresholdResult.LoudspeakerRightNotHeard:
+                case (int) AudiogramThresholdResult.LoudspeakerBothNotHeard:
+                case (int) AudiogramThresholdResult.BcRMastoidNotHeardIso:
+                case (int) AudiogramThresholdResult.BcLMastoidNotHeardIso:
+                case (int) AudiogramThresholdResult.BcRMastoidMaskNotHeardIso:
+                case (int) AudiogramThresholdResult.BcLMastoidMaskNotHeardIso:
                 {
                     retVal = Properties.PathTestResources.PtaViewerHelper_GetResultText_NR;
                     break;

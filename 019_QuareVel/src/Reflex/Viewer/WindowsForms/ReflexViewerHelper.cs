@@ -624,7 +624,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
                 ChartType = SeriesChartType.FastLine,
             };
             serie.BorderWidth = traceColor.HasValue ? 1 : 2;
-            serie.Color = traceColor.HasValue ? traceColor.Value : (testInformation.Ear == TestObject.Earside.Left ? Color.Blue : Color.Red);
+            serie.Color = traceColor.HasValue ? traceColor.Value : (testInformation.EEar == AudiologyTest.DeviceEarCode.LeftEar ? Color.Blue : Color.Red);
             serie.ChartArea = area.Name;
             var s = serie;
 
