@@ -30,7 +30,7 @@ namespace QuareVel.Tests.Viewers
     /// <summary>
     /// The viewers of the tests (part 019), opened from a record as the patient browser opens them.
     /// </summary>
-    public class ViewerTests : IDisposable
+    public partial class ViewerTests : IDisposable
     {
         /// <summary>
         /// Logs the administrator out, so that the commands the test leaves behind ask no database for permissions.

@@ -59,6 +59,18 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
                 }
             }
 
+            gridControl.DataSource = GetRows(testInformation, showNoneResults);
+        }
+
+        /// <summary>
+        /// The rows of the test: one per tested level, in the order of the points, each result in the column of its
+        /// frequency.
+        /// </summary>
+        /// <param name="testInformation">The test.</param>
+        /// <param name="showNoneResults">Whether points without a result (None) are kept; otherwise their cells stay empty.</param>
+        public static List<MagicScreenResultRow> GetRows(MagicScreenTestInformation testInformation, bool showNoneResults)
+        {
+            var frequencies = testInformation.FrequencyTestList;
             var rows = new List<MagicScreenResultRow>();
             foreach (var levelPoints in testInformation.PointList.GroupBy(p => p.Level))
             {
@@ -75,7 +87,7 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
                 rows.Add(row);
             }
 
-            gridControl.DataSource = rows;
+            return rows;
         }
 
         #endregion
