@@ -5,14 +5,26 @@ using System.Windows.Forms.DataVisualization.Charting;
 using DevExpress.XtraGauges.Win;
 using DevExpress.XtraGauges.Win.Gauges.State;
 using DevExpress.XtraTab;
+using DevExpress.XtraReports.UI;
 using QuareVel.DataPersistence;
 using QuareVel.Login;
+using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.ViewModel;
+using QuareVel.PersistenceLayer;
+using QuareVel.Reflex;
+using QuareVel.Reflex.Viewer.WindowsForms;
+using QuareVel.Reporting;
 using QuareVel.Soae;
 using QuareVel.Soae.Viewer.WindowsForms;
 using QuareVel.Sun;
 using QuareVel.Sun.Viewer.WindowsForms;
 using QuareVel.TeoaeDiagnostic;
 using QuareVel.TeoaeDiagnostic.Viewer.WindowsForms;
+using QuareVel.Tinnitus;
+using QuareVel.Tinnitus.Viewer.WindowsForms;
+using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.WindowsForms.Reports;
 using QuareVel.Ust;
 using QuareVel.Ust.Viewer.WindowsForms;
 using QuareVel.UST.Viewer.WindowsForms;
@@ -37,12 +49,22 @@ namespace QuareVel.Tests.Viewers
         // A Dutch NVA list in ipsilateral noise: the scores are plotted over speech minus noise.
         private static readonly UstTestInformation Ust = new UstTestInformation { Id = Guid.NewGuid(), Ear = 0x7, TestTimeStamp = new DateTime(2024, 4, 4), TestCategory = (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test, MaskingMode = (int)UstTestInformation.MaskingModeEnum.maskIpsi, FixedLevelModeSpeechLevelList = new[] { 60, 65, 70 }, FixedLevelModeNoiseLevelList = new[] { 65, 65, 65 }, FixedLevelModeNrCorrectItemsList = new[] { 3, 7, 10 }, FixedLevelModeNrTotalItemsList = new[] { 10, 10, 10 }, FixedLevelModeThreshold = 45 };
 
+        // Right ear, at 1 kHz: ipsilateral at 85, 90 and 95 dB, contralateral at 95 dB.
+        private static readonly ReflexTestInformation Reflex = new ReflexTestInformation { Id = Guid.NewGuid(), TestTypeCode = (int)RecordIdentifiers.ReflexRecord, Ear = 0x70, TestTimeStamp = new DateTime(2024, 4, 5), ReflexPressure = -10, ReflexTraceMetadata = new[] { 0, 0, 0, 1 }.Select((side, i) => new byte[] { (byte)side, (byte)(85 + (5 * Math.Min(i, 2))), 0xE8, 0x03 }).ToList(), ReflexTraceCurve = Enumerable.Range(1, 4).Select(k => Enumerable.Range(0, 100).Select(i => (byte)(sbyte)(-k * 20 * Math.Sin(Math.PI * i / 100.0))).ToArray()).ToList() };
+
+        // Two marks of the left ear: narrow band noise at 4 kHz, a pure tone at 6 kHz.
+        private static readonly TinnitusTestInformation Tinnitus = new TinnitusTestInformation { Id = Guid.NewGuid(), Ear = 0x7, TestTimeStamp = new DateTime(2024, 4, 6), NumberOfMarks = 2, TinnitusFrequencyList = new[] { 4000f, 6000f }, TinnitusLevelList = new[] { 45, 50 }, TinnitusSignalTypeList = new[] { 6, 3 } };
+
+        private static readonly ITestInformation[] Tests = { Soae, Sun, Teoae, Ust, Reflex, Tinnitus };
+
         public ResponseAndSpeechViewerTests()
         {
             var records = Received(Soae);
             records.AddResults(new[] { Sun });
             records.AddResults(new[] { Teoae });
             records.AddResults(new[] { Ust });
+            records.AddResults(new[] { Reflex });
+            records.AddResults(new[] { Tinnitus });
             StartWith(records);
         }
 
@@ -61,9 +83,9 @@ namespace QuareVel.Tests.Viewers
         {
             using (var context = new UnitOfWork())
             {
-                var viewers = new[] { Soae, Sun, Teoae, (QuareVel.PatientManagement.ITestInformation)Ust }.Select(t => Open(context, t.TestTimeStamp.Value, out _)).ToList();
-                Assert.Equal(new[] { typeof(SoaeTestViewer), typeof(SunTestViewer), typeof(TeoaeDiagnosticTestViewer), typeof(UstTestViewer) }, viewers.Select(v => v.GetType()));
-                Assert.Equal(new[] { 3, 3, 4, 4 }, viewers.Select(v => Descendants(v).OfType<XtraTabControl>().Single().TabPages.Count));
+                var viewers = Tests.Select(t => Open(context, t.TestTimeStamp.Value, out _)).ToList();
+                Assert.Equal(new[] { typeof(SoaeTestViewer), typeof(SunTestViewer), typeof(TeoaeDiagnosticTestViewer), typeof(UstTestViewer), typeof(ReflexTestViewer), typeof(TinnitusTestViewer) }, viewers.Select(v => v.GetType()));
+                Assert.Equal(new[] { 3, 3, 4, 4, 3, 3 }, viewers.Select(v => Descendants(v).OfType<XtraTabControl>().First().TabPages.Count));
 
                 // SOAE: the spectrum of the right ear in red; SUN: the pass lamp lit.
                 Assert.Equal(Color(System.Drawing.Color.Red), SeriesOf(viewers[0]).Where(s => s.Points.Count == 640).Select(s => Color(s.Color)).Single());
@@ -74,7 +96,57 @@ namespace QuareVel.Tests.Viewers
                 var scores = SeriesOf(viewers[3]).Single(s => s.Points.Count == 3 && s.MarkerStyle == MarkerStyle.Cross);
                 Assert.Equal(new[] { -5.0, 0, 5 }, scores.Points.Select(p => p.XValue));
                 Assert.Equal(new[] { 30.0, 70, 100 }, scores.Points.Select(p => p.YValues[0]));
+
+                // Reflex: the four traces of the right ear in red; tinnitus: the marks of the left ear in blue.
+                Assert.Equal(4, SeriesOf(viewers[4]).Count(s => s.Points.Count == 100 && Color(s.Color) == Color(System.Drawing.Color.Red)));
+                var marks = SeriesOf(viewers[5]).Single(s => Color(s.Color) == Color(System.Drawing.Color.Blue));
+                Assert.Equal(new[] { 4000.0, 45, 6000, 50 }, marks.Points.SelectMany(p => new[] { p.XValue, p.YValues[0] }));
             }
+        }
+
+        [Fact]
+        public void AddsACommentFromTheViewerAndPrintsTheDetailAndSideBySideReports()
+        {
+            using (var context = new UnitOfWork())
+            {
+                Open(context, Sun.TestTimeStamp.Value, out var viewModel);
+                ((ITestViewModel)viewModel).AddCommentCommand.Execute("Tired after the test");
+            }
+
+            using (var context = new UnitOfWork())
+            {
+                // Each type's detail and side-by-side report, bound as the patient reports bind them.
+                var reports = Tests.SelectMany(t => new[] { ReportCategory.MasterOneDetail, ReportCategory.SideBySide }.Select(category => Print(context, t.TestTimeStamp.Value, category))).ToList();
+
+                // The comment follows the SUN details; the reflex table marks no reflex up to 95 dB.
+                Assert.Contains(reports[2].Bands.OfType<GroupFooterBand>().SelectMany(b => b.Controls.OfType<XRSubreport>()), s => s.ReportSource.GetType().Name == "TestCommentSubReport");
+                Assert.Contains("12 / 15", reports[2].GetBandPrintableControls(reports[2].DetailBand).Select(c => c.Text));
+                var table = reports[9].GetBandPrintableControls(reports[9].DetailBand).OfType<XRTable>().Single();
+                Assert.Equal(2, table.Rows.Cast<XRTableRow>().SelectMany(r => r.Cells.Cast<XRTableCell>()).Count(c => c.Text == "NR (95)"));
+            }
+        }
+
+        /// <summary>
+        /// The report of <paramref name="category"/> for the test taken on that date, printed into a file
+        /// (its details prepared by a viewer's view model, as PatientViewModel prepares them).
+        /// </summary>
+        private static XtraTestSubReportBase Print(UnitOfWork context, DateTime testDate, ReportCategory category)
+        {
+            context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
+            var test = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == testDate).Single();
+            var plugin = TestPluginHelper.GetTestPlugin(test.TestTypeSignature);
+            plugin.Context = context;
+            var detail = plugin.GetTestInformation(test.TestDetailId);
+            TestPluginHelper.GetTestViewerPlugin(test.TestTypeSignature).CreateViewModel().LoadTestCommand.Execute(test);
+            var report = (XtraTestSubReportBase)Activator.CreateInstance(((IProvideTestReportType)plugin).GetTestReport(category));
+            report.AddPrintParameter(PrintParameter.Create<AudiologyTestInformation>(Signatures.PrintParameterNameAudiologyTestInformation, test));
+            report.AddPrintParameter(PrintParameter.Create<Guid>(Signatures.PrintParameterNameTestDetailId, detail.Id));
+            report.AddPrintParameter(PrintParameter.Create<ITestInformation>(Signatures.PrintParameterNameTestDetailInformation, detail));
+            var file = System.IO.Path.GetTempFileName();
+            report.ExportToPdf(file);
+            Assert.True(new System.IO.FileInfo(file).Length > 0);
+            System.IO.File.Delete(file);
+            return report;
         }
 
         private static int Color(System.Drawing.Color color) => color.ToArgb();
