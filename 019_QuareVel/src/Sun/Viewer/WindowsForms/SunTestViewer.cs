@@ -243,7 +243,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             langauge.Text = testInformation.Language;
             characterset.Text = testInformation.Characterset;
 
-            // Unknown is the fallback whenever no rule below decides. That covers a failed cast
+            // None (unknown) is the fallback whenever no rule below decides. That covers a failed cast
             // and any language outside the listed ones.
             SunTestResult testResult = SunTestResult.None;
 

@@ -174,7 +174,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
                     this.testResultLabel.Text = PathTestResources.QuareVel__TeoaeDiagnostic__TeoaeDiagnosticTestResult__IncompleteResponse;
                     this.testResultLabel.Appearance.Image = AppResources.PATH_TestUnknownResult;
                     break;
-                // Unknown and any other result value fall here and are shown as an invalid
+                // None and any other result value fall here and are shown as an invalid
                 // response.
                 default:
                     this.testResultLabel.Text = AppResources.QuareVel__AudiologyTest__AudiologyTestResult__DiagnosticInvalidResponse;

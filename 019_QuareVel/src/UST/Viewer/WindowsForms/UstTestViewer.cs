@@ -413,7 +413,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                     pp.Points.Add(new DataPoint(UstViewerHelper.FreiburgerWorteDb[j], nvaListQuietPc[j]));
                 }
             }
-            // Built-in reference curves exist only for Freiburger and numbers-versus-words tests.
+            // Built-in reference curves exist only for Freiburger and NVA tests.
             if (UstViewerHelper.isFreiburger(testInformation.TestName) || testInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
             {
                 for (var i = 0; i < nvaListQuietDb.Length; i++)
@@ -681,7 +681,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
             DrawUstChart(ustResultChart, testInformation, false, true);  
             PopulateResultGrid(gridView1, gridControl1, testInformation);
 
-            // These texts are replaced below for numbers-versus-words and Freiburger tests by the
+            // These texts are replaced below for NVA and Freiburger tests by the
             // two values from GetMaxScore.
             voiceHearingLevel.Text = UstViewerHelper.GetLevelTextWithDb(testInformation.VoiceHearingLevel);
             wordUnderstandingLevel.Text = UstViewerHelper.GetLevelTextWithDb(testInformation.WordUnderstandingLevel);
@@ -698,7 +698,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                 layoutVoiceHearingLevel.Text = UstViewerHelper.ustNvaMaxScore;
                 layoutWordUnderstandingLevel.Text = UstViewerHelper.ustNvaDbOpt;
             }
-            // This is not an else branch, so a numbers-versus-words test whose name is also
+            // This is not an else branch, so a NVA test whose name is also
             // Freiburger ends with the Freiburger texts.
             if (UstViewerHelper.isFreiburger(testInformation.TestName))
             {
