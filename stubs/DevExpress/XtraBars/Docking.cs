@@ -262,20 +262,25 @@ namespace DevExpress.XtraBars.Docking
             {
                 e.Control.BringToFront();
             }
+            else if (this.ControlContainer != null && e.Control != this.header && !(e.Control is DockPanel))
+            {
+                // Content added to the panel itself goes into its container (which may stand in a tab).
+                this.ControlContainer.Controls.Add(e.Control);
+            }
         }
 
-        /// <summary>Shows <paramref name="panel"/>'s content as a tab of this panel, at <paramref name="index"/>.</summary>
-        /// <param name="panel">The panel.</param>
+        /// <summary>Shows this panel's content as a tab of <paramref name="panel"/>, at <paramref name="index"/>.</summary>
+        /// <param name="panel">The panel that holds the tabs.</param>
         /// <param name="index">The tab position.</param>
         public void DockAsTab(DockPanel panel, int index)
         {
-            this.EnsureTabs();
-            panel.Parent?.Controls.Remove(panel);
-            var page = new TabPage(panel.Text);
-            panel.ControlContainer.Dock = System.Windows.Forms.DockStyle.Fill;
-            page.Controls.Add(panel.ControlContainer);
-            panel.TabPage = page;
-            this.tabs.TabPages.Insert(Math.Max(0, Math.Min(index, this.tabs.TabPages.Count)), page);
+            panel.EnsureTabs();
+            this.Parent?.Controls.Remove(this);
+            var page = new TabPage(this.Text);
+            this.ControlContainer.Dock = System.Windows.Forms.DockStyle.Fill;
+            page.Controls.Add(this.ControlContainer);
+            this.TabPage = page;
+            panel.tabs.TabPages.Insert(Math.Max(0, Math.Min(index, panel.tabs.TabPages.Count)), page);
         }
 
         /// <summary>Docks this panel to <paramref name="panel"/>'s <paramref name="dock"/> side, inside it.</summary>

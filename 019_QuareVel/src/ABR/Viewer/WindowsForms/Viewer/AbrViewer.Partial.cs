@@ -201,7 +201,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 switch (result)
                 {
                     case DialogResponse.Ok:
-                        // Yes is displayed as Ok
+                    case DialogResponse.Yes:
                         //  we store the data before closing
                         _viewModel.SaveCommand.Execute(null);
                         cancel = false;
