@@ -148,6 +148,7 @@ namespace DevExpress.XtraBars.Docking
         /// <summary>Initializes a new instance of the <see cref="DockPanel"/> class.</summary>
         public DockPanel()
         {
+            this.Size = new Size(200, 200);
             this.header.Controls.Add(this.caption);
             this.header.Controls.Add(this.closeButton);
             this.closeButton.Click += (s, e) => this.PanelVisible = false;
