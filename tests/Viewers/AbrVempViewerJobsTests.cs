@@ -151,6 +151,10 @@ namespace QuareVel.Tests.Viewers
                 var point = Find<Chart>(Find<AbrLatencyDiagramView>(form)).Series["Wave V"].Points.Single();
                 Assert.Equal(new[] { 60, latency / 16d }, new[] { point.XValue, point.YValues[0] });
 
+                // Switched off, the marker leaves the diagram.
+                abr.ToggleJewettCommand.Execute(Tuple.Create(0, 2));
+                Assert.Empty(Find<Chart>(Find<AbrLatencyDiagramView>(form)).Series["Wave V"].Points);
+
                 // Leaving asks to store the changes: Cancel stays, Yes stores and leaves.
                 var viewer = Find<AbrViewer>(form);
                 Answering("Cancel", () => Assert.False(viewer.Suspend()));
@@ -164,8 +168,13 @@ namespace QuareVel.Tests.Viewers
                 var abr = (AbrViewModel)viewModel;
                 Assert.Equal(new object[] { 400, AbrTraceSortOption.ByStimulusLevel, 90 }, new object[] { abr.ScalingFactor, abr.AbrTraceSortOption, abr.UiAbrTraces[0].JewettMarkerIndices[2] });
 
-                // No drops a change: the next viewer shows the stored scaling.
-                Find<SimpleButton>(form, "_buttonZoomIn").PerformClick();
+                // Zoom in stops at 100 nV; No drops the change: the next viewer shows the stored scaling.
+                for (int i = 0; i < 5; i++)
+                {
+                    Find<SimpleButton>(form, "_buttonZoomIn").PerformClick();
+                }
+
+                Assert.Equal(100, abr.ScalingFactor);
                 Answering("No", () => Assert.True(Find<AbrViewer>(form).Suspend()));
             }
 
