@@ -189,11 +189,12 @@ namespace QuareVel.Tests.Viewers
         public void VempViewerChartSettingsAndAMovedPeakReachItsLatencyGridAndDiagramAndAreSaved()
         {
             Start();
+            int scaling;
             using (var context = new UnitOfWork())
             using (var form = Show(context, VempDate, out var viewModel))
             {
                 var vemp = (VempViewModel)viewModel;
-                int scaling = vemp.ScalingFactor;
+                scaling = vemp.ScalingFactor;
                 Find<SimpleButton>(form, "_buttonZoomIn").PerformClick();
                 Assert.NotEqual(scaling, vemp.ScalingFactor);
                 scaling = vemp.ScalingFactor;
@@ -221,7 +222,7 @@ namespace QuareVel.Tests.Viewers
             using (Show(context, VempDate, out var viewModel))
             {
                 var vemp = (VempViewModel)viewModel;
-                Assert.Equal(40, vemp.UiVempTraces[0].Values.Single().PeakMarkerIndices[0]);
+                Assert.Equal(new[] { scaling, 40 }, new[] { vemp.ScalingFactor, vemp.UiVempTraces[0].Values.Single().PeakMarkerIndices[0] });
             }
         }
 
