@@ -40,6 +40,15 @@ namespace FTD2XX_NET
             return flash.ToArray();
         }
 
+        /// <summary>
+        /// Builds the records of a measurement of the patient: a TEOAE screening of each ear.
+        /// </summary>
+        internal static byte[] Measure(Guid patient, DateTime time)
+        {
+            return Test(0x80E0, Guid.NewGuid(), patient, "TEOAE", LeftEar, Pass, time)
+                .Concat(Test(0x80E0, Guid.NewGuid(), patient, "TEOAE", RightEar, Pass, time.AddMinutes(1))).ToArray();
+        }
+
         private static byte[] Patient(Guid id, string recordNumber, string forename, string surname, DateTime dateOfBirth, int gender, DateTime created)
         {
             var record = Header(0x7100, id, null, created);

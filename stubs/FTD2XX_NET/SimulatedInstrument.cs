@@ -86,7 +86,7 @@ namespace FTD2XX_NET
         private byte[] _pendingFlash;
         private TimeSpan _clockOffset;
 
-        /// <summary>Looks for a print request (instrument-N.print) while the instrument is open.</summary>
+        /// <summary>Looks for a print request (instrument-N.print) while the instrument is open, and for a measurement (instrument-N.measure).</summary>
         private readonly Timer _printRequestWatch;
 
         #endregion
@@ -110,7 +110,7 @@ namespace FTD2XX_NET
                 File.WriteAllBytes(this._basePath + ".flash", SimulatedFlash.Create(index));
             }
 
-            this._printRequestWatch = new Timer(t => this.SendPrintRequest(), null, 500, 500);
+            this._printRequestWatch = new Timer(t => { this.SendPrintRequest(); this.Measure(); }, null, 500, 500);
         }
 
         /// <summary>
@@ -547,6 +547,7 @@ namespace FTD2XX_NET
                 case "GETTIME":
                     return Token(0x5000, Date(this.Now));
                 case "GETFLASH":
+                    this.Measure();
                     var flash = this.Flash;
                     this.Log(string.Format("   flash read: {0} records", Records(flash).Count()));
                     return flash.Concat(Token(Terminator, new byte[0])).ToArray();
@@ -760,6 +761,35 @@ namespace FTD2XX_NET
                 File.Delete(trigger);
                 this.Log("Print request");
                 this.StartTransfer("PRINTREQ", this.Flash.Concat(Token(Terminator, new byte[0])).ToArray(), Request);
+            }
+        }
+
+        /// <summary>
+        /// Measures, as when the user tests the patient the instrument shows (the last patient of
+        /// its flash, e.g. the one just uploaded): a TEOAE screening of both ears is added to the
+        /// flash. It is started by the file instrument-N.measure, which it removes.
+        /// </summary>
+        private void Measure()
+        {
+            lock (this._sync)
+            {
+                var trigger = this._basePath + ".measure";
+                if (!File.Exists(trigger))
+                {
+                    return;
+                }
+
+                File.Delete(trigger);
+                var patient = Records(this.Flash).LastOrDefault(r => RecordType(r) == PatientRecord);
+                var id = patient == null ? null : Field(patient, PrimaryId).FirstOrDefault();
+                if (id == null || id.Length != 16)
+                {
+                    this.Log("Measurement: no patient in the flash");
+                    return;
+                }
+
+                this.Flash = this.Flash.Concat(SimulatedFlash.Measure(new Guid(id), this.Now)).ToArray();
+                this.Log("Measured TEOAE of both ears: " + DescribeRecord(patient));
             }
         }
 

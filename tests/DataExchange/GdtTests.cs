@@ -75,7 +75,7 @@ namespace QuareVel.Tests.DataExchange
         /// <summary>
         /// Configures GDT as the configuration editor does: loads, edits and saves the settings.
         /// </summary>
-        private static void Configure(string folder)
+        internal static void Configure(string folder)
         {
             var viewModel = new GdtConfigurationViewModel(new NavigationService(), new DialogService(),
                 new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create), CommandManager.Instance);

@@ -5,49 +5,101 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using QuareVel.Communication;
+using QuareVel.DataExchange.GDT;
 using QuareVel.DataExchange.GDT.Assistant.WindowsForms;
+using QuareVel.PatientManagement;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
+using QuareVel.TeoaeQuick;
 using QuareVel.Tests.DataExchange;
 using QuareVel.Type1077;
 using QuareVel.Type1077.Channel;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using Xunit;
 
 namespace QuareVel.Tests.Programs
 {
     /// <summary>
-    /// The GDT Assistant (part 016) in silent mode, over the simulated instrument of stubs/FTD2XX_NET.
+    /// The GDT Assistant (part 016) in silent mode, over the simulated instrument of stubs/FTD2XX_NET:
+    /// a request file's patient uploaded, measured on the instrument, its measurements fetched.
     /// </summary>
     [Collection("Type1077 instruments")]
     public class GdtAssistantTests
     {
         [Fact]
-        public void UploadsThePatientOfTheRequestFileToTheInstrumentAndRemovesTheRequest()
+        public void UploadsTheRequestedPatientThenFetchesItsMeasurementsIntoAGdtResultFile()
         {
             string folder = GdtTests.StartOnNewDatabase();
+            GdtTests.Configure(folder);
+            SystemConfigurationManager.Instance.DocumentPrintManager = PrintService.Instance;
             string simulator = Path.Combine(folder, "instruments");
             Environment.SetEnvironmentVariable("FTD2XX_SIMULATOR_DIRECTORY", simulator);
-            if (!ComponentManager.Instance.Plugins.OfType<Type1077InstrumentComponent>().Any())
+            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+
+            // The patients are imported before the test types import their tests, as in the assistant's App.config.
+            var components = ComponentManager.Instance.Plugins.ToList();
+            ComponentManager.Instance.Reset();
+            ComponentManager.Instance.Add(new PatientManagementComponent());
+            components.ForEach(ComponentManager.Instance.Add);
+            ComponentManager.Instance.Add(new TeoaeQuickComponent());
+            if (!components.OfType<Type1077InstrumentComponent>().Any())
             {
                 ComponentManager.Instance.Add(new Type1077InstrumentComponent());
             }
 
-            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
-            CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
+            try
+            {
+                string request = Run(folder, "upload");
+                Assert.False(File.Exists(request));
+                Assert.Contains("appended record 0x7100", File.ReadAllLines(Path.Combine(simulator, "instrument-1.log")).Single(l => l.Contains("patient Anna Müller")));
+
+                // The patient is measured on the instrument, then the assistant fetches the measurements.
+                File.WriteAllText(Path.Combine(simulator, "instrument-1.measure"), string.Empty);
+                request = Run(folder, "fetch");
+                Assert.False(File.Exists(request));
+            }
+            finally
+            {
+                ComponentManager.Instance.Reset();
+                components.ForEach(ComponentManager.Instance.Add);
+            }
+
+            GdtParser.Instance.Encoding = Encoding.GetEncoding(437);
+            var records = GdtParser.Instance.Parse(new MemoryStream(File.ReadAllBytes(Path.Combine(folder, "QUAREVELPRAXIS01.GDT")))).ToList();
+            // A result record per measurement: the TEOAE of each ear.
+            Assert.Equal(new[] { "6310", "6310" }, records.Select(r => r.RecordDescription.Identifier));
+            Assert.All(records, r => Assert.Equal(new object[] { "P-4711", "Müller", "Anna", "TEOAE" }, r.Tokens.Where(t => new[] { "3000", "3101", "3102", "8410" }.Contains(t.UniqueIdentifier)).Select(t => t.Data)));
+        }
+
+        /// <summary>
+        /// Runs the silent assistant on a new request file for Anna Müller (P-4711) until it has
+        /// taken the file (at most a minute); returns the file.
+        /// </summary>
+        private static string Run(string folder, string mode)
+        {
             string request = Path.Combine(folder, "MIRNOH.GDT");
             File.WriteAllBytes(request, Encoding.GetEncoding(437).GetBytes(string.Concat(new[] { "80006302", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980" }.Select(f => string.Format("{0:000}{1}\r\n", f.Length + 5, f)))));
-            SystemConfigurationManager.Instance.CommandLineArguments = new Dictionary<string, string> { { "load", request }, { "upload", "true" }, { "silent", "true" } };
-
+            SystemConfigurationManager.Instance.CommandLineArguments = new Dictionary<string, string> { { "load", request }, { mode, "true" }, { "silent", "true" } };
             new SilentModeAssistant();
-            using (var timeout = new Timer { Interval = 60000 })
+            using (var timer = new Timer { Interval = 500 })
             {
-                timeout.Tick += (sender, e) => Application.Exit();
-                timeout.Start();
+                var deadline = DateTime.Now.AddMinutes(1);
+                timer.Tick += (sender, e) => { if (DateTime.Now > deadline) Application.Exit(); };
+                timer.Start();
+                // The assistant exits once more when its last command completes (the request file
+                // removed): a run ended by that exit of the run before runs again, and the last
+                // one is taken by a short run at the end.
+                while (File.Exists(request) && DateTime.Now < deadline)
+                {
+                    Application.Run();
+                }
+
+                deadline = DateTime.Now.AddSeconds(2);
                 Application.Run();
             }
 
-            Assert.False(File.Exists(request));
-            Assert.Contains("appended record 0x7100", File.ReadAllLines(Path.Combine(simulator, "instrument-1.log")).Single(l => l.Contains("patient Anna Müller")));
+            return request;
         }
     }
 }
