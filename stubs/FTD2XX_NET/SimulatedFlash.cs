@@ -9,7 +9,7 @@ namespace FTD2XX_NET
 
     /// <summary>
     /// Builds the first flash content of a simulated instrument: two patients and their tests
-    /// (TEOAE, DPOAE and ABR screening records of both ears), as token streams: field number
+    /// (TEOAE screenings of both ears, a DPOAE screening and a tympanogram), as token streams: field number
     /// (2 bytes), length (2 bytes), data; each record starts with the sync field.
     /// </summary>
     internal static class SimulatedFlash
@@ -36,7 +36,7 @@ namespace FTD2XX_NET
             flash.AddRange(Test(0x80E0, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
             flash.AddRange(Test(0x80E0, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
             flash.AddRange(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));
-            flash.AddRange(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, Pass, day.AddMinutes(31)));
+            flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, Pass, day.AddMinutes(31))));
             return flash.ToArray();
         }
 
@@ -84,6 +84,38 @@ namespace FTD2XX_NET
 
             record.AddRange(SimulatedInstrument.Token(0x6009, SimulatedInstrument.Date(created)));
             return record;
+        }
+
+        /// <summary>
+        /// Adds what a tympanometry record holds: the settings (200 to -200 daPa at 200 daPa/s,
+        /// 226 Hz), the conversion constants (a = 0, b = 10^6), the pressure trace in 10 daPa steps
+        /// with the raw values b / Y of an admittance Y of 0.8 ml ear canal volume and a 0.6 ml
+        /// peak at -20 daPa, and the peak values and state.
+        /// </summary>
+        private static byte[] Tympanogram(byte[] record)
+        {
+            var pressures = Enumerable.Range(0, 41).Select(i => 200 - i * 10).ToArray();
+            // Y = G + iB with G = 0.02; b / Y = 10^6 (G - iB) / (G^2 + B^2).
+            var susceptances = pressures.Select(p => 0.8 + 0.6 / (1 + Math.Pow((p + 20) / 40.0, 2))).ToArray();
+            var settings = new List<byte>();
+            settings.AddRange(BitConverter.GetBytes((short)200));
+            settings.AddRange(BitConverter.GetBytes((short)-200));
+            settings.AddRange(BitConverter.GetBytes((short)200));
+            settings.AddRange(new byte[] { 1, 0 });
+            settings.AddRange(BitConverter.GetBytes((ushort)226));
+            var constants = BitConverter.GetBytes((uint)226).Concat(new[] { 0f, 0f, 1e6f, 0f }.SelectMany(BitConverter.GetBytes)).ToArray();
+            var tymp = new List<byte>(record);
+            tymp.AddRange(SimulatedInstrument.Token(0x8C05, BitConverter.GetBytes(0.8f)));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C06, BitConverter.GetBytes(0.6f)));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C07, BitConverter.GetBytes(-20)));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C08, pressures.SelectMany(BitConverter.GetBytes).ToArray()));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C09, susceptances.SelectMany(b => BitConverter.GetBytes((int)(1e6 * 0.02 / (0.0004 + b * b)))).ToArray()));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C0A, susceptances.SelectMany(b => BitConverter.GetBytes((int)(-1e6 * b / (0.0004 + b * b)))).ToArray()));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C0B, BitConverter.GetBytes(pressures.Length)));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C0C, settings.ToArray()));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C0D, constants));
+            tymp.AddRange(SimulatedInstrument.Token(0x8C0E, BitConverter.GetBytes(3u)));
+            return tymp.ToArray();
         }
 
         private static byte[] Text(ushort field, string text)

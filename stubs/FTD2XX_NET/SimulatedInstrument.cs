@@ -744,9 +744,10 @@ namespace FTD2XX_NET
         }
 
         /// <summary>
-        /// Sends a print request, as when the user asks the instrument to print: the records of its
-        /// flash, in blocks the computer acknowledges one by one. It is started by the file
-        /// instrument-N.print, which it removes.
+        /// Sends a print request, as when the user asks the instrument to print the patient it
+        /// shows (the last patient of its flash): that patient's record and tests, in blocks the
+        /// computer acknowledges one by one. It is started by the file instrument-N.print, which
+        /// it removes.
         /// </summary>
         private void SendPrintRequest()
         {
@@ -760,7 +761,11 @@ namespace FTD2XX_NET
 
                 File.Delete(trigger);
                 this.Log("Print request");
-                this.StartTransfer("PRINTREQ", this.Flash.Concat(Token(Terminator, new byte[0])).ToArray(), Request);
+                var records = Records(this.Flash).ToList();
+                var patient = records.LastOrDefault(r => RecordType(r) == PatientRecord);
+                var id = patient == null ? null : Field(patient, PrimaryId).FirstOrDefault();
+                var printed = records.Where(r => r == patient || (id != null && Field(r, ReferenceId).Any(f => f.SequenceEqual(id))));
+                this.StartTransfer("PRINTREQ", printed.SelectMany(r => r).Concat(Token(Terminator, new byte[0])).ToArray(), Request);
             }
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Linq;
 using QuareVel.Communication;
 using QuareVel.Mira.ViewModel;
 using QuareVel.SystemConfiguration;
@@ -23,8 +24,10 @@ namespace QuareVel.Tests.Programs
     [Collection("Type1077 instruments")]
     public class DirectPrintTrayTests
     {
-        [Fact]
-        public void APrintRequestOfTheInstrumentIsExportedByTheSelectedOutputSystem()
+        [Theory]
+        [InlineData("ohcscan", "OHCscan export successful: ", "ILOAsciiExport.Txt")]
+        [InlineData("audbase", "AudBase export successful: ", "QuareVelExport.xml")]
+        public void APrintRequestOfTheInstrumentIsExportedByTheSelectedOutputSystem(string outputSystem, string report, string file)
         {
             string folder = GdtTests.StartOnNewDatabase();
             string simulator = Path.Combine(folder, "instruments");
@@ -42,7 +45,7 @@ namespace QuareVel.Tests.Programs
 
             CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
             CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(true);
-            SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintOutputSystem", "ohcscan");
+            SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintOutputSystem", outputSystem);
             SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintDataFolder", folder);
             SystemConfigurationManager.Instance.StoreConfigurationChanges();
 
@@ -64,8 +67,18 @@ namespace QuareVel.Tests.Programs
                 }
             }
 
-            Assert.Equal("OHCscan export successful: " + Path.Combine(folder, "ILOAsciiExport.Txt"), tray.ReportInformation);
-            Assert.True(File.Exists(Path.Combine(folder, "dataTYMP.xlsx")));
+            Assert.Equal(report + Path.Combine(folder, file), tray.ReportInformation);
+            if (outputSystem == "ohcscan")
+            {
+                Assert.True(File.Exists(Path.Combine(folder, "dataTYMP.xlsx")));
+            }
+            else
+            {
+                // The patient the instrument printed, with the trace of its tympanogram.
+                var data = XDocument.Load(Path.Combine(folder, file)).Root;
+                Assert.Equal("Mustermann", data.Descendants(data.Name.Namespace + "LastName").Single().Value);
+                Assert.Equal(41, data.Descendants(data.Name.Namespace + "Tympanometry").First().Ancestors(data.Name.Namespace + "RecordedData").First().Descendants(data.Name.Namespace + "XYZData").Count());
+            }
         }
     }
 }
