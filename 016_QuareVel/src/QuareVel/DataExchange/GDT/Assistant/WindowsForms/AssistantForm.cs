@@ -430,7 +430,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
             // Get notification from user to do reconnection.
             UpdateImage(waitingForInstrumentImage, Resources.GN_OperationRunning);
 
-            string reconnectionInstructionText = Resources.GDTAssistant_InstructionAfterGDTFileWasUploaded;
+            string reconnectionInstructionText = string.Format(Resources.GDTAssistant_InstructionAfterGDTFileWasUploaded, Environment.NewLine);
 
             DialogResponse result = _dialogService.ShowMessage(reconnectionInstructionText,
                                                Resources.GDTAssistant_WaitMessage,
@@ -670,7 +670,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
             {
                 state = FinalState.Ok;
                 image = Resources.GN_OperationSuccessfully;
-                title = Resources.GDTAssistant_DataExchangeCompleteMessage;
+                title = string.Format(Resources.GDTAssistant_DataExchangeCompleteMessage, Environment.NewLine);
             }
             else
             {
