@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using QuareVel.Communication;
 using QuareVel.DataExchange.GDT;
@@ -82,21 +83,13 @@ namespace QuareVel.Tests.Programs
             File.WriteAllBytes(request, Encoding.GetEncoding(437).GetBytes(string.Concat(new[] { "80006302", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980" }.Select(f => string.Format("{0:000}{1}\r\n", f.Length + 5, f)))));
             SystemConfigurationManager.Instance.CommandLineArguments = new Dictionary<string, string> { { "load", request }, { mode, "true" }, { "silent", "true" } };
             new SilentModeAssistant();
-            using (var timer = new Timer { Interval = 500 })
+            // The message loop going idle starts the assistant (as Application.Run in the program);
+            // it works on worker threads until it has taken the request file.
+            Application.RaiseIdle(EventArgs.Empty);
+            var deadline = DateTime.Now.AddMinutes(1);
+            while (File.Exists(request) && DateTime.Now < deadline)
             {
-                var deadline = DateTime.Now.AddMinutes(1);
-                timer.Tick += (sender, e) => { if (DateTime.Now > deadline) Application.Exit(); };
-                timer.Start();
-                // The assistant exits once more when its last command completes (the request file
-                // removed): a run ended by that exit of the run before runs again, and the last
-                // one is taken by a short run at the end.
-                while (File.Exists(request) && DateTime.Now < deadline)
-                {
-                    Application.Run();
-                }
-
-                deadline = DateTime.Now.AddSeconds(2);
-                Application.Run();
+                Thread.Sleep(100);
             }
 
             return request;
