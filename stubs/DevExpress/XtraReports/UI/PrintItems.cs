@@ -61,7 +61,8 @@ namespace DevExpress.XtraReports.UI
         /// <summary>Draws the background and borders of <paramref name="bounds"/>.</summary>
         protected static void DrawBox(Graphics graphics, RectangleF bounds, ResolvedLook look)
         {
-            if (look.BackColor.A > 0)
+            // An empty box (e.g. a cell shrunk to nothing) has no background; libgdiplus refuses to fill it.
+            if (look.BackColor.A > 0 && bounds.Width > 0 && bounds.Height > 0)
             {
                 using (var brush = new SolidBrush(look.BackColor))
                 {

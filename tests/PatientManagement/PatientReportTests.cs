@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows.Forms;
+using ICommand = System.Windows.Input.ICommand;
+using QuareVel.AbrQuick;
+using QuareVel.AudiologyTest;
+using QuareVel.Automaton.Command;
+using QuareVel.DataExchange.PersistenceLayer;
+using QuareVel.DataExchange.ResultSet;
+using QuareVel.DataPersistence;
+using QuareVel.Login;
+using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser;
+using QuareVel.Permission;
+using QuareVel.PersistenceLayer;
+using QuareVel.PTA;
+using QuareVel.ResourceManager.PersistenceLayer;
+using QuareVel.Tests.TestTypes;
+using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.Services;
+using QuareVel.UserInterface.WindowsForms.Docking.Services;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
+using QuareVel.UserProfileManagement;
+using Xunit;
+
+namespace QuareVel.Tests.PatientManagement
+{
+    /// <summary>
+    /// The patient reports (part 003) as the patient browser prints them, into the print preview,
+    /// for a patient whose tests came in through the instrument's import.
+    /// </summary>
+    public class PatientReportTests : IDisposable
+    {
+        public PatientReportTests()
+        {
+            TestPluginTests.StartMainProgramOnNewDatabase();
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.AutoLogin(Signatures.AdministratorUserId);
+            CommandManager.Instance.Reset();
+        }
+
+        public void Dispose()
+        {
+            CommandManager.Instance.Reset();
+            LoginManager.Instance.AutoLogin(Guid.Empty);
+        }
+
+        /// <summary>
+        /// The pages of the print preview that <paramref name="print"/> shows.
+        /// </summary>
+        private static int PreviewPages(ICommand print)
+        {
+            Assert.True(print.CanExecute(null));
+            int pages = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
+                    {
+                        pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
+                        preview.Close();
+                    }
+                };
+                timer.Start();
+                print.Execute(null);
+            }
+
+            return pages;
+        }
+
+        [Fact]
+        public void PrintsTheOverviewDetailSideBySideAudiogramAndInterAuralReportsOfAPatientsTests()
+        {
+            var patient = PatientFactory.CreatePatient(Guid.NewGuid(), "Anna", "Muster");
+            using (var context = new UnitOfWork())
+            {
+                context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
+                new Repository<IApplicationModelContext, Patient>(context, c => c.Patients).Add(patient);
+                context.Save();
+            }
+
+            var resultSet = new DataExchangeResultSet();
+            var frequencies = new[] { 500, 1000, 2000, 4000 };
+            foreach (var ear in new[] { DeviceEarCode.RightEar, DeviceEarCode.LeftEar })
+            {
+                var side = ear == DeviceEarCode.RightEar ? AudiogramThresholdResult.AirConductRight : AudiogramThresholdResult.AirConductLeft;
+                for (var visit = 0; visit < 2; visit++)
+                {
+                    resultSet.AddResults(new[] { new PtaTestInformation { Id = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, TestTypeCode = (int)RecordIdentifiers.PtaRecord, TestTimeStamp = new DateTime(2024, 3 + visit, 5), AudiogramFrequencyList = frequencies, AudiogramThresholdList = frequencies.Select(f => 20 + 10 * visit).ToArray(), AudiogramThresholdResultList = frequencies.Select(f => (int)side).ToArray() } });
+                }
+
+                resultSet.AddResults(new[] { new AbrQuickTestInformation { Id = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, TestTypeCode = (int)RecordIdentifiers.AbrRecord, NumberOfTraces = 1, PlotStart = 0, StimulusLevel = new byte[] { 60 }, AbrTrace1 = new sbyte[100], TestTimeStamp = new DateTime(2024, 5, 6) } });
+            }
+
+            TestPluginTests.Import(resultSet);
+
+            var viewModel = new PatientViewModel(new NavigationService(), new DialogService(), PrintService.Instance,
+                new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
+                new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
+                new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create),
+                DockLayoutProviderService.Create(), CommandManager.Instance);
+            using (new KidsTestBrowser(viewModel, new DockLayoutService()))
+            {
+                viewModel.LoadPatientsCommand.Execute(null);
+                viewModel.ChangeFocusedPatientCommand.Execute(viewModel.Patients.Single(p => p.Id == patient.Id));
+                Assert.Equal(6, viewModel.PatientTests.Count());
+
+                var pages = new Dictionary<string, int>
+                {
+                    { "overview", PreviewPages(viewModel.PrintBasicPatientTestOverviewReportCommand) },
+                    { "audiogram per ear", PreviewPages(viewModel.PrintAudiogramReportCommand) },
+                    { "audiogram combined", PreviewPages(viewModel.PrintCombinedAudiogramReportCommand) },
+                    { "ABR inter-aural", PreviewPages(viewModel.PrintAbrInterAuralReportCommand) },
+                };
+                viewModel.ChangeSelectedTestCommand.Execute(new ObservableCollection<AudiologyTestInformation>(viewModel.PatientTests.Where(t => t.TestTypeSignature != Signatures.TestPta)));
+                pages.Add("detail", PreviewPages(viewModel.PrintDetailReportSelectedTestsCommand));
+                pages.Add("side by side", PreviewPages(viewModel.PrintSideBySideReportSelectedTestsCommand));
+
+                Assert.Equal(new string[0], pages.Where(p => p.Value == 0).Select(p => p.Key).ToArray());
+            }
+        }
+    }
+}
