@@ -19,6 +19,7 @@ using QuareVel.PTA;
 using QuareVel.ResourceManager.PersistenceLayer;
 using QuareVel.Tests.TestTypes;
 using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.Tymp;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.Services;
 using QuareVel.UserInterface.WindowsForms.Docking.Services;
@@ -75,7 +76,7 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         [Fact]
-        public void PrintsTheOverviewDetailSideBySideAudiogramAndInterAuralReportsOfAPatientsTests()
+        public void PrintsTheOverviewDetailSideBySideImmittanceAudiogramAndInterAuralReportsOfAPatientsTests()
         {
             var patient = PatientFactory.CreatePatient(Guid.NewGuid(), "Anna", "Muster");
             using (var context = new UnitOfWork())
@@ -95,6 +96,7 @@ namespace QuareVel.Tests.PatientManagement
                     resultSet.AddResults(new[] { new PtaTestInformation { Id = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, TestTypeCode = (int)RecordIdentifiers.PtaRecord, TestTimeStamp = new DateTime(2024, 3 + visit, 5), AudiogramFrequencyList = frequencies, AudiogramThresholdList = frequencies.Select(f => 20 + 10 * visit).ToArray(), AudiogramThresholdResultList = frequencies.Select(f => (int)side).ToArray() } });
                 }
 
+                resultSet.AddResults(new[] { new TympTestInformation { Id = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, TestTimeStamp = new DateTime(2024, 5, 5), TracedaPaList = new[] { -200, 0, 200 }, TraceReList = new[] { 100, 120, 100 }, TraceImList = new[] { 10, 20, 10 } } });
                 resultSet.AddResults(new[] { new AbrQuickTestInformation { Id = Guid.NewGuid(), PatientId = patient.Id, Ear = (int)ear, TestTypeCode = (int)RecordIdentifiers.AbrRecord, NumberOfTraces = 1, PlotStart = 0, StimulusLevel = new byte[] { 60 }, AbrTrace1 = new sbyte[100], TestTimeStamp = new DateTime(2024, 5, 6) } });
             }
 
@@ -109,13 +111,14 @@ namespace QuareVel.Tests.PatientManagement
             {
                 viewModel.LoadPatientsCommand.Execute(null);
                 viewModel.ChangeFocusedPatientCommand.Execute(viewModel.Patients.Single(p => p.Id == patient.Id));
-                Assert.Equal(6, viewModel.PatientTests.Count());
+                Assert.Equal(8, viewModel.PatientTests.Count());
 
                 var pages = new Dictionary<string, int>
                 {
                     { "overview", PreviewPages(viewModel.PrintBasicPatientTestOverviewReportCommand) },
                     { "audiogram per ear", PreviewPages(viewModel.PrintAudiogramReportCommand) },
                     { "audiogram combined", PreviewPages(viewModel.PrintCombinedAudiogramReportCommand) },
+                    { "immittance", PreviewPages(viewModel.PrintImmittanceReportCommand) },
                     { "ABR inter-aural", PreviewPages(viewModel.PrintAbrInterAuralReportCommand) },
                 };
                 viewModel.ChangeSelectedTestCommand.Execute(new ObservableCollection<AudiologyTestInformation>(viewModel.PatientTests.Where(t => t.TestTypeSignature != Signatures.TestPta)));
