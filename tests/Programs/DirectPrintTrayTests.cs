@@ -5,6 +5,8 @@ using System.Threading;
 using System.Xml.Linq;
 using QuareVel.Communication;
 using QuareVel.Mira.ViewModel;
+using Patient = QuareVel.PatientManagement.Patient;
+using QuareVel.PatientManagement.Mira.WindowsForms;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tests.DataExchange;
@@ -19,7 +21,7 @@ namespace QuareVel.Tests.Programs
     /// <summary>
     /// The direct-print tray of the main program (part 001) over the simulated instrument of
     /// stubs/FTD2XX_NET: an instrument's print request becomes the output that the setting
-    /// DirectPrintOutputSystem selects.
+    /// DirectPrintOutputSystem selects (an export file, or a print job for the print preview).
     /// </summary>
     [Collection("Type1077 instruments")]
     public class DirectPrintTrayTests
@@ -27,6 +29,7 @@ namespace QuareVel.Tests.Programs
         [Theory]
         [InlineData("ohcscan", "OHCscan export successful: ", "ILOAsciiExport.Txt")]
         [InlineData("audbase", "AudBase export successful: ", "QuareVelExport.xml")]
+        [InlineData("printpreview", "Preparing Report for Patient 'Max Mustermann' [HOSP-1002]...", null)]
         public void APrintRequestOfTheInstrumentIsExportedByTheSelectedOutputSystem(string outputSystem, string report, string file)
         {
             string folder = GdtTests.StartOnNewDatabase();
@@ -49,10 +52,13 @@ namespace QuareVel.Tests.Programs
             SystemConfigurationManager.Instance.SetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DirectPrintDataFolder", folder);
             SystemConfigurationManager.Instance.StoreConfigurationChanges();
 
+            // The report provider of the print preview: Mira's patient management (for this test only).
+            var components = ComponentManager.Instance.Plugins.ToList();
+            ComponentManager.Instance.Add(new PatientManagementComponent());
             var tray = new TrayViewModel(PrintService.Instance);
             using (var reported = new ManualResetEventSlim())
             {
-                tray.PropertyChanged += (sender, e) => { if (e.PropertyName == "ReportInformation") reported.Set(); };
+                tray.PropertyChanged += (sender, e) => { if (e.PropertyName == (file == null ? "PrintJob" : "ReportInformation")) reported.Set(); };
                 tray.StartDaemonsCommand.Execute(null);
                 try
                 {
@@ -64,11 +70,19 @@ namespace QuareVel.Tests.Programs
                 {
                     tray.StopDaemonsCommand.Execute(null);
                     tray.Dispose();
+                    ComponentManager.Instance.Reset();
+                    components.ForEach(ComponentManager.Instance.Add);
                 }
             }
 
-            Assert.Equal(report + Path.Combine(folder, file), tray.ReportInformation);
-            if (outputSystem == "ohcscan")
+            Assert.Equal(file == null ? report : report + Path.Combine(folder, file), tray.ReportInformation);
+            if (file == null)
+            {
+                // The print preview of the report the Mira patient management provides, with the patient printed.
+                Assert.Equal("SingleTestReportMira", tray.PrintJob.ReportType.Name);
+                Assert.Equal("HOSP-1002", tray.PrintJob.PrintParameters.Get<Patient>(Signatures.PrintParameterPatient).PatientRecordNumber);
+            }
+            else if (outputSystem == "ohcscan")
             {
                 Assert.True(File.Exists(Path.Combine(folder, "dataTYMP.xlsx")));
             }

@@ -592,7 +592,7 @@ namespace QuareVel.Mira.ViewModel
                         continue;
                     }
 
-                    ReportInformation = string.Format(Resources.DirectPrint_PreparingPatientReport, patient.PatientContact.FullName);
+                    ReportInformation = string.Format(Resources.DirectPrint_PreparingPatientReport, patient.PatientContact.Forename1, patient.PatientContact.Surname, patient.PatientRecordNumber);
 
                     // An exception from GetPatientPrintParameter is caught below, so the remaining
                     // patients in the set are not printed.
