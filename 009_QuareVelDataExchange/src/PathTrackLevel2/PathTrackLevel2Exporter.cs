@@ -83,8 +83,9 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 // because it is read before that plugin is removed.
                 var progressEvent = new ProgressingEventArgs(availableImportPlugins.Count());
 
-                // At this point the patient management plugin is required
-                var patientManagementPlugin = availableImportPlugins.OfType<IPlugin>().FirstOrDefault(p => p.Fingerprint == Signatures.ComponentPatientTestManagement);
+                // At this point the patient management plugin is required: in Mira it is the main
+                // program's (part 003), which the wizards look up by its own fingerprint.
+                var patientManagementPlugin = availableImportPlugins.OfType<IPlugin>().FirstOrDefault(p => p.Fingerprint == Signatures.ComponentPatientTestManagement || p.Fingerprint == Signatures.ComponentMiraPatientManagement);
                 // Patient records must be imported before any other plugin runs. Without the
                 // patient management plugin, nothing is imported at all.
                 if (patientManagementPlugin == null)
