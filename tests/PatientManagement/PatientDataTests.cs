@@ -85,7 +85,7 @@ namespace QuareVel.Tests.PatientManagement
 
         private static IImportDataExchangeResultSet Patients(UnitOfWork unitOfWork)
         {
-            return new PatientManagementComponent { Context = unitOfWork };
+            return new QuareVel.PatientManagement.Mira.WindowsForms.PatientManagementComponent { Context = unitOfWork };
         }
 
         [Fact]
@@ -125,7 +125,7 @@ namespace QuareVel.Tests.PatientManagement
             viewModel.SaveCommand.Execute(null);
 
             // As the export of the data exchange screens joins them: the exporter asks the patient management for the selected patients' tests.
-            var component = new PatientManagementComponent { Context = new UnitOfWork() };
+            var component = new QuareVel.PatientManagement.Mira.WindowsForms.PatientManagementComponent { Context = new UnitOfWork() };
             Action<Patient> export = patient => new GdtDataExchangeManager
                     {
                         CallBack = (exporter, selector, report, map) => component.PrepareAndExportDataExchangeEntities(exporter, selector, map, report, new Dictionary<string, List<Guid>> { { "Patients", new List<Guid> { patient.Id } } })
@@ -165,7 +165,7 @@ namespace QuareVel.Tests.PatientManagement
             var eventLog = EventLogHelper.Create();
             using (var unitOfWork = new UnitOfWork())
             {
-                new PatientManagementComponent { Context = unitOfWork }.ActivateEntities(new[] { hereditary, new RiskIndicator { Id = Guid.NewGuid(), Name = "Unknown" } }, ref eventLog, true);
+                new QuareVel.PatientManagement.Mira.WindowsForms.PatientManagementComponent { Context = unitOfWork }.ActivateEntities(new[] { hereditary, new RiskIndicator { Id = Guid.NewGuid(), Name = "Unknown" } }, ref eventLog, true);
                 unitOfWork.Save();
             }
 
