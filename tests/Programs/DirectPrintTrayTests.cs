@@ -1,9 +1,12 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using System.Xml.Linq;
 using QuareVel.Communication;
+using QuareVel.Mira.View;
 using QuareVel.Mira.ViewModel;
 using Patient = QuareVel.PatientManagement.Patient;
 using QuareVel.PatientManagement.Mira.WindowsForms;
@@ -21,7 +24,7 @@ namespace QuareVel.Tests.Programs
     /// <summary>
     /// The direct-print tray of the main program (part 001) over the simulated instrument of
     /// stubs/FTD2XX_NET: an instrument's print request becomes the output that the setting
-    /// DirectPrintOutputSystem selects (an export file, or a print job for the print preview).
+    /// DirectPrintOutputSystem selects (an export file, or the print preview that the tray window shows).
     /// </summary>
     [Collection("Type1077 instruments")]
     public class DirectPrintTrayTests
@@ -56,19 +59,34 @@ namespace QuareVel.Tests.Programs
             var components = ComponentManager.Instance.Plugins.ToList();
             ComponentManager.Instance.Add(new PatientManagementComponent());
             var tray = new TrayViewModel(PrintService.Instance);
+            SystemConfigurationManager.Instance.DocumentPrintManager = PrintService.Instance; // as Mira's start sets it
+            string preview = null;
             using (var reported = new ManualResetEventSlim())
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 tray.PropertyChanged += (sender, e) => { if (e.PropertyName == (file == null ? "PrintJob" : "ReportInformation")) reported.Set(); };
+                // The print preview is the tray window's (shown on its thread, this one), as Mira -directprint runs it.
+                var window = file == null ? new MiraPrintTray(tray) : null;
+                window?.Show();
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList()
+                    .ForEach(f => { preview = f.InvokeRequired ? "off the tray's thread" : f.Text; f.Close(); });
+                timer.Start();
                 tray.StartDaemonsCommand.Execute(null);
                 try
                 {
                     Thread.Sleep(2000);
                     File.WriteAllText(Path.Combine(simulator, "instrument-1.print"), string.Empty);
+                    for (var watch = Stopwatch.StartNew(); window != null && preview == null && watch.ElapsedMilliseconds < 60000; Thread.Sleep(50))
+                    {
+                        Application.DoEvents();
+                    }
+
                     Assert.True(reported.Wait(60000));
                 }
                 finally
                 {
                     tray.StopDaemonsCommand.Execute(null);
+                    window?.Dispose();
                     tray.Dispose();
                     ComponentManager.Instance.Reset();
                     components.ForEach(ComponentManager.Instance.Add);
@@ -80,6 +98,7 @@ namespace QuareVel.Tests.Programs
             {
                 // The print preview of the report the Mira patient management provides, with the patient printed.
                 Assert.Equal("SingleTestReportMira", tray.PrintJob.ReportType.Name);
+                Assert.Equal("SingleTestReportMira", preview);
                 Assert.Equal("HOSP-1002", tray.PrintJob.PrintParameters.Get<Patient>(Signatures.PrintParameterPatient).PatientRecordNumber);
             }
             else if (outputSystem == "ohcscan")
