@@ -288,7 +288,7 @@ namespace QuareVel.Match.Viewer.WindowsForms
 
         private static string GetLevelTitle(MatchTestInformation info)
         {
-            return info.IsNoiseModeTest ? "SNR" + PathTestResources.Common_SnrDb_Brackets : PathTestResources.Common_Level;
+            return info.IsNoiseModeTest ? "SNR " + PathTestResources.Common_SnrDb_Brackets : PathTestResources.Common_Level;
         }
 
         /// <summary>
