@@ -146,8 +146,8 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
                 // Dashed segments are only used when the symbols include a forehead-bone threshold
                 // or a no-response result.
                 var drawLines = audiogramSymbolList
-                                    .Contains((int)AudiogramThresholdResult.AudiogramForeheadBoneThreshold) ||
-                                audiogramSymbolList.Contains((int)AudiogramThresholdResult.AudiogramNoThresholdDueToNoResponse);
+                                    .Contains((int)AudiogramThresholdResult.BoneConductForehead) ||
+                                audiogramSymbolList.Contains((int)AudiogramThresholdResult.NotHeard);
 
                 // Frequencies are de-duplicated and sorted so the line runs left to right and each
                 // frequency gets a single point.
@@ -238,48 +238,48 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
         static readonly Dictionary<AudiogramThresholdResult, string> ResultToImageNameMap = new Dictionary
                 <AudiogramThresholdResult, string>
         {
-            {AudiogramThresholdResult.AudiogramLeftAirConductionThreshold, "Left_Ear_Air_Threshold"},
-            {AudiogramThresholdResult.AudiogramMaskingLeftAirConduction, "Left_Ear_Air_Mask"},
-            {AudiogramThresholdResult.AudiogramLeftAirConductionNoThresholdDueToMasking, "Left_Ear_Air_Mask_Not_Heard"},
-            {AudiogramThresholdResult.AudiogramLeftAirConductionNoThreshold, "Left_Ear_Air_Not_Heared"},
-            {AudiogramThresholdResult.AudiogramRightAirConductionThreshold, "Right_Ear_Air_Threshold"},
-            {AudiogramThresholdResult.AudiogramMaskingRightAirConduction, "Right_Ear_Air_Mask"},
+            {AudiogramThresholdResult.AirConductLeft, "Left_Ear_Air_Threshold"},
+            {AudiogramThresholdResult.AirConductLeftMask, "Left_Ear_Air_Mask"},
+            {AudiogramThresholdResult.AirConductLeftMaskNotHeard, "Left_Ear_Air_Mask_Not_Heard"},
+            {AudiogramThresholdResult.AirConductLeftNotHeard, "Left_Ear_Air_Not_Heared"},
+            {AudiogramThresholdResult.AirConductRight, "Right_Ear_Air_Threshold"},
+            {AudiogramThresholdResult.AirConductRightMask, "Right_Ear_Air_Mask"},
             {
-                AudiogramThresholdResult.AudiogramRightAirConductionNoThresholdDueToMasking,
+                AudiogramThresholdResult.AirConductRightMaskNotHeared,
                 "Right_Ear_Air_Mask_Not_Heard"
             },
-            {AudiogramThresholdResult.AudiogramRightAirConductionNoThreshold, "Right_Ear_Air_Not_Heared"},
-            {AudiogramThresholdResult.AudiogramForeheadBoneThreshold, "Bone_Forehead"},
-            {AudiogramThresholdResult.AudogramForeheadBoneHasNoThreshold, "Bone_Forehead_Not_Heard"},
-            {AudiogramThresholdResult.AuditogramForeheadBoneMasking, "Left_Ear_Bone_Forehead_Mask"},
+            {AudiogramThresholdResult.AirConductRightNotHeard, "Right_Ear_Air_Not_Heared"},
+            {AudiogramThresholdResult.BoneConductForehead, "Bone_Forehead"},
+            {AudiogramThresholdResult.BoneConductForeheadNotHeard, "Bone_Forehead_Not_Heard"},
+            {AudiogramThresholdResult.BoneConductLeftForeheadMask, "Left_Ear_Bone_Forehead_Mask"},
             {
-                AudiogramThresholdResult.AudiogramForeheadBoneNoThresholdDueToMasking,
+                AudiogramThresholdResult.BoneConductLeftForeheadMaskNotHeard,
                 "Left_Ear_Bone_Forehead_Mask_Not_Heard"
             },
-            {AudiogramThresholdResult.AudiogramLeftBoneConductionThreshold, "Left_Ear_Bone_Threshold"},
-            {AudiogramThresholdResult.AudiogramMaskingLeftBoneConduction, "Left_Ear_Bone_Mastoid_Mask"},
+            {AudiogramThresholdResult.BoneConductLeftMastoid, "Left_Ear_Bone_Threshold"},
+            {AudiogramThresholdResult.BoneConductLeftMastoidMask, "Left_Ear_Bone_Mastoid_Mask"},
             {
-                AudiogramThresholdResult.AudiogramLeftBoneNoThresholdDueToMasking,
+                AudiogramThresholdResult.BoneConductLeftMastoidMaskNotHeard,
                 "Left_Ear_Bone_Mastoid_Mask_Not_Heard"
             },
-            {AudiogramThresholdResult.AudiogramLeftBoneConductionNoThreshold, "Left_Ear_Bone_Not_Heared"},
-            {AudiogramThresholdResult.AudiogramMaskingForeheadBoneConductionRightEar, "Right_Ear_Bone_Forehead_Mask"},
+            {AudiogramThresholdResult.BoneConductLeftMastoidNotHeard, "Left_Ear_Bone_Not_Heared"},
+            {AudiogramThresholdResult.BoneConductRightForeheadMask, "Right_Ear_Bone_Forehead_Mask"},
             {
-                AudiogramThresholdResult.AudiogramForeheadBoneNoThresholdDueToMaskingRightEar,
+                AudiogramThresholdResult.BoneConductRightForeheadMaskNotHeard,
                 "Right_Ear_Bone_Forehead_Mask_Not_Heard"
             },
-            {AudiogramThresholdResult.AudiogramRightBoneConductionThreshold, "Right_Ear_Bone_Threshold"},
-            {AudiogramThresholdResult.AudiogramMaskingRightBoneConductionThreshold, "Right_Ear_Bone_Mastoid_Mask"},
+            {AudiogramThresholdResult.BoneConductRightMastoid, "Right_Ear_Bone_Threshold"},
+            {AudiogramThresholdResult.BoneConductRightMastoidMask, "Right_Ear_Bone_Mastoid_Mask"},
             {
-                AudiogramThresholdResult.AudiogramRightBoneNoThresholdDueToMasking, "Right_Ear_Bone_Mastoid_Mask_Not_Heard"
+                AudiogramThresholdResult.BoneConductRightMastoidMaskNotHeard, "Right_Ear_Bone_Mastoid_Mask_Not_Heard"
             },
-            {AudiogramThresholdResult.AudiogramRightBoneConductionNoThreshold, "Right_Ear_Bone_Not_Heared"},
-            {AudiogramThresholdResult.AudiogramNoThresholdDueToNoResponse, "Not_Heard"},
-            {AudiogramThresholdResult.AudiogramBothEarsBoneConductionNoThresholdDueToNoResponse, "Right_Ear_Not_Heard"},
-            {AudiogramThresholdResult.AudiogramLeftEarBoneConductionNoThresholdDueToNoResponse, "Left_Ear_Not_Heard"},
-            {AudiogramThresholdResult.AudiogramForeheadBoneThresholdShiftPlus10, "pfeil_hoch_rot"},
-            {AudiogramThresholdResult.AudiogramForeheadBoneThresholdShiftPlus1020, "pfeil_hoch_blau"},
-            {AudiogramThresholdResult.AudiogramUnmasked, "pfeil_hoch_sw"}
+            {AudiogramThresholdResult.BoneConductRightMastoidNotHeard, "Right_Ear_Bone_Not_Heared"},
+            {AudiogramThresholdResult.NotHeard, "Not_Heard"},
+            {AudiogramThresholdResult.NotHeardRight, "Right_Ear_Not_Heard"},
+            {AudiogramThresholdResult.NotHearedLeft, "Left_Ear_Not_Heard"},
+            {AudiogramThresholdResult.ArrowUpRed, "pfeil_hoch_rot"},
+            {AudiogramThresholdResult.ArrowUpBlue, "pfeil_hoch_blau"},
+            {AudiogramThresholdResult.ArrowUpBlack, "pfeil_hoch_sw"}
         };
 
 
