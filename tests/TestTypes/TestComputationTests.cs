@@ -184,10 +184,10 @@ namespace QuareVel.Tests.TestTypes
             Assert.Equal(new[] { (int)MagicSingleTestResult.InvalidResponse, (int)MagicSingleTestResult.ValidResponse, (int)MagicSingleTestResult.Incomplete }, multi.ExportResultList);
             Assert.Equal(new[] { 20, 30, 30 }, multi.ExportLevelList);
 
-            var audio = new MagicAudioTestInformation { Ear = 0x07, AudiogramThresholds2 = new byte[] { 40, 80 } };
+            var audio = new MagicAudioTestInformation { Ear = 0x07, AudiogramThresholdList2 = new sbyte[] { 40, 80 } };
             Assert.Equal(new[] { 1, 12 }, audio.AudiogramSymbolList);
-            Assert.Equal(new[] { 10, 22 }, new MagicAudioTestInformation { Ear = 0x70, TransducerTypeList = new[] { 2929 }, AudiogramThresholds2 = new byte[] { 40, 80 } }.AudiogramSymbolList);
-            Assert.Equal(new[] { 0, 11 }, new MagicAudioTestInformation { Ear = 0x70, AudiogramThresholds2 = new byte[] { 40, 80 } }.AudiogramSymbolList);
+            Assert.Equal(new[] { 10, 22 }, new MagicAudioTestInformation { Ear = 0x70, TransducerTypeList = new[] { 2929 }, AudiogramThresholdList2 = new sbyte[] { 40, 80 } }.AudiogramSymbolList);
+            Assert.Equal(new[] { 0, 11 }, new MagicAudioTestInformation { Ear = 0x70, AudiogramThresholdList2 = new sbyte[] { 40, 80 } }.AudiogramSymbolList);
         }
 
         [Fact]

@@ -26,7 +26,7 @@ namespace QuareVel.Magic.Audio
                     standardAudiogramSymbol = 10;
                 }
             }
-            if (magicAudioTestInformation.AudiogramThresholds2 is { } thresholds)
+            if (magicAudioTestInformation.AudiogramThresholdList2 is { } thresholds)
                 return thresholds.Select(item =>
                 {
                     var symbol = standardAudiogramSymbol;
