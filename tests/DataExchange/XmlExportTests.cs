@@ -39,20 +39,45 @@ namespace QuareVel.Tests.DataExchange
             return DataExchangeTransmissionFactory.Create(signature, DataExchangeType.Export, Guid.Empty);
         }
 
+        /// <summary>
+        /// One field of an instrument record: number, length, data.
+        /// </summary>
+        private static byte[] Token(ushort field, byte[] data)
+        {
+            return BitConverter.GetBytes(field).Concat(BitConverter.GetBytes((ushort)data.Length)).Concat(data).ToArray();
+        }
+
+        /// <summary>
+        /// An instrument record of a type as the instrument sends it in a print request: the header
+        /// (right ear, taken 2024-03-05 14:07:09) and the test's own fields.
+        /// </summary>
+        private static IEnumerable<byte> Record(ushort type, string testName, params byte[][] fields)
+        {
+            return new[]
+                       {
+                           Token(0x6000, new byte[] { 0xC3, 0xC3 }), Token(0x6001, BitConverter.GetBytes(type)), Token(0x6003, new byte[] { 0xF0, 0 }),
+                           Token(0x6005, Guid.NewGuid().ToByteArray()), Token(0x8003, new byte[] { 0x70 }), Token(0x800B, Encoding.Unicode.GetBytes(testName)),
+                           Token(0x8007, new byte[] { 0xE8, 0x07, 3, 5, 14, 7, 9 })
+                       }.Concat(fields).SelectMany(t => t);
+        }
+
+        private static DataExchangeResultSet Received(IExtendDataExchangeResultSet plugin, params IEnumerable<byte>[] records)
+        {
+            var resultSet = new DataExchangeResultSet();
+            resultSet.AddResults(new[] { HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24)) });
+            plugin.AddToDataExchangeResultSet(new Type1077RawDataReader(records.SelectMany(r => r).ToArray(), false), EventLogHelper.Create(), resultSet);
+            return resultSet;
+        }
+
         [Fact]
         public void ExportsATympanogramToAudBase()
         {
-            var patient = HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24));
-            var test = new TympTestInformation
-                           {
-                               PatientId = patient.Id, TestTypeCode = 32965, TestName = "Tymp 226 Hz", Ear = 112, FirmwareVersion = 312,
-                               TestTimeStamp = new DateTime(2024, 3, 5, 14, 7, 9), PeakdaPa = -25, Peakml = 0.756, ECV = 1.204,
-                               TracedaPaList = new[] { -200, 0, 200 }, TraceReList = new[] { 1, 2, 4 }, TraceImList = new[] { 1, 1, 1 },
-                               Settings = new byte[0], ConversionConstantsDB = new byte[20]
-                           };
-            var resultSet = new DataExchangeResultSet();
-            resultSet.AddResults(new[] { patient });
-            resultSet.AddResults(new[] { test });
+            // A tymp record as the instrument sends it: ECV, peak (ml, daPa), trace (daPa, real, imaginary), settings, conversion constants.
+            Func<int[], byte[]> ints = values => values.SelectMany(BitConverter.GetBytes).ToArray();
+            var resultSet = Received(new TympComponent(), Record(0x80C5, "Tymp 226 Hz",
+                Token(35845, BitConverter.GetBytes(1.204f)), Token(35846, BitConverter.GetBytes(0.756f)), Token(35847, BitConverter.GetBytes(-25)),
+                Token(35848, ints(new[] { -200, 0, 200 })), Token(35849, ints(new[] { 1, 2, 4 })), Token(35850, ints(new[] { 1, 1, 1 })),
+                Token(35852, new byte[0]), Token(35853, new byte[20])));
             var stream = new MemoryStream();
 
             var result = new AudBaseExporter(new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create), stream)
@@ -73,22 +98,14 @@ namespace QuareVel.Tests.DataExchange
         [Fact]
         public void ExportsReflexGrowthAndDecayOfInstrumentRecordsToAudBase()
         {
-            // Two reflex records (growth, decay) as the instrument sends them in a print request: per
-            // measurement a metadata field (state: bit 1 contralateral, bit 4 reflex seen; level;
-            // frequency; decay time in ms) and a trace field, both repeated.
-            Func<ushort, byte[], byte[]> token = (field, data) => BitConverter.GetBytes(field).Concat(BitConverter.GetBytes((ushort)data.Length)).Concat(data).ToArray();
-            Func<ushort, IEnumerable<byte>> record = type => new[]
-                    {
-                        token(0x6000, new byte[] { 0xC3, 0xC3 }), token(0x6001, BitConverter.GetBytes(type)), token(0x6003, new byte[] { 0xF0, 0 }),
-                        token(0x6005, Guid.NewGuid().ToByteArray()), token(0x8003, new byte[] { 0x70 }), token(0x800B, Encoding.Unicode.GetBytes("Reflex")),
-                        token(0x8007, new byte[] { 0xE8, 0x07, 3, 5, 14, 7, 9 }),
-                        token(36016, new byte[] { 0, 85, 0xE8, 0x03, 120, 0 }), token(36016, new byte[] { 4, 90, 0xE8, 0x03, 80, 0 }), token(36016, new byte[] { 5, 95, 0xD0, 0x07, 60, 0 }),
-                        token(36017, new byte[] { 0, 100, 0xFF }), token(36017, new byte[] { 0, 100, 0xFF }), token(36017, new byte[] { 0, 100, 0xFF })
-                    }.SelectMany(t => t);
-            var resultSet = new DataExchangeResultSet();
-            resultSet.AddResults(new[] { HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24)) });
+            // Two reflex records (growth, decay): per measurement a metadata field (state: bit 1
+            // contralateral, bit 4 reflex seen; level; frequency; decay time in ms) and a trace
+            // field, both repeated.
+            Func<ushort, IEnumerable<byte>> record = type => Record(type, "Reflex",
+                        Token(36016, new byte[] { 0, 85, 0xE8, 0x03, 120, 0 }), Token(36016, new byte[] { 4, 90, 0xE8, 0x03, 80, 0 }), Token(36016, new byte[] { 5, 95, 0xD0, 0x07, 60, 0 }),
+                        Token(36017, new byte[] { 0, 100, 0xFF }), Token(36017, new byte[] { 0, 100, 0xFF }), Token(36017, new byte[] { 0, 100, 0xFF }));
+            var resultSet = Received(new ReflexComponent(), record(0x80C6), record(0x80C8));
             var eventLog = EventLogHelper.Create();
-            new ReflexComponent().AddToDataExchangeResultSet(new Type1077RawDataReader(record(0x80C6).Concat(record(0x80C8)).ToArray(), false), eventLog, resultSet);
             var stream = new MemoryStream();
 
             var result = new AudBaseExporter(new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create), stream)

@@ -18,7 +18,6 @@ namespace QuareVel.Tymp
     /// </summary>
     [DbTable (Name = "TympTestInformation", HasHistory = false)]
     [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.TympRecord)]
-    [DataExchangeRecord (DataExchangeSystem.Excel, Column.RecordIdentifiers.TympRecord)]
     public class TympTestInformation : TestInformationBase
     {
         /// <summary>
