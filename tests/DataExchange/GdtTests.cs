@@ -6,11 +6,14 @@ using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
 using Microsoft.Win32;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.GDT;
 using QuareVel.DataExchange.GDT.PersistenceLayer;
+using QuareVel.DataExchange.GDT.WindowsForms;
+using QuareVel.DataExchange.GDT.WindowsForms.Configuration;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Encryption;
@@ -19,7 +22,11 @@ using QuareVel.PatientManagement;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.PersistenceLayer;
+using QuareVel.Tap;
+using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using Xunit;
 
 namespace QuareVel.Tests.DataExchange
@@ -87,6 +94,38 @@ namespace QuareVel.Tests.DataExchange
             viewModel.GdtConfiguration.EEncoding = GdtEncoding.Cp437;
             viewModel.GdtConfiguration.GdtMapping = "2";
             viewModel.SaveCommand.Execute(null);
+        }
+
+        [Fact]
+        public void ConfiguresGdtInTheEditorOfThePlugin()
+        {
+            string folder = StartOnNewDatabase();
+            var command = (NavigationCommand)new GdtDataExchangePlugin().ShowConfigurationCommand;
+            command.NavigationService = new NavigationService();
+            command.Execute(null);
+            var editor = Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<GdtConfigurationEditor>().Single();
+            try
+            {
+                Control Field(string name) => Viewers.ViewerTests.Descendants(editor).First(c => c.Name == name);
+                UserInterfaceManager.Instance.MainWindow.Show();
+                Field("senderId").Focus();
+                Field("senderId").Text = "QUAREVEL";
+                Field("receiverId").Text = "PRAXIS01";
+                Field("folderName").Text = folder;
+                Field("spoolFolderName").Text = folder;
+                ((DevExpressLookupEdit)Field("characterSet")).Value = GdtEncoding.Iso88591;
+                Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Hide();
+            }
+
+            var configuration = new GdtConfigurationManager().Configuration;
+            Assert.Equal(new[] { "QUAREVEL", "PRAXIS01", folder, folder }, new[] { configuration.SenderId, configuration.ReceiverId, configuration.Folder, configuration.SpoolFolder });
+            Assert.Equal(GdtEncoding.Iso88591, configuration.EEncoding);
         }
 
         /// <summary>

@@ -497,7 +497,7 @@ namespace QuareVel.DataExchange.GDT.PersistenceLayer
                 // or a non-bool value, gets the yes/no/cancel prompt.
                 var casted = obj as bool?;
                 var suspendDialog = casted ?? false;
-                var caption = suspendDialog ? QuareVel.Properties.Resources.StoreUnsavedChangesQuestion : Resources.StoreUnsavedChanges;
+                var caption = suspendDialog ? string.Format(QuareVel.Properties.Resources.StoreUnsavedChangesQuestion, Environment.NewLine) : Resources.StoreUnsavedChanges;
                 var dialogCaption = AppResources.GdtConfigurationViewModel_SaveWindowTitle;
                 var buttons = suspendDialog ? DialogButton.YesNo : DialogButton.YesNoCancel;
                 var result = _dialogService.ShowMessage(caption, dialogCaption, buttons, DialogImage.Question);
