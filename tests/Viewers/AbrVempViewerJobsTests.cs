@@ -245,6 +245,7 @@ namespace QuareVel.Tests.Viewers
                     {
                         Assert.Equal(333, Settings(form).Width);
                         Find<Button>(form, PathTestResources.DockLayout_Reset_Save_Caption).PerformClick();
+                        Assert.Equal(200, Settings(form).Width);
                         Assert.Equal(date == AbrDate ? PathTestResources.AbrViewerFactoryDockLayout : PathTestResources.VempViewerFactoryDockLayout, viewModel is AbrViewModel abr ? abr.DockLayoutData : ((VempViewModel)viewModel).DockLayoutData);
                     }
                 }
