@@ -120,6 +120,16 @@ namespace QuareVel.Tests.Viewers
             }
         }
 
+        /// <summary>
+        /// Clicks Revert Last of the viewer's ribbon, which must be enabled.
+        /// </summary>
+        private static void RevertLast(Form form)
+        {
+            var revertLast = Find<Button>(form, "Revert Last");
+            Assert.True(revertLast.Enabled);
+            revertLast.PerformClick();
+        }
+
         [Fact]
         public void AbrViewerChartSettingsAndAMovedMarkerReachItsLatencyGridAndDiagramAndAreSavedOnLeaving()
         {
@@ -141,6 +151,12 @@ namespace QuareVel.Tests.Viewers
                 var flags = (JewettMarkerState[])trace.AbrTraceJewettValidFlags.Clone();
                 indices[2] = 90;
                 flags[2] = JewettMarkerState.Active;
+                var before = trace.JewettMarkerIndices;
+                abr.SetJewettsCommand.Execute(Tuple.Create(0, indices, flags, (Dictionary<int, JewettMarkerState[]>)null));
+
+                // The move enables Revert Last, which sets the markers back; then moved again.
+                RevertLast(form);
+                Assert.Equal(before, trace.JewettMarkerIndices);
                 abr.SetJewettsCommand.Execute(Tuple.Create(0, indices, flags, (Dictionary<int, JewettMarkerState[]>)null));
                 int latency = AbrQuickTestHelper.ConvertSeriesIndexToJewettMs(90, trace.PlotStart);
 
@@ -205,6 +221,10 @@ namespace QuareVel.Tests.Viewers
                 var flags = (PeakMarkerState[])trace.VempTracePeakValidFlags.Clone();
                 indices[0] = 40;
                 flags[0] = PeakMarkerState.Active;
+                var before = trace.PeakMarkerIndices;
+                vemp.SetPeaksCommand.Execute(Tuple.Create(0, trace.TraceNumber, indices, flags));
+                RevertLast(form);
+                Assert.Equal(before, trace.PeakMarkerIndices);
                 vemp.SetPeaksCommand.Execute(Tuple.Create(0, trace.TraceNumber, indices, flags));
                 Assert.True(vemp.IsDataUnsaved);
 

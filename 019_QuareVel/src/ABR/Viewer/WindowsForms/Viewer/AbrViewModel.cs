@@ -408,7 +408,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
 
         private ICommand _setJewettsCommand;
 
-        public ICommand SetJewettsCommand => _setJewettsCommand ?? (_setJewettsCommand = new RelayCommand(SetJewetts, IsSetJewettsAvailable));
+        public ICommand SetJewettsCommand => _setJewettsCommand ?? (_setJewettsCommand = new RelayCommand(SetJewettsUndoably, IsSetJewettsAvailable));
 
         private ICommand _toggleJewettCommand;
 
@@ -1492,6 +1492,24 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
         private bool IsSetJewettsAvailable(object obj)
         {
             return obj is Tuple<int, int[], JewettMarkerState[], Dictionary<int, JewettMarkerState[]>>;
+        }
+
+        /// <summary>
+        /// Sets the markers as an undoable command of the command manager, so that Revert Last sets
+        /// the markers the trace had before again.
+        /// </summary>
+        private void SetJewettsUndoably(object obj)
+        {
+            var tuple = obj as Tuple<int, int[], JewettMarkerState[], Dictionary<int, JewettMarkerState[]>>;
+            UiAbrTrace abrTrace;
+            if (tuple == null || !_uiAbrTraces.TryGetValue(tuple.Item1, out abrTrace))
+                return;
+
+            var previous = Tuple.Create(tuple.Item1, abrTrace.JewettMarkerIndices, abrTrace.AbrTraceJewettValidFlags,
+                tuple.Item4?.Keys.Where(_uiAbrTraces.ContainsKey).ToDictionary(k => k, k => _uiAbrTraces[k].AbrTraceJewettValidFlags));
+            var command = new ActionCommand(SetJewetts, o => SetJewetts(previous));
+            command.Execute(obj);
+            CommandManager.Add(command);
         }
 
         private void SetJewetts(object obj)

@@ -647,7 +647,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
       {
          get
          {
-            return _setPeaksCommand ?? (_setPeaksCommand = new RelayCommand(SetPeaks, IsSetPeaksAvailable));
+            return _setPeaksCommand ?? (_setPeaksCommand = new RelayCommand(SetPeaksUndoably, IsSetPeaksAvailable));
          }
       }
 
@@ -1787,6 +1787,22 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          // This check looks for a three-item tuple while SetPeaks reads a four-item tuple with ear
          // and trace number.
          return obj is Tuple<int, int[], PeakMarkerState[]>;
+      }
+
+      /// <summary>
+      /// Sets the peak markers as an undoable command of the command manager, so that Revert Last
+      /// sets the markers the trace had before again.
+      /// </summary>
+      private void SetPeaksUndoably(object obj)
+      {
+         Tuple<int, int, int[], PeakMarkerState[]> args = obj as Tuple<int, int, int[], PeakMarkerState[]>;
+         UiVempTrace uiVempTrace;
+         if (args == null || !_uiVempTraces[args.Item1].TryGetValue(args.Item2, out uiVempTrace)) { return; }
+
+         var previous = Tuple.Create(args.Item1, args.Item2, uiVempTrace.PeakMarkerIndices, uiVempTrace.VempTracePeakValidFlags);
+         var command = new ActionCommand(SetPeaks, o => SetPeaks(previous));
+         command.Execute(obj);
+         CommandManager.Add(command);
       }
 
       private void SetPeaks(object obj)
