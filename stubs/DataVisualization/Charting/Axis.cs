@@ -129,8 +129,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <summary>Gets whether this is a secondary axis (top or right).</summary>
         internal bool IsSecondary { get; }
 
-        /// <summary>Gets whether the axis is drawn.</summary>
-        internal bool IsShown => this.enabled == AxisEnabled.True || (this.enabled == AxisEnabled.Auto && !this.IsSecondary);
+        /// <summary>Gets whether the axis is drawn (an automatic one only in an area that plots series).</summary>
+        internal bool IsShown => this.enabled == AxisEnabled.True || (this.enabled == AxisEnabled.Auto && !this.IsSecondary && this.Area.HasSeries);
 
         /// <summary>Gets the smallest position shown, as last scaled.</summary>
         internal double ViewMinimum { get; private set; }

@@ -65,6 +65,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <summary>Gets the four axes.</summary>
         internal Axis[] Axes => new[] { this.AxisX, this.AxisY, this.AxisX2, this.AxisY2 };
 
+        /// <summary>Gets or sets whether series are plotted in the area, as last laid out.</summary>
+        internal bool HasSeries { get; set; }
+
         /// <summary>Gets or sets the area's rectangle in pixels, as last laid out.</summary>
         internal RectangleF AreaRectangle { get; set; }
 
@@ -90,17 +93,61 @@ namespace System.Windows.Forms.DataVisualization.Charting
         /// <summary>Gets or sets whether the chart lays the element out itself; setting a value turns it off.</summary>
         public bool Auto { get => this.auto; set => this.Change(ref this.auto, value); }
 
-        /// <summary>Gets or sets the left edge in percent.</summary>
-        public float X { get => this.x; set => this.Change(ref this.x, value); }
+        /// <summary>Gets or sets the left edge in percent (the width shrinks to end at 100).</summary>
+        public float X
+        {
+            get => this.x;
+            set
+            {
+                this.Change(ref this.x, value);
+                if (this.x + this.width > 100)
+                {
+                    this.Width = 100 - this.x;
+                }
+            }
+        }
 
-        /// <summary>Gets or sets the top edge in percent.</summary>
-        public float Y { get => this.y; set => this.Change(ref this.y, value); }
+        /// <summary>Gets or sets the top edge in percent (the height shrinks to end at 100).</summary>
+        public float Y
+        {
+            get => this.y;
+            set
+            {
+                this.Change(ref this.y, value);
+                if (this.y + this.height > 100)
+                {
+                    this.Height = 100 - this.y;
+                }
+            }
+        }
 
-        /// <summary>Gets or sets the width in percent.</summary>
-        public float Width { get => this.width; set => this.Change(ref this.width, value); }
+        /// <summary>Gets or sets the width in percent (the left edge moves back to end at 100).</summary>
+        public float Width
+        {
+            get => this.width;
+            set
+            {
+                this.Change(ref this.width, value);
+                if (this.x + this.width > 100)
+                {
+                    this.Change(ref this.x, 100 - this.width);
+                }
+            }
+        }
 
-        /// <summary>Gets or sets the height in percent.</summary>
-        public float Height { get => this.height; set => this.Change(ref this.height, value); }
+        /// <summary>Gets or sets the height in percent (the top edge moves up to end at 100).</summary>
+        public float Height
+        {
+            get => this.height;
+            set
+            {
+                this.Change(ref this.height, value);
+                if (this.y + this.height > 100)
+                {
+                    this.Change(ref this.y, 100 - this.height);
+                }
+            }
+        }
 
         /// <summary>Gets the part of <paramref name="outer"/> that the position names.</summary>
         /// <param name="outer">The rectangle of the element that holds this one.</param>

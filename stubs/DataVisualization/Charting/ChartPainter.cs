@@ -139,6 +139,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private void LayoutArea(Graphics graphics, ChartArea area)
         {
             var series = this.SeriesOf(area).ToList();
+            area.HasSeries = series.Count > 0;
             var rectangle = area.AreaRectangle;
             area.AxisX.Scale(series, null, rectangle.Width);
             area.AxisY.Scale(series, null, rectangle.Height);

@@ -251,10 +251,12 @@ namespace DevExpress.XtraLayout
             design[group] = bounds;
             var content = ContentOf(group, bounds);
             bool visible = group.IsVisible;
-            insets.Add((Rectangle.FromLTRB(bounds.Left, bounds.Top, content.Left, bounds.Bottom), visible));
-            insets.Add((Rectangle.FromLTRB(content.Right, bounds.Top, bounds.Right, bounds.Bottom), visible));
-            insets.Add((Rectangle.FromLTRB(bounds.Left, bounds.Top, bounds.Right, content.Top), visible));
-            insets.Add((Rectangle.FromLTRB(bounds.Left, content.Bottom, bounds.Right, bounds.Bottom), visible));
+            // A frame keeps its thickness across its side only: the left and right frames hold no height, the top
+            // and bottom ones no width (else they would hold the whole group on the other axis).
+            insets.Add((Rectangle.FromLTRB(bounds.Left, bounds.Top, content.Left, bounds.Top), visible));
+            insets.Add((Rectangle.FromLTRB(content.Right, bounds.Top, bounds.Right, bounds.Top), visible));
+            insets.Add((Rectangle.FromLTRB(bounds.Left, bounds.Top, bounds.Left, content.Top), visible));
+            insets.Add((Rectangle.FromLTRB(bounds.Left, content.Bottom, bounds.Left, bounds.Bottom), visible));
             foreach (var item in group.Items)
             {
                 var itemBounds = new Rectangle(content.Left + item.Location.X, content.Top + item.Location.Y, item.Size.Width, item.Size.Height);
