@@ -72,6 +72,13 @@ namespace DevExpress.XtraBars.Docking
             this.form?.Controls.Add(panel);
             panel.Dock = dock;
             panel.BringToFront();
+
+            // The form's filling controls stay in front of the panels, so they take the room that the panels leave.
+            foreach (var fill in this.form?.Controls.Cast<Control>().Where(c => c.Dock == System.Windows.Forms.DockStyle.Fill && !(c is DockPanel)).ToList() ?? new List<Control>())
+            {
+                fill.BringToFront();
+            }
+
             return panel;
         }
 
