@@ -67,7 +67,7 @@ namespace DevExpress.XtraGrid
         /// <summary>Raised once when the grid is first shown.</summary>
         public event EventHandler Load;
 
-        /// <summary>Gets or sets the data: a list, a list source (data table, binding source) or a sequence.</summary>
+        /// <summary>Gets or sets the data: a list, a list source (data table, binding source) or a sequence; a view without columns gets one for each field.</summary>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public new object DataSource
         {
@@ -77,6 +77,11 @@ namespace DevExpress.XtraGrid
                 this.Unhook();
                 this.dataSource = value;
                 this.Hook();
+                if (value != null && this.View?.Columns.Count == 0)
+                {
+                    this.View.PopulateColumns();
+                }
+
                 (this.mainView as ColumnView)?.RefreshData();
             }
         }

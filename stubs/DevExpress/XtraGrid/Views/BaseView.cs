@@ -209,6 +209,18 @@ namespace DevExpress.XtraGrid.Views.Base
             this.GridControl.RowsChanged(this.OptionsBehavior.KeepFocusedRowOnUpdate ? focused : null);
         }
 
+        /// <summary>Creates a shown column for each field of the grid's rows, captioned by the field name split into words.</summary>
+        public void PopulateColumns()
+        {
+            foreach (PropertyDescriptor property in System.Windows.Forms.ListBindingHelper.GetListItemProperties(this.GridControl?.DataSource))
+            {
+                var column = this.Columns.Add();
+                column.FieldName = property.Name;
+                column.Caption = System.Text.RegularExpressions.Regex.Replace(property.Name, "(?<=[a-z])(?=[A-Z])", " ");
+                column.Visible = true;
+            }
+        }
+
         /// <summary>Creates the column collection of this kind of view.</summary>
         /// <returns>The collection.</returns>
         protected virtual GridColumnCollection CreateColumnCollection() => new GridColumnCollection(this);

@@ -119,27 +119,31 @@ namespace DevExpress.XtraReports.UI
             NewPage();
             foreach (var block in body)
             {
-                if (!empty && (block.BreakBefore || y + block.Height > bottom))
+                // A block goes on the next page after a page break before it, or when what comes before its first page break doesn't fit.
+                float height = Math.Min(block.Height, block.Breaks.Where(b => b > 0).DefaultIfEmpty(block.Height).Min());
+                if (!empty && (block.Breaks.Any(b => b <= 0) || y + height > bottom))
                 {
                     NewPage();
                 }
 
-                // A block taller than the rest of the page (a long sub report) goes on over the next pages.
+                // A block with a page break inside (also one of a sub report), or taller than the rest of the page
+                // (a long sub report), goes on over the next pages; a page gets nothing but what is printed on it.
                 var part = block;
-                while (part.Height > bottom - y && part.CutAt(bottom - y) is Block rest)
+                while (part.CutAt(bottom - y) is Block rest)
                 {
                     part.PlaceAt(page, margins.Left, y);
-                    NewPage();
+                    empty &= part.Items.Count == 0;
+                    if (!empty)
+                    {
+                        NewPage();
+                    }
+
                     part = rest;
                 }
 
                 part.PlaceAt(page, margins.Left, y);
                 y += part.Height;
-                empty = false;
-                if (block.BreakAfter)
-                {
-                    NewPage();
-                }
+                empty &= part.Items.Count == 0;
             }
 
             if (empty && document.Pages.Count > 1)
@@ -243,18 +247,7 @@ namespace DevExpress.XtraReports.UI
                 block.Items.Insert(0, new BoxItem(new RectangleF(0, 0, report.PageWidth - report.Margins.Left - report.Margins.Right, block.Height), look));
             }
 
-            foreach (var pageBreak in band.Controls.OfType<XRPageBreak>().Where(p => p.Visible))
-            {
-                if (pageBreak.TopF <= 0)
-                {
-                    block.BreakBefore = true;
-                }
-                else
-                {
-                    block.BreakAfter = true;
-                }
-            }
-
+            block.Breaks.AddRange(band.Controls.OfType<XRPageBreak>().Where(p => p.Visible).Select(p => p.TopF));
             return block;
         }
 
@@ -465,6 +458,7 @@ namespace DevExpress.XtraReports.UI
             foreach (var part in this.PrintContainer(report, new DataContext(report.DataSource, report.DataMember, null), true))
             {
                 part.PlaceAt(block.Items, bounds.Left, y);
+                block.Breaks.AddRange(part.Breaks.Select(b => b + y));
                 y += part.Height;
             }
 
@@ -480,24 +474,25 @@ namespace DevExpress.XtraReports.UI
 
             public float Height { get; set; }
 
-            public bool BreakBefore { get; set; }
-
-            public bool BreakAfter { get; set; }
+            /// <summary>Gets where the page breaks (page break controls), from the top (0 or less: before the block).</summary>
+            public List<float> Breaks { get; } = new List<float>();
 
             public void PlaceAt(List<PrintItem> target, float x, float y) => target.AddRange(this.Items.Select(i => i.Offset(x, y)));
 
-            /// <summary>Keeps what fits in <paramref name="room"/> and returns the rest, cut above the first item that reaches past it (null: no such cut).</summary>
+            /// <summary>Keeps what goes before the first page break inside and fits in <paramref name="room"/>, and returns the rest, cut there or above the first item that reaches past the room (null: no such cut).</summary>
             public Block CutAt(float room)
             {
                 var over = this.Items.Where(i => i.Bounds.Bottom > room + 0.5F).ToList();
-                float cut = over.Count == 0 ? 0 : over.Min(i => i.Bounds.Top);
+                float overflow = over.Count == 0 ? 0 : over.Min(i => i.Bounds.Top);
+                float cut = this.Breaks.Where(b => b > 0).Concat(overflow > 0 ? new[] { overflow } : new float[0]).DefaultIfEmpty(0).Min();
                 if (cut <= 0)
                 {
                     return null;
                 }
 
-                var rest = new Block { Height = this.Height - cut };
+                var rest = new Block { Height = Math.Max(0, this.Height - cut) };
                 rest.Items.AddRange(this.Items.Where(i => i.Bounds.Top >= cut).Select(i => i.Offset(0, -cut)));
+                rest.Breaks.AddRange(this.Breaks.Where(b => b > cut).Select(b => b - cut));
                 this.Items.RemoveAll(i => i.Bounds.Top >= cut);
                 this.Height = cut;
                 return rest;
