@@ -10,11 +10,16 @@ using QuareVel.Login;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
+using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.PersistenceLayer;
 using QuareVel.SystemConfiguration.Services;
+using QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser;
 using QuareVel.Tests.Database;
+using QuareVel.Type1077.Communicator.WindowsForms;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
 using QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser;
 using Xunit;
@@ -193,6 +198,32 @@ namespace QuareVel.Tests.Users
             viewModel.SetReportPictureCommand.Execute(null);
             viewModel.SaveCommand.Execute(null);
             Assert.Null(load().SystemConfiguration.ReportPicture);
+
+            // "USB only" chosen on the screen (with its instrument button) as a user does: no
+            // question comes up, and Save stores it.
+            var components = ComponentManager.Instance.Plugins.ToList();
+            ComponentManager.Instance.Add(new Type1077CommunicatorPlugin());
+            var viewer = new SystemConfigurationViewer(load());
+            UserInterfaceManager.Instance.ShowModule(viewer, null);
+            UserInterfaceManager.Instance.MainWindow.Show();
+            try
+            {
+                var usbOnly = (DevExpressComboBoxEdit)Viewers.ViewerTests.Descendants(viewer).First(c => c.Name == "supportUsbOnly");
+                usbOnly.Focus();
+                usbOnly.SelectedIndex = 0;
+                Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Hide();
+                ComponentManager.Instance.Reset();
+                components.ForEach(ComponentManager.Instance.Add);
+            }
+
+            Assert.Empty(dialogs.Messages);
+            Assert.Equal(SupportUsb.Yes, load().SystemConfiguration.SupportUsbOnly);
         }
     }
 }

@@ -204,9 +204,10 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
                 {
                     // A change by the user (in the editor that has the focus) of a bound value goes
                     // into the undo history; undoing it sets the value before, which the binding
-                    // writes back; the commands check again whether they can run.
+                    // writes back; the commands whose answer can change with it (those with a
+                    // predicate) check again whether they can run.
                     CommandManager.Instance.Add(new ActionCommand(v => { }, v => this.Undo(oldValue)));
-                    QuareVel.Tap.GlobalCommandManager.Requery(this.editor);
+                    System.Windows.Input.CommandManager.InvalidateRequerySuggested();
                 }
             }
         }

@@ -234,14 +234,15 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
 
         /// <summary>
         /// Hands the enabled state of <paramref name="command"/> to <paramref name="setEnabled"/>,
-        /// now and whenever the command or the global command manager says it may have changed.
+        /// now and whenever the command (the one a <see cref="UiCommand"/> wraps) or the global
+        /// command manager says it may have changed.
         /// </summary>
         private static void Follow(ICommand command, Action<bool> setEnabled)
         {
             var uiCommand = command as UiCommand;
             Action update = () => setEnabled(uiCommand != null ? uiCommand.IsEnabled() : command.CanExecute(null));
             update();
-            command.CanExecuteChanged += (s, e) => update();
+            (uiCommand != null ? uiCommand.Command : command).CanExecuteChanged += (s, e) => update();
             GlobalCommandManager.RequerySuggested += (s, e) => update();
         }
 
