@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using ICommand = System.Windows.Input.ICommand;
 using QuareVel.AbrQuick;
 using QuareVel.AudiologyTest;
@@ -18,6 +19,7 @@ using QuareVel.PersistenceLayer;
 using QuareVel.PTA;
 using QuareVel.ResourceManager.PersistenceLayer;
 using QuareVel.Tests.TestTypes;
+using QuareVel.Tests.Viewers;
 using QuareVel.Type1077.DataExchange.Column;
 using QuareVel.Tymp;
 using QuareVel.UserInterface;
@@ -107,9 +109,11 @@ namespace QuareVel.Tests.PatientManagement
                 new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
                 new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create),
                 DockLayoutProviderService.Create(), CommandManager.Instance);
-            using (new KidsTestBrowser(viewModel, new DockLayoutService()))
+            using (var browser = new KidsTestBrowser(viewModel, new DockLayoutService()))
+            using (var form = new Form { Controls = { browser } })
             {
-                viewModel.LoadPatientsCommand.Execute(null);
+                form.Show();
+                browser.Start();
                 viewModel.ChangeFocusedPatientCommand.Execute(viewModel.Patients.Single(p => p.Id == patient.Id));
                 Assert.Equal(8, viewModel.PatientTests.Count());
 
@@ -121,7 +125,13 @@ namespace QuareVel.Tests.PatientManagement
                     { "immittance", PreviewPages(viewModel.PrintImmittanceReportCommand) },
                     { "ABR inter-aural", PreviewPages(viewModel.PrintAbrInterAuralReportCommand) },
                 };
-                viewModel.ChangeSelectedTestCommand.Execute(new ObservableCollection<AudiologyTestInformation>(viewModel.PatientTests.Where(t => t.TestTypeSignature != Signatures.TestPta)));
+                // The tests but the audiograms selected in the browser's test grid.
+                var testGridView = (GridView)ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "testGrid").MainView;
+                foreach (var row in Enumerable.Range(0, testGridView.RowCount).Where(r => ((AudiologyTestInformation)testGridView.GetRow(r)).TestTypeSignature != Signatures.TestPta))
+                {
+                    testGridView.SelectRow(row);
+                }
+
                 pages.Add("detail", PreviewPages(viewModel.PrintDetailReportSelectedTestsCommand));
                 pages.Add("side by side", PreviewPages(viewModel.PrintSideBySideReportSelectedTestsCommand));
 
