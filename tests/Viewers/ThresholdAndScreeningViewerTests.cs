@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTab;
 using QuareVel.AudiologyTest;
@@ -21,6 +22,7 @@ using QuareVel.PatientManagement.ViewModel;
 using QuareVel.PersistenceLayer;
 using QuareVel.Reporting;
 using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using Xunit;
 using static QuareVel.Tests.TestTypes.TestPluginTests;
@@ -62,8 +64,16 @@ namespace QuareVel.Tests.Viewers
                 var rows = (IEnumerable<object>)Descendants(viewers[3]).OfType<GridControl>().First(g => g.Name == "gridTestResults").DataSource;
                 Assert.Equal(MagicSingleTestResult.InvalidResponse, rows.Single().GetType().GetProperty("Frequency4").GetValue(rows.Single()));
 
-                // A comment added in the ETF viewer, then the detail report of all four (one page a test).
-                ((ITestViewModel)viewModels[1]).AddCommentCommand.Execute("Tube opens at 195 daPa");
+                // A comment typed into the ETF viewer's comments tab and added with its button, then the detail report of all four (one page a test).
+                using (var form = new Form { Controls = { viewers[1] } })
+                {
+                    form.Show();
+                    var tabs = Descendants(viewers[1]).OfType<XtraTabControl>().Single();
+                    tabs.SelectedTabPage = (XtraTabPage)tabs.TabPages[tabs.TabPages.Count - 1];
+                    Descendants(viewers[1]).OfType<DevExpressComboBoxEdit>().Single().Text = "Tube opens at 195 daPa";
+                    Descendants(viewers[1]).OfType<SimpleButton>().Single(b => b.Name == "addCommentButton").PerformClick();
+                }
+
                 var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => dates.Contains(t.TestDate)).ToList();
                 PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, ReportCategory.MasterSelectedDetails, context);
                 int pages = 0;

@@ -61,6 +61,13 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>Gets or sets the item chosen; the text typed when it is none of the items.</summary>
+        public new object SelectedItem
+        {
+            get => this.SelectedIndex >= 0 && this.GetItemText(base.SelectedItem) == this.Text ? base.SelectedItem : string.IsNullOrEmpty(this.Text) ? null : this.Text;
+            set => base.SelectedItem = value;
+        }
+
         /// <summary>Gets or sets the controller that gives the look.</summary>
         public IStyleController StyleController { get; set; }
 
