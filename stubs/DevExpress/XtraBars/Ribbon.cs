@@ -74,7 +74,7 @@ namespace DevExpress.XtraBars.Ribbon
         private Control CreateGroupBox(RibbonPageGroup group)
         {
             var box = new GroupBox { Text = group.Text, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, Height = 80 };
-            var items = new FlowLayoutPanel { Dock = DockStyle.Fill, AutoSize = true, WrapContents = false };
+            var items = new FlowLayoutPanel { Location = new Point(3, 16), AutoSize = true, WrapContents = false };
             foreach (var link in group.ItemLinks)
             {
                 var current = link;
