@@ -18,6 +18,7 @@ using QuareVel.Events;
 using QuareVel.Mire;
 using QuareVel.Mire.PersistenceLayer;
 using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.DataExchange;
 using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
@@ -115,10 +116,7 @@ namespace QuareVel.Tests.TestTypes
                 Assert.Equal(new[] { 500, 1000 }, stored.Frequencies);
                 Assert.Equal(new[] { 1.5, 2.5 }, stored.Residuals);
 
-                // Exported as the patient export passes a test: the general test with its details.
-                var entity = audiologyTest.GetDataExchangeEntity();
-                entity.Add(stored.GetDataExchangeEntity("TestDetails"));
-                ExportToExcel(entity);
+                ExportToExcel(audiologyTest.TestDetailId);
             }
 
             var row = WorksheetRow("MIRE");
@@ -155,9 +153,7 @@ namespace QuareVel.Tests.TestTypes
                 Assert.Equal(new[] { 32, 48, 64, 80 }, Enumerable.Range(1, 4).Select(j => markers[withoutMarker.Id].GetJewettValue(j, 0)).ToArray());
 
                 var audiologyTest = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == withMarker.TestTimeStamp).Single();
-                var entity = audiologyTest.GetDataExchangeEntity();
-                entity.Add(component.GetTestInformation(audiologyTest.TestDetailId).GetDataExchangeEntity("TestDetails"));
-                ExportToExcel(entity);
+                ExportToExcel(audiologyTest.TestDetailId);
             }
 
             var row = WorksheetRow("ABR Quick");
@@ -193,9 +189,7 @@ namespace QuareVel.Tests.TestTypes
                 Assert.Equal(new[] { 150, 100 }, new[] { markers[withoutPeaks.Id].GetPeakValueList(1)[0], markers[withoutPeaks.Id].GetPeakValueList(2)[0] });
 
                 var audiologyTest = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == withPeaks.TestTimeStamp).Single();
-                var entity = audiologyTest.GetDataExchangeEntity();
-                entity.Add(component.GetTestInformation(audiologyTest.TestDetailId).GetDataExchangeEntity("TestDetails"));
-                ExportToExcel(entity);
+                ExportToExcel(audiologyTest.TestDetailId);
             }
 
             var row = WorksheetRow("VEMP");
@@ -235,15 +229,16 @@ namespace QuareVel.Tests.TestTypes
         }
 
         /// <summary>
-        /// Tests into a new Excel workbook, each into the worksheet of its type, as the Excel export
-        /// of the main program starts it.
+        /// A test into a new Excel workbook, into the worksheet of its type, as the Excel export
+        /// of the main program starts it and the patient export passes it.
         /// </summary>
-        private static void ExportToExcel(DataExchangeEntity entity)
+        private static void ExportToExcel(Guid testDetailId)
         {
             var manager = ExcelDataExchangeManager.Instance;
             manager.ExcelFileName = Path.Combine(Path.GetTempPath(), "quarevel-tests-" + Guid.NewGuid().ToString("N") + ".xlsx");
             manager.Progressing += (sender, e) => { };
-            manager.CallBack = (exporter, selector, reports, map) => exporter.Export(new[] { entity }, map);
+            manager.CallBack = (exporter, selector, reports, map) => new PatientDataExchangeManager { Context = new UnitOfWork() }
+                .Export(exporter, PatientDataExchangeSourceSelectors.SelectedTestDetailsCurrentPatient, map, null, new Dictionary<string, List<Guid>> { { "AudiologyTestInformation", new List<Guid> { testDetailId } } });
             manager.StartDataExchange(null);
         }
 

@@ -1,6 +1,7 @@
 #region Using directives
 
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using global::DevExpress.XtraGrid.Views.Grid;
 
@@ -74,15 +75,15 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentati
         /// </summary>
         /// <typeparam name="T">The type of the entities.</typeparam>
         /// <param name="gridView">The grid view.</param>
-        /// <returns>The entities (empty when none is selected).</returns>
-        public static List<T> GetSelectedEntities<T>(this GridView gridView) where T : class
+        /// <returns>The entities (empty when none is selected), as the view models take a selection.</returns>
+        public static ObservableCollection<T> GetSelectedEntities<T>(this GridView gridView) where T : class
         {
             if (gridView == null)
             {
-                return new List<T>();
+                return new ObservableCollection<T>();
             }
 
-            return gridView.GetSelectedRows().Select(handle => gridView.GetRow(handle) as T).Where(entity => entity != null).ToList();
+            return new ObservableCollection<T>(gridView.GetSelectedRows().Select(handle => gridView.GetRow(handle) as T).Where(entity => entity != null));
         }
 
         /// <summary>
