@@ -113,6 +113,10 @@ namespace QuareVel.Tests.PatientManagement
                 viewModel.ChangeFocusedPatientCommand.Execute(viewModel.Patients.Single(p => p.Id == patient.Id));
                 Assert.Equal(8, viewModel.PatientTests.Count());
 
+                // The browser's grid selection, as it hands it on, is the selection the exports take.
+                viewModel.ChangeSelectedPatientsCommand.Execute(QuareVel.UserInterface.WindowsForms.UserInterfaceManagement.Presentation.DevExpress.DevExpressGridViewHelper.GetSelectedEntities<Patient>(new global::DevExpress.XtraGrid.Views.Grid.GridView()));
+                Assert.Empty(viewModel.GetDataExchangeSource(PatientDataExchangeSourceSelectors.AllTestDetailsSelectedPatient)["Patients"]);
+
                 var pages = new Dictionary<string, int>
                 {
                     { "overview", PreviewPages(viewModel.PrintBasicPatientTestOverviewReportCommand) },
