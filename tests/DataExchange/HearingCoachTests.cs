@@ -9,6 +9,7 @@ using QuareVel.DataExchange.HearingCoach;
 using QuareVel.DataExchange.ResultSet;
 using QuareVel.Events;
 using QuareVel.PatientManagement;
+using QuareVel.PTA;
 using QuareVel.TeoaeDiagnostic;
 using Xunit;
 
@@ -52,12 +53,15 @@ namespace QuareVel.Tests.DataExchange
         [Fact]
         public void ExportsTheTestsOfThePatientsToTheCsvFile()
         {
+            // The main program's test types register the worksheet maps of the side files.
+            TestTypes.TestPluginTests.StartMainProgramOnNewDatabase();
             var anna = Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24));
             var ben = Patient("P-2", "Schmidt", "Ben", new DateTime(1975, 1, 2));
             var resultSet = new DataExchangeResultSet();
             resultSet.AddResults(new[] { anna, ben });
             resultSet.AddResults(new[] { Teoae(anna, new DateTime(2024, 3, 5, 14, 7, 9), 250), Teoae(ben, new DateTime(2024, 3, 6, 9, 0, 0), 300) });
-            string file = Path.Combine(Path.GetTempPath(), "quarevel-hc-" + Guid.NewGuid().ToString("N") + ".txt");
+            resultSet.AddResults(new[] { new PtaTestInformation { PatientId = ben.Id, Ear = 112, AudiogramFrequencyList = new[] { 1000 }, AudiogramThresholdList = new[] { 35 }, AudiogramThresholdResultList = new[] { 0 } } });
+            string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "quarevel-hc-" + Guid.NewGuid().ToString("N"))).FullName, "export.txt");
 
             var exporter = new HearingCoachExporter { FileName = file };
             var result = exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(),
@@ -77,6 +81,9 @@ namespace QuareVel.Tests.DataExchange
             Assert.Contains("4711", anna1);
             Assert.Contains("11,1", anna1);
             Assert.StartsWith("Schmidt;Ben;P-2;1975/01/02;", lines[3]);
+            // The audiogram goes into its side file, the worksheet of the Excel export.
+            var audiogram = new ClosedXML.Excel.XLWorkbook(Path.Combine(Path.GetDirectoryName(file), "dataPTA.xlsx")).Worksheet("Audiogram");
+            Assert.Equal(new[] { "P-2", "Schmidt", "35" }, new[] { 1, 2, 10 }.Select(c => audiogram.Cell(2, c).GetString()));
         }
     }
 }
