@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using QuareVel.DataExchange;
+using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
 using QuareVel.Login;
@@ -14,6 +15,7 @@ using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.PersistenceLayer;
 using QuareVel.SystemConfiguration.Services;
 using QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser;
+using QuareVel.Tap;
 using QuareVel.Tests.Database;
 using QuareVel.Type1077.Communicator.WindowsForms;
 using QuareVel.UserInterface;
@@ -212,6 +214,16 @@ namespace QuareVel.Tests.Users
                 usbOnly.Focus();
                 usbOnly.SelectedIndex = 0;
                 Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+
+                // Left for the GDT editor, with a change pending there: a global requery asks the
+                // screen left nothing (its instrument button's guard would ask about the change).
+                var gdt = (NavigationCommand)new GdtDataExchangePlugin().ShowConfigurationCommand;
+                gdt.NavigationService = new NavigationService();
+                gdt.Execute(null);
+                var senderId = Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).First(c => c.Name == "senderId");
+                senderId.Focus();
+                senderId.Text = "QUAREVEL";
+                GlobalCommandManager.Requery(this);
             }
             finally
             {

@@ -51,6 +51,9 @@ namespace DevExpress.XtraBars
         /// <summary>Gets or sets data of the caller.</summary>
         public object Tag { get; set; }
 
+        /// <summary>Gets the links of the item in the groups that hold it.</summary>
+        public Collection<BarItemLink> Links { get; } = new Collection<BarItemLink>();
+
         /// <summary>Raises <see cref="ItemClick"/>.</summary>
         /// <param name="link">The link clicked.</param>
         internal void PerformClick(BarItemLink link) => this.ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
@@ -115,6 +118,9 @@ namespace DevExpress.XtraBars
         /// <summary>Gets the item.</summary>
         public BarItem Item { get; }
 
+        /// <summary>Gets the group that holds the link.</summary>
+        public RibbonPageGroup OwnerPageGroup { get; internal set; }
+
         /// <summary>Gets or sets the editor that shows an edit item's link.</summary>
         internal Control Editor { get; set; }
 
@@ -131,6 +137,10 @@ namespace DevExpress.XtraBars
     /// <summary>The links of a group.</summary>
     public class BarItemLinkCollection : Collection<BarItemLink>
     {
+        private readonly RibbonPageGroup group;
+
+        internal BarItemLinkCollection(RibbonPageGroup group) => this.group = group;
+
         /// <summary>Raised when links are added or removed.</summary>
         internal event EventHandler Changed;
 
@@ -158,12 +168,15 @@ namespace DevExpress.XtraBars
         protected override void InsertItem(int index, BarItemLink item)
         {
             base.InsertItem(index, item);
+            item.OwnerPageGroup = this.group;
+            item.Item.Links.Add(item);
             this.Changed?.Invoke(this, EventArgs.Empty);
         }
 
         /// <inheritdoc/>
         protected override void RemoveItem(int index)
         {
+            this[index].Item.Links.Remove(this[index]);
             base.RemoveItem(index);
             this.Changed?.Invoke(this, EventArgs.Empty);
         }
@@ -171,6 +184,11 @@ namespace DevExpress.XtraBars
         /// <inheritdoc/>
         protected override void ClearItems()
         {
+            foreach (var link in this)
+            {
+                link.Item.Links.Remove(link);
+            }
+
             base.ClearItems();
             this.Changed?.Invoke(this, EventArgs.Empty);
         }

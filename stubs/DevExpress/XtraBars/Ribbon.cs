@@ -156,8 +156,8 @@ namespace DevExpress.XtraBars.Ribbon
         /// <summary>Gets the groups.</summary>
         public RibbonPageGroupCollection Groups { get; }
 
-        /// <summary>Gets or sets the ribbon that shows the page.</summary>
-        internal RibbonControl Ribbon { get; set; }
+        /// <summary>Gets the ribbon that shows the page, or null.</summary>
+        public RibbonControl Ribbon { get; internal set; }
     }
 
     /// <summary>A group of items on a ribbon page.</summary>
@@ -169,6 +169,7 @@ namespace DevExpress.XtraBars.Ribbon
         /// <summary>Initializes a new instance of the <see cref="RibbonPageGroup"/> class.</summary>
         public RibbonPageGroup()
         {
+            this.ItemLinks = new BarItemLinkCollection(this);
             this.ItemLinks.Changed += (s, e) => this.Page?.Ribbon?.Rebuild();
         }
 
@@ -186,10 +187,10 @@ namespace DevExpress.XtraBars.Ribbon
         public object Tag { get; set; }
 
         /// <summary>Gets the links of the items.</summary>
-        public BarItemLinkCollection ItemLinks { get; } = new BarItemLinkCollection();
+        public BarItemLinkCollection ItemLinks { get; }
 
-        /// <summary>Gets or sets the page that holds the group.</summary>
-        internal RibbonPage Page { get; set; }
+        /// <summary>Gets the page that holds the group, or null.</summary>
+        public RibbonPage Page { get; internal set; }
     }
 
     /// <summary>A category of context pages.</summary>
@@ -281,6 +282,11 @@ namespace DevExpress.XtraBars.Ribbon
         protected override void RemoveItem(int index)
         {
             this[index].Ribbon = null;
+            foreach (var page in this[index].Pages)
+            {
+                page.Ribbon = null;
+            }
+
             base.RemoveItem(index);
             this.ribbon.Rebuild();
         }

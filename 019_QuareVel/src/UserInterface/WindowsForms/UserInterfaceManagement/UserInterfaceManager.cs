@@ -494,7 +494,8 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement
 
         /// <summary>
         /// Shows <paramref name="screen"/> in the main window: its control in the middle, its
-        /// groups on a ribbon page of its own, its further pages and its context pages beside it.
+        /// groups on a ribbon page of its own, its further pages and its context pages beside it;
+        /// then its ribbon elements ask their commands again.
         /// </summary>
         private void Display(Screen screen)
         {
@@ -557,6 +558,8 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement
             {
                 window.ResumeLayout(true);
             }
+
+            GlobalCommandManager.Requery(this);
         }
 
         /// <summary>

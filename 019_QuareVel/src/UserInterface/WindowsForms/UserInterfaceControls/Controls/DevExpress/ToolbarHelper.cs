@@ -2,6 +2,7 @@
 
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Input;
 using global::DevExpress.XtraBars;
 using global::DevExpress.XtraBars.Ribbon;
@@ -123,7 +124,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
             if (command != null)
             {
                 button.ItemClick += (s, e) => Execute(command);
-                Follow(command, enabled => button.Enabled = enabled);
+                Follow(command, enabled => button.Enabled = enabled, () => button.Links.Any(l => l.OwnerPageGroup.Page != null && l.OwnerPageGroup.Page.Ribbon != null));
             }
 
             return button;
@@ -235,13 +236,22 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// <summary>
         /// Hands the enabled state of <paramref name="command"/> to <paramref name="setEnabled"/>,
         /// now and whenever the command (the one a <see cref="UiCommand"/> wraps) or the global
-        /// command manager says it may have changed.
+        /// command manager says it may have changed while <paramref name="isShown"/> (if given) says
+        /// the element shows: the elements of a screen left ask their commands nothing (a guard
+        /// may ask the user) until a requery after the screen is shown again.
         /// </summary>
-        private static void Follow(ICommand command, Action<bool> setEnabled)
+        private static void Follow(ICommand command, Action<bool> setEnabled, Func<bool> isShown = null)
         {
             var uiCommand = command as UiCommand;
-            Action update = () => setEnabled(uiCommand != null ? uiCommand.IsEnabled() : command.CanExecute(null));
-            update();
+            Action query = () => setEnabled(uiCommand != null ? uiCommand.IsEnabled() : command.CanExecute(null));
+            Action update = () =>
+            {
+                if (isShown == null || isShown())
+                {
+                    query();
+                }
+            };
+            query();
             (uiCommand != null ? uiCommand.Command : command).CanExecuteChanged += (s, e) => update();
             GlobalCommandManager.RequerySuggested += (s, e) => update();
         }
