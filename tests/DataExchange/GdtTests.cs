@@ -102,6 +102,8 @@ namespace QuareVel.Tests.DataExchange
             string folder = StartOnNewDatabase();
             var command = (NavigationCommand)new GdtDataExchangePlugin().ShowConfigurationCommand;
             command.NavigationService = new NavigationService();
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            UserInterfaceManager.Instance.MainWindow.Dispose();
             command.Execute(null);
             var editor = Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<GdtConfigurationEditor>().Single();
             try
@@ -120,7 +122,7 @@ namespace QuareVel.Tests.DataExchange
             {
                 CommandManager.Instance.Reset();
                 UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
-                UserInterfaceManager.Instance.MainWindow.Hide();
+                UserInterfaceManager.Instance.MainWindow.Dispose();
             }
 
             var configuration = new GdtConfigurationManager().Configuration;

@@ -206,6 +206,8 @@ namespace QuareVel.Tests.Users
             var components = ComponentManager.Instance.Plugins.ToList();
             ComponentManager.Instance.Add(new Type1077CommunicatorPlugin());
             var viewer = new SystemConfigurationViewer(load());
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            UserInterfaceManager.Instance.MainWindow.Dispose();
             UserInterfaceManager.Instance.ShowModule(viewer, null);
             UserInterfaceManager.Instance.MainWindow.Show();
             try
@@ -229,7 +231,7 @@ namespace QuareVel.Tests.Users
             {
                 CommandManager.Instance.Reset();
                 UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
-                UserInterfaceManager.Instance.MainWindow.Hide();
+                UserInterfaceManager.Instance.MainWindow.Dispose();
                 ComponentManager.Instance.Reset();
                 components.ForEach(ComponentManager.Instance.Add);
             }
