@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange.PersistenceLayer;
@@ -12,6 +13,7 @@ using QuareVel.Events;
 using QuareVel.Login;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.Command;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser;
 using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports;
 using QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor;
 using QuareVel.Permission;
@@ -22,8 +24,10 @@ using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.SystemConfiguration.PersistenceLayer;
 using QuareVel.Tests.Database;
+using QuareVel.Tests.Viewers;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.Services;
+using QuareVel.UserInterface.WindowsForms.Docking.Services;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
@@ -136,6 +140,14 @@ namespace QuareVel.Tests.PatientManagement
             this.viewModel.LoadPatientsCommand.Execute(null);
             this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single(p => p.Id == anna.Id));
             Assert.Equal("Tymp", this.viewModel.PatientTests.Single().TestName);
+            using (var browser = new KidsTestBrowser(this.viewModel, new DockLayoutService()))
+            using (var form = new Form { Controls = { browser } })
+            {
+                form.Show();
+                browser.Start();
+                var grid = ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "patientGrid");
+                Assert.Equal(new[] { "R1", "R2" }, grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells["columnPatientMedicalRecordNumber"].FormattedValue as string).OrderBy(n => n));
+            }
 
             this.viewModel.ChangeFilterPatientCommand.Execute("Muster");
             Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
@@ -161,6 +173,8 @@ namespace QuareVel.Tests.PatientManagement
             this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);
             var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
             Type(editor, "PatientRecordNumber", "R1");
+            // The ribbon's Save and Revert All follow the typed change.
+            Assert.Equal(2, ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Count(b => (b.Text == "Save" || b.Text == "Revert All") && b.Enabled));
             Type(editor, "PatientSurname", "Muster");
             Type(editor, "PatientDateOfBirth", new DateTime(2020, 2, 1).ToShortDateString());
             Type(editor, "MotherSurname", "Mutter");

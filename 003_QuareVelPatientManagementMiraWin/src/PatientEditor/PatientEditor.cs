@@ -309,7 +309,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         }
 
         /// <summary>
-        /// Records the change of a field as an undoable command, which writes the value to the model.
+        /// Records the change of a field as an undoable command, which writes the value to the model;
+        /// the commands with a predicate (save, revert) check again whether they can run.
         /// </summary>
         private void OnFieldChanged(Field field)
         {
@@ -335,6 +336,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
             var command = new ActionCommand(o => field.Write(newValue), o => field.Write(oldValue));
             command.Execute(newValue);
             this._commandManager.Add(command);
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
         }
 
         private void OnAddComment(object sender, EventArgs e)

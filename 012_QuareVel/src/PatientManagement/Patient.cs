@@ -292,6 +292,14 @@ namespace QuareVel.PatientManagement
             set { PatientType = (int)value; }
         }
 
+        /// <summary>
+        /// The medical record number, or the hospital id when there is none
+        /// </summary>
+        public string PatientRecordNumberOrHospitalId
+        {
+            get { return string.IsNullOrEmpty(PatientRecordNumber) ? HospitalId : PatientRecordNumber; }
+        }
+
         #endregion
 
         #region Contacts
