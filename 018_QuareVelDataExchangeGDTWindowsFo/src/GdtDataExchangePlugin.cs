@@ -68,9 +68,9 @@ namespace QuareVel.DataExchange.GDT.WindowsForms {
             QuareVel.ResourceManager.GlobalResourceEnquirer.Instance.RegisterResourceManager(QuareVel.ResourceManager.ComponentResourceManagementBase<Resources>.Instance.ResourceManager);
             QuareVel.ResourceManager.GlobalResourceEnquirer.Instance.RegisterResourceManager(QuareVel.ResourceManager.ComponentResourceManagementBase<Resources>.Instance.ResourceManager);
 
-            // Export opens GdtExportWizard in the main window. Name, description and shortcut come
-            // from the export module resources.
-            ExportCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.MainScreen,
+            // Export opens GdtExportWizard in a window of its own, which its Finish closes. Name,
+            // description and shortcut come from the export module resources.
+            ExportCommand = new NavigationCommand(QuareVel.Infrastructure.NavigationTarget.NewWizard,
                 Resources.GdtExportModule_ModuleName,
                 Resources.GdtExportModule_ModuleDescription,
                 Resources.GdtExportModule_ModuleShortcutName,

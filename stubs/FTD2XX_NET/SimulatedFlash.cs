@@ -18,6 +18,8 @@ namespace FTD2XX_NET
         private const ushort TestTimeStamp = 0x8007;
         private const ushort TestName = 0x800B;
         private const ushort TestResult = 0x8080;
+        private const ushort TransducerSerialNumbers = 0x5033;
+        private const uint ProbeSerialNumber = 880001;
         private const byte LeftEar = 0x07;
         private const byte RightEar = 0x70;
         private const ushort Pass = 0x3377;
@@ -35,7 +37,7 @@ namespace FTD2XX_NET
             flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), Male, day));
             flash.AddRange(Test(0x80E0, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
             flash.AddRange(Test(0x80E0, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
-            flash.AddRange(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20)));
+            flash.AddRange(Dpoae(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20))));
             flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, Pass, day.AddMinutes(31))));
             return flash.ToArray();
         }
@@ -67,6 +69,7 @@ namespace FTD2XX_NET
             record.AddRange(SimulatedInstrument.Token(TestTimeStamp, SimulatedInstrument.Date(time)));
             record.AddRange(Text(TestName, name));
             record.AddRange(SimulatedInstrument.Token(TestResult, BitConverter.GetBytes(result)));
+            record.AddRange(SimulatedInstrument.Token(TransducerSerialNumbers, BitConverter.GetBytes(ProbeSerialNumber)));
             return record.ToArray();
         }
 
@@ -116,6 +119,27 @@ namespace FTD2XX_NET
             tymp.AddRange(SimulatedInstrument.Token(0x8C0D, constants));
             tymp.AddRange(SimulatedInstrument.Token(0x8C0E, BitConverter.GetBytes(3u)));
             return tymp.ToArray();
+        }
+
+        /// <summary>
+        /// Adds what a DPOAE record holds: the number of frequencies and points, the F2 frequencies
+        /// (2, 3, 4 and 5 kHz), the nominal levels L1 = 65 and L2 = 55 dB SPL, the single results
+        /// (pass), and the raw DP and noise levels (the program subtracts 44.5: 10 and -5 dB SPL).
+        /// </summary>
+        private static byte[] Dpoae(byte[] record)
+        {
+            var frequencies = new[] { 2000, 3000, 4000, 5000 };
+            Func<byte[], byte[]> each = value => frequencies.SelectMany(f => value).ToArray();
+            var dpoae = new List<byte>(record);
+            dpoae.AddRange(SimulatedInstrument.Token(0x8503, BitConverter.GetBytes(frequencies.Length)));
+            dpoae.AddRange(SimulatedInstrument.Token(0x8504, BitConverter.GetBytes(frequencies.Length)));
+            dpoae.AddRange(SimulatedInstrument.Token(0x8510, frequencies.SelectMany(BitConverter.GetBytes).ToArray()));
+            dpoae.AddRange(SimulatedInstrument.Token(0x8513, each(BitConverter.GetBytes(65))));
+            dpoae.AddRange(SimulatedInstrument.Token(0x8514, each(BitConverter.GetBytes(55))));
+            dpoae.AddRange(SimulatedInstrument.Token(0x8519, each(BitConverter.GetBytes((int)Pass))));
+            dpoae.AddRange(SimulatedInstrument.Token(0x851A, each(BitConverter.GetBytes(54.5f))));
+            dpoae.AddRange(SimulatedInstrument.Token(0x851B, each(BitConverter.GetBytes(39.5f))));
+            return dpoae.ToArray();
         }
 
         private static byte[] Text(ushort field, string text)

@@ -14,6 +14,7 @@ using QuareVel.DataExchange.GDT;
 using QuareVel.DataExchange.GDT.PersistenceLayer;
 using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataExchange.GDT.WindowsForms.Configuration;
+using QuareVel.DataExchange.GDT.WindowsForms.Export;
 using QuareVel.DataPersistence;
 using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Encryption;
@@ -128,6 +129,42 @@ namespace QuareVel.Tests.DataExchange
             var configuration = new GdtConfigurationManager().Configuration;
             Assert.Equal(new[] { "QUAREVEL", "PRAXIS01", folder, folder }, new[] { configuration.SenderId, configuration.ReceiverId, configuration.Folder, configuration.SpoolFolder });
             Assert.Equal(GdtEncoding.Iso88591, configuration.EEncoding);
+        }
+
+        /// <summary>
+        /// A data exchange source without a current patient's tests.
+        /// </summary>
+        private class NoTests : IProvideDataExchangeSource
+        {
+            public Dictionary<string, List<Guid>> GetDataExchangeSource(DataExchangeSourceSelector dataExchangeSourceSelector) => new Dictionary<string, List<Guid>>();
+        }
+
+        [Fact]
+        public void TheExportWizardOfThePluginEndsWithFinish()
+        {
+            Configure(StartOnNewDatabase());
+            // The export selectors come from Mira's patient management.
+            ComponentManager.Instance.Add(new QuareVel.PatientManagement.Mira.WindowsForms.PatientManagementComponent());
+            var parameters = new CommandParameterSet();
+            parameters.Add("DataExchangeSource", new NoTests());
+            var command = new NavigationCommand((NavigationCommand)new GdtDataExchangePlugin().ExportCommand, parameters) { NavigationService = new NavigationService() };
+            string title = null;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            using (var timer = new Timer { Interval = 200 })
+            {
+                // Next on the first page, Finish on the completion page; a wizard still open after a minute is closed.
+                timer.Tick += (s, e) => Application.OpenForms.Cast<Form>().Where(f => f.Visible && Viewers.ViewerTests.Descendants(f).OfType<GdtExportWizard>().Any()).ToList().ForEach(f =>
+                {
+                    title = Viewers.ViewerTests.Descendants(f).OfType<DevExpress.XtraWizard.WizardControl>().Single().SelectedPage.Text;
+                    if (watch.Elapsed.TotalSeconds > 60) f.Close();
+                    else Viewers.ViewerTests.Descendants(f).OfType<Button>().FirstOrDefault(b => b.Visible && b.Enabled && (b.Text == "Next >" || b.Text == "Finish"))?.PerformClick();
+                });
+                timer.Start();
+                command.Execute(null);
+            }
+
+            Assert.Equal("Export failed", title);
+            Assert.True(watch.Elapsed.TotalSeconds < 60, "Finish left the wizard open");
         }
 
         /// <summary>

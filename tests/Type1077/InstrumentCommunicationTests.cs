@@ -6,7 +6,12 @@ using System.Threading;
 using System.Xml.Linq;
 using Ionic.Zip;
 using QuareVel.Communication;
+using QuareVel.DataExchange;
+using QuareVel.DataExchange.Factories;
+using QuareVel.DataExchange.HearingCoach;
+using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataPersistence;
+using QuareVel.DpoaeDiagnostic.PersistenceLayer;
 using QuareVel.Encryption;
 using QuareVel.Login;
 using QuareVel.Permission;
@@ -146,6 +151,16 @@ namespace QuareVel.Tests.Type1077
             var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().ToList();
             Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1001").Id));
             Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1002").Id));
+
+            // The downloaded DPOAE screening is exported to HearingCoach.
+            var resultSet = new DataExchangeResultSet();
+            resultSet.AddResults(patients);
+            resultSet.AddResults(new DpoaeDiagnosticTestInformationContext().DpoaeDiagnosticTestInformation.ToList());
+            var exporter = new HearingCoachExporter { FileName = Path.Combine(Directory.CreateDirectory(_folder).FullName, "export.txt") };
+            var eventLog = EventLogHelper.Create();
+            exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Export, Guid.Empty), eventLog);
+            Assert.Empty(EventLogHelper.Entries(eventLog, EventSeverity.Error).Select(e => e.Text));
+            Assert.Contains(File.ReadAllLines(exporter.FileName), l => l.StartsWith("Mustermann;Max;HOSP-1002;") && l.Contains(";DP;"));
         }
 
         [Fact]
