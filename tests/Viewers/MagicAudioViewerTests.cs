@@ -46,21 +46,7 @@ namespace QuareVel.Tests.Viewers
                 // A comment added, then the detail report of the test.
                 ((ITestViewModel)viewModel).AddCommentCommand.Execute("Retest in six months");
                 var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == audio.TestTimeStamp).ToList();
-                PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, ReportCategory.MasterSelectedDetails, context);
-                int pages = 0;
-                using (var timer = new Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
-                        {
-                            pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
-                            preview.Close();
-                        }
-                    };
-                    timer.Start();
-                    PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira));
-                }
+                int pages = PreviewedPages(tests, ReportCategory.MasterSelectedDetails, context);
 
                 Assert.True(pages >= 1);
             }

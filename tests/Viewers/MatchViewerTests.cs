@@ -48,21 +48,7 @@ namespace QuareVel.Tests.Viewers
 
                 ((ITestViewModel)viewModel).AddCommentCommand.Execute("Looked away twice");
                 var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == match.TestTimeStamp).ToList();
-                PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, ReportCategory.MasterOneDetail, context);
-                int pages = 0;
-                using (var timer = new Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
-                        {
-                            pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
-                            preview.Close();
-                        }
-                    };
-                    timer.Start();
-                    PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira));
-                }
+                int pages = PreviewedPages(tests, ReportCategory.MasterOneDetail, context);
 
                 // The results and charts on one page, the table of the items after the page break.
                 Assert.True(pages >= 2);

@@ -75,21 +75,7 @@ namespace QuareVel.Tests.Viewers
                 }
 
                 var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => dates.Contains(t.TestDate)).ToList();
-                PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, ReportCategory.MasterSelectedDetails, context);
-                int pages = 0;
-                using (var timer = new Timer { Interval = 100 })
-                {
-                    timer.Tick += (s, e) =>
-                    {
-                        foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
-                        {
-                            pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
-                            preview.Close();
-                        }
-                    };
-                    timer.Start();
-                    PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira));
-                }
+                int pages = PreviewedPages(tests, ReportCategory.MasterSelectedDetails, context);
 
                 Assert.True(pages >= 4);
             }

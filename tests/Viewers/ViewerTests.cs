@@ -7,18 +7,23 @@ using System.Windows.Forms.DataVisualization.Charting;
 using DevExpress.XtraTab;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer;
 using QuareVel.AbrQuick;
+using QuareVel.AudiologyTest;
 using QuareVel.DataPersistence;
 using QuareVel.DpoaeDiagnostic;
 using QuareVel.DpoaeDiagnostic.Viewer.WindowsForms;
 using QuareVel.Login;
 using QuareVel.PatientManagement;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports;
+using QuareVel.PatientManagement.ViewModel;
 using QuareVel.Permission;
 using QuareVel.PersistenceLayer;
+using QuareVel.Reporting;
 using QuareVel.TeoaeQuick;
 using QuareVel.TeoaeQuick.Viewer.WindowsForms;
 using QuareVel.Tymp;
 using QuareVel.Tymp.Viewer.WindowsForms;
 using QuareVel.Type1077.DataExchange.Column;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
 using QuareVel.Vemp;
 using QuareVel.Vemp.Viewer.WindowsForms.Viewer;
@@ -71,6 +76,31 @@ namespace QuareVel.Tests.Viewers
             testViewModel.LoadTestCommand.Execute(testViewModel.GetType().Name == "VempViewModel" ? new Tuple<AudiologyTestInformation, ObservableCollection<AudiologyTestInformation>>(test, new ObservableCollection<AudiologyTestInformation> { test }) : (object)test);
             viewModel = testViewModel;
             return (Control)viewer;
+        }
+
+        /// <summary>
+        /// Previews the single test report of <paramref name="tests"/> as the patient browser prints it and
+        /// gives the number of its pages (the preview is closed at once).
+        /// </summary>
+        internal static int PreviewedPages(List<AudiologyTestInformation> tests, ReportCategory category, UnitOfWork context)
+        {
+            PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, category, context);
+            int pages = 0;
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
+                    {
+                        pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
+                        preview.Close();
+                    }
+                };
+                timer.Start();
+                PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira));
+            }
+
+            return pages;
         }
 
         internal static IEnumerable<Control> Descendants(Control control) => control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
