@@ -60,7 +60,10 @@ namespace QuareVel.Tests.DataExchange
             var resultSet = new DataExchangeResultSet();
             resultSet.AddResults(new[] { anna, ben });
             resultSet.AddResults(new[] { Teoae(anna, new DateTime(2024, 3, 5, 14, 7, 9), 250), Teoae(ben, new DateTime(2024, 3, 6, 9, 0, 0), 300) });
-            resultSet.AddResults(new[] { new PtaTestInformation { PatientId = ben.Id, Ear = 112, AudiogramFrequencyList = new[] { 1000 }, AudiogramThresholdList = new[] { 35 }, AudiogramThresholdResultList = new[] { 0 } } });
+            var pta = new PtaTestInformation { PatientId = ben.Id, Ear = 112, TestTimeStamp = new DateTime(2024, 3, 6, 9, 5, 0), AudiogramFrequencyList = new[] { 1000 }, AudiogramThresholdList = new[] { 35 }, AudiogramThresholdResultList = new[] { 0 } };
+            // The export wizard hands over the general test of each test too.
+            resultSet.AddResults(new[] { pta });
+            resultSet.AddResults(new[] { AudiologyTestManager.CreateAudiologyTestInformation(pta) });
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "quarevel-hc-" + Guid.NewGuid().ToString("N"))).FullName, "export.txt");
 
             var exporter = new HearingCoachExporter { FileName = file };
@@ -83,7 +86,7 @@ namespace QuareVel.Tests.DataExchange
             Assert.StartsWith("Schmidt;Ben;P-2;1975/01/02;", lines[3]);
             // The audiogram goes into its side file, the worksheet of the Excel export.
             var audiogram = new ClosedXML.Excel.XLWorkbook(Path.Combine(Path.GetDirectoryName(file), "dataPTA.xlsx")).Worksheet("Audiogram");
-            Assert.Equal(new[] { "P-2", "Schmidt", "35" }, new[] { 1, 2, 10 }.Select(c => audiogram.Cell(2, c).GetString()));
+            Assert.Equal(new[] { "P-2", "Schmidt", "2024-03-06 09:05", "RightEar", "35" }, new[] { 1, 2, 4, 6, 10 }.Select(c => audiogram.Cell(2, c).GetString()));
         }
     }
 }

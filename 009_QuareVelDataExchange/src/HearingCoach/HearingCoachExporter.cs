@@ -200,7 +200,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             {
                                 foreach (var mireRecord in currentMireRecords)
                                 {
-                                    var exportEntity = mireRecord.GetDataExchangeEntity("AudiologyTestInformation", null);
+                                    var exportEntity = GetAudiologyTest(resultSets, mireRecord).GetDataExchangeEntity("AudiologyTestInformation", null);
                                     exportEntity.Add(currentPatient.GetDataExchangeEntity(String.Format("{0}.Patient", "AudiologyTestInformation"), null));
                                     exportEntity.Add(mireRecord.GetDataExchangeEntity(null, null));
                                     excelWriter.Write(exportEntity);
@@ -232,7 +232,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             {
                                 foreach (var ptaRecord in currentPtaRecords)
                                 {
-                                    var exportEntity = ptaRecord.GetDataExchangeEntity("AudiologyTestInformation", null);
+                                    var exportEntity = GetAudiologyTest(resultSets, ptaRecord).GetDataExchangeEntity("AudiologyTestInformation", null);
                                     exportEntity.Add(currentPatient.GetDataExchangeEntity(String.Format("{0}.Patient", "AudiologyTestInformation"), null));
                                     exportEntity.Add(ptaRecord.GetDataExchangeEntity(null, null));
                                     excelWriter.Write(exportEntity);
@@ -262,7 +262,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             {
                                 foreach (var tympRecord in currentTympRecords)
                                 {
-                                    var exportEntity = tympRecord.GetDataExchangeEntity("AudiologyTestInformation", null);
+                                    var exportEntity = GetAudiologyTest(resultSets, tympRecord).GetDataExchangeEntity("AudiologyTestInformation", null);
                                     exportEntity.Add(currentPatient.GetDataExchangeEntity(String.Format("{0}.Patient", "AudiologyTestInformation"), null));
                                     exportEntity.Add(tympRecord.GetDataExchangeEntity(null, null));
                                     excelWriter.Write(exportEntity);
@@ -292,7 +292,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             {
                                 foreach (var reflexRecord in currentReflexRecords)
                                 {
-                                    var exportEntity = reflexRecord.GetDataExchangeEntity("AudiologyTestInformation", null);
+                                    var exportEntity = GetAudiologyTest(resultSets, reflexRecord).GetDataExchangeEntity("AudiologyTestInformation", null);
                                     exportEntity.Add(currentPatient.GetDataExchangeEntity(String.Format("{0}.Patient", "AudiologyTestInformation"), null));
                                     exportEntity.Add(reflexRecord.GetDataExchangeEntity(null, null));
                                     excelWriter.Write(exportEntity);
@@ -475,6 +475,17 @@ namespace QuareVel.DataExchange.HearingCoach
                 return ExchangeResult.Failure;
             }
             return ExchangeResult.Successfully;
+        }
+        /// <summary>
+        /// Gets the general test of the specified test record, as the export wizard hands it over
+        /// in the result set, or the test record itself when the result set does not hold it. The
+        /// Excel maps of the side files read the test's date and ear from the general test.
+        /// </summary>
+        /// <param name="resultSets">The result set that holds the general tests</param>
+        /// <param name="testRecord">The test record whose general test is looked up</param>
+        private static IExchangeEntityData GetAudiologyTest(DataExchangeResultSet resultSets, ITestInformation testRecord)
+        {
+            return (IExchangeEntityData)resultSets.Get<AudiologyTestInformation>().FirstOrDefault(t => t.TestDetailId == testRecord.AudiologyTestId) ?? testRecord;
         }
         /// <summary>
         /// Adds the patient data to the specified <see cref="HearingCoachExportEntity"/>.
