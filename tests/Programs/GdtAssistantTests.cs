@@ -71,6 +71,19 @@ namespace QuareVel.Tests.Programs
             // A result record per measurement: the TEOAE of each ear.
             Assert.Equal(new[] { "6310", "6310" }, records.Select(r => r.RecordDescription.Identifier));
             Assert.All(records, r => Assert.Equal(new object[] { "P-4711", "Müller", "Anna", "TEOAE" }, r.Tokens.Where(t => new[] { "3000", "3101", "3102", "8410" }.Contains(t.UniqueIdentifier)).Select(t => t.Data)));
+
+            // The assistant ends with Application.Exit (more than once): no message loop took its quit messages here, and
+            // each would end a later test's next loop (a message box answering Cancel). They are taken up to a marker.
+            bool taken = false;
+            using (var marker = new Control())
+            {
+                marker.CreateControl();
+                marker.BeginInvoke(new Action(() => taken = true));
+                while (!taken)
+                {
+                    Application.DoEvents();
+                }
+            }
         }
 
         /// <summary>
