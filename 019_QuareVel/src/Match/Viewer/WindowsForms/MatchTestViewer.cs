@@ -138,13 +138,7 @@ namespace QuareVel.Match.Viewer.WindowsForms
             // A fixed mode test has no threshold (NaN): no line.
             if (!double.IsNaN(info.TestedThreshold) && items.Length > 0)
             {
-                var threshold = chart.Series.Add("Threshold");
-                threshold.ChartType = SeriesChartType.Line;
-                threshold.Color = Color.Blue;
-                threshold.BorderDashStyle = ChartDashStyle.Dash;
-                threshold.IsVisibleInLegend = false;
-                threshold.Points.AddXY(1, info.TestedThreshold);
-                threshold.Points.AddXY(area.AxisX.Maximum, info.TestedThreshold);
+                AddThresholdLine(chart, 1, info.TestedThreshold, area.AxisX.Maximum, info.TestedThreshold);
             }
         }
 
@@ -179,13 +173,7 @@ namespace QuareVel.Match.Viewer.WindowsForms
 
             if (!double.IsNaN(info.TestedThreshold))
             {
-                var threshold = chart.Series.Add("Threshold");
-                threshold.ChartType = SeriesChartType.Line;
-                threshold.Color = Color.Blue;
-                threshold.BorderDashStyle = ChartDashStyle.Dash;
-                threshold.IsVisibleInLegend = false;
-                threshold.Points.AddXY(info.TestedThreshold, 0);
-                threshold.Points.AddXY(info.TestedThreshold, 100);
+                AddThresholdLine(chart, info.TestedThreshold, 0, info.TestedThreshold, 100);
             }
         }
 
@@ -275,6 +263,21 @@ namespace QuareVel.Match.Viewer.WindowsForms
                 default:
                     return new string(new[] { (char)((languageId.Value >> 8) & 0xFF), (char)(languageId.Value & 0xFF) });
             }
+        }
+
+        /// <summary>
+        /// Adds the threshold found as a dashed blue line from (<paramref name="x1"/>, <paramref name="y1"/>)
+        /// to (<paramref name="x2"/>, <paramref name="y2"/>).
+        /// </summary>
+        private static void AddThresholdLine(Chart chart, double x1, double y1, double x2, double y2)
+        {
+            var threshold = chart.Series.Add("Threshold");
+            threshold.ChartType = SeriesChartType.Line;
+            threshold.Color = Color.Blue;
+            threshold.BorderDashStyle = ChartDashStyle.Dash;
+            threshold.IsVisibleInLegend = false;
+            threshold.Points.AddXY(x1, y1);
+            threshold.Points.AddXY(x2, y2);
         }
 
         /// <summary>
