@@ -9,6 +9,7 @@ using QuareVel.DataExchange;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
 using QuareVel.Exception;
+using QuareVel.Infrastructure;
 using QuareVel.InstrumentManagement;
 using QuareVel.Logging;
 using QuareVel.PatientManagement;
@@ -28,10 +29,12 @@ namespace QuareVel.Type1077
     /// <summary>
     /// The model of the instrument assistants: searches the connected instruments of the supported
     /// types, and downloads, uploads, configures and updates the selected one. Each job runs through
-    /// the view model that carries it, and the call returns when the job has ended.
+    /// the view model that carries it; the call returns when the job has ended, but for the search
+    /// and the upload: these run on without blocking the caller (the thread of the screen) and
+    /// report their end with <see cref="Changed"/>.
     /// </summary>
     [CLSCompliant(false)]
-    public class Type1077Manager : IModel, IProvideProgressInformation
+    public class Type1077Manager : IModel, IProvideProgressInformation, IConsumeDataSource<CommandParameterSet>
     {
         #region Fields
 
@@ -41,6 +44,7 @@ namespace QuareVel.Type1077
         private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationContextFactory;
         private readonly InstrumentSearchModel _searchModel;
         private UnitOfWork _context;
+        private CommandParameterSet _uploadParameters;
 
         /// <summary>
         /// The instrument types of the program's edition, shared by all managers: the instrument
@@ -130,11 +134,19 @@ namespace QuareVel.Type1077
         }
 
         /// <summary>
-        /// Searches the ports for connected instruments of the supported types (when none are set
-        /// yet, the instrument component of the program gets this unit of work and sets those of the
-        /// edition).
+        /// Takes the parameters of the upload: the patients to upload ("Patients").
         /// </summary>
-        public void SearchInstruments()
+        public void SetDataSource(CommandParameterSet dataSource)
+        {
+            _uploadParameters = dataSource;
+        }
+
+        /// <summary>
+        /// Starts the search of the ports for connected instruments of the supported types (when
+        /// none are set yet, the instrument component of the program gets this unit of work and sets
+        /// those of the edition); when it has ended, <see cref="FoundInstruments"/> holds those found.
+        /// </summary>
+        public async void SearchInstruments()
         {
             EventLog = EventLogHelper.Create();
             if (_supportedInstrumentTypes == null)
@@ -145,7 +157,7 @@ namespace QuareVel.Type1077
                 }
             }
 
-            var instruments = _searchModel.SearchConnectedInstrumentsAsync(_supportedInstrumentTypes ?? new InstrumentTypes[0], EventLog, CancellationToken.None).Result;
+            var instruments = await _searchModel.SearchConnectedInstrumentsAsync(_supportedInstrumentTypes ?? new InstrumentTypes[0], EventLog, CancellationToken.None);
             FoundInstruments = new ObservableCollection<IClient>(instruments);
             Refresh();
         }
@@ -199,21 +211,20 @@ namespace QuareVel.Type1077
         }
 
         /// <summary>
-        /// Sends the patients of the database to the instrument.
+        /// Starts sending the patients of the upload's parameters to the instrument; when it has
+        /// ended, <see cref="EventLog"/> tells the result.
         /// </summary>
-        /// <exception cref="InstrumentCommunicationException">The upload failed.</exception>
         public void UploadInstrumentData(Type1077Instrument instrument)
         {
             Contract.Requires<ArgumentNullException>(instrument != null, "instrument != null");
 
-            var patients = new Repository<IApplicationModelContext, Patient>(Context).All().ToList();
             var viewModel = new InstrumentDataUploadViewModel();
-            var parameters = new CommandParameterSet();
+            var parameters = new CommandParameterSet(_uploadParameters);
             parameters.Add("Instrument", instrument);
-            parameters.Add("Patients", patients);
             parameters.Add("EventLog", EventLog = EventLogHelper.Create());
-            var status = RunToCompletion(viewModel, h => viewModel.DataExchangeCommandCompletionChanged += h, () => viewModel.UploadInstrumentDataCommand.Execute(parameters));
-            ThrowOnFailure(status, Resources.DataUploadFailure);
+            viewModel.DataExchangeCommandCompletionChanged += (sender, e) => Refresh();
+            viewModel.Progressing += OnProgressing;
+            viewModel.UploadInstrumentDataCommand.Execute(parameters);
         }
 
         /// <summary>

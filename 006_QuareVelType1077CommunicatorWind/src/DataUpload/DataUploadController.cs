@@ -3,6 +3,7 @@ using QuareVel.Automaton.Command;
 using QuareVel.Automaton.Transition;
 using QuareVel.DataPersistence;
 using QuareVel.InstrumentManagement.Automaton;
+using QuareVel.Tap;
 using QuareVel.Type1077.Automaton;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.ModelViewController;
@@ -39,8 +40,12 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
             var configurator = new StateMachineConfigurator(StateMachine, Model, View);
 
             configurator.SupportSuspending();
-            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing));
+            var startModule = configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing));
             configurator.SupportGettingHelp();
+            configurator.SupportGoBack();
+
+            // The start hands the navigation's parameters (the patients to upload) to the model.
+            startModule.SetCommand(new CommandComposition(new SetDataSourceCommand<CommandParameterSet>(Model), startModule.Command));
 
             // Search, upload and synchronization stay in Viewing, so each trigger only runs its
             // command and can fire again from the same state.

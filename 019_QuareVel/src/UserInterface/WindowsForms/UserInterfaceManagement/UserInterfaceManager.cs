@@ -338,7 +338,8 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement
         /// </summary>
         /// <param name="navigationTarget">Where the module opens.</param>
         /// <param name="moduleType">The type of the module.</param>
-        /// <param name="parameters">The parameters its start gets.</param>
+        /// <param name="parameters">The parameters its start gets (a model-view-controller module's
+        /// start trigger carries them as its <see cref="EntityTriggerContext{TEntity}"/>).</param>
         /// <returns><c>true</c> if the module opened.</returns>
         public bool Navigate(NavigationTarget navigationTarget, Type moduleType, object parameters)
         {
@@ -352,7 +353,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceManagement
                 if (typeof(IApplicationComponentModule).IsAssignableFrom(moduleType))
                 {
                     var componentModule = ApplicationComponentModuleManager.Instance.Get(moduleType);
-                    componentModule.Start(new TriggerEventArgs(Triggers.StartModule));
+                    componentModule.Start(new TriggerEventArgs(Triggers.StartModule, new EntityTriggerContext<CommandParameterSet>(parameters as CommandParameterSet)));
                     return true;
                 }
 
