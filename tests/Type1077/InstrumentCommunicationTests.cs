@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 using System.Xml.Linq;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using Ionic.Zip;
 using QuareVel.Communication;
 using QuareVel.DataExchange;
@@ -35,6 +38,17 @@ using QuareVel.Type1077.SpeechFiles;
 using QuareVel.Type1077.ViewModel;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.Type1077.Service;
+using QuareVel.Automaton.Command;
+using QuareVel.DataExchange.PersistenceLayer;
+using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser;
+using QuareVel.ResourceManager.PersistenceLayer;
+using QuareVel.Tests.DataExchange;
+using QuareVel.Tests.Viewers;
+using QuareVel.Type1077.Communicator.WindowsForms.DataUpload;
+using QuareVel.UserInterface;
+using QuareVel.UserInterface.Services;
+using QuareVel.UserInterface.WindowsForms.Docking.Services;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using Xunit;
 
 namespace QuareVel.Tests.Type1077
@@ -163,14 +177,75 @@ namespace QuareVel.Tests.Type1077
             Assert.Contains(File.ReadAllLines(exporter.FileName), l => l.StartsWith("Mustermann;Max;HOSP-1002;") && l.Contains(";DP;"));
         }
 
-        [Fact]
-        public void ThePatientsOfTheDatabaseAreUploadedToTheInstrument()
+        /// <summary>
+        /// Runs the program's messages until <paramref name="done"/> holds (at most 30 s).
+        /// </summary>
+        private static void WaitFor(Func<bool> done)
         {
-            var instrument = Connected();
-            DownloadIntoNewDatabase(instrument).UploadInstrumentData(instrument);
+            var end = DateTime.Now.AddSeconds(30);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
 
-            Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Jane Doe"));
-            Assert.Contains(Log().Split('\n'), l => l.Contains("appended") && l.Contains("patient Max Mustermann"));
+        [Fact]
+        public void TheBrowsersSelectedPatientsAreUploadedFromTheUploadScreen()
+        {
+            var context = DownloadIntoNewDatabase(Connected()).Context;
+            new Repository<IApplicationModelContext, Patient>(context).Add(HearingCoachTests.Patient("HOSP-1003", "Beispiel", "Erika", new DateTime(2024, 3, 1)));
+            context.Save();
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.Login("Admin", string.Empty);
+
+            var viewModel = new PatientViewModel(new NavigationService(), new DialogService(), PrintService.Instance,
+                new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
+                new UnitOfWorkFactory<IResourceContext>(ResourceContext.Create),
+                new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create),
+                DockLayoutProviderService.Create(), CommandManager.Instance);
+            var browser = new KidsTestBrowser(viewModel, new DockLayoutService());
+            // The user interface of the program, as its start sets it up.
+            SystemConfigurationManager.Instance.UserInterfaceManager = UserInterfaceManager.Instance;
+            var window = UserInterfaceManager.Instance.MainWindow;
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            window.Dispose();
+            window = UserInterfaceManager.Instance.MainWindow;
+            try
+            {
+                UserInterfaceManager.Instance.ShowModule(browser, null);
+                window.Show();
+                Button Click(string text) => ViewerTests.Descendants(window).OfType<Button>().Single(b => b.Text == text && b.Visible);
+                var patientGrid = (GridView)ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "patientGrid").MainView;
+                foreach (var row in Enumerable.Range(0, patientGrid.RowCount).Where(r => ((Patient)patientGrid.GetRow(r)).PatientRecordNumber != "HOSP-1002"))
+                {
+                    patientGrid.SelectRow(row);
+                }
+
+                Click("Upload patients").PerformClick();
+                var lists = ViewerTests.Descendants(ViewerTests.Descendants(window).OfType<UploadAssistant>().Single()).OfType<ListBox>().ToList();
+                Click("Search instruments").PerformClick();
+                WaitFor(() => lists[0].Items.Count > 0);
+                Click("Upload patients").PerformClick();
+                WaitFor(() => lists[1].Items.Count > 0);
+
+                Assert.Equal("Completed", lists[1].Items[0]);
+                var appended = Log().Split('\n').Where(l => l.Contains("appended")).ToList();
+                Assert.Equal(2, appended.Count);
+                Assert.Contains(appended, l => l.Contains("patient Jane Doe"));
+                Assert.Contains(appended, l => l.Contains("patient Erika Beispiel"));
+
+                Click("Back").PerformClick();
+                Assert.Contains(browser, ViewerTests.Descendants(window));
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Dispose();
+                SystemConfigurationManager.Instance.UserInterfaceManager = null;
+            }
         }
 
         [Fact]
