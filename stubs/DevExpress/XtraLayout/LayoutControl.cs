@@ -187,6 +187,11 @@ namespace DevExpress.XtraLayout
                     this.PlaceControl(item, bounds);
                 }
             }
+
+            foreach (var item in this.HiddenItems.SelectMany(h => h is LayoutControlGroup group ? Descendants(group) : new[] { h }).OfType<LayoutControlItem>().Where(i => i.Control != null))
+            {
+                item.Control.Visible = false;
+            }
         }
 
         private static bool IsFixed(BaseLayoutItem item, bool horizontal)
