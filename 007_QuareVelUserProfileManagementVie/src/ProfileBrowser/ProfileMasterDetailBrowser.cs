@@ -193,7 +193,8 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
 
         /// <summary>
         /// The name of a permission: its text in the resources of the database, else the name of
-        /// its field in the permission classes of the program, else its id.
+        /// its field in the permission classes of the program or among the instrument permissions
+        /// of <see cref="Signatures"/>, else its id.
         /// </summary>
         private static string GetPermissionName(AccessPermission accessPermission)
         {
@@ -211,10 +212,11 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             if (_permissionNames == null)
             {
                 _permissionNames = typeof(UserProfileManagementPermissions).Assembly.GetTypes()
-                    .Where(t => t.IsAbstract && t.IsSealed && t.Name.EndsWith("Permissions", StringComparison.Ordinal))
+                    .Where(t => t.Name.EndsWith("Permissions", StringComparison.Ordinal))
                     .SelectMany(t => t.GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.FieldType == typeof(Guid)))
+                    .Concat(typeof(Signatures).GetFields(BindingFlags.Public | BindingFlags.Static).Where(f => f.Name.StartsWith("InstrumentPermission", StringComparison.Ordinal)))
                     .GroupBy(f => (Guid)f.GetValue(null))
-                    .ToDictionary(g => g.Key, g => System.Text.RegularExpressions.Regex.Replace(g.First().Name, "(?<=[a-z])(?=[A-Z])", " "));
+                    .ToDictionary(g => g.Key, g => System.Text.RegularExpressions.Regex.Replace(g.First().Name.Replace("InstrumentPermission", "Instrument"), "(?<=[a-z])(?=[A-Z])", " "));
             }
 
             return _permissionNames.TryGetValue(accessPermission.Id, out name) ? name : accessPermission.Id.ToString();
