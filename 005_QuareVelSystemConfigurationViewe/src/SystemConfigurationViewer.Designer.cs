@@ -361,16 +361,15 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
   private void RestoreDefaultLogo(object sender, EventArgs e)
   {
    string base64 = SystemConfigurationManager.Instance.GetSystemConfigurationValue(Signatures.ComponentPathSystemConfiguration, "DefaultReportPicture");
-   if (base64 != null)
+   Image defaultPicture = null;
+   if (!string.IsNullOrEmpty(base64))
    {
     byte[] pictureData = System.Convert.FromBase64String(base64);
-    Image defaultPicture = Image.FromStream(new MemoryStream(pictureData), true);
-    if (defaultPicture != null)
-    {
-     _viewModel.SetReportPictureCommand.Execute(defaultPicture);
-     reportPictureImage.UiValue = defaultPicture;
-    }
+    defaultPicture = Image.FromStream(new MemoryStream(pictureData), true);
    }
+
+   _viewModel.SetReportPictureCommand.Execute(defaultPicture);
+   reportPictureImage.UiValue = defaultPicture;
   }
 
   private void Initialize()

@@ -15,6 +15,9 @@ namespace DevExpress.XtraEditors
         /// <summary>Initializes a new instance of the <see cref="SimpleButton"/> class.</summary>
         public SimpleButton()
         {
+            // Mono's button keeps its caption 4 pixels off each edge and draws no line that does not fit; a button
+            // of 20 pixels, as the layouts give, would show none. The caption may use the frame's height.
+            this.Padding = new Padding(0, -2, 0, -2);
             this.Appearance.Changed += (s, e) => this.ApplyAppearance();
         }
 
