@@ -29,6 +29,12 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// <summary>Whether an empty item heads the list.</summary>
         private bool showEmptyElement;
 
+        /// <summary>The value set that is none of the items (yet): kept as the edit value, chosen when the items bring it.</summary>
+        private object unlistedValue;
+
+        /// <summary>Whether <see cref="SelectValue"/> is choosing the item.</summary>
+        private bool selecting;
+
         #endregion
 
         #region Constructor
@@ -55,7 +61,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
 
         /// <summary>
         /// Gets or sets the items: <see cref="ComboBoxEditItemWrapper"/>s, or values shown as they are.
-        /// The value chosen stays chosen when it is among the new items.
+        /// The value chosen, or set before the items held it, is chosen when it is among the new items.
         /// </summary>
         [DefaultValue(null)]
         public IEnumerable DataSource
@@ -82,7 +88,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
             }
         }
 
-        /// <summary>Gets or sets the value: that of the item chosen (<c>null</c> for none).</summary>
+        /// <summary>Gets or sets the value: that of the item chosen, else the value set that is none of the items (<c>null</c> for none).</summary>
         [Bindable(true)]
         [DefaultValue(null)]
         public object Value
@@ -90,6 +96,11 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
             get
             {
                 var item = this.SelectedItem;
+                if (item == null)
+                {
+                    return this.unlistedValue;
+                }
+
                 var wrapper = item as ComboBoxEditItemWrapper;
                 return wrapper != null ? wrapper.Value : item;
             }
@@ -184,10 +195,19 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
                 }
             }
 
-            this.SelectedItem = item;
-            if (item == null)
+            this.selecting = true;
+            try
             {
-                this.SelectedIndex = -1;
+                this.unlistedValue = item == null ? value : null;
+                this.SelectedItem = item;
+                if (item == null)
+                {
+                    this.SelectedIndex = -1;
+                }
+            }
+            finally
+            {
+                this.selecting = false;
             }
         }
 
@@ -198,6 +218,11 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// <inheritdoc/>
         protected override void OnEditValueChanged()
         {
+            if (!this.selecting)
+            {
+                this.unlistedValue = null;
+            }
+
             base.OnEditValueChanged();
             this.behavior.OnValueChanged(this.Value);
             this.ValueChanged?.Invoke(this, EventArgs.Empty);
