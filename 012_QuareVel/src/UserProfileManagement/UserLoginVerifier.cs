@@ -12,7 +12,8 @@ namespace QuareVel.UserProfileManagement
 {
     /// <summary>
     /// Checks logins against the user accounts of the database (the user authorization that the
-    /// authorization configuration names): the account must exist, be active and not locked, and
+    /// authorization configuration names): the account must exist, be active and not locked (an
+    /// inactive account is refused as locked, as the user import locks one by deactivating it), and
     /// the password must hash to the stored one. An account without a password is entered with an
     /// empty one. After <see cref="KeyFailedLoginsUntilLock"/> wrong passwords in a row the account
     /// is locked (LockTimestamp set) until it is unlocked in the user browser.
@@ -63,14 +64,16 @@ namespace QuareVel.UserProfileManagement
             using (var context = CreateContext())
             {
                 var user = new Repository<IApplicationModelContext, User>(context, ctx => ctx.Users).All()
-                    .FirstOrDefault(u => u.IsActive && string.Equals(u.LoginName, loginName, StringComparison.OrdinalIgnoreCase));
+                    .Where(u => string.Equals(u.LoginName, loginName, StringComparison.OrdinalIgnoreCase))
+                    .OrderByDescending(u => u.IsActive)
+                    .FirstOrDefault();
 
                 if (user == null)
                 {
                     return new LoginResult(LoginResultKind.UnknownUser);
                 }
 
-                if (user.LockTimestamp != null)
+                if (!user.IsActive || user.LockTimestamp != null)
                 {
                     return new LoginResult(LoginResultKind.UserLocked);
                 }
@@ -110,12 +113,12 @@ namespace QuareVel.UserProfileManagement
             {
                 var user = new Repository<IApplicationModelContext, User>(context, ctx => ctx.Users).Query(u => u.Id == userId).FirstOrDefault();
 
-                if (user == null || !user.IsActive)
+                if (user == null)
                 {
                     return new LoginResult(LoginResultKind.UnknownUser);
                 }
 
-                return user.LockTimestamp != null
+                return !user.IsActive || user.LockTimestamp != null
                     ? new LoginResult(LoginResultKind.UserLocked)
                     : new LoginResult(LoginResultKind.Successful, CreateUserData(user));
             }
