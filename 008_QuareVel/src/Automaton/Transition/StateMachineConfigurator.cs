@@ -63,21 +63,26 @@ namespace QuareVel.Automaton.Transition
         /// </summary>
         public TransitionDefinition SupportChangeSelection<TEntity>() where TEntity : class, new()
         {
-            return SupportChangeSelectionSimple<TEntity>(Triggers.ChangeSelection).SetGuard(handleModificationGuard);
+            return ChangeSelectionTransition<TEntity>(Triggers.ChangeSelection).SetGuard(handleModificationGuard).ApplyTo(stateMachine);
         }
 
         /// <summary>
         /// The trigger hands a <see cref="ChangeSelectionTriggerContext{TEntity}"/> or
-        /// <see cref="ChangeCurrentItemTriggerContext{TEntity}"/> on to the model's selection.
+        /// <see cref="ChangeCurrentItemTriggerContext{TEntity}"/> on to the model's selection,
+        /// also while a new item is added (a selection within the item, as its access permissions).
         /// </summary>
         public TransitionDefinition SupportChangeSelectionSimple<TEntity>(Trigger trigger) where TEntity : class, new()
+        {
+            return ChangeSelectionTransition<TEntity>(trigger).AddFromTo(States.Adding).ApplyTo(stateMachine);
+        }
+
+        private TransitionDefinition ChangeSelectionTransition<TEntity>(Trigger trigger) where TEntity : class, new()
         {
             return new TransitionDefinition()
                 .AddFromTo(States.Viewing)
                 .AddFromTo(States.Editing)
                 .SetTrigger(trigger)
-                .SetCommand(new ActionCommand(ChangeSelection<TEntity>))
-                .ApplyTo(stateMachine);
+                .SetCommand(new ActionCommand(ChangeSelection<TEntity>));
         }
 
         private void ChangeSelection<TEntity>(object triggerContext) where TEntity : class, new()
