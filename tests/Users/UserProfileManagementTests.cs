@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using DevExpress.XtraGrid;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataPersistence;
@@ -23,6 +24,7 @@ using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
+using QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser;
 using QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser;
 using Xunit;
 using CommandManager = QuareVel.Automaton.Command.CommandManager;
@@ -151,6 +153,42 @@ namespace QuareVel.Tests.Users
             profiles.Delete();
             profiles.Refresh();
             Assert.DoesNotContain(profiles.Profiles, p => p.Name == "Night shift");
+        }
+
+        [Fact]
+        public void NamesEveryAccessPermissionOfAProfile()
+        {
+            using (var browser = new ProfileMasterDetailBrowser(UserProfileManager.Instance))
+            using (var form = new Form { Controls = { browser } })
+            {
+                form.Show();
+                UserProfileManager.Instance.Refresh();
+                var permissions = Viewers.ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => ((DevExpress.XtraGrid.Views.Grid.GridView)g.MainView).Columns.Cast<DevExpress.XtraGrid.Columns.GridColumn>().Any(c => c.FieldName == "Granted"));
+                var names = permissions.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[0].FormattedValue).ToList();
+                Assert.Contains("View Configuration", names);
+                Assert.DoesNotContain(names, n => Guid.TryParse(n, out _));
+            }
+        }
+
+        [Fact]
+        public void RestoresTheDefaultReportLogoOnTheScreen()
+        {
+            Func<GlobalSystemConfigurationViewModel> load = () => new GlobalSystemConfigurationViewModel(new NavigationService(), dialogs, new PrintFileNamePatternProviderService(), new UnitOfWorkFactory<ISystemConfigurationContext>(SystemConfigurationContext.Create),
+                                                                                                           new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), CommandManager.Instance);
+            var viewModel = load();
+            viewModel.LoadSystemConfigurationCommand.Execute(null);
+            viewModel.SetReportPictureCommand.Execute(new Bitmap(4, 3));
+            viewModel.SaveCommand.Execute(null);
+
+            viewModel = load();
+            using (var viewer = new SystemConfigurationViewer(viewModel))
+            using (var form = new Form { Controls = { viewer } })
+            {
+                form.Show();
+                viewer.Start();
+                ((Button)Viewers.ViewerTests.Descendants(viewer).Single(c => c.Name == "restoreDefaultPicture")).PerformClick();
+                Assert.Null(viewModel.SystemConfiguration.ReportPicture);
+            }
         }
 
         [Fact]
