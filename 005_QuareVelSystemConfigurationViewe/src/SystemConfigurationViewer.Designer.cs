@@ -201,13 +201,13 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
                                                       UiCommand.Create(_viewModel.CallHelpCommand, () => "system-configuration.html")));
   }
 
-  private void CreateRibbonBarElement(RibbonPageGroup ribbonGroup, System.Windows.Input.ICommand command)
+  private void CreateRibbonBarElement(RibbonPageGroup ribbonGroup, System.Windows.Input.ICommand command, bool isAlwaysEnabled = false)
   {
    var navigationCommand = command as NavigationCommand;
    if (navigationCommand != null)
    {
     ribbonGroup.ItemLinks.Add(ToolbarHelper.CreateButton(navigationCommand.Name, "", "", navigationCommand.Image,
-                                                         UiCommand.Create(command)));
+                                                         UiCommand.Create(command, null, null, null, isAlwaysEnabled)));
    }
   }
 
@@ -468,7 +468,8 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
    if (string.CompareOrdinal(e.PropertyName, "NavigateToInstrumentConfigurationSynchronizationCommand") == 0)
    {
     RemoveRibbonGroupItemLinks(_instrumentGroup);
-    CreateRibbonBarElement(_instrumentGroup, _viewModel.NavigateToInstrumentConfigurationSynchronizationCommand);
+    // Its guard asks about unsaved changes: asked on a click only.
+    CreateRibbonBarElement(_instrumentGroup, _viewModel.NavigateToInstrumentConfigurationSynchronizationCommand, true);
    }
 
    if (string.CompareOrdinal(e.PropertyName, "NavigateToDataExchangeConfigurationCommand") == 0)

@@ -123,6 +123,35 @@ namespace QuareVel.Tests.Users
         }
 
         [Fact]
+        public void AddsAnAccountOnTheScreenWithTheInstrumentButton()
+        {
+            // "Add account" clicked as a user does, on the screen with its instrument button, whose
+            // guard would drop the new, untouched account: the new account stays focused.
+            var components = ComponentManager.Instance.Plugins.ToList();
+            ComponentManager.Instance.Add(new Type1077CommunicatorPlugin());
+            var viewModel = new UserViewModel(new NavigationService(), dialogs, new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), CommandManager.Instance);
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            UserInterfaceManager.Instance.MainWindow.Dispose();
+            UserInterfaceManager.Instance.ShowModule(new UserAccountMasterDetailBrowser(viewModel), null);
+            UserInterfaceManager.Instance.MainWindow.Show();
+            try
+            {
+                Button Button(string text) => Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == text);
+                Assert.True(Button("Synchronize instrument").Enabled);
+                Button("Add account").PerformClick();
+                Assert.Equal(Guid.Empty, viewModel.FocusedUser.Id);
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Dispose();
+                ComponentManager.Instance.Reset();
+                components.ForEach(ComponentManager.Instance.Add);
+            }
+        }
+
+        [Fact]
         public void RefusesAPasswordThatBreaksTheConfiguredRule()
         {
             UserConfigurationManager.Instance.Refresh();

@@ -164,7 +164,8 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser
                     break;
                 case UserViewModel.InstrumentConfigurationSynchronizationNotification:
                     _instrumentGroup.ItemLinks.Clear();
-                    _instrumentGroup.CreateRibbonBarElement(_viewModel.NavigateToInstrumentConfigurationSynchronizationCommand);
+                    // Its guard settles the edits (asks, or drops an account being added): asked on a click only.
+                    _instrumentGroup.CreateRibbonBarElement(_viewModel.NavigateToInstrumentConfigurationSynchronizationCommand, true);
                     break;
             }
         }

@@ -88,12 +88,16 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         /// </summary>
         /// <param name="group">The group.</param>
         /// <param name="command">The command.</param>
-        public static void CreateRibbonBarElement(this RibbonPageGroup group, ICommand command)
+        /// <param name="isAlwaysEnabled">
+        /// Whether the button stays enabled and its command's guard is asked only when it is clicked
+        /// (a guard that asks the user or changes the selection), see <see cref="UiCommand.IsAlwaysEnabled"/>.
+        /// </param>
+        public static void CreateRibbonBarElement(this RibbonPageGroup group, ICommand command, bool isAlwaysEnabled = false)
         {
             var navigationCommand = command as NavigationCommand;
             if (group != null && navigationCommand != null)
             {
-                group.ItemLinks.Add(CreateButton(navigationCommand.Name, navigationCommand.Description, navigationCommand.Hint, navigationCommand.Image, UiCommand.Create(command)));
+                group.ItemLinks.Add(CreateButton(navigationCommand.Name, navigationCommand.Description, navigationCommand.Hint, navigationCommand.Image, UiCommand.Create(command, null, null, null, isAlwaysEnabled)));
             }
         }
 
@@ -223,11 +227,12 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.Dev
         #region Private Methods
 
         /// <summary>
-        /// Runs <paramref name="command"/> if it can run.
+        /// Runs <paramref name="command"/> if it can run: a <see cref="UiCommand"/> asks that itself,
+        /// so a guard that asks the user asks once a click.
         /// </summary>
         private static void Execute(ICommand command)
         {
-            if (command.CanExecute(null))
+            if (command is UiCommand || command.CanExecute(null))
             {
                 command.Execute(null);
             }
