@@ -211,6 +211,34 @@ namespace QuareVel.Tests.Type1077
         }
 
         [Fact]
+        public void TheLicenceOfAServiceFileIsSentToTheInstrument()
+        {
+            var instrument = Connected();
+            TestPluginTests.StartMainProgramOnNewDatabase();
+            using (var zip = new ZipFile { Password = "<zip-password>" })
+            {
+                zip.AddEntry("770001.palc", "<PathLicenseFile><SerialNumber>770001</SerialNumber><UnixDate>1765700000</UnixDate><RequiredFirmwareBuild>7000</RequiredFirmwareBuild>"
+                    + "<Licenses><License><Module>GSEN</Module><Key>ABCD-1234</Key></License></Licenses></PathLicenseFile>");
+                zip.Save(Path.Combine(_folder, "Service770001.Mira"));
+            }
+
+            var importer = new QuareVel.InstrumentManagement.LicenseManagement.LicenseDataImporter { Context = new UnitOfWork() };
+            importer.ImportZippedLicenseFilesArchive(Path.Combine(_folder, "Service770001.Mira"), EventLogHelper.Create(), CancellationToken.None);
+            importer.Context.Save();
+
+            LoginManager.Instance.InitializeLoginVerifier(new UserLoginVerifier());
+            PermissionManager.Instance.ConcretePermissionManager = new UserPermissionManager();
+            LoginManager.Instance.Login("Admin", string.Empty);
+            var manager = new Type1077Manager { Context = new UnitOfWork() };
+            manager.ConfigureInstrument(instrument, true);
+            // The job ends with the instrument's reboot, after it reports its completion.
+            SpinWait.SpinUntil(() => Log().Contains("Restarting"), 10000);
+
+            Assert.Contains(Log().Split('\n'), l => l.Contains("licence refused"));
+            Assert.Contains(manager.EventLog.EventInformations, e => e.Text == QuareVel.Type1077.Properties.Resources.InstrumentConfiguration_LicenseUpdateFailure);
+        }
+
+        [Fact]
         public void SpeechFilesOfAnArchiveAreImportedIntoTheDatabase()
         {
             TestPluginTests.StartMainProgramOnNewDatabase();

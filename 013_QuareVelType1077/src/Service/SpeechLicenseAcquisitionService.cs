@@ -105,8 +105,10 @@ namespace QuareVel.Type1077.Service
                 return new List<InstrumentLicense>();
             }
 
+            // The service file's import (LicenseDataImporter of 012) stores no instrument type:
+            // such a licence belongs to the instrument of its serial number.
             var instrumentTypeSignature = instrument.InstrumentTypeSignature;
-            var licenses = this._licenseRepository.Query(l => l.InstrumentSerial == serialNumber && l.InstrumentTypeSignature == instrumentTypeSignature, null)
+            var licenses = this._licenseRepository.Query(l => l.InstrumentSerial == serialNumber && (l.InstrumentTypeSignature == instrumentTypeSignature || l.InstrumentTypeSignature == Guid.Empty), null)
                 .Where(l => instrument.FirmwareBuildNumber == null || l.RequiredFirmwareBuild <= instrument.FirmwareBuildNumber)
                 .GroupBy(l => l.ModuleName)
                 .Select(g => g.OrderByDescending(l => l.LicenseTimeStamp).First())
