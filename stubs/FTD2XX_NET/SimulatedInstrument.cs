@@ -564,13 +564,13 @@ namespace FTD2XX_NET
                     directory.AddRange(Token(FreeStorage, BitConverter.GetBytes((uint)(StorageCapacity - used))));
                     return directory.ToArray();
                 case "GETLIC":
-                    // The licence record: no licence installed, the modules the firmware supports.
+                    // The licence record: the modules licensed on the instrument, the modules the firmware supports.
                     var license = new List<byte>();
                     license.AddRange(Token(Sync, BitConverter.GetBytes((ushort)0xC3C3)));
                     license.AddRange(Token(RecordIdentifier, BitConverter.GetBytes((ushort)0xD000)));
                     license.AddRange(Token(RecordState, BitConverter.GetBytes((ushort)0x00F0)));
                     license.AddRange(Token(0xD001, BitConverter.GetBytes(0u)));
-                    license.AddRange(Token(0xD002, new byte[0]));
+                    license.AddRange(Token(0xD002, Latin1(this.Setting("LicensedModules"))));
                     license.AddRange(Token(0xD003, Latin1(this.Setting("SupportedModules"))));
                     return license.ToArray();
                 default:
@@ -634,7 +634,10 @@ namespace FTD2XX_NET
                         this.Log("   appended " + DescribeRecord(record));
                     }
 
-                    this.Flash = this.Flash.Concat(appended.SelectMany(r => r)).ToArray();
+                    // Within a configuration the records sent replace those of their types: an
+                    // instrument keeps one configuration.
+                    var replaced = this._pendingFlash != null ? appended.Select(RecordType).ToList() : new List<ushort>();
+                    this.Flash = Records(this.Flash).Where(r => !replaced.Contains(RecordType(r))).Concat(appended).SelectMany(r => r).ToArray();
                     return true;
                 case "ERAFLASH":
                     this.Log(string.Format("   flash erased ({0} records)", Records(this.Flash).Count()));
@@ -966,6 +969,7 @@ namespace FTD2XX_NET
                 { "LanguagePackName", "EN" },
                 { "Language", "EN" },
                 { "Languages", "EN, DE, FR" },
+                { "LicensedModules", string.Empty },
                 { "SupportedModules", string.Empty },
                 { "DeviceReady", "0000" },
                 { "NakBlocks", "0" },
