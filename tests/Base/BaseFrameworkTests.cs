@@ -170,6 +170,37 @@ namespace QuareVel.Tests.Base
         }
 
         [Fact]
+        public void SeesTheProgramThatAnotherProcessMarkedActive()
+        {
+            string name = "QuareVel-" + Guid.NewGuid().ToString("N");
+            string script = Path.Combine(NewFolder(), "active.cs");
+            File.WriteAllText(script, "QuareVel.SystemConfiguration.ApplicationHelper.Instance.IsApplicationAlreadyActive(\"" + name + "\"); System.Console.ReadLine();");
+            using (var other = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:" + typeof(ApplicationHelper).Assembly.Location + " " + script) { UseShellExecute = false, RedirectStandardInput = true }))
+            {
+                Assert.True(SpinWait.SpinUntil(() => MutexHelper.DoesMutexExist(name), 30000));
+                other.StandardInput.Close();
+                other.WaitForExit();
+            }
+
+            Assert.False(MutexHelper.DoesMutexExist(name));
+        }
+
+        [Fact]
+        public void AProgramThatStartsKeepsTheLogOfTheProgramRunning()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
+            {
+                key.SetValue("ProgramDataFolder", NewFolder());
+            }
+            string programFolder = Path.GetDirectoryName(typeof(CommandLineParser).Assembly.Location);
+            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, typeof(BaseFrameworkTests).Assembly, programFolder).StartLogging();
+            LogFactory.Instance.Create(Log.PatientManagement).Warning("Mira runs");
+            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, typeof(BaseFrameworkTests).Assembly, programFolder).StartLogging();
+
+            Assert.Contains("Mira runs", File.ReadAllText(SystemConfigurationManager.Instance.ApplicationLogFile));
+        }
+
+        [Fact]
         public void CollectsEventMessages()
         {
             EventLog log = EventLogHelper.Create();

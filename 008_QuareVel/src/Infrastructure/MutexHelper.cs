@@ -66,7 +66,9 @@ namespace QuareVel.Infrastructure
 			catch (UnauthorizedAccessException) {
 				doesMutexExist = true;
 			}
-			return doesMutexExist;
+			// Mono shows no named mutex of another process: a program running there is seen by
+			// the lock file that ApplicationHelper takes with the mutex.
+			return doesMutexExist || SystemConfiguration.ApplicationHelper.IsActiveInAnotherProcess(mutexName);
 		}
 
 		public static void DestroyMutex(Mutex mutex) {

@@ -50,7 +50,7 @@ namespace QuareVel.SystemConfiguration
 
       try
       {
-        _applicationLockFile = new FileStream(Path.Combine(Path.GetTempPath(), name + ".lock"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
+        _applicationLockFile = new FileStream(LockFileName(name), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite);
         _applicationLockFile.Lock(0, 1);
         return false;
       }
@@ -70,6 +70,45 @@ namespace QuareVel.SystemConfiguration
       _applicationLockFile = null;
       MutexHelper.DestroyMutex(_applicationMutex);
       _applicationMutex = null;
+    }
+
+    /// <summary>
+    /// Tells whether another process has marked the program of that name active: its lock file is
+    /// locked. Not for the process that holds the lock (probing would release it); that one sees
+    /// its own mutex.
+    /// </summary>
+    /// <param name="applicationName">The name of the program.</param>
+    /// <returns>True when another process holds the lock.</returns>
+    public static bool IsActiveInAnotherProcess(string applicationName)
+    {
+      if (!File.Exists(LockFileName(applicationName)))
+      {
+        return false;
+      }
+
+      try
+      {
+        using (var lockFile = new FileStream(LockFileName(applicationName), FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite))
+        {
+          lockFile.Lock(0, 1);
+          lockFile.Unlock(0, 1);
+        }
+
+        return false;
+      }
+      catch (IOException)
+      {
+        return true;
+      }
+    }
+
+    #endregion
+
+    #region Private methods
+
+    private static string LockFileName(string applicationName)
+    {
+      return Path.Combine(Path.GetTempPath(), applicationName + ".lock");
     }
 
     #endregion
