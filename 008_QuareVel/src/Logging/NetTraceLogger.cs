@@ -74,7 +74,9 @@ namespace QuareVel.Logging
                     fileListener.Close();
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
-                fileListener = new TextWriterTraceListener(new StreamWriter(fileName, keepFile));
+                // Appended to: the programs that share the log file (Mira, its print tray, the GDT
+                // Assistant) start while another of them runs.
+                fileListener = new TextWriterTraceListener(new StreamWriter(fileName, true));
                 Trace.Listeners.Add(fileListener);
                 Trace.AutoFlush = true;
             }
