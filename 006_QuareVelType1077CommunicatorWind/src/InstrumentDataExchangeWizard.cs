@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraWizard;
 
+using QuareVel.Contracts.Command;
 using QuareVel.Events;
 using QuareVel.Type1077.Communicator.WindowsForms.Properties;
 using QuareVel.Type1077.ViewModel;
@@ -19,8 +20,8 @@ namespace QuareVel.Type1077.Communicator.WindowsForms
 	/// <summary>
 	/// The wizard of the instrument jobs: it searches the connected instruments, lets the user pick
 	/// one and runs the job of its <see cref="OperationMode"/> on it through the data exchange view
-	/// model (download the measurements or synchronize the configuration), then shows the event log
-	/// of the job.
+	/// model (download the measurements, synchronize the configuration or start the remote control),
+	/// then shows the event log of the job.
 	/// </summary>
 	[ToolboxItem(false)]
 	public class InstrumentDataExchangeWizard : UserInterfaceModule
@@ -123,6 +124,10 @@ namespace QuareVel.Type1077.Communicator.WindowsForms
 				case OperationMode.Configuration:
 					_communicationViewModel.UploadInstrumentConfigurationCommand.Execute(item.Instrument);
 					break;
+				case OperationMode.RemoteControl:
+					_communicationViewModel.StartRemoteControlCommand.Execute(item.Instrument);
+					OnJobEnded(this, EventArgs.Empty);
+					break;
 			}
 		}
 
@@ -132,7 +137,14 @@ namespace QuareVel.Type1077.Communicator.WindowsForms
 			BeginInvoke((MethodInvoker)delegate
 			{
 				var errors = EventLogHelper.NumberOf(eventLog, EventSeverity.Error);
-				ShowCompletion(errors == 0 ? Resources.InstrumentDataExchangeWizard_CompletedTitle : Resources.InstrumentDataExchangeWizard_FailedTitle, null);
+				var completion = e as NotifyCommandCompletionEventArgs;
+				var title = errors == 0 ? Resources.InstrumentDataExchangeWizard_CompletedTitle : Resources.InstrumentDataExchangeWizard_FailedTitle;
+				if (completion != null && completion.Status == CommandCompletionStatus.Cancelled)
+				{
+					title = Resources.InstrumentDataExchangeWizard_CanceledTitle;
+				}
+
+				ShowCompletion(title, null);
 				if (eventLog != null && eventLog.EventInformations != null)
 				{
 					foreach (var information in eventLog.EventInformations)

@@ -14,9 +14,9 @@ using QuareVel.Type1077.Communicator.WindowsForms.Properties;
 namespace QuareVel.Type1077.Communicator.WindowsForms
 {
     /// <summary>
-    /// The instrument plug-in of the Type 1077 instruments: the commands that show the download
-    /// and configuration wizards, the patient upload and the firmware import, which the patient
-    /// browser, the user and the system configuration put on their ribbons.
+    /// The instrument plug-in of the Type 1077 instruments: the commands that show the download,
+    /// configuration and remote control wizards, the patient upload and the firmware import, which
+    /// the patient browser, the user and the system configuration put on their ribbons.
     /// </summary>
     public class Type1077CommunicatorPlugin : PluginBase, IInstrumentPlugin
     {
@@ -39,6 +39,7 @@ namespace QuareVel.Type1077.Communicator.WindowsForms
             ShowDataUploadCommand = new NavigationCommand(NavigationTarget.MainScreen, Resources.DataUploadComponentModule_ModuleName, Resources.SentieroUpload, typeof(DataUploadComponentModule));
             ShowConfigurationSynchronizationCommand = new NavigationCommand(NavigationTarget.NewWizard, Resources.InstrumentConfigurationWizard_Name, Resources.InstrumentConfigurationWizard_Description, null, Resources.InstrumentSynchronization, typeof(InstrumentConfigurationWizard));
             ShowImportFirmwareFilesCommand = new NavigationCommand(NavigationTarget.MainScreen, Resources.FirmwareImportAssistantComponentModule_ModuleName, Resources.Firmware, typeof(FirmwareImportAssistantComponentModule));
+            ShowRemoteControlCommand = new NavigationCommand(NavigationTarget.NewWizard, Resources.InstrumentRemoteControlWizard_Name, Resources.InstrumentRemoteControlWizard_Description, null, Resources.RemoteControl, typeof(InstrumentRemoteControlWizard));
         }
 
         public override UnitOfWork Context { get; set; }
@@ -51,9 +52,6 @@ namespace QuareVel.Type1077.Communicator.WindowsForms
 
         public ICommand ShowImportFirmwareFilesCommand { get; private set; }
 
-        /// <summary>
-        /// Gets null: remote control needs programs that aren't installed with this one.
-        /// </summary>
         public ICommand ShowRemoteControlCommand { get; private set; }
     }
 }

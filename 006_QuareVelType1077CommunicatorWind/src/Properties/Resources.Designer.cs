@@ -236,6 +236,24 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.Properties {
             }
         }
         
+        /// <summary>
+        ///   Looks up a localized string similar to Starts the remote control of a connected instrument..
+        /// </summary>
+        internal static string InstrumentRemoteControlWizard_Description {
+            get {
+                return ResourceManager.GetString("InstrumentRemoteControlWizard_Description", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Remote control.
+        /// </summary>
+        internal static string InstrumentRemoteControlWizard_Name {
+            get {
+                return ResourceManager.GetString("InstrumentRemoteControlWizard_Name", resourceCulture);
+            }
+        }
+        
         internal static System.Drawing.Bitmap InstrumentDownload {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("InstrumentDownload", resourceCulture)));
@@ -245,6 +263,12 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.Properties {
         internal static System.Drawing.Bitmap InstrumentSynchronization {
             get {
                 return ((System.Drawing.Bitmap)(ResourceManager.GetObject("InstrumentSynchronization", resourceCulture)));
+            }
+        }
+        
+        internal static System.Drawing.Bitmap RemoteControl {
+            get {
+                return ((System.Drawing.Bitmap)(ResourceManager.GetObject("RemoteControl", resourceCulture)));
             }
         }
         
