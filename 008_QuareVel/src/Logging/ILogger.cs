@@ -33,7 +33,7 @@ namespace QuareVel.Logging
         /// Directs the entries of all loggers to the given file.
         /// </summary>
         /// <param name="fileName">The log file</param>
-        /// <param name="keepFile">As the start passes it; the entries are appended to an existing file either way, since the programs that share it start while another of them runs</param>
+        /// <param name="keepFile">Not used: the entries are appended to an existing file, since the programs that share it (Mira, its print tray, the GDT Assistant) start while another of them runs</param>
         void LogTo(string fileName, bool keepFile);
 
         /// <summary>
