@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange.PersistenceLayer;
@@ -287,6 +288,44 @@ namespace QuareVel.Tests.PatientManagement
 
             Assert.Empty(this.viewModel.Patients.Single(p => p.Id == anna.Id).AudiologyTestInformations);
             Assert.Equal("Tymp 2", this.viewModel.Patients.Single(p => p.Id == ben.Id).AudiologyTestInformations.Single().TestName);
+        }
+
+        [Fact]
+        public void TheBrowserShowsATestPastedAtThePatientShown()
+        {
+            var anna = this.AddPatient("R1", "Anna", "Muster");
+            var ben = this.AddPatient("R2", "Ben", "Beispiel");
+            this.AddTest(anna, "Tymp");
+            using (var browser = new KidsTestBrowser(this.viewModel, new DockLayoutService()))
+            using (var form = new Form { Controls = { browser } })
+            {
+                form.Show();
+                browser.Start();
+                var patientGridView = (GridView)ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "patientGrid").MainView;
+                var testGridView = (GridView)ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "testGrid").MainView;
+                // The grid's row clicked (or the focus it lost) reaches the view model once the browser's timer ticks.
+                Action<Patient> click = patient =>
+                {
+                    if (patient != null)
+                    {
+                        patientGridView.FocusedRowHandle = Enumerable.Range(0, patientGridView.RowCount).Single(r => Equals(patientGridView.GetRow(r), patient));
+                    }
+
+                    for (var until = DateTime.Now.AddMilliseconds(500); DateTime.Now < until;)
+                    {
+                        Application.DoEvents();
+                    }
+                };
+
+                click(anna);
+                testGridView.SelectRow(0);
+                Answering("OK", () => this.viewModel.CutTestCommand.Execute(null));
+                click(ben);
+                Answering("Yes", () => this.viewModel.PasteTestCommand.Execute(null));
+                click(null);
+
+                Assert.Equal("Tymp", ((AudiologyTestInformation)testGridView.GetRow(0))?.TestName);
+            }
         }
 
         [Fact]

@@ -123,6 +123,33 @@ namespace QuareVel.Tests.Users
         }
 
         [Fact]
+        public void RevertAllShowsTheAccountAsItIsStored()
+        {
+            var browser = new UserAccountMasterDetailBrowser(new UserViewModel(new NavigationService(), dialogs, new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), CommandManager.Instance));
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            UserInterfaceManager.Instance.MainWindow.Dispose();
+            UserInterfaceManager.Instance.ShowModule(browser, null);
+            UserInterfaceManager.Instance.MainWindow.Show();
+            try
+            {
+                // The account "User" picked in the list, its first name (the second text editor) typed.
+                ((DevExpress.XtraGrid.Views.Grid.GridView)Viewers.ViewerTests.Descendants(browser).OfType<DevExpress.XtraGrid.GridControl>().Single().MainView).FocusedRowHandle = 1;
+                var forename = Viewers.ViewerTests.Descendants(browser).OfType<DevExpressTextEdit>().ElementAt(1);
+                forename.Focus();
+                forename.Text = "Zed";
+                Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == "Revert All").PerformClick();
+
+                Assert.Equal(string.Empty, forename.Text);
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Dispose();
+            }
+        }
+
+        [Fact]
         public void RefusesAPasswordThatBreaksTheConfiguredRule()
         {
             UserConfigurationManager.Instance.Refresh();

@@ -352,7 +352,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
 
             // A new BindingSource is made for each list. Selections in both grids are cleared
             // before rebinding, and focus goes to Int32.MinValue, the grid's invalid row handle,
-            // so no patient is focused afterwards.
+            // then to the patient the view model keeps focused over the reload (as after a test
+            // was pasted) when the list holds it, so its tests are shown.
             if (string.CompareOrdinal(pName, "Patients") == 0)
             {
                 this._patientBindingSource = new BindingSource { DataSource = this._viewModel.Patients };
@@ -360,6 +361,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
                 this.testGridView.ClearSelection();
                 this.patientGrid.DataSource = this._patientBindingSource;
                 this.patientGridView.FocusedRowHandle = Int32.MinValue;
+                this.patientGridView.SelectAndFocusEntity(this._viewModel.FocusedPatient);
             }
 
             if (string.CompareOrdinal(pName, "FocusedPatient") == 0)

@@ -156,14 +156,20 @@ namespace QuareVel.UserProfileManagement
         }
 
         /// <summary>
-        /// Drops the whole change log and reloads users. Nothing happens while revert is disabled
-        /// or there is nothing to undo.
+        /// Drops the whole change log, restores the stored user being edited from the database
+        /// (the reload keeps the edited values the context holds) and reloads users. Nothing
+        /// happens while revert is disabled or there is nothing to undo.
         /// </summary>
         private void RevertAllChanges(object obj, bool forPrivateUserSettings)
         {
             if (_commandManager.IsRevertEnabled && _commandManager.CanUndo)
             {
                 _commandManager.Reset();
+                if (ViewMode != ViewModeType.Adding)
+                {
+                    RefreshUserAndFixSpecialFields(_userToAddOrEdit);
+                }
+
                 LoadUsers(null);
 
                 if (forPrivateUserSettings)
