@@ -132,7 +132,9 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser
             switch (e.PropertyName)
             {
                 case UserViewModel.UsersNotification:
+                    // The accounts read again (as by Revert All): the editors show the focused one as it is now.
                     Update(() => _userGrid.DataSource = _viewModel.Users);
+                    ShowFocusedUser();
                     break;
                 case UserViewModel.UserProfilesNotification:
                     _profile.DataSource = _viewModel.UserProfiles.Select(p => new ComboBoxEditItemWrapper(p.Name, p)).ToList();

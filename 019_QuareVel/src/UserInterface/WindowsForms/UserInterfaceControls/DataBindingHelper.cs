@@ -2,7 +2,6 @@
 
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Windows.Forms;
 using QuareVel.Reflection;
@@ -25,16 +24,6 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
         /// The bindings: control, control property, member path.
         /// </summary>
         private readonly List<Tuple<Control, string, string>> bindings = new List<Tuple<Control, string, string>>();
-
-        /// <summary>
-        /// The bindings writing a change of their control into the data now.
-        /// </summary>
-        private readonly HashSet<Binding> writing = new HashSet<Binding>();
-
-        /// <summary>
-        /// The data bound, when it announces the changes of its members.
-        /// </summary>
-        private INotifyPropertyChanged data;
 
         #endregion
 
@@ -78,19 +67,6 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
         /// <param name="dataSource">The data.</param>
         public void ApplyDataSource(object dataSource)
         {
-            // Mono's bindings follow no change that the data announces: the controls read it again here.
-            if (this.data != null)
-            {
-                this.data.PropertyChanged -= this.OnDataPropertyChanged;
-            }
-
-            var bindingSource = dataSource as BindingSource;
-            this.data = (bindingSource != null ? bindingSource.DataSource : dataSource) as INotifyPropertyChanged;
-            if (this.data != null)
-            {
-                this.data.PropertyChanged += this.OnDataPropertyChanged;
-            }
-
             foreach (var binding in this.bindings)
             {
                 var control = binding.Item1;
@@ -105,25 +81,7 @@ namespace QuareVel.UserInterface.WindowsForms.UserInterfaceControls
 
                 if (dataSource != null)
                 {
-                    var added = control.DataBindings.Add(binding.Item2, dataSource, binding.Item3, true, DataSourceUpdateMode.OnPropertyChanged);
-                    added.Parse += (s, e) => this.writing.Add(added);
-                    added.BindingComplete += (s, e) => this.writing.Remove(added);
-                }
-            }
-        }
-
-        /// <summary>
-        /// A member of the data changed: the controls bound to it (all, when no name is given)
-        /// show its value, but a control whose own change it is.
-        /// </summary>
-        private void OnDataPropertyChanged(object sender, PropertyChangedEventArgs e)
-        {
-            foreach (var binding in this.bindings)
-            {
-                var bound = binding.Item1.DataBindings[binding.Item2];
-                if (bound != null && !this.writing.Contains(bound) && (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == binding.Item3))
-                {
-                    bound.ReadValue();
+                    control.DataBindings.Add(binding.Item2, dataSource, binding.Item3, true, DataSourceUpdateMode.OnPropertyChanged);
                 }
             }
         }
