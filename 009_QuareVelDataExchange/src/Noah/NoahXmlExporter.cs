@@ -722,8 +722,18 @@ namespace QuareVel.DataExchange.Noah
         /// </remarks>
         private void CheckForNoahCompatibility(int sym, int frq, Events.EventLog eventLog)
         {
-            // The instrument's symbols (AudiogramThresholdResult) hold no MCL, binaural loudness
-            // differential or masked binaural symbol: no point of its audiograms is one Noah can't take.
+            // Nr_Bin_Loudness_Mask is also used as the binaural loudness difference symbol, so it
+            // triggers the unsupported-test notice too. The notice text is formatted with the
+            // frequency.
+            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loude_Mask_Same || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness_Mask || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Masked || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Pulsed)
+            {
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceTestsNotSupportedByNoah, frq), null);
+            }
+
+            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin || sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin_Loude_Pulse)
+            {
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceBinauralTestsNotSupportedByNoah, frq), null);
+            }
         }
 
 

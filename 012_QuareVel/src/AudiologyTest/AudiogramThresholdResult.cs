@@ -7,7 +7,7 @@ namespace QuareVel.AudiologyTest
     public enum AudiogramThresholdResult:short
     {
         /// <summary>
-        /// Values run from 0 to 44 without gaps. A new member should take the next free number so
+        /// Values run from 0 to 52 without gaps. A new member should take the next free number so
         /// that existing codes keep their meaning.
         /// </summary>
         AirConductRight = 0,
@@ -75,5 +75,15 @@ namespace QuareVel.AudiologyTest
         BcLMastoidNotHeardIso=42,
         BcRMastoidMaskNotHeardIso=43,
         BcLMastoidMaskNotHeardIso=44,
+
+        //values of MCL, binaural loudness differential and masked binaural points
+        Nr_Bin_Loude_Mask_Same=45,
+        Nr_Bin_Loudness_Mask=46,
+        Nr_Bin_Loudness=47,
+        Mcl_Masked=48,
+        Mcl=49,
+        Mcl_Pulsed=50,
+        Masked_Bin=51,
+        Masked_Bin_Loude_Pulse=52,
     }
 }
