@@ -64,8 +64,8 @@ namespace QuareVel.AbrQuick
     {
       get
       {
-        // Only QuickAbr and EAbr get their own TestType. Every other code, ECochG included, reads
-        // as Rayleigh. TestTypeCode never returns null, so the cast always has a value to work on.
+        // Only QuickAbrRecord and EAbrRecord get their own TestType. Every other code, ECochGRecord
+        // included, reads as AbrDiagnostic. TestTypeCode never returns null, so the cast always has a value to work on.
         switch ((Type1077.DataExchange.Column.RecordIdentifiers) TestTypeCode)
         {
           case Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord:
@@ -84,7 +84,7 @@ namespace QuareVel.AbrQuick
     }
 
     /// <summary>
-    /// Declared here so the exchange column can be attached and the Rayleigh default applied on
+    /// Declared here so the exchange column can be attached and the AbrRecord default applied on
     /// read.
     /// </summary>
     [DataExchangeColumn(Identifier = 
@@ -92,7 +92,7 @@ namespace QuareVel.AbrQuick
                         DataType = QuareVel.DataExchange.DataTypes.Int32)]
     public override int? TestTypeCode
     {
-      // A stored null reads back as the Rayleigh code, so this getter never returns null and the
+      // A stored null reads back as the AbrRecord code, so this getter never returns null and the
       // Is* checks compare against a real number. Setting null still stores null in the base
       // property.
       get { return base.TestTypeCode ?? (int) Type1077.DataExchange.Column.RecordIdentifiers.AbrRecord; }
@@ -854,7 +854,7 @@ namespace QuareVel.AbrQuick
     }
 
     /// <summary>
-    /// Because a null code reads as Rayleigh, a record without a code is none of EAbr, ECochG or
+    /// Because a null code reads as AbrRecord, a record without a code is none of EAbr, ECochG or
     /// QuickAbr.
     /// </summary>
     public bool IsEAbr

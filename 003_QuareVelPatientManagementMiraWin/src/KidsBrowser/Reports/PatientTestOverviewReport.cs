@@ -73,7 +73,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             RequestParameters = false;
             this.ApplyPreConfiguredPaperFormat();
 
-            // Every build except Retail gets the evaluation watermark.
+            // Every build except Release gets the evaluation watermark.
             if (SystemConfigurationManager.Instance.ReleaseType != AssemblyReleaseType.Release)
             {
                 Watermark.CopyFrom(ReportHelper.CreateTextWatermark(AppResources.ForEvaluationOnly));

@@ -215,7 +215,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
 
             var stimulusType = testDetail.StimulusType != null ? TestHelper.GetStimulusTypeName(testDetail.StimulusType) : notAvailableText;
             if (TestHelper.IsVempOptionEnabled(testDetail.Options, VempOptions.AllowFrequencyChange)) {
-                // With the PipBF0 option set, any parenthesised text ending in "Hz" is removed
+                // With the AllowFrequencyChange option set, any parenthesised text ending in "Hz" is removed
                 // from the stimulus name.
                 stimulusType = Regex.Replace(stimulusType, @"\(.*Hz\)", "");
             }

@@ -199,7 +199,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             var s = stimulusType == null ? notAvailable : QuareVel.PatientManagement.TestHelper.GetStimulusTypeName(stimulusType);
             if (QuareVel.PatientManagement.TestHelper.IsVempOptionEnabled(options, AudiologyTest.VempOptions.AllowFrequencyChange))
             {
-                // With NoPinnaRejection set, parenthesised text ending in "Hz" is removed, for
+                // With AllowFrequencyChange set, parenthesised text ending in "Hz" is removed, for
                 // example "Tone Burst (500 Hz)" becomes "Tone Burst ". The greedy match also spans
                 // any earlier "(" on the line.
                 s = System.Text.RegularExpressions.Regex.Replace(s, @"\(.*Hz\)", "");

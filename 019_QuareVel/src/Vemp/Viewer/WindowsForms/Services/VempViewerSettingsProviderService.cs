@@ -316,7 +316,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 					if (vempTraceLabelsDictionary[i] == null || vempTraceLabelsDictionary[i] == "")
 					{
 						// An empty label falls back to "<frequency>Hz" only when the
-						// RepeatStimulusLabels option is set and trace i has a frequency entry.
+						// AllowFrequencyChange option is set and trace i has a frequency entry.
 						if (TestHelper.IsVempOptionEnabled(vempTestInformation.Options, VempOptions.AllowFrequencyChange) &&
 						     vempTestInformation.StimulusFrequencies.Count >= i + 1)
 							vempTraceLabelsDictionary[i] = vempTestInformation.StimulusFrequencies[i] + "Hz";
