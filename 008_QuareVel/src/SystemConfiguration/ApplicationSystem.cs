@@ -19,10 +19,8 @@ namespace QuareVel.SystemConfiguration
         Aitpros = 8,
         GfrConsole = 9,
         GfrServer = 10,
-        PackErpEdition = 11,
         ScAbledConsole = 12,
         PathDesk = 13,
-        PathMedOutlet = 14,
-        MedBase = 15
+        PathMedOutlet = 14
     }
 }
