@@ -2834,7 +2834,7 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} service files were given..
+        ///   Looks up a localized string similar to  {0} service files were given..
         /// </summary>
         public static string ServiceFileIntegration_WelcomeText2 {
             get {
@@ -2843,7 +2843,7 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} of them can't be imported..
+        ///   Looks up a localized string similar to  {0} of them can't be imported..
         /// </summary>
         public static string ServiceFileIntegration_WelcomeText3 {
             get {
