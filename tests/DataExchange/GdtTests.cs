@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Configuration;
-using System.Data.SqlServerCe;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.GDT;
@@ -16,7 +13,6 @@ using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataExchange.GDT.WindowsForms.Configuration;
 using QuareVel.DataExchange.GDT.WindowsForms.Export;
 using QuareVel.DataPersistence;
-using QuareVel.DatabaseUpdateManagement;
 using QuareVel.Encryption;
 using QuareVel.Events;
 using QuareVel.PatientManagement;
@@ -48,36 +44,14 @@ namespace QuareVel.Tests.DataExchange
         /// </summary>
         internal static string StartOnNewDatabase()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "quarevel-dx-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            new SqlCeEngine("Data Source=" + Path.Combine(folder, "QuareVel.sdf")).CreateDatabase();
-            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(Signatures.MiraRegistryPath))
-            {
-                key.SetValue("ProgramDataFolder", folder);
-                key.SetValue("DatabaseLocation", "%DataDirectory%");
-                key.SetValue("DatabaseName", "QuareVel.sdf");
-            }
-            string programFolder = Path.GetDirectoryName(typeof(DataExchangeManager).Assembly.Location);
-            Database.DatabaseTests.RegisterMaintenanceComponents();
-            SystemStartUpHelper.CreateNew(ApplicationSystem.Mira, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None), typeof(GdtTests).Assembly, programFolder)
-                .AddAssemblySearchPath(programFolder)
-                .Configure()
-                .ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
-            // The export history's tables, as ApplicationModelDatabaseUpdater (012, not built yet) makes them.
-            var database = new DatabaseUpdateManager();
-            if (!database.DoesTableExist("DataExchangeTransmission"))
-            {
-                database.ExecuteSql("CREATE TABLE DataExchangeTransmission (Id uniqueIdentifier NOT NULL, DataExchangePluginId uniqueIdentifier NOT NULL, DataExchangeType smallint, Information nvarchar(255), UserId uniqueIdentifier NOT NULL, Created DATETIME NOT NULL, Modified DATETIME NOT NULL, ComponentId uniqueIdentifier, ComponentEntityReferenceId uniqueIdentifier, CONSTRAINT PK_DataExchangeTransmission PRIMARY KEY (Id))");
-                database.ExecuteSql("CREATE TABLE DataExchangeEntity (Id uniqueIdentifier NOT NULL, DataExchangeTransmissionId uniqueIdentifier NOT NULL, ReferenceId uniqueIdentifier NOT NULL, EntitySignature uniqueIdentifier NOT NULL, Created DATETIME NOT NULL, Modified DATETIME NOT NULL, CONSTRAINT PK_DataExchangeEntity PRIMARY KEY (Id), CONSTRAINT FK_DEE_DataExchangeTransmission FOREIGN KEY (DataExchangeTransmissionId) REFERENCES DataExchangeTransmission(Id))");
-            }
-
+            Database.DatabaseTests.StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
             SystemConfigurationManager.Instance.InformUserAfterSuccessfulStorageOperation = StorageConfirmation.No;
             if (!ComponentManager.Instance.Plugins.OfType<GdtDataExchangeComponent>().Any())
             {
                 ComponentManager.Instance.Add(new GdtDataExchangeComponent());
             }
 
-            return folder;
+            return SystemConfigurationManager.Instance.ApplicationDataDirectory;
         }
 
         /// <summary>

@@ -319,20 +319,7 @@ namespace QuareVel.Tests.PatientManagement
             this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single());
             this.viewModel.BasicOverallPatientTestReportType = typeof(PatientTestOverviewReport);
 
-            int pages = 0;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
-                    {
-                        pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
-                        preview.Close();
-                    }
-                };
-                timer.Start();
-                this.viewModel.PrintBasicPatientTestOverviewReportCommand.Execute(null);
-            }
+            int pages = Viewers.ViewerTests.PreviewPages(() => this.viewModel.PrintBasicPatientTestOverviewReportCommand.Execute(null));
 
             Assert.True(pages > 0);
         }

@@ -59,22 +59,7 @@ namespace QuareVel.Tests.PatientManagement
         private static int PreviewPages(ICommand print)
         {
             Assert.True(print.CanExecute(null));
-            int pages = 0;
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
-                    {
-                        pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
-                        preview.Close();
-                    }
-                };
-                timer.Start();
-                print.Execute(null);
-            }
-
-            return pages;
+            return Viewers.ViewerTests.PreviewPages(() => print.Execute(null));
         }
 
         [Fact]

@@ -62,26 +62,25 @@ namespace QuareVel.Tests.Programs
             SystemConfigurationManager.Instance.DocumentPrintManager = PrintService.Instance; // as Mira's start sets it
             string preview = null;
             using (var reported = new ManualResetEventSlim())
-            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
             {
                 tray.PropertyChanged += (sender, e) => { if (e.PropertyName == (file == null ? "PrintJob" : "ReportInformation")) reported.Set(); };
                 // The print preview is the tray window's (shown on its thread, this one), as Mira -directprint runs it.
                 var window = file == null ? new MiraPrintTray(tray) : null;
                 window?.Show();
-                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList()
-                    .ForEach(f => { preview = f.InvokeRequired ? "off the tray's thread" : f.Text; f.Close(); });
-                timer.Start();
                 tray.StartDaemonsCommand.Execute(null);
                 try
                 {
-                    Thread.Sleep(2000);
-                    File.WriteAllText(Path.Combine(simulator, "instrument-1.print"), string.Empty);
-                    for (var watch = Stopwatch.StartNew(); window != null && preview == null && watch.ElapsedMilliseconds < 60000; Thread.Sleep(50))
+                    Viewers.ViewerTests.PreviewPages(() =>
                     {
-                        Application.DoEvents();
-                    }
+                        Thread.Sleep(2000);
+                        File.WriteAllText(Path.Combine(simulator, "instrument-1.print"), string.Empty);
+                        for (var watch = Stopwatch.StartNew(); window != null && preview == null && watch.ElapsedMilliseconds < 60000; Thread.Sleep(50))
+                        {
+                            Application.DoEvents();
+                        }
 
-                    Assert.True(reported.Wait(60000));
+                        Assert.True(reported.Wait(60000));
+                    }, f => preview = f.InvokeRequired ? "off the tray's thread" : f.Text);
                 }
                 finally
                 {

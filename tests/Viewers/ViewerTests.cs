@@ -85,6 +85,15 @@ namespace QuareVel.Tests.Viewers
         internal static int PreviewedPages(List<AudiologyTestInformation> tests, ReportCategory category, UnitOfWork context)
         {
             PrintService.Instance.PrintParameters = PatientViewModel.GetReportPrintParameter(tests, category, context);
+            return PreviewPages(() => PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira)));
+        }
+
+        /// <summary>
+        /// Runs <paramref name="show"/> while each report preview it shows is closed at once (after
+        /// <paramref name="seen"/>, if given, looked at it), and gives the number of pages of the last one.
+        /// </summary>
+        internal static int PreviewPages(Action show, Action<Form> seen = null)
+        {
             int pages = 0;
             using (var timer = new Timer { Interval = 100 })
             {
@@ -92,12 +101,13 @@ namespace QuareVel.Tests.Viewers
                 {
                     foreach (var preview in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "ReportPreviewForm").ToList())
                     {
+                        seen?.Invoke(preview);
                         pages = preview.Controls[0].Controls.OfType<PictureBox>().Count();
                         preview.Close();
                     }
                 };
                 timer.Start();
-                PrintService.Instance.ShowPreviewDialog(typeof(SingleTestReportMira));
+                show();
             }
 
             return pages;
