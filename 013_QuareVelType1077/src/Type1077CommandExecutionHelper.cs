@@ -115,8 +115,8 @@ namespace QuareVel.Type1077
 
                     Logger.Info("Command {0} completed with state {1}", command.ExecutionCommand, command.ExecutionState);
 
-                    // Only Error, TransmissionError, Timeout, Aborted and InstrumentAbort throw.
-                    // Success, and any state not listed, return normally.
+                    // Only Failed, TransmissionError, TimedOut, Canceled and InstrumentAbort throw.
+                    // Performed, and any state not listed, return normally.
                     switch (instrumentCommandManager.State)
                     {
                         case CommandState.Failed:
@@ -143,7 +143,7 @@ namespace QuareVel.Type1077
                             }
                             break;
                         case CommandState.Canceled:
-                            // Aborted is reported as a cancellation rather than a communication
+                            // Canceled is reported as a cancellation rather than a communication
                             // error, so callers can handle it like a cancelled token.
                             throw ExceptionFactory.Instance.CreateException<OperationCanceledException>();
                         case CommandState.InstrumentAbort:
@@ -239,7 +239,7 @@ namespace QuareVel.Type1077
         /// <summary>
         /// Async variant of ExecuteCommand. Unlike the synchronous path it never changes
         /// command.BlockSize, and it returns the final state, so with ignoreTimeouts set a caller
-        /// can see Timeout.
+        /// can see TimedOut.
         /// </summary>
         public static async Task<CommandState> ExecuteCommandAsync(Type1077Instrument instrument, BinaryInstrumentCommand command,
             CancellationToken cancellationToken, EventLog eventLog, byte[] commandData = null,

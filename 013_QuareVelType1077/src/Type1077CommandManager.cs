@@ -337,7 +337,7 @@ namespace QuareVel.Type1077
             while (this.State == CommandState.Unknown || this.State == CommandState.SendingOut || this.State == CommandState.SentOut)
             {
                 // Busy wait with a 1 ms sleep. It only ends when another thread moves State out of
-                // NotRunning, Transmitted or WaitingForAcknowledge: the receive handler, the
+                // Unknown, SendingOut or SentOut: the receive handler, the
                 // watchdog callback or a write failure. Nothing else bounds this wait.
                 Thread.Sleep(1);
             }
@@ -433,8 +433,8 @@ namespace QuareVel.Type1077
                     p.Validate(this.Command, false);
                 }
 
-                // State is set to Transmitted before the write. That way a watchdog timeout that
-                // fires during Write leaves WatchdogTimerTimeout behind, and the check below can
+                // State is set to SendingOut before the write. That way a watchdog timeout that
+                // fires during Write leaves TimedOut behind, and the check below can
                 // spot it.
                 this.State = CommandState.SendingOut;
                 if (this.WatchDog != null)
@@ -820,7 +820,7 @@ namespace QuareVel.Type1077
                                     }
 
                                     // This is reached even after a subscriber failure, so the
-                                    // final state is Done in both cases.
+                                    // final state is Performed in both cases.
                                     this.State = CommandState.Performed;
                                 }
                                 break;
@@ -846,9 +846,9 @@ namespace QuareVel.Type1077
                                         var package = new BinaryDataPackage(this._commandData);
                                         Logger.Debug("{0} Command [{1}] has been completed. Received data [{2}]", this._logPrefix, this.Command, this._commandData.ToArray().ToHex());
 
-                                        // State is set to Done before subscribers are called. When
+                                        // State is set to Performed before subscribers are called. When
                                         // they return without error, the manager is reset to
-                                        // NotRunning with no command, so the next transfer the
+                                        // Unknown with no command, so the next transfer the
                                         // instrument starts on its own is picked up from scratch.
                                         this.State = CommandState.Performed;
 
@@ -1182,7 +1182,7 @@ namespace QuareVel.Type1077
                                         this.InformProgressListeners(stepInformation, currentBlock.BlockNumber, message);
                                         // The acknowledge is also sent for the last block
                                         // (BlockNumber == TotalBlocks - 1), so the instrument gets
-                                        // confirmation before the command is marked Done below.
+                                        // confirmation before the command is marked Performed below.
                                         if (currentBlock.BlockNumber <= currentBlock.TotalBlocks - 1)
                                         {
                                             this.TransmitCommandModeStatusBlock(CommandRequestType.Acknowledged);
@@ -1279,7 +1279,7 @@ namespace QuareVel.Type1077
                         // Unsubscribe from the event.
                         this._communicationScope.ChannelDataReceivedEventHandler -= this.OnChannelDataReceived;
                         // The state-change handler is removed too. After the first disconnect,
-                        // this instance no longer sees later Connected notifications.
+                        // this instance no longer sees later Open notifications.
                         this._communicationScope.ChannelStateChangedEventHandler -= this.OnCommunicationChannelStateChanged;
                     }
 

@@ -202,7 +202,7 @@ namespace QuareVel.Type1077
 
             var currentSoftwareVersion = SystemConfigurationManager.Instance.ApplicationRevisionNumber; 
             // A configured revision number above zero overrides the built-in default version.
-            // FitMate and the fallthrough systems otherwise send version 0.
+            // BioLink and the fallthrough systems otherwise send version 0.
             return GetSoftwareInformation(softwareType, currentSoftwareVersion > 0 ? currentSoftwareVersion : softwareVersion);
         }
 

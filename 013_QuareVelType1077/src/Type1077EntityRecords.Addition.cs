@@ -24,7 +24,7 @@ namespace QuareVel.Type1077
         public String HospitalId { get; set; }
 
         /// <summary>
-        /// ListIndex columns hold the position of an entry in a list as an Int32, so the default 0
+        /// These list-index columns hold the position of an entry in a list as an Int32, so the default 0
         /// is itself a valid index.
         /// </summary>
         [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, Identifier = UniqueFieldNumbers.NicuStatus)]
@@ -157,14 +157,14 @@ namespace QuareVel.Type1077
         #endregion
 
         /// <summary>
-        /// MaxLength is given here although the type is ListIndex, unlike the other ListIndex
+        /// MaxLength is given here although the type is Int32, unlike the other list-index
         /// columns, which have no length.
         /// </summary>
         [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, MaxLength = 80, Identifier = UniqueFieldNumbers.ScreeningConsent)]
         public int ScreeningConsent { get; set; }
 
         /// <summary>
-        /// Same pattern as ScreeningConsent: a ListIndex column that still carries a MaxLength of
+        /// Same pattern as ScreeningConsent: a list-index Int32 column that still carries a MaxLength of
         /// 80.
         /// </summary>
         [DataExchangeColumn(DataExchangeSystem = DataExchangeSystem.Type1077Instrument, DataType = DataTypes.Int32, MaxLength = 80, Identifier = UniqueFieldNumbers.TrackingConsent)]

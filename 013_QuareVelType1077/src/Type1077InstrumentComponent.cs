@@ -156,13 +156,13 @@ namespace QuareVel.Type1077
 
                     // The edition decides which instrument models the manager accepts. Any edition
                     // without its own case, including one added later, falls to the default case
-                    // and gets only Tka and TKA2.
+                    // and gets only AccuScreenFeatureInstrument and AccuScreenBasicInstrument.
                     switch (SystemConfigurationManager.Instance.ApplicationSystem)
                     {
                         case ApplicationSystem.GfrConsole:
-                            // The console edition gets the common probe and Piccolo2 set plus the
-                            // Bluetooth adapter, repository, backup and workspace types, but not
-                            // Tku, the kit scanner or the TKA types.
+                            // The console edition gets the common Senti, Sentiero and Vero set plus the
+                            // wireless modem and docking station types, but not AlphaOaePlus,
+                            // AlphaOae or the AccuScreen instrument types.
                             _type1077Manager.SupportInstruments(new[]
                                 {
                                     InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
@@ -174,7 +174,7 @@ namespace QuareVel.Type1077
                                 });
                             break;
                         case ApplicationSystem.GfrServer:
-                            // The server edition gets the common set plus Tku and the kit scanner.
+                            // The server edition gets the common set plus AlphaOaePlus and AlphaOae.
                             _type1077Manager.SupportInstruments(new[]
                                 {
                                     InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
@@ -185,7 +185,7 @@ namespace QuareVel.Type1077
                                 });
                             break;
                         case ApplicationSystem.Mira:
-                            // This edition gets the server set plus Tka and TKA2.
+                            // This edition gets the server set plus AccuScreenFeatureInstrument and AccuScreenBasicInstrument.
                             _type1077Manager.SupportInstruments(new[]
                                 {
                                     InstrumentTypes.Senti, InstrumentTypes.SentiPlus, InstrumentTypes.Sentiero,
@@ -197,8 +197,8 @@ namespace QuareVel.Type1077
                                 });
                             break;
                         case ApplicationSystem.ScAbledConsole:
-                            // This edition gets only the adapter, repository, backup and workspace
-                            // types, with no probes.
+                            // This edition gets only the wireless modem and docking station types,
+                            // with no instruments of the common set.
                             _type1077Manager.SupportInstruments(new[]
                                 {
                                     InstrumentTypes.WirelessModemAccuScreen, InstrumentTypes.WirelessModemSentieroAdvanced,

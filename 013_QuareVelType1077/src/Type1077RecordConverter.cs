@@ -71,7 +71,7 @@ namespace QuareVel.Type1077
       #region consent state conversions
 
       // Unlike the other code mappings, any unrecognised consent code is explicitly turned into
-      // NotSet rather than left at the default.
+      // None rather than left at the default.
       if (type1077Patient.ConsentState == 17153) // NotInformed n. 17153
         patient.EConsentState = ConsentStatus.None;
       else if (type1077Patient.ConsentState == 17154) // Informed n. 17154
@@ -108,7 +108,7 @@ namespace QuareVel.Type1077
 
       // A record counts as tracking when the numeric flag is 1 or when the second field holds
       // exactly an empty string. A null value in that second field does not count. Anything else,
-      // including a missing flag, becomes SCREENING. The reverse conversion below writes both
+      // including a missing flag, becomes ManagedLocally. The reverse conversion below writes both
       // fields together so that either test recognises the record.
       if (type1077Patient.IsTrackingPatient == 1 || string.Empty.Equals(type1077Patient.IsTrackingPatientHack))
         patient.EPatientType = PatientType.ManagedByTrackingSystem;
@@ -177,7 +177,7 @@ namespace QuareVel.Type1077
       parentContact.Surname = type1077Patient.MotherSurname;
       parentContact.DateOfBirth = type1077Patient.MotherDoB;
       // The mother's address is written without a null check, so this relies on a newly created
-      // Parent contact always having a PrimaryAddress.
+      // BirthMother contact always having a PrimaryAddress.
       parentContact.PrimaryAddress.Address1 = type1077Patient.MotherStreet;
       parentContact.PrimaryAddress.Zip = type1077Patient.MotherZip;
       parentContact.PrimaryAddress.City = type1077Patient.MotherCity;
@@ -276,7 +276,7 @@ namespace QuareVel.Type1077
         {
           type1077Patient.IsTrackingPatient = 0;
           // Null here, not an empty string, because an empty string alone would make the inbound
-          // conversion classify the patient as TRACKING.
+          // conversion classify the patient as ManagedByTrackingSystem.
           type1077Patient.IsTrackingPatientHack = null;
         }
         else if (patientType == PatientType.ManagedByTrackingSystem)

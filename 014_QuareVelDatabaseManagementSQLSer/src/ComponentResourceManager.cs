@@ -31,7 +31,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
         {
             get
             {
-                // The constructor fills the field through a ref call, which the contract checker
+                // The constructor fills the field through an out call, which the contract checker
                 // cannot see, so non-null is assumed rather than proven.
                 System.Diagnostics.Contracts.Contract.Assume(this.resourceManager != null);
                 return this.resourceManager;
@@ -42,7 +42,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
 
         private ComponentResourceManager()
         {
-            // Passed by ref so the provider can assign the field directly.
+            // Passed as out so the provider can assign the field directly.
             QuareVel.ResourceManager.ResourceManagerProvider.GetResourceManager(
                 typeof(QuareVel.DatabaseManagement.SQLServer.Properties.Resources),
                 out resourceManager);

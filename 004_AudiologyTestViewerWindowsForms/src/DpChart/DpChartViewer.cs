@@ -190,7 +190,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                 _isUpdatingData = true;
                 _userHintMessage = string.Empty;
 
-                // Any ear other than Left is drawn in the right-ear red shades.
+                // Any ear other than LeftEar is drawn in the right-ear red shades.
                 _activeDpBarChartColor = dpoaeTestInformation.EEar == DeviceEarCode.LeftEar ? LeftEarBarColor1 : RightEarBarColor1;
                 _activeNoiseChartColor = dpoaeTestInformation.EEar == DeviceEarCode.LeftEar ? LeftEarBarColor2 : RightEarBarColor2;
 

@@ -23,7 +23,7 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
                 Context = Context
             };
             View = new UploadAssistant(Model);
-            // Machine starts in Idle; the view-mode option below maps Normal view mode to Viewing.
+            // Machine starts in Idle; the view-mode option below maps the Viewing view mode to Viewing.
             StateMachine = new StateMachine(GetType().Name, States.Idle);
             SetupStateMachine();
         }

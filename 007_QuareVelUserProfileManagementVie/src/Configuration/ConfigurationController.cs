@@ -45,7 +45,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.Configuration
       configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing)
         .NeedsAnyPermission(UserProfileManagementPermissions.ConfigureUserProfileManagement)
         .PreventedByViewMode(ViewModeType.Editing));
-      // Modifying needs the same permission as browsing, and browsing is blocked while modifying
+      // Editing needs the same permission as browsing, and browsing is blocked while editing
       // is active.
       configurator.SupportViewMode(new ViewModeOption(ViewModeType.Editing, States.Editing)
         .NeedsAnyPermission(UserProfileManagementPermissions.ConfigureUserProfileManagement));

@@ -33,7 +33,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             // Deleting a profile needs DeleteProfiles only; add or edit rights alone do not enable
             // it.
             configurator.SupportDeleting<UserProfile>().NeedsAnyPermission(UserProfileManagementPermissions.DeleteProfiles);
-            // Viewing is allowed with either view or add/edit permission, but not while the Data
+            // Viewing is allowed with either view or add/edit permission, but not while the Editing
             // mode is active.
             configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing).
                                          NeedsAnyPermission(UserProfileManagementPermissions.ViewProfiles,

@@ -83,7 +83,7 @@ namespace QuareVel.DataExchange.GDT
 
         /// <summary>
         /// Every call loads through a new view model and replaces the cached configuration, then
-        /// reports ReloadData to listeners.
+        /// reports ListLoaded to listeners.
         /// </summary>
         public void Refresh()
         {

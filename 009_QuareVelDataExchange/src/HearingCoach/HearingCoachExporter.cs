@@ -136,7 +136,7 @@ namespace QuareVel.DataExchange.HearingCoach
                 {
                     reflexTestInformations = resultSets.Get<ITestInformation>().Where(t => t.DetailTestTypeSignature == Signatures.TestReflex).Cast<ReflexTestInformation>().DistinctBy(t => t.AudiologyTestId).ToList();
                 }
-                // The no-patient case returns NoData before any file is created.
+                // The no-patient case returns Warning before any file is created.
                 if ((patients == null) || (!patients.Any()))
                 {
                     EventLogHelper.Add(eventLog, EventSeverity.Information, AppResources.DataExchange_NoPatientAndTestData, null);

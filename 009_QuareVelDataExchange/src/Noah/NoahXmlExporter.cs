@@ -362,7 +362,7 @@ namespace QuareVel.DataExchange.Noah
             catch (Exception ex)
             {
                 // Any exception not handled above is written as a warning plus the raw message at
-                // error level, and the method returns Failed instead of throwing.
+                // error level, and the method returns Failure instead of throwing.
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ExportFailure, null);
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Error, ex.Message, null);
                 Logger.Error(ex, "Failure while exporting entites to noah XML.");
@@ -471,7 +471,7 @@ namespace QuareVel.DataExchange.Noah
                     maskingRefined[index] = masking[i];
                     symbolsRefined[index] = symbols[i];
 
-                    // This only adds a Notice to the event log for each point. The point is still
+                    // This only adds a notice (Information) to the event log for each point. The point is still
                     // exported and the export is not stopped.
                     CheckForNoahCompatibility(symbolsRefined[index], frequenciesRefined[index],eventLog);
 

@@ -120,7 +120,7 @@ namespace QuareVel.DataExchange.PathTrackXml
                 "dataExchangeTransmission != null");
 
             // The exporter exists only after Context has been set; until then every exchange
-            // returns Failed without touching the result sets.
+            // returns Failure without touching the result sets.
             if (xmlExporter != null)
                 return xmlExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission,
                     eventLog);

@@ -27,7 +27,7 @@ namespace QuareVel.PatientManagement
 		}
 
         /// <summary>
-        /// Each call adds a new contact with a new Guid and one Main address. Calling twice with
+        /// Each call adds a new contact with a new Guid and one Primary address. Calling twice with
         /// the same relation adds a second association and replaces nothing.
         /// </summary>
         public static Contact CreatePatientContact(Patient patient, ContactRelationType relation)

@@ -291,7 +291,7 @@ namespace QuareVel.PatientManagement
 
         /// <summary>
         /// Three-way view of TestResult, null only when TestResult is null. Any code other than
-        /// T1077Passed or T1077Cancelled, undefined ones included, counts as Failed.
+        /// Pass or Abort, undefined ones included, counts as Refer.
         /// </summary>
         public AudiologyTestResult? EAudiologyTestResult
         {

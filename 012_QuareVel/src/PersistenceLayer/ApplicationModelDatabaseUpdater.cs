@@ -1354,7 +1354,7 @@ namespace QuareVel.PersistenceLayer
 					DatabaseUpdater.InsertRow("SystemConfiguration", keyColumns, optionalColumns);
 				}
 
-				// For the Screener system, the default picture is overwritten on every startup,
+				// For the PathTrack system, the default picture is overwritten on every startup,
 				// which replaces any migrated or user-chosen value.
 				if (SystemConfigurationManager.Instance.ApplicationSystem == QuareVel.SystemConfiguration.ApplicationSystem.PathTrack)
 				{

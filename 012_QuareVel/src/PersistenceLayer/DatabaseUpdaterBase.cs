@@ -91,7 +91,7 @@ namespace QuareVel.PersistenceLayer
 
 
         /// <summary>
-        /// Failures are logged and reported as Fatal in the event log, not rethrown, so the caller
+        /// Failures are logged and reported as Error in the event log, not rethrown, so the caller
         /// goes on to the next table. DatabaseUpdater and EventLog are only set inside
         /// PerformModuleConfigurationMaintenance, so call this from MaintainDatabaseUpdate. A null
         /// indices list is passed on unchanged.

@@ -772,7 +772,7 @@ namespace QuareVel.SystemConfiguration
                     var printOutputSystemAsInt = systemConfigurationEntry.GetValueAsInt();
 
                     // The string must both pass GetValueAsInt and parse as the enum. A missing key
-                    // or any other value falls back to ExportToPdf.
+                    // or any other value falls back to PrintPreview.
                     if (printOutputSystemAsInt.HasValue && Enum.TryParse(systemConfigurationEntry.Value, true, out directPrintConfiguration))
                     {
                         systemConfiguration.DirectPrintOutputSystem = directPrintConfiguration;
@@ -840,7 +840,7 @@ namespace QuareVel.SystemConfiguration
                 }
 
                 // Enum values are parsed by name, ignoring case, or by number. A missing key or
-                // unparsable text falls back to SiteManagement.
+                // unparsable text falls back to None.
                 if (!systemConfigurationEntries.TryGetValue(KeyTrackingSystem, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out TrackingSytem trackingSystemConfiguration))
                 {
                     trackingSystemConfiguration = TrackingSytem.None;
@@ -848,7 +848,7 @@ namespace QuareVel.SystemConfiguration
 
                 systemConfiguration.TrackingSystem = trackingSystemConfiguration;
 
-                // Missing or unparsable values fall back to Disable.
+                // Missing or unparsable values fall back to No.
                 if (!systemConfigurationEntries.TryGetValue(KeyUserManagementOnInstrument, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out UserManagementOnInstrument userManagementOnInstrumentConfiguration))
                 {
                     userManagementOnInstrumentConfiguration = UserManagementOnInstrument.No;
@@ -856,7 +856,7 @@ namespace QuareVel.SystemConfiguration
 
                 systemConfiguration.DoUserManagementOnInstrument = userManagementOnInstrumentConfiguration;
 
-                // Missing or unparsable values fall back to UsbAndLowSpeed.
+                // Missing or unparsable values fall back to No.
                 if (!systemConfigurationEntries.TryGetValue(KeySupportUsbOnly, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out SupportUsb supportUsbConfiguration))
                 {
                     supportUsbConfiguration = SupportUsb.No;
@@ -885,7 +885,7 @@ namespace QuareVel.SystemConfiguration
 
                 systemConfiguration.DisplayDataModificationWarning = displayDataModificationWarning;
 
-                // Missing or unparsable values fall back to Standard.
+                // Missing or unparsable values fall back to A4.
                 if (!systemConfigurationEntries.TryGetValue(KeyPageFormat, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out PageFormat pageFormat))
                 {
                     pageFormat = PageFormat.A4;
@@ -893,7 +893,7 @@ namespace QuareVel.SystemConfiguration
 
                 systemConfiguration.PageFormat = pageFormat;
 
-                // Missing or unparsable values fall back to Product.
+                // Missing or unparsable values fall back to MasterOneDetail.
                 if (!systemConfigurationEntries.TryGetValue(KeyDirectPrintReportCategory, out systemConfigurationEntry) || !Enum.TryParse(systemConfigurationEntry.Value, true, out ReportCategory directPrintReportCategory))
                 {
                     directPrintReportCategory = ReportCategory.MasterOneDetail;
@@ -952,7 +952,7 @@ namespace QuareVel.SystemConfiguration
         {
             // This predicate can open a dialog and save or reload data, so each evaluation may ask
             // the user. With true as the argument it asks with the three-way
-            // RevertOrDiscardSaveCancel buttons. Otherwise, as with the navigation guard, it asks
+            // YesNoCancel buttons. Otherwise, as with the navigation guard, it asks
             // Yes or No.
             bool commandAvailable = true;
             bool onlyRevert = false;

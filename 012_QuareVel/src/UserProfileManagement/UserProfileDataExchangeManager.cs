@@ -263,7 +263,7 @@ namespace QuareVel.UserProfileManagement
                     }
                 }
            
-                // Under PerEntry each user is saved as soon as it is imported. With any other
+                // Under Pessimistic each user is saved as soon as it is imported. With any other
                 // strategy, nothing is saved in this method.
                 if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {

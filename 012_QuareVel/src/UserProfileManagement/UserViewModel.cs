@@ -123,10 +123,10 @@ namespace QuareVel.UserProfileManagement
             // names and active state against this collection.
             Users.Add(UserToAddOrEdit);
             // ChangeFocusedUser runs PrepareForUserSwitching again and passes, since the first
-            // call left nothing unsaved. It also sets ViewMode to Edit or ReadOnly.
+            // call left nothing unsaved. It also sets ViewMode to Editing or Viewing.
             ChangeFocusedUserCommand.Execute(UserToAddOrEdit);
 
-            // Must follow the focus change, which would otherwise overwrite the mode. Add mode is
+            // Must follow the focus change, which would otherwise overwrite the mode. Adding mode is
             // what marks this user as not yet stored.
             ViewMode = ViewModeType.Adding;
         }
@@ -365,8 +365,8 @@ namespace QuareVel.UserProfileManagement
             bool discardChangedData = false;
             User oldUser = null;
             
-            // Only Add mode, or Edit mode with recorded commands, needs attention. ReadOnly and a
-            // clean Edit fall through and return true.
+            // Only Adding mode, or Editing mode with recorded commands, needs attention. Viewing and a
+            // clean Editing fall through and return true.
             if (ViewModeType.Adding.Equals(ViewMode) || (ViewModeType.Editing.Equals(ViewMode) && _commandManager.IsUnsaved))
             {   // wants to switch, so check if current data were changed
                 oldUser = _userToAddOrEdit;
@@ -393,8 +393,8 @@ namespace QuareVel.UserProfileManagement
                                 // save changed data
                                 if (wantToOpenWizard)
                                 {
-                                    // Save shows its own confirmation or error and turns Add into
-                                    // Edit on success, which the wizard path relies on.
+                                    // Save shows its own confirmation or error and turns Adding into
+                                    // Editing on success, which the wizard path relies on.
                                     result = Save(oldUser);
                                 }
                                 else
@@ -833,7 +833,7 @@ namespace QuareVel.UserProfileManagement
                 // collection.
                 RememberPasswords();
                     
-                // Edit mode needs both the edit permission and at least one user. Otherwise the
+                // Editing mode needs both the edit permission and at least one user. Otherwise the
                 // list is read-only.
                 if (PermissionManager.Instance.HasPermission(UserProfileManagementPermissions.AddAndEditUsers) && Users.Any())
                 {
@@ -1025,7 +1025,7 @@ namespace QuareVel.UserProfileManagement
         }
 
         /// <summary>
-        /// During Edit this user is editable (instead of the focused user, because LoginName needs to be editable (and the focused user is displayed in a table row). Because users don't change often this should be ok.
+        /// During Editing this user is editable (instead of the focused user, because LoginName needs to be editable (and the focused user is displayed in a table row). Because users don't change often this should be ok.
         /// </summary>
         private User UserToAddOrEdit
         {

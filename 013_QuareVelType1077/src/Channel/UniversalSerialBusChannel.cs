@@ -327,7 +327,7 @@ namespace QuareVel.Type1077.Channel
         #region ICommunicationChannel Members
 
         /// <summary>
-        /// Calling Open on a port that is already open does not reopen it. It only raises Opened
+        /// Calling Open on a port that is already open does not reopen it. It only raises Open
         /// again, so observers get the state either way.
         /// </summary>
         public void Open()

@@ -145,7 +145,7 @@ namespace QuareVel.Type1077.Channel
 
         /// <summary>
         /// Creates a new socket to Name, connects and sends the Mira mode command. If a live socket
-        /// exists and someone listens, it only re-raises Connected and returns without
+        /// exists and someone listens, it only re-raises Open and returns without
         /// reconnecting.
         /// </summary>
         public void Open()

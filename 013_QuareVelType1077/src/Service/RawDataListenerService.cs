@@ -10,7 +10,7 @@ using QuareVel.Type1077.Contracts.Services;
 namespace QuareVel.Type1077.Service
 {
   /// <summary>
-  /// Forwards data packages from one communication port to subscribers while the channel is Ready;
+  /// Forwards data packages from one communication port to subscribers while the channel is Open;
   /// it listens from construction until StopListening.
   /// </summary>
   public class RawDataListenerService : IProvideCommunicationPortListener
@@ -87,7 +87,7 @@ namespace QuareVel.Type1077.Service
       switch (e.State)
       {
         case ChannelState.Open:
-          // The ready flag guards against adding the data handler twice when Ready follows Ready
+          // The ready flag guards against adding the data handler twice when Open follows Open
           // without a state in between.
           if (!_communicationScopeReady)
           {
@@ -100,8 +100,8 @@ namespace QuareVel.Type1077.Service
           if (_communicationScopeReady)
           {
             _communicationScope.ChannelDataReceivedEventHandler -= OnChannelDataReceived;
-            // Leaving Ready also removes this state handler, so after the first non-Ready state
-            // following Ready no later Ready re-subscribes; data stops until a new service is
+            // Leaving Open also removes this state handler, so after the first non-Open state
+            // following Open no later Open re-subscribes; data stops until a new service is
             // created.
             _communicationScope.ChannelStateChangedEventHandler -= OnCommunicationChannelStateChanged;
           }

@@ -135,7 +135,7 @@ namespace QuareVel.Type1077.Service
 
                 if ((installedModuleList == null) || !installedModuleList.Any())
                 {
-                    // With no installed modules, an empty list is returned after logging Info.
+                    // With no installed modules, an empty list is returned after logging Information.
                     EventLogHelper.Add(this._eventLog, EventSeverity.Information, string.Format(Resources.InstrumentConfigurationViewModel_NoLicensesFound, instrument.SerialNumber));
                     return;
                 }
@@ -201,7 +201,7 @@ namespace QuareVel.Type1077.Service
                         speechFile = this._speechFileRepository.Query(sf => string.Compare(sf.ModuleName, moduleName, true, System.Globalization.CultureInfo.InvariantCulture) == 0 &&
                                                                             string.Compare(sf.Language, moduleLanguage, true, System.Globalization.CultureInfo.InvariantCulture) == 0).FirstOrDefault();
 
-                        // A missing file for a 9999 entry is logged only as Info and Debug. A
+                        // A missing file for a 9999 entry is logged only as Information and Debug. A
                         // missing exact version is logged as Warning and Error.
                         if (speechFile == null)
                         {

@@ -232,7 +232,7 @@ namespace QuareVel.Type1077.ViewModel
                             acquisitionService.Progressing += Progressing;
                             acquisitionService.Context = context;
                             // For Senti and Vero class devices, only the device configuration is
-                            // sent, plus users when user management is set to PdaForAddAndEdit.
+                            // sent, plus users when user management is set to Yes.
                             // All other sections are turned off.
                             if (type1077.IsSentiOrVeroClassInstrument())
                             {
@@ -411,8 +411,8 @@ namespace QuareVel.Type1077.ViewModel
                 catch (System.Exception)
                 {
                     // Cancellation surfaces as an exception from the awaited services. The token
-                    // state decides whether the run is reported as cancelled (CompletedButFailed)
-                    // or as failed (CompletedWithFailure).
+                    // state decides whether the run is reported as cancelled (Cancelled)
+                    // or as failed (Failed).
                     if (_cancellationToken.IsCancellationRequested)
                     {
                         EventLogHelper.Add(EventLog, EventSeverity.Error, Resources.InstrumentConfiguration_CancelledInstrumentConfiguration);

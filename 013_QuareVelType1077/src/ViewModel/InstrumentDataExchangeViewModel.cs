@@ -212,8 +212,8 @@ namespace QuareVel.Type1077.ViewModel
       this._instrumentDataUploadViewModel.Progressing += this.OnProgressing;
       this._instrumentDataUploadViewModel.DataExchangeCommandCompletionChanged += this.OnDataUploadCompletionStatusChanged;
 
-      // The SupportLowSpeed setting decides which channel is active. Low enables only the serial
-      // channel and Full enables only the USB channel. Any other value leaves both inactive.
+      // The SupportLowSpeed setting decides which channel is active. No enables only the serial
+      // channel and Yes enables only the USB channel. Any other value leaves both inactive.
       CommunicationChannelProvider.Instance.Activate<SerialCommunicationChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No);
       CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Yes);
     }

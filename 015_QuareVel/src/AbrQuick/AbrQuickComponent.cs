@@ -219,7 +219,7 @@ namespace QuareVel.AbrQuick
                     // Test does exist, verify overwrite options
                     markerToImport = existingTestInformation;
                     bool overwriteData = false;
-                    // Update overwrites unconditionally. UpdateIfNewer overwrites when the stored
+                    // AlwaysOverwrite overwrites unconditionally. UserMoreRecent overwrites when the stored
                     // marker has no creation date, or when the incoming one has a date later than
                     // the stored one; an incoming marker without a date never overwrites a dated
                     // one. With neither flag, the existing marker is returned unchanged.
@@ -239,7 +239,7 @@ namespace QuareVel.AbrQuick
                     }
                 }
 
-                // With the PerMasterRecord strategy each marker is saved as soon as it is
+                // With the Pessimistic strategy each marker is saved as soon as it is
                 // imported; otherwise saving is left to the caller.
                 if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {

@@ -120,7 +120,7 @@ namespace QuareVel.Basd
         }
 
         /// <summary>
-        /// The exchange type is Single while the property is an int, so exported values pass
+        /// The exchange type is Float while the property is an int, so exported values pass
         /// through a float column.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.LippTestLevel, DataType = DataTypes.Float)]

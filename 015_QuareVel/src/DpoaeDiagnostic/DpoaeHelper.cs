@@ -99,7 +99,7 @@ namespace QuareVel.DpoaeDiagnostic
         /// </returns>
         public static AudiologyTestResult GetAudiologyTestResult(int testDetailResult)
         {
-            // Any value other than OK or Failed counts as Skipped.
+            // Any value other than Pass or Referred counts as Empty.
             AudiologyTestResult result = AudiologyTestResult.Empty;
 
             switch (testDetailResult)

@@ -142,7 +142,7 @@ namespace QuareVel.DpoaeThreshold
         public virtual Byte[] F2Array { get; set; }
 
         /// <summary>
-        /// Frequency2ArrayList.
+        /// DpoaeDiagnosticF2Array.
         /// </summary>
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.DpoaeDiagnosticF2Array, DataType = DataTypes.Int32Array)]
         public Int32[] F2ArrayList

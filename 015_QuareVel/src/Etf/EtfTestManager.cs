@@ -75,7 +75,7 @@ namespace QuareVel.Etf
         private event EventHandler<ModelChangedEventArgs> ModelChanged;
 
         /// <summary>
-        /// Every detail-model change is passed on as a Select of the current item.
+        /// Every detail-model change is passed on as a SelectionChanged of the current item.
         /// </summary>
         void OnModelChanged(object sender, ModelChangedEventArgs e)
         {

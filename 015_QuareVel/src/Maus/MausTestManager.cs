@@ -156,7 +156,7 @@ namespace QuareVel.Maus
         public static AudiologyTestInformation CreateAudiologyTestInformation(MausTestInformation mausTestInformation)
         {
             // Only these two device codes map to pass or fail; every other code becomes
-            // keineAngabe.
+            // Empty.
             AudiologyTestResult? testResultValue = null;
             switch (mausTestInformation.TestResult)
             {

@@ -13,7 +13,7 @@ namespace QuareVel.Reflex
 {
     /// <summary>
     /// Results from all four reflex record identifiers map onto this one entity; only
-    /// TestReflexPATHPATH changes the reported TestType.
+    /// EReflexRecord changes the reported TestType.
     /// </summary>
     [DataExchangeRecord(Identifier = RecordIdentifiers.ReflexRecord)]
     [DataExchangeRecord(Identifier = RecordIdentifiers.ReflexDecayRecord)]

@@ -419,8 +419,8 @@ namespace QuareVel.Soae
       AudiologyTestResult? testResult;
       switch (SoaeTestInformation.TestResult)
       {
-        // Only these two result codes map to Pass or Fail; any other code is reported as
-        // NotTested.
+        // Only these two result codes map to Pass or Refer; any other code is reported as
+        // Empty.
         case 13175:
           testResult = AudiologyTestResult.Pass;
           break;
@@ -435,7 +435,7 @@ namespace QuareVel.Soae
       AudiologyTestResult? leftResult = null;
       AudiologyTestResult? rightResult = null;
       TestObject testObject;
-      // Any Ear value other than Left, including unknown values, is filed as the right ear; the
+      // Any Ear value other than LeftEar, including unknown values, is filed as the right ear; the
       // other ear's result stays null.
       if (SoaeTestInformation.Ear == (int) DeviceEarCode.LeftEar)
       {

@@ -87,8 +87,7 @@ namespace QuareVel.Tinnitus
         public static Guid TestTypeSignature { get { return Signatures.TestTinnitus; } }
         public override Guid DetailTestTypeSignature { get { return TestTypeSignature; } }
         /// <summary>
-        /// TestType here differs from TinnitusComponent.TestType; the component reports
-        /// TestTinnitus and the record reports TestTinnitusAudiometry.
+        /// TestType here is the same as TinnitusComponent.TestType: both report Tinnitus.
         /// </summary>
         public override TestType TestType { get { return TestType.Tinnitus; } }
         public override Guid DataExchangeEntitySignature { get { return TestTypeSignature; } }
@@ -166,7 +165,7 @@ namespace QuareVel.Tinnitus
             // Notify change
             if (this.ModelChanged != null && e.ChangedObject is TinnitusTestInformation)
             {
-                // Subscribers always receive the currently selected item with a Modified change
+                // Subscribers always receive the currently selected item with a SelectionChanged change
                 // type, whatever change was reported.
                 this.ModelChanged.Invoke(sender, ModelChangedEventArgs.Create(detailDataModelHelper.SelectedItem, ChangeType.SelectionChanged));
             }

@@ -250,7 +250,7 @@ namespace QuareVel.Tymp
         {
 			get {
                 // When the device did not report a state, one is derived: the trace is treated as
-                // Valid, and PeakValid is added only if Peakml is above zero. A null Peakml fails
+                // EcvValid, and PeakValid is added only if Peakml is above zero. A null Peakml fails
                 // the comparison, so PeakValid is not set.
                 if (TympState == null)
                 {

@@ -76,7 +76,7 @@ namespace QuareVel.Tymp
 		/// <param name="e">The <see cref="ModelChangedEventArgs"/> instance containing the event data.</param>
 		void OnModelChanged (object sender, ModelChangedEventArgs e)
 		{
-			// Only tympanometry model changes are forwarded, always as an ItemSelected change
+			// Only tympanometry model changes are forwarded, always as a SelectionChanged change
 			// carrying the current selection.
 			if (this.ModelChanged != null && e.Type == typeof (TympTestInformation))
 			{

@@ -201,7 +201,7 @@ namespace QuareVel.Vemp
 
         /// <summary>
         /// Adds a new marker or updates an existing one with the same Id. An existing marker is
-        /// overwritten only under AlwaysOverwrite, or under OverwriteIfOlder when its own creation
+        /// overwritten only under AlwaysOverwrite, or under UserMoreRecent when its own creation
         /// date is null or older than the incoming one.
         /// </summary>
         public VempPeakMarker ImportEntity(VempPeakMarker entity, IRegisterEntityMerge<VempPeakMarker> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)
@@ -260,7 +260,7 @@ namespace QuareVel.Vemp
                         EventLogHelper.Add(eventLog, EventSeverity.Detail, string.Format(PathTestResources.Importer_KeptExistingVempPeak, entity.Id, existingEntity.CreationDate, entity.CreationDate));
                 }
 
-                // Saves at once only under the Immediately strategy; otherwise the marker waits
+                // Saves at once only under the Pessimistic strategy; otherwise the marker waits
                 // for a later save of the context.
                 if (SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic)
                 {

@@ -79,7 +79,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 
             repositoryItemImageComboBox1.Items.Clear();
             // ImageIndex follows the AddImage order above: 0 is error, 1 is warning, and 2 (the
-            // information icon) is for Success.
+            // information icon) is for Information.
             repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 0, Value = EventSeverity.Error });
             repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 1, Value = EventSeverity.Warning });
             repositoryItemImageComboBox1.Items.Add(new ImageComboBoxItem() { ImageIndex = 2, Value = EventSeverity.Information });

@@ -41,7 +41,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Synchronization {
 
             configurator.SupportRefreshing();
             // Entering Viewing requires either view or edit configuration permission. It is
-            // blocked while the view is in Edit mode.
+            // blocked while the view is in Editing mode.
             configurator.SupportViewMode(
                 new ViewModeOption(ViewModeType.Viewing, States.Viewing)
                         .NeedsAnyPermission(SystemConfigurationPermissions.ViewConfiguration,

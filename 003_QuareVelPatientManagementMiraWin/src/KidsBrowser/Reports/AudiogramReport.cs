@@ -67,7 +67,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         private void OnBeforePrint(object sender, PrintEventArgs e)
         {
             // The parameter must hold a boxed ReportCategory; null or any other type throws when
-            // unboxed. Only KidsCombined selects the combined chart.
+            // unboxed. Only AudiogramHistoryCombined selects the combined chart.
             var showCombined = (ReportCategory)this.GetPrintParameterValue<object>(Signatures.PrintParameterReportCategory) == ReportCategory.AudiogramHistoryCombined;
             // Add the header here 
             var faReportHeader = new PatientReportHeader();

@@ -350,7 +350,7 @@ namespace QuareVel.UserInterface.ModelViewController
                     Items = new List<TEntity>();
                 }
 
-                // Contains uses Equals. A miss raises ItemAdded; a hit raises ItemUpdated.
+                // Contains uses Equals. A miss raises ItemAdded; a hit raises ItemEdited.
                 var isNew = !Items.Contains(item);
                 if (isNew)
                 {

@@ -256,7 +256,7 @@ namespace QuareVel.UserInterface.ModelViewController
                 }
 
                 // Items.Contains uses the entity's Equals, and its result decides between
-                // ItemAdded and ItemChanged.
+                // ItemAdded and ItemEdited.
                 bool newItem = !Items.Contains(item);
                 if (newItem)
                 {

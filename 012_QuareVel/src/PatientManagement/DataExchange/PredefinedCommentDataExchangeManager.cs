@@ -164,7 +164,7 @@ namespace QuareVel.PatientManagement.DataExchange
             {
                localPredefinedComment = dbPredefinedComment;
 
-               // Even with EntireEntity overwrite, an existing comment is only reactivated and no
+               // Even with AlwaysOverwrite, an existing comment is only reactivated and no
                // other field is overwritten. Without the flag, the stored row stays untouched and
                // nothing is logged.
                if ( sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag(
@@ -180,7 +180,7 @@ namespace QuareVel.PatientManagement.DataExchange
                }
             }
 
-            // With the Immediate strategy each entity is saved at once. Otherwise the change stays
+            // With the Pessimistic strategy each entity is saved at once. Otherwise the change stays
             // pending in the unit of work.
             if ( SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic )
             {

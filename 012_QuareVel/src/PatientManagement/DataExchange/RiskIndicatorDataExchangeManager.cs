@@ -182,7 +182,7 @@ namespace QuareVel.PatientManagement.DataExchange
             {
                localRiskIndicator = dbRiskIndicator;
 
-               // With EntireEntity overwrite, language ids, order number and activation state are
+               // With AlwaysOverwrite, language ids, order number and activation state are
                // replaced by the incoming values. Without it, the stored row is kept unchanged.
                if ( sessionConfiguration.Options.DefaultOverwriteOptions.HasFlag( DataExchangeOverwriteOptions.AlwaysOverwrite ) )
                {
@@ -198,7 +198,7 @@ namespace QuareVel.PatientManagement.DataExchange
             string importProgressMessage = string.Format( AppResources.Importer_RiskIndicatorImported, entity.Name );
             EventLogHelper.Add( eventLog, EventSeverity.Information, importProgressMessage );
 
-            // With the Immediate strategy each entity is saved at once. Otherwise the change stays
+            // With the Pessimistic strategy each entity is saved at once. Otherwise the change stays
             // pending in the unit of work.
             if ( SystemConfigurationManager.Instance.ImportStoreStrategy == ImportStoreStrategy.Pessimistic )
             {

@@ -69,7 +69,8 @@ namespace QuareVel.Abr.Service
         }
 
         /// <summary>
-        /// Unknown acts as a wildcard for that filter. For example, Unknown with Click returns the
+        /// NotValid (transducer) and Empty (stimulus) act as wildcards for their filter. For example,
+        /// NotValid with Click returns the
         /// Click sets for every transducer. The result is a materialised list, so later changes to
         /// NormAreas do not affect it.
         /// </summary>

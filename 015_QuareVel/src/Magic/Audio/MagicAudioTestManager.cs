@@ -58,7 +58,7 @@ namespace QuareVel.Magic.Audio
         private event EventHandler<ModelChangedEventArgs> ModelChanged;
 
         /// <summary>
-        /// Every detail-model change is passed on as a Select of the current item, not the changed
+        /// Every detail-model change is passed on as a SelectionChanged of the current item, not the changed
         /// object.
         /// </summary>
         void OnModelChanged(object sender, ModelChangedEventArgs e)

@@ -8,7 +8,7 @@ namespace QuareVel.Magic.Audio
     internal static class MagicAudioTestInformationHelper
     {
         /// <summary>
-        /// Builds one symbol per threshold, or returns null when AudiogramThresholds2 is null; an
+        /// Builds one symbol per threshold, or returns null when AudiogramThresholdList2 is null; an
         /// empty threshold array gives an empty symbol array.
         /// </summary>
         public static int[] GetDefaultAudiogramSymbols(MagicAudioTestInformation magicAudioTestInformation)

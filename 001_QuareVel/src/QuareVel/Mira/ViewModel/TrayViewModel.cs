@@ -504,7 +504,7 @@ namespace QuareVel.Mira.ViewModel
                     case DirectPrintOutputSystemType.DefaultPrinter:
                         PrintPatientReport(obj, PrintTarget.DefaultPrinter);
                         break;
-                    // NoSystem, and any value without its own case, produces a print preview.
+                    // PrintPreview, and any value without its own case, produces a print preview.
                     default:
                         PrintPatientReport(obj, PrintTarget.PrintPreview);
                         break;
@@ -561,7 +561,7 @@ namespace QuareVel.Mira.ViewModel
                 if (!string.IsNullOrEmpty(reportCategoryValue))
                 {
                     // If Enum.TryParse fails, it sets reportCategory to default(ReportCategory)
-                    // and not to the Test value assigned above. A value that is present but cannot
+                    // and not to the MasterOneDetail value assigned above. A value that is present but cannot
                     // be parsed therefore selects the enum's zero member.
                     Enum.TryParse(reportCategoryValue, true, out reportCategory);
                 }

@@ -41,8 +41,8 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms
 		#region Methods
 
 		/// <summary>
-		/// Detail reports use AbrTestReport and overview categories use the side-by-side section;
-		/// Specific and any unlisted category return null.
+		/// The detail categories use AbrTestReport and the side-by-side categories the side-by-side
+		/// section; MasterDetailOverview and any unlisted category return null.
 		/// </summary>
 		public Type GetTestReport(ReportCategory reportCategory)
 		{

@@ -58,7 +58,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 
                     Bitmap image;
                     // TryGetValue leaves image null and exits false for any DeviceTestResult other
-                    // than Pass, Refer or Skipped, so that frequency's image property keeps its
+                    // than Pass, Fail or Untested, so that frequency's image property keeps its
                     // previous value, null on a new row.
                     var exits = imageList.TryGetValue((DeviceTestResultCode)point.DeviceTestResult, out image);
 

@@ -62,7 +62,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 
         public Type GetTestReport(ReportCategory reportCategory)
         {
-            // Stays null for ResultsTable, DetailedResultsTable and any category not listed, so
+            // Stays null for MasterDetailOverview, Immittance and any category not listed, so
             // callers must cope with a null report type.
             Type result = null;
 

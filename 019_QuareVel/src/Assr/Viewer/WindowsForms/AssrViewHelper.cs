@@ -300,7 +300,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 					var uniqueImage = string.Empty;
 
 					System.Windows.Forms.DataVisualization.Charting.Series targetSeries;
-					// Every ear code other than Left, including Both or Unknown, goes to the
+					// Every ear code other than LeftEar, including BothEars or an unknown one, goes to the
 					// right-ear series.
 					if (ap.EarCode == DeviceEarCode.LeftEar)
 					{
@@ -634,7 +634,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
           {
               return null;
           }
-          // Only a single ear is accepted. Both and codes that name no ear throw, while a missing argument
+          // Only a single ear is accepted. BothEars and codes that name no ear throw, while a missing argument
           // earlier returns null.
           if (ear == AudiologyTest.DeviceEarCode.BothEars || !Enum.IsDefined(typeof(AudiologyTest.DeviceEarCode), ear.Value))
           {

@@ -54,7 +54,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
             Type reportType = null;
             switch (reportCategory)
             {
-                // PdfDocument reuses the detail sub-report layout rather than a separate one.
+                // MasterOneDetail reuses the detail sub-report layout rather than a separate one.
                 case Reporting.ReportCategory.MasterOneDetail:
                 case Reporting.ReportCategory.MasterSelectedDetails:
                     {
@@ -67,7 +67,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
                         reportType = typeof(Report.SideBySideBasdDetailSubSubReport);
                         break;
                     }
-                // SubReport, Summary and any category not listed fall through to null, meaning
+                // MasterDetailOverview, Immittance and any category not listed fall through to null, meaning
                 // this test offers no layout for that kind.
                 case Reporting.ReportCategory.MasterDetailOverview:
                     {

@@ -50,7 +50,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
             tabTestSettings.Controls.Add(_testSettingViewer);
 
             // Image indexes 0, 1 and 2 must match the order the images are added here, mapping
-            // Pass, Refer and NotSpecified cell values to their icons.
+            // Pass, Refer and Empty cell values to their icons.
             var testResultImages = new ImageCollection();
             testResultImages.AddImage(AppResources.PATH_TestPass);
             testResultImages.AddImage(AppResources.PATH_TestRefer);

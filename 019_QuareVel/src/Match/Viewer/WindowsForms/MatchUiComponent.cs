@@ -61,7 +61,7 @@ namespace QuareVel.Match.Viewer.WindowsForms
         #region IProvideTestReportType Members
 
         /// <summary>
-        /// Full and Detail share one layout, and the two side-by-side categories share another. The
+        /// MasterOneDetail and MasterSelectedDetails share one layout, and the two side-by-side categories share another. The
         /// summary categories and any unlisted category return null, so callers must handle a
         /// missing report type.
         /// </summary>

@@ -74,8 +74,8 @@ namespace QuareVel.Soae.Viewer.WindowsForms
 		{
 			Type type = null;
 
-			// Snapshot and Detail share one layout, as do the two side-by-side categories; List,
-			// Graphic and any unlisted category leave the result null, meaning no report.
+			// MasterOneDetail and MasterSelectedDetails share one layout, as do the two side-by-side
+			// categories; MasterDetailOverview, Immittance and any unlisted category leave the result null, meaning no report.
 			switch (reportCategory)
 			{
 				case ReportCategory.MasterOneDetail:

@@ -75,7 +75,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
         /// </returns>
         public Type GetTestReport(ReportCategory reportCategory)
         {
-            // Stays null for SummaryReport and for any category the switch does not list, so
+            // Stays null for MasterDetailOverview and for any category the switch does not list, so
             // callers get no report type for those.
             Type type = null;
             switch (reportCategory)

@@ -56,7 +56,7 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms
         }
 
         /// <summary>
-        /// Returns null for Short, History and any unlisted category, meaning this test has no
+        /// Returns null for MasterDetailOverview, Immittance and any unlisted category, meaning this test has no
         /// layout there, so callers must handle a null type.
         /// </summary>
         public Type GetTestReport(ReportCategory reportCategory)
@@ -65,7 +65,7 @@ namespace QuareVel.TeoaeQuick.Viewer.WindowsForms
 
             switch (reportCategory)
             {
-                // Detail and LongDetail share one layout, as do the two side-by-side categories.
+                // MasterOneDetail and MasterSelectedDetails share one layout, as do the two side-by-side categories.
                 case ReportCategory.MasterOneDetail:
                 case ReportCategory.MasterSelectedDetails:
                     type = typeof(TeoaeQuickDetailSubReport);

@@ -453,7 +453,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
             bool leftEarAvailable = false, rightEarAvailable = false;
             Color foreColorLeftEar = Color.Blue, backColorLeftEar = Color.LightSkyBlue;
             Color foreColorRightEar = Color.Red, backColorRightEar = Color.DarkSalmon;
-            // Left and LeftBoth count as left, and Right and RightBoth count as right. Only ears
+            // LeftEar and BothEars count as left, and RightEar and BothEars count as right. Only ears
             // that occur get a column.
             foreach (TinnitusTestInformation testDetail in testDetails)
             {
@@ -692,7 +692,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
         }
 
         /// <summary>
-        /// Narrowband marks get the masked air image and every other signal type gets the threshold
+        /// Nbn marks get the masked air image and every other signal type gets the threshold
         /// image. Any ear code other than Right gets the left-ear image.
         /// </summary>
         private static void AddMarker(

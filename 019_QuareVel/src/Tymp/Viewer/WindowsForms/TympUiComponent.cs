@@ -47,8 +47,9 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
         #region Implementation of IProvideTestReportType
 
         /// <summary>
-        /// Overview and Detail share one sub-report, and both chart sides share the side-by-side
-        /// one. Reverse chart categories and any category not listed return null.
+        /// MasterOneDetail and MasterSelectedDetails share one sub-report, and both side-by-side
+        /// categories share the side-by-side one. MasterDetailOverview, Immittance and any category
+        /// not listed return null.
         /// </summary>
         public Type GetTestReport(ReportCategory reportCategory)
         {

@@ -351,7 +351,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
                 chart.ChartAreas.Add(ca);
             }
 
-            // Only the left ear gives blue; the Both cases below override the colour to black.
+            // Only the left ear gives blue; the BothLoudspeakers and BothEars cases below override the colour to black.
             var lineColor = (testInformation.Ear == (int)DeviceEarCode.LeftEar ? Color.Blue : Color.Red);
             var le_dot = MarkerStyle.Circle;
             var le_dot_color = Color.Transparent;

@@ -238,7 +238,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
             if (forReporting)
             {
                 // For reporting, only visible markers count, whether valid or invalid. On screen,
-                // any state except None counts.
+                // any state except Removed counts.
                 return flag == JewettMarkerState.Active || flag == JewettMarkerState.ActiveAutoSetByInstrument;
             }
             else

@@ -169,7 +169,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                     }
 
                     // The first three Jewett entries are plotted as waves I, III and V, and only
-                    // Valid1 and Valid2 markers are shown.
+                    // Active and ActiveAutoSetByInstrument markers are shown.
                     for (int j = 0; j < 3; j++)
                     {
                         JewettMarkerState state = traceFlags[j];

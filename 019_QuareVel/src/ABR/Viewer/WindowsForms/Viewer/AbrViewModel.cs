@@ -1602,8 +1602,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
                 return;
 
             var flags = abrTrace.AbrTraceJewettValidFlags;
-            // This flips the marker's state. A Valid marker becomes Invalid, and any other state
-            // becomes Valid. The tuple check only rejects negative numbers, so a marker number
+            // This flips the marker's state. An Active marker becomes Inactive, and any other state
+            // becomes Active. The tuple check only rejects negative numbers, so a marker number
             // beyond the flags array still throws here.
             var validity = flags[abrTraceJewettNumber] == JewettMarkerState.Active
                                ? JewettMarkerState.Inactive

@@ -196,7 +196,7 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
         #region EventHandler
 
         /// <summary>
-        /// All four sort buttons share this handler. The sender decides the sort option, and Time
+        /// All four sort buttons share this handler. The sender decides the sort option, and Chronologically
         /// is kept as the default for any other sender.
         /// </summary>
         private void OnAbrTraceOrderingChanged(object sender, EventArgs e)

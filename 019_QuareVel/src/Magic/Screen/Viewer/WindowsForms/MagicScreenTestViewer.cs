@@ -50,8 +50,8 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
                                      };
             tabTestSettings.Controls.Add(_testSettingViewer);
 
-            // The image indexes below depend on the order images are added here: 0 is Pass, 1 is
-            // Refer, 2 is Skip. Reordering these lines without also changing the items would show
+            // The image indexes below depend on the order images are added here: 0 is ValidResponse, 1 is
+            // InvalidResponse, 2 is Incomplete. Reordering these lines without also changing the items would show
             // the wrong icon for a result.
             var imageCollection = new ImageCollection();
             imageCollection.AddImage(AppResources.TestResultPass);

@@ -47,8 +47,8 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
 			Type reportViewModelType = null;
 			switch (reportCategory)
 			{
-				// Overview and Maintenance share the single-test layout; Compare and SideBySide
-				// share the side-by-side layout.
+				// MasterOneDetail and MasterSelectedDetails share the single-test layout;
+				// SideBySideDetailReport and SideBySide share the side-by-side layout.
 				case ReportCategory.MasterOneDetail:
 				case ReportCategory.MasterSelectedDetails:
 					reportViewModelType = typeof(MagicScreenDetailSubSubReport);
@@ -64,7 +64,7 @@ namespace QuareVel.Magic.Screen.Viewer.WindowsForms
 				case ReportCategory.Immittance:
 					break;
 			}
-			// Average, List and any category not listed leave the type null, so the caller gets
+			// MasterDetailOverview, Immittance and any category not listed leave the type null, so the caller gets
 			// null for them.
 			return reportViewModelType;
 		}

@@ -97,7 +97,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms.Report
             levelValue.Text = string.Format("{0} dB peSPL",teoaeDiagnosticTestInformation.StimulusLevelSpl());
             levelText.Text = string.Format("{0}", QuareVel.Properties.PathTestResources.Common_Level_Caption);
 
-            // Starts as Invalid. It stays Invalid when TestResult is null or its value cannot be
+            // Starts as InvalidResponse. It stays InvalidResponse when TestResult is null or its value cannot be
             // cast, so the default branch then prints the invalid-response text.
             var testResult = TeoaeDiagnosticTestResult.InvalidResponse;
             try
@@ -109,7 +109,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms.Report
             {
                 // still unknown report values
             }
-            // The default branch covers Invalid and any other value not named here.
+            // The default branch covers InvalidResponse and any other value not named here.
             switch (testResult)
             {
                 case TeoaeDiagnosticTestResult.ValidResponse:

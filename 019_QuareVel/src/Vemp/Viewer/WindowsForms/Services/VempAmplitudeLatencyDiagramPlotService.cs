@@ -162,7 +162,7 @@ public void PlotBinauralLatencies(VempViewerSettings[] settings, Chart chart, bo
             }
             for (int trace = 0; trace < settings[i].NumberOfTraces; trace++) {
                 for (int curve = 0; curve < 2; ++curve) {
-                    // Only peaks marked Used or UsedByAverage are plotted, so a trace can show P1
+                    // Only peaks marked Active or ActiveAutoSetByInstrument are plotted, so a trace can show P1
                     // without N1.
                     var peakState = (PeakMarkerState)peakMarkerStates[curve][trace];
                     if (peakState == PeakMarkerState.Active || peakState == PeakMarkerState.ActiveAutoSetByInstrument) {

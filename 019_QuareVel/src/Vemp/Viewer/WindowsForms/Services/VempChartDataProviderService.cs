@@ -749,7 +749,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             string markerText = null;
 
             // Active and autoset markers are always shown. Inactive ones are shown only when
-            // showInvalidMarker is set. Any other flag, or Correct mode, returns null with no
+            // showInvalidMarker is set. Any other flag, or NoMarkers mode, returns null with no
             // colour.
             if (peakFlag == PeakMarkerState.Active || peakFlag == PeakMarkerState.ActiveAutoSetByInstrument || (peakFlag == PeakMarkerState.Inactive && showInvalidMarker))
             {
@@ -1325,7 +1325,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 for (var number = 0; number < peaks.Length; number++)
                 {
                     // Peak -1 maps to the generic "marker_<state>" text, peak 0 to "_P1" and peak
-                    // 1 to "_N1". Only Normal mode is filled. MarkerTuple inherits Tuple's value
+                    // 1 to "_N1". Only Vemp mode is filled. MarkerTuple inherits Tuple's value
                     // equality, so newly built keys still match.
                     var markerTuple = new MarkerTuple(number - 1, peakState, PeakMarkerMode.Vemp);
                     var markerText = $"marker_{stateString}{peaks[number]}";

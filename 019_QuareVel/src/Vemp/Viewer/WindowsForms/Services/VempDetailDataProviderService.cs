@@ -194,8 +194,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         }
 
         /// <summary>
-        /// For reports a peak counts only when marked Valid or Edited; on screen every state except
-        /// Invalid counts.
+        /// For reports a peak counts only when marked Active or ActiveAutoSetByInstrument; on screen
+        /// every state except Inactive counts.
         /// </summary>
         private static bool IsPeakActive(PeakMarkerState flag, bool forReporting = false)
         {

@@ -1865,7 +1865,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
          { return; }
 
          PeakMarkerState[]          validFlags  = uiVempTrace.VempTracePeakValidFlags;
-         // Each call flips only between Enabled and Disabled. Any other state becomes Enabled.
+         // Each call flips only between Active and Inactive. Any other state becomes Active.
          PeakMarkerState            newFlagState= validFlags[peakNumber] == PeakMarkerState.Active ? PeakMarkerState.Inactive : PeakMarkerState.Active;
 
          validFlags[peakNumber]                 = newFlagState;

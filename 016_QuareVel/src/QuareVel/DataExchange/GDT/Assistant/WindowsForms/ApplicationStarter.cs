@@ -104,7 +104,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
                         "Help\\Mira_{0}.pdf")
                     .UnsubscribeProgressInformation(appStarter.ShowProgressInformation);
 
-                // Only one channel type is registered: serial ports when low speed support is Cdc,
+                // Only one channel type is registered: serial ports when low speed support is No,
                 // the USB channel in every other case.
                 if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
                 {

@@ -46,7 +46,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
         private double _relocatingStartDifference;
 
         /// <summary>
-        /// In x-value units after ConvertXValueToXValueWithJewett. Enforced only in WaveMoving.
+        /// In x-value units after ConvertXValueToXValueWithJewett. Enforced only in Abr mode.
         /// </summary>
         private const double MinimalJewettDistance = 4.0;
         private JewettMoveInformation _jewettMoveInfo;
@@ -80,7 +80,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
 
             /// <summary>
             /// CurrentJewettIndices, CurrentJewettPositions and CurrentJewettFlags are parallel
-            /// arrays with one entry per marker. WaveMoving treats them as ascending in x.
+            /// arrays with one entry per marker. Abr mode treats them as ascending in x.
             /// </summary>
             public Int32[] CurrentJewettIndices
             {
@@ -349,7 +349,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
 
                         JewettMarkerMode markerMode = uiAbrTrace.MarkerMode;
 
-                        // The left bound is the first point's x in StackMoving and 0.0 otherwise,
+                        // The left bound is the first point's x in ECochG mode and 0.0 otherwise,
                         // both passed through ConvertXValueToXValueWithJewett.
                         Double leftBoundForMoves = AbrQuickTestHelper.ConvertXValueToXValueWithJewett(markerMode == JewettMarkerMode.ECochG ? selectedSeries.Points[0].XValue : 0.0);
 
@@ -374,7 +374,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                         {
                             // Other traces are keyed by measured trace number. The dragged trace
                             // is left out by TraceNumber, and null entries are skipped. In
-                            // WaveMoving both dictionaries stay null.
+                            // Abr mode both dictionaries stay null.
                             Dictionary<Int32, Series> otherSeries = new Dictionary<int, Series>();
                             Dictionary<Int32, JewettMarkerState[]> otherValidities = new Dictionary<int, JewettMarkerState[]>();
 
@@ -442,7 +442,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
         }
 
         /// <summary>
-        /// Markers can be changed unless the mode is Hidden. In StackMoving they can be changed
+        /// Markers can be changed unless the mode is NoMarkers. In ECochG mode they can be changed
         /// only when StimulusLevel is 2.
         /// </summary>
         private static Boolean IsJewettChangingAllowed(UiAbrTrace trace)
@@ -541,7 +541,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                     jewettMoveInfo.OtherValidities);
 
                 // Tuple of trace number, new indices, new flags and the other traces' flags, which
-                // are null in WaveMoving.
+                // are null in Abr mode.
                 _viewModel?.SetJewettsCommand.Execute(parameterTuple);
             }
         }
@@ -658,7 +658,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                 true,
                 currentIndices);
 
-            // In StackMoving the same new indices go to every other trace, so the markers move
+            // In ECochG mode the same new indices go to every other trace, so the markers move
             // together across the stack. The flag arrays in OtherValidities were not cloned at
             // mouse down, so the Inactive flags are written into those traces' own arrays.
             if (jewettMarkerMode == JewettMarkerMode.ECochG)
@@ -933,8 +933,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                 return false;
             }
 
-            // WaveMoving keeps at least MinimalJewettDistance between neighbours by pushing them.
-            // StackMoving places the marker freely but refuses an x already held by another marker
+            // Abr mode keeps at least MinimalJewettDistance between neighbours by pushing them.
+            // ECochG mode places the marker freely but refuses an x already held by another marker
             // of the trace.
             if (moveInfo.MarkerMode == JewettMarkerMode.Abr)
             {

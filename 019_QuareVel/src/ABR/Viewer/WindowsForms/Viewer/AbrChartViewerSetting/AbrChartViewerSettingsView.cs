@@ -203,7 +203,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
                 abrTraceSortOption = AbrTraceSortOption.CustomizedAbrTraces;
                 // A single button covers both custom modes. It asks for the weighted-average
                 // variant only when the test entity's SelectedAbrChartType already equals that
-                // enum's integer value, and plain Customized otherwise.
+                // enum's integer value, and plain CustomizedAbrTraces otherwise.
                 if (_viewModel?.TestEntity?.SelectedAbrChartType == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
                     abrTraceSortOption = AbrTraceSortOption.CustomizedWeightedAverageTraces;    

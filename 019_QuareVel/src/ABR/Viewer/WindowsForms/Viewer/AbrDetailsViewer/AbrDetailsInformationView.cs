@@ -338,7 +338,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer
 
         if (isQuickAbr && testResult != null)
         {
-          // Any result other than Valid or Invalid is shown as incomplete.
+          // Any result other than Pass or Referred is shown as incomplete.
           switch (testResult)
           {
             case (int) T1077AudiologyTestResult.Pass:

@@ -67,7 +67,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                 if (!_ear.HasValue)
                     return null;
 
-                // Any ear other than Right is shown with the Left label.
+                // Any ear other than RightEar is shown with the Left label.
                 return _ear == TestObject.RightEar ? PriroVel.VempViewer_Right : PriroVel.VempViewer_Left;
             }
         }
