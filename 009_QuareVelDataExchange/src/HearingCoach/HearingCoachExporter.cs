@@ -441,7 +441,7 @@ namespace QuareVel.DataExchange.HearingCoach
                 {
                     // The text file is opened only when at least one record was collected. With
                     // nothing collected, only the summary is set and the run still returns
-                    // Success.
+                    // Successfully.
                     if (exportEntitiesList != null && exportEntitiesList.Any())
                     {
                         outputFile.Open();

@@ -137,7 +137,7 @@ namespace QuareVel.DataExchange.Noah
             Contract.Requires<ArgumentNullException>(sessionConfiguration != null, "sessionConfiguration != null");
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null, "dataExchangeTransmission != null");
 
-            // Exporting before Context has been assigned reports Error, because the exporter is
+            // Exporting before Context has been assigned reports Failure, because the exporter is
             // only created in the setter.
             return _xmlExporter == null ? ExchangeResult.Failure : _xmlExporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
         }

@@ -114,7 +114,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
             Contract.Requires<ArgumentNullException>(sessionConfiguration != null, "sessionConfiguration != null");
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null, "dataExchangeTransmission != null");
 
-            // Until Context has been set, no exporter exists and the call reports Error instead of
+            // Until Context has been set, no exporter exists and the call reports Failure instead of
             // throwing.
             return _pathTrackLevel2Exporter == null ? ExchangeResult.Failure : _pathTrackLevel2Exporter.ExchangeResultSet(resultSets, sessionConfiguration, dataExchangeTransmission, eventLog);
         }

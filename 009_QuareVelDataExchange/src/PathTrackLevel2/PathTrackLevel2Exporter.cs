@@ -115,7 +115,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
                 foreach (var plugin in availableImportPlugins)
                 {
                     var iPlugin = plugin as IPlugin;
-                    // A null entry or a plugin without IPlugin ends the loop with Error. Any
+                    // A null entry or a plugin without IPlugin ends the loop with Failure. Any
                     // plugins earlier in the list have already imported by then.
                     if (plugin == null || iPlugin == null)
                         return ExchangeResult.Failure;
@@ -132,7 +132,7 @@ namespace QuareVel.DataExchange.PathTrackLevel2
             }
             catch (System.Exception ex)
             {
-                // Any exception from a plugin is turned into Error plus an event-log entry, so
+                // Any exception from a plugin is turned into Failure plus an event-log entry, so
                 // callers never see it thrown.
                 Logger.Error(ex, "Data import failure");
                 EventLogHelper.Add(eventLog, EventSeverity.Error, string.Format("Failure while exporting data to pathTrack.Level2. {0}", ex.Message), null);
