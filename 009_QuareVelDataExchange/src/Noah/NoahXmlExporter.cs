@@ -471,8 +471,8 @@ namespace QuareVel.DataExchange.Noah
                     maskingRefined[index] = masking[i];
                     symbolsRefined[index] = symbols[i];
 
-                    // This only adds a notice (Information) to the event log for each point. The point is still
-                    // exported and the export is not stopped.
+                    // This only adds a notice (Information) to the event log for each point. The point
+                    // is still exported and the export is not stopped.
                     CheckForNoahCompatibility(symbolsRefined[index], frequenciesRefined[index],eventLog);
 
                     index++;
