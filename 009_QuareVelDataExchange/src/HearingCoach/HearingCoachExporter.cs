@@ -136,7 +136,7 @@ namespace QuareVel.DataExchange.HearingCoach
                 {
                     reflexTestInformations = resultSets.Get<ITestInformation>().Where(t => t.DetailTestTypeSignature == Signatures.TestReflex).Cast<ReflexTestInformation>().DistinctBy(t => t.AudiologyTestId).ToList();
                 }
-                // The no-patient case returns NoData before any file is created.
+                // The no-patient case returns Warning before any file is created.
                 if ((patients == null) || (!patients.Any()))
                 {
                     EventLogHelper.Add(eventLog, EventSeverity.Information, AppResources.DataExchange_NoPatientAndTestData, null);
@@ -441,7 +441,7 @@ namespace QuareVel.DataExchange.HearingCoach
                 {
                     // The text file is opened only when at least one record was collected. With
                     // nothing collected, only the summary is set and the run still returns
-                    // Success.
+                    // Successfully.
                     if (exportEntitiesList != null && exportEntitiesList.Any())
                     {
                         outputFile.Open();

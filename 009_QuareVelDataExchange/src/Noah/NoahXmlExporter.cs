@@ -362,7 +362,7 @@ namespace QuareVel.DataExchange.Noah
             catch (Exception ex)
             {
                 // Any exception not handled above is written as a warning plus the raw message at
-                // error level, and the method returns Failed instead of throwing.
+                // error level, and the method returns Failure instead of throwing.
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ExportFailure, null);
                 EventLogHelper.Add(eventLog, Events.EventSeverity.Error, ex.Message, null);
                 Logger.Error(ex, "Failure while exporting entites to noah XML.");
@@ -471,8 +471,8 @@ namespace QuareVel.DataExchange.Noah
                     maskingRefined[index] = masking[i];
                     symbolsRefined[index] = symbols[i];
 
-                    // This only adds a Notice to the event log for each point. The point is still
-                    // exported and the export is not stopped.
+                    // This only adds a notice (Information) to the event log for each point. The point
+                    // is still exported and the export is not stopped.
                     CheckForNoahCompatibility(symbolsRefined[index], frequenciesRefined[index],eventLog);
 
                     index++;
@@ -722,8 +722,18 @@ namespace QuareVel.DataExchange.Noah
         /// </remarks>
         private void CheckForNoahCompatibility(int sym, int frq, Events.EventLog eventLog)
         {
-            // The instrument's symbols (AudiogramThresholdResult) hold no MCL, binaural loudness
-            // differential or masked binaural symbol: no point of its audiograms is one Noah can't take.
+            // Nr_Bin_Loudness_Mask is also used as the binaural loudness difference symbol, so it
+            // triggers the unsupported-test notice too. The notice text is formatted with the
+            // frequency.
+            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loude_Mask_Same || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness_Mask || sym == (int)AudiologyTest.AudiogramThresholdResult.Nr_Bin_Loudness || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Masked || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl || sym == (int)AudiologyTest.AudiogramThresholdResult.Mcl_Pulsed)
+            {
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceTestsNotSupportedByNoah, frq), null);
+            }
+
+            if (sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin || sym == (int)AudiologyTest.AudiogramThresholdResult.Masked_Bin_Loude_Pulse)
+            {
+                EventLogHelper.Add(eventLog, Events.EventSeverity.Information, string.Format(Properties.DataExchangeResources.Noah_NoExportSinceBinauralTestsNotSupportedByNoah, frq), null);
+            }
         }
 
 
