@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Views.Grid;
 using QuareVel.Automaton;
 using QuareVel.Automaton.Command;
 using QuareVel.DataExchange.PersistenceLayer;
@@ -29,6 +32,7 @@ using QuareVel.UserInterface;
 using QuareVel.UserInterface.Services;
 using QuareVel.UserInterface.WindowsForms.Docking.Services;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
+using QuareVel.UserInterface.WindowsForms.UserInterfaceControls.Controls.DevExpress;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
 using Xunit;
@@ -66,6 +70,7 @@ namespace QuareVel.Tests.PatientManagement
         {
             CommandManager.Instance.Reset();
             UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+            UserInterfaceManager.Instance.MainWindow.Dispose();
             LoginManager.Instance.AutoLogin(Guid.Empty);
         }
 
@@ -79,9 +84,10 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         /// <summary>
-        /// Clicks <paramref name="button"/> (or <paramref name="other"/>) of the message boxes shown while <paramref name="action"/> runs.
+        /// Clicks <paramref name="button"/> (or <paramref name="other"/>) of the message boxes shown while <paramref name="action"/> runs;
+        /// the texts of the boxes answered go into <paramref name="messages"/>.
         /// </summary>
-        private static void Answering(string button, Action action, string other = null)
+        private static void Answering(string button, Action action, string other = null, ICollection<string> messages = null)
         {
             using (var timer = new Timer { Interval = 100 })
             {
@@ -89,6 +95,7 @@ namespace QuareVel.Tests.PatientManagement
                 {
                     foreach (var answer in Application.OpenForms.Cast<Form>().SelectMany(f => f.Controls.OfType<Button>()).Where(b => b.Text == button || b.Text == other).ToList())
                     {
+                        messages?.Add(answer.FindForm().GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(answer.FindForm()) as string);
                         answer.PerformClick();
                     }
                 };
@@ -105,6 +112,30 @@ namespace QuareVel.Tests.PatientManagement
         private static void Type(PatientEditor editor, string field, string text)
         {
             ((Control)editor.Editors[field + "FieldConfiguration"]).Text = text;
+        }
+
+        private static int EnabledRibbonButtons(params string[] captions)
+        {
+            return ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Count(b => captions.Contains(b.Text) && b.Enabled);
+        }
+
+        /// <summary>
+        /// Shows the patient browser of <paramref name="model"/> in a main window made on this test's thread (Mono maps a
+        /// window only on the thread of its handle), so that its ribbon's buttons can be clicked.
+        /// </summary>
+        private static void ShowBrowser(PatientViewModel model)
+        {
+            UserInterfaceManager.Instance.MainWindow.Dispose();
+            UserInterfaceManager.Instance.ShowModule(new KidsTestBrowser(model, new DockLayoutService()), null);
+            UserInterfaceManager.Instance.MainWindow.Show();
+        }
+
+        /// <summary>
+        /// The date filter on the ribbon of the patient browser shown.
+        /// </summary>
+        private static ComboBoxEdit DateFilter()
+        {
+            return ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<ComboBoxEdit>().Single(c => c.Items.OfType<ComboBoxEditItemWrapper>().Any(i => i.Value is CreationTimeStampFilterType));
         }
 
         /// <summary>
@@ -165,6 +196,78 @@ namespace QuareVel.Tests.PatientManagement
             this.viewModel.SavePatientDoBFilterCommand.Execute(null);
             LoginManager.Instance.AutoLogin(Signatures.AdministratorUserId);
             Assert.Equal(CreationTimeStampFilterType.NotScreened, CreateViewModel().UserSpecificDataSelection);
+        }
+
+        [Fact]
+        public void FiltersThroughTheRibbonsDateFilterAndShowsTheSavedFilterAfterARestart()
+        {
+            this.AddPatient("R1", "Anna", "Muster");
+            ShowBrowser(this.viewModel);
+            DateFilter().SelectedIndex = DateFilter().FindStringExact("Completed");
+            Assert.Empty(this.viewModel.Patients);
+            DateFilter().SelectedIndex = DateFilter().FindStringExact("ThisWeek");
+            Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
+            DateFilter().Controls.OfType<Button>().Single().PerformClick();
+
+            ShowBrowser(CreateViewModel());
+            Assert.Equal("ThisWeek", DateFilter().Text);
+        }
+
+        [Fact]
+        public void StoresADateOfBirthTypedKeyByKey()
+        {
+            this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);
+            var editor = ShownEditor(UserInterfaceManager.Instance.MainWindow);
+            Type(editor, "PatientRecordNumber", "R1");
+            var date = (TextBox)editor.Editors["PatientDateOfBirthFieldConfiguration"];
+            foreach (var key in new DateTime(2019, 3, 15).ToShortDateString())
+            {
+                date.SelectedText = key.ToString();
+            }
+
+            Answering("OK", () => { editor.SaveCommand.Execute(null); this.viewModel.GoBackCommand.Execute(null); }, "No");
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            Assert.Equal(new DateTime(2019, 3, 15), this.viewModel.Patients.Single().ContactOfPatient.DateOfBirth);
+        }
+
+        [Fact]
+        public void LeavesNoTraceOfChangesDiscardedOnLeavingTheEditor()
+        {
+            this.viewModel.ChangeFocusedPatientCommand.Execute(this.AddPatient("R1", "Anna", "Muster"));
+            this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            Type(ShownEditor(UserInterfaceManager.Instance.MainWindow), "PatientSurname", "Neumann");
+            Answering("No", () =>
+            {
+                this.viewModel.GoBackCommand.Execute(null);
+                this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single());
+                this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+            });
+            Assert.Equal("Muster", ((Control)ShownEditor(UserInterfaceManager.Instance.MainWindow).Editors["PatientSurnameFieldConfiguration"]).Text);
+            Assert.Equal(0, EnabledRibbonButtons("Save", "Revert All", "Revert Last"));
+        }
+
+        [Fact]
+        public void DeletesAPatientFoundByTheSearchAskingOnce()
+        {
+            this.AddPatient("R1", "Anna", "Muster");
+            this.AddPatient("R2", "Ben", "Beispiel");
+            SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation = DeletionConfirmation.Yes;
+            var messages = new List<string>();
+            try
+            {
+                ShowBrowser(this.viewModel);
+                var grid = ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<GridControl>().Single(g => g.Name == "patientGrid");
+                ((GridView)grid.MainView).FindFilterText = "Beispiel";
+                var delete = ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == "Delete patients");
+                Answering("Yes", delete.PerformClick, "OK", messages);
+            }
+            finally
+            {
+                SystemConfigurationManager.Instance.InformUserAfterSuccessfulDeleteOperation = DeletionConfirmation.No;
+            }
+
+            Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
+            Assert.Single(messages.Distinct(), m => m.EndsWith("?"));
         }
 
         [Fact]

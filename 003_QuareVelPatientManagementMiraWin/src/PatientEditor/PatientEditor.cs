@@ -66,6 +66,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
 
         private ICommand _revertAllCommand;
 
+        private bool _recordingChange;
+
         #endregion
 
         #region Constructors
@@ -162,13 +164,20 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         /// <returns>Whether the editor may be left.</returns>
         public override bool Suspend(bool force = false)
         {
-            if (!force && this._commandManager.IsUnsaved && this._commandManager.CanUndo
+            var discard = !force && this._commandManager.IsUnsaved && this._commandManager.CanUndo;
+            if (discard
                 && new DialogService().ShowMessage(string.Format(AppResources.DataNotCompleteKeepOrDiscard, string.Empty), AppResources.Common_WindowTitle_Attention, DialogButton.YesNo, DialogImage.Question) == DialogResponse.Yes)
             {
                 return false;
             }
 
             this._commandManager.OperationPerformed -= this.OnOperationPerformed;
+            if (discard)
+            {
+                // No discards the changes: the patients are read again as stored and no step is left to undo.
+                this._viewModel.RevertAllChangesCommand.Execute(null);
+            }
+
             return true;
         }
 
@@ -295,11 +304,11 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         }
 
         /// <summary>
-        /// Shows the model again after an undo.
+        /// Shows the model again after an undo; a change typed into a field leaves the fields as they are.
         /// </summary>
         private void OnOperationPerformed(object sender, EventArgs e)
         {
-            if (this._viewModel.PatientToAddOrEdit == null)
+            if (this._viewModel.PatientToAddOrEdit == null || this._recordingChange)
             {
                 return;
             }
@@ -335,7 +344,16 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
 
             var command = new ActionCommand(o => field.Write(newValue), o => field.Write(oldValue));
             command.Execute(newValue);
-            this._commandManager.Add(command);
+            this._recordingChange = true;
+            try
+            {
+                this._commandManager.Add(command);
+            }
+            finally
+            {
+                this._recordingChange = false;
+            }
+
             System.Windows.Input.CommandManager.InvalidateRequerySuggested();
         }
 

@@ -2097,7 +2097,7 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Do you really want to delete the selected patient and all tests?.
+        ///   Looks up a localized string similar to The patient and all its tests have been deleted..
         /// </summary>
         public static string PatientViewModel_DeletePatients_DeleteSinglePatientConfirmation {
             get {

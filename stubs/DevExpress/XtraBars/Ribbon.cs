@@ -148,7 +148,7 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get => this.text; set { this.text = value; this.Ribbon?.Rebuild(); } }
 
         /// <summary>Gets or sets whether the page shows.</summary>
-        public bool Visible { get => this.visible; set { this.visible = value; this.Ribbon?.Rebuild(); } }
+        public bool Visible { get => this.visible; set { if (this.visible != value) { this.visible = value; this.Ribbon?.Rebuild(); } } }
 
         /// <summary>Gets or sets data of the caller.</summary>
         public object Tag { get; set; }
@@ -181,7 +181,7 @@ namespace DevExpress.XtraBars.Ribbon
         public string Text { get => this.text; set { this.text = value; this.Page?.Ribbon?.Rebuild(); } }
 
         /// <summary>Gets or sets whether the group shows.</summary>
-        public bool Visible { get => this.visible; set { this.visible = value; this.Page?.Ribbon?.Rebuild(); } }
+        public bool Visible { get => this.visible; set { if (this.visible != value) { this.visible = value; this.Page?.Ribbon?.Rebuild(); } } }
 
         /// <summary>Gets or sets data of the caller.</summary>
         public object Tag { get; set; }
@@ -220,7 +220,7 @@ namespace DevExpress.XtraBars.Ribbon
         public Color Color { get; set; }
 
         /// <summary>Gets or sets whether the pages show.</summary>
-        public bool Visible { get => this.visible; set { this.visible = value; this.Ribbon?.Rebuild(); } }
+        public bool Visible { get => this.visible; set { if (this.visible != value) { this.visible = value; this.Ribbon?.Rebuild(); } } }
 
         /// <summary>Gets the pages.</summary>
         public RibbonPageCollection Pages { get; }

@@ -58,6 +58,14 @@ namespace DevExpress.XtraEditors
                 {
                     this.Text = Convert.ToString(value);
                 }
+                else if (index < 0 && value != null)
+                {
+                    // A list without a text editor shows the text of a value that is none of its items (as the
+                    // item of that text), which changes nothing chosen.
+                    this.filling = true;
+                    this.SelectedIndex = this.FindStringExact(Convert.ToString(value));
+                    this.filling = false;
+                }
             }
         }
 

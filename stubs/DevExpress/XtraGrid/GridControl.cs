@@ -228,7 +228,7 @@ namespace DevExpress.XtraGrid
             view?.RefreshData();
         }
 
-        /// <summary>Shows the view's rows again; the focus stays on <paramref name="keepFocused"/> when it is still there.</summary>
+        /// <summary>Shows the view's rows again; the focus stays on <paramref name="keepFocused"/> when it is still there, and the view hears of the selection it now has.</summary>
         internal void RowsChanged(object keepFocused)
         {
             var view = this.View;
@@ -257,6 +257,7 @@ namespace DevExpress.XtraGrid
             }
 
             this.RaiseFocusChanges();
+            this.View?.RaiseSelectionChanged();
             this.Invalidate();
         }
 
