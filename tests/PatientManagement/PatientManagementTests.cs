@@ -114,11 +114,6 @@ namespace QuareVel.Tests.PatientManagement
             ((Control)editor.Editors[field + "FieldConfiguration"]).Text = text;
         }
 
-        private static int EnabledRibbonButtons(params string[] captions)
-        {
-            return ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Count(b => captions.Contains(b.Text) && b.Enabled);
-        }
-
         /// <summary>
         /// Shows the patient browser of <paramref name="model"/> in a main window made on this test's thread (Mono maps a
         /// window only on the thread of its handle), so that its ribbon's buttons can be clicked.
@@ -243,7 +238,7 @@ namespace QuareVel.Tests.PatientManagement
                 this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
             });
             Assert.Equal("Muster", ((Control)ShownEditor(UserInterfaceManager.Instance.MainWindow).Editors["PatientSurnameFieldConfiguration"]).Text);
-            Assert.Equal(0, EnabledRibbonButtons("Save", "Revert All", "Revert Last"));
+            Assert.Equal(0, ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Count(b => (b.Text == "Save" || b.Text == "Revert All" || b.Text == "Revert Last") && b.Enabled));
         }
 
         [Fact]
