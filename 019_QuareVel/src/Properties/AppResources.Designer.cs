@@ -2088,7 +2088,7 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Do you really want to delete the {0} selected patients and all their tests?.
+        ///   Looks up a localized string similar to The {0} selected patients and all their tests have been deleted..
         /// </summary>
         public static string PatientViewModel_DeletePatients_DeleteMultiplePatientsConfirmation {
             get {
