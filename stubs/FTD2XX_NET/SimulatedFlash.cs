@@ -18,6 +18,7 @@ namespace FTD2XX_NET
         private const ushort TestTimeStamp = 0x8007;
         private const ushort TestName = 0x800B;
         private const ushort TestResult = 0x8080;
+        private const ushort TeoaeTestResult = 0x8101;
         private const ushort TransducerSerialNumbers = 0x5033;
         private const uint ProbeSerialNumber = 880001;
         private const byte LeftEar = 0x07;
@@ -35,10 +36,10 @@ namespace FTD2XX_NET
             var second = Id(index, 2);
             flash.AddRange(Patient(first, "HOSP-" + index + "001", "Jane", "Doe", new DateTime(2024, 2, 27), Female, day));
             flash.AddRange(Patient(second, "HOSP-" + index + "002", "Max", "Mustermann", new DateTime(2024, 2, 29), Male, day));
-            flash.AddRange(Test(0x80E0, Id(index, 11), first, "TEOAE", LeftEar, Pass, day.AddMinutes(5)));
-            flash.AddRange(Test(0x80E0, Id(index, 12), first, "TEOAE", RightEar, Refer, day.AddMinutes(7)));
-            flash.AddRange(Dpoae(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, Pass, day.AddMinutes(20))));
-            flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, Pass, day.AddMinutes(31))));
+            flash.AddRange(Teoae(0x80E0, Id(index, 11), first, LeftEar, true, day.AddMinutes(5)));
+            flash.AddRange(Teoae(0x80E0, Id(index, 12), first, RightEar, false, day.AddMinutes(7)));
+            flash.AddRange(Dpoae(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, day.AddMinutes(20), TestResult, (int)Pass)));
+            flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, day.AddMinutes(31), TestResult, Pass)));
             return flash.ToArray();
         }
 
@@ -47,8 +48,8 @@ namespace FTD2XX_NET
         /// </summary>
         internal static byte[] Measure(Guid patient, DateTime time)
         {
-            return Test(0x80E0, Guid.NewGuid(), patient, "TEOAE", LeftEar, Pass, time)
-                .Concat(Test(0x80E0, Guid.NewGuid(), patient, "TEOAE", RightEar, Pass, time.AddMinutes(1))).ToArray();
+            return Teoae(0x80E0, Guid.NewGuid(), patient, LeftEar, true, time)
+                .Concat(Teoae(0x80E0, Guid.NewGuid(), patient, RightEar, true, time.AddMinutes(1))).ToArray();
         }
 
         private static byte[] Patient(Guid id, string recordNumber, string forename, string surname, DateTime dateOfBirth, int gender, DateTime created)
@@ -62,15 +63,93 @@ namespace FTD2XX_NET
             return record.ToArray();
         }
 
-        private static byte[] Test(ushort type, Guid id, Guid patient, string name, byte ear, ushort result, DateTime time)
+        /// <summary>
+        /// Builds a test record: the common header and test fields, then the given fields of its
+        /// type as pairs of field number and value (a number in its own width, a text as UTF-16,
+        /// a date, or an array of these one after the other).
+        /// </summary>
+        private static byte[] Test(ushort type, Guid id, Guid patient, string name, byte ear, DateTime time, params object[] fields)
         {
             var record = Header(type, id, patient, time);
             record.AddRange(SimulatedInstrument.Token(TestedEar, new[] { ear }));
             record.AddRange(SimulatedInstrument.Token(TestTimeStamp, SimulatedInstrument.Date(time)));
             record.AddRange(Text(TestName, name));
-            record.AddRange(SimulatedInstrument.Token(TestResult, BitConverter.GetBytes(result)));
             record.AddRange(SimulatedInstrument.Token(TransducerSerialNumbers, BitConverter.GetBytes(ProbeSerialNumber)));
+            for (var i = 0; i < fields.Length; i += 2)
+            {
+                record.AddRange(SimulatedInstrument.Token(Convert.ToUInt16(fields[i]), Bytes(fields[i + 1])));
+            }
+
             return record.ToArray();
+        }
+
+        /// <summary>
+        /// The bytes of a field value, little-endian as the instrument stores them.
+        /// </summary>
+        private static byte[] Bytes(object value)
+        {
+            if (value is string)
+            {
+                return Encoding.Unicode.GetBytes((string)value);
+            }
+
+            if (value is DateTime)
+            {
+                return SimulatedInstrument.Date((DateTime)value);
+            }
+
+            if (value is Array)
+            {
+                return ((Array)value).Cast<object>().SelectMany(Bytes).ToArray();
+            }
+
+            switch (Type.GetTypeCode(value.GetType()))
+            {
+                case TypeCode.Byte: return new[] { (byte)value };
+                case TypeCode.SByte: return new[] { unchecked((byte)(sbyte)value) };
+                case TypeCode.Int16: return BitConverter.GetBytes((short)value);
+                case TypeCode.UInt16: return BitConverter.GetBytes((ushort)value);
+                case TypeCode.UInt32: return BitConverter.GetBytes((uint)value);
+                case TypeCode.Single: return BitConverter.GetBytes((float)value);
+                case TypeCode.Double: return BitConverter.GetBytes((double)value);
+                default: return BitConverter.GetBytes((int)value);
+            }
+        }
+
+        /// <summary>
+        /// A TEOAE record (quick 0x80E0 or diagnostic 0x80E1) as the TEOAE record description reads
+        /// it: the result (valid or no response), the score of 8 bands, artefacts and stability in
+        /// %, the two averaged buffers of the response (256 samples each at 16 kHz, a chirp that
+        /// decays from 4 to 1 kHz), the spectrum of signal and noise in 125 Hz bins and the
+        /// signal, noise and SNR per band.
+        /// </summary>
+        private static byte[] Teoae(ushort type, Guid id, Guid patient, byte ear, bool response, DateTime time)
+        {
+            var gain = response ? 1.0 : 0.15;
+            var wave = Enumerable.Range(0, 256).Select(i => i / 16.0).Select(t => gain * 100 * Math.Exp(-Math.Pow((t - 6) / 4, 2)) * Math.Sin(2 * Math.PI * (4 - t / 5) * t)).ToArray();
+            var buffers = wave.Select(v => (sbyte)v).Concat(wave.Select((v, i) => (sbyte)(v * 0.95 + (i % 7) - 3))).ToArray();
+            var bins = Enumerable.Range(0, 40).Select(b => b * 0.125).ToArray();
+            var bands = new[] { 1000, 1500, 2000, 3000, 4000 };
+            return Test(
+                type, id, patient, type == 0x80E0 ? "TEOAE" : "TEOAE diagnostic", ear, time,
+                TeoaeTestResult, (int)(response ? Pass : Refer),
+                0x8105, response ? 7 : 1,
+                0x8104, 4,
+                0x8110, 2,
+                0x8111, 96,
+                0x810E, 16000,
+                0x8108, 260,
+                0x8106, new[] { 0.02f, 0.02f },
+                0x8107, buffers,
+                0x8120, bins.Select(f => (sbyte)(f >= 0.75 && f <= 4.5 ? 4 + gain * 14 * Math.Exp(-Math.Pow((f - 2) / 1.5, 2)) : 1)).ToArray(),
+                0x8121, bins.Select(f => (sbyte)(f >= 0.75 && f <= 4.5 ? 3 : 1)).ToArray(),
+                0x8125, bands.Select(f => (int)(gain * 15)).ToArray(),
+                0x8124, bands.Select(f => 3).ToArray(),
+                0x8126, bands.Select(f => (short)(gain * 15 - 3)).ToArray(),
+                0x8127, bands.Select(f => (uint)f).ToArray(),
+                0x8123, response ? 1 : 0,
+                0x8135, 83,
+                0x8136, 1);
         }
 
         private static List<byte> Header(ushort type, Guid id, Guid? reference, DateTime created)
