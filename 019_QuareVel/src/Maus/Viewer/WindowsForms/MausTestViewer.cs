@@ -1,13 +1,94 @@
+using System;
+using System.Diagnostics.Contracts;
 using System.Drawing;
+using System.Windows.Forms;
+using QuareVel.Maus.PersistenceLayer;
+using QuareVel.PatientManagement.ViewModel;
 
 namespace QuareVel.Maus.Viewer.WindowsForms
 {
     /// <summary>
-    /// The score and colour helpers of the MAUS viewer that its reports use.
+    /// The MAUS viewer: the raw score of each of the six subtests, coloured by the norm band of its
+    /// result for the age group, and the age group; with the score and colour helpers that its
+    /// reports use.
     /// </summary>
-    public static class MausTestViewer
+    [System.ComponentModel.ToolboxItem(false)]
+    public class MausTestViewer : global::AudiologyTest.Viewer.WindowsForms.TestDetailViewerBase
     {
+        #region Fields
+
+        /// <summary>The subtests, in the order of <see cref="CalculateResultScores"/>.</summary>
+        private static readonly string[] SubtestNames =
+        {
+            "Syllable sequences", "Words under noise, right ear", "Words under noise, left ear", "Words under noise, both ears",
+            "Phoneme discrimination", "Phoneme identification"
+        };
+
+        private readonly TableLayoutPanel _table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
+
+        private readonly Label[] _scores = new Label[Constants.MausTotalResults];
+
+        private readonly Label _ageReference = new Label { AutoSize = true };
+
+        private readonly TestViewModel<MausTestInformation, IMausTestInformationContext> _viewModel;
+
+        #endregion Fields
+
+        #region Constructors and Destructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MausTestViewer"/> class for the test of the view model.
+        /// </summary>
+        /// <param name="viewModel">The view model.</param>
+        public MausTestViewer(ITestViewModel viewModel)
+        {
+            Contract.Requires<ArgumentNullException>(viewModel != null);
+            _viewModel = viewModel as TestViewModel<MausTestInformation, IMausTestInformationContext>;
+            _table.Controls.Add(new Label { Text = "MAUS", AutoSize = true, Font = new Font(Font, FontStyle.Bold) }, 0, 0);
+            _table.Controls.Add(new Label { Text = "Raw value", AutoSize = true }, 1, 0);
+            for (var index = 0; index < Constants.MausTotalResults; index++)
+            {
+                _scores[index] = new Label { Text = "-", Width = 60, TextAlign = ContentAlignment.MiddleCenter };
+                _table.Controls.Add(new Label { Text = SubtestNames[index], AutoSize = true }, 0, index + 1);
+                _table.Controls.Add(_scores[index], 1, index + 1);
+            }
+
+            _table.Controls.Add(new Label { Text = "Age group", AutoSize = true }, 0, Constants.MausTotalResults + 1);
+            _table.Controls.Add(_ageReference, 1, Constants.MausTotalResults + 1);
+            Controls.Add(_table);
+            Dock = DockStyle.Fill;
+            if (_viewModel != null)
+            {
+                _viewModel.PropertyChanged += (sender, e) =>
+                {
+                    if (e != null && e.PropertyName == "TestEntity" && _viewModel.TestEntity != null)
+                    {
+                        UpdateTestDetails(_viewModel.TestEntity);
+                    }
+                };
+            }
+        }
+
+        #endregion Constructors and Destructors
+
         #region Methods
+
+        /// <summary>
+        /// Shows the scores of the test, each in the colour of its norm band, and its age group.
+        /// </summary>
+        /// <param name="testInformation">The test.</param>
+        private void UpdateTestDetails(MausTestInformation testInformation)
+        {
+            var scores = CalculateResultScores(testInformation);
+            for (var index = 0; index < Constants.MausTotalResults; index++)
+            {
+                _scores[index].Text = scores[index].ToString();
+                _scores[index].BackColor = GetResultColor(scores[index], testInformation.AgeRef ?? 0, index);
+                _scores[index].ForeColor = GetForeColorFor(_scores[index].BackColor);
+            }
+
+            _ageReference.Text = new[] { QuareVel.Properties.PriroVel.Maus_AgeReference_1, QuareVel.Properties.PriroVel.Maus_AgeReference_2, QuareVel.Properties.PriroVel.Maus_AgeReference_3 }[testInformation.AgeRef ?? 0];
+        }
 
         /// <summary>
         /// The raw scores of the six subtests, in the order of their result codes: syllable sequences, words under
