@@ -40,6 +40,20 @@ namespace FTD2XX_NET
             flash.AddRange(Teoae(0x80E0, Id(index, 12), first, RightEar, false, day.AddMinutes(7)));
             flash.AddRange(Dpoae(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, day.AddMinutes(20), TestResult, (int)Pass)));
             flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, day.AddMinutes(31), TestResult, Pass)));
+            flash.AddRange(Pta(Id(index, 15), first, LeftEar, day.AddMinutes(40)));
+            flash.AddRange(Pta(Id(index, 16), first, RightEar, day.AddMinutes(45)));
+            flash.AddRange(Abr(Id(index, 17), Id(index, 18), first, LeftEar, 0, day.AddMinutes(50)));
+            flash.AddRange(Abr(Id(index, 19), Id(index, 20), first, RightEar, 4, day.AddMinutes(60)));
+            flash.AddRange(Vemp(Id(index, 21), Id(index, 22), first, RightEar, day.AddMinutes(70)));
+            flash.AddRange(Teoae(0x80E1, Id(index, 23), first, LeftEar, true, day.AddMinutes(75)));
+            flash.AddRange(Dpoae(Test(
+                0x80A0, Id(index, 24), first, "DPOAE diagnostic", RightEar, day.AddMinutes(80), TestResult, (int)Pass, 0x8502, 1)));
+            flash.AddRange(Dpoae(Test(
+                0x80AA, Id(index, 25), first, "DPOAE threshold", LeftEar, day.AddMinutes(85),
+                TestResult, (int)Pass,
+                0x8505, new[] { 1000, 2000, 4000, 6000 },
+                0x8507, new[] { 20u, 25u, 30u, 0u },
+                0x8506, new[] { 3u, 3u, 2u, 1u })));
             return flash.ToArray();
         }
 
@@ -70,11 +84,15 @@ namespace FTD2XX_NET
         /// </summary>
         private static byte[] Test(ushort type, Guid id, Guid patient, string name, byte ear, DateTime time, params object[] fields)
         {
-            var record = Header(type, id, patient, time);
-            record.AddRange(SimulatedInstrument.Token(TestedEar, new[] { ear }));
-            record.AddRange(SimulatedInstrument.Token(TestTimeStamp, SimulatedInstrument.Date(time)));
-            record.AddRange(Text(TestName, name));
-            record.AddRange(SimulatedInstrument.Token(TransducerSerialNumbers, BitConverter.GetBytes(ProbeSerialNumber)));
+            return Record(type, id, patient, time, new object[] { TestedEar, ear, TestTimeStamp, time, TestName, name, TransducerSerialNumbers, ProbeSerialNumber }.Concat(fields).ToArray());
+        }
+
+        /// <summary>
+        /// Builds a record: the header, then the fields as pairs of field number and value.
+        /// </summary>
+        private static byte[] Record(ushort type, Guid id, Guid reference, DateTime created, params object[] fields)
+        {
+            var record = Header(type, id, reference, created);
             for (var i = 0; i < fields.Length; i += 2)
             {
                 record.AddRange(SimulatedInstrument.Token(Convert.ToUInt16(fields[i]), Bytes(fields[i + 1])));
@@ -166,6 +184,102 @@ namespace FTD2XX_NET
 
             record.AddRange(SimulatedInstrument.Token(0x6009, SimulatedInstrument.Date(created)));
             return record;
+        }
+
+        /// <summary>
+        /// A pure tone audiogram of one ear: air conduction thresholds from 250 Hz to 6 kHz (a mild
+        /// high-frequency loss), bone conduction 5 dB better, with the symbols of the ear.
+        /// </summary>
+        private static byte[] Pta(Guid id, Guid patient, byte ear, DateTime time)
+        {
+            var left = ear == LeftEar;
+            var frequencies = new[] { 250, 500, 1000, 2000, 4000, 6000 };
+            var thresholds = new short[] { 15, 15, 20, 30, 45, 50 }.Select(t => (short)(left ? t + 5 : t)).ToArray();
+            return Test(
+                0x80BE, id, patient, "PTA", ear, time,
+                0x8600, (int)Pass,
+                0x8602, frequencies,
+                0x8603, thresholds,
+                0x8604, frequencies.Select(f => left ? 1 : 0).ToArray(),
+                0x8605, thresholds.Select(t => (short)(t - 5)).ToArray(),
+                0x8606, frequencies.Select(f => left ? 5 : 4).ToArray(),
+                0x8609, 0);
+        }
+
+        /// <summary>
+        /// An ABR test of one ear (0x80CE) with two traces, at 60 and 40 dB nHL, of 200 samples (the
+        /// waves I, III and V at about 1.6, 3.7 and 5.6 ms, later and smaller at the lower level),
+        /// and the record of its Jewett markers (0x7200, referring to the test) on the waves.
+        /// </summary>
+        private static byte[] Abr(Guid id, Guid markers, Guid patient, byte ear, int delay, DateTime time)
+        {
+            var loud = Trace(200, 16 + delay, 25, 3, 37 + delay, 20, 3, 56 + delay, 60, 4, 66 + delay, -35, 6);
+            var soft = Trace(200, 19 + delay, 10, 3, 41 + delay, 10, 3, 62 + delay, 40, 4, 73 + delay, -25, 6);
+            var test = Test(
+                0x80CE, id, patient, "ABR", ear, time,
+                0x8201, (int)Pass,
+                0x82B1, 2,
+                0x82B3, 0.0,
+                0x82B0, new byte[] { 60, 40 },
+                0x82B5, 0,
+                0x82E1, new[] { 2000, 2000 },
+                0x82E9, new[] { 38, 45 },
+                0x82E8, new[] { 1f, 1f },
+                0x82E7, new[] { 1f, 1f },
+                0x8280, loud,
+                0x8281, soft);
+            var jewett = Record(
+                0x7200, markers, id, time,
+                0x82C1, new[] { 16 + delay, 19 + delay },
+                0x82C3, new[] { 37 + delay, 41 + delay },
+                0x82C5, new[] { 56 + delay, 62 + delay },
+                0x82CA, new[] { 66 + delay, 73 + delay },
+                0x82D1, new byte[] { 1, 1 },
+                0x82D3, new byte[] { 1, 1 },
+                0x82D5, new byte[] { 1, 1 },
+                0x82DA, new byte[] { 1, 1 },
+                0x8220, "60 dB",
+                0x8221, "40 dB");
+            return test.Concat(jewett).ToArray();
+        }
+
+        /// <summary>
+        /// A cervical VEMP test (protocol 0) at 95 dB with one trace of 50 ms (P13 and N23), and
+        /// the record of its peaks (0x7200, referring to the test).
+        /// </summary>
+        private static byte[] Vemp(Guid id, Guid peaks, Guid patient, byte ear, DateTime time)
+        {
+            var test = Test(
+                0x80D9, id, patient, "VEMP", ear, time,
+                TestResult, (int)Pass,
+                0x8252, 0,
+                0x82B1, 1,
+                0x82B2, 200,
+                0x82B3, 0f,
+                0x82B0, new byte[] { 95 },
+                0x82AB, new byte[] { 0 },
+                0x82E1, new[] { 100 },
+                0x82E7, new[] { 1f },
+                0x82E8, new[] { 20f },
+                0x8280, Trace(500, 130, 60, 12, 230, -70, 15));
+            var marks = Record(
+                0x7200, peaks, id, time,
+                0x82C6, new[] { 130 },
+                0x82C7, new[] { 230 },
+                0x82D8, new byte[] { 1 },
+                0x82D9, new byte[] { 1 });
+            return test.Concat(marks).ToArray();
+        }
+
+        /// <summary>
+        /// An evoked potential trace of 0.1 ms samples: a Gaussian wave per triple of sample,
+        /// amplitude and width, over a little noise.
+        /// </summary>
+        private static sbyte[] Trace(int length, params double[] waves)
+        {
+            return Enumerable.Range(0, length)
+                .Select(i => (sbyte)(2 * Math.Sin(i * 1.7) + Enumerable.Range(0, waves.Length / 3).Sum(k => waves[3 * k + 1] * Math.Exp(-Math.Pow((i - waves[3 * k]) / waves[3 * k + 2], 2)))))
+                .ToArray();
         }
 
         /// <summary>
