@@ -23,6 +23,7 @@ namespace FTD2XX_NET
         private const uint ProbeSerialNumber = 880001;
         private const byte LeftEar = 0x07;
         private const byte RightEar = 0x70;
+        private const byte BothEars = 0x77;
         private const ushort Pass = 0x3377;
         private const ushort Refer = 0x7777;
         private const int Male = 18177;
@@ -54,6 +55,53 @@ namespace FTD2XX_NET
                 0x8505, new[] { 1000, 2000, 4000, 6000 },
                 0x8507, new[] { 20u, 25u, 30u, 0u },
                 0x8506, new[] { 3u, 3u, 2u, 1u })));
+            flash.AddRange(Reflexes(index, first, RightEar, day.AddMinutes(90)));
+            flash.AddRange(Test(
+                0x80FC, Id(index, 29), first, "SOAE", RightEar, day.AddMinutes(100),
+                TestResult, Pass,
+                0x8326, new[] { 48000, 4096, 500, 8000, 30, 10, -10 },
+                0x8321, Enumerable.Range(0, 640).Select(i => (int)(-18 + 3 * Math.Sin(i * 0.7) + 22 * (Math.Exp(-Math.Pow(i - 180, 2) / 4) + Math.Exp(-Math.Pow(i - 310, 2) / 4)))).ToArray(),
+                0x8325, 12.5,
+                0x8328, 0));
+            flash.AddRange(Test(0x80CB, Id(index, 30), first, "SUN", LeftEar, day.AddMinutes(105), 0x8801, (int)Pass, 0x8800, 1));
+            flash.AddRange(Test(
+                0x80CD, Id(index, 31), first, "Match", BothEars, day.AddMinutes(110),
+                TestResult, (int)Pass,
+                0x8E0B, 1,
+                0x8E0D, 1,
+                0x8E0E, 1,
+                0x8E0C, 0x6465,
+                0x8E01, new[] { 70f, 66f, 62f, 58f, 62f, 58f, 54f, 58f },
+                0x8E02, new[] { 3, 7, 1, 4, 9, 2, 5, 8 },
+                0x8E04, new[] { 3, 7, 1, 6, 9, 2, 1, 8 },
+                0x8E09, new[] { 1200, 900, 1500, 2100, 800, 1000, 2500, 1100 },
+                0x8E05, 8,
+                0x8E06, 6,
+                0x8E07, 58.5f,
+                0x8E08, 2.5f,
+                0x8E0A, 95));
+            flash.AddRange(Test(
+                0x80A4, Id(index, 32), first, "Tinnitus", LeftEar, day.AddMinutes(115),
+                TestResult, Pass,
+                0x8001, 1,
+                0x8B23, 2,
+                0x8B20, new[] { 4000f, 6000f },
+                0x8B21, new[] { 45, 50 },
+                0x8B22, new[] { 6, 3 }));
+            flash.AddRange(Test(
+                0x80D0, Id(index, 33), first, "MAGIC screen", LeftEar, day.AddMinutes(120),
+                0x8400, (int)Pass,
+                0x8415, 25,
+                0x8402, new[] { 500, 1000, 2000, 4000 },
+                0x8414, new[] { 500, 1000, 2000, 4000 },
+                0x8403, new byte[] { 0xAA, 0xAA, 0xAA, 0xBB }));
+            flash.AddRange(Test(
+                0x80BD, Id(index, 34), first, "MAGIC audio", LeftEar, day.AddMinutes(125),
+                0x8400, (int)Pass,
+                0x8402, new[] { 500, 1000, 2000, 4000, 6000 },
+                0x8414, new[] { 500, 1000, 2000, 4000, 6000 },
+                0x8403, new sbyte[] { 10, 15, 20, 35, 40 },
+                0x8418, new[] { 1, 1, 1, 1, 1 }));
             return flash.ToArray();
         }
 
@@ -128,6 +176,7 @@ namespace FTD2XX_NET
                 case TypeCode.Int16: return BitConverter.GetBytes((short)value);
                 case TypeCode.UInt16: return BitConverter.GetBytes((ushort)value);
                 case TypeCode.UInt32: return BitConverter.GetBytes((uint)value);
+                case TypeCode.Int64: return BitConverter.GetBytes((long)value);
                 case TypeCode.Single: return BitConverter.GetBytes((float)value);
                 case TypeCode.Double: return BitConverter.GetBytes((double)value);
                 default: return BitConverter.GetBytes((int)value);
@@ -269,6 +318,28 @@ namespace FTD2XX_NET
                 0x82D8, new byte[] { 1 },
                 0x82D9, new byte[] { 1 });
             return test.Concat(marks).ToArray();
+        }
+
+        /// <summary>
+        /// The acoustic reflex tests of an ear at -10 daPa: thresholds at 1 kHz (ipsilateral 85 to 95
+        /// dB, seen from 90; contralateral 95 and 100 dB, both seen), a decay test (contralateral,
+        /// 1 kHz at 100 dB) and a latency test (ipsilateral, 1 kHz at 95 dB). Each trace has its
+        /// metadata (state: bit 0 contralateral, bit 2 reflex seen; level; frequency) and its curve
+        /// of 100 samples, falling by the reflex's admittance change.
+        /// </summary>
+        private static byte[] Reflexes(int index, Guid patient, byte ear, DateTime time)
+        {
+            Func<int, int, int, object[]> trace = (state, level, depth) => new object[]
+            {
+                0x8CB0, new byte[] { (byte)state, (byte)level, 0xE8, 0x03 },
+                0x8CB1, Enumerable.Range(0, 100).Select(i => (sbyte)(-depth * Math.Sin(Math.PI * i / 100.0) + (i % 3) - 1)).ToArray()
+            };
+            var reflex = new object[] { TestResult, Pass, 0x8C07, -10 }
+                .Concat(trace(0, 85, 0)).Concat(trace(4, 90, 20)).Concat(trace(4, 95, 40)).Concat(trace(5, 95, 30)).Concat(trace(5, 100, 50)).ToArray();
+            return Test(0x80C6, Id(index, 26), patient, "Reflex", ear, time, reflex)
+                .Concat(Test(0x80C8, Id(index, 27), patient, "Reflex decay", ear, time.AddMinutes(3), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(5, 100, 45)).ToArray()))
+                .Concat(Test(0x80B0, Id(index, 28), patient, "Reflex latency", ear, time.AddMinutes(5), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(4, 95, 40)).ToArray()))
+                .ToArray();
         }
 
         /// <summary>
