@@ -102,6 +102,48 @@ namespace FTD2XX_NET
                 0x8414, new[] { 500, 1000, 2000, 4000, 6000 },
                 0x8403, new sbyte[] { 10, 15, 20, 35, 40 },
                 0x8418, new[] { 1, 1, 1, 1, 1 }));
+            flash.AddRange(Test(
+                0x80DE, Id(index, 35), first, "MAUS", BothEars, day.AddMinutes(130),
+                0x88B1, (short)Pass,
+                0x88B0, (short)1,
+                0x88B2, (short)1,
+                0x88B3, Enumerable.Range(0, 89).Select(i => (short)(i % 5 == 4 ? 0 : 1)).ToArray()));
+            flash.AddRange(Test(
+                0x80CA, Id(index, 36), first, "UST", RightEar, day.AddMinutes(135),
+                TestResult, Pass,
+                0x88F0, (short)8,
+                0x88C4, (short)2,
+                0x88D0, 3L,
+                0x88D1, new short[] { 60, 65, 70 },
+                0x88D2, new short[] { 65, 65, 65 },
+                0x88D3, new byte[] { 3, 7, 10 },
+                0x88D4, new byte[] { 10, 10, 10 },
+                0x88D5, 63.0));
+            flash.AddRange(Test(
+                0x80BA, Id(index, 37), first, "BASD", LeftEar, day.AddMinutes(140),
+                0x8708, (int)Pass,
+                0x8701, 1,
+                0x8700, 0x1F,
+                0x8704, 0,
+                0x8705, 65f,
+                0x8707, 1000,
+                0x8702, 3.5,
+                0x8703, new[] { 10f, 8f, 6f, 5f, 4f, 5f, 4f, 3f, 4f, 3f, 3f, 4f },
+                0x870A, 12,
+                0x870C, 6,
+                0x870B, 75f,
+                0x870D, new[] { 1, 1, 1, 1, 0, 1, 0, 1, 0, 1, 1, 0 }));
+            flash.AddRange(Test(
+                0x80D1, Id(index, 38), first, "MIRE", LeftEar, day.AddMinutes(145),
+                TestResult, Pass,
+                0x8753, 12.5f,
+                0x8755, (short)2,
+                0x8756, 80f,
+                0x8750, new[] { 500, 1000, 2000, 4000 },
+                0x8754, new[] { 1.5f, 2.5f, 2f, 3f },
+                0x8751, new[] { 55f, 50f, 48f, 45f },
+                0x8752, new[] { 80f, 80f, 80f, 80f }));
+            flash.AddRange(Assr(Id(index, 39), first, day.AddMinutes(150)));
             return flash.ToArray();
         }
 
@@ -340,6 +382,42 @@ namespace FTD2XX_NET
                 .Concat(Test(0x80C8, Id(index, 27), patient, "Reflex decay", ear, time.AddMinutes(3), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(5, 100, 45)).ToArray()))
                 .Concat(Test(0x80B0, Id(index, 28), patient, "Reflex latency", ear, time.AddMinutes(5), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(4, 95, 40)).ToArray()))
                 .ToArray();
+        }
+
+        /// <summary>
+        /// An ASSR test of both ears at 500 Hz to 4 kHz (modulated at 90 Hz), at 50, 40 and 30 dB: a
+        /// response (40 nV over 8 nV of noise, found after 60 s) down to the threshold of the
+        /// frequency, none below it (after the full 180 s). Each point as AssrPoint lays it out,
+        /// its critical curve rising to the point it ends at (255 after). The thresholds of each
+        /// ear per frequency as 16-bit lists.
+        /// </summary>
+        private static byte[] Assr(Guid id, Guid patient, DateTime time)
+        {
+            var frequencies = new short[] { 500, 1000, 2000, 4000 };
+            var thresholds = new short[] { 40, 30, 30, 40 };
+            var points = new List<byte>();
+            foreach (var ear in new[] { RightEar, LeftEar })
+            {
+                for (var i = 0; i < frequencies.Length; i++)
+                {
+                    foreach (var level in new[] { 50, 40, 30 })
+                    {
+                        var found = level >= thresholds[i];
+                        points.AddRange(Bytes(new object[] { (int)ear, level, (int)frequencies[i], 9000, found ? 1 : 2, found ? 60f : 180f, 180f, found ? 40f : 9f, found ? 8f : 9f, 4.5f, 5f }));
+                        points.AddRange(Enumerable.Range(0, 120).Select(k => (byte)(k < (found ? 40 : 120) ? k * 2 : 255)));
+                    }
+                }
+            }
+
+            return Test(
+                0x80C1, id, patient, "ASSR", BothEars, time,
+                TestResult, Pass,
+                0x81A2, points.ToArray(),
+                0x81A3, frequencies,
+                0x81A4, thresholds,
+                0x81A5, thresholds,
+                0x81A6, frequencies.Select(f => (short)1).ToArray(),
+                0x81A7, frequencies.Select(f => (short)1).ToArray());
         }
 
         /// <summary>
