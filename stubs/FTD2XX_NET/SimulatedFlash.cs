@@ -60,7 +60,7 @@ namespace FTD2XX_NET
                 0x80FC, Id(index, 29), first, "SOAE", RightEar, day.AddMinutes(100),
                 TestResult, Pass,
                 0x8326, new[] { 48000, 4096, 500, 8000, 30, 10, -10 },
-                0x8321, Enumerable.Range(0, 640).Select(i => (int)(-18 + 3 * Math.Sin(i * 0.7) + 22 * (Math.Exp(-Math.Pow(i - 180, 2) / 4) + Math.Exp(-Math.Pow(i - 310, 2) / 4)))).ToArray(),
+                0x8321, Enumerable.Range(0, 640).Select(i => (int)(-18 + 2 * Math.Sin(i * 1.3) + 1.5 * Math.Sin(i * 0.37) + 22 * (Math.Exp(-Math.Pow(i - 180, 2) / 4) + Math.Exp(-Math.Pow(i - 310, 2) / 4)))).ToArray(),
                 0x8325, 12.5,
                 0x8328, 0));
             flash.AddRange(Test(0x80CB, Id(index, 30), first, "SUN", LeftEar, day.AddMinutes(105), 0x8801, (int)Pass, 0x8800, 1));
@@ -92,9 +92,9 @@ namespace FTD2XX_NET
                 0x80D0, Id(index, 33), first, "MAGIC screen", LeftEar, day.AddMinutes(120),
                 0x8400, (int)Pass,
                 0x8415, 25,
-                0x8402, new[] { 500, 1000, 2000, 4000 },
-                0x8414, new[] { 500, 1000, 2000, 4000 },
-                0x8403, new byte[] { 0xAA, 0xAA, 0xAA, 0xBB }));
+                0x8402, new[] { 250, 500, 1000, 2000, 3000, 4000, 6000, 8000 },
+                0x8414, new[] { 250, 500, 1000, 2000, 3000, 4000, 6000, 8000 },
+                0x8403, new byte[] { 0xAA, 0xAA, 0xAA, 0xAA, 0xAA, 0xBB, 0xAA, 0xCC }));
             flash.AddRange(Test(
                 0x80BD, Id(index, 34), first, "MAGIC audio", LeftEar, day.AddMinutes(125),
                 0x8400, (int)Pass,
@@ -125,13 +125,13 @@ namespace FTD2XX_NET
                 0x8701, 1,
                 0x8700, 0x1F,
                 0x8704, 0,
-                0x8705, 65f,
+                0x8705, 65,
                 0x8707, 1000,
                 0x8702, 3.5,
                 0x8703, new[] { 10f, 8f, 6f, 5f, 4f, 5f, 4f, 3f, 4f, 3f, 3f, 4f },
                 0x870A, 12,
                 0x870C, 6,
-                0x870B, 75f,
+                0x870B, 75,
                 0x870D, new[] { 1, 1, 1, 1, 0, 1, 0, 1, 0, 1, 1, 0 }));
             flash.AddRange(Test(
                 0x80D1, Id(index, 38), first, "MIRE", LeftEar, day.AddMinutes(145),
@@ -367,14 +367,14 @@ namespace FTD2XX_NET
         /// dB, seen from 90; contralateral 95 and 100 dB, both seen), a decay test (contralateral,
         /// 1 kHz at 100 dB) and a latency test (ipsilateral, 1 kHz at 95 dB). Each trace has its
         /// metadata (state: bit 0 contralateral, bit 2 reflex seen; level; frequency) and its curve
-        /// of 100 samples, falling by the reflex's admittance change.
+        /// of 100 samples, the reflex's admittance change (0.0025 ml a step).
         /// </summary>
         private static byte[] Reflexes(int index, Guid patient, byte ear, DateTime time)
         {
             Func<int, int, int, object[]> trace = (state, level, depth) => new object[]
             {
                 0x8CB0, new byte[] { (byte)state, (byte)level, 0xE8, 0x03 },
-                0x8CB1, Enumerable.Range(0, 100).Select(i => (sbyte)(-depth * Math.Sin(Math.PI * i / 100.0) + (i % 3) - 1)).ToArray()
+                0x8CB1, Enumerable.Range(0, 100).Select(i => (sbyte)(depth * Math.Sin(Math.PI * i / 100.0) + (i % 3) - 1)).ToArray()
             };
             var reflex = new object[] { TestResult, Pass, 0x8C07, -10 }
                 .Concat(trace(0, 85, 0)).Concat(trace(4, 90, 20)).Concat(trace(4, 95, 40)).Concat(trace(5, 95, 30)).Concat(trace(5, 100, 50)).ToArray();
