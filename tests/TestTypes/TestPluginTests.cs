@@ -87,7 +87,7 @@ namespace QuareVel.Tests.TestTypes
             StartMainProgramOnNewDatabase();
 
             var testPlugins = ComponentManager.Instance.Get<IProvideTestPlugin>().ToList();
-            Assert.Equal(20, testPlugins.Select(p => p.TestTypeSignature).Distinct().Count());
+            Assert.Equal(21, testPlugins.Select(p => p.TestTypeSignature).Distinct().Count());
             Assert.NotNull(DataExchangeManager.Instance.GetRecordMap("TYMP-XLS", "TYMP"));
             Assert.NotNull(DataExchangeManager.Instance.GetRecordMap("PTA-XLS", "Audio"));
         }

@@ -13,6 +13,7 @@ using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataPersistence;
 using QuareVel.DpoaeDiagnostic.PersistenceLayer;
 using QuareVel.Encryption;
+using QuareVel.Etf;
 using QuareVel.Login;
 using QuareVel.Permission;
 using QuareVel.UserProfileManagement;
@@ -149,7 +150,7 @@ namespace QuareVel.Tests.Type1077
 
             var patients = new Repository<IApplicationModelContext, Patient>(manager.Context).All().ToList();
             var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().ToList();
-            Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1001").Id));
+            Assert.Equal(24, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1001").Id));
             Assert.Equal(2, tests.Count(t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1002").Id));
 
             // The downloaded DPOAE screening is exported to HearingCoach.
@@ -161,6 +162,17 @@ namespace QuareVel.Tests.Type1077
             exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Export, Guid.Empty), eventLog);
             Assert.Empty(EventLogHelper.Entries(eventLog, EventSeverity.Error).Select(e => e.Text));
             Assert.Contains(File.ReadAllLines(exporter.FileName), l => l.StartsWith("Mustermann;Max;HOSP-1002;") && l.Contains(";DP;"));
+        }
+
+        [Fact]
+        public void ADownloadBringsTestsOfEveryTypeTheInstrumentMeasuresIntoTheDatabase()
+        {
+            var manager = DownloadIntoNewDatabase(Connected());
+
+            // Every test type of Mira's components but ETF, whose records come from Excel only.
+            var types = ComponentManager.Instance.Get<IProvideTestPlugin>().Select(p => p.TestTypeSignature).Where(s => s != EtfTestInformation.TestTypeSignature).Distinct();
+            var downloaded = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().Select(t => t.TestTypeSignature).Distinct();
+            Assert.Equal(types.OrderBy(s => s), downloaded.OrderBy(s => s));
         }
 
         [Fact]
