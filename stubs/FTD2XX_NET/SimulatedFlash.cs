@@ -8,9 +8,10 @@ namespace FTD2XX_NET
     using System.Text;
 
     /// <summary>
-    /// Builds the first flash content of a simulated instrument: two patients and their tests
-    /// (TEOAE screenings of both ears, a DPOAE screening and a tympanogram), as token streams: field number
-    /// (2 bytes), length (2 bytes), data; each record starts with the sync field.
+    /// Builds the first flash content of a simulated instrument: two patients and their tests (the
+    /// first: TEOAE screenings of both ears and a test of every other type that Mira imports; the
+    /// second: a DPOAE screening and a tympanogram), as token streams: field number (2 bytes),
+    /// length (2 bytes), data; each record starts with the sync field.
     /// </summary>
     internal static class SimulatedFlash
     {
@@ -315,7 +316,7 @@ namespace FTD2XX_NET
                 0x82B5, 0,
                 0x82E1, new[] { 2000, 2000 },
                 0x82E9, new[] { 38, 45 },
-                0x82E8, new[] { 1f, 1f },
+                0x82E8, new[] { 4f, 4f },
                 0x82E7, new[] { 1f, 1f },
                 0x8280, loud,
                 0x8281, soft);
