@@ -336,8 +336,8 @@ namespace FTD2XX_NET
         }
 
         /// <summary>
-        /// A cervical VEMP test (protocol 0) at 95 dB with one trace of 50 ms (P13 and N23), and
-        /// the record of its peaks (0x7200, referring to the test).
+        /// A cervical VEMP test (protocol 0) at 95 dB with one trace of 50 ms in 0.25 ms samples (P13
+        /// and N23), and the record of its peaks (0x7200, referring to the test) in 0.1 ms.
         /// </summary>
         private static byte[] Vemp(Guid id, Guid peaks, Guid patient, byte ear, DateTime time)
         {
@@ -352,8 +352,8 @@ namespace FTD2XX_NET
                 0x82AB, new byte[] { 0 },
                 0x82E1, new[] { 100 },
                 0x82E7, new[] { 1f },
-                0x82E8, new[] { 20f },
-                0x8280, Trace(500, 130, 60, 12, 230, -70, 15));
+                0x82E8, new[] { 200f },
+                0x8280, Trace(200, 52, 60, 5, 92, -70, 6));
             var marks = Record(
                 0x7200, peaks, id, time,
                 0x82C6, new[] { 130 },
@@ -422,8 +422,8 @@ namespace FTD2XX_NET
         }
 
         /// <summary>
-        /// An evoked potential trace of 0.1 ms samples: a Gaussian wave per triple of sample,
-        /// amplitude and width, over a little noise.
+        /// An evoked potential trace: a Gaussian wave per triple of sample, amplitude and width, over
+        /// a little noise.
         /// </summary>
         private static sbyte[] Trace(int length, params double[] waves)
         {
