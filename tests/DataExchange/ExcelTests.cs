@@ -19,6 +19,8 @@ namespace QuareVel.Tests.DataExchange
         public void ExportsTestsIntoTheWorksheetOfTheirTestType()
         {
             string folder = GdtTests.StartOnNewDatabase();
+            // The components still loaded (ASSR's among Mira's) register first, so the registrations below take their place.
+            DataExchangeManager.Instance.GetRecordMap("ASSR-XLS", "ASSR");
             // A test type's registrations as its component embeds them: the test's record, the
             // worksheet's record and the map between them.
             DataExchangeHelper.RegisterDescription(XElement.Parse(
