@@ -224,6 +224,9 @@ namespace QuareVel.Tests.Type1077
             // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
             window.Dispose();
             window = UserInterfaceManager.Instance.MainWindow;
+            // The screen's thread runs what its awaited search continues with, as the program's does.
+            var synchronizationContext = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
                 UserInterfaceManager.Instance.ShowModule(browser, null);
@@ -257,6 +260,7 @@ namespace QuareVel.Tests.Type1077
                 UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
                 UserInterfaceManager.Instance.MainWindow.Dispose();
                 SystemConfigurationManager.Instance.UserInterfaceManager = null;
+                SynchronizationContext.SetSynchronizationContext(synchronizationContext);
             }
         }
 
