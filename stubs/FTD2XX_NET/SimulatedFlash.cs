@@ -299,14 +299,15 @@ namespace FTD2XX_NET
         }
 
         /// <summary>
-        /// An ABR test of one ear (0x80CE) with two traces, at 60 and 40 dB nHL, of 200 samples (the
-        /// waves I, III and V at about 1.6, 3.7 and 5.6 ms, later and smaller at the lower level),
-        /// and the record of its Jewett markers (0x7200, referring to the test) on the waves.
+        /// An ABR test of one ear (0x80CE) with two traces, at 60 and 40 dB nHL, of 200 samples at 16
+        /// a millisecond (the waves I, III and V at about 1.6, 3.7 and 5.6 ms, later and smaller at
+        /// the lower level), and the record of its Jewett markers (0x7200, referring to the test) on
+        /// the waves, in 0.1 ms as the instrument stores them.
         /// </summary>
         private static byte[] Abr(Guid id, Guid markers, Guid patient, byte ear, int delay, DateTime time)
         {
-            var loud = Trace(200, 16 + delay, 25, 3, 37 + delay, 20, 3, 56 + delay, 60, 4, 66 + delay, -35, 6);
-            var soft = Trace(200, 19 + delay, 10, 3, 41 + delay, 10, 3, 62 + delay, 40, 4, 73 + delay, -25, 6);
+            var loud = Trace(200, 1.6 * (16 + delay), 25, 3, 1.6 * (37 + delay), 20, 3, 1.6 * (56 + delay), 60, 4, 1.6 * (66 + delay), -35, 6);
+            var soft = Trace(200, 1.6 * (19 + delay), 10, 3, 1.6 * (41 + delay), 10, 3, 1.6 * (62 + delay), 40, 4, 1.6 * (73 + delay), -25, 6);
             var test = Test(
                 0x80CE, id, patient, "ABR", ear, time,
                 0x8201, (int)Pass,
