@@ -247,6 +247,25 @@ namespace QuareVel.Tests.Viewers
         }
 
         [Fact]
+        public void VempViewerTraceOrderByStimulusLevelIsAChangeSavedOnLeaving()
+        {
+            Start();
+            using (var context = new UnitOfWork())
+            using (var form = Show(context, VempDate, out var viewModel))
+            {
+                Find<CheckButton>(form, "_buttonVempTraceOrderByLevel").Checked = true;
+                Assert.True(((VempViewModel)viewModel).IsDataUnsaved);
+                Answering("Yes", () => Assert.True(Find<VempViewer>(form).Suspend()));
+            }
+
+            using (var context = new UnitOfWork())
+            using (Show(context, VempDate, out var viewModel))
+            {
+                Assert.Equal(VempTraceSortOption.ByStimulusLevel, ((VempViewModel)viewModel).VempTraceSortOption);
+            }
+        }
+
+        [Fact]
         public void AbrAndVempViewersSaveAndResetTheirDockLayoutFromTheRibbon()
         {
             Start();

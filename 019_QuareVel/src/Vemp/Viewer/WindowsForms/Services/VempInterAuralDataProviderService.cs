@@ -63,7 +63,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         }
 
         /// <summary>
-        /// highlightedVempTraceNumbers needs two entries, left at index 0 and right at index 1.
+        /// highlightedVempTraceNumbers needs two entries, right at index 0 and left at index 1.
         /// Asymmetry ratios are cleared on every row first, so only the pair that is selected now
         /// keeps one.
         /// </summary>
@@ -76,12 +76,12 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             var commonlySelectedTraces = new VempDetailsUiData[2];
             for (var earCode = 0; earCode <= 1; earCode++)
             {
-                var selectedEarCode = earCode == 0 ? TestObject.LeftEar : TestObject.RightEar;
+                var selectedEarCode = earCode == 0 ? TestObject.RightEar : TestObject.LeftEar;
                 if (highlightedVempTraceNumbers[earCode] == null)
                 {
                     continue;
                 }
-                // Right-ear numbers are offset by 20. For example, highlighted number 23 at index
+                // Left-ear numbers are offset by 20. For example, highlighted number 23 at index
                 // 1 matches source trace 3.
                 var traceNumber = highlightedVempTraceNumbers[earCode] - 20 * earCode;
                 var detailDataIndex = detailData.Select(d => d.Ear == selectedEarCode && d.Source.TraceNumber == traceNumber)
