@@ -33,12 +33,16 @@ namespace DevExpress.XtraReports.UI
         private void ShowPages(float newZoom)
         {
             this.zoom = Math.Max(0.25F, Math.Min(4F, newZoom));
-            foreach (Control old in this.pages.Controls)
-            {
-                (old as PictureBox)?.Image?.Dispose();
-            }
-
+            // The old pages leave the panel and are gone (with their windows) before their images are freed.
+            var oldPages = new Control[this.pages.Controls.Count];
+            this.pages.Controls.CopyTo(oldPages, 0);
             this.pages.Controls.Clear();
+            foreach (Control old in oldPages)
+            {
+                var image = (old as PictureBox)?.Image;
+                old.Dispose();
+                image?.Dispose();
+            }
             float dpi = 96F * this.zoom;
             for (int number = 1; number <= this.document.Pages.Count; number++)
             {
