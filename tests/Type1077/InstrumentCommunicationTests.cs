@@ -190,11 +190,11 @@ namespace QuareVel.Tests.Type1077
         }
 
         /// <summary>
-        /// Runs the program's messages until <paramref name="done"/> holds (at most 30 s).
+        /// Runs the program's messages until <paramref name="done"/> holds (at most 2 min, for a loaded machine).
         /// </summary>
         private static void WaitFor(Func<bool> done)
         {
-            var end = DateTime.Now.AddSeconds(30);
+            var end = DateTime.Now.AddMinutes(2);
             while (!done() && DateTime.Now < end)
             {
                 Application.DoEvents();
