@@ -124,6 +124,8 @@ namespace QuareVel.Tests.Type1077
             Assert.Equal(new[] { "Doe", "Mustermann" }, reader.FetchAll<Type1077Patient>().Select(p => p.Surname));
             Assert.Equal(2, reader.GetRawDataRecords(0x80E0).Count);
             Assert.Single(reader.GetRawDataRecords(0x80C5));
+            // The record identifier (two bytes on the instrument) is the ABR tests' type code.
+            Assert.Equal(new int?[] { 0x80CE, 0x80CE }, reader.FetchAll<AbrQuick.AbrQuickTestInformation>().Select(t => t.TestTypeCode));
             Assert.Contains("message panel opened", Log());
         }
 

@@ -226,9 +226,10 @@ namespace QuareVel.Type1077.DataExchange
                 }
 
                 // A field shorter than its type (or of a non-numeric type) is read with the bytes
-                // it has.
+                // it has, as the low bytes of its type (unsigned: the record identifier 0x80CE
+                // stays 32974).
                 var size = GetSize(dataType);
-                var integer = ReadInteger(data, 0, size > 0 && size <= data.Length ? size : Math.Min(data.Length, 8), IsSigned(dataType));
+                var integer = ReadInteger(data, 0, size > 0 && size <= data.Length ? size : Math.Min(data.Length, 8), IsSigned(dataType) && size > 0 && size <= data.Length);
                 if (targetType == typeof(bool))
                 {
                     return integer != 0;
