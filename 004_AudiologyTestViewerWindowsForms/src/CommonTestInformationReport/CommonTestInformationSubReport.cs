@@ -62,7 +62,7 @@ namespace AudiologyTest.Viewer.WindowsForms.CommonTestInformationReport
             }
 
             AddRow(Resources.CommonTestInformation_Ear, EnumFormatter.Format<DeviceEarCode>(testDetail.Ear));
-            AddRow(Resources.CommonTestInformation_Result, EnumFormatter.Format<AudiologyTestResult>(testDetail.TestResult));
+            AddRow(Resources.CommonTestInformation_Result, TestHelper.GetTestResultString(testDetail.TestResult));
             AddRow(Resources.CommonTestInformation_Examiner, audiologyTestInformation != null ? audiologyTestInformation.Examiner : testDetail.UserName);
 
             // The duration is stored in milliseconds: 125000 prints as 2 min 5 s.
