@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraReports.UI;
 using ICommand = System.Windows.Input.ICommand;
 using QuareVel.AbrQuick;
 using QuareVel.AudiologyTest;
@@ -15,6 +16,8 @@ using QuareVel.Login;
 using QuareVel.PatientManagement;
 using QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser;
 using QuareVel.Permission;
+using QuareVel.Reporting;
+using QuareVel.SystemConfiguration.Component;
 using QuareVel.PersistenceLayer;
 using QuareVel.PTA;
 using QuareVel.ResourceManager.PersistenceLayer;
@@ -25,6 +28,7 @@ using QuareVel.Tymp;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.Services;
 using QuareVel.UserInterface.WindowsForms.Docking.Services;
+using QuareVel.UserInterface.WindowsForms.Reports;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceManagement;
 using QuareVel.UserProfileManagement;
@@ -122,6 +126,20 @@ namespace QuareVel.Tests.PatientManagement
 
                 Assert.Equal(new string[0], pages.Where(p => p.Value == 0).Select(p => p.Key).ToArray());
             }
+        }
+
+        [Fact]
+        public void TheSideBySideSubReportsOfTheTestTypesFitTheirColumn()
+        {
+            IEnumerable<XRControl> Controls(XRControl control) => control.Controls.Cast<XRControl>().SelectMany(c => new[] { c }.Concat(Controls(c)));
+
+            // The side-by-side report places each sub report in a column of this width, but VEMP's,
+            // which shows both ears from the left edge (SideBySideHelper).
+            var tooWide = ComponentManager.Instance.Get<IProvideTestPlugin>().Where(p => p.TestTypeSignature != Signatures.TestVemp).OfType<IProvideTestReportType>()
+                .Select(c => c.GetTestReport(ReportCategory.SideBySide)).Where(t => t != null).Distinct()
+                .Where(t => Controls((XtraReport)Activator.CreateInstance(t)).Any(c => !(c is Band) && c.LeftF + c.WidthF > ReportHelper.SideBySideReportWidth))
+                .Select(t => t.Name);
+            Assert.Empty(tooWide);
         }
     }
 }
