@@ -207,8 +207,10 @@ namespace QuareVel.Tests.Type1077
         [Fact]
         public void TheBrowsersSelectedPatientsAreUploadedFromTheUploadScreen()
         {
-            // "USB only", as Mira is set for the instrument on USB: the download keeps the USB channel active for the search.
+            // "USB only", as Mira is set for the instrument on USB: its start registers the USB channel, active
+            // (an earlier test's download wizard may have left it inactive).
             SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(true);
             var context = DownloadIntoNewDatabase(Connected()).Context;
             new Repository<IApplicationModelContext, Patient>(context).Add(HearingCoachTests.Patient("HOSP-1003", "Beispiel", "Erika", new DateTime(2024, 3, 1)));
             context.Save();
