@@ -41,7 +41,7 @@ namespace FTD2XX_NET
             flash.AddRange(Teoae(0x80E0, Id(index, 11), first, LeftEar, true, day.AddMinutes(5)));
             flash.AddRange(Teoae(0x80E0, Id(index, 12), first, RightEar, false, day.AddMinutes(7)));
             flash.AddRange(Dpoae(Test(0x80A2, Id(index, 13), second, "DPOAE", LeftEar, day.AddMinutes(20), TestResult, (int)Pass)));
-            flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, day.AddMinutes(31), TestResult, Pass)));
+            flash.AddRange(Tympanogram(Test(0x80C5, Id(index, 14), second, "Tymp", RightEar, day.AddMinutes(31), TestResult, (int)Pass)));
             flash.AddRange(Pta(Id(index, 15), first, LeftEar, day.AddMinutes(40)));
             flash.AddRange(Pta(Id(index, 16), first, RightEar, day.AddMinutes(45)));
             flash.AddRange(Abr(Id(index, 17), Id(index, 18), first, LeftEar, 0, day.AddMinutes(50)));
@@ -54,16 +54,17 @@ namespace FTD2XX_NET
                 0x80AA, Id(index, 25), first, "DPOAE threshold", LeftEar, day.AddMinutes(85),
                 TestResult, (int)Pass,
                 0x8505, new[] { 1000, 2000, 4000, 6000 },
-                0x8507, new[] { 20u, 25u, 30u, 0u },
+                0x8507, new[] { 20u, 25u, 30u, 50u },
                 0x8506, new[] { 3u, 3u, 2u, 1u })));
             flash.AddRange(Reflexes(index, first, RightEar, day.AddMinutes(90)));
             flash.AddRange(Test(
                 0x80FC, Id(index, 29), first, "SOAE", RightEar, day.AddMinutes(100),
-                TestResult, Pass,
+                TestResult, (int)Pass,
                 0x8326, new[] { 48000, 4096, 500, 8000, 30, 10, -10 },
                 0x8321, Enumerable.Range(0, 640).Select(i => (int)(-18 + 2 * Math.Sin(i * 1.3) + 1.5 * Math.Sin(i * 0.37) + 22 * (Math.Exp(-Math.Pow(i - 180, 2) / 4) + Math.Exp(-Math.Pow(i - 310, 2) / 4)))).ToArray(),
                 0x8325, 12.5,
-                0x8328, 0));
+                0x8328, 2,
+                0x8327, new object[] { (short)180, (short)0, 2613.4f, (short)5, (short)27, 0, (short)310, (short)0, 4136.8f, (short)7, (short)29, 0 }));
             flash.AddRange(Test(0x80CB, Id(index, 30), first, "SUN", LeftEar, day.AddMinutes(105), 0x8801, (int)Pass, 0x8800, 1));
             flash.AddRange(Test(
                 0x80CD, Id(index, 31), first, "Match", BothEars, day.AddMinutes(110),
@@ -83,7 +84,7 @@ namespace FTD2XX_NET
                 0x8E0A, 95));
             flash.AddRange(Test(
                 0x80A4, Id(index, 32), first, "Tinnitus", LeftEar, day.AddMinutes(115),
-                TestResult, Pass,
+                TestResult, (int)Pass,
                 0x8001, 1,
                 0x8B23, 2,
                 0x8B20, new[] { 4000f, 6000f },
@@ -111,7 +112,7 @@ namespace FTD2XX_NET
                 0x88B3, Enumerable.Range(0, 89).Select(i => (short)(i % 5 == 4 ? 0 : 1)).ToArray()));
             flash.AddRange(Test(
                 0x80CA, Id(index, 36), first, "UST", RightEar, day.AddMinutes(135),
-                TestResult, Pass,
+                TestResult, (int)Pass,
                 0x88F0, (short)8,
                 0x88C4, (short)2,
                 0x88D0, 3L,
@@ -136,7 +137,7 @@ namespace FTD2XX_NET
                 0x870D, new[] { 1, 1, 1, 1, 0, 1, 0, 1, 0, 1, 1, 0 }));
             flash.AddRange(Test(
                 0x80D1, Id(index, 38), first, "MIRE", LeftEar, day.AddMinutes(145),
-                TestResult, Pass,
+                TestResult, (int)Pass,
                 0x8753, 12.5f,
                 0x8755, (short)2,
                 0x8756, 80f,
@@ -366,22 +367,23 @@ namespace FTD2XX_NET
         /// <summary>
         /// The acoustic reflex tests of an ear at -10 daPa: thresholds at 1 kHz (ipsilateral 85 to 95
         /// dB, seen from 90; contralateral 95 and 100 dB, both seen), a decay test (contralateral,
-        /// 1 kHz at 100 dB) and a latency test (ipsilateral, 1 kHz at 95 dB). Each trace has its
-        /// metadata (state: bit 0 contralateral, bit 2 reflex seen; level; frequency) and its curve
-        /// of 100 samples, the reflex's admittance change (0.0025 ml a step).
+        /// 1 kHz at 100 dB, no decay within 10 s) and a latency test (ipsilateral, 1 kHz at 95 dB,
+        /// 120 ms). Each trace has its metadata (state: bit 0 contralateral, bit 2 reflex seen, bit
+        /// 3 decay; level; frequency; time in ms) and its curve of 100 samples, the reflex's
+        /// admittance change (0.0025 ml a step).
         /// </summary>
         private static byte[] Reflexes(int index, Guid patient, byte ear, DateTime time)
         {
-            Func<int, int, int, object[]> trace = (state, level, depth) => new object[]
+            Func<int, int, int, int, object[]> trace = (state, level, depth, milliseconds) => new object[]
             {
-                0x8CB0, new byte[] { (byte)state, (byte)level, 0xE8, 0x03 },
+                0x8CB0, new byte[] { (byte)state, (byte)level, 0xE8, 0x03, (byte)milliseconds, (byte)(milliseconds >> 8) },
                 0x8CB1, Enumerable.Range(0, 100).Select(i => (sbyte)(depth * Math.Sin(Math.PI * i / 100.0) + (i % 3) - 1)).ToArray()
             };
-            var reflex = new object[] { TestResult, Pass, 0x8C07, -10 }
-                .Concat(trace(0, 85, 0)).Concat(trace(4, 90, 20)).Concat(trace(4, 95, 40)).Concat(trace(5, 95, 30)).Concat(trace(5, 100, 50)).ToArray();
+            var reflex = new object[] { TestResult, (int)Pass, 0x8C07, -10 }
+                .Concat(trace(0, 85, 0, 0)).Concat(trace(4, 90, 20, 0)).Concat(trace(4, 95, 40, 0)).Concat(trace(5, 95, 30, 0)).Concat(trace(5, 100, 50, 0)).ToArray();
             return Test(0x80C6, Id(index, 26), patient, "Reflex", ear, time, reflex)
-                .Concat(Test(0x80C8, Id(index, 27), patient, "Reflex decay", ear, time.AddMinutes(3), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(5, 100, 45)).ToArray()))
-                .Concat(Test(0x80B0, Id(index, 28), patient, "Reflex latency", ear, time.AddMinutes(5), new object[] { TestResult, Pass, 0x8C07, -10 }.Concat(trace(4, 95, 40)).ToArray()))
+                .Concat(Test(0x80C8, Id(index, 27), patient, "Reflex decay", ear, time.AddMinutes(3), new object[] { TestResult, (int)Pass, 0x8C07, -10 }.Concat(trace(13, 100, 45, 10000)).ToArray()))
+                .Concat(Test(0x80B0, Id(index, 28), patient, "Reflex latency", ear, time.AddMinutes(5), new object[] { TestResult, (int)Pass, 0x8C07, -10 }.Concat(trace(4, 95, 40, 120)).ToArray()))
                 .ToArray();
         }
 
@@ -412,7 +414,7 @@ namespace FTD2XX_NET
 
             return Test(
                 0x80C1, id, patient, "ASSR", BothEars, time,
-                TestResult, Pass,
+                TestResult, (int)Pass,
                 0x81A2, points.ToArray(),
                 0x81A3, frequencies,
                 0x81A4, thresholds,

@@ -185,8 +185,10 @@ namespace QuareVel.Tests.Type1077
 
             // Every test type of Mira's components but ETF, whose records come from Excel only.
             var types = ComponentManager.Instance.Get<IProvideTestPlugin>().Select(p => p.TestTypeSignature).Where(s => s != EtfTestInformation.TestTypeSignature).Distinct();
-            var downloaded = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().Select(t => t.TestTypeSignature).Distinct();
-            Assert.Equal(types.OrderBy(s => s), downloaded.OrderBy(s => s));
+            var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(manager.Context).All().ToList();
+            Assert.Equal(types.OrderBy(s => s), tests.Select(t => t.TestTypeSignature).Distinct().OrderBy(s => s));
+            // Each with the result its record carries (the instrument's result codes, as pass or refer).
+            Assert.DoesNotContain(tests, t => t.LeftEarTestResult == (int)AudiologyTest.AudiologyTestResult.Incomplete || t.RightEarTestResult == (int)AudiologyTest.AudiologyTestResult.Incomplete);
         }
 
         /// <summary>

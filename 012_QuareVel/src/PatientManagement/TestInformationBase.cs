@@ -264,7 +264,7 @@ namespace QuareVel.PatientManagement
 
         [DataExchangeColumn(
             Identifier = UniqueFieldNumbers.TestResult,
-            DataType = DataTypes.UInt8)]
+            DataType = DataTypes.Int32)]
         [DbColumn]
         [DataMember]
         public virtual int? TestResult
