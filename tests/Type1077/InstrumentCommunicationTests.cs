@@ -194,15 +194,31 @@ namespace QuareVel.Tests.Type1077
         }
 
         /// <summary>
-        /// Runs the program's messages until <paramref name="done"/> holds (at most 2 min, for a loaded machine).
+        /// The context of the screen's thread, as the program's: what is posted to it runs on this thread in
+        /// <see cref="RunUntil"/> (Mono's WinForms context posts to the thread that made the first one, which may be an earlier test's).
         /// </summary>
-        private static void WaitFor(Func<bool> done)
+        private sealed class ScreenThreadContext : SynchronizationContext
         {
-            var end = DateTime.Now.AddMinutes(2);
-            while (!done() && DateTime.Now < end)
+            private readonly System.Collections.Concurrent.ConcurrentQueue<Action> _posted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
+
+            public override void Post(SendOrPostCallback d, object state) => _posted.Enqueue(() => d(state));
+
+            /// <summary>
+            /// Runs the program's messages and what is posted until <paramref name="done"/> holds (at most 2 min, for a loaded machine).
+            /// </summary>
+            public void RunUntil(Func<bool> done)
             {
-                Application.DoEvents();
-                Thread.Sleep(20);
+                var end = DateTime.Now.AddMinutes(2);
+                while (!done() && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    while (_posted.TryDequeue(out var posted))
+                    {
+                        posted();
+                    }
+
+                    Thread.Sleep(20);
+                }
             }
         }
 
@@ -234,12 +250,18 @@ namespace QuareVel.Tests.Type1077
             window = UserInterfaceManager.Instance.MainWindow;
             // The screen's thread runs what its awaited search continues with, as the program's does.
             var synchronizationContext = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var screenThread = new ScreenThreadContext();
             try
             {
                 UserInterfaceManager.Instance.ShowModule(browser, null);
                 window.Show();
-                Button Click(string text) => ViewerTests.Descendants(window).OfType<Button>().Single(b => b.Text == text && b.Visible);
+                Button Click(string text)
+                {
+                    // Mono puts its WinForms context in place with each new control: the screen's thread takes it back.
+                    SynchronizationContext.SetSynchronizationContext(screenThread);
+                    return ViewerTests.Descendants(window).OfType<Button>().Single(b => b.Text == text && b.Visible);
+                }
+
                 var patientGrid = (GridView)ViewerTests.Descendants(browser).OfType<GridControl>().Single(g => g.Name == "patientGrid").MainView;
                 foreach (var row in Enumerable.Range(0, patientGrid.RowCount).Where(r => ((Patient)patientGrid.GetRow(r)).PatientRecordNumber != "HOSP-1002"))
                 {
@@ -249,9 +271,9 @@ namespace QuareVel.Tests.Type1077
                 Click("Upload patients").PerformClick();
                 var lists = ViewerTests.Descendants(ViewerTests.Descendants(window).OfType<UploadAssistant>().Single()).OfType<ListBox>().ToList();
                 Click("Search instruments").PerformClick();
-                WaitFor(() => lists[0].Items.Count > 0);
+                screenThread.RunUntil(() => lists[0].Items.Count > 0);
                 Click("Upload patients").PerformClick();
-                WaitFor(() => lists[1].Items.Count > 0);
+                screenThread.RunUntil(() => lists[1].Items.Count > 0);
 
                 Assert.Equal("Completed", lists[1].Items[0]);
                 var appended = Log().Split('\n').Where(l => l.Contains("appended")).ToList();
