@@ -54,6 +54,12 @@ namespace FTD2XX_NET
         private const ushort FileSize = 49412;
         private const long StorageCapacity = 64L * 1024 * 1024;
 
+        /// <summary>
+        /// The record types of the configuration that the synchronization sends: users, user profiles,
+        /// facilities, location types, risk indicators, predefined comments, patient fields, instrument configuration.
+        /// </summary>
+        private static readonly HashSet<ushort> ConfigurationRecords = new HashSet<ushort> { 0x20FF, 0x7900, 0xA100, 0xA200, 0x7800, 0x7400, 0xA050, 0xA060 };
+
         /// <summary>The commands whose data the instrument sends; it sends and the computer acknowledges.</summary>
         private static readonly HashSet<string> SendingToComputer = new HashSet<string> { "GETTIME", "GETFLASH", "GETDIR", "GETLIC", "PRINTREQ" };
 
@@ -634,9 +640,9 @@ namespace FTD2XX_NET
                         this.Log("   appended " + DescribeRecord(record));
                     }
 
-                    // Within a configuration the records sent replace those of their types: an
-                    // instrument keeps one configuration.
-                    var replaced = this._pendingFlash != null ? appended.Select(RecordType).ToList() : new List<ushort>();
+                    // Within a configuration the settings records sent replace those of their types: an
+                    // instrument keeps one configuration. Patients sent are added to those it holds.
+                    var replaced = this._pendingFlash != null ? appended.Select(RecordType).Where(ConfigurationRecords.Contains).ToList() : new List<ushort>();
                     this.Flash = Records(this.Flash).Where(r => !replaced.Contains(RecordType(r))).Concat(appended).SelectMany(r => r).ToArray();
                     return true;
                 case "ERAFLASH":

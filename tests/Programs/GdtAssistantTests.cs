@@ -8,7 +8,9 @@ using System.Windows.Forms;
 using QuareVel.Communication;
 using QuareVel.DataExchange.GDT;
 using QuareVel.DataExchange.GDT.Assistant.WindowsForms;
+using QuareVel.DataPersistence;
 using QuareVel.PatientManagement;
+using QuareVel.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.TeoaeQuick;
@@ -71,6 +73,14 @@ namespace QuareVel.Tests.Programs
             // A result record per measurement: the TEOAE of each ear.
             Assert.Equal(new[] { "6310", "6310" }, records.Select(r => r.RecordDescription.Identifier));
             Assert.All(records, r => Assert.Equal(new object[] { "P-4711", "Müller", "Anna", "TEOAE" }, r.Tokens.Where(t => new[] { "3000", "3101", "3102", "8410" }.Contains(t.UniqueIdentifier)).Select(t => t.Data)));
+
+            // The instrument kept its own patients beside the uploaded one: they are fetched, with their tests
+            // (of the test types loaded here: Jane Doe's TEOAEs).
+            var context = new UnitOfWork();
+            context.Register(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create));
+            var patients = new Repository<IApplicationModelContext, Patient>(context).All().ToList();
+            Assert.Equal(new[] { "HOSP-1001", "HOSP-1002", "P-4711" }, patients.Select(p => p.PatientRecordNumber).Where(n => n != null).OrderBy(n => n));
+            Assert.Contains(new Repository<IApplicationModelContext, AudiologyTestInformation>(context).All().ToList(), t => t.PatientId == patients.Single(p => p.PatientRecordNumber == "HOSP-1001").Id);
 
             // The assistant ends with Application.Exit (more than once): no message loop took its quit messages here, and
             // each would end a later test's next loop (a message box answering Cancel). They are taken up to a marker.
