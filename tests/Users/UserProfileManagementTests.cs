@@ -214,7 +214,7 @@ namespace QuareVel.Tests.Users
         [Fact]
         public void NamesEveryAccessPermissionOfAProfile()
         {
-            using (var browser = new ProfileMasterDetailBrowser(UserProfileManager.Instance))
+            using (var browser = new ProfileMasterDetailBrowser(UserProfileManager.Instance, t => false))
             using (var form = new Form { Controls = { browser } })
             {
                 form.Show();

@@ -15,8 +15,8 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
         {
             Model = UserProfileManager.Instance;
             // The view is built on the same model instance the controller holds, so both observe
-            // one shared manager.
-            View = new ProfileMasterDetailBrowser(Model);
+            // one shared manager; its buttons ask the controller whether their triggers are granted.
+            View = new ProfileMasterDetailBrowser(Model, IsAccessGranted);
 
             // The machine is named after the controller type and starts in Idle; configuration
             // must follow because the configurator wraps this instance.

@@ -9,6 +9,7 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using QuareVel.Automaton;
 using QuareVel.ResourceManager.Database;
+using QuareVel.Tap;
 using QuareVel.UserInterface.ModelViewController;
 using QuareVel.UserInterface.WindowsForms.ModelViewController;
 using QuareVel.UserInterface.WindowsForms.UserInterfaceControls;
@@ -22,7 +23,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
     /// description and access permissions on the right. Choosing a profile or a permission, and
     /// every change the user makes, go to the controller as triggers (ChangeSelection,
     /// ChangeSelectedAccessPermission, RefreshDataFromForm); the ribbon adds, deletes, saves,
-    /// undoes and reverts.
+    /// undoes and reverts, each button enabled while the controller grants its trigger.
     /// </summary>
     [ToolboxItem(false)]
     public class ProfileMasterDetailBrowser : MvcView, ICheckEntityAvailability<UserProfile>
@@ -30,6 +31,7 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
         #region Fields
 
         private readonly UserProfileManager _model;
+        private readonly Func<Trigger, bool> _isAccessGranted;
         private GridControl _profileGrid;
         private GridView _profileView;
         private DevExpressTextEdit _nameEdit;
@@ -52,9 +54,12 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
 
         #region Construction
 
-        public ProfileMasterDetailBrowser(UserProfileManager model)
+        /// <param name="model">The profiles.</param>
+        /// <param name="isAccessGranted">Whether the controller's state machine, permissions included, may take a trigger now.</param>
+        public ProfileMasterDetailBrowser(UserProfileManager model, Func<Trigger, bool> isAccessGranted)
         {
             _model = model;
+            _isAccessGranted = isAccessGranted;
             InitializeComponent();
             CreateToolbarElements();
             DiscardChanges = ShowSelectedProfile;
@@ -286,24 +291,22 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.ProfileBrowser
             ToolbarElements.Add(navigationGroup);
 
             var maintenanceGroup = ToolbarHelper.CreateGroup(Resources.ProfileMasterDetailBrowser_RibbonMaintenanceGroup);
-            AddButton(maintenanceGroup, Resources.ProfileMasterDetailBrowser_AddProfile, Resources.ProfileAdd, Triggers.Add);
-            AddButton(maintenanceGroup, Resources.ProfileMasterDetailBrowser_DeleteProfile, Resources.ProfileDelete, Triggers.Delete);
+            maintenanceGroup.ItemLinks.Add(ToolbarHelper.CreateButton(Resources.ProfileMasterDetailBrowser_AddProfile, string.Empty, string.Empty, Resources.ProfileAdd, CreateCommand(Triggers.Add)));
+            maintenanceGroup.ItemLinks.Add(ToolbarHelper.CreateButton(Resources.ProfileMasterDetailBrowser_DeleteProfile, string.Empty, string.Empty, Resources.ProfileDelete, CreateCommand(Triggers.Delete)));
             ToolbarElements.Add(maintenanceGroup);
 
-            var modificationGroup = ToolbarHelper.CreateGroup(Resources.ProfileMasterDetailBrowser_RibbonModificationGroup);
-            AddButton(modificationGroup, UserInterface.WindowsForms.Properties.Resources.RibbonHelper_SaveButtonName, UserInterface.WindowsForms.Properties.Resources.Save, Triggers.Save);
-            AddButton(modificationGroup, UserInterface.WindowsForms.Properties.Resources.RibbonHelper_RevertAllButtonName, UserInterface.WindowsForms.Properties.Resources.Undo, Triggers.RevertModifications);
-            AddButton(modificationGroup, UserInterface.WindowsForms.Properties.Resources.RibbonHelper_RevertLastButtonName, UserInterface.WindowsForms.Properties.Resources.Undo, Triggers.Undo);
-            ToolbarElements.Add(modificationGroup);
+            ToolbarElements.Add(ToolbarHelper.CreateModificationGroup(Resources.ProfileMasterDetailBrowser_RibbonModificationGroup,
+                CreateCommand(Triggers.Save), CreateCommand(Triggers.RevertModifications), CreateCommand(Triggers.Undo)));
 
             ToolbarElements.Add(new RibbonHelper(this).CreateHelpGroup("profiles.html", this));
         }
 
-        private void AddButton(DevExpress.XtraBars.Ribbon.RibbonPageGroup group, string caption, System.Drawing.Image image, Trigger trigger)
+        /// <summary>
+        /// The command of a ribbon button: fires <paramref name="trigger"/>, enabled while the controller grants it.
+        /// </summary>
+        private UiCommand CreateCommand(Trigger trigger)
         {
-            var button = ToolbarHelper.CreateButton(caption, string.Empty, string.Empty, image);
-            button.ItemClick += (s, e) => Fire(trigger);
-            group.ItemLinks.Add(button);
+            return UiCommand.Create(new RelayCommand(o => Fire(trigger), o => _isAccessGranted(trigger)), null, null, trigger.ToString());
         }
 
         private void InitializeComponent()

@@ -81,11 +81,16 @@ namespace QuareVel.Automaton.Transition
 
         /// <summary>
         /// Lets the transition pass only for a user who holds one of the given permissions, or one
-        /// of those of an earlier call.
+        /// of those of an earlier call. None given adds nothing (a guard of no permissions would
+        /// let everyone pass, whatever the other calls need).
         /// </summary>
         public TransitionDefinition NeedsAnyPermission(params Guid[] permissionIds)
         {
-            this.permissionGuard.Add(new PermissionGuard(permissionIds));
+            if (permissionIds != null && permissionIds.Length > 0)
+            {
+                this.permissionGuard.Add(new PermissionGuard(permissionIds));
+            }
+
             return this;
         }
 
