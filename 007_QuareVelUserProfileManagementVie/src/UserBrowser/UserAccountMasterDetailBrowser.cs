@@ -132,8 +132,10 @@ namespace QuareVel.UserProfileManagement.Viewer.WindowsForms.UserBrowser
             switch (e.PropertyName)
             {
                 case UserViewModel.UsersNotification:
-                    // The accounts read again (as by Revert All): the editors show the focused one as it is now.
-                    Update(() => _userGrid.DataSource = _viewModel.Users);
+                    // The accounts read again (as by Revert All or a delete): the grid keeps its focused account, or
+                    // focuses the first when that one is gone, and the view model follows the grid (OnUserFocused);
+                    // the editors show the focused one as it is now.
+                    _userGrid.DataSource = _viewModel.Users;
                     ShowFocusedUser();
                     break;
                 case UserViewModel.UserProfilesNotification:
