@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
+using QuareVel.Automaton;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataPersistence;
@@ -209,6 +210,49 @@ namespace QuareVel.Tests.Users
             profiles.Delete();
             profiles.Refresh();
             Assert.DoesNotContain(profiles.Profiles, p => p.Name == "Night shift");
+        }
+
+        [Fact]
+        public void RefusesToDeleteAProfileOnTheScreenWithoutDeleteProfiles()
+        {
+            // The account "User" gets a profile that may view and edit accounts and view profiles only.
+            var profiles = UserProfileManager.Instance;
+            profiles.Refresh();
+            profiles.PrepareAddItem();
+            profiles.SelectedProfile.Name = "Reception";
+            foreach (var association in profiles.SelectedProfile.ProfileAccessPermissionAssociations.Where(a => new[] { UserProfileManagementPermissions.ViewUsers, UserProfileManagementPermissions.AddAndEditUsers, UserProfileManagementPermissions.ViewProfiles }.Contains(a.AccessPermission.Id)).ToList())
+            {
+                profiles.ChangePermissionRight(association.AccessPermission, true);
+            }
+
+            profiles.Store();
+            var viewModel = LoadUsers();
+            viewModel.ChangeFocusedUserCommand.Execute(viewModel.Users.Single(u => u.LoginName == "User"));
+            viewModel.FocusedUser.UserProfile = viewModel.UserProfiles.Single(p => p.Name == "Reception");
+            viewModel.SaveCommand.Execute(null);
+            Assert.Equal(LoginResultKind.Successful, LoginManager.Instance.Login("User", string.Empty).Kind);
+
+            // Mono maps a window only on the thread that made its handle: a new main window on this test's thread.
+            UserInterfaceManager.Instance.MainWindow.Dispose();
+            UserInterfaceManager.Instance.ShowModule(new UserAccountMasterDetailBrowser(LoadUsers()), null);
+            UserInterfaceManager.Instance.MainWindow.Show();
+            try
+            {
+                Button Button(string text) => Viewers.ViewerTests.Descendants(UserInterfaceManager.Instance.MainWindow).OfType<Button>().Single(b => b.Text == text);
+                Button("Profiles").PerformClick();
+                Assert.False(Button("Delete profile").Enabled);
+                Assert.False(Button("Add profile").Enabled);
+                Assert.Equal(TriggerExecutionState.Aborted, ((ProfileBrowserComponentModule)ApplicationComponentModuleManager.Instance.Get(typeof(ProfileBrowserComponentModule))).Controller
+                    .Fire(new TriggerEventArgs(Triggers.Delete, new SelectedEntitiesTriggerContext<UserProfile>(new[] { profiles.SelectedProfile }))));
+                profiles.Refresh();
+                Assert.Contains(profiles.Profiles, p => p.Name == "Reception");
+            }
+            finally
+            {
+                CommandManager.Instance.Reset();
+                UserInterfaceManager.Instance.ShowModule(new UserInterfaceModule(), null);
+                UserInterfaceManager.Instance.MainWindow.Dispose();
+            }
         }
 
         [Fact]
