@@ -201,6 +201,26 @@ namespace QuareVel.Tests.Base
         }
 
         [Fact]
+        public void TwoProgramsLoggingAtOnceKeepEachOthersLines()
+        {
+            string file = Path.Combine(NewFolder(), "Mira_Undefined.txt");
+            string script = Path.Combine(NewFolder(), "tray.cs");
+            File.WriteAllText(script, "var logger = new QuareVel.Logging.NetTraceLogger(\"Tray\"); logger.LogTo(\"" + file + "\", true); logger.Info(\"Tray prints\");");
+            var logger = new NetTraceLogger("Mira");
+            logger.LogTo(file, true);
+            logger.Info("Starting logging...");
+            using (var other = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("csharp", "-r:" + typeof(NetTraceLogger).Assembly.Location + " " + script) { UseShellExecute = false }))
+            {
+                other.WaitForExit();
+            }
+            logger.Info("Mira closes");
+
+            // Other tests of this process may log meanwhile, to the same listener.
+            var lines = File.ReadAllLines(file).Select(l => l.Substring(l.IndexOf('['))).Where(l => l.StartsWith("[Mira]") || l.StartsWith("[Tray]"));
+            Assert.Equal(new[] { "[Mira] Starting logging...", "[Tray] Tray prints", "[Mira] Mira closes" }, lines);
+        }
+
+        [Fact]
         public void CollectsEventMessages()
         {
             EventLog log = EventLogHelper.Create();

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Threading;
 
 namespace QuareVel.Logging
 {
@@ -24,6 +25,11 @@ namespace QuareVel.Logging
         /// The listener writing to the log file, once <see cref="LogTo"/> was called.
         /// </summary>
         private static TextWriterTraceListener fileListener;
+
+        /// <summary>
+        /// The log file that <see cref="fileListener"/> writes to.
+        /// </summary>
+        private static FileStream fileStream;
 
         /// <summary>
         /// The name of this logger.
@@ -75,8 +81,9 @@ namespace QuareVel.Logging
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
                 // Appended to: the programs that share the log file (Mira, its print tray, the GDT
-                // Assistant) start while another of them runs.
-                fileListener = new TextWriterTraceListener(new StreamWriter(fileName, true));
+                // Assistant) start and write while another of them runs (see Write).
+                fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
+                fileListener = new TextWriterTraceListener(new StreamWriter(fileStream));
                 Trace.Listeners.Add(fileListener);
                 Trace.AutoFlush = true;
             }
@@ -149,7 +156,30 @@ namespace QuareVel.Logging
             string line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} {1,-5} [{2}] {3}{4}{5}",
                 DateTime.Now, level, name, string.IsNullOrEmpty(RevisionId) ? string.Empty : "(" + RevisionId + ") ", message,
                 exception == null ? string.Empty : Environment.NewLine + exception);
-            Trace.WriteLine(line);
+            lock (LevelSwitch)
+            {
+                // Each entry goes to the end of the file, which the other programs may have written
+                // to meanwhile; the file is locked against them (for up to a second) while it is written.
+                bool locked = false;
+                for (int tries = 0; fileStream != null && !locked && tries < 1000; tries++)
+                {
+                    try
+                    {
+                        fileStream.Lock(0, 1);
+                        locked = true;
+                    }
+                    catch (IOException)
+                    {
+                        Thread.Sleep(1);
+                    }
+                }
+                fileStream?.Seek(0, SeekOrigin.End);
+                Trace.WriteLine(line);
+                if (locked)
+                {
+                    fileStream.Unlock(0, 1);
+                }
+            }
         }
 
         #endregion
