@@ -113,6 +113,11 @@ namespace QuareVel.Type1077
         /// </summary>
         public EventLog EventLog { get; private set; }
 
+        /// <summary>
+        /// Gets how the last upload ended (<see cref="CommandCompletionStatus.None"/> while it runs and after a search).
+        /// </summary>
+        public CommandCompletionStatus UploadStatus { get; private set; }
+
         #endregion
 
         #region Events
@@ -149,6 +154,7 @@ namespace QuareVel.Type1077
         public async void SearchInstruments()
         {
             EventLog = EventLogHelper.Create();
+            UploadStatus = CommandCompletionStatus.None;
             if (_supportedInstrumentTypes == null)
             {
                 foreach (var component in ComponentManager.Instance.Get<Type1077InstrumentComponent>())
@@ -222,7 +228,12 @@ namespace QuareVel.Type1077
             var parameters = new CommandParameterSet(_uploadParameters);
             parameters.Add("Instrument", instrument);
             parameters.Add("EventLog", EventLog = EventLogHelper.Create());
-            viewModel.DataExchangeCommandCompletionChanged += (sender, e) => Refresh();
+            UploadStatus = CommandCompletionStatus.None;
+            viewModel.DataExchangeCommandCompletionChanged += (sender, e) =>
+            {
+                UploadStatus = e.Status;
+                Refresh();
+            };
             viewModel.Progressing += OnProgressing;
             viewModel.UploadInstrumentDataCommand.Execute(parameters);
         }

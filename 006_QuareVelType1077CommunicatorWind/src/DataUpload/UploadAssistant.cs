@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using QuareVel.Automaton;
+using QuareVel.Contracts.Command;
 using QuareVel.Events;
 using QuareVel.InstrumentManagement.Automaton;
 using QuareVel.Type1077.Automaton;
@@ -88,7 +89,7 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
 
         /// <summary>
         /// Shows the result of the job ended: none found after a search, else whether the job
-        /// completed or failed, with its event log.
+        /// completed, failed or was canceled (e.g. by a busy instrument), with its event log.
         /// </summary>
         private void ShowEventLog()
         {
@@ -101,7 +102,8 @@ namespace QuareVel.Type1077.Communicator.WindowsForms.DataUpload
             _searching = false;
             if (_model.EventLog != null && _model.EventLog.EventInformations != null && _model.EventLog.EventInformations.Any())
             {
-                _eventList.Items.Add(EventLogHelper.NumberOf(_model.EventLog, EventSeverity.Error) == 0 ? Resources.InstrumentDataExchangeWizard_CompletedTitle : Resources.InstrumentDataExchangeWizard_FailedTitle);
+                _eventList.Items.Add(_model.UploadStatus == CommandCompletionStatus.Cancelled ? Resources.InstrumentDataExchangeWizard_CanceledTitle
+                    : EventLogHelper.NumberOf(_model.EventLog, EventSeverity.Error) == 0 ? Resources.InstrumentDataExchangeWizard_CompletedTitle : Resources.InstrumentDataExchangeWizard_FailedTitle);
                 foreach (var information in _model.EventLog.EventInformations)
                 {
                     _eventList.Items.Add(string.Format("{0}: {1}", information.ESeverity, information.Text));
