@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Text;
 using System.Threading;
 
 namespace QuareVel.Logging
@@ -25,11 +26,6 @@ namespace QuareVel.Logging
         /// The listener writing to the log file, once <see cref="LogTo"/> was called.
         /// </summary>
         private static TextWriterTraceListener fileListener;
-
-        /// <summary>
-        /// The log file that <see cref="fileListener"/> writes to.
-        /// </summary>
-        private static FileStream fileStream;
 
         /// <summary>
         /// The name of this logger.
@@ -81,9 +77,9 @@ namespace QuareVel.Logging
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
                 // Appended to: the programs that share the log file (Mira, its print tray, the GDT
-                // Assistant) start and write while another of them runs (see Write).
-                fileStream = new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
-                fileListener = new TextWriterTraceListener(new StreamWriter(fileStream));
+                // Assistant) start and write while another of them runs; each entry (up to 64k
+                // characters) is written to it at once, whole.
+                fileListener = new TextWriterTraceListener(new StreamWriter(new SharedLogFile(fileName), new UTF8Encoding(false), 65536));
                 Trace.Listeners.Add(fileListener);
                 Trace.AutoFlush = true;
             }
@@ -156,16 +152,33 @@ namespace QuareVel.Logging
             string line = string.Format(CultureInfo.InvariantCulture, "{0:yyyy-MM-dd HH:mm:ss.fff} {1,-5} [{2}] {3}{4}{5}",
                 DateTime.Now, level, name, string.IsNullOrEmpty(RevisionId) ? string.Empty : "(" + RevisionId + ") ", message,
                 exception == null ? string.Empty : Environment.NewLine + exception);
-            lock (LevelSwitch)
+            Trace.WriteLine(line);
+        }
+
+        #endregion
+
+        #region SharedLogFile
+
+        /// <summary>
+        /// The log file, shared with the other programs: each write (an entry of this or of any other
+        /// trace source of the program) goes to its end, where they may have written meanwhile, with
+        /// the file locked against them (for up to a second) while it is written.
+        /// </summary>
+        private class SharedLogFile : FileStream
+        {
+            public SharedLogFile(string fileName)
+                : base(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)
             {
-                // Each entry goes to the end of the file, which the other programs may have written
-                // to meanwhile; the file is locked against them (for up to a second) while it is written.
+            }
+
+            public override void Write(byte[] array, int offset, int count)
+            {
                 bool locked = false;
-                for (int tries = 0; fileStream != null && !locked && tries < 1000; tries++)
+                for (int tries = 0; !locked && tries < 1000; tries++)
                 {
                     try
                     {
-                        fileStream.Lock(0, 1);
+                        Lock(0, 1);
                         locked = true;
                     }
                     catch (IOException)
@@ -173,11 +186,12 @@ namespace QuareVel.Logging
                         Thread.Sleep(1);
                     }
                 }
-                fileStream?.Seek(0, SeekOrigin.End);
-                Trace.WriteLine(line);
+                Seek(0, SeekOrigin.End);
+                base.Write(array, offset, count);
+                base.Flush();
                 if (locked)
                 {
-                    fileStream.Unlock(0, 1);
+                    Unlock(0, 1);
                 }
             }
         }
