@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Text;
+using System.Threading;
 
 namespace QuareVel.Logging
 {
@@ -75,8 +77,9 @@ namespace QuareVel.Logging
                 }
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(fileName)));
                 // Appended to: the programs that share the log file (Mira, its print tray, the GDT
-                // Assistant) start while another of them runs.
-                fileListener = new TextWriterTraceListener(new StreamWriter(fileName, true));
+                // Assistant) start and write while another of them runs; each entry (up to 64k
+                // characters) is written to it at once, whole.
+                fileListener = new TextWriterTraceListener(new StreamWriter(new SharedLogFile(fileName), new UTF8Encoding(false), 65536));
                 Trace.Listeners.Add(fileListener);
                 Trace.AutoFlush = true;
             }
@@ -150,6 +153,47 @@ namespace QuareVel.Logging
                 DateTime.Now, level, name, string.IsNullOrEmpty(RevisionId) ? string.Empty : "(" + RevisionId + ") ", message,
                 exception == null ? string.Empty : Environment.NewLine + exception);
             Trace.WriteLine(line);
+        }
+
+        #endregion
+
+        #region SharedLogFile
+
+        /// <summary>
+        /// The log file, shared with the other programs: each write (an entry of this or of any other
+        /// trace source of the program) goes to its end, where they may have written meanwhile, with
+        /// the file locked against them (for up to a second) while it is written.
+        /// </summary>
+        private class SharedLogFile : FileStream
+        {
+            public SharedLogFile(string fileName)
+                : base(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite)
+            {
+            }
+
+            public override void Write(byte[] array, int offset, int count)
+            {
+                bool locked = false;
+                for (int tries = 0; !locked && tries < 1000; tries++)
+                {
+                    try
+                    {
+                        Lock(0, 1);
+                        locked = true;
+                    }
+                    catch (IOException)
+                    {
+                        Thread.Sleep(1);
+                    }
+                }
+                Seek(0, SeekOrigin.End);
+                base.Write(array, offset, count);
+                base.Flush();
+                if (locked)
+                {
+                    Unlock(0, 1);
+                }
+            }
         }
 
         #endregion
