@@ -422,10 +422,10 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 _abrInterAuralDataProviderService.ComputeInterAuralValuePair(leftEarDetailData, rightEarDetailData);
             }
 
-            // Part 1 is appended before part 2, so the condensed detail tables print above the
-            // inter-aural tables.
+            // Part 1 prints each ear's condensed detail table. Part 2's own inter-aural table
+            // (AbrInterAuralInformationCondensedReport) is not in the parts, and in its place it
+            // would print the same tables a second time, so it is not appended.
             PrintReportPart1(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
-            PrintReportPart2(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
         }
 
 

@@ -191,14 +191,19 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             // CanShrink with a height of 10 lets the band collapse when no sub-report is added.
             var detailBand = new DetailBand() {CanShrink = true, Height = 10};
 
+            // Reports wider than a column (the condensed ABR table is a page wide) don't fit side by side: then
+            // the left report goes at x 0 below the right one's place (10 to 33, the default height), and moves
+            // down as the right one grows.
+            var sideBySide = new[] {leftReport, rightReport}.All(r => r == null || Controls(r).All(c => c is Band || c.LeftF + c.WidthF <= ReportHelper.SideBySideReportWidth));
+
             if (leftReport != null)
             {
-                // The left report is placed at x 356 and the right report at x 0, both 350 wide
-                // and 10 below the band top.
+                // Side by side, the left report is placed at x 356 and the right report at x 0,
+                // both 350 wide and 10 below the band top.
                 var leftSubReport = new XRSubreport()
                 {
                     ReportSource = leftReport,
-                    Location = new Point(356, 10),
+                    Location = sideBySide ? new Point(356, 10) : new Point(0, rightReport == null ? 10 : 43),
                     WidthF = 350
                 };
 
@@ -222,6 +227,14 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             // The band is appended after any bands the root report already holds.
             rootReport.Bands.Add(detailReportBand);
+        }
+
+        /// <summary>
+        /// The controls of <paramref name="control"/> and theirs, bands included.
+        /// </summary>
+        private static IEnumerable<XRControl> Controls(XRControl control)
+        {
+            return control.Controls.Cast<XRControl>().SelectMany(c => new[] {c}.Concat(Controls(c)));
         }
     }
 }

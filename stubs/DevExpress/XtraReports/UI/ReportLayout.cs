@@ -239,8 +239,10 @@ namespace DevExpress.XtraReports.UI
                 return Block.Empty;
             }
 
+            // A band grows to its content; one that may shrink also loses the room its content leaves (a band's
+            // CanShrink doesn't keep it from growing: a sub report in it pushes the next band down).
             float height = this.PrintControls(band, context, block, PointF.Empty);
-            block.Height = band.CanShrink ? Math.Min(band.HeightF, height) : Math.Max(band.HeightF, height);
+            block.Height = band.CanShrink ? height : Math.Max(band.HeightF, height);
             var report = band.Report;
             if (look.BackColor.A > 0 && block.Height > 0 && report != null)
             {
