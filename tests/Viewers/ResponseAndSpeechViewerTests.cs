@@ -97,10 +97,11 @@ namespace QuareVel.Tests.Viewers
                 Assert.Equal(new[] { -5.0, 0, 5 }, scores.Points.Select(p => p.XValue));
                 Assert.Equal(new[] { 30.0, 70, 100 }, scores.Points.Select(p => p.YValues[0]));
 
-                // Reflex: the four traces of the right ear in red; tinnitus: the marks of the left ear in blue.
+                // Reflex: the four traces of the right ear in red; tinnitus: the marks of the left ear in blue, joined by a line.
                 Assert.Equal(4, SeriesOf(viewers[4]).Count(s => s.Points.Count == 100 && Color(s.Color) == Color(System.Drawing.Color.Red)));
                 var marks = SeriesOf(viewers[5]).Single(s => Color(s.Color) == Color(System.Drawing.Color.Blue));
                 Assert.Equal(new[] { 4000.0, 45, 6000, 50 }, marks.Points.SelectMany(p => new[] { p.XValue, p.YValues[0] }));
+                Assert.DoesNotContain(marks.Points, p => p.BorderDashStyle == ChartDashStyle.NotSet);
             }
         }
 

@@ -400,7 +400,6 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                     var pointIndex = pointCollection.AddXY(frequency, level);
 
                     var point = pointCollection[pointIndex];
-                    point.BorderDashStyle = ChartDashStyle.NotSet;
 
                     // find correct marker symbol
                     if (resultList != null && index < resultList.Length)
@@ -693,7 +692,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
 
         /// <summary>
         /// Nbn marks get the masked air image and every other signal type gets the threshold
-        /// image. Any ear code other than Right gets the left-ear image.
+        /// image. Any ear code other than RightEar gets the left-ear image.
         /// </summary>
         private static void AddMarker(
             DeviceEarCode ear, PtaStimTypes result, DataPoint point, bool shaded = false)
