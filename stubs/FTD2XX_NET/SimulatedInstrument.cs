@@ -731,7 +731,7 @@ namespace FTD2XX_NET
             record.AddRange(Token(0x500A, BitConverter.GetBytes(ushort.Parse(this.Setting("HardwareVersion"), CultureInfo.InvariantCulture))));
             record.AddRange(Token(0x500B, Latin1(this.Setting("LanguagePackName"))));
             record.AddRange(Token(0x500C, BitConverter.GetBytes(uint.Parse(this.Setting("FirmwareBuildNumber"), CultureInfo.InvariantCulture))));
-            // The simulated instrument carries no module licences.
+            // This field stays 0; the modules licensed on the instrument are in its licence record (setting LicensedModules).
             record.AddRange(Token(0x500D, BitConverter.GetBytes(0u)));
             record.AddRange(Token(0x5013, BitConverter.GetBytes((ushort)patients)));
             record.AddRange(Token(0x5014, BitConverter.GetBytes((ushort)(flash.Count - patients))));

@@ -377,6 +377,60 @@ namespace QuareVel.Properties {
             }
         }
         
+        public static string MausTestViewer_AgeGroup {
+            get {
+                return ResourceManager.GetString("MausTestViewer_AgeGroup", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_PhonemeDiscrimination {
+            get {
+                return ResourceManager.GetString("MausTestViewer_PhonemeDiscrimination", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_PhonemeIdentification {
+            get {
+                return ResourceManager.GetString("MausTestViewer_PhonemeIdentification", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_RawValue {
+            get {
+                return ResourceManager.GetString("MausTestViewer_RawValue", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_SyllableSequences {
+            get {
+                return ResourceManager.GetString("MausTestViewer_SyllableSequences", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_Title {
+            get {
+                return ResourceManager.GetString("MausTestViewer_Title", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_WordsUnderNoiseBothEars {
+            get {
+                return ResourceManager.GetString("MausTestViewer_WordsUnderNoiseBothEars", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_WordsUnderNoiseLeftEar {
+            get {
+                return ResourceManager.GetString("MausTestViewer_WordsUnderNoiseLeftEar", resourceCulture);
+            }
+        }
+        
+        public static string MausTestViewer_WordsUnderNoiseRightEar {
+            get {
+                return ResourceManager.GetString("MausTestViewer_WordsUnderNoiseRightEar", resourceCulture);
+            }
+        }
+        
         public static string Maus_AgeReference_1 {
             get {
                 return ResourceManager.GetString("Maus_AgeReference_1", resourceCulture);

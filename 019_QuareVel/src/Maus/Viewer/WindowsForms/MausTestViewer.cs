@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using QuareVel.Maus.PersistenceLayer;
 using QuareVel.PatientManagement.ViewModel;
+using QuareVel.Properties;
 
 namespace QuareVel.Maus.Viewer.WindowsForms
 {
@@ -20,8 +21,8 @@ namespace QuareVel.Maus.Viewer.WindowsForms
         /// <summary>The subtests, in the order of <see cref="CalculateResultScores"/>.</summary>
         private static readonly string[] SubtestNames =
         {
-            "Syllable sequences", "Words under noise, right ear", "Words under noise, left ear", "Words under noise, both ears",
-            "Phoneme discrimination", "Phoneme identification"
+            PriroVel.MausTestViewer_SyllableSequences, PriroVel.MausTestViewer_WordsUnderNoiseRightEar, PriroVel.MausTestViewer_WordsUnderNoiseLeftEar,
+            PriroVel.MausTestViewer_WordsUnderNoiseBothEars, PriroVel.MausTestViewer_PhonemeDiscrimination, PriroVel.MausTestViewer_PhonemeIdentification
         };
 
         private readonly TableLayoutPanel _table = new TableLayoutPanel { Dock = DockStyle.Top, AutoSize = true, ColumnCount = 2 };
@@ -44,8 +45,8 @@ namespace QuareVel.Maus.Viewer.WindowsForms
         {
             Contract.Requires<ArgumentNullException>(viewModel != null);
             _viewModel = viewModel as TestViewModel<MausTestInformation, IMausTestInformationContext>;
-            _table.Controls.Add(new Label { Text = "MAUS", AutoSize = true, Font = new Font(Font, FontStyle.Bold) }, 0, 0);
-            _table.Controls.Add(new Label { Text = "Raw value", AutoSize = true }, 1, 0);
+            _table.Controls.Add(new Label { Text = PriroVel.MausTestViewer_Title, AutoSize = true, Font = new Font(Font, FontStyle.Bold) }, 0, 0);
+            _table.Controls.Add(new Label { Text = PriroVel.MausTestViewer_RawValue, AutoSize = true }, 1, 0);
             for (var index = 0; index < Constants.MausTotalResults; index++)
             {
                 _scores[index] = new Label { Text = "-", Width = 60, TextAlign = ContentAlignment.MiddleCenter };
@@ -53,7 +54,7 @@ namespace QuareVel.Maus.Viewer.WindowsForms
                 _table.Controls.Add(_scores[index], 1, index + 1);
             }
 
-            _table.Controls.Add(new Label { Text = "Age group", AutoSize = true }, 0, Constants.MausTotalResults + 1);
+            _table.Controls.Add(new Label { Text = PriroVel.MausTestViewer_AgeGroup, AutoSize = true }, 0, Constants.MausTotalResults + 1);
             _table.Controls.Add(_ageReference, 1, Constants.MausTotalResults + 1);
             Controls.Add(_table);
             Dock = DockStyle.Fill;

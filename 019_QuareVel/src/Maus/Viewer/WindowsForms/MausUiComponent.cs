@@ -9,14 +9,27 @@ using System;
 
 namespace QuareVel.Maus.Viewer.WindowsForms
 {
+    /// <summary>
+    /// Registers the MAUS viewer screen, its view model and the report layout used for each print
+    /// category.
+    /// </summary>
     public class MausUiComponent : MausComponent, IProvideTestViewerModuleType, IProvideTestReportType
     {
+        /// <summary>
+        /// The default constructor builds both unit-of-work factories from the contexts' own Create
+        /// methods.
+        /// </summary>
         public MausUiComponent()
             : this(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IMausTestInformationContext>(MausTestInformationContext.Create))
         {
         }
 
+        /// <summary>
+        /// Takes the factories as parameters so callers can supply their own contexts.
+        /// </summary>
+        /// <param name="applicationContextFactory">The application context factory.</param>
+        /// <param name="entityContextFactory">The entity context factory.</param>
         public MausUiComponent(UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory,
                                UnitOfWorkFactory<IMausTestInformationContext> entityContextFactory)
             : base(applicationContextFactory, entityContextFactory)

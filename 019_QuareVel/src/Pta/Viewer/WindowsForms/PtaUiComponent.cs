@@ -8,14 +8,26 @@ using System;
 
 namespace QuareVel.Pta.Viewer.WindowsForms
 {
+    /// <summary>
+    /// Registers the PTA viewer screen and its view model.
+    /// </summary>
     public class PtaUiComponent : PtaComponent, IProvideTestViewerModuleType
     {
+        /// <summary>
+        /// The default constructor builds both unit-of-work factories from the contexts' own Create
+        /// methods.
+        /// </summary>
         public PtaUiComponent()
             : this(new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create),
                    new UnitOfWorkFactory<IPtaTestInformationContext>(PtaTestInformationContext.Create))
         {
         }
 
+        /// <summary>
+        /// Takes the factories as parameters so callers can supply their own contexts.
+        /// </summary>
+        /// <param name="applicationContextFactory">The application context factory.</param>
+        /// <param name="entityContextFactory">The entity context factory.</param>
         public PtaUiComponent(UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory,
                               UnitOfWorkFactory<IPtaTestInformationContext> entityContextFactory)
             : base(applicationContextFactory, entityContextFactory)
