@@ -209,6 +209,25 @@ namespace QuareVel.Tests.PatientManagement
         }
 
         [Fact]
+        public void ReloadsThePatientsOnceForAPickInTheDateFilterAfterTripsIntoTheEditor()
+        {
+            this.AddPatient("R1", "Anna", "Muster");
+            ShowBrowser(this.viewModel);
+            for (var trip = 0; trip < 3; trip++)
+            {
+                this.viewModel.ChangeFocusedPatientCommand.Execute(this.viewModel.Patients.Single());
+                this.viewModel.NavigateToEditPatientModuleCommand.Execute(null);
+                this.viewModel.GoBackCommand.Execute(null);
+            }
+
+            var reloads = 0;
+            this.viewModel.PropertyChanged += (s, e) => reloads += e.PropertyName == "Patients" ? 1 : 0;
+            DateFilter().SelectedIndex = DateFilter().FindStringExact("Last4Weeks");
+            Assert.Equal(1, reloads);
+            Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
+        }
+
+        [Fact]
         public void StoresADateOfBirthTypedKeyByKey()
         {
             this.viewModel.NavigateToAddPatientModuleCommand.Execute(null);

@@ -86,7 +86,10 @@ namespace DevExpress.XtraBars.Ribbon
                     {
                         edit.EditValue = editItem.EditValue;
                         edit.EditValueChanged += (s, e) => editItem.EditValue = edit.EditValue;
-                        editItem.Changed += (s, e) => edit.EditValue = editItem.EditValue;
+                        // The editor of a rebuild before no longer follows the item (else it raises its events once more for each rebuild).
+                        EventHandler follow = (s, e) => edit.EditValue = editItem.EditValue;
+                        editItem.Changed += follow;
+                        editor.Disposed += (s, e) => editItem.Changed -= follow;
                     }
 
                     editor.Enter += (s, e) => this.Manager.ActiveEditItemLink = current;
