@@ -17,6 +17,7 @@ namespace DevExpress.XtraEditors
         private readonly RepositoryItemTextEdit properties;
         private object editValue;
         private bool settingText;
+        private bool editing;
         private ToolTipController toolTipController;
         private string lastValidText = string.Empty;
         private Timer bufferTimer;
@@ -57,7 +58,7 @@ namespace DevExpress.XtraEditors
 
                 this.editValue = value;
                 this.settingText = true;
-                this.Text = this.properties.GetDisplayText(value);
+                this.Text = this.DisplayText(value);
                 this.settingText = false;
                 this.lastValidText = this.Text;
                 this.OnEditValueChanged();
@@ -115,6 +116,8 @@ namespace DevExpress.XtraEditors
             {
                 this.TextAlign = appearance.TextOptions.HAlignment == HorzAlignment.Center ? HorizontalAlignment.Center : appearance.TextOptions.HAlignment == HorzAlignment.Far ? HorizontalAlignment.Right : HorizontalAlignment.Left;
             }
+
+            this.ShowEmptyValue();
         }
 
         /// <summary>Raises <see cref="EditValueChanged"/>.</summary>
@@ -138,7 +141,7 @@ namespace DevExpress.XtraEditors
             if (changing.Cancel)
             {
                 this.settingText = true;
-                this.Text = this.properties.GetDisplayText(this.editValue);
+                this.Text = this.DisplayText(this.editValue);
                 this.settingText = false;
                 return;
             }
@@ -205,6 +208,37 @@ namespace DevExpress.XtraEditors
             this.lastValidText = this.Text;
             base.OnLeave(e);
             this.properties.RaiseLeave(this, e);
+        }
+
+        /// <inheritdoc/>
+        protected override void OnGotFocus(EventArgs e)
+        {
+            this.editing = true;
+            this.ShowEmptyValue();
+            this.lastValidText = this.Text;
+            base.OnGotFocus(e);
+        }
+
+        /// <inheritdoc/>
+        protected override void OnLostFocus(EventArgs e)
+        {
+            this.editing = false;
+            base.OnLostFocus(e);
+            this.ShowEmptyValue();
+        }
+
+        /// <summary>The text shown for <paramref name="value"/>: an empty value shows the NullText prompt only while the editor is not being edited.</summary>
+        private string DisplayText(object value) => this.editing && (value == null || value == DBNull.Value) ? string.Empty : this.properties.GetDisplayText(value);
+
+        /// <summary>Shows an empty value as the NullText prompt, or as no text while the editor is being edited (the prompt is never part of the text typed).</summary>
+        private void ShowEmptyValue()
+        {
+            if (this.editValue == null || this.editValue == DBNull.Value)
+            {
+                this.settingText = true;
+                this.Text = this.DisplayText(this.editValue);
+                this.settingText = false;
+            }
         }
     }
 
