@@ -422,10 +422,10 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 _abrInterAuralDataProviderService.ComputeInterAuralValuePair(leftEarDetailData, rightEarDetailData);
             }
 
-            // Part 1 prints each ear's condensed detail table. Part 2's own inter-aural table
-            // (AbrInterAuralInformationCondensedReport) is not in the parts, and in its place it
-            // would print the same tables a second time, so it is not appended.
+            // Part 1 (each ear's condensed latency and interpeak table) is appended before part 2
+            // (each ear's inter-aural table), so the inter-aural tables print below.
             PrintReportPart1(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
+            PrintReportPart2(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
         }
 
 
@@ -462,12 +462,12 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             if (leftEarAbrTest != null && leftEarDetailData != null)
             {
-                leftEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
+                leftEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
             }
 
             if (righEarAbrTest != null && rightEarDetailData != null)
             {
-                rightEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
+                rightEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
             }
             SideBySideHelper.AppendSideBySideReport(this, leftEarSubReport, rightEarSubReport);
         }
