@@ -98,7 +98,11 @@ namespace QuareVel.Tests.Type1077
 
         private string Log()
         {
-            return File.ReadAllText(Path.Combine(_folder, "instrument-1.log"));
+            // Read as the instrument goes on writing it (else its next line fails on the file in use).
+            using (var reader = new StreamReader(new FileStream(Path.Combine(_folder, "instrument-1.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         [Fact]
