@@ -281,13 +281,16 @@ namespace FTD2XX_NET
 
         /// <summary>
         /// A pure tone audiogram of one ear: air conduction thresholds from 250 Hz to 6 kHz (a mild
-        /// high-frequency loss), bone conduction 5 dB better, with the symbols of the ear.
+        /// high-frequency loss), bone conduction 5 dB better, with the symbols of the ear; neither
+        /// masked (-99 in the masking lists of air and bone); the transducer last serviced on
+        /// 2024-01-15.
         /// </summary>
         private static byte[] Pta(Guid id, Guid patient, byte ear, DateTime time)
         {
             var left = ear == LeftEar;
             var frequencies = new[] { 250, 500, 1000, 2000, 4000, 6000 };
             var thresholds = new short[] { 15, 15, 20, 30, 45, 50 }.Select(t => (short)(left ? t + 5 : t)).ToArray();
+            var notMasked = frequencies.Select(f => (short)-99).ToArray();
             return Test(
                 0x80BE, id, patient, "PTA", ear, time,
                 0x8600, (int)Pass,
@@ -296,7 +299,10 @@ namespace FTD2XX_NET
                 0x8604, frequencies.Select(f => left ? 1 : 0).ToArray(),
                 0x8605, thresholds.Select(t => (short)(t - 5)).ToArray(),
                 0x8606, frequencies.Select(f => left ? 5 : 4).ToArray(),
-                0x8609, 0);
+                0x8607, notMasked,
+                0x8608, notMasked,
+                0x8609, 0,
+                0x5031, new[] { new DateTime(2024, 1, 15) });
         }
 
         /// <summary>

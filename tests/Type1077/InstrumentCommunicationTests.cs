@@ -12,6 +12,7 @@ using QuareVel.Communication;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.Factories;
 using QuareVel.DataExchange.HearingCoach;
+using QuareVel.DataExchange.Noah;
 using QuareVel.DataExchange.ResultSet;
 using QuareVel.DataPersistence;
 using QuareVel.DpoaeDiagnostic.PersistenceLayer;
@@ -24,6 +25,7 @@ using QuareVel.Events;
 using QuareVel.InstrumentManagement;
 using QuareVel.PatientManagement;
 using QuareVel.PersistenceLayer;
+using QuareVel.PTA.PersistenceLayer;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.Tests.TestTypes;
@@ -182,6 +184,19 @@ namespace QuareVel.Tests.Type1077
             exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Export, Guid.Empty), eventLog);
             Assert.Empty(EventLogHelper.Entries(eventLog, EventSeverity.Error).Select(e => e.Text));
             Assert.Contains(File.ReadAllLines(exporter.FileName), l => l.StartsWith("Mustermann;Max;HOSP-1002;") && l.Contains(";DP;"));
+
+            // And the downloaded audiograms to Noah.
+            var module = XmlExportTests.StartNoahModule("out=" + Path.Combine(_folder, "noah"));
+            try
+            {
+                resultSet.AddResults(new PtaTestInformationContext().PtaTestInformation.ToList());
+                var noah = DataExchangeTransmissionFactory.Create(Signatures.DataExchangeNoah, DataExchangeType.Export, Guid.Empty);
+                Assert.Equal(ExchangeResult.Successfully, new NoahXmlExporter().ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), noah, eventLog));
+            }
+            finally
+            {
+                module.Kill();
+            }
         }
 
         [Fact]
