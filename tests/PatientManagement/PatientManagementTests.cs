@@ -202,6 +202,8 @@ namespace QuareVel.Tests.PatientManagement
             Assert.Empty(this.viewModel.Patients);
             DateFilter().SelectedIndex = DateFilter().FindStringExact("ThisWeek");
             Assert.Equal("R1", this.viewModel.Patients.Single().PatientRecordNumber);
+            // No button covers the drop-down arrow at the right edge: a click there opens the list.
+            Assert.Null(DateFilter().GetChildAtPoint(new System.Drawing.Point(DateFilter().Width - 10, 10)));
             DateFilter().Controls.OfType<Button>().Single().PerformClick();
 
             ShowBrowser(CreateViewModel());

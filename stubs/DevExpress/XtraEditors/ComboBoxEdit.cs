@@ -129,7 +129,7 @@ namespace DevExpress.XtraEditors
             this.properties.RaiseButtonClick(this, e);
         }
 
-        /// <summary>The buttons other than the drop-down (which the combo box has itself) show beside it.</summary>
+        /// <summary>The buttons other than the drop-down (which the combo box draws itself at its right) show left of it.</summary>
         private void CreateGlyphButtons()
         {
             var buttons = this.properties.Buttons.Where(b => b.Visible && b.Kind != ButtonPredefines.Combo && b.Kind != ButtonPredefines.DropDown).ToArray();
@@ -142,10 +142,30 @@ namespace DevExpress.XtraEditors
             foreach (var editorButton in buttons)
             {
                 var pressed = editorButton;
-                var button = new Button { Text = editorButton.Text, Image = editorButton.Image, Dock = DockStyle.Right, Width = editorButton.Width > 0 ? editorButton.Width : 20, Enabled = editorButton.Enabled };
+                var button = new Button { Text = editorButton.Text, Image = editorButton.Image, Width = editorButton.Width > 0 ? editorButton.Width : 20, Enabled = editorButton.Enabled };
                 button.Click += (s, e) => this.OnButtonClick(new ButtonPressedEventArgs(pressed));
                 this.Controls.Add(button);
             }
+
+            this.PlaceGlyphButtons();
+        }
+
+        /// <summary>Places the glyph buttons from the drop-down arrow (16 wide inside a border of 2) to the left; a combo box lays out no child when it is resized.</summary>
+        private void PlaceGlyphButtons()
+        {
+            int right = this.ClientSize.Width - 18;
+            foreach (var button in this.Controls.OfType<Button>())
+            {
+                right -= button.Width;
+                button.SetBounds(right, 0, button.Width, this.ClientSize.Height);
+            }
+        }
+
+        /// <inheritdoc/>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            this.PlaceGlyphButtons();
         }
 
         /// <inheritdoc/>
