@@ -198,6 +198,18 @@ namespace QuareVel.Tests.DataExchange
             return module;
         }
 
+        /// <summary>
+        /// Under Mono the export starts the module once more (it can't see it running by name);
+        /// that one leaves at once while this one serves: waits for it.
+        /// </summary>
+        internal static void WaitForTheModulesStartedSince(Process module, DateTime started)
+        {
+            foreach (var other in Process.GetProcessesByName(module.ProcessName).Where(p => p.Id != module.Id && p.StartTime >= started.AddSeconds(-1)))
+            {
+                other.WaitForExit(10000);
+            }
+        }
+
         [Fact]
         public void ExportsAudiogramsToNoahOverThePipe()
         {
@@ -214,12 +226,7 @@ namespace QuareVel.Tests.DataExchange
 
                 var started = DateTime.Now;
                 var result = new NoahXmlExporter().ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), transmission, EventLogHelper.Create());
-                // Under Mono the export starts the module once more (it can't see it running by
-                // name); that one leaves at once while this one serves: wait for it.
-                foreach (var other in Process.GetProcessesByName(module.ProcessName).Where(p => p.Id != module.Id && p.StartTime >= started.AddSeconds(-1)))
-                {
-                    other.WaitForExit(10000);
-                }
+                WaitForTheModulesStartedSince(module, started);
 
                 Assert.Equal(ExchangeResult.Successfully, result);
                 Assert.Equal(2, transmission.DataExchangeEntities.Count);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -194,11 +193,7 @@ namespace QuareVel.Tests.Type1077
                 var noah = DataExchangeTransmissionFactory.Create(Signatures.DataExchangeNoah, DataExchangeType.Export, Guid.Empty);
                 var started = DateTime.Now;
                 Assert.Equal(ExchangeResult.Successfully, new NoahXmlExporter().ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), noah, eventLog));
-                // The module that the export starts once more (under Mono) leaves while this one serves.
-                foreach (var other in Process.GetProcessesByName(module.ProcessName).Where(p => p.Id != module.Id && p.StartTime >= started.AddSeconds(-1)))
-                {
-                    other.WaitForExit(10000);
-                }
+                XmlExportTests.WaitForTheModulesStartedSince(module, started);
             }
             finally
             {
