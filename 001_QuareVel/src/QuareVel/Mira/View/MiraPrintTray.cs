@@ -149,6 +149,7 @@ namespace QuareVel.Mira.View
                 e.Cancel = true;
                 Hide();
                 WindowState = FormWindowState.Minimized;
+                return;
             }
 
             if (_trayViewModel != null)
