@@ -45,8 +45,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             float right = -50;
 
             bool appendLegend = false;
-            // This running count is never reset. The legend flag is raised once the count equals
-            // the item count of the group that is current at that point.
+            // This count restarts at each change of test type. The legend flag is set when the
+            // count equals the item count of the current group.
             int iterator = 0;
             // This is the number of tests in the first group. It is recomputed whenever the test
             // type changes.
@@ -55,10 +55,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             {
                 iterator++;
 
-                if (iterator == itemsPerGroup)
-                {
-                    appendLegend = true;
-                }
+                appendLegend = iterator == itemsPerGroup;
 
                 var audiologyTest = audiologyTests[i];
                 if (audiologyTest.TestTypeSignature != currentGroup)
@@ -68,6 +65,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                     max = right = Math.Max(max, right);
                     currentGroup = audiologyTest.TestTypeSignature;
                     itemsPerGroup = audiologyTests.Count(t => t.TestTypeSignature == currentGroup);
+                    iterator = 1;
+                    appendLegend = iterator == itemsPerGroup;
                 }
 
                 Type subReportType;
