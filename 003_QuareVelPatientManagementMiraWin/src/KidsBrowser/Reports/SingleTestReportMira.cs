@@ -18,6 +18,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
     {
         #region Construction
 
+        private List<Band> _designerBands;
+
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -45,10 +47,26 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
         /// <summary>
         /// The headers, footer and test sub reports are built here at print time from the current
-        /// PrintParameters. They are appended to Bands each time this handler runs.
+        /// PrintParameters. Bands and header and footer sub reports added by an earlier run are removed
+        /// before they are appended again.
         /// </summary>
         private void OnBeforePrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
+            if (_designerBands == null)
+            {
+                _designerBands = Bands.Cast<Band>().ToList();
+            }
+            else
+            {
+                foreach (var band in Bands.Cast<Band>().Except(_designerBands).ToList())
+                {
+                    Bands.Remove(band);
+                }
+
+                ReportHeader.Controls.Clear();
+                PageHeader.Controls.Clear();
+                PageFooter.Controls.Clear();
+            }
             var reportHeader = new PatientReportHeader();
             reportHeader.AddPrintParameter(PrintParameters);
             ReportHelper.AddReportHeaderBand(this, reportHeader);
