@@ -121,6 +121,11 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports.SubPa
 
             
             var printPreviewComment = this.GetPrintParameter("PrintPreviewComment");
+            var existingPreviewBinding = xrCommentPreviewLine.DataBindings["Text"];
+            if (existingPreviewBinding != null)
+            {
+                xrCommentPreviewLine.DataBindings.Remove(existingPreviewBinding);
+            }
             xrCommentPreviewLine.DataBindings.Add(new XRBinding("Text", printPreviewComment, "Value"));
             // A null, empty or non-string comment shows the two blank dashed lines instead of the
             // preview text.
