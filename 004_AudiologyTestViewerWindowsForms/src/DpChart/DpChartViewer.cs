@@ -221,6 +221,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                 }
 
                 // Setup image mapping to named images
+                theChart.Images.Clear();
                 theChart.Images.Add(new NamedImage("Pass", AppResources.TestResultPass));
                 theChart.Images.Add(new NamedImage("Refer", AppResources.TestResultRefer));
                 theChart.Images.Add(new NamedImage("Skipped", AppResources.TestResultSkipped));
