@@ -162,8 +162,10 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                 if (chart.Annotations != null) 
                     chart.Annotations.Clear();
 
-                chart.Images.Add(new NamedImage("NcEffective", AppResources.NC_on));
-                chart.Images.Add(new NamedImage("NcNoEffect", AppResources.NC_off));
+                if (chart.Images.FindByName("NcEffective") == null)
+                    chart.Images.Add(new NamedImage("NcEffective", AppResources.NC_on));
+                if (chart.Images.FindByName("NcNoEffect") == null)
+                    chart.Images.Add(new NamedImage("NcNoEffect", AppResources.NC_off));
 
                 if (singleTestResultDictionary != null && singleTestResultDictionary.Any())
                 {
@@ -297,7 +299,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
 
                     // Only this exact calibration code adds the CAL SKIP text in the top-left
                     // corner.
-                    if (testInformation.CalibrationResult == 0x1008)
+                    if (testInformation != null && testInformation.CalibrationResult == 0x1008)
                     {
                         chart.Annotations.Add(new TextAnnotation()
                         {
@@ -311,7 +313,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                         });
                     }
 
-                    if (testInformation.NoiseCancellerStatusBool)    // Noise Cancellation was used during test
+                    if (testInformation != null && testInformation.NoiseCancellerStatusBool)    // Noise Cancellation was used during test
                     {
                         // The icon sits at 70 % of the X-axis maximum. The "effective" image is
                         // used only when NoiseCancellerDb is above the threshold.
