@@ -421,8 +421,27 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                     MarkerSize = 7,
                     MarkerBorderWidth = 1
                 };
+                var noiseSeries = new Series
+                {
+                    ChartType = SeriesChartType.Line,
+                    BorderWidth = 2,
+                    BorderDashStyle = ChartDashStyle.Dash,
+                    Color = color
+                };
+                var invalidNoiseSeries = new Series
+                {
+                    ChartType = SeriesChartType.Point,
+                    BorderWidth = 2,
+                    Color = color,
+                    MarkerStyle = MarkerStyle.Circle,
+                    MarkerColor = color,
+                    MarkerSize = 7,
+                    MarkerBorderWidth = 1
+                };
                 this._validDpStimulusLevelSeriesCache.Add(frequency, series);
                 this._invalidDpStimulusLevelSeriesCache.Add(frequency, invalidSeries);
+                this._validNoiseFloorSeriesCache.Add(frequency, noiseSeries);
+                this._invalidNoiseFloorSeriesCache.Add(frequency, invalidNoiseSeries);
                 // Points are sorted by level so the line runs left to right.
                 foreach (var trial in ioGroup.OrderBy(tr => tr.StimulusLevel2))
                 {
@@ -435,17 +454,21 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                     {
                         // All good
                         series.Points.Add(p);
+                        noiseSeries.Points.Add(n);
                     }
                     else
                     {
                         p.ToolTip = string.Format(Resources.DpIoFunctionsViewer_InvalidDpStimulusLevel_MarkerTooltip, trial.StimulusLevel2, frequencyText);
                         n.ToolTip = string.Format(Resources.DpIoFunctionsViewer_InvalidNoiseFloor_MarkerTooltip, trial.StimulusLevel2, frequencyText);
                         invalidSeries.Points.Add(p);
+                        invalidNoiseSeries.Points.Add(n);
                     }
                 }
                 if (this.chartIoFunctions.Series != null)
                 {
                     // Invalid points are added first so the valid line is drawn over them.
+                    this.chartIoFunctions.Series.Add(invalidNoiseSeries);
+                    this.chartIoFunctions.Series.Add(noiseSeries);
                     this.chartIoFunctions.Series.Add(invalidSeries);
                     this.chartIoFunctions.Series.Add(series);
                 }
