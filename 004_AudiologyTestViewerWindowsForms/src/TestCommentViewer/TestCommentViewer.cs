@@ -25,6 +25,7 @@ namespace AudiologyTest.Viewer.WindowsForms.TestCommentViewer
     {
         private readonly ITestViewModel                     _testViewModel;
         private BindingSource                               _commentBindingSource;
+        private INotifyCollectionChanged                    _subscribedComments;
         /// <summary>
         /// This single empty list is shared for every refresh where no comments exist.
         /// </summary>
@@ -120,12 +121,7 @@ namespace AudiologyTest.Viewer.WindowsForms.TestCommentViewer
                         );
                         // This subscription makes later additions to this test's comment
                         // collection refresh the grid through OnTestCommentsChanged.
-                        if ( testEntity.Comments != null )
-                        {
-                            testEntity
-                                .Comments
-                                .CollectionChanged += OnTestCommentsChanged;
-                        }
+                        SubscribeToComments( testEntity.Comments );
                     };
 
                     // Off the UI thread the refresh is posted with BeginInvoke and the handler
@@ -213,12 +209,25 @@ namespace AudiologyTest.Viewer.WindowsForms.TestCommentViewer
                     testEntity
                         .Comments
                 );
-                if ( testEntity.Comments != null )
-                {
-                    testEntity
-                        .Comments
-                        .CollectionChanged                          += OnTestCommentsChanged;
-                }
+                SubscribeToComments( testEntity.Comments );
+            }
+        }
+
+        private void SubscribeToComments
+        (
+            INotifyCollectionChanged        comments
+        )
+        {
+            if ( _subscribedComments != null )
+            {
+                _subscribedComments.CollectionChanged -= OnTestCommentsChanged;
+            }
+
+            _subscribedComments = comments;
+
+            if ( comments != null )
+            {
+                comments.CollectionChanged += OnTestCommentsChanged;
             }
         }
 
@@ -244,6 +253,11 @@ namespace AudiologyTest.Viewer.WindowsForms.TestCommentViewer
                                                                             .GetCurrentTestEntity
                                                                             ( );
                 
+                if ( testEntity == null )
+                {
+                    return;
+                }
+
                 UpdateCommentDataBindings
                 (
                     testEntity.Comments
