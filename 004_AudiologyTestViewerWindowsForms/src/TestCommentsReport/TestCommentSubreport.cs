@@ -97,6 +97,9 @@ namespace AudiologyTest.Viewer.WindowsForms.TestCommentsReport
         private void BindTestComment(ITestInformation dataSource, bool anonymizeData)
         {
             DataBindings.Clear();
+            xrCommentTimeStampCell.DataBindings.Clear();
+            xrCommentCell.DataBindings.Clear();
+            xrExaminerCell.DataBindings.Clear();
 
             DataSource = dataSource;
             // Makes the detail band repeat once per comment; the "Comments." paths below resolve
