@@ -494,7 +494,7 @@ namespace QuareVel.SystemConfiguration.Viewer.WindowsForms.ComponentBrowser
    }
 
    // Predefined buttons
-   if (e.Button.Kind == ButtonPredefines.Close)
+   if (e.Button.Kind == ButtonPredefines.Ellipsis)
    {
     try
     {
