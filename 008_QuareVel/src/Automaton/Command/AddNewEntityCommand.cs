@@ -44,7 +44,10 @@ namespace QuareVel.Automaton.Command
             else
             {
                 // model is only set by the model constructor.
-                this.model.PrepareAddItem();
+                if (this.model != null)
+                {
+                    this.model.PrepareAddItem();
+                }
             }
         }
 
