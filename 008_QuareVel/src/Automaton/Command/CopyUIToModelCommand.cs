@@ -28,6 +28,7 @@ namespace QuareVel.Automaton.Command
             catch (System.Exception ex)
             {
                 Logger.Error(ex, "Failure while copying UI {0} to model data.", this.mvcView);
+                throw;
             }
         }
     }
