@@ -323,6 +323,10 @@ namespace QuareVel.Automaton.Transition
             {
                 guard.Add(new AreEntitiesSelectedGuard<TEntity>(mvcView as ICheckEntityAvailability<TEntity>));
             }
+            if (transitionGuards != null)
+            {
+                guard.Add(transitionGuards);
+            }
             // Deletion proceeds only when the user answers Yes to the Yes/No question.
             guard.Add(new AskSimpleQuestionGuard<TEntity>(confirmQuestion, AnswerOptionType.YesNo, AnswerType.Yes));
             transitionDefinition.AddGuard(guard);
