@@ -86,7 +86,7 @@ namespace QuareVel.Communication
                 {
                     foreach (var detectedCommunicationPort in CommunicationPorts.ToList())
                     {
-                        if (!allCommunicationPorts.Any(cp => string.Equals(cp.PortName, detectedCommunicationPort.PortName)))
+                        if (!allCommunicationPorts.Any(cp => cp != null && string.Equals(cp.PortName, detectedCommunicationPort.PortName)))
                         {
                             RemovePort(detectedCommunicationPort);
                         }
