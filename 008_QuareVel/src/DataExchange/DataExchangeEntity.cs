@@ -117,7 +117,7 @@ namespace QuareVel.DataExchange
                 var propertyAssigner = GetResposibleDataExchangeEntity(name);
                 // A null holder makes the set a no-op, whereas the getter dereferences the holder
                 // directly.
-                var propertyName = GetEntityName(name, GetEntityNamespace(name));
+                var propertyName = GetEntityName(name, propertyAssigner != null ? propertyAssigner.EntityNamespace : string.Empty);
                 if (propertyAssigner != null)
                 {
                     propertyAssigner.entityValueSetter.Invoke(propertyName, value);
@@ -174,7 +174,8 @@ namespace QuareVel.DataExchange
             foreach (var ns in entityNamespaceToFind.Split('.'))
             {
                 sb.Append(ns);
-                if (!entityNamespace.Contains(sb.ToString()))
+                var prefix = sb.ToString();
+                if (!(entityNamespace == prefix || entityNamespace.StartsWith(prefix + ".", StringComparison.Ordinal)))
                 {
                     break;
                 }
