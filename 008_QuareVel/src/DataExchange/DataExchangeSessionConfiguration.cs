@@ -16,7 +16,7 @@ namespace QuareVel.DataExchange
         #region Properties
 
         /// <summary>
-        /// Transmission records this session belongs to; the import and export factories never
+        /// Transmission records this session belongs to; the import and export factories
         /// assign it.
         /// </summary>
         public List<DataExchangeTransmission> DataExchangeTransmission { get; private set; }
@@ -33,7 +33,7 @@ namespace QuareVel.DataExchange
         public DataExchangeOptions Options { get; private set; }
 
         /// <summary>
-        /// Null unless one is passed to the full constructor.
+        /// Null unless one is passed to the full constructor or the export factory.
         /// </summary>
         public IProvideEntityProvenanceResolverStrategy EntityProvenanceResolverStrategy { get; private set; }
 
@@ -65,6 +65,7 @@ namespace QuareVel.DataExchange
                           FilterRule = filterRule ?? new DataExchangeColumnFilterRule(),
                           DefaultOverwriteOptions = DataExchangeOverwriteOptions.TrimStrings
                       };
+            DataExchangeTransmission = new List<DataExchangeTransmission> { dataExchangeTransmission };
             EntityProvenanceResolverStrategy = entityProvenanceResolverStrategy;
         }
 
@@ -91,8 +92,8 @@ namespace QuareVel.DataExchange
         }
 
         /// <summary>
-        /// Fills in an Export transmission, but the result comes from the parameterless
-        /// constructor.
+        /// Fills in an Export transmission and attaches it, with the given strategy, to a
+        /// configuration from the parameterless constructor.
         /// </summary>
         public static DataExchangeSessionConfiguration CreateDataIntegrationExportConfiguration (Guid componentSignature, Guid importReferenceId, Guid dataProviderSignature, IProvideEntityProvenanceResolverStrategy entityProvenanceResolverStrategy = null)
         {
@@ -104,7 +105,11 @@ namespace QuareVel.DataExchange
                                          ComponentEntityReferenceId = importReferenceId,
                                          DataExchangePluginId = dataProviderSignature
                                      };
-            return new DataExchangeSessionConfiguration();
+            return new DataExchangeSessionConfiguration
+                   {
+                       DataExchangeTransmission = new List<DataExchangeTransmission> { importTransmission },
+                       EntityProvenanceResolverStrategy = entityProvenanceResolverStrategy
+                   };
         }
     }
 }
