@@ -183,7 +183,8 @@ namespace QuareVel.DataExchange
 
             var transmissionList = _dataExchangeTransmissionRepository
                 .Query(t => t.DataExchangePluginId == dataExchangePluginId 
-                    && t.DataExchangeType == (short)dataExchangeType);
+                    && t.DataExchangeType == (short)dataExchangeType
+                    && t.DataExchangeEntities.Any(e => e.EntitySignature == entitySignature));
 
 
             if (transmissionList != null)
