@@ -139,6 +139,10 @@ namespace QuareVel.DataExchange
                     valueI = tmp;
                 }
             }
+            else if (type == typeof (Guid) && value is string)
+            {
+                valueI = new Guid(value as string);
+            }
             else if (value is IConvertible)
             {
                 valueI = Convert.ChangeType(value, type);
