@@ -52,7 +52,7 @@ namespace QuareVel.DataExchange
             get
             {
                 Contract.Assume(_currentStep*100 != Int32.MinValue || TotalSubSteps != -1);
-                return (_currentStep * 100) / TotalSubSteps;
+                return TotalSubSteps == 0 ? 0 : (_currentStep * 100) / TotalSubSteps;
             }
         }
     }
