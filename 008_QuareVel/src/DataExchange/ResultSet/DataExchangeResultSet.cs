@@ -182,16 +182,19 @@ namespace QuareVel.DataExchange.ResultSet
     public IEnumerable<TEntity> Get<TEntity>( )
     {
       DataExchangeResultSetEntity dataExchangeResultSetEntity;
-      // Matches the key exactly. Entities stored under a derived type's key are not returned.
-      if ( this._resultSetRegistry.ContainsKey ( typeof ( TEntity ) )
-       &&  this._resultSetRegistry.TryGetValue ( typeof ( TEntity )
-                                               , out dataExchangeResultSetEntity )
-       && ( dataExchangeResultSetEntity != null ) )
+      lock ( _resultSetRegistryLocker )
       {
-        // This is a lazy query over the bucket's live list. Items added later appear when it is
-        // enumerated, so callers needing a snapshot must copy it.
-        return dataExchangeResultSetEntity.OfType<TEntity> ( );
-      } // if
+        // Matches the key exactly. Entities stored under a derived type's key are not returned.
+        if ( this._resultSetRegistry.ContainsKey ( typeof ( TEntity ) )
+         &&  this._resultSetRegistry.TryGetValue ( typeof ( TEntity )
+                                                 , out dataExchangeResultSetEntity )
+         && ( dataExchangeResultSetEntity != null ) )
+        {
+          // This is a lazy query over the bucket's live list. Items added later appear when it is
+          // enumerated, so callers needing a snapshot must copy it.
+          return dataExchangeResultSetEntity.OfType<TEntity> ( );
+        } // if
+      } // lock
 
       // A missing or null bucket gives an empty list, never null.
       return new List<TEntity> ( );
@@ -272,20 +275,17 @@ namespace QuareVel.DataExchange.ResultSet
     /// </summary>
     private void RegisterEntityType(Type type)
     {
-      // Double-checked registration. The outer check avoids the lock once the type exists. The
-      // inner one keeps two threads from both calling Add, which would throw on the duplicate key.
-      if (this._resultSetRegistry.ContainsKey(type) == false)
+      // The check runs under the lock, which keeps two threads from both calling Add, which
+      // would throw on the duplicate key.
+      lock (this._resultSetRegistryLocker)
       {
-        lock (this._resultSetRegistryLocker)
+        if (this._resultSetRegistry.ContainsKey(type) == false)
         {
-          if (this._resultSetRegistry.ContainsKey(type) == false)
-          {
-            DataExchangeResultSetEntity dataExchangeResultSetEntity = new DataExchangeResultSetEntity(type);
-            this._resultSetRegistry.Add(type
-                                        , dataExchangeResultSetEntity);
-          } // if
-        } // lock
-      } // if
+          DataExchangeResultSetEntity dataExchangeResultSetEntity = new DataExchangeResultSetEntity(type);
+          this._resultSetRegistry.Add(type
+                                      , dataExchangeResultSetEntity);
+        } // if
+      } // lock
     } // RegisterEntity
 
     private void RegisterEntityType<TEntity>() where TEntity : class
