@@ -193,12 +193,10 @@ namespace QuareVel.DataExchange.Stream
         {
             if (Writer != null)
             {
-                // The marker goes out through BinaryWriter.Write(string), which puts a length
-                // prefix in front of the characters and uses the writer's UTF-8 default, not the
-                // file encoding.
+                // The marker goes out as raw bytes in the file encoding, with no length prefix.
                 if (!string.IsNullOrEmpty(EndOfFileMarker))
                 {
-                    Writer.Write(string.Format("{0}", EndOfFileMarker));
+                    Writer.Write(_fileEncoding.GetBytes(EndOfFileMarker));
                 }
 
                 try
@@ -262,6 +260,12 @@ namespace QuareVel.DataExchange.Stream
             if (_instanceDisposed == false)
             {
                 _instanceDisposed = true;
+
+                if (Writer != null)
+                {
+                    Writer.Close();
+                }
+
                 GC.SuppressFinalize(this);
             }
         }
