@@ -68,10 +68,9 @@ namespace QuareVel.DataPersistence
                     }
                     else if (dataTypeSizeInByte == sizeof(sbyte))
                     {
-                        // Convert.ToSByte throws for bytes above 127, which ends in the null
-                        // result below.
+                        // Bytes above 127 are read as their two's complement negative values.
                         var byteValue = rawData[i];
-                        convertedList.Add(Convert.ToSByte(byteValue));
+                        convertedList.Add(unchecked((sbyte)byteValue));
                     }
                     else
                     {
