@@ -304,6 +304,8 @@ namespace QuareVel.DataPersistence
                                     // call.
                                     break;
                                 }
+
+                                throw;
                             }
                             else
                             {
