@@ -89,8 +89,7 @@ namespace QuareVel.DataPersistence
         }
 
         /// <summary>
-        /// Copies only three options; UseConsistentNullReferenceBehavior is not applied to the
-        /// context.
+        /// Copies all four options onto the context.
         /// </summary>
         public void Apply(ObjectContext context)
         {
@@ -99,6 +98,7 @@ namespace QuareVel.DataPersistence
             context.ContextOptions.LazyLoadingEnabled = LazyLoadingEnabled;
             context.ContextOptions.ProxyCreationEnabled = ProxyCreationEnabled;
             context.ContextOptions.UseLegacyPreserveChangesBehavior = UseLegacyPreserveChangesBehavior;
+            context.ContextOptions.UseConsistentNullReferenceBehavior = UseConsistentNullReferenceBehavior;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
