@@ -54,7 +54,9 @@ namespace QuareVel.DatabaseManagement
             // Then, count the characters from the last dot to the end
             int relativeCharCount = _relativeModelName.Length - relativeNameStart;
             // Create new string containing the last dot and the remaining characters
-            string heap = _relativeModelName.Substring(relativeNameStart, relativeCharCount);
+            string heap = relativeNameStart < 0
+               ? "." + _relativeModelName
+               : _relativeModelName.Substring(relativeNameStart, relativeCharCount);
 
             // The setter reads ModelNamespace at the moment it runs. For example, namespace "A.B"
             // and relative name "Data.Model" give "A.B.Model". Changing ModelNamespace later does
