@@ -240,12 +240,14 @@ namespace QuareVel.DeviceCommunication.Channel
         /// </summary>
         public void Open()
         {
-            // Re-opening an open port only re-raises the Open event. With no subscriber it falls
-            // through and creates a new SerialPort for the same name.
-            if (this._serialPortToUse != null && this._serialPortToUse.IsOpen
-                && this.ChannelStateChangedEventHandler != null)
+            // Re-opening an open port only re-raises the Open event, if anyone subscribed, and
+            // keeps the existing SerialPort.
+            if (this._serialPortToUse != null && this._serialPortToUse.IsOpen)
             {
-                this.ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Open));
+                if (this.ChannelStateChangedEventHandler != null)
+                {
+                    this.ChannelStateChangedEventHandler(this, new ChannelStateEventArgs(ChannelState.Open));
+                }
                 return;
             }
 
@@ -476,66 +478,77 @@ namespace QuareVel.DeviceCommunication.Channel
             // any formatting or listener code runs.
             CultureHelper.ApplyDefaultCulture();
 
-            lock (this._serialPortReadLocker)
+            // Bytes that arrived after the loop found none, while the flag was still set, get no
+            // event of their own, so they are drained here by another pass.
+            while (true)
             {
-                if (this._isReceiving) { return; }
-                this._isReceiving = true;
-            }
-
-            try
-            {
-                // Working buffer of 64 KiB, the same size as ReadBufferSize.
-                var resultBytes = new Byte[65536];
-                var completeBytesRead = 0;
-
-                // Loops until the driver buffer is empty, listening is stopped, or the port
-                // closes. Bytes that arrive later raise a new event.
-                while (this._doListenOnPort && this._serialPortToUse != null && this._serialPortToUse.IsOpen)
-                {
-                    var newBytesToRead = this._serialPortToUse.BytesToRead;
-                    if (newBytesToRead <= 0)
-                    {
-                        break;
-                    }
-
-                    // Reads no more than fits into the rest of the buffer, e.g. with 65000 bytes
-                    // held and 2000 waiting, only 536 are read.
-                    var carryOver = Math.Min(newBytesToRead, 65536 - completeBytesRead);
-                    var currentBytesRead = this._serialPortToUse.Read(resultBytes, completeBytesRead, carryOver);
-                    completeBytesRead += currentBytesRead;
-
-                    // A full buffer is published as one 65536-byte package and then reused, so a
-                    // long burst arrives as several packages in order.
-                    if (completeBytesRead == 65536)
-                    {
-                        var payload = new byte[65536];
-                        Array.Copy(resultBytes, 0, payload, 0, 65536);
-
-                        Logger.Debug("{0} Received {1} bytes: {2}", this._loggerPrefix, 65536, payload.ToHex());
-                        this.InformChannelDataReceivedListener(payload);
-                        Array.Clear(resultBytes, 0, 65536);
-                        completeBytesRead = 0;
-                    }
-                }
-
-                // Publishes the remainder. One event can therefore yield zero, one or several
-                // packages.
-                if (completeBytesRead > 0)
-                {
-                    var payload = new byte[completeBytesRead];
-                    Array.Copy(resultBytes, 0, payload, 0, completeBytesRead);
-
-                    Logger.Debug("{0} Received {1} bytes: {2}", this._loggerPrefix, completeBytesRead, payload.ToHex());
-                    this.InformChannelDataReceivedListener(payload);
-                }
-            }
-            finally
-            {
-                // Always reset, even if a listener throws, so later DataReceived events are not
-                // ignored for good.
                 lock (this._serialPortReadLocker)
                 {
-                    this._isReceiving = false;
+                    if (this._isReceiving) { return; }
+                    this._isReceiving = true;
+                }
+
+                try
+                {
+                    // Working buffer of 64 KiB, the same size as ReadBufferSize.
+                    var resultBytes = new Byte[65536];
+                    var completeBytesRead = 0;
+
+                    // Loops until the driver buffer is empty, listening is stopped, or the port
+                    // closes. Bytes that arrive later raise a new event.
+                    while (this._doListenOnPort && this._serialPortToUse != null && this._serialPortToUse.IsOpen)
+                    {
+                        var newBytesToRead = this._serialPortToUse.BytesToRead;
+                        if (newBytesToRead <= 0)
+                        {
+                            break;
+                        }
+
+                        // Reads no more than fits into the rest of the buffer, e.g. with 65000 bytes
+                        // held and 2000 waiting, only 536 are read.
+                        var carryOver = Math.Min(newBytesToRead, 65536 - completeBytesRead);
+                        var currentBytesRead = this._serialPortToUse.Read(resultBytes, completeBytesRead, carryOver);
+                        completeBytesRead += currentBytesRead;
+
+                        // A full buffer is published as one 65536-byte package and then reused, so a
+                        // long burst arrives as several packages in order.
+                        if (completeBytesRead == 65536)
+                        {
+                            var payload = new byte[65536];
+                            Array.Copy(resultBytes, 0, payload, 0, 65536);
+
+                            Logger.Debug("{0} Received {1} bytes: {2}", this._loggerPrefix, 65536, payload.ToHex());
+                            this.InformChannelDataReceivedListener(payload);
+                            Array.Clear(resultBytes, 0, 65536);
+                            completeBytesRead = 0;
+                        }
+                    }
+
+                    // Publishes the remainder. One event can therefore yield zero, one or several
+                    // packages.
+                    if (completeBytesRead > 0)
+                    {
+                        var payload = new byte[completeBytesRead];
+                        Array.Copy(resultBytes, 0, payload, 0, completeBytesRead);
+
+                        Logger.Debug("{0} Received {1} bytes: {2}", this._loggerPrefix, completeBytesRead, payload.ToHex());
+                        this.InformChannelDataReceivedListener(payload);
+                    }
+                }
+                finally
+                {
+                    // Always reset, even if a listener throws, so later DataReceived events are not
+                    // ignored for good.
+                    lock (this._serialPortReadLocker)
+                    {
+                        this._isReceiving = false;
+                    }
+                }
+
+                var port = this._serialPortToUse;
+                if (!this._doListenOnPort || port == null || !port.IsOpen || port.BytesToRead <= 0)
+                {
+                    return;
                 }
             }
         }
