@@ -472,6 +472,12 @@ namespace QuareVel.DeviceCommunication.Channel
             {
                 return;
             }
+            catch (System.IO.IOException ex)
+            {
+                Logger.Error(ex, "[NamedPipe] Failure while connecting on [{0}].", this.Name);
+                this.SignalDataReceived();
+                return;
+            }
 
             try
             {
@@ -480,6 +486,23 @@ namespace QuareVel.DeviceCommunication.Channel
             catch (ObjectDisposedException)
             {
                 // do nothing
+            }
+            catch (System.IO.IOException ex)
+            {
+                Logger.Error(ex, "[NamedPipe] Failure while reading from [{0}].", this.Name);
+                this.SignalDataReceived();
+            }
+        }
+
+        private void SignalDataReceived()
+        {
+            try
+            {
+                this._dataReceivedHandle?.Set();
+            }
+            catch (ObjectDisposedException)
+            {
+                // handle already released
             }
         }
 
@@ -503,6 +526,12 @@ namespace QuareVel.DeviceCommunication.Channel
             {
                 return;
             }
+            catch (System.IO.IOException ex)
+            {
+                Logger.Error(ex, "[NamedPipe] Failure while reading from [{0}].", this.Name);
+                this.SignalDataReceived();
+                return;
+            }
 
             var message = new byte[n];
             Array.Copy(dataConnection.RawDataBuffer, message, n);
@@ -521,11 +550,11 @@ namespace QuareVel.DeviceCommunication.Channel
                         this.ChannelDataReceivedEventHandler(this, new ChannelDataReceivedEventArgs(this.CommunicationPort, receivedPackage));
                     }
                 }
+            }
 
-                if (this._dataReceivedHandle != null)
-                {
-                    this._dataReceivedHandle.Set();
-                }
+            if (this._dataReceivedHandle != null)
+            {
+                this._dataReceivedHandle.Set();
             }
         }
 
