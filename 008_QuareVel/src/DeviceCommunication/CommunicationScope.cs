@@ -239,6 +239,8 @@ namespace QuareVel.DeviceCommunication
 
                         Logger.Error(ex, "[CommunicationScope] Failure while writing to communication scope.");
                     }
+
+                    throw;
                 }
                 finally
                 {
@@ -303,6 +305,12 @@ namespace QuareVel.DeviceCommunication
                     var numberOfOpenChannels = 0;
                     if (!_communicationScopes.TryGetValue(this._activeCommunicationChannel.Signature, out numberOfOpenChannels))
                     {
+                        return;
+                    }
+
+                    if (numberOfOpenChannels > 0)
+                    {
+                        this.DecreaseOpenChannel(this._activeCommunicationChannel.Signature);
                         return;
                     }
 
