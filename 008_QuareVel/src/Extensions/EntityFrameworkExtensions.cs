@@ -361,9 +361,9 @@ namespace QuareVel.Extensions
             EntitySetBase result = null;
             // Searches only the conceptual model of the default container.
             var container = context.MetadataWorkspace.GetEntityContainer(context.DefaultContainerName, DataSpace.CSpace);
-            // Uses the base type, which matches when the runtime type derives from the mapped
-            // entity type; for a directly mapped type the base type's name will not match.
-            var entityType = entity.GetType().BaseType;
+            // Resolves a proxy type to the mapped entity type; a plain entity type is used as it
+            // is.
+            var entityType = ObjectContext.GetObjectType(entity.GetType());
             if (entityType != null)
             {
                 // Single throws unless exactly one entity set has that element type name, both for
