@@ -53,8 +53,8 @@ namespace QuareVel.JobQueue
         /// </summary>
         public JobQueueDaemon()
         {
-            // Queue<T> is not thread-safe; Queue enqueues without the processing lock, so callers
-            // and the timer callback must not touch it concurrently.
+            // Queue<T> is not thread-safe; every access locks on the queue itself, so callers
+            // and the timer callback never touch it concurrently.
             _jobQueue = new Queue<JobQueueEntity>();
             _jobQueueProcessingLocker = new object();
             // Starts cleared so the first timer tick can claim processing.
@@ -109,7 +109,10 @@ namespace QuareVel.JobQueue
             Contract.Requires<ArgumentNullException>(command != null);
              
             // Jobs run in the order they are queued.
-            _jobQueue.Enqueue(JobQueueEntity.Create(owner, command, commandParameter, progressingEventHandler));
+            lock (_jobQueue)
+            {
+                _jobQueue.Enqueue(JobQueueEntity.Create(owner, command, commandParameter, progressingEventHandler));
+            }
         }
 
         /// <summary>
@@ -132,11 +135,16 @@ namespace QuareVel.JobQueue
             // throws; otherwise every later tick would return early and the queue would stall.
             try
             {
-                // Are there queued jobs?
-                if (_jobQueue.Any())
+                // Are there queued jobs? Dequeue one under the queue lock.
+                JobQueueEntity jobQueueEntity = null;
+                lock (_jobQueue)
                 {
-                    // Dequeue job
-                    var jobQueueEntity = _jobQueue.Dequeue();
+                    if (_jobQueue.Any())
+                        jobQueueEntity = _jobQueue.Dequeue();
+                }
+
+                if (jobQueueEntity != null)
+                {
 
                     // Process job
                     if ((jobQueueEntity == null) || (jobQueueEntity.Command == null))
