@@ -138,7 +138,7 @@ namespace QuareVel.Logging
             }
 
             // Log application look up in inventory
-            if (loggerInventory.ContainsKey(loggerName))
+            lock (loggerInventory)
             {
                 // A cached logger is returned as is; its revision id is the one from its first
                 // creation, whatever revisionId this call passes.
@@ -196,39 +196,39 @@ namespace QuareVel.Logging
                 }
                 catch (ArgumentException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (NotSupportedException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (TargetInvocationException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (MethodAccessException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (MissingMethodException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (MemberAccessException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (InvalidComObjectException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (COMException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
                 catch (TypeLoadException ae)
                 {
-                    ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
                 }
 
                 // Only a non-null logger with a non-empty name is cached and given the revision
@@ -236,8 +236,19 @@ namespace QuareVel.Logging
                 // RevisionId is left unset.
                 if (!string.IsNullOrEmpty(loggerName) && logger != null)
                 {
-                    logger.RevisionId = revisionId;
-                    loggerInventory.Add(loggerName, logger);
+                    lock (loggerInventory)
+                    {
+                        ILogger cached;
+                        if (loggerInventory.TryGetValue(loggerName, out cached))
+                        {
+                            logger = cached;
+                        }
+                        else
+                        {
+                            logger.RevisionId = revisionId;
+                            loggerInventory.Add(loggerName, logger);
+                        }
+                    }
                 }
             }
 
