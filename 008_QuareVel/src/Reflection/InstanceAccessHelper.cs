@@ -553,11 +553,10 @@ namespace QuareVel.Reflection
 
                         Array.Copy(propertyNames, 1, nestedPropertyNames, 0, dim);
 
-                        // The context is not passed on in this recursive call, so the deeper
-                        // levels use the default conversion. The parent object is read with the
-                        // plain object getter. For a value-type parent, the boxed copy is changed
-                        // and is not written back.
-                        isSet = TrySetNestedPropertyValue(nestedPropertyNames, propertyValue, ref nestedPropertyobject);
+                        // The context is passed on in this recursive call. The parent object is
+                        // read with the plain object getter. For a value-type parent, the boxed
+                        // copy is changed and is not written back.
+                        isSet = TrySetNestedPropertyValue(nestedPropertyNames, propertyValue, ref nestedPropertyobject, context);
                     }
                 }
                 else
