@@ -139,8 +139,8 @@ namespace QuareVel.ResourceManagement.Services
                 // Get translation for key
                 ResourceTranslation resourceTranslation = QueryCache(resourceSetName, resourceName, cultureCode);
 
-                //check if the current planed ui language code is the same with the system is the same 
-                if (string.CompareOrdinal(_cachedSystemLanguageCode, cultureCode) != 0)
+                //check if a translation for the requested culture is missing
+                if (string.IsNullOrEmpty(resourceTranslation?.ResourceText))
                 {
                     // If we are here, this means there is no resource translation available for requested culture for key.           
                     if (string.IsNullOrEmpty(resourceTranslation?.ResourceText))
