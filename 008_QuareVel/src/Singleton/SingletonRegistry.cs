@@ -39,16 +39,19 @@ namespace QuareVel.Singleton
                 return;
             }
 
-            // Is the singleton already registered? Then skip registration.
-            if (SingletonList.Any((SingletonRegistryEntry se) => se.Singleton == singletonInstance))
+            lock (SingletonList)
             {
-                // This is a reference comparison on object, so the first destroyer registered for
-                // an instance stays and later ones are discarded.
-                return;
-            }
+                // Is the singleton already registered? Then skip registration.
+                if (SingletonList.Any((SingletonRegistryEntry se) => se.Singleton == singletonInstance))
+                {
+                    // This is a reference comparison on object, so the first destroyer registered for
+                    // an instance stays and later ones are discarded.
+                    return;
+                }
 
-            // Register...
-            SingletonList.Add(new SingletonRegistryEntry(singletonInstance, destroyer));
+                // Register...
+                SingletonList.Add(new SingletonRegistryEntry(singletonInstance, destroyer));
+            }
             // List order is registration order, which is also the order Destroy runs the
             // destroyers in.
             return;
