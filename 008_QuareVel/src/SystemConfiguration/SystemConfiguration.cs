@@ -87,7 +87,7 @@ namespace QuareVel.SystemConfiguration
 			}
 			set
 			{
-				this.Value = Convert.ToString(value);
+				this.Value = value.HasValue ? Convert.ToString(value.Value) : null;
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace QuareVel.SystemConfiguration
 			}
 			set
 			{
-				this.Value = Convert.ToString(value);
+				this.Value = value.HasValue ? Convert.ToString(value.Value) : null;
 			}
 		}
 		
@@ -143,7 +143,7 @@ namespace QuareVel.SystemConfiguration
 			{
 				// Each typed setter goes through Value, so PropertyChanged is raised for "Value"
 				// and not for the typed property.
-				this.Value = Convert.ToString(value);
+				this.Value = value.HasValue ? Convert.ToString(value.Value) : null;
 			}
 		}
 
