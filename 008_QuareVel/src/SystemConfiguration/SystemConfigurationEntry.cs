@@ -102,9 +102,8 @@ namespace QuareVel.SystemConfiguration
     /// <param name="value"></param>
     public void SetValue(int? value)
     {
-      // A null int boxes to null, which Convert.ToString turns into an empty string rather than
-      // null.
-      Value = Convert.ToString(value);
+      // A null int is stored as null, so GetValueAsInt reads it back as null.
+      Value = value != null ? Convert.ToString(value.Value) : null;
     }
 
     /// <summary>
