@@ -120,13 +120,13 @@ namespace QuareVel.Tap
 
                 if (canExecute == false)
                 {
-                    _canExecute = canExecute;
-
                     if (_canExecute != canExecute)
                     {
+                        _canExecute = canExecute;
+
                         if (CanExecuteChanged != null)
                         {
-                            CanExecuteChanged.BeginInvoke(this, EventArgs.Empty, null, null);
+                            CanExecuteChanged(this, EventArgs.Empty);
                         }
                     }
 
@@ -137,16 +137,16 @@ namespace QuareVel.Tap
             // The provider runs on every CanExecute call and again in Execute. It may therefore
             // run twice per execution and should give the same value each time without side
             // effects.
-            if (canExecute && ParameterProvider != null)
+            if (ParameterProvider != null)
             {
                 var parameters = ParameterProvider();
 
                 canExecute = Command.CanExecute(parameters);
 
-                _canExecute = canExecute;
-
                 if (_canExecute != canExecute)
                 {
+                    _canExecute = canExecute;
+
                     if (CanExecuteChanged != null)
                     {
                         CanExecuteChanged(this, EventArgs.Empty);
@@ -157,10 +157,10 @@ namespace QuareVel.Tap
             }
 
             canExecute = Command.CanExecute(null);
-            _canExecute = canExecute;
-
             if (_canExecute != canExecute)
             {
+                _canExecute = canExecute;
+
                 if (CanExecuteChanged != null)
                 {
                     CanExecuteChanged(this, EventArgs.Empty);
