@@ -74,7 +74,7 @@ namespace QuareVel.UserInterface.ModelViewController
             }
         }
 
-        public List<TEntity> UnfilteredItems { get; private set; }
+        public List<TEntity> UnfilteredItems { get { return unfilteredItems; } private set { unfilteredItems = value; } }
 
         public List<TEntity> Items
         {
@@ -394,12 +394,17 @@ namespace QuareVel.UserInterface.ModelViewController
                     scope.Complete();
                 }
 
-                // Only Items is updated here.
+                // Items and the unfiltered list are updated here.
                 foreach (var selectedItem in SelectedItems)
                 {
                     if (Items.Contains(selectedItem))
                     {
                         Items.Remove(selectedItem);
+                    }
+
+                    if (unfilteredItems != null)
+                    {
+                        unfilteredItems.Remove(selectedItem);
                     }
                 }
 
@@ -442,6 +447,11 @@ namespace QuareVel.UserInterface.ModelViewController
                 if (Items != null && Items.Contains(entity))
                 {
                     Items.Remove(entity);
+                }
+
+                if (unfilteredItems != null)
+                {
+                    unfilteredItems.Remove(entity);
                 }
 
                 selectedItems = null;
