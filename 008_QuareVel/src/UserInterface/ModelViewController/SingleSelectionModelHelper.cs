@@ -172,7 +172,7 @@ namespace QuareVel.UserInterface.ModelViewController
                     var adapter = Activator.CreateInstance(typeof(TAdapter), dbscope) as TAdapter;
                     if (adapter != null)
                     {
-                        adapter.LoadWithRelation(AdapterRelationNames);
+                        adapter.LoadWithRelation(relationsToLoad?.Length > 0 ? relationsToLoad : AdapterRelationNames);
                         var itemList = loadFunction(adapter);
                         // UnfilteredItems is not changed, so ResetFilter goes back to the last
                         // LoadItems result.
@@ -216,6 +216,10 @@ namespace QuareVel.UserInterface.ModelViewController
                 Items.Remove(prepared);
             }
             RestoreItemSelection();
+            if (prepared != null && SelectedItem == prepared)
+            {
+                SelectedItem = null;
+            }
         }
 
         /// <summary>
@@ -285,6 +289,10 @@ namespace QuareVel.UserInterface.ModelViewController
                     DoInAdapter((adapter, item) => adapter.Delete(item), SelectedItem);
                     scope.Complete();
                 }
+                if (UnfilteredItems != null && !ReferenceEquals(UnfilteredItems, Items))
+                {
+                    UnfilteredItems.Remove(SelectedItem);
+                }
                 Items.Remove(SelectedItem);
                 // The event carries the deleted item. The selection is cleared afterwards without
                 // raising SelectionChanged.
@@ -316,10 +324,12 @@ namespace QuareVel.UserInterface.ModelViewController
                 {
                     Items.Remove(entity);
                 }
-                // The event carries the current selection rather than entity. The selection is
-                // cleared whether or not entity was selected.
-                Changed?.Invoke(this, ModelChangedEventArgs.Create(selectedItem, ChangeType.ItemDeleted));
-                selectedItem = null;
+                // The event carries entity. The selection is cleared only if entity was selected.
+                Changed?.Invoke(this, ModelChangedEventArgs.Create(entity, ChangeType.ItemDeleted));
+                if (Equals(selectedItem, entity))
+                {
+                    selectedItem = null;
+                }
             }
             catch (ExecutionException e)
             {
@@ -352,8 +362,11 @@ namespace QuareVel.UserInterface.ModelViewController
 
             Store(entity);
             Items.Remove(entity);
-            Changed?.Invoke(this, ModelChangedEventArgs.Create(selectedItem, ChangeType.ItemDeleted));
-            selectedItem = null;
+            Changed?.Invoke(this, ModelChangedEventArgs.Create(entity, ChangeType.ItemDeleted));
+            if (Equals(selectedItem, entity))
+            {
+                selectedItem = null;
+            }
         }
 
         public void DoInAdapter(Action<TAdapter, TEntity> action, TEntity item)
