@@ -91,12 +91,15 @@ namespace QuareVel.UserInterface
         {
             // A missing name returns null rather than throwing KeyNotFoundException. A null name
             // still throws ArgumentNullException from Dictionary.
-            if (_printParameters.ContainsKey(name))
+            lock (_printParametersLocker)
             {
-                return _printParameters[name];
-            }
+                if (_printParameters.ContainsKey(name))
+                {
+                    return _printParameters[name];
+                }
 
-            return null;
+                return null;
+            }
         }
 
         /// <summary>
@@ -107,14 +110,17 @@ namespace QuareVel.UserInterface
         /// The parameter otherwise.</returns>
         public object Get(string name)
         {
-            if (_printParameters.ContainsKey(name))
+            lock (_printParametersLocker)
             {
-                // A null result can mean either an unknown name or a parameter whose Value is
-                // null.
-                return _printParameters[name].Value;
-            }
+                if (_printParameters.ContainsKey(name))
+                {
+                    // A null result can mean either an unknown name or a parameter whose Value is
+                    // null.
+                    return _printParameters[name].Value;
+                }
 
-            return null;
+                return null;
+            }
         }
 
         /// <summary>
@@ -125,14 +131,17 @@ namespace QuareVel.UserInterface
         /// The parameter otherwise.</returns>
         public T Get<T>(string name) where T : class
         {
-            if (_printParameters.ContainsKey(name))
+            lock (_printParametersLocker)
             {
-                // The as cast yields null when the stored value is not a T, so a type mismatch
-                // looks the same as a missing name.
-                return _printParameters[name].Value as T;
-            }
+                if (_printParameters.ContainsKey(name))
+                {
+                    // The as cast yields null when the stored value is not a T, so a type mismatch
+                    // looks the same as a missing name.
+                    return _printParameters[name].Value as T;
+                }
 
-            return default(T);
+                return default(T);
+            }
         }
 
         /// <summary>
