@@ -285,14 +285,14 @@ namespace QuareVel.DataExchange.AudBase
                     // for each ipsi stimulus freq
                     foreach (var f in stimulus_freq_c)
                     {
-                        var trc = tr.ReflexTraceList.Where(p => p.frequency == f);
+                        var trc = tr.ReflexTraceList.Where(p => p.frequency == f && p.isContralateral == false);
                         reflex_settings.SubReflex[subreflex_counter] = new SubReflexType() { AutoRun = true, Output = OutputType.Ipsi, Stimulus = GetAudbaseStimType(f), StartLevel = trc.Select(p => p.level).Min(), StopLevel = trc.Select(p => p.level).Max() };
                         subreflex_counter++;
                     }
                     // for each contra stimulus freq
                     foreach (var f in stimulus_freq_d)
                     {
-                        var trd = tr.ReflexTraceList.Where(p => p.frequency == f);
+                        var trd = tr.ReflexTraceList.Where(p => p.frequency == f && p.isContralateral);
                         reflex_settings.SubReflex[subreflex_counter] = new SubReflexType() { AutoRun = true, Output = OutputType.Contra, Stimulus = GetAudbaseStimType(f), StartLevel = trd.Select(p => p.level).Min(), StopLevel = trd.Select(p => p.level).Max() };
                         subreflex_counter++;
                     }
@@ -379,14 +379,14 @@ namespace QuareVel.DataExchange.AudBase
                     // for each ipsi stimulus freq
                     foreach (var f in stimulus_freq_c)
                     {
-                        var trc = tr.ReflexTraceList.Where(p => p.frequency == f);
+                        var trc = tr.ReflexTraceList.Where(p => p.frequency == f && p.isContralateral == false);
                         decay_settings.SubReflex[subreflex_counter] = new SubReflexType() { AutoRun = true, Output = OutputType.Ipsi, Stimulus = GetAudbaseStimType(f), StartLevel = trc.Select(p => p.level).Min(), StopLevel = trc.Select(p => p.level).Max() };
                         subreflex_counter++;
                     }
                     // for each contra stimulus freq
                     foreach (var f in stimulus_freq_d)
                     {
-                        var trd = tr.ReflexTraceList.Where(p => p.frequency == f);
+                        var trd = tr.ReflexTraceList.Where(p => p.frequency == f && p.isContralateral);
                         decay_settings.SubReflex[subreflex_counter] = new SubReflexType() { AutoRun = true, Output = OutputType.Contra, Stimulus = GetAudbaseStimType(f), StartLevel = trd.Select(p => p.level).Min(), StopLevel = trd.Select(p => p.level).Max() };
                         subreflex_counter++;
                     }
