@@ -134,7 +134,7 @@ namespace QuareVel.DataExchange.Excel
 
         public void Close()
         {
-            if (_worksheet != null)
+            if (_worksheet != null && File != null)
             {
                 try
                 {
