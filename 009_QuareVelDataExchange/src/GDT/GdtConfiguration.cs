@@ -108,6 +108,7 @@ namespace QuareVel.DataExchange.GDT
             }
             set
             {
+                reportName = value;
                 var guiReportComponent = ComponentManager.Instance.Plugins.FirstOrDefault(p => p.Fingerprint == Signatures.ComponentMiraPatientManagement) as IProvideReports;
 
                 if (guiReportComponent != null && ReportId != null)
