@@ -228,10 +228,11 @@ namespace QuareVel.DataExchange.GDT
                     }
                     catch (System.Exception ex)
                     {
-                        // On the pipe path a failure shows a message box and is logged, but no
-                        // Failed event is raised, so listeners get no completion notice.
+                        // On the pipe path a failure shows a message box, is logged and raises a
+                        // Failed event, so listeners get a completion notice.
                         MessageBox.Show(ex.Message);
                         Logger.Error(ex, "Failed to open or read named pipe");
+                        RaiseCommandProcessingChangedEvent(LoadCommandLineParametersCommand, CommandCompletionStatus.Failed, ex.Message);
                     }
                 }
                 else
@@ -360,7 +361,8 @@ namespace QuareVel.DataExchange.GDT
                 try
                 {
                     var commandStatusChangedEventArgs = new NotifyCommandCompletionEventArgs(command, commandStatus, additionalInfo);
-                    CommandProcessingChanged.BeginInvoke(this, commandStatusChangedEventArgs, null, null);
+                    foreach (EventHandler<NotifyCommandCompletionEventArgs> handler in CommandProcessingChanged.GetInvocationList())
+                        handler.BeginInvoke(this, commandStatusChangedEventArgs, null, null);
                 }
                 catch (System.Exception ex)
                 {
