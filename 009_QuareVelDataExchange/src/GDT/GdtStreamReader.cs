@@ -70,7 +70,7 @@ namespace QuareVel.DataExchange.GDT
             try
             {
                 // FileMode.Open opens an existing file only and never creates one.
-                this.fileStream = File.Open(this.FileName, FileMode.Open);
+                this.fileStream = File.Open(this.FileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
                 Contract.Assume(this.fileStream != null);
             }
             catch (System.Exception e)
