@@ -156,7 +156,7 @@ namespace QuareVel.DataExchange.GDT
         /// </summary>
         public void Close()
         {
-            if (this.Writer != null)
+            if (this.Writer != null && this.Writer.BaseStream != null)
             {
                 try
                 {
