@@ -512,9 +512,10 @@ namespace QuareVel.DataExchange.GDT.PersistenceLayer
                     case DialogResponse.Yes:
                         // Save changes
                         Save(null);
-                        // Suspending is allowed after Yes even when Save failed, because Save
-                        // reports its own errors and does not throw.
-                        unsaved = true;
+                        // Suspending is allowed after Yes only when Save succeeded. Save reports
+                        // its own errors and does not throw, but on failure the command manager
+                        // still holds unsaved changes.
+                        unsaved = !_commandManager.IsUnsaved;
                         break;
                 }
 
