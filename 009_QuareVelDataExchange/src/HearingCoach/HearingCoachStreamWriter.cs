@@ -84,10 +84,10 @@ namespace QuareVel.DataExchange.HearingCoach
                     _genericFlatFileStreamWriter.Write("jhedmbv 6.23.11.HC.2004");
                 }
 
-                // The constructor sets this flag to true, so a header row follows on every Open,
-                // even when the file already existed. It must come after the metadata line so that
+                // The header row is written only when the stream is new, so it is not repeated
+                // when rows are appended to an existing file. It must come after the metadata line so that
                 // line stays first.
-                if (_genericFlatFileStreamWriter.CreateColumnHeaderRow)
+                if (_genericFlatFileStreamWriter.IsNewStream && _genericFlatFileStreamWriter.CreateColumnHeaderRow)
                 {
                     _genericFlatFileStreamWriter.WriteFileHeader();
                 }
