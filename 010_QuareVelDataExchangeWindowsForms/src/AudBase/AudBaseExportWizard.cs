@@ -122,7 +122,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
             _exportDataCommand = _viewModel.ExportDataCommand;
 
             exportWizzardControl.SelectedPageChanging += OnWizardPageChanging;
-            exportWizzardControl.SelectedPageChanging += OnWizardPageChanged;
+            exportWizzardControl.SelectedPageChanged += (s, a) => OnWizardPageChanged(s, new WizardPageChangingEventArgs(a.PrevPage, a.Page, a.Direction));
             VisibleChanged += OnVisibilityChanged;
 
             exportWizzardControl.UseCancelButton = false;
@@ -361,7 +361,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                         // A thrown export is logged as an error and then routed through the same
                         // completion path as a normal finish.
                         EventLogHelper.Add(_eventLog, EventSeverity.Error, String.Format(AppResources.Export_FailureWhileExportingData, ex.Message), ex);
-                        OnExportCompleted(this, EventArgs.Empty);
+                        RouteToCompletionPage(_eventLog);
                     }
                     finally
                     {
