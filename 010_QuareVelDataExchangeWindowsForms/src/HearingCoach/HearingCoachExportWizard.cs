@@ -234,9 +234,10 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
                     exportWizzardControl.SelectedPage = pageExportCompletion;
                 };
 
-            // Export completion may be raised off the UI thread. The texts are computed on the
-            // caller's thread, and only the control updates are marshalled through BeginInvoke.
-            if (InvokeRequired)
+            // Export completion may be raised off the UI thread or during a page change. The texts
+            // are computed on the caller's thread, and the control updates are queued through
+            // BeginInvoke so they run after any pending page change.
+            if (InvokeRequired || IsHandleCreated)
             {
                 BeginInvoke(del);
             }
@@ -332,7 +333,7 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
 					{
 						EventLogHelper.Add(_eventLog, EventSeverity.Error, string.Format(QuareVel.Properties.AppResources.Export_FailureWhileExportingData, exp.Message), exp);
 						// A thrown export still lands on the completion page, like a finished one.
-						OnExportCompleted(this, EventArgs.Empty);
+						RouteToCompletionPage(_eventLog);
 					}
 					finally
 					{
