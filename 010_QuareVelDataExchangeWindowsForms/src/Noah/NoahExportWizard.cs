@@ -233,7 +233,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
 
             // The completion event can arrive on a worker thread, or directly from the catch block
             // on the UI thread. BeginInvoke queues the update without blocking the caller.
-            if (InvokeRequired) {
+            if (InvokeRequired || IsHandleCreated) {
                 BeginInvoke(cb);
             } else {
                 cb();
@@ -297,7 +297,7 @@ namespace QuareVel.DataExchange.WindowsForms.Noah {
                         // A thrown export is recorded as an error and then routed to the
                         // completion page, the same as a normal end.
                         EventLogHelper.Add(_eventLog, EventSeverity.Error, string.Format(QuareVel.Properties.AppResources.Export_FailureWhileExportingData, exception.Message), exception);
-                        OnExportCompleted(this, EventArgs.Empty);
+                        RouteToCompletionPage(_eventLog);
                     } finally {
                         Cursor.Current = Cursors.Default;
                     }
