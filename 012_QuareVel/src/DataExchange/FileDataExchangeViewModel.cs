@@ -126,7 +126,11 @@ namespace QuareVel.DataExchange
 							// can cancel or observe cancellation themselves.
 							ExportSelectedEntities(filename, dataExchangeSourceSelector, _cancellationTokenSource);
 						}
-						catch { }
+						catch (System.Exception ex)
+						{
+							EventLogHelper.Add(EventLog, EventSeverity.Error, string.Format(AppResources.Export_FailureWhileExportingData, ex.Message), ex);
+							_cancellationTokenSource.Cancel();
+						}
 					}, _cancellationToken);
 
 				// Raised whether the export ran, was cancelled, or threw, so listeners always
