@@ -11,7 +11,7 @@ namespace QuareVel.InstrumentManagement
     /// DataExchangeColumn.
     /// </summary>
     [Serializable]
-    public class InstrumentUserAssociation
+    public class InstrumentUserAssociation : ISerializable
     {
         [DataExchangeColumn]
         public virtual Guid? InstrumentId { get; set; }
@@ -47,7 +47,7 @@ namespace QuareVel.InstrumentManagement
         /// Writes the same attribute-marked members the serialization constructor reads, so both
         /// sides stay matched.
         /// </summary>
-        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             SerializationHelper.Serialize<DataExchangeColumnAttribute>(info, context, this);
         }
