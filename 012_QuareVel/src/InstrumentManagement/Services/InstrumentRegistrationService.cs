@@ -118,6 +118,7 @@ namespace QuareVel.InstrumentManagement.Services {
                             SerialNumber = registrationInstrument.SerialNumber,
                             FirmwareBuildNumber = registrationInstrument.FirmwareBuildNumber,
                             HardwareVersion = registrationInstrument.HardwareVersion,
+                            SoftwareVersion = registrationInstrument.SoftwareVersion,
                             InstrumentType = registrationInstrument.InstrumentType,
                             InstrumentTypeSignature = registrationInstrument.InstrumentTypeSignature,
                             ClientSignature = registrationInstrument.ClientSignature,
