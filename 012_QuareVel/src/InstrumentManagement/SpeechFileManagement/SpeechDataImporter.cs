@@ -152,7 +152,8 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                 }
 
                 // Read the zip file.
-                var zipFile = ZipFile.Read(speechImportFile);
+                using (var zipFile = ZipFile.Read(speechImportFile))
+                {
 
                 if (zipFile == null)
                 {
@@ -168,6 +169,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                 // Import rethrows its own failures; this catch turns them into an event log
                 // warning, so the folder loop moves on to the next archive.
                 Import(zipFile, eventLog);
+                }
             }
             catch (System.Exception ex)
             {
