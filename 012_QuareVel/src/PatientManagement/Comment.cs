@@ -52,7 +52,7 @@ namespace QuareVel.PatientManagement
             Source = freeTextComment
          };
          // Examiner stays null when the free-text comment carries no user account ID.
-         if (freeTextComment.UserAccountId.HasValue)
+         if (freeTextComment.UserAccountId.HasValue && LoginManager.Instance.LoginVerifier != null)
          {
             comment.Examiner = LoginManager.Instance.LoginVerifier.GetUserName(freeTextComment.UserAccountId.Value);
          }
