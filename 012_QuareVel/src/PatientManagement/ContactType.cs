@@ -12,7 +12,7 @@ namespace QuareVel.PatientManagement
     /// data members.
     /// </summary>
     [Serializable]
-    public class ContactType
+    public class ContactType : ISerializable
     {
         /// <summary>
         /// Gets or sets the contact id.
@@ -119,7 +119,7 @@ namespace QuareVel.PatientManagement
         /// </summary>
         /// <param name="info">The info.</param>
         /// <param name="context">The context.</param>
-        public void GetObjectData(SerializationInfo info, StreamingContext context)
+        public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
             SerializationHelper.Serialize<DataExchangeColumnAttribute> (info, context, this);
         }
