@@ -384,15 +384,17 @@ namespace QuareVel.PatientManagement.DataExchange
                                                 Name = QuareVel.Signatures.PrintParameterReportType,
                                                 Value = reportSelector
                                             });
-                    // Keywords take the form "[TestName][ETestObject][FullName]". This needs the
-                    // test's Patient and ContactOfPatient to be loaded.
+                    // Keywords take the form "[TestName][ETestObject][FullName]". FullName is left
+                    // empty when the test has no Patient or ContactOfPatient.
                     printParameters.Add(PrintParameter.Create(
                         "Keywords",
                         string.Format(
                             @"[{0}][{1}][{2}]",
                             test.TestName,
                             test.ETestObject,
-                            test.Patient.ContactOfPatient.FullName)));
+                            test.Patient != null && test.Patient.ContactOfPatient != null
+                                ? test.Patient.ContactOfPatient.FullName
+                                : string.Empty)));
 
 
                     // The print parameters are global state on the shared print manager, so they
@@ -774,6 +776,7 @@ namespace QuareVel.PatientManagement.DataExchange
                     dataExchangePluginId, Patient.EntitySignature, DataExchangeType.Export);
             // Only patients already in the exported set are checked for changes since the last
             // exchange.
+            if (exportedIds == null) { exportedIds = new List<Guid>(); }
             var modifiedPatientIds =
                 _patientRepository.Query(p => exportedIds.Contains(p.Id), this.navigationPropertyIncluder)
                 .Where(p => p.AudioScOverallModficationDate >= startDateTime)
@@ -1607,8 +1610,9 @@ namespace QuareVel.PatientManagement.DataExchange
             }
 
 
-            // This branch reads patientIds without a null check.
-            if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllAudiologyTestInformationSelectedPatient)
+            // This branch runs only when patientIds were selected.
+            if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllAudiologyTestInformationSelectedPatient
+                && (patientIds != null))
             {
                 List<Patient> patient = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
                 List<AudiologyTestInformation> tests = this._audiologyTestInformationRepository.Query(at => at.PatientId != null && patientIds.Contains((Guid)at.PatientId), null).ToList();
@@ -1706,9 +1710,10 @@ namespace QuareVel.PatientManagement.DataExchange
 
             
 
-            if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.NewAudiologyTestInformationSelectedPatient)
+            if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.NewAudiologyTestInformationSelectedPatient
+                && (patientIds != null))
             {
-                // This branch reads patientIds without a null check.
+                // This branch runs only when patientIds were selected.
                 var patients = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), null).ToList();
 
                 if (patients != null && patients.Any())
