@@ -136,11 +136,10 @@ namespace QuareVel.PatientManagement.DataExchange
                     return null;
                 }
 
-                // Only the first indicator row for the patient is looked up, matched by PatientId
-                // alone and not by RiskIndicatorId. An incoming indicator is therefore merged into
-                // that row whatever its RiskIndicatorId is.
+                // The indicator row is looked up by both PatientId and RiskIndicatorId, so an
+                // incoming indicator is merged only into the row of the same indicator.
                 var existingRiskIndicator =
-                    this._patientRiskIndicatorAssociationRepository.Query(pr => pr.PatientId == entity.PatientId)
+                    this._patientRiskIndicatorAssociationRepository.Query(pr => pr.PatientId == entity.PatientId && pr.RiskIndicatorId == entity.RiskIndicatorId)
                         .FirstOrDefault();
                 if (existingRiskIndicator == null)
                 {
@@ -330,10 +329,9 @@ namespace QuareVel.PatientManagement.DataExchange
                 if ((patient != null) && (indicators != null) && indicators.Any())
                 {
                     var prevOverallRiskIndicator = patient.OverallRiskIndicator;
-                    // The fold starts at 0, so an all-null or all-1 set of indicators still yields
-                    // 0. Under the ordering of GetHighestRiskIndicatorValue, a result of 1 is
-                    // never possible here.
-                    short? overallRiskIndicator = 0;
+                    // The fold starts at null, so the first known value seeds the result and an
+                    // all-null set of indicators yields null.
+                    short? overallRiskIndicator = null;
                     foreach (var patientRiskIndicator in indicators)
                     {
                         overallRiskIndicator = PatientRiskIndicatorDataExchangeManager.GetHighestRiskIndicatorValue(
