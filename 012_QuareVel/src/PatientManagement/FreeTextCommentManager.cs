@@ -207,7 +207,7 @@ namespace QuareVel.PatientManagement
                 // than the loop item.
                 var tmpId = freeTextComment.Id;
                 var comment = _freeTextCommentRepository.Query(ft => ft.Id == tmpId);
-                if (comment == null)
+                if (comment == null || !comment.Any())
                 {
                     _freeTextCommentRepository.Add(freeTextComment);
                 }
