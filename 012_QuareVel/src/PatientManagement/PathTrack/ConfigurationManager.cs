@@ -118,6 +118,7 @@ namespace QuareVel.PatientManagement.PathTrack
                         {
                             Id = currentPredefinedComment.Id,
                             CommentLanguageId = currentPredefinedComment.CommentLanguageId,
+                            BaseText = currentPredefinedComment.BaseText,
                             IsActive = currentPredefinedComment.IsActive,
                             Created = DateTime.Now,
                             Modified = DateTime.Now
