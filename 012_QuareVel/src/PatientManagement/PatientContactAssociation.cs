@@ -9,7 +9,7 @@ namespace QuareVel.PatientManagement
 	/// Represents an association entry, linking patients with contacts and specifying the patient's relationship to the respective contact.
 	/// </summary>
 	[Serializable, DataExchangeRecord(EntitySignature = "F3676C8F-BAC0-44CD-8B2E-3B9116649C6B")]
-	public class PatientContactAssociation
+	public class PatientContactAssociation : ISerializable
 	{
 		#region Properties
 
@@ -74,7 +74,7 @@ namespace QuareVel.PatientManagement
 			SerializationHelper.Create<DataExchangeColumnAttribute>(info, context, this);
 		}
 
-		public void GetObjectData(SerializationInfo info, StreamingContext context)
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			SerializationHelper.Serialize<DataExchangeColumnAttribute>(info, context, this);
 		}
