@@ -1800,6 +1800,7 @@ namespace QuareVel.PatientManagement
         Logger.Error(ex, "Failure while deleting patients.");
         var messageText = AppResources.PatientViewModel_DeletePatients_CommonFailure;
         this._dialogService.ShowMessage(messageText, AppResources.MessageBox_Title_Attention, DialogButton.Ok, DialogImage.Warning);
+        return;
       }
       finally
       {
@@ -3254,7 +3255,7 @@ namespace QuareVel.PatientManagement
 
             double timeSpan = DateTime.Now.Subtract(savedNotifySource).TotalMilliseconds;
 
-            Logger.Debug(string.Format("Loaded {0} patients in {1} ms", _filteredPatients.Count(), timeSpan));
+            Logger.Debug(string.Format("Loaded {0} patients in {1} ms", _filteredPatients?.Count(), timeSpan));
         }
         #endregion
 
@@ -3552,7 +3553,7 @@ namespace QuareVel.PatientManagement
 
           double timeSpan = DateTime.Now.Subtract(s).TotalMilliseconds;
 
-          Logger.Debug("Filtered {0} patients in {1} ms.", _filteredPatients.Count(), timeSpan);          
+          Logger.Debug("Filtered {0} patients in {1} ms.", _filteredPatients?.Count(), timeSpan);          
         }
 
         /// <summary>
