@@ -99,8 +99,8 @@ namespace QuareVel.PatientManagement.Services
         }
 
         /// <summary>
-        /// Public, yet it relies on _contactRepository, which only GetByCommonFieldsAsync assigns;
-        /// called first, the repository field is still null.
+        /// Public, and relies on _contactRepository; called first, it creates its own unit of work
+        /// and contact repository.
         /// </summary>
         public async Task<ObservableCollection<Patient>> GetPatientsBySurnameAsync(string surname)
         {
@@ -115,6 +115,12 @@ namespace QuareVel.PatientManagement.Services
 
                 query = contact => contact.Surname != null && contact.Surname.Contains(surname);
 
+
+                if (_contactRepository == null)
+                {
+                    _context = new UnitOfWork();
+                    _contactRepository = new Repository<IApplicationModelContext, Contact>(_context);
+                }
 
                 var foundContacts = _contactRepository.Query(query);
 
