@@ -91,9 +91,9 @@ namespace QuareVel.PatientManagement
             }
             if (testInformation.Ear != null)
             {
-                // Only the value 7 is shown as "Left". Any other non-null ear value is printed as
+                // Only the values 7 and 5 are shown as "Left". Any other non-null ear value is printed as
                 // "Right", so this text is not a match for IsLeftSide or IsRightSide.
-                var leftEar = testInformation.Ear == 7;
+                var leftEar = testInformation.Ear == 7 || testInformation.Ear == 5;
                 sb.AppendFormat(
                     " ear: {0}",
                     leftEar
