@@ -1095,6 +1095,8 @@ namespace QuareVel.PatientManagement
                     if (ftcItem != null) { this.Comments.Add(Comment.Create(ftcItem)); }
                 }
             }
+            HasComments = true;
+            OnPropertyChanged("HasComments");
         }
 
         private void OnPredefinedCommentsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
@@ -1113,6 +1115,8 @@ namespace QuareVel.PatientManagement
                     }
                 }
             }
+            HasComments = true;
+            OnPropertyChanged("HasComments");
         }
         #endregion
     }
