@@ -175,8 +175,8 @@ namespace QuareVel.PatientManagement
                             if (testReportType != null)
                             {
                                 // A signature that appears twice in the input and has a report
-                                // type makes Dictionary.Add throw ArgumentException.
-                                testPluginReportTypes.Add(testPluginSignature.Value, testReportType);
+                                // type keeps a single entry in the dictionary.
+                                testPluginReportTypes[testPluginSignature.Value] = testReportType;
                             }
                         }
                     }
