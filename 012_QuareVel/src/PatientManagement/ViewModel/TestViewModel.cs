@@ -457,7 +457,7 @@ namespace QuareVel.PatientManagement.ViewModel
         private void LoadPredefinedComments(object obj)
         {
             // Get all active predefined comments
-            var pdCommentResult = _predefinedCommentRepository.Query(pdc => pdc.IsActive != null).ToObservableCollection();
+            var pdCommentResult = _predefinedCommentRepository.Query(pdc => pdc.IsActive == true).ToObservableCollection();
 
             // Load all ResourceTranslations for each PredefinedComment
             if (pdCommentResult != null && pdCommentResult.Any())
