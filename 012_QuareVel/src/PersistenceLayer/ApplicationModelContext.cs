@@ -1249,9 +1249,10 @@ namespace QuareVel.PersistenceLayer
                         }
 
                         // An overall entry is only added when the patient has none for this test
-                        // type and test object yet. An entry that already exists keeps its values,
-                        // even if a later test ranks higher.
-                        if (patient.OverallTestInformations.FirstOrDefault(o => o.TestType == bestTest.TestType && o.TestObject == bestTest.TestObject) == null)
+                        // type and test object yet. An entry that already exists is updated from
+                        // the best test.
+                        var existingOverall = patient.OverallTestInformations.FirstOrDefault(o => o.TestType == bestTest.TestType && o.TestObject == bestTest.TestObject);
+                        if (existingOverall == null)
                         {
                             // The new entry gets its Id and Created stamp here, because it is
                             // added after the timestamp loops for other types have already run.
@@ -1279,6 +1280,13 @@ namespace QuareVel.PersistenceLayer
                             overallResult.Modified = DateTime.Now;
 
                             patient.OverallTestInformations.Add(overallResult);
+                        }
+                        else
+                        {
+                            existingOverall.ReferenceToTestId = bestTest.TestDetailId;
+                            var existingResult = bestTest.ETestObject == TestObject.LeftEar ? bestTest.ELeftEarTestResult : bestTest.ERightEarTestResult;
+                            existingOverall.OverallTestResult = (int?)existingResult;
+                            existingOverall.Modified = DateTime.Now;
                         }
                     }
                 }
