@@ -50,24 +50,18 @@ namespace QuareVel.PersistenceLayer
             // The recorded level starts at -1, so the first call with level 0 or higher runs.
             // Calls at or below the last recorded level, or made while a run is in progress,
             // return without touching EventLog.
-            if (_databaseMaintenanceExecutionLevel >= level || _isUpdateRunning)
+            lock (_isUpdateRunningLocker)
             {
-                return;
+                if (_databaseMaintenanceExecutionLevel >= level || _isUpdateRunning)
+                {
+                    return;
+                }
+
+                _isUpdateRunning = true;
             }
 
             try
             {
-                if (!_isUpdateRunning)
-                {
-                    lock (_isUpdateRunningLocker)
-                    {
-                        if (!_isUpdateRunning)
-                        {
-                            _isUpdateRunning = true;
-                        }
-                    }
-                }
-
                 EventLog = eventLog;
                 // A new manager is created for every run.
                 DatabaseUpdater = new DatabaseUpdateManagement.DatabaseUpdateManager();
@@ -77,8 +71,11 @@ namespace QuareVel.PersistenceLayer
             {
                 // Runs even when MaintainDatabaseUpdate throws, so a failed level is still
                 // recorded and later calls at that level or lower are skipped rather than retried.
-                _databaseMaintenanceExecutionLevel = level;
-                _isUpdateRunning = false;
+                lock (_isUpdateRunningLocker)
+                {
+                    _databaseMaintenanceExecutionLevel = level;
+                    _isUpdateRunning = false;
+                }
             }
         }
 
