@@ -23,7 +23,7 @@ namespace QuareVel.SiteAndFacilityManagement
 	[ Serializable ]
 	[ DebuggerDisplay( "Name={Name}, Code={Code}" ) ]
 	[ DataExchangeRecord( DataExchangeSystem.Type1077Instrument, "Location" ) ]
-	public class LocationType
+	public class LocationType : ISerializable
 	{
 		#region -	Properties	-
 
@@ -418,7 +418,7 @@ namespace QuareVel.SiteAndFacilityManagement
 		public override int GetHashCode()
 		{
 			// Like Equals, the hash depends on Id and on none of the other properties.
-			return GetType().GetHashCode() + Id.GetHashCode();
+			return Id.GetHashCode();
 		}
 		#endregion -	GetHashCode()	-
 		#region -	ToString()	-
@@ -465,7 +465,7 @@ namespace QuareVel.SiteAndFacilityManagement
 		///     </para>
 		/// </param>
 		[ SecurityPermission( SecurityAction.LinkDemand, Flags = SecurityPermissionFlag.SerializationFormatter )]
-		public void GetObjectData( SerializationInfo info, StreamingContext context )
+		public virtual void GetObjectData( SerializationInfo info, StreamingContext context )
 		{
 			// The attribute filter has to stay the same as the one in the deserializing
 			// constructor.
