@@ -250,9 +250,9 @@ namespace QuareVel.SiteAndFacilityManagement
         /// <returns></returns>
         public override int GetHashCode()
         {
-            // Built from Id only, matching Equals. The sum wraps on overflow in the default
-            // unchecked context.
-            return GetType().GetHashCode() + Id.GetHashCode();
+            // Built from Id only, matching Equals. The runtime type is left out, so subclasses
+            // hash alike.
+            return Id.GetHashCode();
         }
 
         /// <summary>
