@@ -19,7 +19,7 @@ namespace QuareVel.SiteAndFacilityManagement
     /// Backend code manager for the user interface control.
     /// </summary>
     [SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling")]
-    public class SiteFacilityViewModel
+    public class SiteFacilityViewModel : INotifyPropertyChanged, INotifyPropertyChanging
     {
         /// <summary>
         /// Writes to the same SiteFacilityManagement log as the data exchange manager.
