@@ -966,7 +966,7 @@ namespace QuareVel.SystemConfiguration
 
                 var dialogResult = _dialogService.ShowMessage(caption, AppResources.GlobalSystemConfigurationViewModel_SaveSystemConfiguration_WindowTitle, dialogButton,
                                                               DialogImage.Question);
-                // Yes saves and allows leaving. No reloads from the database, discarding the
+                // Yes saves and allows leaving once the save succeeded. No reloads from the database, discarding the
                 // edits, and then allows leaving. Any other response leaves the command
                 // unavailable, so the caller stays on this view.
                 switch (dialogResult)
@@ -977,7 +977,7 @@ namespace QuareVel.SystemConfiguration
 
                     case DialogResponse.Yes:
                         Save(null);
-                        commandAvailable = true;
+                        commandAvailable = !_commandManager.IsUnsaved;
                         break;
                 }
 
