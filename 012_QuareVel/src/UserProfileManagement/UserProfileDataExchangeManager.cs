@@ -253,8 +253,10 @@ namespace QuareVel.UserProfileManagement
                     }
                     else
                     {
-                        // With no facility id, only a warning is written. IsActive and FacilityId
-                        // are not changed here.
+                        // With no facility id, the account is locked and a warning is written.
+                        // FacilityId is not changed here.
+                        userToImport.IsActive = false;
+
                         var sb = new StringBuilder();
                         sb.AppendFormat(AppResources.Import_UserWithoutFacility, entity.Id, entity.LoginName);
                         sb.AppendFormat(AppResources.UserAccount_Locked, string.IsNullOrEmpty(userToImport.LoginName) ? userToImport.Id.ToString() : userToImport.LoginName);
