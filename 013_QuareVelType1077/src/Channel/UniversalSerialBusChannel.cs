@@ -270,12 +270,13 @@ namespace QuareVel.Type1077.Channel
                             string checkUsbPort;
                             ftdi.GetCOMPort(out checkUsbPort);
 
-                            if (blockedPortString.Contains(checkUsbPort))
+                            if (!string.IsNullOrEmpty(checkUsbPort)
+                                && blockedPortString.Split(blockedPortString.Where(c => !char.IsLetterOrDigit(c)).ToArray(), StringSplitOptions.RemoveEmptyEntries).Contains(checkUsbPort))
                             {
                                 Logger.Debug("[USB] Found port {0} in blocklist. Ignoring this port. ", checkUsbPort);
                                 ftdi.Close();
-                                // Found block entry. Quit loop
-                                break;
+                                // Found block entry. Skip this port
+                                continue;
                             }
                         }
                         // Closing after each check lets the same FTDI object open the next device
@@ -404,8 +405,7 @@ namespace QuareVel.Type1077.Channel
                     _portToUse.Purge(FTDI.FT_PURGE.FT_PURGE_RX);
                     _portToUse.Purge(FTDI.FT_PURGE.FT_PURGE_TX);
 
-                    if (!_portToUse.IsOpen
-                        && !ActivateChannel())
+                    if (!ActivateChannel())
                     {
                         Logger.Debug("[USB] Port {0} couldn't be activated", Name);
                         throw ExceptionFactory.Instance.CreateException<CommunicationChannelException>(String.Format(Properties.Resources.UniversalSerialBusChannel_DriverOpenPortFailure, Name));
@@ -686,8 +686,8 @@ namespace QuareVel.Type1077.Channel
         }
 
         /// <summary>
-        /// Drops the device reference and disposes the wait handle under _portLocker. It does not
-        /// close the device, so Close must be called first.
+        /// Stops listening, closes the device if still open, drops the device reference and
+        /// disposes the wait handle under _portLocker.
         /// </summary>
         protected virtual void Dispose(bool clearAllResources)
         {
@@ -701,6 +701,11 @@ namespace QuareVel.Type1077.Channel
                         // Serial channel automatically uses another thread to listen in for new data.
                         // Therefore the user must unsubscribe from the receive event / or explicitly 
                         // call Close.
+                        StopListening();
+                        if (_portToUse.IsOpen)
+                        {
+                            _portToUse.Close();
+                        }
                         _portToUse = null;
                         if (_dataReceivedHandle != null)
                         {
