@@ -173,6 +173,7 @@ namespace QuareVel.Type1077.Channel
                 {
                     Logger.Debug("[WebSocket] Opening network client [{0}].", Name);
 
+                    ReleaseWebSocket();
                     _webSocket = new WebSocket(Name);
                     // The handler is attached before the mode switch is sent, so a reply arriving
                     // right after the send still has a receiver.
@@ -194,6 +195,7 @@ namespace QuareVel.Type1077.Channel
                 catch (System.Exception ex)
                 {
                     Logger.Error(ex, "[WebSocket] Failure while connecting remote system {0}.", Name);
+                    ReleaseWebSocket();
 
                     // Any failure, including one from the mode switch, reaches callers as a
                     // CommunicationChannelException with the original as inner exception.
@@ -208,6 +210,7 @@ namespace QuareVel.Type1077.Channel
 
                 if (!hasConnected)
                 {
+                    ReleaseWebSocket();
                     throw ExceptionFactory.Instance.CreateException<CommunicationChannelException>(string.Format("Failure while connecting remote system {0}.", Name));
                 }
             }
@@ -266,6 +269,13 @@ namespace QuareVel.Type1077.Channel
                         throw ExceptionFactory.Instance.CreateException<CommunicationChannelException>(
                             string.Format("Failure while disconnecting from remote system {0}.", Name), ex);
                     }
+                }
+            }
+            else if (_webSocket != null)
+            {
+                lock (_portLocker)
+                {
+                    ReleaseWebSocket();
                 }
             }
         }
@@ -517,6 +527,18 @@ namespace QuareVel.Type1077.Channel
                 Logger.Debug("[WebSocket] Removing all subscribers of ChannelTimeOutEventHandler");
                 ChannelTimeOutEventHandler = null;
             }
+        }
+
+        private void ReleaseWebSocket()
+        {
+            if (_webSocket == null)
+            {
+                return;
+            }
+
+            _webSocket.OnMessage -= OnWebSocketMessageReceived;
+            _webSocket.Close();
+            _webSocket = null;
         }
 
         /// <summary>
