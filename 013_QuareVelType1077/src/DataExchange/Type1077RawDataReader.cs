@@ -215,6 +215,7 @@ namespace QuareVel.Type1077.DataExchange
 
                 // The cache is static and shared by all readers; EntityInformation is built once
                 // per entity type, on its first FetchAll.
+                lock (CacheTypedQueryEntities)
                 if (!CacheTypedQueryEntities.TryGetValue(typeof (T), out queryClass))
                 {
                     queryClass = EntityInformation.Create(typeof (T));
