@@ -31,6 +31,7 @@ namespace QuareVel.Type1077.Model
         private static readonly ILogger Logger = LogFactory.Instance.Create(Log.InstrumentManagement);
         private System.Collections.ObjectModel.ObservableCollection<IClient> _connectedInstruments;
         private CancellationToken _cancellationToken;
+        private SynchronizationContext _synchronizationContext;
         private InstrumentTypes[] _supportedInstrumentTypes;
 
         public System.Collections.ObjectModel.ObservableCollection<IClient> ConnectedInstruments
@@ -59,6 +60,7 @@ namespace QuareVel.Type1077.Model
                 // Stored in fields because the per-port workers read them.
                 _supportedInstrumentTypes = supportedInstrumentTypes;
                 _cancellationToken = cancellationToken;
+                _synchronizationContext = SynchronizationContext.Current;
 
                 Logger.Debug("Initiating communication port disovery...");
                 var communicationPorts = await CommunicationChannelProvider.Instance.DiscoverAsync(cancellationToken);
@@ -191,20 +193,27 @@ namespace QuareVel.Type1077.Model
         }
 
         /// <summary>
-        /// Runs on parallel worker threads, so CollectionChanged is raised on those threads and not
-        /// on the UI thread.
+        /// Called on parallel worker threads; the add is posted to the caller's synchronization
+        /// context when there is one, so CollectionChanged is raised on that thread.
         /// </summary>
         private void PublishConnectedInstrument(IEnumerable<Instrument> instruments)
         {
             if (instruments == null || !instruments.Any()) { return; }
 
-            lock (_connectedInstrumentsLocker)
+            var connectedInstruments = ConnectedInstruments;
+            var items = instruments.ToList();
+            SendOrPostCallback add = state =>
             {
-                foreach (var instrument in instruments)
+                lock (_connectedInstrumentsLocker)
                 {
-                    if (instrument != null) { ConnectedInstruments.Add(instrument); }
+                    foreach (var instrument in items)
+                    {
+                        if (instrument != null) { connectedInstruments.Add(instrument); }
+                    }
                 }
-            }
+            };
+            var context = _synchronizationContext;
+            if (context != null) { context.Post(add, null); } else { add(null); }
         }
 
         /// <summary>
