@@ -148,7 +148,21 @@ namespace QuareVel.Type1077.RemoteControl
 
         private void DisconnectFromRemoteSystem (object obj)
         {
-            // Only the URI is cleared here; the Process object stays with this view model.
+            // The URI is cleared and the server process, if one was started, is stopped and
+            // replaced by a fresh Process object for the next connect.
+            try
+            {
+                if (!_remoteServer.HasExited)
+                    _remoteServer.Kill();
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            catch (Win32Exception)
+            {
+            }
+            _remoteServer.Dispose();
+            _remoteServer = new Process();
             RemoteSystemUri = null;
         }
 
