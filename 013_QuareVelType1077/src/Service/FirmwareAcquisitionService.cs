@@ -174,9 +174,9 @@ namespace QuareVel.Type1077.Service
             var latestFirmware = this.GetLatestFirmware(deviceSignature, languagePackName);
             if (latestFirmware != null)
             {
-                // Entries are taken exactly as split, with no trimming. For example, "en, de"
-                // yields "en" and " de".
-                var firmwareLanguages = latestFirmware.Languages.Split(',');
+                // Empty entries are dropped; the rest are taken exactly as split, with no trimming.
+                // For example, "en, de" yields "en" and " de".
+                var firmwareLanguages = latestFirmware.Languages.Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 if (firmwareLanguages.Any())
                 {
                     supportedLanguages.AddRange(firmwareLanguages);
