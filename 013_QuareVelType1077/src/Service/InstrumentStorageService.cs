@@ -57,6 +57,7 @@ namespace QuareVel.Type1077.Service
             // read after the task completes.
             _cancellationToken = cancellationToken;
             _eventLog = eventLog;
+            _instrumentStorage = null;
 
             if (_cancellationToken.IsCancellationRequested)
                 return null;
