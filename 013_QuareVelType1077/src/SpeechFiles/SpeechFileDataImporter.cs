@@ -137,6 +137,15 @@ namespace QuareVel.Type1077.SpeechFiles
                             // then skipped with no log entry, the same as when space runs short.
                             if (GetFreeSpace(extractDir) > uncompressedSizeOfArchive)
                             {
+                                // Remove *.dat files left by an earlier archive
+                                var previousExtractDirInfo = new DirectoryInfo(extractDir);
+                                if (previousExtractDirInfo.Exists)
+                                {
+                                    foreach (var previousFile in previousExtractDirInfo.GetFiles("*.dat"))
+                                    {
+                                        File.Delete(previousFile.FullName);
+                                    }
+                                }
                                 // Extract zip content
                                 foreach (var entry in zip.Entries)
                                 {
