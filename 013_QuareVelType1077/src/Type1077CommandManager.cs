@@ -167,7 +167,10 @@ namespace QuareVel.Type1077
             // Only the port-based constructor creates the queue. With the other constructor,
             // enqueued commands are dropped without notice.
             if (this._commandQueue == null){return;}
-            this._commandQueue.Enqueue(command);
+            lock (this._commandQueue)
+            {
+                this._commandQueue.Enqueue(command);
+            }
         }
 
         object _commandQueueProcessingLocker;
@@ -195,9 +198,16 @@ namespace QuareVel.Type1077
 
             try
             {
-                if (this._commandQueue.Any())
+                BinaryInstrumentCommand command = null;
+                lock (this._commandQueue)
                 {
-                    var command = this._commandQueue.Dequeue();
+                    if (this._commandQueue.Any())
+                    {
+                        command = this._commandQueue.Dequeue();
+                    }
+                }
+                if (command != null)
+                {
                     if (command == null)
                     {
                         return;
@@ -241,9 +251,10 @@ namespace QuareVel.Type1077
             }
             catch (System.Exception)
             {
-                // If the open fails, the manager is left out of listening mode. The exception is
-                // not passed on.
+                // If the open fails, the manager is left out of listening mode and the exception
+                // is passed on to the caller.
                 this._isInListeningMode = false;
+                throw;
             }
         }
 
@@ -1287,13 +1298,21 @@ namespace QuareVel.Type1077
                     Logger.Debug("{0} Unsubscribed communication listeners", this._logPrefix);
                     break;
             }
-            // With no usable channel, no acknowledge can arrive, so the watchdog is stopped.
+            // With no usable channel, no acknowledge can arrive, so the watchdog is stopped and a
+            // waiting command is ended.
             if (!this._communicationScopeReady)
             {
                 if (this.WatchDog != null)
                 {
                     this.WatchDog.DeActivate();
                     this.WatchDog = null;
+                    lock (this._stateLocker)
+                    {
+                        if (this.State == CommandState.Unknown || this.State == CommandState.SendingOut || this.State == CommandState.SentOut)
+                        {
+                            this.State = CommandState.Failed;
+                        }
+                    }
                 }
             }
         }
@@ -1428,7 +1447,10 @@ namespace QuareVel.Type1077
 
                 // Listeners are called asynchronously, so slow listeners don't hold up the
                 // protocol. The args object is filled in before it is handed over.
-                this.Progressing.BeginInvoke(this, args, null, null);
+                foreach (EventHandler<ProgressingEventArgs> handler in this.Progressing.GetInvocationList())
+                {
+                    handler.BeginInvoke(this, args, null, null);
+                }
             }
         }
 
