@@ -154,10 +154,11 @@ namespace QuareVel.Type1077
 
             // Only images for the same type signature, with a build not older than the installed
             // one, and with the same language pack (case ignored) are eligible. FirstOrDefault
-            // takes whichever matching row the query returns first; no ordering is applied here.
+            // takes the matching row with the highest build number.
             FirmwareImage topAvailableFirmwareImage = type1077Instrument == null ? null :
                 firmwareRepository.Query(fw => fw.BuildNumber >= type1077Instrument.FirmwareBuildNumber
                         && fw.InstrumentTypeSignature == type1077Instrument.InstrumentTypeSignature)
+                .OrderByDescending(fw => fw.BuildNumber)
                 .FirstOrDefault(fw => String.Compare(fw.LanguagePack, type1077Instrument.LanguagePackName, StringComparison.OrdinalIgnoreCase) == 0);
 
             // compare if there is a newer applicable firmware image
