@@ -429,6 +429,7 @@ namespace QuareVel.Type1077.ViewModel
                     // The busy flag is cleared before the reboot, so the upload command becomes
                     // available again even if the reboot command throws.
                     _isConfiguringInstrument = false;
+                    _cancellationToken = CancellationToken.None;
                     if (_doReboot)
                     {
                         // CancellationToken.None lets the reboot be sent even after the user
