@@ -122,12 +122,11 @@ namespace QuareVel.Type1077.ViewModel
     {
       Contract.Requires<ArgumentNullException>(obj != null);
 
-      // The instrument is stored before the availability check, so Instrument reflects the last
-      // requested device even when the call is rejected.
-      this._instrument = obj as Type1077Instrument;
-      if (this._instrument == null
-        || !this.IsDownloadInstrumentDataAvailable(obj))
+      // The instrument is stored after the availability check, so a rejected call leaves the
+      // device of a running download in place.
+      if (!this.IsDownloadInstrumentDataAvailable(obj))
         return;
+      this._instrument = obj as Type1077Instrument;
 
       // A new token source is created for each run, so a cancellation from an earlier run cannot
       // stop this one.
