@@ -272,9 +272,11 @@ namespace QuareVel.Type1077.ViewModel {
             if (DataExchangeCommandCompletionChanged != null) {
                 // Listeners are invoked asynchronously on a thread-pool thread, so handlers must
                 // not touch UI controls directly and may run after the upload method has returned.
-                DataExchangeCommandCompletionChanged.BeginInvoke(this, 
-                    new NotifyCommandCompletionEventArgs(command, commandCompletionStatus), 
-                    null, null);
+                foreach (EventHandler<NotifyCommandCompletionEventArgs> handler in DataExchangeCommandCompletionChanged.GetInvocationList()) {
+                    handler.BeginInvoke(this, 
+                        new NotifyCommandCompletionEventArgs(command, commandCompletionStatus), 
+                        null, null);
+                }
             }
         }
     }
