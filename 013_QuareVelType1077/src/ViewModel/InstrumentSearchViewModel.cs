@@ -152,8 +152,7 @@ namespace QuareVel.Type1077.ViewModel {
 
         private bool IsSearchConnectedInstrumentAvailable(object obj) {
             // The token is a default value before the first search, so searching is allowed then;
-            // once a search is cancelled, searching stays blocked until a later search replaces
-            // the token.
+            // cancelling resets the token to a default value, so searching is allowed again.
             if (_cancellationToken.IsCancellationRequested) {
                 return false;
             }
@@ -197,8 +196,8 @@ namespace QuareVel.Type1077.ViewModel {
 
         private bool IsCancelSearchConnectedInstrumentsAvailable(object obj) {
             // A default token cannot be cancelled, so cancel stays unavailable until the first
-            // search creates a source; afterwards it stays available even when no search is
-            // running.
+            // search creates a source; afterwards it stays available until cancelled, even when
+            // no search is running.
             if (_cancellationToken.CanBeCanceled == false) {
                 return false;
             }
@@ -210,6 +209,7 @@ namespace QuareVel.Type1077.ViewModel {
                 return;
             }
             _cancellationTokenSource.Cancel();
+            _cancellationToken = CancellationToken.None;
         }
     }
 }
