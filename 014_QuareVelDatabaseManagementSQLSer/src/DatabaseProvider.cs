@@ -129,7 +129,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
 
                 // The caller owns both the transaction and its connection and must commit or roll
                 // back, then close.
-                transaction = connection.BeginTransaction();
+                transaction = connection.BeginTransaction(this.IsolationLevel);
             }
             catch (SqlException exception)
             {
