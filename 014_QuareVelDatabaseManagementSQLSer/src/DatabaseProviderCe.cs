@@ -388,7 +388,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
             if (sqlCeTransaction != null)
             {
                 // cast down to sqlCeTransaction
-                command = new SqlCeCommand(queryText, (SqlCeConnection)sqlCeTransaction.Connection);
+                command = new SqlCeCommand(queryText, (SqlCeConnection)sqlCeTransaction.Connection, sqlCeTransaction);
             }
 
             return command;
