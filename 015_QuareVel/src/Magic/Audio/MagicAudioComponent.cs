@@ -31,8 +31,8 @@ namespace QuareVel.Magic.Audio
         }
 
         /// <summary>
-        /// The name, description and resources describe a MAGIC component, but TestType reports
-        /// MagicScreen while the data types and signature come from MagicAudioTestInformation.
+        /// The name, description and resources describe a MAGIC component; TestType reports
+        /// MagicAudio, matching the data types and signature from MagicAudioTestInformation.
         /// </summary>
         public MagicAudioComponent(
             UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory,
@@ -75,7 +75,7 @@ namespace QuareVel.Magic.Audio
         /// </summary>
         public override TestType TestType
         {
-            get { return TestType.MagicScreen; }
+            get { return TestType.MagicAudio; }
         }
 
         /// <summary>
