@@ -55,8 +55,8 @@ namespace QuareVel.Reflex
 
 
         /// <summary>
-        /// Parsed once from the metadata and curve lists and cached; later changes to
-        /// ReflexTraceMetadata or ReflexTraceCurve are not seen until a new instance is built. The
+        /// Parsed once from the metadata and curve lists and cached; the cache is cleared when
+        /// ReflexTraceMetadata or a curve list is reassigned. The
         /// "as" cast yields null if the helper returns a non-List sequence.
         /// </summary>
         public List<ReflexTrace> ReflexTraceList => _reflexTraceList ?? (_reflexTraceList = ReflexTraceHelper.GetReflexTraces(ReflexTraceMetadata, ReflexTraceCurve) as List<ReflexTrace>);
@@ -189,33 +189,42 @@ namespace QuareVel.Reflex
 
         /// <summary>
         /// Database-mapped form of ReflexTraceMetadata: each get serializes the list to XML bytes,
-        /// each set replaces the list, so the cached trace lists are not rebuilt after a load into
-        /// an existing instance.
+        /// each set replaces the list, which also clears the cached trace lists.
         /// </summary>
         public virtual byte[] ReflexTraceMetadataDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceMetadata, SerializerType.Compressed); set => ReflexTraceMetadata = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceMetadata, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
-        public List<byte[]> ReflexTraceMetadata { get; set; }
+        public List<byte[]> ReflexTraceMetadata { get => _reflexTraceMetadata; set { _reflexTraceMetadata = value; ResetTraceLists(); } }
+        private List<byte[]> _reflexTraceMetadata;
 
         public virtual byte[] ReflexTraceCurveDB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve, SerializerType.Compressed); set => ReflexTraceCurve = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
-        public List<byte[]> ReflexTraceCurve { get; set; }
+        public List<byte[]> ReflexTraceCurve { get => _reflexTraceCurve; set { _reflexTraceCurve = value; ResetTraceLists(); } }
+        private List<byte[]> _reflexTraceCurve;
 
         public virtual byte[] ReflexTraceCurve1DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve1, SerializerType.Compressed); set => ReflexTraceCurve1 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve1, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
-        public List<byte[]> ReflexTraceCurve1 { get; set; }
+        public List<byte[]> ReflexTraceCurve1 { get => _reflexTraceCurve1; set { _reflexTraceCurve1 = value; ResetTraceLists(); } }
+        private List<byte[]> _reflexTraceCurve1;
 
         public virtual byte[] ReflexTraceCurve2DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve2, SerializerType.Compressed); set => ReflexTraceCurve2 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve2, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
-        public List<byte[]> ReflexTraceCurve2 { get; set; }
+        public List<byte[]> ReflexTraceCurve2 { get => _reflexTraceCurve2; set { _reflexTraceCurve2 = value; ResetTraceLists(); } }
+        private List<byte[]> _reflexTraceCurve2;
 
         public virtual byte[] ReflexTraceCurve3DB { get => EntitySerializer.ConvertToBinary<List<byte[]>>(ReflexTraceCurve3, SerializerType.Compressed); set => ReflexTraceCurve3 = EntitySerializer.ConvertToEntity<List<byte[]>>(value, SerializerType.Compressed); }
 
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.ReflexTraceCurve3, DataType = DataTypes.UInt8Array, IsRepeatable = true)]
-        public List<byte[]> ReflexTraceCurve3 { get; set; }
+        public List<byte[]> ReflexTraceCurve3 { get => _reflexTraceCurve3; set { _reflexTraceCurve3 = value; ResetTraceLists(); } }
+        private List<byte[]> _reflexTraceCurve3;
+
+        private void ResetTraceLists()
+        {
+            _reflexTraceList = _reflexTraceList1 = _reflexTraceList2 = _reflexTraceList3 = null;
+        }
         /// <summary>
         /// Persisted storage; ReflexMfFrqs converts to and from it on every access, so the int
         /// array itself is never held.
