@@ -62,7 +62,7 @@ namespace QuareVel.Vemp
         public virtual int? PlotEnd { get => _plotEnd; set => _plotEnd = value; }
         private byte[] _stimulusLevel;
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempStimulusLevel, DataType = DataTypes.UInt8Array)]
-        public virtual byte[] StimulusLevel { get => _stimulusLevel.Take(NumberOfTraces.Value).ToArray(); set => _stimulusLevel = EntityFrameworkHelper.CloneByteArray(value); }
+        public virtual byte[] StimulusLevel { get => _stimulusLevel?.Take(NumberOfTraces.Value).ToArray(); set => _stimulusLevel = EntityFrameworkHelper.CloneByteArray(value); }
         public virtual byte[] VempTraceStyles { get; set; }
         public virtual byte[] VempCriterions { get; set; }
         [DataExchangeColumn]
@@ -161,7 +161,7 @@ namespace QuareVel.Vemp
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempStimulusType, DataType = DataTypes.Int32)]
         public virtual int? StimulusType { get; set; }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempExtraStimulusTypes, DataType = DataTypes.UInt8Array)]
-        public virtual int[] ExtraStimulusTypesList { get => EntityFrameworkHelper.CastInt32Array(ExtraStimulusTypes).Take(NumberOfTraces.Value).ToArray(); set => ExtraStimulusTypes = EntityFrameworkHelper.CastByteArray(value); }
+        public virtual int[] ExtraStimulusTypesList { get => EntityFrameworkHelper.CastInt32Array(ExtraStimulusTypes)?.Take(NumberOfTraces.Value).ToArray(); set => ExtraStimulusTypes = EntityFrameworkHelper.CastByteArray(value); }
         public virtual byte[] ExtraStimulusTypes { get; set; }
         /// <summary>
         /// Recomputed on every read. Nothing is cached, so changes to the stimulus fields show up
