@@ -302,7 +302,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 				            // A thrown command is recorded in the wizard's own log, and the
 				            // completion page is shown instead of the exception propagating.
 				            EventLogHelper.Add(_eventLog, EventSeverity.Error, string.Format(AppResources.Export_FailureWhileExportingData, ex.Message), ex);
-                            OnExportCompleted(this, EventArgs.Empty);
+                            RouteToCompletionPage(_eventLog);
                         }
 				        finally
 				        {
@@ -314,10 +314,10 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
 
 		    if (e.Page == pageFolderSelection)
 		    {
-                // This runs after the text reset in OnWizardPageChanging, so for non-empty text it
-                // replaces the AllowNext value that OnFolderSelectionChanged computed for that
-                // text.
-                pageFolderSelection.AllowNext = !string.IsNullOrEmpty(folderSelection.Text);
+                // This runs after the text reset in OnWizardPageChanging. It keeps the AllowNext
+                // value that OnFolderSelectionChanged computed for that text, and disables Next
+                // for empty text.
+                pageFolderSelection.AllowNext = pageFolderSelection.AllowNext && !string.IsNullOrEmpty(folderSelection.Text);
 		    }
 		}
 
