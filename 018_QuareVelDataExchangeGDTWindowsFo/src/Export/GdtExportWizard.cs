@@ -263,8 +263,13 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Export
 				catch( System.Exception ex )
 				{
 					EventLogHelper.Add( _eventLog, EventSeverity.Error, string.Format( QuareVel.Properties.AppResources.Export_FailureWhileExportingData, ex.Message ), ex );
-					OnExportCompleted( this, EventArgs.Empty );
+					RouteToCompletionPage( _eventLog );
 				}
+			}
+			else
+			{
+				pageExporting.AllowBack = true;
+				pageExporting.AllowCancel = true;
 			}
 		}
 
