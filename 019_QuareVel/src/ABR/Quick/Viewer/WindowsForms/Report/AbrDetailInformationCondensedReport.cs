@@ -78,12 +78,12 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
             }
 
             // The right side is checked first, so it wins if both checks are true. If the side is
-            // not known, black is used for both the fill and the text.
+            // not known, the fill stays transparent and the text is black.
             var rightSidedColor = TestHelper.IsRightSide(detailInformation)
                 ? Color.MistyRose
                 : TestHelper.IsLeftSide(detailInformation)
                     ? Color.AliceBlue
-                    : Color.Black;
+                    : Color.Transparent;
             var rightSidedStringColor = TestHelper.IsRightSide(detailInformation)
                 ? Color.Red
                 : TestHelper.IsLeftSide(detailInformation) ? Color.Blue : Color.Black;
