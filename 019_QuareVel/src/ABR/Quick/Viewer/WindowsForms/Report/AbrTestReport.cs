@@ -166,8 +166,8 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
                             xrEcgResults.Visible = true;
                             int? apAmp = spApTrace.EcochgApMarkerAmplitude;
                             int? spAmp = spApTrace.EcochgSpMarkerAmplitude;
-                            xrAp.Text = AbrQuickTestHelper.SpMarkerText(spAmp) ?? string.Empty;
-                            xrSp.Text = AbrQuickTestHelper.ApMarkerText(apAmp) ?? string.Empty;
+                            xrAp.Text = AbrQuickTestHelper.ApMarkerText(apAmp) ?? string.Empty;
+                            xrSp.Text = AbrQuickTestHelper.SpMarkerText(spAmp) ?? string.Empty;
                             xrSpAp.Text = AbrQuickTestHelper.SpApMarkerText(spAmp, apAmp) ?? string.Empty;
                         }
                     }
