@@ -228,12 +228,12 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 				int? minLevel = testDetail.NumberOfFramesList?.Min();
 				int? maxLevel = testDetail.NumberOfFramesList?.Max();
 				// Differing per-trace counts print as a range such as "64-256"; equal counts print
-				// one number, and a null list compares equal and prints nothing.
+				// one number, and a null list keeps the text set above.
 				if (minLevel != maxLevel)
 				{
 					text = string.Format("{0}-{1}", testDetail.NumberOfFramesList.Min(), testDetail.NumberOfFramesList.Max());
 				}
-				else
+				else if (minLevel != null)
 				{
 					text = string.Format("{0}", testDetail.NumberOfFramesList?.Min());
 				}
