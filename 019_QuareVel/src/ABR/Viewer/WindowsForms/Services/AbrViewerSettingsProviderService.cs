@@ -456,7 +456,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                     bool flagsDiffer = false;
                     // Missing marker flags always count as different, so the stored flags replace
                     // them.
-                    if (ecochgValidFlags2D == null)
+                    if (ecochgValidFlags2D == null || ecochgValidFlags2D.Length != jewettFlags.Length)
                     {
                         flagsDiffer = true;
                     }
