@@ -1131,6 +1131,11 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewer
                 TestHelper.IsLeftSide(_viewModel.TestEntity));
 
 
+            _abrChart.MouseClick -= OnJewettMarkerClicked;
+            _abrChart.MouseDown -= OnAbrChartMouseDown;
+            _abrChart.MouseUp -= OnAbrChartMouseUp;
+            _abrChart.MouseMove -= OnAbrChartMouseMove;
+
             if (AbrQuickTestHelper.IsJewettMovementAllowed(_viewModel.TestEntity) &&
                 PermissionManager.Instance.HasPermission(PatientManagementPermissions.ModifyTests))
             {
