@@ -55,6 +55,9 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerDev
 
             // Register event listeners.
             _viewModel.PropertyChanged += OnViewModelPropertyChanged;
+
+            this.InitializeComponent();
+            this.Dock = DockStyle.Fill;
         }
 
         #endregion
