@@ -179,6 +179,11 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
                 return;
             }
 
+            if ((sender as CheckButton)?.Checked == false)
+            {
+                return;
+            }
+
             // If the sender is none of the five buttons, this default means Chronologically is
             // what gets requested.
             AbrTraceSortOption abrTraceSortOption = AbrTraceSortOption.Chronologically;;
@@ -345,7 +350,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrChartViewerSetting
                     // each time the sort option changes.
                     this.InvokeIfRequired(() => 
                     {
-                        ApplyNormAreaConfigurability(_viewModel.AbrTraceSortOption != AbrTraceSortOption.WeightedAverage ||
+                        ApplyNormAreaConfigurability(_viewModel.AbrTraceSortOption != AbrTraceSortOption.WeightedAverage &&
                                                      _viewModel.AbrTraceSortOption != AbrTraceSortOption.CustomizedWeightedAverageTraces);
                     });
                 }
