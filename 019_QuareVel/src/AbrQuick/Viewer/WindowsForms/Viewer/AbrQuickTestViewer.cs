@@ -320,7 +320,7 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
                 
                 lock (_normAreaChangingLocker)
                 {
-                    if (!_handleChangeNormAreaRequest) return;
+                    if (_handleChangeNormAreaRequest) return;
                     _handleChangeNormAreaRequest = true;
                 }
 
