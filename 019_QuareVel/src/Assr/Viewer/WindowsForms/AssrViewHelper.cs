@@ -146,10 +146,15 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 				.ToList();
 			if (frequencyColumns != null && frequencyColumns.Any())
 			{
+				foreach (var oldColumn in gridViewAssrTestResults.Columns.Cast<GridColumn>().Where(c => c.Name != null && c.Name.StartsWith(GridColumnFrequencyNamePrefix)).ToList())
+				{
+					gridViewAssrTestResults.Columns.Remove(oldColumn);
+				}
+
 				foreach (var frequency in frequencyColumns)
 				{
-					// Columns are added each time this runs, with nothing removed beforehand.
-					// Calling it twice repeats the frequency columns.
+					// Frequency columns from an earlier call are removed above, so calling this
+					// twice does not repeat them.
 					var gridColumnFrequency = gridViewAssrTestResults.Columns.Add();
 					gridColumnFrequency.Name = string.Format("{0}{1}", GridColumnFrequencyNamePrefix, frequency);
 					gridColumnFrequency.Caption = GetFrequencyColumnHeader(frequency);
@@ -204,9 +209,10 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 			System.Diagnostics.Contracts.Contract.Requires<ArgumentNullException>(testInformation != null);
 			System.Diagnostics.Contracts.Contract.Requires<ArgumentNullException>(adaptiveChart != null);
 			
-			// Series are cleared on every call, but annotations are not, so repeated calls on a
-			// non-adaptive test add another callout each time.
+			// Series and annotations are cleared on every call, so repeated calls do not stack
+			// callouts.
 			adaptiveChart.Series.Clear();
+			adaptiveChart.Annotations.Clear();
 			
 			var chartArea = adaptiveChart.ChartAreas.FirstOrDefault();
 			if (chartArea == null)
@@ -499,6 +505,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 
 			assrDetailChart.Visible = true;
 			assrDetailChart.Series.Clear();
+			assrDetailChart.Annotations.Clear();
 
 			// The chart must contain an area with this exact name; otherwise nothing is drawn and
 			// the series stay cleared.
