@@ -93,6 +93,7 @@ namespace AudiologyTest.Viewer.WindowsForms
                 var viewModel = sender as AbrViewModel;
                 if (viewModel != null)
                 {
+                    _testSettingsGrid.Rows.Clear();
                     ApplyTestInformation(viewModel.TestEntity);
                 }
             }
@@ -103,6 +104,7 @@ namespace AudiologyTest.Viewer.WindowsForms
                     var viewModel = sender as VempViewModel;
                     if (viewModel != null)
                     {
+                        _testSettingsGrid.Rows.Clear();
                         ApplyTestInformation(viewModel.TestEntities.ToArray());
                     }
                 }
@@ -110,8 +112,8 @@ namespace AudiologyTest.Viewer.WindowsForms
         }
 
         /// <summary>
-        /// Every ApplyTestInformation overload only adds rows. Nothing here clears earlier content,
-        /// so a second call shows the categories twice.
+        /// Every ApplyTestInformation overload only adds rows. The view-model handler above clears
+        /// the grid first; a direct second call shows the categories twice.
         /// </summary>
         public void ApplyTestInformation(BasdTestInformation testInformation)
         {
