@@ -184,8 +184,8 @@ namespace QuareVel.Basd.Viewer.WindowsForms
         }
 
         /// <summary>
-        /// A null value hides the row only when a layout item is passed. Nothing here makes a
-        /// hidden row visible again, so it stays hidden for any later test shown in this viewer.
+        /// A null value hides the row only when a layout item is passed. A later non-null value
+        /// shows that row again.
         /// </summary>
         private static void SetTextOrHide(LabelControl labelControl, string value, LayoutControlItem control = null)
         {
@@ -193,6 +193,10 @@ namespace QuareVel.Basd.Viewer.WindowsForms
             if ((value == null) && (control != null))
             {
                 control.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+            }
+            else if (control != null)
+            {
+                control.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
             }
         }
 
@@ -249,6 +253,7 @@ namespace QuareVel.Basd.Viewer.WindowsForms
 
             // A title is added on every call. Returning early when Trials is null keeps the title
             // but skips axis and series setup.
+            chart.Titles.Clear();
             chart.Titles.Add(PathTestResources.Common_Summary);
             chart.Titles.Last().Font = new Font("Microsoft Sans Serif", 10f);
             chart.ChartAreas[0].AxisX.Minimum = 1;
@@ -266,6 +271,8 @@ namespace QuareVel.Basd.Viewer.WindowsForms
 
             chart.ChartAreas[0].AxisX.LabelAutoFitStyle = LabelAutoFitStyles.IncreaseFont;
 
+            chart.ChartAreas[0].AxisY.IsLogarithmic = false;
+            chart.ChartAreas[0].AxisY.CustomLabels.Clear();
             chart.ChartAreas[0].AxisY.Minimum = yMin;
             chart.ChartAreas[0].AxisY.Maximum = yMax;
             chart.ChartAreas[0].AxisY.Interval = yInterval;
