@@ -37,6 +37,12 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
         {
             chart.Series.Clear();
 
+            Annotation noDataCallout = chart.Annotations.FindByName("dpoaeThresholdNoDataCallout");
+            if (noDataCallout != null)
+            {
+                chart.Annotations.Remove(noDataCallout);
+            }
+
             ChartArea chartArea = chart.ChartAreas.FindByName("dpoaeThresholdChartArea");
             if (chartArea == null)
             {
@@ -127,6 +133,7 @@ namespace QuareVel.DpoaeThreshold.Viewer.WindowsForms
 
                 chart.Annotations.Add(new CalloutAnnotation()
                 {
+                    Name = "dpoaeThresholdNoDataCallout",
                     AxisX = axisX,
                     AxisY = axisY,
                     IsSizeAlwaysRelative = false,
