@@ -42,7 +42,7 @@ namespace QuareVel.Etf.Viewer.WindowsForms.Report
             ReportHelper.AddGroupHeaderBand(this, commonTestInformationSubReport);
 
             FillFields(EtfTestInformation);
-            if (EtfTestInformation.HasComments)
+            if (EtfTestInformation != null && EtfTestInformation.HasComments)
             {
                 // A missing parameter or a non-bool value counts as false, so demographics show
                 // unless they are explicitly hidden.
