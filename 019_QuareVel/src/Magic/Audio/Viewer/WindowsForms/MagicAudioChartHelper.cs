@@ -32,6 +32,8 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
                 magicAudioChart.Series.Clear();
             }
 
+            magicAudioChart.Annotations.Clear();
+
             var area = magicAudioChart.ChartAreas.FindByName("magicAudioChartArea");
 
             if (area == null)
@@ -163,9 +165,9 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
                     {
                         continue;
                     }
-                    // When a frequency is missing from the audiogram list, frIndex stays 0, so the
-                    // first threshold and symbol are used.
-                    var frIndex = 0;
+                    // When a frequency is missing from the audiogram list, frIndex stays -1 and
+                    // the frequency is skipped.
+                    var frIndex = -1;
                     for (var i = 0; i < audiogramFrequencyList.Length; i++)
                     {
                         if (audiogramFrequencyList[i] == frequency)
@@ -173,6 +175,10 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
                             frIndex = i;
                             break;
                         }
+                    }
+                    if (frIndex < 0)
+                    {
+                        continue;
                     }
 
                     var pointIndex = points.AddXY(frequency, audiogramThresholdList2[frIndex]);
