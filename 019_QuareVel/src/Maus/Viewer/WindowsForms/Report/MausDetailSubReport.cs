@@ -41,7 +41,7 @@ namespace QuareVel.Maus.Viewer.WindowsForms.Report
 
             FillFields(MausTestInformation);
 
-            if (MausTestInformation.HasComments)
+            if (MausTestInformation != null && MausTestInformation.HasComments)
             {
                 // A missing print parameter, or a value that is not a bool, falls back to false.
                 // Demographics are shown unless this parameter is true.
@@ -73,27 +73,26 @@ namespace QuareVel.Maus.Viewer.WindowsForms.Report
             label_result4.Text = String.Format("{0}", resultScores[4]);
             label_result5.Text = String.Format("{0}", resultScores[5]);
 
-            // AgeRef must have a value here, because casting a null int? throws
-            // InvalidOperationException. The last argument is the subtest index and must match the
-            // score index.
-            label_result0.BackColor = MausTestViewer.GetResultColor(resultScores[0], (int)testInformation.AgeRef, 0);
+            // A missing AgeRef counts as age group 0, as in MausTestViewer. The last argument is
+            // the subtest index and must match the score index.
+            label_result0.BackColor = MausTestViewer.GetResultColor(resultScores[0], testInformation.AgeRef ?? 0, 0);
             // The text colour is derived from the band colour, so it has to be set after
             // BackColor.
             label_result0.ForeColor = MausTestViewer.GetForeColorFor(label_result0.BackColor);
 
-            label_result1.BackColor = MausTestViewer.GetResultColor(resultScores[1], (int)testInformation.AgeRef, 1);
+            label_result1.BackColor = MausTestViewer.GetResultColor(resultScores[1], testInformation.AgeRef ?? 0, 1);
             label_result1.ForeColor = MausTestViewer.GetForeColorFor(label_result1.BackColor);
 
-            label_result2.BackColor = MausTestViewer.GetResultColor(resultScores[2], (int)testInformation.AgeRef, 2);
+            label_result2.BackColor = MausTestViewer.GetResultColor(resultScores[2], testInformation.AgeRef ?? 0, 2);
             label_result2.ForeColor = MausTestViewer.GetForeColorFor(label_result2.BackColor);
 
-            label_result3.BackColor = MausTestViewer.GetResultColor(resultScores[3], (int)testInformation.AgeRef, 3);
+            label_result3.BackColor = MausTestViewer.GetResultColor(resultScores[3], testInformation.AgeRef ?? 0, 3);
             label_result3.ForeColor = MausTestViewer.GetForeColorFor(label_result3.BackColor);
 
-            label_result4.BackColor = MausTestViewer.GetResultColor(resultScores[4], (int)testInformation.AgeRef, 4);
+            label_result4.BackColor = MausTestViewer.GetResultColor(resultScores[4], testInformation.AgeRef ?? 0, 4);
             label_result4.ForeColor = MausTestViewer.GetForeColorFor(label_result4.BackColor);
 
-            label_result5.BackColor = MausTestViewer.GetResultColor(resultScores[5], (int)testInformation.AgeRef, 5);
+            label_result5.BackColor = MausTestViewer.GetResultColor(resultScores[5], testInformation.AgeRef ?? 0, 5);
             label_result5.ForeColor = MausTestViewer.GetForeColorFor(label_result5.BackColor);
 
             if (testInformation.AgeRef.HasValue)
