@@ -333,6 +333,8 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                     ptaChartArea.AxisX.CustomLabels.Clear();
                 }
 
+                ptaChart.Annotations.Clear();
+
                 // With no test, the chart gets plain 0..10 axes and a "no data" callout, and
                 // nothing else is drawn.
                 if (testDetail == null)
@@ -428,6 +430,11 @@ namespace QuareVel.Pta.Viewer.WindowsForms
                     // Reference line at 0 dB HL from 125 Hz to the highest frequency.
                     ptaChart.Series.Add(CreateLineTypeSeries(125, 0, maxFrequency, 0, Color.Black));
                 }
+            }
+
+            if (testDetail == null)
+            {
+                return;
             }
 
             Color seriesColor;
