@@ -79,8 +79,8 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
             _viewModel = viewModel as TestViewModel<ReflexTestInformation, IReflexTestInformationContext>;
             if (_viewModel != null)
             {
-                // The subscription is never removed in Dispose, so the view model keeps a
-                // reference to this control for as long as the view model lives.
+                // The subscription is removed in Dispose, so the view model does not keep a
+                // reference to this control once it is disposed.
                 _viewModel.PropertyChanged += OnTestViewModelPropertyChanged;
 
                 _testCommentViewer = new global::AudiologyTest.Viewer.WindowsForms.TestCommentViewer.TestCommentViewer(_viewModel) {Dock = DockStyle.Fill};
@@ -151,6 +151,10 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && _viewModel != null)
+            {
+                _viewModel.PropertyChanged -= OnTestViewModelPropertyChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
