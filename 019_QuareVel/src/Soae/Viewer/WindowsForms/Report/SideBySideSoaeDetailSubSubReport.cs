@@ -176,6 +176,12 @@ namespace QuareVel.Soae.Viewer.WindowsForms.Report
                     .Select(d => (XRLabel) d).OrderBy(d => d.Name).ToArray();
 
 
+            // Bars from an earlier run are released so that each row holds at most one bar.
+            while (table.Controls.Count > 0)
+            {
+                table.Controls[0].Dispose();
+            }
+
             if (testDetail.NumberCandidates != 0)
             {
                 for (int n = 0; n < testDetail.NumberCandidates; n++)
