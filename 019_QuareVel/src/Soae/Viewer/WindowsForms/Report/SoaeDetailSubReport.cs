@@ -155,6 +155,12 @@ namespace QuareVel.Soae.Viewer.WindowsForms.Report
         .OrderBy(d => d.Name)
         .ToArray();
       
+      foreach (var oldProgressBar in table.Controls.OfType<ProgressBarControl>().ToArray())
+      {
+        table.Controls.Remove(oldProgressBar);
+        oldProgressBar.Dispose();
+      }
+
       if (testDetail.NumberCandidates != 0)
       {
         // The layout defines eight frequency labels, eight level labels and eight table rows, so
