@@ -331,10 +331,10 @@ namespace QuareVel.Soae.Viewer.WindowsForms
                 ChartType = SeriesChartType.Line,
                 BorderWidth = 2
             };
-            // Here .Value is read without the fallbacks used for the axis range, so a missing
-            // frequency bound throws InvalidOperationException.
-            noise.Points.Add(new DataPoint((float) testDetail.FrequencyRange[0].Value/1000, 0));
-            noise.Points.Add(new DataPoint((float) testDetail.FrequencyRange[1].Value/1000, 0));
+            // The line spans the axis range, which already applies the fallbacks for a missing
+            // frequency bound.
+            noise.Points.Add(new DataPoint(area.AxisX.Minimum, 0));
+            noise.Points.Add(new DataPoint(area.AxisX.Maximum, 0));
             chart.Series.Add(noise);
 
             // Bin spacing in Hz is sampling rate divided by data points; e.g. 48000 Hz over 4096
@@ -455,8 +455,9 @@ namespace QuareVel.Soae.Viewer.WindowsForms
 
             }
 
-            // Existing controls are not removed first, so labels from a previous call remain in
+            // Existing controls are removed first, so labels from a previous call do not remain in
             // the table.
+            table.Controls.Clear();
             table.Controls.Add(new Label { Text = PriroVel.SoaeViewer_PeaksLabel }, 0, 0);
             if (testDetail.NumberCandidates == 0)
             {
