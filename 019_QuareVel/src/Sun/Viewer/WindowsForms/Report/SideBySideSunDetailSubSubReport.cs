@@ -48,7 +48,8 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 
 					levelLabel.Text = labelText;
 
-					if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any()) {
+					if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any()
+						&& testInformation.TotalNr != null && testInformation.TrainingItems != null) {
 						float maque = 0;
 						var range = testInformation.TotalNr + testInformation.TrainingItems;
 						// Averages entries 6 through range inclusive, which is range - 5 values;
