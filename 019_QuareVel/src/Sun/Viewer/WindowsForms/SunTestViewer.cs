@@ -182,6 +182,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             {
                 isPureToneSiTTest = true;
                 layoutLevel.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                layoutThreshold.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 
                 if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any())
                 {
@@ -212,6 +213,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             {
                 testLevel.Text = string.Format("{0} dB HL", Convert.ToString(testInformation.TestLevel));
                 layoutThreshold.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+                layoutLevel.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
             }
 
             noiseRms.Text = Convert.ToString(testInformation.NoiseRms);
@@ -234,6 +236,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms
             }
             else
             {
+                layoutResult.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
                 var notUnderstood = testInformation.NotUnderstood ?? 0;
                 // The text shows the score over the total number of items. For example, Score 8
                 // and TotalNr 20 display as "8 / 20".
