@@ -268,8 +268,15 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
             chartArea.AxisY.TitleAlignment = StringAlignment.Far;
 
             // add image.
-            chart.Images.Add(new NamedImage("NcEffective", AppResources.NC_on));
-            chart.Images.Add(new NamedImage("NcNoEffect", AppResources.NC_off));
+            if (chart.Images.FindByName("NcEffective") == null)
+            {
+                chart.Images.Add(new NamedImage("NcEffective", AppResources.NC_on));
+            }
+
+            if (chart.Images.FindByName("NcNoEffect") == null)
+            {
+                chart.Images.Add(new NamedImage("NcNoEffect", AppResources.NC_off));
+            }
 
             // signal and noise values
             var isLeft = testDetail.IsLeftSide();
@@ -408,6 +415,7 @@ namespace QuareVel.TeoaeDiagnostic.Viewer.WindowsForms
         public static void UpdateWaveChart(TeoaeDiagnosticTestInformation testDetail, Chart chart)
         {
             chart.Legends.Clear();
+            chart.Series.Clear();
             chart.Annotations.Clear();
             chart.AntiAliasing = AntiAliasingStyles.All;
 
