@@ -254,6 +254,13 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                     toneAudiometerChartArea.AxisX.CustomLabels.Clear();
                 }
 
+                // remove the no-data callout left by an earlier call
+                var noDataAnnotation = tinnitusChart.Annotations.FindByName("tinnitusNoDataAnnotation");
+                if (noDataAnnotation != null)
+                {
+                    tinnitusChart.Annotations.Remove(noDataAnnotation);
+                }
+
                 // if no details are supplied just draw all lines without any text
                 if (testDetail == null)
                 {
@@ -272,6 +279,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                                 // put the label in the center of the chart area coordinates
                                 AxisX = toneAudiometerChartArea.AxisX,
                                 AxisY = toneAudiometerChartArea.AxisY,
+                                Name = "tinnitusNoDataAnnotation",
                                 IsSizeAlwaysRelative = false,
                                 CalloutStyle = CalloutStyle.Rectangle,
                                 BackColor = Color.WhiteSmoke,
@@ -571,7 +579,7 @@ namespace QuareVel.Tinnitus.Viewer.WindowsForms
                         {
                             Ear = testDetail.EEar == DeviceEarCode.RightEar ? PriroVel.TinnitusViewer_Right : PriroVel.TinnitusViewer_Left,
                             Frequency = ((int)(testDetail.TinnitusFrequencyList[index])) + PathTestResources.Common_Abrevation_Hertz,
-                            SignalType = GetResultText(testDetail.TinnitusSignalTypeList[index]),
+                            SignalType = testDetail.TinnitusSignalTypeList != null && index < testDetail.TinnitusSignalTypeList.Length ? GetResultText(testDetail.TinnitusSignalTypeList[index]) : string.Empty,
                             AirConductionValue = testDetail.TinnitusLevelList[index] + " " + PathTestResources.Common_dbhl
                         });
             }
