@@ -68,7 +68,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms.Report
 
             // The comment footer band is added only when comments exist, so tests without comments
             // get no empty footer.
-            if (TympTestInformation.HasComments)
+            if (TympTestInformation != null && TympTestInformation.HasComments)
             {
                 var titlePagePrintParameter = GetPrintParameter(Signatures.PrintParameterHidePatientDemographics);
                 // If the parameter is missing or its value is not a bool, this falls back to
