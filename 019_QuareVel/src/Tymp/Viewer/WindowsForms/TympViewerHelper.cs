@@ -133,9 +133,9 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
             }
 
             ChartArea ca = chart1.ChartAreas.FindByName("tympChartArea");
-            // These settings, including the X range, apply only when the area is first created.
-            // Later draws reuse the existing area and change only the Y axis values set further
-            // down.
+            // These settings apply only when the area is first created. Later draws reuse the
+            // existing area and change only the X range, the Y title and the Y axis values set
+            // further down.
             if (ca == null)
             {
                 ca = new ChartArea("tympChartArea");
@@ -170,6 +170,9 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
                 ca.AxisY.LabelStyle.Enabled = true;
                 chart1.ChartAreas.Add(ca);
             }
+            ca.AxisX.Maximum = maxdaPa;
+            ca.AxisX.Minimum = mindaPa;
+            ca.AxisY.Title = "ml";
 
             double maxml = 0;
             double minml = 0;
