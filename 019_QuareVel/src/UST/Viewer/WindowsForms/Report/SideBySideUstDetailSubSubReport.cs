@@ -23,6 +23,10 @@ namespace QuareVel.Ust.Viewer.WindowsForms.Report
         /// </summary>
         public UstTestInformation UstTestInformation { get; private set; }
 
+        private string defaultSpeechThresholdCaption;
+        private string defaultVoiceHearingCaption;
+        private string defaultWordUnderstandingCaption;
+
         #endregion
 
         #region Constructors
@@ -30,6 +34,9 @@ namespace QuareVel.Ust.Viewer.WindowsForms.Report
         public SideBySideUstDetailSubSubReport()
         {
             InitializeComponent();
+            defaultSpeechThresholdCaption = speechThresholdLabel.Text;
+            defaultVoiceHearingCaption = voiceHearingText.Text;
+            defaultWordUnderstandingCaption = wordUnderstandingText.Text;
         }
 
         #endregion
@@ -79,6 +86,9 @@ namespace QuareVel.Ust.Viewer.WindowsForms.Report
 
             // These generic values are written first so that the NVA and Freiburger blocks below
             // can replace the captions and both score values.
+            speechThresholdLabel.Text = defaultSpeechThresholdCaption;
+            voiceHearingText.Text = defaultVoiceHearingCaption;
+            wordUnderstandingText.Text = defaultWordUnderstandingCaption;
             speachThresholdValue.Text = UstViewerHelper.SetThresholdText(ustTestInformation);
             voiceHearingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.VoiceHearingLevel);
             wordUnderstandingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.WordUnderstandingLevel);
