@@ -119,16 +119,24 @@ namespace QuareVel.UST.Viewer.WindowsForms
             Contract.Requires<ArgumentNullException>( chart != null, "chart != null" );
             Contract.Requires<ArgumentNullException>( testInformation != null, "testInformation != null" );
 
-            // Series and annotations are cleared on every call. Annotations are added back only
-            // when the chart area is first created.
+            // Series and annotations are cleared on every call. Annotations are added back when
+            // the chart area is built below.
             chart.Series.Clear();
             chart.Annotations.Clear();
 
-            // The chart area is built only on the first call for a given chart. That includes the
-            // axes, fonts, titles and the Freiburger scale annotations. Later calls reuse it as
-            // is, so a different pcViewer, sideBySide, masking mode or category has no effect on
-            // it then.
+            // The chart area is rebuilt on every call. That includes the axes, fonts, titles and
+            // the Freiburger scale annotations, so they follow the current pcViewer, sideBySide,
+            // masking mode and category.
             var ca = chart.ChartAreas.FindByName("ustResultChart");
+            if (ca != null)
+            {
+                chart.ChartAreas.Remove(ca);
+                ca = null;
+            }
+            foreach (var title in chart.Titles.Where(ti => ti.Text == UstViewerHelper.ustNvaHeader || ti.Text == UstViewerHelper.ustFbgHeader).ToList())
+            {
+                chart.Titles.Remove(title);
+            }
             if (ca == null)
             {
                 ca = new ChartArea("ustResultChart")
