@@ -142,7 +142,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         }
 
         /// <summary>
-        /// Groups traces by stimulus level plus frequency and sums each visible trace's scaled,
+        /// Groups traces by stimulus level and frequency and sums each visible trace's scaled,
         /// weighted samples into one curve per group. WeightedData holds the weighted sum;
         /// AverageWeightSum holds the total weight, which is kept separately from the data.
         /// </summary>
@@ -150,6 +150,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             int? realPlotEnd, bool useSavePosition = true)
         {
             var weightedAverageVempTraces = new Dictionary<int, UiVempTrace>();
+            var groupsByStimulus = new Dictionary<Tuple<int, int>, UiVempTrace>();
             if (vempTraces == null) return weightedAverageVempTraces;
 
             int? weightedTracesCounter = null; //-1 is wrong and liefert Problem, deshalb wird es in einem NULLable Type, und die Instanzierung in "0" generiert
@@ -167,7 +168,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 WeightedUiVempTrace newWeightedUiVempTrace = null;
 
                 //case: first trace with corresponding values
-                if (!weightedAverageVempTraces.TryGetValue(stimulusLevel + stimulusFrequency, out weightedUiVempTrace))
+                var stimulusKey = new Tuple<int, int>(stimulusLevel, stimulusFrequency);
+                if (!groupsByStimulus.TryGetValue(stimulusKey, out weightedUiVempTrace))
                 {
                     //Bug 28837
                     // if this is a first trace, we have to add the smallest unused number, too
@@ -193,7 +195,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     }
 
                     weightedUiVempTrace = newWeightedUiVempTrace;
-                    weightedAverageVempTraces.Add(stimulusLevel + stimulusFrequency, weightedUiVempTrace);
+                    groupsByStimulus.Add(stimulusKey, weightedUiVempTrace);
+                    weightedAverageVempTraces.Add(weightedTracesCounter.Value, weightedUiVempTrace);
                 }
                 else
                 {
@@ -267,8 +270,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             UiVempTrace adjustedSingleVempTrace, UiVempTrace currentWeightedVempTrace)
         {
             // Rebuilds one group from scratch after a single trace's visibility changed. This
-            // matches traces on level and frequency separately, unlike the summed key used when
-            // the groups are first built.
+            // matches traces on level and frequency separately, as when the groups are first
+            // built.
             var tracesWithCorrespondingStimulusAndFrequency = vempTraces.Where(t =>
                 t.StimulusLevel == adjustedSingleVempTrace.StimulusLevel &&
                 t.StimulusFrequency == adjustedSingleVempTrace.StimulusFrequency).ToList();
