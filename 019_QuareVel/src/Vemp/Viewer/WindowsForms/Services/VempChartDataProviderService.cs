@@ -996,7 +996,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     plotEnd,
                     yPosition,
                     doCreateAnnotation,
-                    this.GetSeriesColor(testInformation.EEar, testInformation.TestTypeCode, uiVempTrace.TraceNumber),
+                    this.GetSeriesColor(testInformation.EEar, testInformation.TestTypeCode, numberOfValidVempTraces),
                     showInvalidMarkers,
                     out peakIndices,
                     out labelAnnotation);
@@ -1132,7 +1132,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     plotEnd,
                     yPosition,
                     doCreateAnnotation,
-                    this.GetSeriesColor(testInformation.EEar,  testInformation.TestTypeCode, uiVempTrace.TraceNumber),
+                    this.GetSeriesColor(testInformation.EEar,  testInformation.TestTypeCode, nrTracesPerXPosition),
                     showInvalidMarkers,
                     out peakIndices,
                     out labelAnnotation);
@@ -1165,11 +1165,12 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             // traces show a single label.
             var singletonTagList = new List<int>();
             var positions = from d in uiVempTraces
+                            where d.Value.VempTraceRawData != null && d.Value.VempTraceRawData.Length > 0
                             select (int)d.Value.YPositionAutomaticCalculation.Value;
             positions = positions.Distinct();
             foreach (var yposition in positions)
             {
-                var onVerticalPositionTraces = (from d in uiVempTraces where (int)d.Value.YPositionAutomaticCalculation.Value == yposition select d);
+                var onVerticalPositionTraces = (from d in uiVempTraces where d.Value.VempTraceRawData != null && d.Value.VempTraceRawData.Length > 0 && (int)d.Value.YPositionAutomaticCalculation.Value == yposition select d);
 
                 double maxYPos = axisYMax;
                 var maxYKey = onVerticalPositionTraces.First().Key;
