@@ -44,10 +44,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     continue;
 
                 var traceKeys = uiVempTraces?[entityIndex].Keys;
-                // An empty trace map stops the whole loop and returns at once, so later entries
-                // add no rows and the inter-aural step is skipped.
+                // An empty trace map is skipped without adding rows; later entries are still read.
                 if (traceKeys == null || !traceKeys.Any())
-                    return result;
+                    continue;
 
                 var stimulusLevelsForAllTraces = testEntity.StimulusLevel;
                 var stimulusFrequenciesForAllTraces = testEntity.StimulusFrequencies;
