@@ -254,9 +254,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                         break;
 
                 }
-                // Both passes use the chartArea1 that InitializeChart returned, and only the
-                // series go to area i through AddChartSeries.
-                _vempChartConfigurationService.ConfigureAxis(chartArea1, yMin, yMax, xMin, xMax);
+                // Each pass configures chart area i, and the series go to area i through
+                // AddChartSeries.
+                _vempChartConfigurationService.ConfigureAxis(chart.ChartAreas[i], yMin, yMax, xMin, xMax);
                 _vempChartConfigurationService.AddChartSeries(chart, i, viewerSettings, uiVempTraces[i],
                     weightedTrace);
 
@@ -271,6 +271,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     }
                 }
 
+                _vempChartConfigurationService.AddNormAreas(chart, i, viewerSettings);
                 //add Caption corresponding to sortoption
                 var annotationSort = new ImageAnnotation()
                 {
