@@ -87,7 +87,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 var detailDataIndex = detailData.Select(d => d.Ear == selectedEarCode && d.Source.TraceNumber == traceNumber)
                         .ToList()
                         .IndexOf(true);
-                // IndexOf returns -1 when no row matches, and then the indexer throws.
+                // IndexOf returns -1 when no row matches, and then that ear stays unselected.
+                if (detailDataIndex < 0)
+                {
+                    continue;
+                }
                 commonlySelectedTraces[earCode] = detailData[detailDataIndex];
             }
             // Nothing is computed unless both ears have a selected trace.
