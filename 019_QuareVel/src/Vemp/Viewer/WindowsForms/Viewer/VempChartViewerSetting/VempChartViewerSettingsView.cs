@@ -335,7 +335,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
       _layoutToggleSwitchFrequencyMode.Visibility = isConfigurationAllowed ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
       // Setting EditValue raises Toggled. This is called from the guarded view-model handler, so
       // it does not reach ToggleFrequencyModeCommand.
-      _toggleSwitchFrequencyMode.EditValue = isConfigurationAllowed;
+      _toggleSwitchFrequencyMode.EditValue = _viewModel.IsFrequencyMode;
     }
 
     /// <summary>
