@@ -55,6 +55,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                 if (value == _ear) return;
                 _ear = value;
                 OnPropertyChanged("Ear");
+                OnPropertyChanged("EarString");
             }
         }
 
@@ -238,6 +239,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                 // InterAural1, including one with the same value.
                 _interaural1 = value;
                 OnPropertyChanged("InterAural1");
+                OnPropertyChanged("InterAural1Value");
             }
         }
 
@@ -255,6 +257,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                 // Every assignment raises InterAural2, even an unchanged one.
                 _interaural2 = value;
                 OnPropertyChanged("InterAural2");
+                OnPropertyChanged("InterAural2Value");
             }
         }
 
@@ -285,6 +288,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempDetailsViewer {
                 if (value.Equals(_asymmetryRatio)) return;
                 _asymmetryRatio = value;
                 OnPropertyChanged("AsymmetryRatio");
+                OnPropertyChanged("AsymmetryRatioValue");
             }
         }
 
