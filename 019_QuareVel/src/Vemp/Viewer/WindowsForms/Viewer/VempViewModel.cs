@@ -1158,7 +1158,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
                if (weightedVempTrace != null)
                {
-                  if (_uiVempTraceDataCreationService.AdjustWeightedVempTraces(_testEntity,
+                  if (_uiVempTraceDataCreationService.AdjustWeightedVempTraces(TestEntities[isRightEar],
                      UiVempTraces[isRightEar].Values, AxisXMax, singleSelectedVempTrace, weightedVempTrace) != null)
                   {
                      // triggers an update of the weighted trace rendering
@@ -1784,9 +1784,9 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
       private bool IsSetPeaksAvailable(object obj)
       {
-         // This check looks for a three-item tuple while SetPeaks reads a four-item tuple with ear
-         // and trace number.
-         return obj is Tuple<int, int[], PeakMarkerState[]>;
+         // This check looks for the same four-item tuple with ear and trace number that SetPeaks
+         // reads.
+         return obj is Tuple<int, int, int[], PeakMarkerState[]>;
       }
 
       /// <summary>
