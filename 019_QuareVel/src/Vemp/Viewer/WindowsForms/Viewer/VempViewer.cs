@@ -296,10 +296,10 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
 
         public override bool Suspend(bool force = false)
         {
-            // Short-circuit: when data is unsaved the base Suspend is not called here, so the user
-            // is asked first; with no dialog service the result stays false and leaving is
+            // When data is unsaved the user is asked first and the base Suspend runs only after
+            // leaving is allowed; with no dialog service the result stays false and leaving is
             // refused.
-            var continueSuspensing = !_viewModel.IsDataUnsaved && base.Suspend(force);
+            var continueSuspensing = !_viewModel.IsDataUnsaved;
             if (!continueSuspensing)
             {
                 if (_viewModel?.DialogService != null)
@@ -327,7 +327,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                     }
                 }
             }
-            return continueSuspensing;
+            return continueSuspensing && base.Suspend(force);
         }
 
         private void ApplyDockingLayout()
