@@ -50,7 +50,10 @@ namespace QuareVel.SqlCeVersionChecker
                                 argVerParts.Any() && argVerParts.Length > 3 && !string.IsNullOrEmpty(argVerParts[2]))
                             {
                                 //Compare build numbers (third part of the version string)
-                                var compareResult = string.CompareOrdinal(argVerParts[2], regVerParts[2]);
+                                int argBuild, regBuild;
+                                var compareResult = int.TryParse(argVerParts[2], out argBuild) && int.TryParse(regVerParts[2], out regBuild)
+                                    ? argBuild.CompareTo(regBuild)
+                                    : string.CompareOrdinal(argVerParts[2], regVerParts[2]);
 
                                 if (compareResult == 0)
                                 {
