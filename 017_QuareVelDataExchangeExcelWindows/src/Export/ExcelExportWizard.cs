@@ -208,7 +208,7 @@ namespace QuareVel.DataExchange.Excel.WindowsForms.Export
                 exportWizzardControl.SelectedPage = pageExportCompletion;
             });
 
-            if (InvokeRequired) BeginInvoke(voidDelegate);
+            if (InvokeRequired || IsHandleCreated) BeginInvoke(voidDelegate);
             else voidDelegate();
         }
 
