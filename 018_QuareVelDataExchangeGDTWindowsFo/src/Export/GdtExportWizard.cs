@@ -196,7 +196,7 @@ namespace QuareVel.DataExchange.GDT.WindowsForms.Export
 
 			// ExportCompleted may be raised off the UI thread. BeginInvoke queues the page switch
 			// on the UI thread without blocking the raiser.
-			if( InvokeRequired )
+			if( InvokeRequired || IsHandleCreated )
 			{
 				BeginInvoke( updateDelegate );
 			}
