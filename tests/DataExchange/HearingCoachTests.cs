@@ -87,6 +87,11 @@ namespace QuareVel.Tests.DataExchange
             // The audiogram goes into its side file, the worksheet of the Excel export.
             var audiogram = new ClosedXML.Excel.XLWorkbook(Path.Combine(Path.GetDirectoryName(file), "dataPTA.xlsx")).Worksheet("Audiogram");
             Assert.Equal(new[] { "P-2", "Schmidt", "2024-03-06 09:05", "RightEar", "35" }, new[] { 1, 2, 4, 6, 10 }.Select(c => audiogram.Cell(2, c).GetString()));
+
+            // A second export appends its rows to the file, without another header row.
+            exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(),
+                DataExchangeTransmissionFactory.Create(Signatures.DataExchangeHearingCoach, DataExchangeType.Export, Guid.Empty), EventLogHelper.Create());
+            Assert.Equal(lines.Skip(2), File.ReadAllLines(file, Encoding.UTF8).Skip(4));
         }
     }
 }
