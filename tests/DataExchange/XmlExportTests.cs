@@ -123,6 +123,22 @@ namespace QuareVel.Tests.DataExchange
         }
 
         [Fact]
+        public void ExportsTheLevelRangeOfEachSideOfAReflexFrequencyToAudBase()
+        {
+            // At 1 kHz ipsi at 80 and 90 dB, contra at 100 dB.
+            var resultSet = Received(new ReflexComponent(), Record(0x80C6, "Reflex",
+                Token(36016, new byte[] { 0, 80, 0xE8, 0x03, 0, 0 }), Token(36016, new byte[] { 0, 90, 0xE8, 0x03, 0, 0 }), Token(36016, new byte[] { 1, 100, 0xE8, 0x03, 0, 0 }),
+                Token(36017, new byte[] { 0, 100, 0xFF }), Token(36017, new byte[] { 0, 100, 0xFF }), Token(36017, new byte[] { 0, 100, 0xFF })));
+            var stream = new MemoryStream();
+
+            new AudBaseExporter(new UnitOfWorkFactory<IDataExchangeContext>(DataExchangeContext.Create), stream)
+                .ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(), Transmission(Signatures.DataExchangeAudBase), EventLogHelper.Create());
+
+            var settings = (StandardReflexType)new XmlStreamReader<DataType>().Import(stream).Session.Single().Test.Single().Data.Single().Settings.TypeSettings.Item;
+            Assert.Equal(new[] { "Ipsi 80-90", "Contra 100-100" }, settings.SubReflex.Select(r => r.Output + " " + r.StartLevel + "-" + r.StopLevel));
+        }
+
+        [Fact]
         public void RefusesExportsWithoutTheirTestsOrWithoutTheNoahModule()
         {
             var anna = HearingCoachTests.Patient("P-1", "Müller", "Anna", new DateTime(1980, 12, 24));
