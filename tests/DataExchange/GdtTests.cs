@@ -12,6 +12,7 @@ using QuareVel.DataExchange.GDT.PersistenceLayer;
 using QuareVel.DataExchange.GDT.WindowsForms;
 using QuareVel.DataExchange.GDT.WindowsForms.Configuration;
 using QuareVel.DataExchange.GDT.WindowsForms.Export;
+using QuareVel.DataExchange.Tokens;
 using QuareVel.DataPersistence;
 using QuareVel.Encryption;
 using QuareVel.Events;
@@ -157,7 +158,12 @@ namespace QuareVel.Tests.DataExchange
             string requestFile = Path.Combine(folder, "PRAXIS01QUAREVEL.GDT");
             File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980", "31102", "9999ignored"));
 
-            var tokenSets = GdtDataExchangeManager.Import(requestFile).ToList();
+            List<DataExchangeTokenSet> tokenSets;
+            // The practice system still holds the request file open.
+            using (File.Open(requestFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+            {
+                tokenSets = GdtDataExchangeManager.Import(requestFile).ToList();
+            }
 
             var patient = GdtDataExchangeHelper.CreateInstrumentPatients(tokenSets).Single();
             Assert.Equal(new Guid(MD5Engine.GetMd5HashBinary("P-4711")), patient.Id);
