@@ -120,7 +120,8 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
                     return;
                 }
 
-                var zip = ZipFile.Read(zippedFirmwareArchiveFileName);
+                using (var zip = ZipFile.Read(zippedFirmwareArchiveFileName))
+                {
 
                 if (zip == null)
                 {
@@ -149,6 +150,7 @@ namespace QuareVel.InstrumentManagement.FirmwareManagement
                         String.Format(AppResources.FirmwareImport_Progress_ImportFirmwareFile, entry));
 
                     ImportFirmwareArchiveEntry(entry, eventLog);
+                }
                 }
             }
             catch (Exception e)
