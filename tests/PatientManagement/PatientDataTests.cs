@@ -176,6 +176,14 @@ namespace QuareVel.Tests.PatientManagement
             }
 
             Assert.Contains("Unknown", EventLogHelper.Dump(eventLog));
+
+            // A second indicator of the patient gets its own row; all answered No gives No overall.
+            Import(Patients, DataExchangeOverwriteOptions.None, new PatientRiskIndicator { PatientId = anna.Id, RiskIndicatorId = infection.Id, RiskIndicatorValue = 1 });
+            using (var context = new ApplicationModelContext())
+            {
+                Assert.Equal(2, context.PatientRiskIndicators.Count(r => r.PatientId == anna.Id));
+                Assert.Equal((short?)1, context.Patients.Single(p => p.Id == anna.Id).OverallRiskIndicator);
+            }
         }
 
         /// <summary>
