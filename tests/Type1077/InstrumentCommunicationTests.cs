@@ -512,5 +512,20 @@ namespace QuareVel.Tests.Type1077
 
             Assert.Throws<InstrumentCommunicationException>(() => Type1077CommandExecutionHelper.ExecuteCommand(instrument, command, CancellationToken.None, EventLogHelper.Create()));
         }
+
+        [Fact]
+        public void ACommandWaitingForTheInstrumentFailsWhenItsPortIsClosed()
+        {
+            var instrument = Connected();
+            Set("Silent", "1");
+            var command = InstrumentCommands.GetDateTime;
+            command.FirstAcknowledgeTimeout = 60000;
+            var execution = System.Threading.Tasks.Task.Run(() => Type1077CommandExecutionHelper.ExecuteCommand(instrument, command, CancellationToken.None, EventLogHelper.Create()));
+            Assert.True(SpinWait.SpinUntil(() => Log().Contains("not answered"), 10000));
+
+            // Another job on the port ends and closes it: no answer can come any more.
+            instrument.CommunicationPort.CreateCommunicationScope(CancellationToken.None).Dispose();
+            Assert.IsType<InstrumentCommunicationException>(Assert.Throws<AggregateException>(() => execution.Wait(10000)).InnerException);
+        }
     }
 }
