@@ -365,8 +365,11 @@ namespace QuareVel.Type1077.ViewModel
       if (this.DataExchangeCommandCompletionChanged != null)
       {
         // BeginInvoke runs the handlers on a thread-pool thread, so subscribers must marshal to
-        // the UI thread themselves. A multicast delegate with more than one handler throws here.
-        this.DataExchangeCommandCompletionChanged.BeginInvoke(this, new NotifyCommandCompletionEventArgs(command, commandCompletionStatus, null), null, null);
+        // the UI thread themselves.
+        foreach (EventHandler<NotifyCommandCompletionEventArgs> handler in this.DataExchangeCommandCompletionChanged.GetInvocationList())
+        {
+          handler.BeginInvoke(this, new NotifyCommandCompletionEventArgs(command, commandCompletionStatus, null), null, null);
+        }
       }
 
     }
