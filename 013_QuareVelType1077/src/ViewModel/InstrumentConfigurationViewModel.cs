@@ -477,14 +477,16 @@ namespace QuareVel.Type1077.ViewModel
 
         /// <summary>
         /// The handlers are invoked asynchronously through delegate BeginInvoke, so they run on a
-        /// thread-pool thread rather than the UI thread. Delegate BeginInvoke accepts only a single
-        /// target, so this field should hold at most one handler.
+        /// thread-pool thread rather than the UI thread.
         /// </summary>
         private void RaiseDataDownloadStatusChanged(ICommand command, CommandCompletionStatus commandCompletionStatus)
         {
             if (DataExchangeCommandCompletionChanged != null)
             {
-                DataExchangeCommandCompletionChanged.BeginInvoke(this, new NotifyCommandCompletionEventArgs(command, commandCompletionStatus), null, null);
+                foreach (EventHandler<NotifyCommandCompletionEventArgs> handler in DataExchangeCommandCompletionChanged.GetInvocationList())
+                {
+                    handler.BeginInvoke(this, new NotifyCommandCompletionEventArgs(command, commandCompletionStatus), null, null);
+                }
             }
         }
 
