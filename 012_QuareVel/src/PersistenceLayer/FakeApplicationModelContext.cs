@@ -1173,8 +1173,7 @@ namespace QuareVel.PersistenceLayer
                         }
 
                         // An entry is matched on TestType and TestObject together. If an entry
-                        // already exists for that pair, nothing here changes it, so an entry is
-                        // only ever added, never updated.
+                        // already exists for that pair, it is updated from the best test.
                         var currentEntry = patient.OverallTestInformations.FirstOrDefault(
                             o =>
                                 o.TestType == bestTest.TestType &&
@@ -1209,6 +1208,14 @@ namespace QuareVel.PersistenceLayer
                             }
                             overallResult.Modified = DateTime.Now;
                             patient.OverallTestInformations.Add(overallResult);
+                        }
+                        else
+                        {
+                            currentEntry.ReferenceToTestId = bestTest.TestDetailId;
+                            currentEntry.OverallTestResult = (int?)(bestTest.ETestObject == TestObject.LeftEar
+                                ? bestTest.ELeftEarTestResult
+                                : bestTest.ERightEarTestResult);
+                            currentEntry.Modified = DateTime.Now;
                         }
                     }
                 }
