@@ -235,7 +235,7 @@ namespace QuareVel.SiteAndFacilityManagement
         /// </summary>
         public override int GetHashCode()
         {
-            return GetType().GetHashCode() + Id.GetHashCode();
+            return Id.GetHashCode();
         }
 
         /// <summary>
