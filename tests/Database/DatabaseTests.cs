@@ -125,6 +125,35 @@ namespace QuareVel.Tests.Database
         }
 
         [Fact]
+        public void UpdatesThePatientsOverallResultToTheBestTestOnSave()
+        {
+            StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
+            var patient = new Patient { PatientRecordNumber = "MRN-2" };
+            using (var context = new ApplicationModelContext())
+            {
+                context.Patients.AddObject(patient);
+                Assert.Equal(string.Empty, context.Save());
+            }
+
+            // A referred test, then a later passed one of the same type and ear, each saved with the patient's tests loaded.
+            foreach (var result in new[] { AudiologyTest.AudiologyTestResult.Refer, AudiologyTest.AudiologyTestResult.Pass })
+            {
+                using (var context = new ApplicationModelContext())
+                {
+                    context.Patients.Single(p => p.Id == patient.Id);
+                    context.AudiologyTestInformation.Where(t => t.PatientId == patient.Id).ToList();
+                    context.AudiologyTestInformation.AddObject(new AudiologyTestInformation { TestDetailId = Guid.NewGuid(), TestTypeSignature = Signatures.TestTymp, PatientId = patient.Id, TestDate = DateTime.Now, ETestType = AudiologyTest.TestType.Tymp, ETestObject = AudiologyTest.TestObject.LeftEar, ELeftEarTestResult = result });
+                    Assert.Equal(string.Empty, context.Save());
+                }
+            }
+
+            using (var context = new ApplicationModelContext())
+            {
+                Assert.Equal(AudiologyTest.AudiologyTestResult.Pass, context.Patients.Single(p => p.Id == patient.Id).OverallTestInformations.Single().EOverallTestResult);
+            }
+        }
+
+        [Fact]
         public void ReadsATestRecordSavedThroughItsTestTypesContext()
         {
             StartOnNewDatabase().ApplyDatabaseUpdates(null, null, EventLogHelper.Create());
