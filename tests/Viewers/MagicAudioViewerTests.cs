@@ -44,7 +44,9 @@ namespace QuareVel.Tests.Viewers
                 Assert.Equal(new[] { "Left_Ear_Air_Threshold", "Left_Ear_Air_Threshold", "Left_Ear_Air_Threshold", "Left_Ear_Air_Not_Heared", "Left_Ear_Air_Threshold" }, curve.Points.Select(p => p.MarkerImage));
 
                 // A comment added, then the detail report of the test.
+                Assert.False(((ITestViewModel)viewModel).GetCurrentTestEntity().HasComments);
                 ((ITestViewModel)viewModel).AddCommentCommand.Execute("Retest in six months");
+                Assert.True(((ITestViewModel)viewModel).GetCurrentTestEntity().HasComments);
                 var tests = new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == audio.TestTimeStamp).ToList();
                 int pages = PreviewedPages(tests, ReportCategory.MasterSelectedDetails, context);
 
