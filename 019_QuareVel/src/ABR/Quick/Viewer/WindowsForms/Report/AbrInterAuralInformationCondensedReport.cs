@@ -64,7 +64,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 
             var sideColor = TestHelper.IsRightSide(detailInformation)
                 ? Color.MistyRose
-                : TestHelper.IsLeftSide(detailInformation) ? Color.AliceBlue : Color.Black;
+                : TestHelper.IsLeftSide(detailInformation) ? Color.AliceBlue : Color.Transparent;
             var sideStringColor = TestHelper.IsRightSide(detailInformation)
                 ? Color.Red
                 : TestHelper.IsLeftSide(detailInformation) ? Color.Blue : Color.Black;
