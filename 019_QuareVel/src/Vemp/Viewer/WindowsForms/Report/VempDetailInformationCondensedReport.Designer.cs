@@ -59,7 +59,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
 
             Color headerBackColor = TestHelper.IsRightSide(testInformation)
                                         ? Color.MistyRose
-                                        : TestHelper.IsLeftSide(testInformation) ? Color.AliceBlue : Color.Black;
+                                        : TestHelper.IsLeftSide(testInformation) ? Color.AliceBlue : Color.Transparent;
             Color borderColor = TestHelper.IsRightSide(testInformation)
                                     ? Color.Red
                                     : TestHelper.IsLeftSide(testInformation) ? Color.Blue : Color.Black;
