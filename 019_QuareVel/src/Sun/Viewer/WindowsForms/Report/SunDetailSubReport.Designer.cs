@@ -82,7 +82,7 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report
             FillFields(SunTestInformation);
 
             // Fill comments
-            if (SunTestInformation.HasComments)
+            if (SunTestInformation != null && SunTestInformation.HasComments)
             {
                 bool hideDemographics;
                 DevExpress.XtraReports.UI.XtraReport commentsSubReport;
