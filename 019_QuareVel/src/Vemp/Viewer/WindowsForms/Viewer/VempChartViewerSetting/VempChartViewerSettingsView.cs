@@ -173,6 +173,10 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
         return;
       }
 
+      if ((sender as CheckButton)?.Checked == false) {
+        return;
+      }
+
       // Falls back to Chronologically for any sender not matched below.
       var selectedSortOption = VempTraceSortOption.Chronologically;
       if (sender == _buttonVempTraceOrderChronologically) {
