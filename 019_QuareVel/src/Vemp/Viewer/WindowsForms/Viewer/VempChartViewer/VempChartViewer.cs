@@ -1067,14 +1067,14 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
             // Handlers are removed before being added again, so repeated TestEntities updates
             // never attach the same handler twice. Without peak-movement permission, no mouse
             // interaction is attached.
+            this._vempChart.MouseClick -= this.OnPeakMarkerClicked;
+            this._vempChart.MouseDown -= this.OnVempChartMouseDown;
+            this._vempChart.MouseUp -= this.OnVempChartMouseUp;
+            this._vempChart.MouseMove -= this.OnVempChartMouseMove;
+
             if (VempTestHelper.IsPeakMovementAllowed(this._viewModel.TestEntity) &&
                 PermissionManager.Instance.HasPermission(PatientManagementPermissions.ModifyTests))
             {
-                this._vempChart.MouseClick -= this.OnPeakMarkerClicked;
-                this._vempChart.MouseDown -= this.OnVempChartMouseDown;
-                this._vempChart.MouseUp -= this.OnVempChartMouseUp;
-                this._vempChart.MouseMove -= this.OnVempChartMouseMove;
-
                 this._vempChart.MouseClick += this.OnPeakMarkerClicked;
 
                 this._vempChart.MouseDown += this.OnVempChartMouseDown;
