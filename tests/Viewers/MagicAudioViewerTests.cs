@@ -27,7 +27,8 @@ namespace QuareVel.Tests.Viewers
         public void MagicAudioViewerChartsTheAudiogramTakesACommentAndPrintsTheDetailReport()
         {
             var frequencies = new[] { 250, 500, 1000, 2000, 4000 };
-            var audio = new MagicAudioTestInformation { Id = Guid.NewGuid(), Ear = 7, TestTimeStamp = new DateTime(2024, 5, 1), AudiogramFrequencyList = frequencies, FrequenciesList = frequencies, AudiogramThresholdList2 = new sbyte[] { 10, 20, 30, 80, 40 }, AudiogramSymbolList = new[] { 1, 1, 1, 12, 1 } };
+            // 8 kHz was tested too but has no audiogram threshold: it gets no point.
+            var audio = new MagicAudioTestInformation { Id = Guid.NewGuid(), Ear = 7, TestTimeStamp = new DateTime(2024, 5, 1), AudiogramFrequencyList = frequencies, FrequenciesList = frequencies.Concat(new[] { 8000 }).ToArray(), AudiogramThresholdList2 = new sbyte[] { 10, 20, 30, 80, 40 }, AudiogramSymbolList = new[] { 1, 1, 1, 12, 1 } };
             StartWith(Received(audio));
 
             using (var context = new UnitOfWork())
