@@ -145,6 +145,12 @@ namespace QuareVel.Tests.Viewers
                 Find<CheckButton>(form, "_buttonAbrTraceOrderByLevel").Checked = true;
                 Assert.Equal(AbrTraceSortOption.ByStimulusLevel, abr.AbrTraceSortOption);
 
+                // Weighted averages have no norm areas to switch: the wave switches are off until another order is chosen.
+                Find<CheckButton>(form, "_buttonAbrTraceOrderWeighted").Checked = true;
+                Assert.False(Find<ToggleSwitch>(form, "_toggleSwtichNormAreaWave1").Enabled);
+                Find<CheckButton>(form, "_buttonAbrTraceOrderByLevel").Checked = true;
+                Assert.True(Find<ToggleSwitch>(form, "_toggleSwtichNormAreaWave1").Enabled);
+
                 // Wave V of the 60 dB trace dragged to sample 90 and set, as the chart viewer hands it on.
                 var trace = abr.UiAbrTraces[0];
                 var indices = (int[])trace.JewettMarkerIndices.Clone();
@@ -262,6 +268,26 @@ namespace QuareVel.Tests.Viewers
             using (Show(context, VempDate, out var viewModel))
             {
                 Assert.Equal(VempTraceSortOption.ByStimulusLevel, ((VempViewModel)viewModel).VempTraceSortOption);
+            }
+        }
+
+        [Fact]
+        public void VempViewerRevertAllListsTheTestSettingsOnceAgain()
+        {
+            Start();
+            using (var context = new UnitOfWork())
+            using (var form = Show(context, VempDate, out var viewModel))
+            {
+                var settings = Find<DevExpress.XtraVerticalGrid.VGridControl>(form, "_testSettingsGrid");
+                int rows = settings.Rows.Count;
+                var vemp = (VempViewModel)viewModel;
+                var trace = vemp.UiVempTraces[0].Values.Single();
+                var indices = (int[])trace.PeakMarkerIndices.Clone();
+                indices[0] = 40;
+                vemp.SetPeaksCommand.Execute(Tuple.Create(0, trace.TraceNumber, indices, trace.VempTracePeakValidFlags));
+                Find<Button>(form, "Revert All").PerformClick();
+                Assert.False(vemp.IsDataUnsaved);
+                Assert.Equal(rows, settings.Rows.Count);
             }
         }
 
