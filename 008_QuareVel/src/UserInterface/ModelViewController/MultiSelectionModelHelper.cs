@@ -241,7 +241,7 @@ namespace QuareVel.UserInterface.ModelViewController
                     var adapter = Activator.CreateInstance(typeof(TAdapter), scope) as TAdapter;
                     if (adapter != null)
                     {
-                        adapter.LoadWithRelation(AdapterRelationNames);
+                        adapter.LoadWithRelation(relationsToLoad?.Length > 0 ? relationsToLoad : AdapterRelationNames);
                         var loadedItems = loadFunction(adapter);
                         // Unlike LoadItems, this leaves unfilteredItems unchanged, so ResetFilter
                         // returns to the last LoadItems result.
@@ -459,9 +459,8 @@ namespace QuareVel.UserInterface.ModelViewController
 
                 if (Changed != null)
                 {
-                    // focusedItem was cleared just above, so handlers receive null rather than the
-                    // deleted entity.
-                    Changed(this, ModelChangedEventArgs.Create(focusedItem, ChangeType.ItemDeleted));
+                    // The event carries entity.
+                    Changed(this, ModelChangedEventArgs.Create(entity, ChangeType.ItemDeleted));
                 }
             }
             catch (ExecutionException ex)
