@@ -527,5 +527,30 @@ namespace QuareVel.Tests.Type1077
             instrument.CommunicationPort.CreateCommunicationScope(CancellationToken.None).Dispose();
             Assert.IsType<InstrumentCommunicationException>(Assert.Throws<AggregateException>(() => execution.Wait(10000)).InnerException);
         }
+
+        [Fact]
+        public void ACommandToAnUnpluggedInstrumentFailsAtOnce()
+        {
+            var instrument = Connected();
+            Environment.SetEnvironmentVariable("FTD2XX_SIMULATED_INSTRUMENTS", "0");
+            var command = InstrumentCommands.GetDateTime;
+
+            Assert.Throws<InstrumentCommunicationException>(() => Type1077CommandExecutionHelper.ExecuteCommand(instrument, command, CancellationToken.None, EventLogHelper.Create()));
+            Assert.Equal(QuareVel.DeviceCommunication.Command.CommandState.Failed, command.ExecutionState);
+        }
+
+        [Fact]
+        public void TheLastOfTwoOpenScopesReleasesTheInstrument()
+        {
+            var port = Connected().CommunicationPort;
+            var first = port.CreateCommunicationScope(CancellationToken.None);
+            var second = port.CreateCommunicationScope(CancellationToken.None);
+            first.Open();
+            second.Open();
+            first.Dispose();
+            second.Dispose();
+
+            Assert.EndsWith("Disconnected", Log().TrimEnd());
+        }
     }
 }
