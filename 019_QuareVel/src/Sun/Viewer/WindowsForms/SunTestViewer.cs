@@ -184,12 +184,13 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                 layoutLevel.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
                 layoutThreshold.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Always;
 
-                if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any())
+                if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any()
+                    && testInformation.TotalNr != null && testInformation.TrainingItems != null)
                 {
                     float sum = 0;
                     // Threshold mode averages the signal-to-noise list from index 6 through
-                    // TotalNr + TrainingItems inclusive. Both counts must be set, and the list
-                    // must hold at least that many entries plus one.
+                    // TotalNr + TrainingItems inclusive. The list must hold at least that many
+                    // entries plus one.
                     var onece3 = testInformation.TotalNr + testInformation.TrainingItems;
                     for (int i = 6; i <= onece3; i++)
                     {
@@ -204,8 +205,8 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                 }
                 else
                 {
-                    // With no recorded ratios the threshold row still appears, showing a
-                    // placeholder instead of a number.
+                    // With no recorded ratios or counts the threshold row still appears, showing
+                    // a placeholder instead of a number.
                     testThreshold.Text = string.Format("-- dB SNR");
                 }
             }
