@@ -124,7 +124,8 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report
 
                 levelLabel.Text = levelLabelString;
 
-                if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any())
+                if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any()
+                    && testInformation.TotalNr != null && testInformation.TrainingItems != null)
                 {
                     float sumSNR = 0;
                     int? size = testInformation.TotalNr + testInformation.TrainingItems;
