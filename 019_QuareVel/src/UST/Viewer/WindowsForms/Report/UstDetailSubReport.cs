@@ -43,6 +43,7 @@ namespace QuareVel.UST.Viewer.WindowsForms.Report
 		private XRLabel WordUnderstandingLabel;
 		private GroupHeaderBand GroupHeader1;
 		private GroupFooterBand GroupFooter1;
+		private string[] defaultCaptions;
 
 		public UstDetailSubReport()
 		{
@@ -50,6 +51,7 @@ namespace QuareVel.UST.Viewer.WindowsForms.Report
 			// Required for Windows.Forms Class Composition Designer support
 			//
 			this.InitializeComponent();
+			defaultCaptions = new[] { ustResultGraphLabel.Text, speechThresholdLabel.Text, VoiceHearingLabel.Text, WordUnderstandingLabel.Text };
 		}
 		
 		/// <summary>
@@ -115,6 +117,10 @@ namespace QuareVel.UST.Viewer.WindowsForms.Report
 				return;
 			}
 
+			ustResultGraphLabel.Text = defaultCaptions[0];
+			speechThresholdLabel.Text = defaultCaptions[1];
+			VoiceHearingLabel.Text = defaultCaptions[2];
+			WordUnderstandingLabel.Text = defaultCaptions[3];
 			this.speachThresholdValue.Text = UstViewerHelper.SetThresholdText(ustTestInformation);
 
 			this.VoiceHearingValue.Text = UstViewerHelper.GetLevelTextWithDb(ustTestInformation.VoiceHearingLevel);
