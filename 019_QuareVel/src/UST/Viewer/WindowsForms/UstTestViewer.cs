@@ -60,6 +60,8 @@ namespace QuareVel.UST.Viewer.WindowsForms
             // Scrollbars appear once the control is smaller than its minimum size.
             AutoScrollMinSize = MinimumSize;
 
+            _defaultCaptions = new[] { TestResultHeader.Text, layoutLevel.Text, layoutVoiceHearingLevel.Text, layoutWordUnderstandingLevel.Text };
+
             _rightEarImage.Image = AppResources.Right_Ear;
             _leftEarImage.Image = AppResources.Left_Ear;
 
@@ -694,6 +696,10 @@ namespace QuareVel.UST.Viewer.WindowsForms
             voiceHearingLevel.Text = UstViewerHelper.GetLevelTextWithDb(testInformation.VoiceHearingLevel);
             wordUnderstandingLevel.Text = UstViewerHelper.GetLevelTextWithDb(testInformation.WordUnderstandingLevel);
             threshold.Text = UstViewerHelper.SetThresholdText(testInformation);
+            TestResultHeader.Text = _defaultCaptions[0];
+            layoutLevel.Text = _defaultCaptions[1];
+            layoutVoiceHearingLevel.Text = _defaultCaptions[2];
+            layoutWordUnderstandingLevel.Text = _defaultCaptions[3];
 
             if ( testInformation.TestCategory == (int)UstTestInformation.SpeechTestCategories.ust_dutch_nva_test)
             {
@@ -1164,6 +1170,7 @@ namespace QuareVel.UST.Viewer.WindowsForms
 
         private readonly TestSettingViewer _testSettingViewer;
         private readonly TestCommentViewer.TestCommentViewer _testCommentViewer;
+        private readonly string[] _defaultCaptions;
 
         private System.ComponentModel.IContainer components;
 
