@@ -1286,7 +1286,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 }
 
                 var weightedVempTraceSeries = GetWeightedVempTraceSeries(
-                    $"vempWeightedTraceSeries{uiVempTrace.StimulusLevel + uiVempTrace.StimulusFrequency}_{earChannel}",
+                    $"vempWeightedTraceSeries{uiVempTrace.StimulusLevel}_{uiVempTrace.StimulusFrequency}_{earChannel}",
                     uiVempTrace.WeightedData,
                     uiVempTrace.AverageWeightSum,
                     plotStart,
