@@ -1426,7 +1426,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                         bool                skipAutoScaling = _vempTraceSortOption == VempTraceSortOption.CustomizedVempTraces || _vempTraceSortOption == VempTraceSortOption.CustomizedWeightedAverageTraces;
                         double              yPosition       = _vempChartDataProviderService.GetYPosition(skipAutoScaling, weightedUiVempTrace.YPositionSaved, weightedUiVempTrace.YPositionTemporary, weightedUiVempTrace.YPositionAutomaticCalculation ?? 0);
 
-                        Series              series          = _vempChartDataProviderService.GetWeightedVempTraceSeries($"vempWeightedTraceSeries{weightedUiVempTrace.StimulusLevel + weightedUiVempTrace.StimulusFrequency}_{index}",
+                        Series              series          = _vempChartDataProviderService.GetWeightedVempTraceSeries($"vempWeightedTraceSeries{weightedUiVempTrace.StimulusLevel}_{weightedUiVempTrace.StimulusFrequency}_{index}",
                                                                                                                        weightedUiVempTrace.WeightedData, 
                                                                                                                        weightedUiVempTrace.AverageWeightSum, plotStart, plotEnd, yPosition, _scalingFactor, 
                                                                                                                        weightedUiVempTrace.MyogenicScaler, uiWeightedVempTrace.StimulusFrequency,
