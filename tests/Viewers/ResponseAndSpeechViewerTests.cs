@@ -44,6 +44,9 @@ namespace QuareVel.Tests.Viewers
         // No stored result: a German test scored 12 of 15 is a valid response by the score rules.
         private static readonly SunTestInformation Sun = new SunTestInformation { Id = Guid.NewGuid(), Ear = 0x7, TestTimeStamp = new DateTime(2024, 4, 2), Score = 12, TotalNr = 15, LanguageId = 0x6465, TestLevel = 65 };
 
+        // A threshold-mode SUN test from before training items were stored: no threshold to average.
+        private static readonly SunTestInformation SunThreshold = new SunTestInformation { Id = Guid.NewGuid(), Ear = 0x70, TestTimeStamp = new DateTime(2024, 4, 7), LevelMode = 0, TotalNr = 20, SignalNoiseRatiosList = new float[26] };
+
         private static readonly TeoaeDiagnosticTestInformation Teoae = new TeoaeDiagnosticTestInformation { Id = Guid.NewGuid(), Ear = 0x7, TestResult = (int)TeoaeDiagnosticTestResult.ValidResponse, TestTimeStamp = new DateTime(2024, 4, 3), Artefact = 5, Stability = 90, FrequencySamplingRate = 25000, GraphList = new sbyte[512], GraphScaleList = new[] { 1.0, 1.0 }, FftBinsSignalList = Enumerable.Range(0, 60).Select(i => 10 + (i % 7)).ToArray(), FftBinsNoiseList = new int[60] };
 
         // A Dutch NVA list in ipsilateral noise: the scores are plotted over speech minus noise.
@@ -60,7 +63,7 @@ namespace QuareVel.Tests.Viewers
         public ResponseAndSpeechViewerTests()
         {
             var records = Received(Soae);
-            records.AddResults(new[] { Sun });
+            records.AddResults(new[] { Sun, SunThreshold });
             records.AddResults(new[] { Teoae });
             records.AddResults(new[] { Ust });
             records.AddResults(new[] { Reflex });
@@ -91,7 +94,9 @@ namespace QuareVel.Tests.Viewers
                 Assert.Equal(Color(System.Drawing.Color.Red), SeriesOf(viewers[0]).Where(s => s.Points.Count == 640).Select(s => Color(s.Color)).Single());
                 Assert.Equal(new[] { 0, 0, 1 }, Descendants(viewers[1]).OfType<GaugeControl>().Single().Gauges.OfType<StateIndicatorGauge>().Single().Indicators.Select(i => i.StateIndex));
 
-                // TEOAE: signal bars of the five bands in the left ear's colour; UST: the scores over the signal-to-noise ratio.
+                // TEOAE, drawn again as a reload of the test draws it: signal bars of the five bands in the left ear's colour;
+                // UST: the scores over the signal-to-noise ratio.
+                TeoaeDiagnosticTestViewer.UpdateStackedChart(Teoae, Descendants(viewers[2]).OfType<Chart>().Single(c => c.ChartAreas.FindByName("teoaeStacked") != null));
                 Assert.Single(SeriesOf(viewers[2]).Where(s => s.ChartType == SeriesChartType.RangeColumn && s.Points.Count == 5 && s.Color == AudiologyTest.DeviceEarColor.LeftEarColor2));
                 var scores = SeriesOf(viewers[3]).Single(s => s.Points.Count == 3 && s.MarkerStyle == MarkerStyle.Cross);
                 Assert.Equal(new[] { -5.0, 0, 5 }, scores.Points.Select(p => p.XValue));
@@ -124,6 +129,19 @@ namespace QuareVel.Tests.Viewers
                 Assert.Contains("12 / 15", reports[2].GetBandPrintableControls(reports[2].DetailBand).Select(c => c.Text));
                 var table = reports[9].GetBandPrintableControls(reports[9].DetailBand).OfType<XRTable>().Single();
                 Assert.Equal(2, table.Rows.Cast<XRTableRow>().SelectMany(r => r.Cells.Cast<XRTableCell>()).Count(c => c.Text == "NR (95)"));
+            }
+        }
+
+        [Fact]
+        public void SunThresholdTestWithoutTrainingItemsShowsAndPrintsNoThreshold()
+        {
+            using (var context = new UnitOfWork())
+            {
+                Assert.Contains("-- dB SNR", Descendants(Open(context, SunThreshold.TestTimeStamp.Value, out _)).Select(c => c.Text));
+                foreach (var report in new[] { ReportCategory.MasterOneDetail, ReportCategory.SideBySide }.Select(category => Print(context, SunThreshold.TestTimeStamp.Value, category)))
+                {
+                    Assert.Contains("-- dB SNR", report.GetBandPrintableControls(report.DetailBand).Select(c => c.Text));
+                }
             }
         }
 
