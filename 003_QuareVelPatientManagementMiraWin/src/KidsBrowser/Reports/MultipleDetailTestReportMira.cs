@@ -32,6 +32,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         private TopMarginBand topMarginBand1;
         private BottomMarginBand bottomMarginBand1;
         private ReportHeaderBand ReportHeader;
+        private List<Band> _designerBands;
 
         #endregion
 
@@ -71,6 +72,24 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         /// <param name="e"> A <see cref="System.Drawing.Printing.PrintEventArgs"/> that contains the event data. </param>
         private void OnBeforePrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
+            // Bands and header and footer sub reports added by an earlier run are removed before
+            // they are appended again.
+            if (_designerBands == null)
+            {
+                _designerBands = Bands.Cast<Band>().ToList();
+            }
+            else
+            {
+                foreach (var band in Bands.Cast<Band>().Except(_designerBands).ToList())
+                {
+                    Bands.Remove(band);
+                }
+
+                ReportHeader.Controls.Clear();
+                PageHeader.Controls.Clear();
+                PageFooter.Controls.Clear();
+            }
+
             // Both headers get the side-by-side flag and the same PrintParameters, so the report
             // header and the page header show the same patient data.
             var reportHeader = new PatientReportHeader {ShowSideBySideHeader = true};
