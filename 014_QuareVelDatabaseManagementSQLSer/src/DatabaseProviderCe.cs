@@ -100,8 +100,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
 
         private DatabaseProviderCe()
         {
-            // Default isolation for new transactions; GetOpenTransaction calls BeginTransaction
-            // without arguments and does not read this property.
+            // Default isolation for new transactions; GetOpenTransaction begins them with it.
             IsolationLevel = IsolationLevel.ReadCommitted;
 
             // switch the default value set by the data layer (true)
@@ -184,7 +183,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
                 connection = new SqlCeConnection(this.ConnectionString);
                 connection.Open();
 
-                transaction = connection.BeginTransaction();
+                transaction = connection.BeginTransaction(this.IsolationLevel);
             }
             catch (SqlCeException exception)
             {

@@ -178,6 +178,14 @@ namespace System.Data.SqlServerCe
             return (SqlCeTransaction)this.BeginDbTransaction(IsolationLevel.Unspecified);
         }
 
+        /// <summary>
+        /// Begins a transaction with the given isolation level.
+        /// </summary>
+        public new SqlCeTransaction BeginTransaction(IsolationLevel isolationLevel)
+        {
+            return (SqlCeTransaction)this.BeginDbTransaction(isolationLevel);
+        }
+
         /// <inheritdoc />
         public override void ChangeDatabase(string databaseName)
         {
