@@ -371,9 +371,10 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                 
             }
 
-            // Next on the folder page requires a non-empty path.
+            // Next on the folder page requires a non-empty path and keeps the AllowNext value that
+            // OnFolderSelectionChanged computed for it.
             if (e.Page == pageFolderSelection)
-                pageFolderSelection.AllowNext = !String.IsNullOrEmpty(folderSelection.Text);
+                pageFolderSelection.AllowNext = pageFolderSelection.AllowNext && !String.IsNullOrEmpty(folderSelection.Text);
         }
 
         private void OnWizardFinishClick(object sender, CancelEventArgs e)
