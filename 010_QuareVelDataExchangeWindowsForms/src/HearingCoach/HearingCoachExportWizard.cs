@@ -345,8 +345,9 @@ namespace QuareVel.DataExchange.WindowsForms.HearingCoach
 			if (e.Page == pageFolderSelection)
 			{
 				// This runs after OnWizardPageChanging may have rewritten the text, so it sees the
-				// final path.
-				pageFolderSelection.AllowNext = !string.IsNullOrEmpty(folderSelection.Text);
+				// final path. It keeps the AllowNext value that OnFolderSelectionChanged computed
+				// for that path, and disables Next for an empty one.
+				pageFolderSelection.AllowNext = pageFolderSelection.AllowNext && !string.IsNullOrEmpty(folderSelection.Text);
 			}
 		}
 
