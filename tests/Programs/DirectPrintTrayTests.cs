@@ -112,5 +112,22 @@ namespace QuareVel.Tests.Programs
                 Assert.Equal(41, data.Descendants(data.Name.Namespace + "Tympanometry").First().Ancestors(data.Name.Namespace + "RecordedData").First().Descendants(data.Name.Namespace + "XYZData").Count());
             }
         }
+
+        [Fact]
+        public void ClosingTheTrayWindowOnlyHidesItAndTheDaemonsKeepListening()
+        {
+            GdtTests.StartOnNewDatabase();
+            using (var tray = new TrayViewModel(PrintService.Instance))
+            using (var window = new MiraPrintTray(tray))
+            {
+                window.Show();
+                window.Close();
+                Assert.False(window.Visible);
+                // Only the tray menu's Close stops them.
+                Assert.Equal(string.Format(QuareVel.Mira.Properties.Resources.DirectPrint_StartedListening, Application.ProductName), tray.DaemonStateInformation);
+                Assert.False(tray.StartDaemonsCommand.CanExecute(null));
+                tray.StopDaemonsCommand.Execute(null);
+            }
+        }
     }
 }

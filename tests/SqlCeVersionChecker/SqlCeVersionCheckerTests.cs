@@ -28,6 +28,8 @@ namespace QuareVel.Tests.SqlCeVersionChecker
             Assert.Equal(0, RunChecker("-sqlceversion=3.5.8080.0", "-osversiontype=x86"));
             Assert.Equal(1, RunChecker("-sqlceversion=3.5.8079.0", "-osversiontype=x86"));
             Assert.Equal(2, RunChecker("/sqlceversion:3.5.8081.0", "--osversiontype=x86"));
+            // Builds compare as numbers: 10000 is newer than 8080.
+            Assert.Equal(2, RunChecker("-sqlceversion=3.5.10000.0", "-osversiontype=x86"));
         }
 
         [Fact]

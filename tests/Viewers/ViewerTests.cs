@@ -142,6 +142,12 @@ namespace QuareVel.Tests.Viewers
                 var trace = Descendants(viewers[0]).OfType<Chart>().SelectMany(c => c.Series).Single(s => s.Points.Count == 41);
                 Assert.Equal(-20, trace.Points.OrderByDescending(p => p.YValues[0]).First().XValue);
                 Assert.Equal(2, Descendants(viewers[2]).OfType<Chart>().SelectMany(c => c.Series).Count(s => s.Points.Count == 216));
+
+                // The DPOAE viewer shown again (as it is reused for the next test) builds its DP-gram, bar chart and I/O curves anew.
+                var charts = Descendants(Open(context, dpoae.TestTimeStamp.Value, out var dpoaeModel)).OfType<Chart>().ToList();
+                var series = charts.Select(c => c.Series.Count).ToList();
+                ((ITestViewModel)dpoaeModel).LoadTestCommand.Execute(new Repository<IApplicationModelContext, AudiologyTestInformation>(context, c => c.AudiologyTestInformation).Query(t => t.TestDate == dpoae.TestTimeStamp).Single());
+                Assert.Equal(series, charts.Select(c => c.Series.Count));
             }
         }
 
