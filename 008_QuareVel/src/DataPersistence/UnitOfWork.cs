@@ -123,6 +123,7 @@ namespace QuareVel.DataPersistence
                                         castedContext.ContextOptions.LazyLoadingEnabled = this.ContextOptions.LazyLoadingEnabled;
                                         castedContext.ContextOptions.ProxyCreationEnabled = this.ContextOptions.ProxyCreationEnabled;
                                         castedContext.ContextOptions.UseLegacyPreserveChangesBehavior = this.ContextOptions.UseLegacyPreserveChangesBehavior;
+                                        castedContext.ContextOptions.UseConsistentNullReferenceBehavior = this.ContextOptions.UseConsistentNullReferenceBehavior;
                                     }
                                 }
                             }
@@ -150,6 +151,7 @@ namespace QuareVel.DataPersistence
                                     castedContext.ContextOptions.LazyLoadingEnabled = ContextOptions.LazyLoadingEnabled;
                                     castedContext.ContextOptions.ProxyCreationEnabled = ContextOptions.ProxyCreationEnabled;
                                     castedContext.ContextOptions.UseLegacyPreserveChangesBehavior = ContextOptions.UseLegacyPreserveChangesBehavior;
+                                    castedContext.ContextOptions.UseConsistentNullReferenceBehavior = ContextOptions.UseConsistentNullReferenceBehavior;
                                 }
                             }
 
@@ -530,7 +532,7 @@ namespace QuareVel.DataPersistence
 
         #region Private Methods
         /// <summary>
-        /// Raised on any option change, and every cached context gets all three options again.
+        /// Raised on any option change, and every cached context gets all four options again.
         /// </summary>
         private void OnContextOptionsChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -548,6 +550,7 @@ namespace QuareVel.DataPersistence
                             castedContext.ContextOptions.LazyLoadingEnabled = ContextOptions.LazyLoadingEnabled;
                             castedContext.ContextOptions.ProxyCreationEnabled = ContextOptions.ProxyCreationEnabled;
                             castedContext.ContextOptions.UseLegacyPreserveChangesBehavior = ContextOptions.UseLegacyPreserveChangesBehavior;
+                            castedContext.ContextOptions.UseConsistentNullReferenceBehavior = ContextOptions.UseConsistentNullReferenceBehavior;
                         }
                     }
                 }
