@@ -172,6 +172,11 @@ namespace QuareVel.Tests.DataExchange
             Assert.Equal(new DateTime(1980, 12, 24), patient.ContactOfPatient.DateOfBirth);
             Assert.Equal((short)4, patient.ContactOfPatient.Gender);
             Assert.Equal(new[] { patient.Id }, GdtDataExchangeManager.GetPatientIds(tokenSets));
+
+            // A request that names the patient by its own id (field 0666).
+            var id = Guid.NewGuid();
+            File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "0666" + id, "3000P-4711", "3101Müller", "3102Anna", "310324121980"));
+            Assert.Equal(id, GdtDataExchangeHelper.CreateInstrumentPatients(GdtDataExchangeManager.Import(requestFile).ToList()).Single().Id);
         }
 
         [Fact]
