@@ -56,6 +56,37 @@ namespace QuareVel.Tests.Automaton
             public void GetHelp(IMvcView view, string fieldId) { }
         }
 
+        /// <summary>
+        /// A model of records that can be deleted.
+        /// </summary>
+        private class Records : StateMachineTests.NotingModel, IEntityMaintenanceModel<object>
+        {
+            public void Save() { }
+            public void Delete(object entity) { }
+            public void Delete(IEnumerable<object> entities) { }
+            public void Refresh(object entity) { }
+            public void RevertEntityChanges(object entity) { }
+        }
+
+        [Fact]
+        public void ADeletionPassesTheGuardItIsGivenAndTheQuestion()
+        {
+            var model = new Records();
+            var stateMachine = new StateMachine("Test", States.Idle);
+            var deletable = false;
+            var configurator = new StateMachineConfigurator(stateMachine, model, new View());
+            configurator.SupportViewMode(new ViewModeOption(ViewModeType.Viewing, States.Viewing));
+            configurator.SupportDeleting<object>(new ActionCommand(c => model.Delete()), "Delete?", new IsFuncTrueGuard(() => deletable));
+            SystemConfigurationManager.Instance.UserInterfaceManager = new User { Answer = AnswerType.Yes };
+            stateMachine.Fire(new TriggerEventArgs(Triggers.StartModule));
+
+            Assert.Equal(TriggerExecutionState.Aborted, stateMachine.Fire(new TriggerEventArgs(Triggers.Delete)));
+            deletable = true;
+            Assert.Equal(TriggerExecutionState.Executed, stateMachine.Fire(new TriggerEventArgs(Triggers.Delete)));
+            Assert.Equal(new[] { "Refresh", "Delete", "Refresh" }, model.Calls);
+            SystemConfigurationManager.Instance.UserInterfaceManager = null;
+        }
+
         [Fact]
         public void ViewModeChangesMoveThroughTheirTransitions()
         {
