@@ -175,7 +175,7 @@ namespace QuareVel.PatientManagement
 
                 //Now we have to collect the predefined comment association which were changed after the last export.
                 Logger.Debug("Collecting modified predefined comments for export.");
-                DateTime lastDataExchangeTimeStamp = _dataExchangeTransmissionManager.GetLastDataExchangeTimeStamp(dataExchangePluginId, FreeTextComment.EntitySignature, DataExchangeType.Export);
+                DateTime lastDataExchangeTimeStamp = _dataExchangeTransmissionManager.GetLastDataExchangeTimeStamp(dataExchangePluginId, PredefinedCommentAssociation.EntitySignature, DataExchangeType.Export);
                 // Only already exported associations changed at or after the last export time are
                 // picked up. They cannot overlap the new Ids.
                 IEnumerable<Guid> modifiedPredefinedCommentAssociations = _predefinedCommentAssociationRepository.Query(pca => exportedEntityIdList.Contains(pca.AssociationId), null).Where(pca => pca.Modified >= lastDataExchangeTimeStamp).Select(pca => pca.AssociationId);
