@@ -71,7 +71,7 @@ namespace QuareVel.Automaton
         /// Gets the transitions that start in the current state and run a command of the given type,
         /// alone or within a composition.
         /// </summary>
-        public IEnumerable<TransitionBase> GetAllowedTranisition<TCommand>() where TCommand : ICommand
+        public IEnumerable<TransitionBase> GetAllowedTransitions<TCommand>() where TCommand : ICommand
         {
             return this.transitions.Where(t => t.GetTargetState(this.CurrentState) != null
                                                && (t.Command is TCommand

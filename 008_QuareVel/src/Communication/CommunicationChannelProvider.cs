@@ -155,7 +155,7 @@ namespace QuareVel.Communication
             return string.Empty;
         }
 
-        private bool ReserverPort(string portUsageId, TimeSpan timeSpan)
+        private bool ReservePort(string portUsageId, TimeSpan timeSpan)
         {
             var releaseWaitHandle = new Mutex(true, portUsageId);
 

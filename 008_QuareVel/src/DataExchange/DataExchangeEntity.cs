@@ -108,13 +108,13 @@ namespace QuareVel.DataExchange
         {
             get
             {
-                var propertyAssigner = GetResposibleDataExchangeEntity(name);
+                var propertyAssigner = GetResponsibleDataExchangeEntity(name);
                 var propertyName = GetEntityName(name, propertyAssigner.EntityNamespace);
                 return propertyAssigner.entityValueGetter.Invoke(propertyName);
             }
             set
             {
-                var propertyAssigner = GetResposibleDataExchangeEntity(name);
+                var propertyAssigner = GetResponsibleDataExchangeEntity(name);
                 // A null holder makes the set a no-op, whereas the getter dereferences the holder
                 // directly.
                 var propertyName = GetEntityName(name, propertyAssigner != null ? propertyAssigner.EntityNamespace : string.Empty);
@@ -131,7 +131,7 @@ namespace QuareVel.DataExchange
         /// a strict &gt;. Since the maximum starts at -1, the first entity visited (this) is always
         /// a candidate.
         /// </summary>
-        private DataExchangeEntity GetResposibleDataExchangeEntity(string name)
+        private DataExchangeEntity GetResponsibleDataExchangeEntity(string name)
         {
             var propertyNamespace = GetEntityNamespace(name);
             DataExchangeEntity propertyHolder = null;

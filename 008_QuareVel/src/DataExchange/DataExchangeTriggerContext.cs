@@ -18,7 +18,7 @@ namespace QuareVel.DataExchange
         /// <summary>
         /// The data exchange that will be executed
         /// </summary>
-        public IExportDataExchangeEntities DataExchangeEntitityExporter { get; private set; }
+        public IExportDataExchangeEntities DataExchangeEntityExporter { get; private set; }
         
         /// <summary>
         /// The record map that will be used for the data exchange
@@ -44,11 +44,11 @@ namespace QuareVel.DataExchange
         /// <summary>
         /// The exporter is required. Everything else is optional and is stored exactly as passed.
         /// </summary>
-        public DataExchangeTriggerContext(IExportDataExchangeEntities dtaExchangeEntitityExporter, DataExchangeSourceSelector dataSourceSelector, ReportSelector reportSelector, RecordMap recordMap, Dictionary<string, List<Guid>> selectedData = null)
+        public DataExchangeTriggerContext(IExportDataExchangeEntities dataExchangeEntityExporter, DataExchangeSourceSelector dataSourceSelector, ReportSelector reportSelector, RecordMap recordMap, Dictionary<string, List<Guid>> selectedData = null)
         {
-            Contract.Requires<ArgumentNullException>(dtaExchangeEntitityExporter != null);
+            Contract.Requires<ArgumentNullException>(dataExchangeEntityExporter != null);
 
-            DataExchangeEntitityExporter = dtaExchangeEntitityExporter;
+            DataExchangeEntityExporter = dataExchangeEntityExporter;
             RecordMap = recordMap;
             DataSourceSelector = dataSourceSelector;
             ReportSelector = reportSelector;

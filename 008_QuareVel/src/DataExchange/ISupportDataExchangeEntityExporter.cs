@@ -12,7 +12,7 @@ namespace QuareVel.DataExchange
         /// selectedData defaults to null. When given, it has the key-to-id-list shape from
         /// GetDataExchangeSource.
         /// </summary>
-        void PrepareAndExportDataExchangeEntities(IExportDataExchangeEntities dataExchangeEntitityExporter, DataExchangeSourceSelector dataExchangeSourceSelector, RecordMap recordMap,
+        void PrepareAndExportDataExchangeEntities(IExportDataExchangeEntities dataExchangeEntityExporter, DataExchangeSourceSelector dataExchangeSourceSelector, RecordMap recordMap,
                                                   ReportSelector reportSelector, Dictionary<string, List<Guid>> selectedData = null);
     }
 }

@@ -9,13 +9,13 @@ namespace QuareVel.Automaton.Guard
     /// </summary>
     public class IsFuncTrueGuard : GuardBase
     {
-        private readonly Func<bool> evalulationFunction;
+        private readonly Func<bool> evaluationFunction;
 
         public IsFuncTrueGuard (Func<bool> func)
         {
             Contract.Requires<System.ArgumentNullException>(func != null, "func != null");
 
-            evalulationFunction = func;
+            evaluationFunction = func;
         }
 
         /// <summary>
@@ -25,7 +25,7 @@ namespace QuareVel.Automaton.Guard
         /// <returns>bool</returns>
         public override bool Execute (TriggerEventArgs e)
         {
-            return evalulationFunction.Invoke ();
+            return evaluationFunction.Invoke ();
         }
     }
 }

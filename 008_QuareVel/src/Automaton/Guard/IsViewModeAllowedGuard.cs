@@ -36,7 +36,7 @@ namespace QuareVel.Automaton.Guard
             {
                 // Gathers the transitions currently allowed for view-mode commands, keyed by
                 // command; ToDictionary throws if two transitions share one command.
-                System.Collections.Generic.Dictionary<ICommand, Transition.TransitionBase> allowedTransitions = checkingStateMachine.GetAllowedTranisition<ChangeViewModeCommand> ().ToDictionary (t => t.Command, t => t);
+                System.Collections.Generic.Dictionary<ICommand, Transition.TransitionBase> allowedTransitions = checkingStateMachine.GetAllowedTransitions<ChangeViewModeCommand> ().ToDictionary (t => t.Command, t => t);
 
                 foreach (System.Collections.Generic.KeyValuePair<ICommand, Transition.TransitionBase> transitionKeyValue in allowedTransitions)
                 {

@@ -151,7 +151,7 @@ namespace QuareVel.UserInterface.WindowsForms.ModelViewController
                 return false;
             }
 
-            return this.StateMachine.GetAllowedTranisition<Automaton.Command.ICommand>()
+            return this.StateMachine.GetAllowedTransitions<Automaton.Command.ICommand>()
                 .Where(t => t.Trigger == trigger)
                 .Any(t => t.Guards.GetGuards<PermissionGuard>().All(g => g.Execute(new TriggerEventArgs(trigger))));
         }
