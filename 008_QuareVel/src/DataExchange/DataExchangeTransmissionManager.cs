@@ -95,30 +95,30 @@ namespace QuareVel.DataExchange
 
             // The transmission stores the exchange type as a short, so the enum is cast before
             // comparing.
-            var dext = (short)dataExchangeType;
-            ObservableCollection<DataExchangeEntity> dtaTransmissions = null;
+            var storedDataExchangeType = (short)dataExchangeType;
+            ObservableCollection<DataExchangeEntity> exchangedEntities = null;
 
             if (referenceIds != null && referenceIds.Any())
             {
-                dtaTransmissions = _dataExchangeEntityRepository.Query(
+                exchangedEntities = _dataExchangeEntityRepository.Query(
                     e => referenceIds.Contains(e.ReferenceId) && e.EntitySignature == entitySignature,
                     NavigationPropertyIncluder.Create().Include("DataExchangeTransmission"));
             }
             else
             {
-                dtaTransmissions = _dataExchangeEntityRepository.Query(
+                exchangedEntities = _dataExchangeEntityRepository.Query(
                     dee => dee.EntitySignature == entitySignature,
                     NavigationPropertyIncluder.Create().Include("DataExchangeTransmission"));
             }
 
-            if (dtaTransmissions != null && dtaTransmissions.Any())
+            if (exchangedEntities != null && exchangedEntities.Any())
             {
                 // jede reference id darf nur einmal in der Liste der exportierten Entitaeten vorkommen, also muss die Liste zunaechst auf doppelte ReferenceIds geprueft werden.
                 referenceIdSet =
-                    dtaTransmissions.Where(
+                    exchangedEntities.Where(
                         dee =>
                         dee.DataExchangeTransmission.DataExchangePluginId == dataExchangePluginId &&
-                        dee.DataExchangeTransmission.DataExchangeType == dext).Select(e => e.ReferenceId).Distinct();
+                        dee.DataExchangeTransmission.DataExchangeType == storedDataExchangeType).Select(e => e.ReferenceId).Distinct();
             }
             
             return referenceIdSet;

@@ -97,7 +97,7 @@ namespace QuareVel.DataExchange
         {
             var type = GetDataExchangeDataType(dataType);
             var length = 0;
-            object valueI = null;
+            object convertedValue = null;
             object instance;
 
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof (Nullable<>))
@@ -105,7 +105,7 @@ namespace QuareVel.DataExchange
                 var nullableConverter = new NullableConverter(type);
                 try
                 {
-                    valueI = nullableConverter.ConvertFrom(value);
+                    convertedValue = nullableConverter.ConvertFrom(value);
                 }
                 // ReSharper disable once EmptyGeneralCatchClause
                 catch (NotSupportedException)
@@ -127,7 +127,7 @@ namespace QuareVel.DataExchange
                         object elem = Convert.ChangeType(arrayValue.GetValue(i), elementType);
                         array.SetValue(elem, i);
                     }
-                    valueI = array;
+                    convertedValue = array;
                 }
             }
             else if (type == typeof (DateTime))
@@ -136,20 +136,20 @@ namespace QuareVel.DataExchange
                 if (!string.IsNullOrEmpty(format) && value is string &&
                     DateTime.TryParseExact(value as string, format, new CultureInfo("en-US"), DateTimeStyles.None, out tmp))
                 {
-                    valueI = tmp;
+                    convertedValue = tmp;
                 }
             }
             else if (type == typeof (Guid) && value is string)
             {
-                valueI = new Guid(value as string);
+                convertedValue = new Guid(value as string);
             }
             else if (value is IConvertible)
             {
-                valueI = Convert.ChangeType(value, type);
+                convertedValue = Convert.ChangeType(value, type);
             }
             else
             {
-                valueI = value;
+                convertedValue = value;
             }
 
             if (!type.IsArray)
@@ -163,7 +163,7 @@ namespace QuareVel.DataExchange
 
             if (instance != null)
             {
-                instance = valueI;
+                instance = convertedValue;
             }
 
             return instance;

@@ -44,13 +44,13 @@ namespace QuareVel.DataExchange.EntityTransformation
             }
         }
 
-        public static byte[] ConvertToBinaries<T>(IEnumerable<T> entites, System.Runtime.Serialization.SerializationBinder binder = null,
+        public static byte[] ConvertToBinaries<T>(IEnumerable<T> entities, System.Runtime.Serialization.SerializationBinder binder = null,
             DataExchangeColumnFilterRule columnFilterRule = null) where T : class
         {
             try
             {
                 var binary = new byte[0];
-                if (entites != null && entites.Any())
+                if (entities != null && entities.Any())
                 {
                     var formatter = new BinaryFormatter();
                     if (binder != null)
@@ -62,7 +62,7 @@ namespace QuareVel.DataExchange.EntityTransformation
                     {
                         formatter.Context = new StreamingContext(StreamingContextStates.All, columnFilterRule);
                     }
-                    formatter.Serialize(stream, entites);
+                    formatter.Serialize(stream, entities);
                     binary = stream.ToArray();
                 }
                 return binary;
@@ -81,7 +81,7 @@ namespace QuareVel.DataExchange.EntityTransformation
                 return null;
             }
 
-            object deserantEntity = null;
+            object entity = null;
             try
             {
                 var formatter = new BinaryFormatter();
@@ -93,7 +93,7 @@ namespace QuareVel.DataExchange.EntityTransformation
                 var deserializedObject = formatter.Deserialize(stream);
                 if (deserializedObject != null)
                 {
-                    deserantEntity = deserializedObject;
+                    entity = deserializedObject;
                 }
             }
             catch (System.Exception ex)
@@ -101,7 +101,7 @@ namespace QuareVel.DataExchange.EntityTransformation
                 Logger.Error(ex, "Failure while transforming serialized entity from blob.");
                 throw;
             }
-            return deserantEntity;
+            return entity;
         }
 
         public static TEntity ConvertToEntity<TEntity>(byte[] serializedEntity, SerializationBinder binder = null) where TEntity : class
@@ -124,10 +124,10 @@ namespace QuareVel.DataExchange.EntityTransformation
 
         public static object ConvertToEntities(byte[] serializedEntities, SerializationBinder binder = null)
         {
-            object deserantEntity = new List<object>();
+            object entities = new List<object>();
             if (serializedEntities == null || !serializedEntities.Any())
             {
-                return deserantEntity;
+                return entities;
             }
             try
             {
@@ -140,7 +140,7 @@ namespace QuareVel.DataExchange.EntityTransformation
                 var deserializedObj = formatter.Deserialize(stream);
                 if (deserializedObj != null)
                 {
-                    deserantEntity = deserializedObj;
+                    entities = deserializedObj;
                 }
             }
             catch (System.Exception ex)
@@ -148,15 +148,15 @@ namespace QuareVel.DataExchange.EntityTransformation
                 Logger.Error(ex, "Failure while transforming serialized entity from blob.");
                 throw;
             }
-            return deserantEntity;
+            return entities;
         }
 
         public static IEnumerable<TEntity> ConvertToEntities<TEntity>(byte[] serializedEntities, SerializationBinder binder = null) where TEntity : class
         {
-            IEnumerable<TEntity> deserantEntity = new List<TEntity>();
+            IEnumerable<TEntity> entities = new List<TEntity>();
             if (serializedEntities == null || !serializedEntities.Any())
             {
-                return deserantEntity;
+                return entities;
             }
             try
             {

@@ -98,16 +98,16 @@ namespace QuareVel.DataExchange.ResultSet
       var numberOfSuccessfullyImports = 0;
       var numberOfFailedImports = 0;
 
-      foreach ( TEntity product in importerParameter.ImportEntities )
+      foreach ( TEntity entity in importerParameter.ImportEntities )
       {
-        if ( product == null )
+        if ( entity == null )
           continue;
 
         // A failing entity is counted and logged, and the loop continues. Unlike Import, nothing
         // propagates to the caller.
         try
         {
-          entityImporter.ImportEntity ( product
+          entityImporter.ImportEntity ( entity
                                       , importerParameter
                                       , importerParameter.DataExchangeSessionConfiguration
                                       , importerParameter.DataExchangeTransmission
