@@ -138,11 +138,9 @@ namespace QuareVel.DataExchange
                 return null;
             }
 
-            var dataExchangeTransmissions =
-                _dataExchangeTransmissionRepository.Query(
+            return _dataExchangeTransmissionRepository.Query(
                     t => t.DataExchangePluginId == dataExchangePluginId && t.DataExchangeType == (short)dataExchangeType)
                     .SelectMany(t => t.DataExchangeEntities.Where(e => e.EntitySignature == entitySignature));
-            return dataExchangeTransmissions;
         }
 
         /// <summary>
@@ -159,11 +157,9 @@ namespace QuareVel.DataExchange
                 return null;
             }
 
-            var dataExchangeTransmissions =
-                _dataExchangeEntityRepository.Query(
+            return _dataExchangeEntityRepository.Query(
                     dee => audiologyTestIds.Contains(dee.ReferenceId) && dee.EntitySignature == entitySignature)
                     .Where(dee => dee.DataExchangeTransmission.DataExchangeType == (short)dataExchangeType && dee.DataExchangeTransmission.DataExchangePluginId == dataExchangePluginId);
-            return dataExchangeTransmissions;
         }
 
         /// <summary>

@@ -151,9 +151,7 @@ namespace QuareVel.DataExchange
         {
             Contract.Requires<ArgumentNullException>(type != null);
 
-            var recordDescription = new EntityInformation(type);
-
-            return recordDescription;
+            return new EntityInformation(type);
         }
     }
 }

@@ -32,8 +32,7 @@ namespace QuareVel.Automaton.Command
 
                 if (triggerContext != null)
                 {
-                    DataExchangeSourceSelector selections = triggerContext.DataExchangeSourceSelector;
-                    this.dataExchangeCallBack.StartDataExchange(selections);
+                    this.dataExchangeCallBack.StartDataExchange(triggerContext.DataExchangeSourceSelector);
                 }
 
             }

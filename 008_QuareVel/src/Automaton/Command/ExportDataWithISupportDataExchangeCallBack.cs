@@ -32,8 +32,7 @@ namespace QuareVel.Automaton.Command
                 // does nothing.
                 if (this.dataExchangeCallBack != null && triggerContext != null)
                 {
-                    DataExchangeSourceSelector selections = triggerContext.DataExchangeSourceSelector;
-                    this.dataExchangeCallBack.StartDataExchange(selections);
+                    this.dataExchangeCallBack.StartDataExchange(triggerContext.DataExchangeSourceSelector);
                 }
 
             }

@@ -50,10 +50,9 @@ namespace QuareVel.Automaton.Command
                 // Any other context type, or none, is ignored without error.
                 if (selectionTriggerContext != null)
                 {
-                    var importSourceSelector = selectionTriggerContext.DataExchangeSourceSelector;
                     // Only the selector is handed over; the second argument is always null from
                     // this command.
-                    dataExchangeCallBack.StartDataExchange(importSourceSelector, null);
+                    dataExchangeCallBack.StartDataExchange(selectionTriggerContext.DataExchangeSourceSelector, null);
                 }
             }
             catch (System.Exception ex)

@@ -81,16 +81,12 @@ namespace QuareVel.Automaton.Guard
         public override string ToString()
         {
             Contract.Ensures(Contract.Result<string>() != null);
-            string result = Name ?? "No guards";
-
-            return result;
+            return Name ?? "No guards";
         }
         public IEnumerator GetEnumerator()
         {
             Contract.Ensures(Contract.Result<IEnumerator>() != null);
-            IEnumerator result = guards.GetEnumerator();
-
-            return result;
+            return guards.GetEnumerator();
         }
     }
 }

@@ -39,8 +39,7 @@ namespace QuareVel.Automaton.Transition
         public override string ToString()
         {
             Contract.Ensures (Contract.Result<string> () != null);
-            string result = string.Format ("FollowUpState [State: {0}] [Guards: {1}]", State, Guards);
-            return result;
+            return string.Format ("FollowUpState [State: {0}] [Guards: {1}]", State, Guards);
         }
     }
 }

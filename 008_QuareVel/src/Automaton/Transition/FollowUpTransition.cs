@@ -39,8 +39,7 @@ namespace QuareVel.Automaton.Transition
         public override string ToString()
         {
             Contract.Ensures (Contract.Result<string> () != null);
-            string result = string.Format ("Transtition [Guards: {0}] [Trigger: {1}]", Guards, Trigger);
-            return result;
+            return string.Format ("Transtition [Guards: {0}] [Trigger: {1}]", Guards, Trigger);
         }
     }
 }

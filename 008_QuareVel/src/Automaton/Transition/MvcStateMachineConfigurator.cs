@@ -245,13 +245,12 @@ namespace QuareVel.Automaton.Transition
 
             // Both Save transitions use the same trigger with opposite guards. An invalid view
             // only shows this message and keeps its state.
-            var errorMessage = Resources.DataNotValidCorrectFirst;
             new TransitionDefinition()
                 .AddFromTo(States.Editing)
                 .AddFromTo(States.Adding)
                 .SetTrigger(Triggers.Save)
                 .SetGuard(isViewInvalidGuard)
-                .SetCommand(new DisplayMessageCommand(mvcView, errorMessage))
+                .SetCommand(new DisplayMessageCommand(mvcView, Resources.DataNotValidCorrectFirst))
                 .ApplyTo(stateMachine);
         }
 
@@ -291,8 +290,7 @@ namespace QuareVel.Automaton.Transition
         public TransitionDefinition SupportDeleting<TEntity>(IEntityMaintenanceModel<TEntity> deletingModel, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()
         {
             // Uses the standard delete confirmation text.
-            var question = Resources.ReallyDeleteRecord;
-            return SupportDeleting<TEntity>(new DeleteEntityCommand<TEntity>(deletingModel), question, transitionGuards, permissionIds);
+            return SupportDeleting<TEntity>(new DeleteEntityCommand<TEntity>(deletingModel), Resources.ReallyDeleteRecord, transitionGuards, permissionIds);
         }
 
         public TransitionDefinition SupportDeleting<TEntity>(ICommand deleteCommand, string confirmQuestion, IGuard transitionGuards, params Guid[] permissionIds) where TEntity : class, new()

@@ -126,9 +126,7 @@ namespace QuareVel.DataExchange.PersistenceLayer
     {
       Contract.Requires<ArgumentNullException>(entity != null, "entity != null");
 
-      var refreshedEntity = entity;
-
-      return refreshedEntity;
+      return entity;
     }
 
     public void Refresh<TEntity>() where TEntity : class
