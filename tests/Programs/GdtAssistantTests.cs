@@ -37,7 +37,7 @@ namespace QuareVel.Tests.Programs
             SystemConfigurationManager.Instance.DocumentPrintManager = PrintService.Instance;
             string simulator = Path.Combine(folder, "instruments");
             Environment.SetEnvironmentVariable("FTD2XX_SIMULATOR_DIRECTORY", simulator);
-            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            SystemConfigurationManager.Instance.SupportUsbOnly = SupportUsb.Yes;
             CommunicationChannelProvider.Instance.Register<UniversalSerialBusChannel>(UniversalSerialBusChannel.GetAvailableCommunicationPorts);
 
             // The patients are imported before the test types import their tests, as in the assistant's App.config.

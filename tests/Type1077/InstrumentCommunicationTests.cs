@@ -248,7 +248,7 @@ namespace QuareVel.Tests.Type1077
         {
             // "USB only", as Mira is set for the instrument on USB: its start registers the USB channel, active
             // (an earlier test's download wizard may have left it inactive).
-            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            SystemConfigurationManager.Instance.SupportUsbOnly = SupportUsb.Yes;
             CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(true);
             var context = DownloadIntoNewDatabase(Connected()).Context;
             new Repository<IApplicationModelContext, Patient>(context).Add(HearingCoachTests.Patient("HOSP-1003", "Beispiel", "Erika", new DateTime(2024, 3, 1)));
@@ -402,7 +402,7 @@ namespace QuareVel.Tests.Type1077
         {
             var instrument = Connected();
             Set("DeviceReady", "8046");
-            SystemConfigurationManager.Instance.SupportLowSpeed = SupportUsb.Yes;
+            SystemConfigurationManager.Instance.SupportUsbOnly = SupportUsb.Yes;
             var model = new InstrumentDataExchangeViewModel(new DialogService(), new UnitOfWorkFactory<IApplicationModelContext>(ApplicationModelContext.Create), new UnitOfWorkFactory<IType1077Context>(Type1077Context.Create));
             using (var downloadCanceled = new ManualResetEventSlim())
             {

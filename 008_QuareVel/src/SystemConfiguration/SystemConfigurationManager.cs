@@ -239,7 +239,7 @@ namespace QuareVel.SystemConfiguration
 
     public UserManagementOnInstrument DoUserManagementOnInstrument { get; set; }
 
-    public SupportUsb SupportLowSpeed { get; set; }
+    public SupportUsb SupportUsbOnly { get; set; }
 
     public TrackingSytem TrackingSystem { get; set; }
 
@@ -342,7 +342,7 @@ namespace QuareVel.SystemConfiguration
       InformUserAfterSuccessfulStorageOperation = GetSetting(entries, KeyDisplayMessageAfterSuccessfullyStorage, StorageConfirmation.No);
       InformUserAfterSuccessfulDeleteOperation = GetSetting(entries, KeyDisplayMessageAfterSuccessfullyDeletion, DeletionConfirmation.No);
       DoUserManagementOnInstrument = GetSetting(entries, KeyUserManagementOnInstrument, UserManagementOnInstrument.No);
-      SupportLowSpeed = GetSetting(entries, KeySupportUsbOnly, SupportUsb.No);
+      SupportUsbOnly = GetSetting(entries, KeySupportUsbOnly, SupportUsb.No);
       TrackingSystem = GetSetting(entries, KeyTrackingSystem, TrackingSytem.None);
       AutoLoginUserId = entries.TryGetValue(KeyAutoLoginUserId, out SystemConfigurationEntry entry) && Guid.TryParse(entry.Value, out Guid userId) && userId != Guid.Empty
         ? userId

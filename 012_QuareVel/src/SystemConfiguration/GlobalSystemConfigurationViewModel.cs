@@ -1059,7 +1059,7 @@ namespace QuareVel.SystemConfiguration
                     // saved. Only after that is this view reloaded and its undo history reset, so
                     // the saved state becomes the new baseline.
                     SystemConfigurationManager.Instance.LoadSystemConfigurationEntries();
-                    SystemConfigurationManager.Instance.SupportLowSpeed = SystemConfiguration.SupportUsbOnly;
+                    SystemConfigurationManager.Instance.SupportUsbOnly = SystemConfiguration.SupportUsbOnly;
                     InitializeFromDatabase();
 
                 }

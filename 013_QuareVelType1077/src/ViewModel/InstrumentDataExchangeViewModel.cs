@@ -212,10 +212,10 @@ namespace QuareVel.Type1077.ViewModel
       this._instrumentDataUploadViewModel.Progressing += this.OnProgressing;
       this._instrumentDataUploadViewModel.DataExchangeCommandCompletionChanged += this.OnDataUploadCompletionStatusChanged;
 
-      // The SupportLowSpeed setting decides which channel is active. No enables only the serial
+      // The SupportUsbOnly setting decides which channel is active. No enables only the serial
       // channel and Yes enables only the USB channel. Any other value leaves both inactive.
-      CommunicationChannelProvider.Instance.Activate<SerialCommunicationChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No);
-      CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.Yes);
+      CommunicationChannelProvider.Instance.Activate<SerialCommunicationChannel>(SystemConfigurationManager.Instance.SupportUsbOnly == SupportUsb.No);
+      CommunicationChannelProvider.Instance.Activate<UniversalSerialBusChannel>(SystemConfigurationManager.Instance.SupportUsbOnly == SupportUsb.Yes);
     }
 
     /// <summary>

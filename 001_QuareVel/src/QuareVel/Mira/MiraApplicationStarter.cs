@@ -92,7 +92,7 @@ namespace QuareVel.Mira
 
                 // Only one channel type is registered, as the GDT assistant does: serial ports when
                 // low speed support is Cdc, the USB channel in every other case.
-                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
+                if (SystemConfigurationManager.Instance.SupportUsbOnly == SupportUsb.No)
                 {
                     CommunicationChannelProvider.Instance.Register<SerialCommunicationChannel>(SerialCommunicationChannel.GetAvailableCommunicationPorts);
                 }

@@ -106,7 +106,7 @@ namespace QuareVel.DataExchange.GDT.Assistant.WindowsForms
 
                 // Only one channel type is registered: serial ports when low speed support is No,
                 // the USB channel in every other case.
-                if (SystemConfigurationManager.Instance.SupportLowSpeed == SupportUsb.No)
+                if (SystemConfigurationManager.Instance.SupportUsbOnly == SupportUsb.No)
                 {
                     CommunicationChannelProvider.Instance.Register<SerialCommunicationChannel>(SerialCommunicationChannel.GetAvailableCommunicationPorts);
                 }
