@@ -98,7 +98,7 @@ namespace QuareVel.ResourceManagement.Services
                 }
 
                 // Get resources for requested cultures
-                Dictionary<string, string> resourceText = GetResourceTextOrSystemDefaultResourceTextAsync(resourceSetName, resourceName, cultureCodes);
+                Dictionary<string, string> resourceText = GetResourceTextOrSystemDefaultResourceText(resourceSetName, resourceName, cultureCodes);
 
                 // Set reloadCache to false
                 _reloadCache = false;
@@ -126,7 +126,7 @@ namespace QuareVel.ResourceManagement.Services
         /// Gets the resource text or system default resource text asynchronous.
         /// </summary>
         /// <remarks>Uses a 3-level fallback mechanism: requested culture, system language, fallback language.</remarks>
-        private Dictionary<string, string> GetResourceTextOrSystemDefaultResourceTextAsync(string resourceSetName, string resourceName, string[] cultureCodes)
+        private Dictionary<string, string> GetResourceTextOrSystemDefaultResourceText(string resourceSetName, string resourceName, string[] cultureCodes)
         {
             Contract.Requires<ArgumentNullException>(!string.IsNullOrEmpty(resourceSetName));
             // Both checks test resourceSetName; resourceName is not checked here.
