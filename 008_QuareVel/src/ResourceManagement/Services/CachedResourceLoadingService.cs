@@ -123,7 +123,7 @@ namespace QuareVel.ResourceManagement.Services
 
         #region Private methods
         /// <summary>
-        /// Gets the resource text or system default resource text asynchronous.
+        /// Gets the resource text or system default resource text.
         /// </summary>
         /// <remarks>Uses a 3-level fallback mechanism: requested culture, system language, fallback language.</remarks>
         private Dictionary<string, string> GetResourceTextOrSystemDefaultResourceText(string resourceSetName, string resourceName, string[] cultureCodes)
