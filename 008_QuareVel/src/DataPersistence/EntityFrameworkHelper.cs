@@ -158,9 +158,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (double signedShort in rawData)
+                foreach (double value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToDouble(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToDouble(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -278,9 +278,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (ushort signedShort in rawData)
+                foreach (ushort value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -337,9 +337,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (Int32 signedShort in rawData)
+                foreach (Int32 value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -396,9 +396,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (UInt32 signedShort in rawData)
+                foreach (UInt32 value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -451,9 +451,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (Int64 signedShort in rawData)
+                foreach (Int64 value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -511,9 +511,9 @@ namespace QuareVel.DataPersistence
             try
             {
                 List<byte> convertedList = new List<byte>();
-                foreach (float signedShort in rawData)
+                foreach (float value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToDouble(signedShort));
+                    byte[] bytes = BitConverter.GetBytes(Convert.ToDouble(value));
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -734,7 +734,7 @@ namespace QuareVel.DataPersistence
             NavigationPropertyIncluder navigationPropertyIncluder)
             where TEntity : class
         {
-            ObservableCollection<TEntity> c = new ObservableCollection<TEntity>();
+            ObservableCollection<TEntity> result = new ObservableCollection<TEntity>();
 
             var propertyToQueryIncludes = propertyToQuery;
             if (navigationPropertyIncluder != null)
@@ -747,7 +747,7 @@ namespace QuareVel.DataPersistence
             if (contextEntities != null
                     && contextEntities.Any())
             {
-                c = contextEntities;
+                result = contextEntities;
             }
             // Wenn an der Datenbank der Datensatz nicht gefunden werden konnte,
             // wird hier geprüft, ob der Datensatz im lokalen Repository vorliegt
@@ -759,10 +759,10 @@ namespace QuareVel.DataPersistence
                 if (repositoryEntities != null
                     && repositoryEntities.Any())
                 {
-                    c = repositoryEntities.ToObservableCollection();
+                    result = repositoryEntities.ToObservableCollection();
                 }
             }
-            return c;
+            return result;
         }
 
         /// <summary>
@@ -914,22 +914,22 @@ namespace QuareVel.DataPersistence
         /// <summary>
         /// Lets a plain enum value be assigned where the wrapper type is expected.
         /// </summary>
-        public static implicit operator NullableEnumType<T>(T p)
+        public static implicit operator NullableEnumType<T>(T value)
         {
-            return (new NullableEnumType<T>() { EnumValue = new Nullable<T>(p) });
+            return (new NullableEnumType<T>() { EnumValue = new Nullable<T>(value) });
         }
         /// <summary>
         /// A null wrapper converts to a null enum instead of throwing.
         /// </summary>
-        public static implicit operator Nullable<T>(NullableEnumType<T> pw)
+        public static implicit operator Nullable<T>(NullableEnumType<T> wrapper)
         {
-            if (pw == null)
+            if (wrapper == null)
             {
                 return default(Nullable<T>);
             }
             else
             {
-                return pw.EnumValue;
+                return wrapper.EnumValue;
             }
         }
     }
@@ -985,22 +985,22 @@ namespace QuareVel.DataPersistence
             }
         }
 
-        public static implicit operator EnumType<T>(T p)
+        public static implicit operator EnumType<T>(T value)
         {
-            return (new EnumType<T>() { EnumValue = p });
+            return (new EnumType<T>() { EnumValue = value });
         }
         /// <summary>
         /// A null wrapper yields default(T) instead of throwing.
         /// </summary>
-        public static implicit operator T(EnumType<T> pw)
+        public static implicit operator T(EnumType<T> wrapper)
         {
-            if (pw == null)
+            if (wrapper == null)
             {
                 return default(T);
             }
             else
             {
-                return pw.EnumValue;
+                return wrapper.EnumValue;
             }
         }
     }

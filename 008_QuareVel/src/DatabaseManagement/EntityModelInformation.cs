@@ -54,14 +54,14 @@ namespace QuareVel.DatabaseManagement
             // Then, count the characters from the last dot to the end
             int relativeCharCount = _relativeModelName.Length - relativeNameStart;
             // Create new string containing the last dot and the remaining characters
-            string heap = relativeNameStart < 0
+            string lastNamePart = relativeNameStart < 0
                ? "." + _relativeModelName
                : _relativeModelName.Substring(relativeNameStart, relativeCharCount);
 
             // The setter reads ModelNamespace at the moment it runs. For example, namespace "A.B"
             // and relative name "Data.Model" give "A.B.Model". Changing ModelNamespace later does
             // not update this value.
-            _absoluteModelName = String.Format("{0}{1}", ModelNamespace, heap);
+            _absoluteModelName = String.Format("{0}{1}", ModelNamespace, lastNamePart);
          }
       }
 

@@ -83,11 +83,11 @@ namespace QuareVel.DatabaseUpdateManagement
                }
             }
          }
-         catch (Exception DBException)
+         catch (Exception exception)
          {
             // Only the old name is logged on failure. The exception is rethrown so the caller's
             // upgrade step stops.
-            Logger.Error(DBException, "Failure while renaming table {0}", tableName);
+            Logger.Error(exception, "Failure while renaming table {0}", tableName);
             throw;
          }
       }
@@ -112,9 +112,9 @@ namespace QuareVel.DatabaseUpdateManagement
             // Logged only after ExecuteSql returns, so a failed ALTER never produces this line.
             Logger.Info("Added column {0} of type {1} to table {2}", columnName, dataType, tableName);
          }
-         catch (Exception DBException)
+         catch (Exception exception)
          {
-            Logger.Error(DBException, "Failure while adding column {0} of type {1} to table {2}", columnName, dataType, tableName);
+            Logger.Error(exception, "Failure while adding column {0} of type {1} to table {2}", columnName, dataType, tableName);
             throw;
          }
       }
@@ -139,9 +139,9 @@ namespace QuareVel.DatabaseUpdateManagement
             // The placeholders are out of argument order: {2} is the table and {1} is the type.
             Logger.Info("Changed type of column {0} in table {2} to {1}", columnName, dataType, tableName);
          }
-         catch (Exception DBException)
+         catch (Exception exception)
          {
-            Logger.Error(DBException, "Failure while changing type of column {0} in table {2} to {1}", columnName, dataType, tableName);
+            Logger.Error(exception, "Failure while changing type of column {0} in table {2} to {1}", columnName, dataType, tableName);
             throw;
          }
       }
@@ -257,9 +257,9 @@ namespace QuareVel.DatabaseUpdateManagement
                   Logger.Info("Dropped column {0} of table {1}", columnName, tableName);
                }
             }
-            catch (Exception DBException)
+            catch (Exception exception)
             {
-               Logger.Error(DBException, "Failure while dropping column {0} of table {1}", columnName, tableName);
+               Logger.Error(exception, "Failure while dropping column {0} of table {1}", columnName, tableName);
                throw;
             }
          }
@@ -301,9 +301,9 @@ namespace QuareVel.DatabaseUpdateManagement
                scope.Complete();
             }
          }
-         catch (Exception DBException)
+         catch (Exception exception)
          {
-            Logger.Error(DBException, "Failure while checking for row existence in table {0}", tableName);
+            Logger.Error(exception, "Failure while checking for row existence in table {0}", tableName);
             throw;
          }
          return rowExists;
@@ -359,13 +359,13 @@ namespace QuareVel.DatabaseUpdateManagement
                Logger.Info("Content check of table {0} for conditions [{1}]. Result: {2}", tableName, querySb.ToString(), rowExists ? "Exists" : "Doesn't exist");
             }
          }
-         catch (Exception DBException)
+         catch (Exception exception)
          {
             // Existence helpers pass verbose false and log their own error message, so this avoids
             // logging the same failure twice.
             if (verbose)
             {
-               Logger.Error(DBException, "Failure while checking for row existence in table {0}", tableName);
+               Logger.Error(exception, "Failure while checking for row existence in table {0}", tableName);
             }
             throw;
          }
@@ -395,9 +395,9 @@ namespace QuareVel.DatabaseUpdateManagement
 
                Logger.Info("Existence check for table {0}. Result: {1}", tableName, exists ? "Exists" : "Doesn't exist.");
             }
-            catch (Exception DBException)
+            catch (Exception exception)
             {
-               Logger.Error(DBException, "Failure while checking existence of table {0}", tableName);
+               Logger.Error(exception, "Failure while checking existence of table {0}", tableName);
                throw;
             }
          }
@@ -427,9 +427,9 @@ namespace QuareVel.DatabaseUpdateManagement
 
                Logger.Info("Existence check for column {0} in table {1}. Result: {2}", columnName, tableName, exists ? "Exists" : "Doesn't exist.");
             }
-            catch (Exception DBException)
+            catch (Exception exception)
             {
-               Logger.Error(DBException, "Failure while checking existence of column {0} in table {1}", columnName, tableName);
+               Logger.Error(exception, "Failure while checking existence of column {0} in table {1}", columnName, tableName);
                throw;
             }
          }
@@ -460,9 +460,9 @@ namespace QuareVel.DatabaseUpdateManagement
 
                Logger.Info("Column type validation check for column {0} in table {1}: Requested Type: {2} - {3}", columnName, tableName, columnType, rightType ? "Ok" : "Not Ok");
             }
-            catch (Exception DBException)
+            catch (Exception exception)
             {
-               Logger.Error(DBException, "Failure while checking if column {0} in table {1} has type {2}", columnName, tableName, columnType);
+               Logger.Error(exception, "Failure while checking if column {0} in table {1} has type {2}", columnName, tableName, columnType);
                throw;
             }
          }
@@ -887,9 +887,9 @@ namespace QuareVel.DatabaseUpdateManagement
                   }
                }
             }
-            catch (Exception DBException)
+            catch (Exception exception)
             {
-               Logger.Error(DBException, "Failure while creating index {0} on table {1}", indexName, tableName);
+               Logger.Error(exception, "Failure while creating index {0} on table {1}", indexName, tableName);
                throw;
             }
          }

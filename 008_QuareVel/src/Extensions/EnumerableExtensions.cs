@@ -93,15 +93,15 @@ namespace QuareVel.Extensions
             // Second pass over enumerable2, which is read twice in total, so it must yield the
             // same items both times. Example: first [A,B], second [B,C] gives (A,null), (B,B),
             // (null,C).
-            foreach (var identifier in enumerable2)
+            foreach (var item in enumerable2)
             {
-                var key = identifierSelector(identifier);
+                var key = identifierSelector(item);
                 if (allKeys.Contains(key))
                 {
                     continue;
                 }
 
-                yield return new EnumerableMatchComparison<TItem, TIdentifier>(null, identifier, key);
+                yield return new EnumerableMatchComparison<TItem, TIdentifier>(null, item, key);
             }
         }
 

@@ -194,41 +194,41 @@ namespace QuareVel.Logging
                             Resources.LogFactory_LoggerCreationFailure);
                     }
                 }
-                catch (ArgumentException ae)
+                catch (ArgumentException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (NotSupportedException ae)
+                catch (NotSupportedException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (TargetInvocationException ae)
+                catch (TargetInvocationException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (MethodAccessException ae)
+                catch (MethodAccessException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (MissingMethodException ae)
+                catch (MissingMethodException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (MemberAccessException ae)
+                catch (MemberAccessException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (InvalidComObjectException ae)
+                catch (InvalidComObjectException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (COMException ae)
+                catch (COMException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
-                catch (TypeLoadException ae)
+                catch (TypeLoadException exception)
                 {
-                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, ae);
+                    throw ExceptionFactory.Instance.CreateException<LoggerCreateException>(string.Empty, exception);
                 }
 
                 // Only a non-null logger with a non-empty name is cached and given the revision

@@ -29,12 +29,12 @@ namespace QuareVel.Mathematic
 
             var sum1 = values1.Zip(values2, (x1, y1) => (x1 - avg1)*(y1 - avg2)).Sum();
 
-            var sumSqrt1 = values1.Sum(x => Math.Pow(x - avg1, 2.0));
-            var sumSqrt2 = values2.Sum(y => Math.Pow(y - avg2, 2.0));
+            var sumOfSquares1 = values1.Sum(x => Math.Pow(x - avg1, 2.0));
+            var sumOfSquares2 = values2.Sum(y => Math.Pow(y - avg2, 2.0));
 
             // Example: {1,2,3} and {2,4,6} give sum1 = 4 and squared sums 2 and 8, so r = 4 /
             // sqrt(16) = 1. A constant series makes the denominator zero and the result NaN.
-            var r = sum1/Math.Sqrt(sumSqrt1*sumSqrt2);
+            var r = sum1/Math.Sqrt(sumOfSquares1*sumOfSquares2);
             return r;
         }
     }

@@ -50,11 +50,11 @@ namespace QuareVel.Reflection
                     result = (entityInstance as T);
                 }
             }
-            catch (ArgumentException memberAccessException)
+            catch (ArgumentException argumentException)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture, PresentationRes.ReflectionHelper_InstanceCreationFailure, typeof(T));
-                Logger.Error(memberAccessException, exceptionMessage);
-                throw new ReflectionHelperException(exceptionMessage, memberAccessException);
+                Logger.Error(argumentException, exceptionMessage);
+                throw new ReflectionHelperException(exceptionMessage, argumentException);
             }
             catch (MemberAccessException memberAccessException)
             {
@@ -129,11 +129,11 @@ namespace QuareVel.Reflection
                     result = (entityInstance as T);
                 }
             }
-            catch (ArgumentException memberAccessException)
+            catch (ArgumentException argumentException)
             {
                 var exceptionMessage = string.Format(CultureInfo.InvariantCulture, PresentationRes.ReflectionHelper_InstanceCreationFailure, typeof(T));
-                Logger.Error(memberAccessException, exceptionMessage);
-                throw new ReflectionHelperException(exceptionMessage, memberAccessException);
+                Logger.Error(argumentException, exceptionMessage);
+                throw new ReflectionHelperException(exceptionMessage, argumentException);
             }
             catch (MemberAccessException memberAccessException)
             {

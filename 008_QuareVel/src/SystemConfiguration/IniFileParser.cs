@@ -215,7 +215,7 @@ namespace QuareVel.SystemConfiguration
 							// a line without '=' gives an empty value.
 							settingComponents = readString.Split(new char[] { '=' }, 2);
 							SectionPair sectionPair;
-							string settingName = null;
+							string settingValue = null;
 
 							// Settings that come before any section header go into "ROOT".
 							if (section == null) { section = "ROOT"; }
@@ -225,14 +225,14 @@ namespace QuareVel.SystemConfiguration
 
 							if (settingComponents.Length > 1)
 							{
-								settingName = settingComponents[1];
+								settingValue = settingComponents[1];
 							}
 
-							settingName = settingName != null ? settingName : String.Empty;
+							settingValue = settingValue != null ? settingValue : String.Empty;
 
 							// A key repeated in the same section throws ArgumentException and
 							// stops the load.
-							this.entries.Add(sectionPair, settingName);
+							this.entries.Add(sectionPair, settingValue);
 						}
 					}
 				}

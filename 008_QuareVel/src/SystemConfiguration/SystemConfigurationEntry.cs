@@ -174,10 +174,10 @@ namespace QuareVel.SystemConfiguration
     /// <returns></returns>
     public override bool Equals(object obj)
     {
-      var otherFavoriteEntry = obj as SystemConfigurationEntry;
-      if (otherFavoriteEntry != null)
+      var otherEntry = obj as SystemConfigurationEntry;
+      if (otherEntry != null)
       {
-        return Id.Equals(otherFavoriteEntry.Id);
+        return Id.Equals(otherEntry.Id);
       }
       return false;
     }

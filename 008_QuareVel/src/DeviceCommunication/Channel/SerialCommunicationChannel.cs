@@ -699,14 +699,14 @@ namespace QuareVel.DeviceCommunication.Channel
                     try
                     {
                         var port = portName;
-                        var port2 = new CommunicationPort(
+                        var communicationPort = new CommunicationPort(
                             GetUniquePortSignature(port),
                             port,
                             string.Format("Serial port {0}", port),
                             cp => new SerialCommunicationChannel(cp),
                             4096);
 
-                        portList.Add(port2);
+                        portList.Add(communicationPort);
                     }
                     catch (System.Exception ex)
                     {

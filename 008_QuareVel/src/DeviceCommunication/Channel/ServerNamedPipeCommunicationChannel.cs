@@ -360,10 +360,10 @@ namespace QuareVel.DeviceCommunication.Channel
 
                 this._isObervingPorts = false;
 
-                for (var i = DateTime.Now; !this._isObervingPorts;)
+                for (var start = DateTime.Now; !this._isObervingPorts;)
                 {
                     Thread.Sleep(1);
-                    if (DateTime.Now.Subtract(i).TotalMilliseconds > 1000)
+                    if (DateTime.Now.Subtract(start).TotalMilliseconds > 1000)
                     {
                         break;
                     }
