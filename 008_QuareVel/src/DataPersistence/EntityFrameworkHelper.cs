@@ -134,7 +134,7 @@ namespace QuareVel.DataPersistence
                 for (int i = 0; i < rawData.Length; i = i + sizeof(double))
                 {
                     var doubleValue = BitConverter.ToDouble(rawData, i);
-                    convertedArray[index] = Convert.ToDouble(doubleValue);
+                    convertedArray[index] = doubleValue;
                     index++;
                 }
                 return convertedArray;
@@ -160,7 +160,7 @@ namespace QuareVel.DataPersistence
                 List<byte> convertedList = new List<byte>();
                 foreach (double value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToDouble(value));
+                    byte[] bytes = BitConverter.GetBytes(value);
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -453,7 +453,7 @@ namespace QuareVel.DataPersistence
                 List<byte> convertedList = new List<byte>();
                 foreach (Int64 value in rawData)
                 {
-                    byte[] bytes = BitConverter.GetBytes(Convert.ToInt64(value));
+                    byte[] bytes = BitConverter.GetBytes(value);
                     convertedList.AddRange(bytes);
                 }
                 return convertedList.ToArray();
@@ -486,7 +486,7 @@ namespace QuareVel.DataPersistence
                 int index = 0;
                 for (int i = 0; i < rawData.Length; i = i + sizeof(Double))
                 {
-                    var floatValue = BitConverter.ToDouble(rawData.ToArray(), i);
+                    var floatValue = BitConverter.ToDouble(rawData, i);
                     convertedArray[index] = Convert.ToSingle(floatValue);
                     index++;
                 }
