@@ -188,10 +188,10 @@ namespace QuareVel.DataPersistence
 
             try
             {
-                // 8 is sizeof(Int64), so 24 bytes give 3 shorts.
-                short[] convertedArray = new short[rawData.Length / 8];
+                // One short per Int64 slot, so 24 bytes give 3 shorts.
+                short[] convertedArray = new short[rawData.Length / sizeof(Int64)];
                 int index = 0;
-                for (int i = 0; i < rawData.Length; i = i + 8)
+                for (int i = 0; i < rawData.Length; i = i + sizeof(Int64))
                 {
                     var intValue = BitConverter.ToInt64(rawData, i);
                     convertedArray[index] = Convert.ToInt16(intValue);
