@@ -113,8 +113,7 @@ namespace QuareVel.DataPersistence
             builder.AppendFormat("Context Options: ");
             builder.AppendFormat(" LazyLoading [{0}]", _lazyLoadingEnabled);
             builder.AppendFormat(" ProxyCreation [{0}]", _proxyCreationEnabled);
-            string str = builder.ToString();
-            return str;
+            return builder.ToString();
         }
 
         private void NotifyPropertyChagned([Localizable(false)] string propertyName)

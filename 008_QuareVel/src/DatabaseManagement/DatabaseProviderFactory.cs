@@ -139,8 +139,7 @@ namespace QuareVel.DatabaseManagement
 
          // Reading and formatting the connection string are left to the given provider. This
          // method does not use or change the factory's DatabaseProvider.
-         string connectionString = databaseProvider.GetConnectionStringFromRegistry(applicationRegistryPathLocalMachine);
-         return connectionString;
+         return databaseProvider.GetConnectionStringFromRegistry(applicationRegistryPathLocalMachine);
       }
       #endregion
    }

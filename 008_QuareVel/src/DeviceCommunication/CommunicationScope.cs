@@ -156,9 +156,7 @@ namespace QuareVel.DeviceCommunication
         {
             Contract.Requires<ArgumentNullException>(communicationChannel != null);
 
-            var communicationScope = new CommunicationScope(communicationChannel);
-
-            return communicationScope;
+            return new CommunicationScope(communicationChannel);
         }
 
         /// <summary>

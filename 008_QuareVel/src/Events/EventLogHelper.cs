@@ -166,9 +166,7 @@ namespace QuareVel.Events
 
             // Entries of the root and of all its child logs are merged into one list sorted by
             // time stamp, with no grouping by log.
-            var d = new EventLogDumpList(eventLog);
-            var s = d.GetAsText();
-            return s;
+            return new EventLogDumpList(eventLog).GetAsText();
         }
 
         /// <summary>

@@ -82,8 +82,7 @@ namespace QuareVel.Extensions
             // afterwards are not in it.
             Contract.Requires<ArgumentNullException>(options != null);
 
-            var optionsBackup = new ObjectContextOptionsBackup(options);
-            return optionsBackup;
+            return new ObjectContextOptionsBackup(options);
         }
 
         /// <summary>
@@ -113,8 +112,7 @@ namespace QuareVel.Extensions
             Contract.Requires<ArgumentNullException>(osm != null);
 
             // The EntityState flags may be combined to select several states at once.
-            var objectStateEntries = osm.GetObjectStateEntries(entityState);
-            return objectStateEntries;
+            return osm.GetObjectStateEntries(entityState);
         }
 
         /// <summary>
@@ -299,8 +297,7 @@ namespace QuareVel.Extensions
             // StoreWins overwrites local property changes with database values, so pending edits
             // to this entity are lost.
             context.Refresh(RefreshMode.StoreWins, entity);
-            var refreshedObject = entity;
-            return refreshedObject;
+            return entity;
         }
 
         /// <summary>
@@ -320,8 +317,7 @@ namespace QuareVel.Extensions
             // Refreshes every entity in the sequence in a single call; the caller's sequence is
             // returned as it is.
             context.Refresh(RefreshMode.StoreWins, entities);
-            var refreshedObject = entities;
-            return refreshedObject;
+            return entities;
         }
 
         /// <summary>

@@ -15,9 +15,7 @@ namespace QuareVel.Extensions
 
             // Returns a new detached element when none exists, so callers can read it without null
             // checks; the container is never changed.
-            var element = container.Element(name) ?? new XElement(name);
-
-            return element;
+            return container.Element(name) ?? new XElement(name);
         }
 
         public static XAttribute SafeAttribute(this XElement element, XName name)
@@ -28,8 +26,7 @@ namespace QuareVel.Extensions
                 name != null);
 
             // A missing attribute gives a detached one with an empty value instead of null.
-            var attribute = element.Attribute(name) ?? new XAttribute(name, string.Empty);
-            return attribute;
+            return element.Attribute(name) ?? new XAttribute(name, string.Empty);
         }
     }
 }

@@ -18,8 +18,7 @@ namespace QuareVel.HistoryTracker
             Contract.Requires<ArgumentNullException>(historyItem != null);
 
 
-            BindingList<HistoryChangeItem> temp = new BindingList<HistoryChangeItem>();
-            return temp;
+            return new BindingList<HistoryChangeItem>();
         }
     }
 }

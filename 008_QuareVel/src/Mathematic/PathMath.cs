@@ -34,8 +34,7 @@ namespace QuareVel.Mathematic
 
             // Example: {1,2,3} and {2,4,6} give sum1 = 4 and squared sums 2 and 8, so r = 4 /
             // sqrt(16) = 1. A constant series makes the denominator zero and the result NaN.
-            var r = sum1/Math.Sqrt(sumOfSquares1*sumOfSquares2);
-            return r;
+            return sum1/Math.Sqrt(sumOfSquares1*sumOfSquares2);
         }
     }
 }

@@ -211,8 +211,7 @@ namespace QuareVel.Plugin
       }
       // This overload never looks at an Instance property. Creation is left entirely to
       // ReflectionHelper.
-      object instance = ReflectionHelper.CreateInstanceOrDefault(type, args);
-      return instance;
+      return ReflectionHelper.CreateInstanceOrDefault(type, args);
     }
 
     #endregion

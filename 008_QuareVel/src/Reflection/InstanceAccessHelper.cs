@@ -251,9 +251,7 @@ namespace QuareVel.Reflection
             // ArgumentOutOfRangeException instead of returning false.
             ThrowExceptionIfPropertyNameExceedsNestedPropertiesLimit(propertyName, escapedPropertyNames);
 
-            bool isGot = TryGetNestedPropertyValue(escapedPropertyNames, classInstance, out propertyValue, context);
-
-            return isGot;
+            return TryGetNestedPropertyValue(escapedPropertyNames, classInstance, out propertyValue, context);
         }
 
         /// <summary>
@@ -288,9 +286,7 @@ namespace QuareVel.Reflection
 
             ThrowExceptionIfPropertyNameExceedsNestedPropertiesLimit(propertyName, escapedPropertyNames);
 
-            bool isSet = TrySetNestedPropertyValue(escapedPropertyNames, propertyValue, ref classInstance, context);
-
-            return isSet;
+            return TrySetNestedPropertyValue(escapedPropertyNames, propertyValue, ref classInstance, context);
         }
 
         /// <summary>
@@ -387,9 +383,7 @@ namespace QuareVel.Reflection
         {
             Contract.Requires<ArgumentNullException>(type != null);
 
-            IEnumerable<PropertyAccessInformation> propertyNames = GetFromCache(type, withDataExchangeColumnOnly);
-
-            return propertyNames;
+            return GetFromCache(type, withDataExchangeColumnOnly);
         }
 
         /// <summary>
@@ -408,9 +402,7 @@ namespace QuareVel.Reflection
         {
             Contract.Requires<ArgumentNullException>(type != null);
 
-            PropertyAccessInformation propertyAccessInformation = GetFromCache(type, name, withDataExchangeColumnOnly);
-
-            return propertyAccessInformation;
+            return GetFromCache(type, name, withDataExchangeColumnOnly);
         }
 
         #endregion

@@ -249,8 +249,7 @@ namespace QuareVel.Reflection
         public static Type GetBaseTypeFromIEnumerableInstance(object entity)
         {
             Contract.Requires<ArgumentNullException>(entity != null);
-            var result = GetBaseTypeFromIEnumerableInstance(entity.GetType());
-            return result;
+            return GetBaseTypeFromIEnumerableInstance(entity.GetType());
         }
 
         /// <summary>

@@ -58,8 +58,7 @@ namespace QuareVel.UnitTest
             get
             {
                 Contract.Ensures(Contract.Result<Type>() != null);
-                System.Type result = query.ElementType;
-                return result;
+                return query.ElementType;
             }
         }
 
@@ -68,8 +67,7 @@ namespace QuareVel.UnitTest
             get
             {
                 Contract.Ensures(Contract.Result<System.Linq.Expressions.Expression>() != null);
-                System.Linq.Expressions.Expression result = query.Expression;
-                return result;
+                return query.Expression;
             }
         }
 
@@ -78,23 +76,20 @@ namespace QuareVel.UnitTest
             get
             {
                 Contract.Ensures(Contract.Result<IQueryProvider>() != null);
-                IQueryProvider result = query.Provider;
-                return result;
+                return query.Provider;
             }
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
         {
             Contract.Ensures(Contract.Result<System.Collections.IEnumerator>() != null);
-            System.Collections.IEnumerator result = data.GetEnumerator();
-            return result;
+            return data.GetEnumerator();
         }
 
         IEnumerator<T> IEnumerable<T>.GetEnumerator()
         {
             Contract.Ensures(Contract.Result<IEnumerator<T>>() != null);
-            IEnumerator<T> result = data.GetEnumerator();
-            return result;
+            return data.GetEnumerator();
         }
     }
 }

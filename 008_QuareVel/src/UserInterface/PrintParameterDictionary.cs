@@ -32,9 +32,7 @@ namespace QuareVel.UserInterface
             // Items are KeyValuePair<string, PrintParameter>, which AddRange relies on. Adding to
             // the dictionary while it is being enumerated makes the enumerator throw
             // InvalidOperationException.
-            var enumerator = _printParameters.GetEnumerator();
-
-            return enumerator;
+            return _printParameters.GetEnumerator();
         }
 
         /// <summary>

@@ -605,9 +605,7 @@ namespace QuareVel.DeviceCommunication.Channel
             Contract.Requires<ArgumentNullException>(!String.IsNullOrWhiteSpace(portName));
 
             // Example: "COM4" -> "SERIAL[COM4]". Used as Signature and by ToString.
-            var signature = string.Format("SERIAL[{0}]", portName);
-
-            return signature;
+            return string.Format("SERIAL[{0}]", portName);
         }
 
         /// <summary>
@@ -698,11 +696,10 @@ namespace QuareVel.DeviceCommunication.Channel
                 {
                     try
                     {
-                        var port = portName;
                         var communicationPort = new CommunicationPort(
-                            GetUniquePortSignature(port),
-                            port,
-                            string.Format("Serial port {0}", port),
+                            GetUniquePortSignature(portName),
+                            portName,
+                            string.Format("Serial port {0}", portName),
                             cp => new SerialCommunicationChannel(cp),
                             4096);
 
@@ -784,9 +781,7 @@ namespace QuareVel.DeviceCommunication.Channel
         {
             Contract.Ensures(Contract.Result<string>() != null);
 
-            var signature = SerialCommunicationChannel.GetUniquePortSignature(this._portName);
-
-            return signature;
+            return SerialCommunicationChannel.GetUniquePortSignature(this._portName);
         }
 
         private bool IsPortAlive()
@@ -796,8 +791,7 @@ namespace QuareVel.DeviceCommunication.Channel
                 return false;
             }
 
-            var isAlive = SerialPort.GetPortNames().Any(p => p.Equals(_portName));
-            return isAlive;
+            return SerialPort.GetPortNames().Any(p => p.Equals(_portName));
         }
     }
 

@@ -145,9 +145,7 @@ namespace QuareVel.DeviceCommunication.Channel
         {
             Contract.Requires<ArgumentNullException>(!string.IsNullOrWhiteSpace(portName));
 
-            var result = $"NamedPipe[{portName}]";
-
-            return result;
+            return $"NamedPipe[{portName}]";
         }
 
         /// <summary>

@@ -93,8 +93,7 @@ namespace QuareVel.ResourceManager.PersistenceLayer
             Contract.Requires<ArgumentNullException>(entity != null);
 
             // Nothing is reloaded; the same instance comes back unchanged.
-            TEntity result = entity;
-            return result;
+            return entity;
         }
 
         public void Refresh<TEntity>() where TEntity : class

@@ -131,8 +131,7 @@ namespace QuareVel.ResourceManager.PersistenceLayer
         {
             System.Diagnostics.Contracts.Contract.Requires<ArgumentNullException>(entity != null);
 
-            TEntity result = this.RefreshData(entity);
-            return result;
+            return this.RefreshData(entity);
         }
 
         public void Refresh<TEntity>() where TEntity : class

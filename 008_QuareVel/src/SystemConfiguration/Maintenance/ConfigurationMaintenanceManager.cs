@@ -47,8 +47,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
         {
             get
             {
-                var instance = Singleton<ConfigurationMaintenanceManager>.Instance;
-                return instance;
+                return Singleton<ConfigurationMaintenanceManager>.Instance;
             }
         }
 

@@ -18,8 +18,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
         {
             get
             {
-                var result = "MaintenanceComponent";
-                return result;
+                return "MaintenanceComponent";
             }
         }
 
@@ -78,8 +77,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
 
         protected override ConfigurationElement CreateNewElement()
         {
-            var result = new MaintenanceConfigurationElement();
-            return result;
+            return new MaintenanceConfigurationElement();
         }
 
         protected override object GetElementKey(ConfigurationElement element)
@@ -88,8 +86,7 @@ namespace QuareVel.SystemConfiguration.Maintenance
 
             // Elements of any other type all get the empty string as key, so a second such element
             // would clash with the first in the map.
-            var result = element is MaintenanceConfigurationElement ? (element as MaintenanceConfigurationElement).Name : string.Empty;
-            return result;
+            return element is MaintenanceConfigurationElement ? (element as MaintenanceConfigurationElement).Name : string.Empty;
         }
     }
 }

@@ -129,8 +129,7 @@ namespace QuareVel.SystemConfiguration.PersistenceLayer
         {
             this.Require(entity != null, "entity != null");
 
-            var refreshedEntity = entity;
-            return refreshedEntity;
+            return entity;
         }
 
         public void Refresh<TEntity>() where TEntity : class

@@ -153,8 +153,7 @@ namespace QuareVel.SystemConfiguration.PersistenceLayer
         {
             this.Require(entity != null, "entity != null");
 
-            var refreshedEntity = this.RefreshData(entity);
-            return refreshedEntity;
+            return this.RefreshData(entity);
         }
 
         public void Refresh<TEntity>() where TEntity : class
