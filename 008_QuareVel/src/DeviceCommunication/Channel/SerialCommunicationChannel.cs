@@ -754,8 +754,8 @@ namespace QuareVel.DeviceCommunication.Channel
                     Logger.Debug("{0} Disposing instance for communication channel {1}.", this._loggerPrefix, _portName);
                     try
                     {
-                        // Close fires the Closed event and sets _serialPortToUse to null. The next
-                        // line then runs on null, and its exception is only logged by the catch below.
+                        // Close fires the Closed event and sets _serialPortToUse to null. The Dispose
+                        // after it then runs on null, and its exception is only logged by the catch below.
                         Close();
                         this._serialPortToUse.Dispose();
                     }
