@@ -323,7 +323,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue, 0, value);
             }
         }
 
@@ -339,7 +339,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue, 1, value);
             }
         }
 
@@ -355,7 +355,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B+3, 0, value); ; 
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue+3, 0, value); ; 
             }
         }
 
@@ -371,7 +371,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 3, 1, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 3, 1, value); ;
             }
         }
 
@@ -387,7 +387,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 6, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 6, 0, value); ;
             }
         }
 
@@ -403,7 +403,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 6, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 6, 1, value);
             }
         }
 
@@ -419,7 +419,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 9, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 9, 0, value);
             }
         }
 
@@ -435,7 +435,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 9, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 9, 1, value);
             }
         }
 
@@ -451,7 +451,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 12, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 12, 0, value);
             }
         }
 
@@ -467,7 +467,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 12, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 12, 1, value);
             }
         }
 
@@ -483,7 +483,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 15, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 15, 0, value);
             }
         }
 
@@ -499,7 +499,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 15, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 15, 1, value);
             }
         }
 
@@ -515,7 +515,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 18, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 18, 0, value);
             }
         }
 
@@ -531,7 +531,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 18, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 18, 1, value);
             }
         }
 
@@ -547,7 +547,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 21, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 21, 0, value);
             }
         }
 
@@ -563,7 +563,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 21, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 21, 1, value);
             }
         }
 
@@ -579,7 +579,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 24, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 24, 0, value);
             }
         }
 
@@ -595,7 +595,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 24, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 24, 1, value);
             }
         }
 
@@ -611,7 +611,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 27, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 27, 0, value);
             }
         }
 
@@ -627,7 +627,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 27, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 27, 1, value);
             }
         }
 
@@ -643,7 +643,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 30, 0, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 30, 0, value);
             }
         }
 
@@ -659,7 +659,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x1B + 30, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, SinValue + 30, 1, value);
             }
         }
 
@@ -880,13 +880,13 @@ namespace QuareVel.Type1077
             {
                 if ((i % 2) == 0)
                 {
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 0, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 0, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, SinValue + addindex, 0, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, NbnValue + addindex, 0, nbnNormValues[i]);
                 }
                 else
                 {
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 1, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 1, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, SinValue + addindex, 1, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, NbnValue + addindex, 1, nbnNormValues[i]);
                     addindex = addindex + 3;
                 }
             }
@@ -898,14 +898,14 @@ namespace QuareVel.Type1077
             {
                 if ((i % 2) == 0)
                 {
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 1, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 1, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, SinValue + addindex, 1, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, NbnValue + addindex, 1, nbnNormValues[i]);
                     addindex = addindex + 3;
                 }
                 else
                 {
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x1B + addindex, 0, speakerNormValues[i]);
-                    this.SetSpeakerValue(DataTypes.UInt16, 0x3C + addindex, 0, nbnNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, SinValue + addindex, 0, speakerNormValues[i]);
+                    this.SetSpeakerValue(DataTypes.UInt16, NbnValue + addindex, 0, nbnNormValues[i]);
                 }
             }
      }
@@ -1069,7 +1069,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue, 0, value); ;
             }
         }
 
@@ -1085,7 +1085,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue, 1, value);
             }
         }
 
@@ -1101,7 +1101,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 3, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 3, 0, value); ;
             }
         }
 
@@ -1117,7 +1117,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 3, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 3, 1, value);
             }
         }
 
@@ -1133,7 +1133,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 6, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 6, 0, value); ;
             }
         }
 
@@ -1149,7 +1149,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 6, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 6, 1, value);
             }
         }
 
@@ -1167,7 +1167,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 9, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 9, 0, value); ;
             }
         }
 
@@ -1183,7 +1183,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 9, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 9, 1, value);
             }
         }
 
@@ -1199,7 +1199,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 12, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 12, 0, value); ;
             }
         }
 
@@ -1215,7 +1215,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 12, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 12, 1, value);
             }
         }
 
@@ -1231,7 +1231,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 15, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 15, 0, value); ;
             }
         }
 
@@ -1247,7 +1247,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 15, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 15, 1, value);
             }
         }
 
@@ -1263,7 +1263,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 18, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 18, 0, value); ;
             }
         }
 
@@ -1279,7 +1279,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 18, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 18, 1, value);
             }
         }
 
@@ -1295,7 +1295,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 21, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 21, 0, value); ;
             }
         }
 
@@ -1311,7 +1311,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 21, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 21, 1, value);
             }
         }
 
@@ -1327,7 +1327,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 24, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 24, 0, value); ;
             }
         }
 
@@ -1343,7 +1343,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 24, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 24, 1, value);
             }
         }
 
@@ -1359,7 +1359,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 27, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 27, 0, value); ;
             }
         }
 
@@ -1375,7 +1375,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 27, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 27, 1, value);
             }
         }
 
@@ -1391,7 +1391,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 30, 0, value); ;
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 30, 0, value); ;
             }
         }
 
@@ -1407,7 +1407,7 @@ namespace QuareVel.Type1077
             }
             set
             {
-                this.SetSpeakerValue(DataTypes.UInt16, 0x3C + 30, 1, value);
+                this.SetSpeakerValue(DataTypes.UInt16, NbnValue + 30, 1, value);
             }
         }
 
