@@ -696,7 +696,7 @@ namespace QuareVel.Type1077
             // The index follows the order of frequencies: eight fixed frequencies, then the three
             // additional ones. Narrow-band noise is selected by 6. Any other speaker, signal type
             // or index leaves the result at 0, not null.
-            if (speaker == 0x0000 && signalType == (ushort)SignalType.Sinus)
+            if (speaker == (ushort)CalibrationSpeaker.Speaker1 && signalType == (ushort)SignalType.Sinus)
             { 
                 switch (index)
                 {
@@ -724,7 +724,7 @@ namespace QuareVel.Type1077
                         break;
                 }
             }
-            if (speaker == 0x0001 && signalType == (ushort)SignalType.Sinus)
+            if (speaker == (ushort)CalibrationSpeaker.Speaker2 && signalType == (ushort)SignalType.Sinus)
             {
                 switch(index)
                 {
@@ -753,7 +753,7 @@ namespace QuareVel.Type1077
                 }
             }
 
-            if (speaker == (ushort)CalibrationSpeaker.Speaker1 && signalType == 6)
+            if (speaker == (ushort)CalibrationSpeaker.Speaker1 && signalType == (ushort)SignalType.NarrowBandNoise)
             {
                 switch (index)
                 {
@@ -781,7 +781,7 @@ namespace QuareVel.Type1077
                         break;
                 }
             }
-            if (speaker == (ushort)CalibrationSpeaker.Speaker2 && signalType == 6)
+            if (speaker == (ushort)CalibrationSpeaker.Speaker2 && signalType == (ushort)SignalType.NarrowBandNoise)
             {
                 switch(index)
                 {
@@ -822,19 +822,19 @@ namespace QuareVel.Type1077
             // returned for narrow-band noise too.
             switch (couplerType)
             {
-                case 0x31:
+                case (byte)AlphaCalibrationCouplerType.IEC_318_1:
                     value = normTableTdh39_3181[index];
                     break;
-                case 0x33:
+                case (byte)AlphaCalibrationCouplerType.IEC_318_3:
                     value = normTableTdh39_3183[index];
                     break;
-                case 0x26:
+                case (byte)AlphaCalibrationCouplerType.IEC_126:
                     value = normTableOtoInsIEC126[index];
                     break;
-                case 0x11:
+                case (byte)AlphaCalibrationCouplerType.IEC_711:
                     value = normTableOtoInsIEC711[index];
                     break;
-                case 0x20:
+                case (byte)AlphaCalibrationCouplerType.BoneMastoid:
                     value = normTableB71[index];
                     break;
                 default:
@@ -853,21 +853,21 @@ namespace QuareVel.Type1077
 
             switch (couplerType)
             {
-                case 0x31: speakerNormValues = normTableTdh39_3181;
+                case (byte)AlphaCalibrationCouplerType.IEC_318_1: speakerNormValues = normTableTdh39_3181;
                     nbnNormValues = normNbnTableTdh39_3181;
                     break;
-                case 0x33: speakerNormValues = normTableTdh39_3183;
+                case (byte)AlphaCalibrationCouplerType.IEC_318_3: speakerNormValues = normTableTdh39_3183;
                     nbnNormValues = normNbnTableTdh39_3183;
                     break;
-                case 0x26: speakerNormValues = normTableOtoInsIEC126;
+                case (byte)AlphaCalibrationCouplerType.IEC_126: speakerNormValues = normTableOtoInsIEC126;
                     nbnNormValues = normNbnTableOtoInsIEC126;
                     break;
-                case 0x11: speakerNormValues = normTableOtoInsIEC711;
+                case (byte)AlphaCalibrationCouplerType.IEC_711: speakerNormValues = normTableOtoInsIEC711;
                     nbnNormValues = normNbnTableOtoInsIEC711;
                     break;
                 // For B71 and unknown couplers nothing is written, so the image keeps its current
                 // values.
-                case 0x20: //ambivalent fuer B71 fixe Tabelle oder Tabelle mit eigenen Werten
+                case (byte)AlphaCalibrationCouplerType.BoneMastoid: //ambivalent fuer B71 fixe Tabelle oder Tabelle mit eigenen Werten
                     return;
                 default: 
                     return;
@@ -922,7 +922,7 @@ namespace QuareVel.Type1077
             // The boxed value must be a double; any other type, including null, makes the unboxing
             // cast throw InvalidCastException. An unmatched speaker, signal type or index is
             // ignored silently.
-            if (speaker == 0x0000 && signalType == 0x0003)
+            if (speaker == (int)CalibrationSpeaker.Speaker1 && signalType == (int)SignalType.Sinus)
             { 
                 switch (index)
                 {
@@ -950,7 +950,7 @@ namespace QuareVel.Type1077
                         break;
                 }
             }
-            if (speaker == 0x0001 && signalType == 0x0003)
+            if (speaker == (int)CalibrationSpeaker.Speaker2 && signalType == (int)SignalType.Sinus)
             {
                 switch(index)
                 {
@@ -979,7 +979,7 @@ namespace QuareVel.Type1077
                 }
             }
 
-            if (speaker == 0x0000 && signalType == 0x0006)
+            if (speaker == (int)CalibrationSpeaker.Speaker1 && signalType == (int)SignalType.NarrowBandNoise)
             {
                 switch (index)
                 {
@@ -1007,7 +1007,7 @@ namespace QuareVel.Type1077
                         break;
                 }
             }
-            if (speaker == 0x0001 && signalType == 0x0006)
+            if (speaker == (int)CalibrationSpeaker.Speaker2 && signalType == (int)SignalType.NarrowBandNoise)
             {
                 switch(index)
                 {
@@ -1890,15 +1890,15 @@ namespace QuareVel.Type1077
                 typeValue = (ushort)DataConverter.GetValue(dataType, temp.ToArray());
             }
             // Returns null for any type code outside these three.
-            if (typeValue == 0xF039)
+            if (typeValue == (ushort)AlphaTransducerType.TDH39)
             { 
                 value = "Telephonics TDH 39";
             }
-            if (typeValue == 0xF010)
+            if (typeValue == (ushort)AlphaTransducerType.OtoInsert)
             {
                 value = "Insert Earphones";
             }
-            if (typeValue == 0xF071)
+            if (typeValue == (ushort)AlphaTransducerType.B71)
             {
                 value = "RadioEar B-71";
             }
