@@ -932,7 +932,7 @@ namespace QuareVel.Type1077
                         // failure is swallowed, so the scan goes on with the next offset instead
                         // of giving up.
                         var version = DataConverter.ToUInt16(rawData, i + 4);
-                        if (version == 0x2468) // 9320 -> Version 0x24 0x68
+                        if (version == BinaryBlockDataPackage.ProtocolVersion) // 9320 -> Version 0x24 0x68
                         {
                             newData = rawData.Skip(i).ToArray();
                             break;

@@ -23,9 +23,9 @@ namespace QuareVel.Type1077.DataExchange
     {
         #region Constants
 
-        private const ushort SyncField = 0x6000;
-        private const ushort RecordIdentifierField = 0x6001;
-        private const ushort EndField = 0xFFFF;
+        private const ushort SyncField = (ushort)UniqueFieldNumbers.Sync;
+        private const ushort RecordIdentifierField = (ushort)UniqueFieldNumbers.RecordIdentifier;
+        private const ushort EndField = (ushort)UniqueFieldNumbers.EndOfFlash;
 
         #endregion
 

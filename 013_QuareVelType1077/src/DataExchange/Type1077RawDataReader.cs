@@ -479,7 +479,7 @@ namespace QuareVel.Type1077.DataExchange
                         }
 
                         // terminator field
-                        if (uniqueFieldNumber == 0xFFFF)
+                        if (uniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.EndOfFlash)
                         {
                             // 0xFFFF ends the data; its length and any bytes after it are ignored.
                             break;
@@ -516,7 +516,7 @@ namespace QuareVel.Type1077.DataExchange
                             }
 
                             // synchronization pattern
-                            if (field.UniqueFieldNumber == 0x6000)
+                            if (field.UniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.Sync)
                             {
                                 // Found a start record, store previous record (first iteration must fail)   
                                 AddToRawDataDictionary(currentRecord);
@@ -531,7 +531,7 @@ namespace QuareVel.Type1077.DataExchange
                             }
 
                             // record identifier
-                            if (field.UniqueFieldNumber == 0x6001)
+                            if (field.UniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.RecordIdentifier)
                             {
                                 if (field.FieldDataSize > 0)
                                 {
@@ -543,7 +543,7 @@ namespace QuareVel.Type1077.DataExchange
                             }
 
                             // record flags
-                            if (field.UniqueFieldNumber == 0x6003)
+                            if (field.UniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.ObsolationState)
                             {
                                 if (field.FieldDataSize > 0)
                                 {
@@ -617,7 +617,7 @@ namespace QuareVel.Type1077.DataExchange
                     // primary record identifier
                     var primaryRecordIdField =
                         type1077RawDataRecord.Fields.FirstOrDefault(
-                            f => f.UniqueFieldNumber == 0x6005);
+                            f => f.UniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.PrimaryRecordId);
 
                     if (primaryRecordIdField != null)
                     {
@@ -655,7 +655,7 @@ namespace QuareVel.Type1077.DataExchange
                     // check it is a valid raw data structure.
                     var syncField =
                         type1077RawDataRecord.Fields.FirstOrDefault(
-                            f => f.UniqueFieldNumber == 0x6000);
+                            f => f.UniqueFieldNumber == (ushort)Column.UniqueFieldNumbers.Sync);
 
                     if ((syncField != null) && (syncField.FieldDataSize > 0))
                     {

@@ -59,7 +59,7 @@ namespace QuareVel.Type1077.DataExchange
       if ((Fields != null) && (Fields.Any()))
       {
         // Extract only field with a matching UFN, we assume there will be single default UIN
-        var field = Fields.FirstOrDefault(f => f.UniqueFieldNumber == 0x6005);
+        var field = Fields.FirstOrDefault(f => f.UniqueFieldNumber == (ushort)UniqueFieldNumbers.PrimaryRecordId);
         if(field != null)
         {
           data =  field.FieldData; 

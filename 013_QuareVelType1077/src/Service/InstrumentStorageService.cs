@@ -27,9 +27,9 @@ namespace QuareVel.Type1077.Service
     {
         private static readonly ILogger Logger = LogFactory.Instance.Create(Log.InstrumentManagement);
 
-        private const ushort FileNameFieldIdentifier = 49409;
-        private const ushort FreeStorageFieldIdentifier = 49411;
-        private const ushort FileSizeFieldIdentifier = 49412;
+        private const ushort FileNameFieldIdentifier = (ushort)DataExchange.Column.UniqueFieldNumbers.FileNameId;
+        private const ushort FreeStorageFieldIdentifier = (ushort)DataExchange.Column.UniqueFieldNumbers.FreeDiscSpaceId;
+        private const ushort FileSizeFieldIdentifier = (ushort)DataExchange.Column.UniqueFieldNumbers.FileSizeId;
 
         private CancellationToken _cancellationToken;
         private EventLog _eventLog;
