@@ -512,13 +512,13 @@ namespace QuareVel.DatabaseManagement.SQLServer
                         dbContext.AddDbParameter(command, "@IndexName", indexName);
                         command.CommandText = sb.ToString();
 
-                        var temp = command.ExecuteScalar();
+                        var scalar = command.ExecuteScalar();
                         
                         // Any non-int scalar, such as null or DBNull, leaves count at 0 and
                         // reports the index as missing.
-                        if (temp is int)
+                        if (scalar is int)
                         {
-                            count = (int)temp;
+                            count = (int)scalar;
                         }
 
                         if (count > 0)
@@ -640,14 +640,14 @@ namespace QuareVel.DatabaseManagement.SQLServer
 
             var modelFilePaths = String.Format("{0}|{1}|{2}", csdlPath, ssdlPath, mslPath);
 
-            var providerConnectionString = new EntityConnectionStringBuilder
+            var entityConnection = new EntityConnectionStringBuilder
             {
                 Provider = "System.Data.SqlServerCe.3.5",
                 Metadata = modelFilePaths,
                 ProviderConnectionString = DatabaseProviderFactory.Instance.ConnectionString
             };
 
-            var result = providerConnectionString.ToString();
+            var result = entityConnection.ToString();
 
             // The full string contains the provider password, so only the masked form is logged.
             Logger.Debug("Providing connection string: {0}", MaskPassword(result));

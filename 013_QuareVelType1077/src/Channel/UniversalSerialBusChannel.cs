@@ -317,8 +317,8 @@ namespace QuareVel.Type1077.Channel
                 var cpSignature = GetUniquePortSignature(portName);
                 var radioChannelDescriptionGen2 = portName;
                 var cpDescription = String.Format("USB port {0}", portName);
-                Func<CommunicationPort, ICommunicationChannel> migfactory = cp => new UniversalSerialBusChannel(cp);
-                var cp = new CommunicationPort(cpSignature, radioChannelDescriptionGen2, cpDescription, migfactory);
+                Func<CommunicationPort, ICommunicationChannel> channelFactory = cp => new UniversalSerialBusChannel(cp);
+                var cp = new CommunicationPort(cpSignature, radioChannelDescriptionGen2, cpDescription, channelFactory);
 
                 list.Add(cp);
             }

@@ -455,7 +455,7 @@ namespace QuareVel.Type1077.DataExchange
                     // trailing bytes are ignored.
                     while (restDataByteCounter + 4 <= rawDataLength)
                     {
-                        var xrawData = new List<byte>(binaryReader.ReadBytes(4));
+                        var fieldRawData = new List<byte>(binaryReader.ReadBytes(4));
 
                         // restDataByteCounter tracks the read position and must advance with every
                         // ReadBytes call, or the length checks below go wrong.
@@ -466,8 +466,8 @@ namespace QuareVel.Type1077.DataExchange
 
                         try
                         {
-                            uniqueFieldNumber = DataConverter.ToUInt16(xrawData.GetRange(0, 2).ToArray(), 0);
-                            dataLength = DataConverter.ToUInt16(xrawData.GetRange(2, 2).ToArray(), 0);
+                            uniqueFieldNumber = DataConverter.ToUInt16(fieldRawData.GetRange(0, 2).ToArray(), 0);
+                            dataLength = DataConverter.ToUInt16(fieldRawData.GetRange(2, 2).ToArray(), 0);
                         }
                         catch (DataConverterException e)
                         {
@@ -506,11 +506,11 @@ namespace QuareVel.Type1077.DataExchange
                             {
                                 field.FieldData = binaryReader.ReadBytes((int)field.FieldDataSize);
 
-                                xrawData.AddRange(field.FieldData);
+                                fieldRawData.AddRange(field.FieldData);
 
                                 // RawData is header plus data, e.g. 4 + 8 = 12 bytes for an 8-byte
                                 // field.
-                                field.RawData = xrawData.ToArray();
+                                field.RawData = fieldRawData.ToArray();
 
                                 restDataByteCounter += field.FieldDataSize;
                             }
