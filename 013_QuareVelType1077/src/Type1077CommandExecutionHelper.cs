@@ -89,7 +89,7 @@ namespace QuareVel.Type1077
             {
                 try
                 {
-                    // FWB-321 workaround for firmware with build number < 7479 are not supporting block size of 8192
+                    // Workaround for firmware with build number < 7479 are not supporting block size of 8192
                     if (instrument.FirmwareBuildNumber.HasValue && 
                         instrument.FirmwareBuildNumber.Value < 7479)
                     {

@@ -799,11 +799,11 @@ namespace QuareVel.Type1077
                                 // Block numbers are zero based here. Example: with TotalBlocks 3,
                                 // blocks 0, 1 and 2 are each acknowledged, and block 2 completes
                                 // the transfer.
-                                if (dataBlock.BlockNumber < dataBlock.TotalBlocks) // R0201
+                                if (dataBlock.BlockNumber < dataBlock.TotalBlocks)
                                 {
                                     this.TransmitListenModeStatusBlock(CommandRequestType.Acknowledged);
                                 }
-                                if (dataBlock.BlockNumber == (dataBlock.TotalBlocks - 1)) // R0201
+                                if (dataBlock.BlockNumber == (dataBlock.TotalBlocks - 1))
                                 {
                                     if (this.WatchDog != null)
                                     {
