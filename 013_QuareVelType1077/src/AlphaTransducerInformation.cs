@@ -228,8 +228,7 @@ namespace QuareVel.Type1077
             get
             {
                 //15 - 17
-                DateTime? val = GetDate(DataTypes.Date, 15);
-                return val;
+                return GetDate(DataTypes.Date, 15);
             }
             set
             {
@@ -679,8 +678,7 @@ namespace QuareVel.Type1077
         /// </summary>
         private double?[] GetSpkValuesRight()
         {
-            double?[] temp = new double?[] { SpkValueRight250, SpkValueRight500, SpkValueRight1000, SpkValueRight2000, SpkValueRight3000, SpkValueRight4000, SpkValueRight6000, SpkValueRight8000, SpkValueRightFreq1, SpkValueRightFreq2, SpkValueRightFreq3 };
-            return temp;
+            return new double?[] { SpkValueRight250, SpkValueRight500, SpkValueRight1000, SpkValueRight2000, SpkValueRight3000, SpkValueRight4000, SpkValueRight6000, SpkValueRight8000, SpkValueRightFreq1, SpkValueRightFreq2, SpkValueRightFreq3 };
         }
 
         /// <summary>
@@ -1053,8 +1051,7 @@ namespace QuareVel.Type1077
         /// </summary>
         private double?[] GetSpkValuesLeft()
         {
-            double?[] temp = new double?[] { SpkValueLeft250, SpkValueLeft500, SpkValueLeft1000, SpkValueLeft2000, SpkValueLeft3000, SpkValueLeft4000, SpkValueLeft6000, SpkValueLeft8000, SpkValueLeftFreq1, SpkValueLeftFreq2, SpkValueLeftFreq3 };
-            return temp;
+            return new double?[] { SpkValueLeft250, SpkValueLeft500, SpkValueLeft1000, SpkValueLeft2000, SpkValueLeft3000, SpkValueLeft4000, SpkValueLeft6000, SpkValueLeft8000, SpkValueLeftFreq1, SpkValueLeftFreq2, SpkValueLeftFreq3 };
         }
 
         /// <summary>

@@ -174,9 +174,7 @@ namespace QuareVel.Type1077
             bytesName.Add(0x00);
          }
 
-         var byteInstrumentFileName = bytesName.ToArray();
-
-         return byteInstrumentFileName;
+         return bytesName.ToArray();
       }
 
       /// <summary>

@@ -231,9 +231,8 @@ namespace QuareVel.Type1077
         public static async Task<CommandState> ExecuteCommandOnPortAsync(CommunicationPort communicationPort, BinaryInstrumentCommand command,
             EventLog eventLog, byte[] commandData, bool ignoreTimeouts = false)
         {
-            var state = await ExecuteCommandAsync(new Type1077Instrument { Name = "Dummy", CommunicationPort = communicationPort }, command, CancellationToken.None, eventLog,
+            return await ExecuteCommandAsync(new Type1077Instrument { Name = "Dummy", CommunicationPort = communicationPort }, command, CancellationToken.None, eventLog,
                 commandData, null, null, ignoreTimeouts);
-            return state;
         }
 
         /// <summary>

@@ -62,8 +62,7 @@ namespace QuareVel.Type1077
                 fileNameBytes.Add((byte)0);
             }
 
-            byte[] result = fileNameBytes.ToArray();
-            return result;
+            return fileNameBytes.ToArray();
         }
 
         /// <summary>

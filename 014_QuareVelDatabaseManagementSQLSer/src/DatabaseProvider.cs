@@ -464,8 +464,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
                 // With ServerVersion "2008", the csdl stays MedicalReporting.csdl, but ssdl and
                 // msl become MedicalReporting_2008. The conceptual model is shared, while storage
                 // and mapping are chosen per server version.
-                string resourceNamePart = string.Empty;
-                resourceNamePart = string.Format("{0}_{1}", entityModel, this.ServerVersion);
+                string resourceNamePart = string.Format("{0}_{1}", entityModel, this.ServerVersion);
                 metaData = string.Format("res://*/{0}.csdl|res://*/{1}.ssdl|res://*/{1}.msl", entityModel, resourceNamePart);
             }
 
@@ -610,9 +609,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
                 // Only the masked form is logged. The returned string still contains the password.
                 Logger.Debug(String.Format("Created database connection string {0}", HidePassword(rawResult)));
 
-                string result = rawResult;
-
-                return result;
+                return rawResult;
             }
             catch (Exception exception)
             {
@@ -673,9 +670,7 @@ namespace QuareVel.DatabaseManagement.SQLServer
             // nested key.
             Logger.Debug("Providing connection string: {0}", HidePassword(providedConnectionString));
 
-            var result = providedConnectionString;
-
-            return result;
+            return providedConnectionString;
         }
 
         #endregion

@@ -315,10 +315,9 @@ namespace QuareVel.Type1077.Channel
             foreach (var portName in ports)
             {
                 var cpSignature = GetUniquePortSignature(portName);
-                var radioChannelDescriptionGen2 = portName;
                 var cpDescription = String.Format("USB port {0}", portName);
                 Func<CommunicationPort, ICommunicationChannel> channelFactory = cp => new UniversalSerialBusChannel(cp);
-                var cp = new CommunicationPort(cpSignature, radioChannelDescriptionGen2, cpDescription, channelFactory);
+                var cp = new CommunicationPort(cpSignature, portName, cpDescription, channelFactory);
 
                 list.Add(cp);
             }

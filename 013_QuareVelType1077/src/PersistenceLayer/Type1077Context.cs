@@ -171,8 +171,7 @@ namespace QuareVel.Type1077.PersistenceLayer
         {
             Contract.Requires<ArgumentNullException>(entity != null);
 
-            var result = this.RefreshData( entity );
-            return result;
+            return this.RefreshData( entity );
         }
 
         /// <summary>
