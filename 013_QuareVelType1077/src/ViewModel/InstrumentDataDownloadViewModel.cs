@@ -18,7 +18,6 @@ using QuareVel.UserInterface;
 using QuareVel.UserProfileManagement;
 using QuareVel.ViewModel;
 using Resources = QuareVel.Type1077.Properties.Resources;
-using AmendedResources = QuareVel.Type1077.Properties.Resources;
 
 #endregion
 
@@ -161,13 +160,13 @@ namespace QuareVel.Type1077.ViewModel
             // The device reports its status in the last two bytes of the payload; ToUInt16 uses
             // the host's byte order. Clearing the payload afterwards keeps this reply from being
             // read again if the same command object is reused.
-            var uiResult = BitConverter.ToUInt16(cmdDeviceReady.ReceivedPayloadData.ToArray(), cmdDeviceReady.ReceivedPayloadData.Count - sizeof(UInt16));
+            var deviceReadyStatus = BitConverter.ToUInt16(cmdDeviceReady.ReceivedPayloadData.ToArray(), cmdDeviceReady.ReceivedPayloadData.Count - sizeof(UInt16));
             cmdDeviceReady.ReceivedPayloadData.Clear();
             // A status of zero means the device can be accessed. Any status other than busy or not
             // logged in also falls through to the download.
-            if (uiResult != 0)
+            if (deviceReadyStatus != 0)
             {
-              switch ((QuareVel.Type1077.DataPackage.CommandResultStatus)uiResult)
+              switch ((QuareVel.Type1077.DataPackage.CommandResultStatus)deviceReadyStatus)
               {
                 case QuareVel.Type1077.DataPackage.CommandResultStatus.DEVICE_BUSY:
                   {
@@ -183,8 +182,8 @@ namespace QuareVel.Type1077.ViewModel
                     this.RaiseDataDownloadStatusChanged(this._downloadInstrumentDataCommand, CommandCompletionStatus.Cancelled);
                     return;
                   }
-              } // switch((QuareVel.Type1077.DataPackage.CommandResultStatus)uiResult)
-            } // if (uiResult != 0)
+              } // switch((QuareVel.Type1077.DataPackage.CommandResultStatus)deviceReadyStatus)
+            } // if (deviceReadyStatus != 0)
           } // if (cmdDeviceReady.ReceivedPayloadData.Count > 5)
         }
 
@@ -325,7 +324,7 @@ namespace QuareVel.Type1077.ViewModel
       {
         // Mark cancellation in event log
         EventLogHelper.Add(base.EventLog, EventSeverity.Information,
-          AmendedResources.InstrumentDataDownload_Cancelling, null);
+          Resources.InstrumentDataDownload_Cancelling, null);
 
         // Signal cancellation of running import process
         if (this._cancellationTokenSource != null
