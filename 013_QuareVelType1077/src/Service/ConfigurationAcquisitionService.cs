@@ -600,52 +600,52 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
 
             try
             {
-                var userConfiguration = new Type1077InstrumentConfiguration { };
+                var type1077InstrumentConfiguration = new Type1077InstrumentConfiguration { };
                 if (instrumentConfiguration.InstrumentDisplayTimeout != null && instrumentConfiguration.InstrumentDisplayTimeout.Value != 0)
                 {
-                    userConfiguration.DisplayTimeout = instrumentConfiguration.InstrumentDisplayTimeout.Value * 60;
+                    type1077InstrumentConfiguration.DisplayTimeout = instrumentConfiguration.InstrumentDisplayTimeout.Value * 60;
                     // Because the value has been multiplied by 60, this applies only to non-zero
                     // values up to 30 seconds, in practice negative minute counts; such values are
                     // replaced by 120 seconds.
-                    if (userConfiguration.DisplayTimeout <= 30)
+                    if (type1077InstrumentConfiguration.DisplayTimeout <= 30)
                     {
-                        userConfiguration.DisplayTimeout = 120;
+                        type1077InstrumentConfiguration.DisplayTimeout = 120;
                     }
                 }
                 if (instrumentConfiguration.InstrumentPowerTimeout != null && instrumentConfiguration.InstrumentPowerTimeout.Value != 0)
                 {
-                    userConfiguration.PowerTimeout = instrumentConfiguration.InstrumentPowerTimeout.Value * 60;
+                    type1077InstrumentConfiguration.PowerTimeout = instrumentConfiguration.InstrumentPowerTimeout.Value * 60;
                     // Non-zero power timeouts that end up at 30 seconds or less, in practice
                     // negative values, are replaced by 600 seconds.
-                    if (userConfiguration.PowerTimeout <= 30)
+                    if (type1077InstrumentConfiguration.PowerTimeout <= 30)
                     {
-                        userConfiguration.PowerTimeout = 600;
+                        type1077InstrumentConfiguration.PowerTimeout = 600;
                     }
                 }
 
                 if (instrumentConfiguration.SiteId != null)
                 {
-                    userConfiguration.SiteId = instrumentConfiguration.SiteId.Value;
+                    type1077InstrumentConfiguration.SiteId = instrumentConfiguration.SiteId.Value;
                 }
 
                 if (instrumentConfiguration.SiteName != null)
                 {
-                    userConfiguration.SiteName = instrumentConfiguration.SiteName.Value;
+                    type1077InstrumentConfiguration.SiteName = instrumentConfiguration.SiteName.Value;
                 }
 
                 if (instrumentConfiguration.TrackingSystem != null)
                 {
-                    userConfiguration.TrackingSystem = instrumentConfiguration.TrackingSystem.Value;
+                    type1077InstrumentConfiguration.TrackingSystem = instrumentConfiguration.TrackingSystem.Value;
                 }
 
                 // An empty name is not sent, so the record keeps its default.
                 if (!String.IsNullOrEmpty(instrumentName)) 
                 {
-                    userConfiguration.InstrumentName = instrumentName;
+                    type1077InstrumentConfiguration.InstrumentName = instrumentName;
                 }
 
                 var writer = new Type1077GenericStreamWriter(stream);
-                writer.Write(new[] {userConfiguration});
+                writer.Write(new[] {type1077InstrumentConfiguration});
 
             }
             catch (System.Exception ex)
@@ -723,7 +723,7 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
 
             try
             {
-                var type1077UserProfile = new List<Type1077UserProfile>();
+                var type1077UserProfiles = new List<Type1077UserProfile>();
                 foreach (var profile in userProfiles)
                 {
                     if (profile.ProfileAccessPermissionAssociations == null || !profile.ProfileAccessPermissionAssociations.Any())
@@ -786,11 +786,11 @@ using UniqueFieldNumbers = QuareVel.Type1077.DataExchange.Column.UniqueFieldNumb
                         }
                         index++;
                     }
-                    type1077UserProfile.Add(userProfile);
+                    type1077UserProfiles.Add(userProfile);
                 }
 
                 var writer = new Type1077GenericStreamWriter(stream);
-                writer.Write(type1077UserProfile);
+                writer.Write(type1077UserProfiles);
             }
             catch (System.Exception ex)
             {
