@@ -344,7 +344,7 @@ namespace QuareVel.Type1077.Channel
             {
                 foreach (var remoteSystem in availableRemoteSystems)
                 {
-                    if (CheckRemoteSystemAvailablitiy(remoteSystem))
+                    if (CheckRemoteSystemAvailability(remoteSystem))
                     {
                         // Must match the format of the Signature built in the constructor, because
                         // the signature identifies the port among the available ports.
@@ -387,7 +387,7 @@ namespace QuareVel.Type1077.Channel
             if(!string.IsNullOrEmpty(registeredSessionHosts))
             {
                 // Empty entries are kept: "a;;b" gives three entries, the middle one empty.
-                // CheckRemoteSystemAvailablitiy later rejects the empty one.
+                // CheckRemoteSystemAvailability later rejects the empty one.
                 var foundSessionHosts = registeredSessionHosts.Split(';');
                 if (foundSessionHosts != null && foundSessionHosts.Any())
                 {
@@ -545,7 +545,7 @@ namespace QuareVel.Type1077.Channel
         /// Pings the URI's host with a 500 ms timeout. Returns false for empty input, an unparsable
         /// URI, a ping error or no success reply. Errors are logged, not thrown.
         /// </summary>
-        private static bool CheckRemoteSystemAvailablitiy(string remoteSystemUri)
+        private static bool CheckRemoteSystemAvailability(string remoteSystemUri)
         {   
             if(string.IsNullOrEmpty(remoteSystemUri))
             {
@@ -557,8 +557,8 @@ namespace QuareVel.Type1077.Channel
             {
                 // A bare host name without a scheme is not an absolute URI, so it throws here and
                 // counts as unavailable.
-                Uri myUri = new Uri(remoteSystemUri);
-                var hostName = myUri.Host;
+                Uri uri = new Uri(remoteSystemUri);
+                var hostName = uri.Host;
 
                 Ping pingSender = new Ping();
                 PingReply reply = pingSender.Send(hostName, 500);
