@@ -495,10 +495,10 @@ namespace QuareVel.Type1077.DataExchange
                         // is accepted (12 + 8 = 20), while length 9 throws. Lengths above
                         // MaximumRawDataElementSize (8192 by default) also throw, since the 16-bit
                         // length allows up to 65535.
-                        var isValidLentgh = (restDataByteCounter + dataLength) <= rawDataLength;
+                        var isValidLength = (restDataByteCounter + dataLength) <= rawDataLength;
                         var isMaximumLengthValid = dataLength <= MaximumRawDataElementSize;
 
-                        if (isValidLentgh && isMaximumLengthValid)
+                        if (isValidLength && isMaximumLengthValid)
                         {
                             // Zero-length fields are still kept, but FieldData and RawData are not
                             // assigned here.

@@ -157,10 +157,10 @@ namespace QuareVel.Type1077.Service
             if (possibleFirmware != null && possibleFirmware.Any())
             {
                 // get the latest build number
-                var bestBuildNumer = possibleFirmware.Max(f => f.BuildNumber);
+                var bestBuildNumber = possibleFirmware.Max(f => f.BuildNumber);
 
                 // ReSharper disable once PossibleMultipleEnumeration
-                latestFirmware = possibleFirmware.First(f => f.BuildNumber == bestBuildNumer);
+                latestFirmware = possibleFirmware.First(f => f.BuildNumber == bestBuildNumber);
             }
 
             return latestFirmware;

@@ -815,8 +815,8 @@ namespace QuareVel.Type1077.ViewModel
       }
 
       var serialName  = tuple.Item1;
-      var emailAddess = tuple.Item2;
-      if (String.IsNullOrWhiteSpace(emailAddess))
+      var emailAddress = tuple.Item2;
+      if (String.IsNullOrWhiteSpace(emailAddress))
       {
         return;
       }
@@ -856,7 +856,7 @@ namespace QuareVel.Type1077.ViewModel
         // package.
         if (this._cancellationTokenSource.IsCancellationRequested == false)
         {
-          SupportFileHelper.Pack(this.SupportFile, emailAddess, serialName, true, this._cancellationTokenSource.Token);
+          SupportFileHelper.Pack(this.SupportFile, emailAddress, serialName, true, this._cancellationTokenSource.Token);
         }
       }
       catch (Exception exception)
