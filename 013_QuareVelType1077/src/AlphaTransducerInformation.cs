@@ -1967,7 +1967,7 @@ namespace QuareVel.Type1077
             {
                 // A null type never matches, so all three type checks return false when the image
                 // is missing.
-                if ( (int?)this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.B71)
+                if ( this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.B71)
                 {
                     value = true;
                 }
@@ -1991,7 +1991,7 @@ namespace QuareVel.Type1077
             bool value = false;
             if (this.TransducerType != null)
             {
-                if ( (int?)this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.TDH39)
+                if ( this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.TDH39)
                 {
                     value = true;                
                 }
@@ -2015,7 +2015,7 @@ namespace QuareVel.Type1077
             bool value = false;
             if (this.TransducerType != null)
             {
-                if ((int?)this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.OtoInsert)
+                if (this.TransducerType == (int)AlphaTransducerInformation.AlphaTransducerType.OtoInsert)
                 {
                     value = true;                
                 }

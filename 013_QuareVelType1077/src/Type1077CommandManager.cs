@@ -1189,7 +1189,7 @@ namespace QuareVel.Type1077
                                         {
                                             message = string.Format("{0}", this.Command.ActionDescription);
                                         }
-                                        var stepInformation = new ProgressingEventArgs((int)currentBlock.TotalBlocks) { OverallStepDescription = string.Format(Resources.Type1077CommandManager_RunningNamedCommand, this.Command.Name) };
+                                        var stepInformation = new ProgressingEventArgs(currentBlock.TotalBlocks) { OverallStepDescription = string.Format(Resources.Type1077CommandManager_RunningNamedCommand, this.Command.Name) };
                                         this.InformProgressListeners(stepInformation, currentBlock.BlockNumber, message);
                                         // The acknowledge is also sent for the last block
                                         // (BlockNumber == TotalBlocks - 1), so the instrument gets

@@ -59,7 +59,7 @@ namespace QuareVel.Type1077
             int index = fileNameBytes.Count;
             for (; index < MaximumFileNameLength; index++)
             {
-                fileNameBytes.Add((byte)0);
+                fileNameBytes.Add(0);
             }
 
             return fileNameBytes.ToArray();

@@ -164,7 +164,7 @@ namespace QuareVel.Type1077
                 instrument.InstrumentTypeSignature = instrument.ClientSignature ?? Guid.Empty;
                 instrument.UsedStorage = instrInformation.UsedMemory;
                 instrument.TotalStorage = instrInformation.TotalMemory;
-                instrument.BatteryState = (uint)instrInformation.BatteryState;
+                instrument.BatteryState = instrInformation.BatteryState;
                 instrument.FirmwareBuildNumber = instrInformation.FirmwareBuildNumber;
                 instrument.HardwareVersion = string.Format("{0}", instrInformation.HardwareVersion);
                 instrument.NumberOfPatientsOnInstrument = instrInformation.NumberOfPatients;
@@ -174,7 +174,7 @@ namespace QuareVel.Type1077
                 instrument.SoftwareLicense = instrInformation.SoftwareLicense;
                 instrument.SoftwareVersion = instrInformation.FirmewareRevision;
                 // Stored as int so that EInstrumentStatus reads the same value back.
-                instrument.InstrumentStatus = (int)instrInformation.InstrumentStatus;
+                instrument.InstrumentStatus = instrInformation.InstrumentStatus;
                 instrument.CurrentUserId = instrInformation.InstrumentCurrentUserId;
                 instrument.TrackingMember = instrInformation.InstrumentTrackingMember;
                 // set languages

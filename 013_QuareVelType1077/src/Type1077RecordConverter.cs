@@ -405,7 +405,7 @@ namespace QuareVel.Type1077
         freeTextComment.ReferenceId = type1077FreeTextComment.ReferenceId.Value;
 
       freeTextComment.BaseText = type1077FreeTextComment.BaseText;
-      ((Comment)freeTextComment).CreationDate = type1077FreeTextComment.CreationDate;
+      freeTextComment.CreationDate = type1077FreeTextComment.CreationDate;
       freeTextComment.UserAccountId = type1077FreeTextComment.UserId;
 
       return freeTextComment;

@@ -504,7 +504,7 @@ namespace QuareVel.Type1077.DataExchange
                             // assigned here.
                             if (field.FieldDataSize != 0)
                             {
-                                field.FieldData = binaryReader.ReadBytes((int)field.FieldDataSize);
+                                field.FieldData = binaryReader.ReadBytes(field.FieldDataSize);
 
                                 fieldRawData.AddRange(field.FieldData);
 

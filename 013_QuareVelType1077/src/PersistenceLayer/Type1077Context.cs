@@ -91,12 +91,12 @@ namespace QuareVel.Type1077.PersistenceLayer
         {
             if (typeof(TEntity) == typeof(Type1077SpeechImage))
             {
-                return ((ObjectContext)this).AllManagedEntities<TEntity>()
+                return this.AllManagedEntities<TEntity>()
                                             .All((IQueryable<TEntity>)Type1077SpeechImages, navigationPropertyIncluder);
             }
             if (typeof(TEntity) == typeof(Type1077License))
             {
-                return ((ObjectContext)this).AllManagedEntities<TEntity>()
+                return this.AllManagedEntities<TEntity>()
                                             .All((IQueryable<TEntity>)Type1077Licenses, navigationPropertyIncluder);
             }
 
@@ -115,12 +115,12 @@ namespace QuareVel.Type1077.PersistenceLayer
             ObservableCollection<TEntity> result;
             if (typeof(TEntity) == typeof(Type1077SpeechImage))
             {
-                result = ((ObjectContext)this).AllManagedEntities<TEntity>()
+                result = this.AllManagedEntities<TEntity>()
                                             .Query((IQueryable<TEntity>)Type1077SpeechImages, filter, navigationPropertyIncluder);
             }
             else if (typeof(TEntity) == typeof(Type1077License))
             {
-                result = ((ObjectContext)this).AllManagedEntities<TEntity>()
+                result = this.AllManagedEntities<TEntity>()
                                             .Query((IQueryable<TEntity>)Type1077Licenses, filter, navigationPropertyIncluder);
             }
             else

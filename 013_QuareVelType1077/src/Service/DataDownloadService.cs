@@ -254,7 +254,7 @@ namespace QuareVel.Type1077.Service
             // Packages without elements and any data arriving after cancellation are ignored, so
             // the earlier result stays in place.
             if (command == null || e == null ||
-                e.DataPackage == null || ((DataPackage<byte>)e.DataPackage).Elements == null || _cancellationToken.IsCancellationRequested)
+                e.DataPackage == null || e.DataPackage.Elements == null || _cancellationToken.IsCancellationRequested)
             {
                 // no input or operation cancelled
                 return;
@@ -265,7 +265,7 @@ namespace QuareVel.Type1077.Service
                 Logger.Debug("Received data package for command {0} which is in state {1}.", command.Command, command.State);
                 // The elements are copied into a new array, so later reuse of the package does not
                 // change the stored result.
-                _downloadedRawData = ((DataPackage<byte>)e.DataPackage).Elements.ToArray();
+                _downloadedRawData = e.DataPackage.Elements.ToArray();
 
                 // Check for flash manager error flag
                 Type1077Instrument instrument = command.Instrument;

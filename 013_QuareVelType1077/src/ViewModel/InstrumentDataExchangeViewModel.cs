@@ -844,9 +844,7 @@ namespace QuareVel.Type1077.ViewModel
 
           if (dataDownloadViewModel.Instrument != null)
           {
-            // The cast assumes the download child's instrument is an Instrument. Any other type
-            // throws InvalidCastException, which the catch below logs.
-            FlashDataDumpService.Append(this.SupportFile, (Instrument)dataDownloadViewModel.Instrument, this._cancellationTokenSource.Token);
+            FlashDataDumpService.Append(this.SupportFile, dataDownloadViewModel.Instrument, this._cancellationTokenSource.Token);
           }
         }
 
