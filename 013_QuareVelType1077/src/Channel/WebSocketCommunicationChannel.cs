@@ -367,7 +367,6 @@ namespace QuareVel.Type1077.Channel
         /// </summary>
         public static string[] GetAvailableRemoteSystems()
         {
-            var stopWatch = DateTime.Now;            
             var portListNames = new List<string>();
 
             string registeredSessionHosts = string.Empty;
