@@ -45,8 +45,8 @@ namespace QuareVel.Type1077
 		/// </summary>
 		protected Type1077RecordBase()
 		{
-			Sync = 0xC3C3; // Sync always 0xC3C3
-			ObsolationState = 0xF0;
+			Sync = (UInt16)Column.DefaultDataValues.Sync; // Sync always 0xC3C3
+			ObsolationState = (UInt16)Column.DefaultDataValues.RecordIsValid;
 			CreationDate = new DateTime(2013, 1, 1);
 		}
 	}

@@ -661,7 +661,7 @@ namespace QuareVel.Type1077.DataExchange
                     {
                         var value = DataConverter.ToUInt16(syncField.FieldData, 0);
 
-                        if (value != 0xC3C3)
+                        if (value != (ushort)Column.DefaultDataValues.Sync)
                         {
                             Logger.Warning("Invalid value for SYNC field.");
                         }
