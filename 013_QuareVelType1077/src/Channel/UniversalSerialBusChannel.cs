@@ -335,11 +335,11 @@ namespace QuareVel.Type1077.Channel
             if (_portToUse != null && _portToUse.IsOpen)
             {
                 // Port is already open
-                EventHandler<ChannelStateEventArgs> handlerX = ChannelStateChangedEventHandler;
-                if (handlerX != null)
+                EventHandler<ChannelStateEventArgs> stateChangedHandler = ChannelStateChangedEventHandler;
+                if (stateChangedHandler != null)
                 {
                     Logger.Debug("[USB] Firing ChannelStateChanged event. State [{0}]", ChannelState.Open);
-                    handlerX(this, new ChannelStateEventArgs(ChannelState.Open));
+                    stateChangedHandler(this, new ChannelStateEventArgs(ChannelState.Open));
                 }
 
                 return;
