@@ -160,11 +160,11 @@ namespace QuareVel.Maus
             AudiologyTestResult? testResultValue = null;
             switch (mausTestInformation.TestResult)
             {
-                case 13175:
+                case (int)T1077AudiologyTestResult.Pass:
                     testResultValue = AudiologyTestResult.Pass;
                     break;
 
-                case 30583:
+                case (int)T1077AudiologyTestResult.Referred:
                     testResultValue = AudiologyTestResult.Refer;
                     break;
 

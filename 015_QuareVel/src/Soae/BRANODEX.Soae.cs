@@ -421,10 +421,10 @@ namespace QuareVel.Soae
       {
         // Only these two result codes map to Pass or Refer; any other code is reported as
         // Empty.
-        case 13175:
+        case (int)T1077AudiologyTestResult.Pass:
           testResult = AudiologyTestResult.Pass;
           break;
-        case 30583:
+        case (int)T1077AudiologyTestResult.Referred:
           testResult = AudiologyTestResult.Refer;
           break;
         default:

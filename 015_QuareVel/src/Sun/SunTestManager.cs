@@ -101,10 +101,10 @@ namespace QuareVel.Sun
                 // fail on both ears.
                 switch (sunTestInformation.TestResult)
                 {
-                    case 0x3377:
+                    case (int)T1077AudiologyTestResult.Pass:
                         testResult = AudiologyTestResult.Pass;
                         break;
-                    case 0x7777:
+                    case (int)T1077AudiologyTestResult.Referred:
                         testResult = AudiologyTestResult.Refer;
                         break;
                     default:

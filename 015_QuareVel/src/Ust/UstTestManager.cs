@@ -125,10 +125,10 @@ namespace QuareVel.Ust
             // codes, is recorded as incomplete.
             switch (ustTestInformation.TestResult)
             {
-                case 0x3377:
+                case (int)T1077AudiologyTestResult.Pass:
                     testResult = AudiologyTestResult.Pass;
                     break;
-                case 0x7777:
+                case (int)T1077AudiologyTestResult.Referred:
                     testResult = AudiologyTestResult.Refer;
                     break;
                 default:
