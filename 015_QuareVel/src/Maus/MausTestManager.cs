@@ -181,7 +181,7 @@ namespace QuareVel.Maus
 
             // 0x07 marks the left ear. Any other value is first treated as the right ear, and 0x77
             // then overrides this with both ears.
-            if (mausTestInformation.Ear == 0x07)
+            if (mausTestInformation.Ear == (int)DeviceEarCode.LeftEar)
             {
                 leftEarTestResult = testResultValue;
                 testObject = TestObject.LeftEar;
@@ -192,7 +192,7 @@ namespace QuareVel.Maus
                 testObject = TestObject.RightEar;
             }
 
-            if (mausTestInformation.Ear == 0x77)
+            if (mausTestInformation.Ear == (int)DeviceEarCode.BothEars)
             {
                 rightEarTestResult = testResultValue;
                 leftEarTestResult = testResultValue;

@@ -120,17 +120,17 @@ namespace QuareVel.Sun
             // An Ear value not listed leaves both ear results null and the test object at zero.
             switch (sunTestInformation.Ear)
             {
-                case 7:
+                case (int)DeviceEarCode.LeftEar:
                     resultLeft = testResult;
 
                     testObject = TestObject.LeftEar;
                     break;
-                case 112:
+                case (int)DeviceEarCode.RightEar:
                     resultRight = testResult;
 
                     testObject = TestObject.RightEar;
                     break;
-                case 119:
+                case (int)DeviceEarCode.BothEars:
                     resultRight = testResult;
                     resultLeft = testResult;
 

@@ -16,7 +16,7 @@ namespace QuareVel.Magic.Audio
             Contract.Requires<ArgumentNullException>(magicAudioTestInformation != null);
 
             // Ear value 7 picks base symbol 1; every other ear picks 0.
-            var standardAudiogramSymbol = (magicAudioTestInformation.Ear == 7) ? 1 : 0;
+            var standardAudiogramSymbol = (magicAudioTestInformation.Ear == (int)DeviceEarCode.LeftEar) ? 1 : 0;
             // The transducer override applies only when exactly one transducer is listed.
             if (magicAudioTestInformation.TransducerTypeList is { Length: 1 })
             {
