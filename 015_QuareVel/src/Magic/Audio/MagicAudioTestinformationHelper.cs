@@ -20,8 +20,8 @@ namespace QuareVel.Magic.Audio
             // The transducer override applies only when exactly one transducer is listed.
             if (magicAudioTestInformation.TransducerTypeList is { Length: 1 })
             {
-                if (magicAudioTestInformation.TransducerTypeList[0] == 2929 ||
-                    magicAudioTestInformation.TransducerTypeList[0] == 2930)
+                if (magicAudioTestInformation.TransducerTypeList[0] == (int)ProbeTypes.Bone ||
+                    magicAudioTestInformation.TransducerTypeList[0] == (int)ProbeTypes.BoneWithKey)
                 {
                     standardAudiogramSymbol = 10;
                 }
