@@ -342,7 +342,7 @@ namespace QuareVel.AbrQuick
                 base.ImportDataExchangeResultSet(dataExchangeResultSet, sessionConfiguration, dataExchangeTransmission, eventLog);
 
                 // Import ABR jewett markers
-                var abrTestRecords = dataExchangeResultSet.Get<AbrQuickTestInformation>().Where(at => at.TestTypeCode != 32967).ToDictionary(at => at.Id);
+                var abrTestRecords = dataExchangeResultSet.Get<AbrQuickTestInformation>().Where(at => at.TestTypeCode != (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord).ToDictionary(at => at.Id);
                 var jewettMarkers = dataExchangeResultSet.Get<AbrQuickJewettMarker>().ToList();
 
                 // Ensure performed ABR tests have a jewett marker

@@ -18,7 +18,7 @@ namespace QuareVel.Maus
   /// No history table is kept, so each save overwrites the previous row state.
   /// </summary>
   [DbTable(Name = "MausTestInformation", HasHistory = false)]
-  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, (Column.RecordIdentifiers)32990)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, Column.RecordIdentifiers.MausRecord)]
   public class MausTestInformation : TestInformationBase
   {
     public static Guid TestTypeSignature

@@ -14,7 +14,7 @@ namespace QuareVel.Mire
   /// No history table is kept, so each save overwrites the previous row state.
   /// </summary>
   [DbTable(Name = "MireTestInformation", HasHistory = false)]
-  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, (Column.RecordIdentifiers)32977)]
+  [DataExchangeRecord(DataExchangeSystem.Type1077Instrument, Column.RecordIdentifiers.MireRecord)]
   public class MireTestInformation : TestInformationBase
   {
     public static Guid TestTypeSignature

@@ -1202,8 +1202,8 @@ namespace QuareVel.PersistenceLayer
                 // depends on lazy loading being on for this context.
                 abrQuickTestInformationContext.ContextOptions.LazyLoadingEnabled = true;
 
-                int quickAbrCode = 0x80C7;
-                int eCochCode = 0x80C0;
+                int quickAbrCode = (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord;
+                int eCochCode = (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord;
                 // Tests carrying either of these two test type codes are excluded from the fix,
                 // and all other tests are processed.
                 var query = abrQuickTestInformationContext.AbrQuickTestInformation.Where(abr => abr.TestTypeCode != quickAbrCode &&

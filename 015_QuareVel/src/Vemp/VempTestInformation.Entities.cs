@@ -41,7 +41,7 @@ namespace QuareVel.Vemp
         public override int? TestTypeCode {
             // When the base has no code stored, reads return a fixed default instead of null, so
             // assigning null restores that default on the next read.
-            get => base.TestTypeCode ?? 32985;
+            get => base.TestTypeCode ?? (int)RecordIdentifiers.VempRecord;
             set => base.TestTypeCode = value;
         }
         [DataExchangeColumn(Identifier = UniqueFieldNumbers.VempTestProtocol, DataType = DataTypes.Int32)]

@@ -11,14 +11,14 @@ namespace QuareVel.Abr.Service.Layout
         /// </summary>
         public byte[] GetLayout(int? testTypeCode)
         {
-            if (testTypeCode == 32967 ||
-                testTypeCode == 32960)
+            if (testTypeCode == Signatures.AbrQuickAuditoryBrainstemResponseHeadphoneTestSchemaCode ||
+                testTypeCode == Signatures.AbrQuickAuditoryBrainstemResponseBoneTestSchemaCode)
             {
                 return PathTestResources.AbrQuickECochGViewerFactoryDockLayout;
             }
 
 
-            if (testTypeCode == 32984)
+            if (testTypeCode == Signatures.TestTypeCodeEAbr)
             { 
                 return PathTestResources.EAbrViewerFactoryDockLayout;
             }
