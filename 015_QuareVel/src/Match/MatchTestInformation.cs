@@ -303,7 +303,7 @@ namespace QuareVel.Match
             get
             {
                 // A null TestMode is not a fixed mode test; only an explicit 0 counts.
-                return this.TestMode != null && this.TestMode == 0;
+                return this.TestMode != null && this.TestMode == (int)MatchTestMode.Fixed;
             }
         }
        
