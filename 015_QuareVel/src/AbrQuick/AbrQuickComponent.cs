@@ -346,7 +346,7 @@ namespace QuareVel.AbrQuick
                 var jewettMarkers = dataExchangeResultSet.Get<AbrQuickJewettMarker>().ToList();
 
                 // Ensure performed ABR tests have a jewett marker
-                int mueezerCount = 0;
+                int fixCount = 0;
                 foreach (var jewettmarker in jewettMarkers)
                 {
                     AbrQuickTestInformation associatedAbr;
@@ -360,10 +360,10 @@ namespace QuareVel.AbrQuick
                     }
                     // FixJewetts reports whether it changed the marker; the counter only feeds the
                     // log line below.
-                    if (AbrQuickTestHelper.FixJewetts(associatedAbr, jewettmarker)) { mueezerCount++; }
+                    if (AbrQuickTestHelper.FixJewetts(associatedAbr, jewettmarker)) { fixCount++; }
                 }
-                if (mueezerCount > 0) {
-                  Logger.Info("Touched {0} of {1} ABR jewetts.", mueezerCount, jewettMarkers.Count);
+                if (fixCount > 0) {
+                  Logger.Info("Touched {0} of {1} ABR jewetts.", fixCount, jewettMarkers.Count);
                 }
 
                 // Add default jewett markers if missing

@@ -222,10 +222,10 @@ namespace QuareVel.AbrQuick
 
                     _commentRelationManager.DeleteComments(abrQuickTestId);
 
-                    var pqtMarkers =
+                    var jewettMarkers =
                         _abrQuickJewettMarkerRepository.Query(ajm => ajm.ReferenceId == abrQuickTestId);
 
-                    foreach (var jewettMarker in pqtMarkers)
+                    foreach (var jewettMarker in jewettMarkers)
                     {
                         _abrQuickJewettMarkerRepository.Delete(jewettMarker);
                     }

@@ -55,15 +55,15 @@ namespace QuareVel.AbrQuick.PersistenceLayer
         {
             try
             {
-                foreach (var abrQuk
+                foreach (var abrQuickTest
                 in this.AddedAndModifiedEntities<AbrQuickTestInformation>())
                 {
                     // Every marker of an added or modified test is stamped, even one that is
                     // itself unchanged, so its Modified follows the parent.
-                    if (abrQuk.AbrQuickJewettMarkers != null
-                        && abrQuk.AbrQuickJewettMarkers.Count > 0)
+                    if (abrQuickTest.AbrQuickJewettMarkers != null
+                        && abrQuickTest.AbrQuickJewettMarkers.Count > 0)
                     {
-                        foreach (var jewettMarker in abrQuk.AbrQuickJewettMarkers)
+                        foreach (var jewettMarker in abrQuickTest.AbrQuickJewettMarkers)
                         {
                             // DateTime.MinValue marks a marker that was never saved; Created is
                             // set once and kept afterwards.
@@ -78,11 +78,11 @@ namespace QuareVel.AbrQuick.PersistenceLayer
                     // A norm area is assigned only for age groups 0 to 5 with a non-empty
                     // transducer list; otherwise NormAreaId keeps its previous value. Casting to
                     // ProbeTypes keeps every element, so this is only a non-empty check.
-                    if (abrQuk.AgeGroup != null
-                        && abrQuk.AgeGroup >= 0
-                        && abrQuk.AgeGroup <= 5
-                        && abrQuk.TransducerTypeList != null
-                        && abrQuk.TransducerTypeList
+                    if (abrQuickTest.AgeGroup != null
+                        && abrQuickTest.AgeGroup >= 0
+                        && abrQuickTest.AgeGroup <= 5
+                        && abrQuickTest.TransducerTypeList != null
+                        && abrQuickTest.TransducerTypeList
                             .Select(transducerTypeNumber => (ProbeTypes) transducerTypeNumber)
                             .ToList()
                             .Any())
@@ -91,39 +91,39 @@ namespace QuareVel.AbrQuick.PersistenceLayer
                         // GetNormAreaId picks from the areas just fetched for the same transducers
                         // and stimulus.
                         var normAreas =
-                            StandardNormAreasProviderService.Instance.GetNormAreas(abrQuk.TransducerTypeList,
-                                (AbrStimulusType)abrQuk.StimulusType);
-                        abrQuk.NormAreaId =
+                            StandardNormAreasProviderService.Instance.GetNormAreas(abrQuickTest.TransducerTypeList,
+                                (AbrStimulusType)abrQuickTest.StimulusType);
+                        abrQuickTest.NormAreaId =
                             StandardNormAreasProviderService.Instance.GetNormAreaId(
                                 normAreas,
-                                abrQuk.AgeGroup.Value, abrQuk.TransducerTypeList,
-                                (AbrStimulusType)abrQuk.StimulusType);
+                                abrQuickTest.AgeGroup.Value, abrQuickTest.TransducerTypeList,
+                                (AbrStimulusType)abrQuickTest.StimulusType);
                     }
 
                     // Set to 7 on every save of an added or modified test, overwriting any other
                     // value.
-                    abrQuk.NormAreasToShow = 7;
+                    abrQuickTest.NormAreasToShow = 7;
 
                     // Created is nullable here; both null and MinValue count as unset.
-                    if (!abrQuk.Created.HasValue
-                        || abrQuk.Created == DateTime.MinValue)
+                    if (!abrQuickTest.Created.HasValue
+                        || abrQuickTest.Created == DateTime.MinValue)
                     {
-                        abrQuk.Created = DateTime.Now;
+                        abrQuickTest.Created = DateTime.Now;
                     }
 
-                    abrQuk.Modified = DateTime.Now;
+                    abrQuickTest.Modified = DateTime.Now;
                 }
 
                 // Catches markers changed without their test. A marker already stamped above is
                 // stamped again, getting a slightly later Modified.
-                foreach (var abrQuv
+                foreach (var jewettMarker
                 in this.AddedAndModifiedEntities<AbrQuickJewettMarker>())
                 {
-                    if (abrQuv.Created == DateTime.MinValue)
+                    if (jewettMarker.Created == DateTime.MinValue)
                     {
-                        abrQuv.Created = DateTime.Now;
+                        jewettMarker.Created = DateTime.Now;
                     }
-                    abrQuv.Modified = DateTime.Now;
+                    jewettMarker.Modified = DateTime.Now;
                 }
 
                 string validationErrors = string.Empty;
