@@ -207,7 +207,7 @@ namespace QuareVel.Vemp
             {
                 // One audiology test can own several VEMP records, and each one is removed in
                 // turn.
-                var vempInformations = _vempInformationRepository.Query(aqt => aqt.AudiologyTestId == audiologyTestInformationId);
+                var vempInformations = _vempInformationRepository.Query(vti => vti.AudiologyTestId == audiologyTestInformationId);
                 foreach (var vempInformation in vempInformations)
                 {
                     // The id is copied before the entity is deleted, so later queries keep a
@@ -218,7 +218,7 @@ namespace QuareVel.Vemp
                     _commentRelationManager.DeleteComments(tempVempTestId);
 
                     // Second: remove associated vemp peak markers
-                    var markers = _vempPeakMarkerRepository.Query(ajm => ajm.ReferenceId == tempVempTestId);
+                    var markers = _vempPeakMarkerRepository.Query(vpm => vpm.ReferenceId == tempVempTestId);
                     foreach (var m in markers)
                     {
                         // Markers are linked by ReferenceId rather than a navigation property, so
@@ -250,7 +250,7 @@ namespace QuareVel.Vemp
 
             try
             {
-                var vempInformations = _vempInformationRepository.Query(aqt => aqt.AudiologyTestId == audiologyTestInformationId);
+                var vempInformations = _vempInformationRepository.Query(vti => vti.AudiologyTestId == audiologyTestInformationId);
                 foreach (var test in vempInformations)
                 {
                     // This only changes the tracked entity; Save must be called to persist the new
