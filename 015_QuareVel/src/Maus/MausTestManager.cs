@@ -13,7 +13,6 @@ namespace QuareVel.Maus
     using QuareVel.PatientManagement;
     using QuareVel.Singleton;
     using QuareVel.UserInterface.ModelViewController;
-    using MausType = QuareVel.AudiologyTest.TestType;
 
     /// <summary>
     /// MAUS test manager.
@@ -205,7 +204,7 @@ namespace QuareVel.Maus
             AudiologyTestInformation newStandardTestDetail = new AudiologyTestInformation
                                                                         {
                                                                             TestDetailId = Guid.NewGuid(),
-                                                                            ETestType = MausType.Maus,
+                                                                            ETestType = TestType.Maus,
                                                                             ETestObject = testObject,
                                                                             TestTypeSignature = MausTestInformation.TestTypeSignature,
                                                                             PatientId = mausTestInformation.PatientId,
