@@ -414,10 +414,10 @@ namespace QuareVel.Soae
     /// Turns a stored SOAE detail record into a general per-ear test record and, as a side effect,
     /// links the detail record to it by setting its AudiologyTestId.
     /// </summary>
-    public static AudiologyTestInformation CreateAudiologyTestInformation(SoaeTestInformation SoaeTestInformation)
+    public static AudiologyTestInformation CreateAudiologyTestInformation(SoaeTestInformation soaeTestInformation)
     {
       AudiologyTestResult? testResult;
-      switch (SoaeTestInformation.TestResult)
+      switch (soaeTestInformation.TestResult)
       {
         // Only these two result codes map to Pass or Refer; any other code is reported as
         // Empty.
@@ -437,7 +437,7 @@ namespace QuareVel.Soae
       TestObject testObject;
       // Any Ear value other than LeftEar, including unknown values, is filed as the right ear; the
       // other ear's result stays null.
-      if (SoaeTestInformation.Ear == (int) DeviceEarCode.LeftEar)
+      if (soaeTestInformation.Ear == (int) DeviceEarCode.LeftEar)
       {
         leftResult = testResult;
         testObject = TestObject.LeftEar;
@@ -450,7 +450,7 @@ namespace QuareVel.Soae
 
       // Duration is multiplied by 1000 on the way to the general record; a missing duration
       // becomes 0.
-      var duration = SoaeTestInformation.Duration == null ? 0 : SoaeTestInformation.Duration.Value*1000;
+      var duration = soaeTestInformation.Duration == null ? 0 : soaeTestInformation.Duration.Value*1000;
 
       var audiologyTestInformation = new AudiologyTestInformation
       {
@@ -458,44 +458,44 @@ namespace QuareVel.Soae
         ETestType = TestType.Soae,
         ETestObject = testObject,
         TestTypeSignature = QuareVel.Soae.SoaeTestInformation.TestTypeSignature,
-        PatientId = SoaeTestInformation.PatientId,
-        TestDate = SoaeTestInformation.TestTimeStamp,
+        PatientId = soaeTestInformation.PatientId,
+        TestDate = soaeTestInformation.TestTimeStamp,
         ERightEarTestResult = rightResult,
         ELeftEarTestResult = leftResult,
         Duration = duration
       };
       // Empty GUIDs are not copied, leaving the general record's own defaults for user, location
       // and facility.
-      if (SoaeTestInformation.UserAccountId != Guid.Empty)
+      if (soaeTestInformation.UserAccountId != Guid.Empty)
       {
-        audiologyTestInformation.UserAccountId = SoaeTestInformation.UserAccountId;
+        audiologyTestInformation.UserAccountId = soaeTestInformation.UserAccountId;
       }
-      if (SoaeTestInformation.LocationId != Guid.Empty)
+      if (soaeTestInformation.LocationId != Guid.Empty)
       {
-        audiologyTestInformation.FacilityLocationId = SoaeTestInformation.LocationId;
+        audiologyTestInformation.FacilityLocationId = soaeTestInformation.LocationId;
       }
-      if (SoaeTestInformation.FacilityId != Guid.Empty)
+      if (soaeTestInformation.FacilityId != Guid.Empty)
       {
-        audiologyTestInformation.FacilityId = SoaeTestInformation.FacilityId;
+        audiologyTestInformation.FacilityId = soaeTestInformation.FacilityId;
       }
 
       // Must run before the detail record is saved, or it cannot be found again by
       // AudiologyTestId.
-      SoaeTestInformation.AudiologyTestId = audiologyTestInformation.TestDetailId;
+      soaeTestInformation.AudiologyTestId = audiologyTestInformation.TestDetailId;
 
       // Matches the instrument by serial number compared as text with a case-sensitive
       // ordinal-culture compare; with no match InstrumentId is left unset.
       var instrument =
         InstrumentManager.Instance.Instruments.FirstOrDefault(
-          i => string.Compare(i.SerialNumber, Convert.ToString(SoaeTestInformation.InstrumentSerialNumber)) == 0);
+          i => string.Compare(i.SerialNumber, Convert.ToString(soaeTestInformation.InstrumentSerialNumber)) == 0);
       if (instrument != null)
       {
         audiologyTestInformation.InstrumentId = instrument.Id;
       }
 
-      if (!string.IsNullOrEmpty(SoaeTestInformation.TestName))
+      if (!string.IsNullOrEmpty(soaeTestInformation.TestName))
       {
-        audiologyTestInformation.TestName = SoaeTestInformation.TestName;
+        audiologyTestInformation.TestName = soaeTestInformation.TestName;
       }
 
       return audiologyTestInformation;
