@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
+using QuareVel.AudiologyTest;
 using QuareVel.DataExchange.PersistenceLayer;
 using QuareVel.DataPersistence;
 using QuareVel.Events;
@@ -14,6 +15,7 @@ using QuareVel.Logging;
 using QuareVel.PatientManagement;
 using QuareVel.Reflex;
 using QuareVel.Tymp;
+using QuareVel.Type1077.DataExchange.Column;
 
 namespace QuareVel.DataExchange.AudBase
 {
@@ -84,33 +86,33 @@ namespace QuareVel.DataExchange.AudBase
                 // throws InvalidCastException if a matching entry is not really a
                 // TympTestInformation, and the outer catch then turns that into an error result.
                 var alltest_tymp = resultSets.Get<TympTestInformation>().Where(t =>
-                    t.TestTypeCode == 32965).ToList();
+                    t.TestTypeCode == (int)RecordIdentifiers.TympRecord).ToList();
                 if (!alltest_tymp.Any())
                     alltest_tymp =
                         resultSets.Get<ITestInformation>()
-                            .Where(t => t.TestTypeCode == 32965)
+                            .Where(t => t.TestTypeCode == (int)RecordIdentifiers.TympRecord)
                             .Cast<TympTestInformation>().DistinctBy(t => t.AudiologyTestId)
                             .ToList();
                 // Reflex growth and reflex decay both use ReflexTestInformation and are told apart
                 // only by TestTypeCode.
                 var alltest_reflex =
                     resultSets.Get<ReflexTestInformation>()
-                        .Where(t => t.TestTypeCode == 32966)
+                        .Where(t => t.TestTypeCode == (int)RecordIdentifiers.ReflexRecord)
                         .ToList();
                 if (!alltest_reflex.Any())
                     alltest_reflex =
                         resultSets.Get<ITestInformation>()
-                            .Where(t => t.TestTypeCode == 32966)
+                            .Where(t => t.TestTypeCode == (int)RecordIdentifiers.ReflexRecord)
                             .Cast<ReflexTestInformation>().DistinctBy(t => t.AudiologyTestId)
                             .ToList();
                 var alltest_decay =
                     resultSets.Get<ReflexTestInformation>()
-                        .Where(t => t.TestTypeCode == 32968)
+                        .Where(t => t.TestTypeCode == (int)RecordIdentifiers.ReflexDecayRecord)
                         .ToList();
                 if (!alltest_decay.Any())
                     alltest_decay =
                         resultSets.Get<ITestInformation>()
-                            .Where(t => t.TestTypeCode == 32968)
+                            .Where(t => t.TestTypeCode == (int)RecordIdentifiers.ReflexDecayRecord)
                             .Cast<ReflexTestInformation>().DistinctBy(t => t.AudiologyTestId)
                             .ToList();
                 // check for data
@@ -228,7 +230,7 @@ namespace QuareVel.DataExchange.AudBase
                     datatype.Session[0].Test[test_nr].Data[0].Measured[0].Measurement[0].Items = measured_tymptrace;
                     // An Ear code of 112 maps to Right. Every other value, including an unset one,
                     // is exported as Left.
-                    datatype.Session[0].Test[test_nr].Data[0].Measured[0].EarSide = (tn.Ear == 112) ? EarsideType.Right : EarsideType.Left;
+                    datatype.Session[0].Test[test_nr].Data[0].Measured[0].EarSide = (tn.Ear == (int)DeviceEarCode.RightEar) ? EarsideType.Right : EarsideType.Left;
                     // results
                     datatype.Session[0].Test[test_nr].Data[0].Measured[0].ItemsElementName = new ItemsChoiceType[3];
                     datatype.Session[0].Test[test_nr].Data[0].Measured[0].ItemsElementName[0] = (ItemsChoiceType.PeakPressure);
@@ -260,7 +262,7 @@ namespace QuareVel.DataExchange.AudBase
                     datatype.Session[0].Test[test_nr].Data[0].Calculated[0].ItemsElementName = new ItemsChoiceType2[] { ItemsChoiceType2.EarSide, ItemsChoiceType2.NumberOfRows, ItemsChoiceType2.NumberOfColumns };
                     // Rows and columns are written as a fixed 8 by 8, whatever the trace list
                     // holds.
-                    datatype.Session[0].Test[test_nr].Data[0].Calculated[0].Items = new object[] { (tr.Ear == 112) ? EarsideType.Right : EarsideType.Left, 8, 8 };
+                    datatype.Session[0].Test[test_nr].Data[0].Calculated[0].Items = new object[] { (tr.Ear == (int)DeviceEarCode.RightEar) ? EarsideType.Right : EarsideType.Left, 8, 8 };
 
                     // settings
                     datatype.Session[0].Test[test_nr].Data[0].Settings = new TestSettingsType();
@@ -311,7 +313,7 @@ namespace QuareVel.DataExchange.AudBase
                         foreach (var mt in tr.ReflexTraceList.Where(p => p.frequency == f))
                         {
                             datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter] = new MeasuredDataType();
-                            datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].EarSide = (tr.Ear == 112) ? EarsideType.Right : EarsideType.Left;
+                            datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].EarSide = (tr.Ear == (int)DeviceEarCode.RightEar) ? EarsideType.Right : EarsideType.Left;
                             datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].ItemsElementName = new ItemsChoiceType[] { ItemsChoiceType.Row, ItemsChoiceType.Col, ItemsChoiceType.Level, ItemsChoiceType.Pressure, ItemsChoiceType.Stimulus, ItemsChoiceType.Output, ItemsChoiceType.ReflexDetected };
                             // ReflexDetected is read from bit value 4 of state. Pressure falls
                             // back to 0 when the test has no ReflexPressure.
@@ -361,7 +363,7 @@ namespace QuareVel.DataExchange.AudBase
                     datatype.Session[0].Test[test_nr].Data[0].Calculated[0] = new TestDataTypeRecordedDataCalculated();
                     datatype.Session[0].Test[test_nr].Data[0].Calculated[0].ItemsElementName = new ItemsChoiceType2[] { ItemsChoiceType2.EarSide, ItemsChoiceType2.NumberOfRows, ItemsChoiceType2.NumberOfColumns };
                     // As with the growth test, the grid size is written as a fixed 8 by 8.
-                    datatype.Session[0].Test[test_nr].Data[0].Calculated[0].Items = new object[] { (tr.Ear == 112) ? EarsideType.Right : EarsideType.Left, 8, 8 };
+                    datatype.Session[0].Test[test_nr].Data[0].Calculated[0].Items = new object[] { (tr.Ear == (int)DeviceEarCode.RightEar) ? EarsideType.Right : EarsideType.Left, 8, 8 };
 
                     // settings
                     datatype.Session[0].Test[test_nr].Data[0].Settings = new TestSettingsType();
@@ -403,7 +405,7 @@ namespace QuareVel.DataExchange.AudBase
                         foreach (var mt in tr.ReflexTraceList.Where(p => p.frequency == f))
                         {
                             datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter] = new MeasuredDataType();
-                            datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].EarSide = (tr.Ear == 112) ? EarsideType.Right : EarsideType.Left;
+                            datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].EarSide = (tr.Ear == (int)DeviceEarCode.RightEar) ? EarsideType.Right : EarsideType.Left;
                             datatype.Session[0].Test[test_nr].Data[0].Measured[reflex_counter].ItemsElementName = new ItemsChoiceType[] { ItemsChoiceType.Row, ItemsChoiceType.Col, ItemsChoiceType.Level, ItemsChoiceType.Pressure, ItemsChoiceType.Stimulus, ItemsChoiceType.Output, ItemsChoiceType.DecayValue };
                             // DecayValue is taken from timeval_ms rather than from the trace
                             // samples.

@@ -64,12 +64,12 @@ namespace QuareVel.DataExchange.GDT
                 {
                     case 1:
                     {
-                        newPatient.PatientContact.Gender = (short) 2;
+                        newPatient.PatientContact.EGender = Gender.Male;
                         break;
                     }
                     case 2:
                     {
-                        newPatient.PatientContact.Gender = (short) 4;
+                        newPatient.PatientContact.EGender = Gender.Female;
                         break;
                     }
                 }

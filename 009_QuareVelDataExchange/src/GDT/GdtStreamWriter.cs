@@ -334,7 +334,7 @@ namespace QuareVel.DataExchange.GDT
                         var sb92065 = new StringBuilder();
                         // This line follows the same rule. For example, field 9206 with number 3
                         // and "\r\n" makes 7 characters plus 3, giving "010".
-                        sb92065.AppendFormat("{0:0000}{1}{2}", 9206, encodingNumber, Separator);
+                        sb92065.AppendFormat("{0:0000}{1}{2}", (int)GdtFieldIdentifiers.VerwendeterZeichensatz, encodingNumber, Separator);
                         // gibt die Länge an, Länge von Feldkennung, Inhalt incl Trennzeichen und Zeilenende
                         sb92065.Insert(0, $"{sb92065.Length + 3:000}");
 
@@ -354,7 +354,7 @@ namespace QuareVel.DataExchange.GDT
                 // 200-character buffer gives "0148100" + "00214". Lengths above 99999 print more
                 // digits because "00000" only sets a minimum width.
                 string beginningOfFile =
-                    $"{contentLengthWithoutEncoding:000}{8100:0000}{completeStream.Length + contentLengthWithoutEncoding:00000}{Separator}";
+                    $"{contentLengthWithoutEncoding:000}{(int)GdtFieldIdentifiers.Satzlaenge:0000}{completeStream.Length + contentLengthWithoutEncoding:00000}{Separator}";
                 // This also inserts at 13, ahead of any 9206 line, so the final order is first
                 // line, 8100, 9206, then the remaining fields. The record length must be computed
                 // before this insert but after the 9206 insert so that it includes that line.

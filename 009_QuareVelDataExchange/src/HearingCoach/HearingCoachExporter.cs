@@ -528,7 +528,7 @@ namespace QuareVel.DataExchange.HearingCoach
             exportEntity.ProtocolUsed = "HC";
             // Only the ear code 112 maps to Right. Every other value, including 0x07 below, is
             // written as Left.
-            exportEntity.Ear = testEntity.Ear == 112 ? "Right" : "Left";
+            exportEntity.Ear = testEntity.Ear == (int)DeviceEarCode.RightEar ? "Right" : "Left";
             // Duration is divided by 1000 with integer-style rounding down when it is an integer.
             // For example, 4500 gives 4.
             exportEntity.TestDuration = testEntity.Duration / 1000;
@@ -539,7 +539,7 @@ namespace QuareVel.DataExchange.HearingCoach
             {
                 if (testEntity.BinauralTestInformationId != new Guid("ffffffff-ffff-ffff-ffff-ffffffffffff"))
                 {
-                    if (testEntity.Ear == 0x07)
+                    if (testEntity.Ear == (int)DeviceEarCode.LeftEar)
                     {
                         exportEntity.ProbeId = testEntity.TransducerSerialNumberList[1];
                         return;

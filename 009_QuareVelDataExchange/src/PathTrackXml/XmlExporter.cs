@@ -802,15 +802,15 @@ namespace QuareVel.DataExchange.PathTrackXml
             {
                 switch (ear.Value)
                 {
-                    case 5:
-                    case 7:
+                    case (int)DeviceEarCode.LeftLoudspeaker:
+                    case (int)DeviceEarCode.LeftEar:
                         return TestObjectType.LeftEar;
-                    case 80:
-                    case 112:
+                    case (int)DeviceEarCode.RightLoudspeaker:
+                    case (int)DeviceEarCode.RightEar:
                         return TestObjectType.RightEar;
-                    case 85:
-                    case 119:
-                    case 28791:
+                    case (int)DeviceEarCode.BothLoudspeakers:
+                    case (int)DeviceEarCode.BothEars:
+                    case (int)DeviceEarCode.BothEarsObsolete:
                         return TestObjectType.BothEars;
                     default:
                         return null;
