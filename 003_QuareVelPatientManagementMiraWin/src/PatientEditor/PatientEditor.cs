@@ -110,7 +110,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         /// </summary>
         public IDictionary<string, ISupportEditingValidation> Editors
         {
-            get { return this._fields.ToDictionary(f => f.ConfigurationName, f => (ISupportEditingValidation)f.Editor); }
+            get { return this._fields.ToDictionary(f => f.ConfigurationName, f => f.Editor); }
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
         public bool ValidateFields()
         {
             var valid = true;
-            foreach (var field in this._fields.Where(f => ((IControl)f.Editor).IsActive))
+            foreach (var field in this._fields.Where(f => f.Editor.IsActive))
             {
                 valid &= field.Editor.Validate();
             }
@@ -278,7 +278,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.PatientEditor
                     continue;
                 }
 
-                ((IControl)field.Editor).IsActive = entity.IsActive;
+                field.Editor.IsActive = entity.IsActive;
                 field.Editor.IsMandatory = (entity.Value & (FieldConfigurationType.MandatoryGroup1 | FieldConfigurationType.MandatoryGroup2 | FieldConfigurationType.MandatoryGroup3)) != 0;
                 field.Item.Text = entity.DisplayName + (field.Editor.IsMandatory ? " *" : string.Empty);
                 DevExpressLayoutHelper.Instance.SetVisible(field.Control, entity.IsActive);

@@ -631,7 +631,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                     var noisePoint = new DataPoint(singleResult.Frequency2, singleResult.Noise);
                     // The range spans from MinStimulusLevel (-30 dB) up to the noise value, so the
                     // area below the noise floor is filled down to the bottom of the Y axis.
-                    var noiseAreaPoint = new DataPoint(singleResult.Frequency2, new[] { (double)MinStimulusLevel, singleResult.Noise });
+                    var noiseAreaPoint = new DataPoint(singleResult.Frequency2, new[] { MinStimulusLevel, singleResult.Noise });
                     var pointToolTip = $" {singleResult.Frequency2} Hz: {Math.Round(singleResult.Dpoae, 1)} dB";
                     point.ToolTip = string.Format(Resources.DpGramViewer_DpStimulusLevelSeries_Tooltip, pointToolTip);
                     // This check must come before the TestResult check below. That way a flag

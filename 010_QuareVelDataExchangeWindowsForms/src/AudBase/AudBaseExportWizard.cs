@@ -476,7 +476,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                     string folder = Path.GetDirectoryName(folderSelection.Text);
                     // The folder must pass name validation and exist before the file part is
                     // considered.
-                    if (new FolderNameValidator().Validate((object)folder) && FileSystemHelper.DoesFolderExist(folder))
+                    if (new FolderNameValidator().Validate(folder) && FileSystemHelper.DoesFolderExist(folder))
                     {
                         string fileName = folderSelection.Text;
                         if (!string.IsNullOrEmpty(Path.GetFileName(folderSelection.Text)))

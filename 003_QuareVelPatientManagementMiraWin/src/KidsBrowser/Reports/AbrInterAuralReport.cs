@@ -568,7 +568,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 // The value 16000 is divided by the interval with integer division, for example
                 // 16000 / 320 gives "50 Hz" and 16000 / 300 gives "53 Hz". A null interval prints
                 // the not-available text.
-                labelStimulusRateValue.Text = testDetail.InterStimulusInterval.HasValue ? string.Format("{0} Hz", (int?)16000 / testDetail.InterStimulusInterval) : notAvailableText;
+                labelStimulusRateValue.Text = testDetail.InterStimulusInterval.HasValue ? string.Format("{0} Hz", 16000 / testDetail.InterStimulusInterval) : notAvailableText;
             }
         }
 

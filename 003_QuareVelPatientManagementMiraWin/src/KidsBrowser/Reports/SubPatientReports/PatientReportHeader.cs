@@ -54,18 +54,18 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports.SubPa
             // The two address labels get several bindings (patient, mother, caregiver), each
             // guarded by its own predicate. XrBindingHelper resolves which source fills a label,
             // so keep the predicates and their order together.
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfPatient.PrimaryContactAddress.Address1, (string)null, PatientHelper.IsPatientAddressAvailable);
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfPatient.PrimaryContactAddress.ZipCity, (string)null, PatientHelper.IsPatientAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfPatient.PrimaryContactAddress.Address1, null, PatientHelper.IsPatientAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfPatient.PrimaryContactAddress.ZipCity, null, PatientHelper.IsPatientAddressAvailable);
             // The mother's name appears only when the patient has no address of their own. This
             // keeps a mother's name from being printed above the patient's own address lines.
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverName, p => p.ContactOfMother.FullName,(string)null,patient => PatientHelper.IsMotherAddressAvailable(patient) && !PatientHelper.IsPatientAddressAvailable(patient));
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfMother.PrimaryContactAddress.Address1, (string)null, PatientHelper.IsMotherAddressAvailable);
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfMother.PrimaryContactAddress.ZipCity, (string)null, PatientHelper.IsMotherAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverName, p => p.ContactOfMother.FullName,null,patient => PatientHelper.IsMotherAddressAvailable(patient) && !PatientHelper.IsPatientAddressAvailable(patient));
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfMother.PrimaryContactAddress.Address1, null, PatientHelper.IsMotherAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfMother.PrimaryContactAddress.ZipCity, null, PatientHelper.IsMotherAddressAvailable);
             // The same rule applies to the caregiver's name: it is shown only when the patient's
             // own address is unavailable.
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverName, p => p.ContactOfCaregiver.FullName, (string)null, patient => PatientHelper.IsCaregiverAddressAvailable(patient) && !PatientHelper.IsPatientAddressAvailable(patient));
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfCaregiver.PrimaryContactAddress.Address1, (string)null, PatientHelper.IsCaregiverAddressAvailable);
-            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfCaregiver.PrimaryContactAddress.ZipCity, (string)null, PatientHelper.IsCaregiverAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverName, p => p.ContactOfCaregiver.FullName, null, patient => PatientHelper.IsCaregiverAddressAvailable(patient) && !PatientHelper.IsPatientAddressAvailable(patient));
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddress1, p => p.ContactOfCaregiver.PrimaryContactAddress.Address1, null, PatientHelper.IsCaregiverAddressAvailable);
+            _patientBindingHelper.AddText(xrReportHeaderCaregiverContactPrimaryAddressCity, p => p.ContactOfCaregiver.PrimaryContactAddress.ZipCity, null, PatientHelper.IsCaregiverAddressAvailable);
 
             // The header can shrink, so labels suppressed by null values don't leave empty space.
             CanShrink = true;
