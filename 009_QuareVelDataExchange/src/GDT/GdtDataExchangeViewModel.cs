@@ -428,9 +428,7 @@ namespace QuareVel.DataExchange.GDT
             try { pipeStream.WaitForPipeDrain(); } catch (PlatformNotSupportedException) { }
 
             var sr = new StreamReader(pipeStream);
-            var inputStream = sr.BaseStream;
-            
-            return inputStream;
+            return sr.BaseStream;
         }
     }
 

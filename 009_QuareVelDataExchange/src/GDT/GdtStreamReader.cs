@@ -153,9 +153,7 @@ namespace QuareVel.DataExchange.GDT
             var encoding = GdtConfigurationHelper.GetEncoding(gdtConfiguration.EEncoding);
 
             // create instance
-            var instance = new GdtStreamReader(fileName, encoding);
-
-            return instance;
+            return new GdtStreamReader(fileName, encoding);
         }
 
         #endregion

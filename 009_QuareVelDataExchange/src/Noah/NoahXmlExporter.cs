@@ -169,8 +169,7 @@ namespace QuareVel.DataExchange.Noah
             Contract.Requires<ArgumentNullException>(resultSets != null, "resultSets != null");
             Contract.Requires<ArgumentNullException>(sessionConfiguration != null, "sessionConfiguration != null");
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null, "dataExchangeTransmission != null");
-            var returnValue = ExchangeResultSet(resultSets, dataExchangeTransmission, eventLog);
-            return returnValue;
+            return ExchangeResultSet(resultSets, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>

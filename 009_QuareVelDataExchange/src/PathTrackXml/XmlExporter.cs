@@ -659,9 +659,7 @@ namespace QuareVel.DataExchange.PathTrackXml
             // Brackets are added after all fields, so an empty summary still appears as "[]".
             patientSummary.Insert(0, '[').Append(']');
 
-            String summary = patientSummary.ToString();
-
-            return summary;
+            return patientSummary.ToString();
         }
 
         private String GetTestSummary(String testType, BaseTestType[] tests)
@@ -683,9 +681,7 @@ namespace QuareVel.DataExchange.PathTrackXml
 
             testSummary.AppendFormat(DataExchangeResources.EventLog_DumpField_TestSummary, testType, passedBoth, failedBoth, incompleteBoth, passedRight, failedRight, incompleteRight);
 
-            String summary = testSummary.ToString();
-
-            return summary;
+            return testSummary.ToString();
         }
 
         /// <summary>
