@@ -158,14 +158,14 @@ namespace QuareVel.DataExchange.Excel
                         {
                             // Row 0 holds the bold, yellow-filled headers, in the order the
                             // registry returns the columns.
-                            var obj = currentWorkSheet.Cells[rowNumber, columnIndex];
-                            obj.Value = column.FullName;
-                            obj.Style.FillPattern.SetSolid(Color.LightYellow);
-                            obj.Style.Font.Weight = ExcelFont.BoldWeight;
-                            var obj2 = currentWorkSheet.Columns[columnIndex];
-                            if (obj2 != null)
+                            var headerCell = currentWorkSheet.Cells[rowNumber, columnIndex];
+                            headerCell.Value = column.FullName;
+                            headerCell.Style.FillPattern.SetSolid(Color.LightYellow);
+                            headerCell.Style.Font.Weight = ExcelFont.BoldWeight;
+                            var worksheetColumn = currentWorkSheet.Columns[columnIndex];
+                            if (worksheetColumn != null)
                             {
-                                obj2.AutoFit();
+                                worksheetColumn.AutoFit();
                             }
                             columnIndex++;
                         }
@@ -184,10 +184,10 @@ namespace QuareVel.DataExchange.Excel
                                     // Rows are read by the indexes 0 to RowCount-1, so a row key
                                     // outside that range would be skipped.
                                     cell.Value = _worksheet.GetValue(rowNumber, column);
-                                    var obj2 = currentWorkSheet.Columns[columnIndex];
-                                    if (obj2 != null)
+                                    var worksheetColumn = currentWorkSheet.Columns[columnIndex];
+                                    if (worksheetColumn != null)
                                     {
-                                        obj2.AutoFit();
+                                        worksheetColumn.AutoFit();
                                     }
                                 }
                                 columnIndex++;

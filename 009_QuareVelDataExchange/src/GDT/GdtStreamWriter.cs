@@ -331,19 +331,19 @@ namespace QuareVel.DataExchange.GDT
                     if (encodingNumber != 2)
                     {
                         // Feld 9206: Zeichensatz
-                        var sb92065 = new StringBuilder();
+                        var characterSetLine = new StringBuilder();
                         // This line follows the same rule. For example, field 9206 with number 3
                         // and "\r\n" makes 7 characters plus 3, giving "010".
-                        sb92065.AppendFormat("{0:0000}{1}{2}", (int)GdtFieldIdentifiers.VerwendeterZeichensatz, encodingNumber, Separator);
+                        characterSetLine.AppendFormat("{0:0000}{1}{2}", (int)GdtFieldIdentifiers.VerwendeterZeichensatz, encodingNumber, Separator);
                         // gibt die Länge an, Länge von Feldkennung, Inhalt incl Trennzeichen und Zeilenende
-                        sb92065.Insert(0, $"{sb92065.Length + 3:000}");
+                        characterSetLine.Insert(0, $"{characterSetLine.Length + 3:000}");
 
                         // Inserting at character 13 places the 9206 line directly after the first
                         // record line. This assumes that line is exactly 13 characters: 3 length
                         // digits, 4 field digits, 4 content characters and a 2-character
                         // Separator. The buffer needs at least 13 characters, otherwise
                         // StringBuilder.Insert throws ArgumentOutOfRangeException.
-                        completeStream.Insert(13, sb92065);
+                        completeStream.Insert(13, characterSetLine);
                     }
                 }
 

@@ -192,12 +192,12 @@ namespace QuareVel.DataExchange.Noah
                 var iUclLoop = 0;
                 // The registry key that holds the Noah installation folder depends on which
                 // application system is configured.
-                string installationPath =SystemConfiguration.SystemConfigurationManager.Instance.ApplicationSystem == SystemConfiguration.ApplicationSystem.Mira
+                string registryPath =SystemConfiguration.SystemConfigurationManager.Instance.ApplicationSystem == SystemConfiguration.ApplicationSystem.Mira
                      ? Signatures.MiraRegistryPath
                      : Signatures.BioLinkRegistryPath;
-                string ifp = this._registryReadService.GetHKeyLocalMachineStringValue(installationPath, "NoahInstallationFolder", string.Empty);
+                string noahInstallationFolder = this._registryReadService.GetHKeyLocalMachineStringValue(registryPath, "NoahInstallationFolder", string.Empty);
 
-                Logger.Info("Mira Path from Registry: |" + ifp + "|");
+                Logger.Info("Mira Path from Registry: |" + noahInstallationFolder + "|");
                 var audiometricStandard = new HIMSAAudiometricStandard();
                 var testList = resultSets.Get<PTA.PtaTestInformation>().ToList();
 
@@ -316,7 +316,7 @@ namespace QuareVel.DataExchange.Noah
 
                     // Start NOAH user interface before trying to connect to it
                     //
-                    if (!_processStartingService.StartProcess(ifp, NoahClientExecutable, true))
+                    if (!_processStartingService.StartProcess(noahInstallationFolder, NoahClientExecutable, true))
                     {
                         EventLogHelper.Add(eventLog, Events.EventSeverity.Warning, Properties.DataExchangeResources.Noah_ClientForNoahNotFound, null);
                         return ExchangeResult.Failure;

@@ -305,7 +305,7 @@ namespace QuareVel.DataExchange.PathTrackXml
                             riskIndicator.NameTranslationList = GetResourceTranslations("RiskIndicatorList", riskIndicator.NameLanguageId);
                         }
 
-                        PatientRiskFactorType riskValueType = new PatientRiskFactorType()
+                        PatientRiskFactorType riskFactor = new PatientRiskFactorType()
                         {
                             Id = GetTargetValue(riskIndicator.Id),
                             Name = riskIndicator.Name,
@@ -315,10 +315,10 @@ namespace QuareVel.DataExchange.PathTrackXml
                         {
                             // Cast assumes the stored numeric value lines up with the members of
                             // RiskFactorValueType; no range check is made.
-                            riskValueType.Value = (RiskFactorValueType) riskAssociation.RiskIndicatorValue.Value;
+                            riskFactor.Value = (RiskFactorValueType) riskAssociation.RiskIndicatorValue.Value;
                         }
 
-                        riskIndicators.Add(riskValueType);
+                        riskIndicators.Add(riskFactor);
                     }
                 }
             }

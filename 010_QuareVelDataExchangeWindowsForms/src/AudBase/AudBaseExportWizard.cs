@@ -409,7 +409,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
 
             try
             {
-                bool flag = false;
+                bool folderExists = false;
                 try
                 {
                     Cursor.Current = Cursors.WaitCursor;
@@ -417,7 +417,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                     // check throws, an error is shown and the dialog opens with an empty initial
                     // directory.
                     if (!string.IsNullOrEmpty(folderSelection.Text))
-                        flag = FileSystemHelper.DoesFolderExist(Path.GetDirectoryName(folderSelection.Text));
+                        folderExists = FileSystemHelper.DoesFolderExist(Path.GetDirectoryName(folderSelection.Text));
                 }
                 catch
                 {
@@ -432,7 +432,7 @@ namespace QuareVel.DataExchange.WindowsForms.AudBase
                     Cursor.Current = Cursors.Default;
                 }
 
-                string initialDirectory = flag ? Path.GetDirectoryName(folderSelection.Text) : string.Empty;
+                string initialDirectory = folderExists ? Path.GetDirectoryName(folderSelection.Text) : string.Empty;
 
                 if (DialogResponse.Ok ==
                     _dialogService.ShowFileSaveDialog(

@@ -424,8 +424,8 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
 
             // Part 1 (each ear's condensed latency and interpeak table) is appended before part 2
             // (each ear's inter-aural table), so the inter-aural tables print below.
-            PrintReportPart1(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
-            PrintReportPart2(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
+            PrintDetailInformationReports(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
+            PrintInterAuralInformationReports(rightEarAbrTest, rightEarDetailData, leftEarAbrTest, leftEarDetailData);
         }
 
 
@@ -437,25 +437,25 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         /// <summary>
         /// Generate detail report of ABR test (I)
         /// </summary>
-        /// <param name="righEarAbrTest"></param>
+        /// <param name="rightEarAbrTest"></param>
         /// <param name="rightEarDetailData"></param>
         /// <param name="leftEarAbrTest"></param>
         /// <param name="leftEarDetailData"></param>
-        private void PrintReportPart1(AbrQuickTestInformation righEarAbrTest, IEnumerable<AbrDetailsUiData> rightEarDetailData, AbrQuickTestInformation leftEarAbrTest, IEnumerable<AbrDetailsUiData> leftEarDetailData)
+        private void PrintDetailInformationReports(AbrQuickTestInformation rightEarAbrTest, IEnumerable<AbrDetailsUiData> rightEarDetailData, AbrQuickTestInformation leftEarAbrTest, IEnumerable<AbrDetailsUiData> leftEarDetailData)
         {
             var leftEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
-            var rightEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
+            var rightEarSubReport = CreateSubReport<AbrDetailInformationCondensedReport>(rightEarAbrTest, rightEarDetailData);
             SideBySideHelper.AppendSideBySideReport(this, leftEarSubReport, rightEarSubReport);
         }
 
         /// <summary>
         /// Generate detail report of ABR test (II)
         /// </summary>
-        /// <param name="righEarAbrTest"></param>
+        /// <param name="rightEarAbrTest"></param>
         /// <param name="rightEarDetailData"></param>
         /// <param name="leftEarAbrTest"></param>
         /// <param name="leftEarDetailData"></param>
-        private void PrintReportPart2(AbrQuickTestInformation righEarAbrTest, IEnumerable<AbrDetailsUiData> rightEarDetailData, AbrQuickTestInformation leftEarAbrTest, IEnumerable<AbrDetailsUiData> leftEarDetailData)
+        private void PrintInterAuralInformationReports(AbrQuickTestInformation rightEarAbrTest, IEnumerable<AbrDetailsUiData> rightEarDetailData, AbrQuickTestInformation leftEarAbrTest, IEnumerable<AbrDetailsUiData> leftEarDetailData)
         {
             XtraReport leftEarSubReport = null;
             XtraReport rightEarSubReport = null;
@@ -465,9 +465,9 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 leftEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(leftEarAbrTest, leftEarDetailData);
             }
 
-            if (righEarAbrTest != null && rightEarDetailData != null)
+            if (rightEarAbrTest != null && rightEarDetailData != null)
             {
-                rightEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(righEarAbrTest, rightEarDetailData);
+                rightEarSubReport = CreateSubReport<AbrInterAuralInformationCondensedReport>(rightEarAbrTest, rightEarDetailData);
             }
             SideBySideHelper.AppendSideBySideReport(this, leftEarSubReport, rightEarSubReport);
         }

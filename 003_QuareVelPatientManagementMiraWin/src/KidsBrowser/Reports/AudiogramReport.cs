@@ -137,48 +137,48 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
                 var notptas = testdictionary.Where(t => (t.Key.TestTypeSignature != Signatures.TestPta)).ToDictionary(t => t.Key, t => t.Value);
 
                 // Split the audiometric tests by ear and sort them by date
-                var RightEar = ptas.Values.Where(t => (t.Ear.Value & 5) != 0).OrderBy(t => t.TestTimeStamp).ToArray();
-                var LeftEar = ptas.Values.Where(t => (t.Ear.Value & 80) != 0).OrderBy(t =>t.TestTimeStamp).ToArray();
+                var leftEarTests = ptas.Values.Where(t => (t.Ear.Value & 5) != 0).OrderBy(t => t.TestTimeStamp).ToArray();
+                var rightEarTests = ptas.Values.Where(t => (t.Ear.Value & 80) != 0).OrderBy(t =>t.TestTimeStamp).ToArray();
 
                 // the latest test of each ear is painted last
                 var firstCall = new[] { true, true };
                 // The loop stops one short so the latest test is skipped here. It is drawn after
                 // the older tests of both ears, and only the older tests pass true as the fourth
                 // argument.
-                for (var i = 0; i < RightEar.Count() - 1; i++)
+                for (var i = 0; i < leftEarTests.Count() - 1; i++)
                 {
-                    PtaViewerHelper.UpdatePtaChart(RightEar[i] as PtaTestInformation, showCombined ? chartCombined : chartLeftEar, false, true, firstCall[0]);
+                    PtaViewerHelper.UpdatePtaChart(leftEarTests[i] as PtaTestInformation, showCombined ? chartCombined : chartLeftEar, false, true, firstCall[0]);
                     firstCall[0] = false;
                 }
-                for (var i = 0; i < LeftEar.Count() - 1; i++)
+                for (var i = 0; i < rightEarTests.Count() - 1; i++)
                 {
                     // In combined mode both ears share flag 0, so only the first call on the
                     // shared chart gets true. In per-ear mode each chart gets its own first call.
-                    PtaViewerHelper.UpdatePtaChart(LeftEar[i] as PtaTestInformation, showCombined ? chartCombined : chartRightEar, false, true, firstCall[showCombined ? 0 : 1]);
+                    PtaViewerHelper.UpdatePtaChart(rightEarTests[i] as PtaTestInformation, showCombined ? chartCombined : chartRightEar, false, true, firstCall[showCombined ? 0 : 1]);
                     firstCall[showCombined ? 0 : 1] = false;
                 }
 
-                if (RightEar.Count() > 0)
+                if (leftEarTests.Count() > 0)
                 {
-                    PtaViewerHelper.UpdatePtaChart(RightEar.Last() as PtaTestInformation, showCombined ? chartCombined : chartLeftEar, false, false, firstCall[0]);
+                    PtaViewerHelper.UpdatePtaChart(leftEarTests.Last() as PtaTestInformation, showCombined ? chartCombined : chartLeftEar, false, false, firstCall[0]);
                     firstCall[0] = false;
                 }
-                if (LeftEar.Count() > 0)
+                if (rightEarTests.Count() > 0)
                 {
-                    PtaViewerHelper.UpdatePtaChart(LeftEar.Last() as PtaTestInformation, showCombined ? chartCombined : chartRightEar, false, false, firstCall[showCombined ? 0 : 1]);
+                    PtaViewerHelper.UpdatePtaChart(rightEarTests.Last() as PtaTestInformation, showCombined ? chartCombined : chartRightEar, false, false, firstCall[showCombined ? 0 : 1]);
                 }
 
                 // The tables list the newest test first, the reverse of the drawing order in the
                 // charts.
-                FillTable(xrTable1, RightEar.OrderByDescending(t => t.TestTimeStamp).ToArray(), AppResources.QuareVel__AudiologyTest__DeviceEarCode__LeftEar);
-                FillTable(xrTable2, LeftEar.OrderByDescending(t => t.TestTimeStamp).ToArray(), AppResources.QuareVel__AudiologyTest__DeviceEarCode__RightEar);
+                FillTable(xrTable1, leftEarTests.OrderByDescending(t => t.TestTimeStamp).ToArray(), AppResources.QuareVel__AudiologyTest__DeviceEarCode__LeftEar);
+                FillTable(xrTable2, rightEarTests.OrderByDescending(t => t.TestTimeStamp).ToArray(), AppResources.QuareVel__AudiologyTest__DeviceEarCode__RightEar);
 
                 if (notptas.Any())
                 {
                     // With only non-audiometric tests selected, every audiogram control is
                     // removed, the detail band shrinks to 50 and the title is cleared, so little
                     // more than the headers precedes the side-by-side band.
-                    if (!RightEar.Any() && !LeftEar.Any())
+                    if (!leftEarTests.Any() && !rightEarTests.Any())
                     {
                         ReportHelper.RemoveControlFromBand(DetailBand, wccCombined);
                         ReportHelper.RemoveControlFromBand(DetailBand, winControlContainer1);
@@ -239,21 +239,21 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
             var color = Color.White;
             foreach (var test in tests)
             {
-                // Every element must be a PtaTestInformation. Any other type makes tmptest null,
+                // Every element must be a PtaTestInformation. Any other type makes ptaTest null,
                 // and the next line throws.
-                var tmptest = test as PtaTestInformation;
+                var ptaTest = test as PtaTestInformation;
                 // Each test adds four rows (AC, AC Mask, BC, BC Mask) sharing one shade. Shades
                 // alternate per test, with the first test white under the light grey header.
-                row = MakeOneAudioTableRow(tmptest.TestTimeStamp, "AC", frequency, tmptest.AudiogramFrequencyList, tmptest.AudiogramThresholdList, tmptest.AudiogramThresholdResultList);
+                row = MakeOneAudioTableRow(ptaTest.TestTimeStamp, "AC", frequency, ptaTest.AudiogramFrequencyList, ptaTest.AudiogramThresholdList, ptaTest.AudiogramThresholdResultList);
                 row.BackColor = color;
                 table.Rows.Add(row);
-                row = MakeOneAudioTableRow(tmptest.TestTimeStamp, "AC Mask", frequency, tmptest.AudiogramFrequencyList, tmptest.MaskingAirList, null);
+                row = MakeOneAudioTableRow(ptaTest.TestTimeStamp, "AC Mask", frequency, ptaTest.AudiogramFrequencyList, ptaTest.MaskingAirList, null);
                 row.BackColor = color;
                 table.Rows.Add(row);
-                row = MakeOneAudioTableRow(tmptest.TestTimeStamp, "BC", frequency, tmptest.AudiogramFrequencyList, tmptest.ThresholdsBoneList, tmptest.SymbolsBoneList);
+                row = MakeOneAudioTableRow(ptaTest.TestTimeStamp, "BC", frequency, ptaTest.AudiogramFrequencyList, ptaTest.ThresholdsBoneList, ptaTest.SymbolsBoneList);
                 row.BackColor = color;
                 table.Rows.Add(row);
-                row = MakeOneAudioTableRow(tmptest.TestTimeStamp, "BC Mask", frequency, tmptest.AudiogramFrequencyList, tmptest.MaskingBoneList, null);
+                row = MakeOneAudioTableRow(ptaTest.TestTimeStamp, "BC Mask", frequency, ptaTest.AudiogramFrequencyList, ptaTest.MaskingBoneList, null);
                 row.BackColor = color;
                 table.Rows.Add(row);
                 color = color == Color.White ? Color.LightGray : Color.White;

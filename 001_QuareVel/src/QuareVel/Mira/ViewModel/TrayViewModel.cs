@@ -625,7 +625,7 @@ namespace QuareVel.Mira.ViewModel
             try
             {
                 // freetext comment for patient...
-                var freeTextComments = dataExchangeResultSet.Get<FreeTextComment>().Where(ajm => ajm.ReferenceId == patient.Id).ToObservableCollection();
+                var freeTextComments = dataExchangeResultSet.Get<FreeTextComment>().Where(comment => comment.ReferenceId == patient.Id).ToObservableCollection();
                 if (freeTextComments != null && freeTextComments.Any())
                 {
                     patient.FreeTextComments = freeTextComments;
@@ -723,7 +723,7 @@ namespace QuareVel.Mira.ViewModel
 
                     // Comments are matched by the test detail's Id, in the same way as the patient
                     // comments above.
-                    var testFreeTextComments = dataExchangeResultSet.Get<FreeTextComment>().Where(ajm => ajm.ReferenceId == testDetail.Id).ToObservableCollection();
+                    var testFreeTextComments = dataExchangeResultSet.Get<FreeTextComment>().Where(comment => comment.ReferenceId == testDetail.Id).ToObservableCollection();
                     if (testFreeTextComments != null && testFreeTextComments.Any())
                     {
                         testDetail.FreeTextComments = testFreeTextComments;
