@@ -439,27 +439,27 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                 else
                 {
                     // Create empty chart area no data is available
-                    ChartArea area2 = theChart.ChartAreas.FindByName(ChartAreaName);
+                    ChartArea placeholderArea = theChart.ChartAreas.FindByName(ChartAreaName);
                     // The placeholder area uses a 0 to 10 square so the callout can be positioned
                     // in plain units, with a box 3 wide and 4 high at x 4, y 3.
-                    if (area2 == null)
+                    if (placeholderArea == null)
                     {
-                        area2 = new ChartArea(ChartAreaName);
-                        theChart.ChartAreas.Add(area2);
+                        placeholderArea = new ChartArea(ChartAreaName);
+                        theChart.ChartAreas.Add(placeholderArea);
                     }
-                    area2.AxisX.IsLogarithmic = false;
-                    area2.AxisX.Minimum = 0;
-                    area2.AxisX.Maximum = 10;
-                    area2.AxisY.Minimum = 0;
-                    area2.AxisY.Maximum = 10;
+                    placeholderArea.AxisX.IsLogarithmic = false;
+                    placeholderArea.AxisX.Minimum = 0;
+                    placeholderArea.AxisX.Maximum = 10;
+                    placeholderArea.AxisY.Minimum = 0;
+                    placeholderArea.AxisY.Maximum = 10;
 
                     // Annotation if no data available
                     if (theChart.Annotations != null)
                     {
                         theChart.Annotations.Add(new CalloutAnnotation
                         {
-                            AxisX = area2.AxisX,
-                            AxisY = area2.AxisY,
+                            AxisX = placeholderArea.AxisX,
+                            AxisY = placeholderArea.AxisY,
                             IsSizeAlwaysRelative = false,
                             CalloutStyle = CalloutStyle.Rectangle,
                             BackColor = Color.WhiteSmoke,

@@ -312,25 +312,25 @@ namespace AudiologyTest.Viewer.WindowsForms.DpIoFunctionView
                 return;
             }
 
-            Series series = null;
-            if (this._validDpStimulusLevelSeriesCache.TryGetValue(frequency, out series))
+            Series validDpSeries = null;
+            if (this._validDpStimulusLevelSeriesCache.TryGetValue(frequency, out validDpSeries))
             {
-                this.ToggleSeries(series, cbx.Checked);
+                this.ToggleSeries(validDpSeries, cbx.Checked);
             }
-            Series series2 = null;
-            if (this._invalidDpStimulusLevelSeriesCache.TryGetValue(frequency, out series2))
+            Series invalidDpSeries = null;
+            if (this._invalidDpStimulusLevelSeriesCache.TryGetValue(frequency, out invalidDpSeries))
             {
-                this.ToggleSeries(series2, cbx.Checked);
+                this.ToggleSeries(invalidDpSeries, cbx.Checked);
             }
-            Series series3 = null;
-            if (this._validNoiseFloorSeriesCache.TryGetValue(frequency, out series3))
+            Series validNoiseSeries = null;
+            if (this._validNoiseFloorSeriesCache.TryGetValue(frequency, out validNoiseSeries))
             {
-                this.ToggleSeries(series3, cbx.Checked);
+                this.ToggleSeries(validNoiseSeries, cbx.Checked);
             }
-            Series series4 = null;
-            if (this._invalidNoiseFloorSeriesCache.TryGetValue(frequency, out series4))
+            Series invalidNoiseSeries = null;
+            if (this._invalidNoiseFloorSeriesCache.TryGetValue(frequency, out invalidNoiseSeries))
             {
-                this.ToggleSeries(series4, cbx.Checked);
+                this.ToggleSeries(invalidNoiseSeries, cbx.Checked);
             }
         }
 
