@@ -294,18 +294,18 @@ namespace QuareVel.DataExchange.GDT
                     const string recordIdentifier = "8000";
                     // The request identifier is only added for record type 6302 and only when the
                     // record does not already hold a token under PathGdtUniqueIdFieldIdentifier.
-                    var xdt = tokenSetInstance.Tokens.FirstOrDefault(t => t.UniqueIdentifier == recordIdentifier);
-                    if (xdt != null && xdt.Data as string == "6302")
+                    var recordTypeToken = tokenSetInstance.Tokens.FirstOrDefault(t => t.UniqueIdentifier == recordIdentifier);
+                    if (recordTypeToken != null && recordTypeToken.Data as string == "6302")
                     {
                         if (tokenSetInstance.Tokens.FirstOrDefault(t => t.UniqueIdentifier == PathGdtUniqueIdFieldIdentifier) == null)
                         {
                             // This searches the raw set, not the mapped tokens, because a raw
                             // "0666" field may have no column in the record description and would
                             // otherwise be lost.
-                            var unqueIdToken = tokenSet.FirstOrDefault(t => t.UniqueIdentifier == "0666");
-                            if (unqueIdToken == null ||
-                                unqueIdToken.Data == null ||
-                                string.IsNullOrEmpty(unqueIdToken.Data.ToString()))
+                            var patientIdToken = tokenSet.FirstOrDefault(t => t.UniqueIdentifier == "0666");
+                            if (patientIdToken == null ||
+                                patientIdToken.Data == null ||
+                                string.IsNullOrEmpty(patientIdToken.Data.ToString()))
                             {
                                 var patientNumberToken = tokenSetInstance.Tokens.FirstOrDefault(t => t.UniqueIdentifier == "3000");
                                 if (patientNumberToken == null ||
@@ -341,7 +341,7 @@ namespace QuareVel.DataExchange.GDT
                                 var pathUniqueIdToken = new DataExchangeTokenBase()
                                 {
                                     UniqueIdentifier = PathGdtUniqueIdFieldIdentifier, 
-                                    Data = unqueIdToken.Data
+                                    Data = patientIdToken.Data
                                 };
                                 tokenSetInstance.Add(pathUniqueIdToken);
                             }

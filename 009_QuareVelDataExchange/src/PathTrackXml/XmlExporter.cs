@@ -338,18 +338,18 @@ namespace QuareVel.DataExchange.PathTrackXml
                 return comments.ToArray();
             }
 
-            List<PredefinedCommentAssociation> predeCommentAssociation =
+            List<PredefinedCommentAssociation> commentAssociations =
                 (from pdc in predefinedCommentAssociations
                  where pdc.ReferenceId == referenceId
                  select pdc).ToList();
 
-            if (predeCommentAssociation != null && predeCommentAssociation.Any())
+            if (commentAssociations != null && commentAssociations.Any())
             {
-                foreach (PredefinedCommentAssociation predeCommentAss in predeCommentAssociation)
+                foreach (PredefinedCommentAssociation commentAssociation in commentAssociations)
                 {
-                    if (predeCommentAss != null)
+                    if (commentAssociation != null)
                     {
-                        PredefinedComment predefinedComment = GetComment(predeCommentAss.PredefinedCommentId);
+                        PredefinedComment predefinedComment = GetComment(commentAssociation.PredefinedCommentId);
 
                         if (predefinedComment != null)
                         {
@@ -359,9 +359,9 @@ namespace QuareVel.DataExchange.PathTrackXml
                             };
                             // TimeStampSpecified must be set together with TimeStamp, otherwise
                             // the serializer leaves the timestamp out.
-                            if (predeCommentAss.CreationDate != null && predeCommentAss.CreationDate.HasValue)
+                            if (commentAssociation.CreationDate != null && commentAssociation.CreationDate.HasValue)
                             {
-                                comment.TimeStamp = predeCommentAss.CreationDate.Value;
+                                comment.TimeStamp = commentAssociation.CreationDate.Value;
                                 comment.TimeStampSpecified = true;
                             }
                             comments.Add(comment);
@@ -391,17 +391,17 @@ namespace QuareVel.DataExchange.PathTrackXml
 
             if (freeComments != null && freeComments.Any())
             {
-                foreach (FreeTextComment ftC in freeComments)
+                foreach (FreeTextComment freeTextComment in freeComments)
                 {
-                    if (ftC != null)
+                    if (freeTextComment != null)
                     {
                         CommentInformationType comment = new CommentInformationType()
                                                              {
-                                                                 Value = ftC.Text,
+                                                                 Value = freeTextComment.Text,
                                                              };
-                        if (ftC.CreationDate != null && ftC.CreationDate.HasValue)
+                        if (freeTextComment.CreationDate != null && freeTextComment.CreationDate.HasValue)
                         {
-                            comment.TimeStamp = ftC.CreationDate.Value;
+                            comment.TimeStamp = freeTextComment.CreationDate.Value;
                             comment.TimeStampSpecified = true;
                         }
 
