@@ -237,16 +237,16 @@ namespace QuareVel.DataExchange.GDT
             switch (gdtEncoding)
             {
                 case GdtEncoding.Cp437:
-                    return 2;
+                    return (int)GdtEncoding.Cp437;
 
                 case GdtEncoding.Iso88591:
-                    return 3;
+                    return (int)GdtEncoding.Iso88591;
 
                 case GdtEncoding.Ascii:
-                    return 1;
+                    return (int)GdtEncoding.Ascii;
             }
 
-            return 2;
+            return (int)GdtEncoding.Cp437;
         }
     }
 }

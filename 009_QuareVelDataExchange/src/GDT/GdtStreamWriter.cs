@@ -328,7 +328,7 @@ namespace QuareVel.DataExchange.GDT
                     int encodingNumber = GdtConfigurationHelper.GetEncodingNumber(this._gdtEncoding);
 
                     // Encoding number 2 writes no 9206 line; every other number adds one.
-                    if (encodingNumber != 2)
+                    if (encodingNumber != (int)GdtEncoding.Cp437)
                     {
                         // Feld 9206: Zeichensatz
                         var characterSetLine = new StringBuilder();
