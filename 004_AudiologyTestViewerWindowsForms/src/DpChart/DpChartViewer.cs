@@ -622,7 +622,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                     // it goes on the noise point.
                     switch (testResult.TestResult)
                     {
-                        case 13175:
+                        case (int)T1077AudiologyTestResult.Pass:
                             var annotationPass = new ImageAnnotation
                             {
                                 Image = "Pass",
@@ -636,7 +636,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpChart
                                 noiseSeries.Points.Add(dataPoint2);
                             }
                             break;
-                        case 30583:
+                        case (int)T1077AudiologyTestResult.Referred:
                             var annotationRefer = new ImageAnnotation
                             {
                                 Image = "Refer",

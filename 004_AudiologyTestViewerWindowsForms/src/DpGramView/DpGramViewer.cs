@@ -645,7 +645,7 @@ namespace AudiologyTest.Viewer.WindowsForms.DpGramView
                     }
                     // Any TestResult other than 13175 greys both the line segment and the marker,
                     // and marks the following point as well.
-                    if (singleResult.TestResult != 13175)
+                    if (singleResult.TestResult != (int)T1077AudiologyTestResult.Pass)
                     {
                         point.Color = Color.DarkGray;
                         point.MarkerColor = Color.DarkGray;
