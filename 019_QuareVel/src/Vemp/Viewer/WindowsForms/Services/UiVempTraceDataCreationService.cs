@@ -93,7 +93,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                         vempTrace.WeightFactor = weightFactors[traceNumber];
                     }
 
-                    // #24807 We do not need this value however I want anyway to store
+                    // We do not need this value however I want anyway to store
                     // it for further research purpose
                     var myogenicScaler = testEntity.MyogenicScaler != null ? (float)testEntity.MyogenicScalerList[traceNumber] : 1000;
                     vempTrace.MyogenicScaler = myogenicScaler;
@@ -171,7 +171,6 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 var stimulusKey = new Tuple<int, int>(stimulusLevel, stimulusFrequency);
                 if (!groupsByStimulus.TryGetValue(stimulusKey, out weightedUiVempTrace))
                 {
-                    //Bug 28837
                     // if this is a first trace, we have to add the smallest unused number, too
                     weightedTracesCounter = weightedTracesCounter != null ? weightedTracesCounter + 1 : 0;
                     newWeightedUiVempTrace = new WeightedUiVempTrace
