@@ -191,8 +191,8 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                     // Threshold mode averages the signal-to-noise list from index 6 through
                     // TotalNr + TrainingItems inclusive. The list must hold at least that many
                     // entries plus one.
-                    var onece3 = testInformation.TotalNr + testInformation.TrainingItems;
-                    for (int i = 6; i <= onece3; i++)
+                    var range = testInformation.TotalNr + testInformation.TrainingItems;
+                    for (int i = 6; i <= range; i++)
                     {
                         sum += testInformation.SignalNoiseRatiosList[i];
                     }
@@ -200,8 +200,8 @@ namespace QuareVel.Sun.Viewer.WindowsForms
                     // The divisor equals the number of averaged entries. For example, TotalNr 20
                     // and TrainingItems 5 give indices 6..25, which is 20 values, so a sum of -84
                     // shows as -4.2 dB SNR after rounding to one decimal.
-                    double sharedScore = Math.Round(sum / (onece3.Value - 5d), 1);
-                    testThreshold.Text = string.Format("{0} dB SNR", Convert.ToString(sharedScore));
+                    double average = Math.Round(sum / (range.Value - 5d), 1);
+                    testThreshold.Text = string.Format("{0} dB SNR", Convert.ToString(average));
                 }
                 else
                 {

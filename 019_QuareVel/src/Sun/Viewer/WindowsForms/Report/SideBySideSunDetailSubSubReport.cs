@@ -50,18 +50,18 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 
 					if (testInformation.SignalNoiseRatiosList != null && testInformation.SignalNoiseRatiosList.Any()
 						&& testInformation.TotalNr != null && testInformation.TrainingItems != null) {
-						float maque = 0;
+						float sum = 0;
 						var range = testInformation.TotalNr + testInformation.TrainingItems;
 						// Averages entries 6 through range inclusive, which is range - 5 values;
 						// the list must hold at least range + 1 entries. Example: TotalNr 20 and
 						// TrainingItems 5 give range 25, so indices 6..25 sum 20 values, divided
 						// by 20.
 						for (int i = 6; i <= (range ?? int.MinValue); i++) {
-							maque += testInformation.SignalNoiseRatiosList[i];
+							sum += testInformation.SignalNoiseRatiosList[i];
 						}
 
 						// Rounded to one decimal, so an average of -3.46 prints as "-3.5 dB SNR".
-						var average = Math.Round(maque / (range.Value - 5d), 1);
+						var average = Math.Round(sum / (range.Value - 5d), 1);
 
 						levelText.Text = string.Format("{0} dB SNR", Convert.ToString(average));
 					} else
@@ -84,9 +84,9 @@ namespace QuareVel.Sun.Viewer.WindowsForms.Report {
 			if (isAdaptive) {
 				score = "--";
 			} else {
-				int notAunderstoodCount = testInformation.NotUnderstood ?? 0;
+				int notUnderstoodCount = testInformation.NotUnderstood ?? 0;
 				// Prints score over TotalNr, for example "18 / 20".
-				score = string.Format("{0} / {2}", testInformation.Score, notAunderstoodCount, testInformation.TotalNr);
+				score = string.Format("{0} / {2}", testInformation.Score, notUnderstoodCount, testInformation.TotalNr);
 			}
 
 			scoreValue.Text = score;

@@ -56,7 +56,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             var vempTestInformation = this.TestDetailInformation as VempTestInformation;
             // Index into the two-entry print-parameter arrays: 0 when Ear equals 112, otherwise 1.
             // A null test information also gives 1, because the lifted comparison is false.
-            var isLeftEar = vempTestInformation?.Ear == 112 ? 0 : 1;
+            var earIndex = vempTestInformation?.Ear == 112 ? 0 : 1;
             if (this.AudiologyTestInformation == null || vempTestInformation == null)
                 return;
 
@@ -75,11 +75,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             // information.
             var currentTestDetailIdPara = GetPrintParameter(Signatures.PrintParameterCurrentTestDetailIdInCurrentTestViewer);
             var currentTestDetailId = currentTestDetailIdPara?.Value as Guid?[];
-            if (null != currentTestDetailId && currentTestDetailId[isLeftEar].HasValue)
+            if (null != currentTestDetailId && currentTestDetailId[earIndex].HasValue)
             {
                 try
                 {
-                    needUpdateViewerSettings = currentTestDetailId[isLeftEar].Value == vempTestInformation.Id;
+                    needUpdateViewerSettings = currentTestDetailId[earIndex].Value == vempTestInformation.Id;
                 }
                 catch (System.Exception)
                 {
@@ -90,7 +90,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             if (needUpdateViewerSettings)
             {
                 var vempTraceViewerSettings = (GetPrintParameter(Signatures.PrintParameterTestViewerSettings)?.Value as VempViewerSettings[]);
-                vempViewerSettings = vempTraceViewerSettings[isLeftEar];
+                vempViewerSettings = vempTraceViewerSettings[earIndex];
                 if (vempViewerSettings != null)
                 {
                     // Copies the on-screen settings into the test information before the traces
