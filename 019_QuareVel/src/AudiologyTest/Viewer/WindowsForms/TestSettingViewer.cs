@@ -278,7 +278,7 @@ namespace AudiologyTest.Viewer.WindowsForms
                     parameterCategory);
                 AddAutoProceedSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.AutoProceed),
                     parameterCategory);
-                AddJitteretting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.Jitter),
+                AddJitterSetting(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.Jitter),
                     parameterCategory);
                 AddMaskingLevel(TestHelper.IsAbrOptionEnabled(testInformation.Options, AbrOptions.Masking),
                     parameterCategory);
@@ -814,7 +814,7 @@ namespace AudiologyTest.Viewer.WindowsForms
             AddEnableRowToParent(PathTestResources.AbrOptionParameter_AutoProceed, autoProceed, parentRow);
         }
 
-        private static void AddJitteretting(bool jitter, BaseRow parentRow)
+        private static void AddJitterSetting(bool jitter, BaseRow parentRow)
         {
             AddEnableRowToParent(PathTestResources.AbrOptionParameter_Jitter, jitter, parentRow);
         }

@@ -275,9 +275,9 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                     if (seriesData.TryGetValue(level, out data))
                     {
                         var seriesColor = data.SeriesForeColor;
-                        // ReCoulor changes the bitmap it is given, so the shared resource image is
+                        // Recolor changes the bitmap it is given, so the shared resource image is
                         // recoloured in place.
-                        Image resultImage = ImageHelper.ReCoulor(((ear == DeviceEarCode.LeftEar) ? AppResources.DpSignalLeftEarLegendItem32 : AppResources.DpSignalLegendItem32), seriesColor);
+                        Image resultImage = ImageHelper.Recolor(((ear == DeviceEarCode.LeftEar) ? AppResources.DpSignalLeftEarLegendItem32 : AppResources.DpSignalLegendItem32), seriesColor);
                         var imageSeries = new XRPictureBox { Image = resultImage, Sizing = ImageSizeMode.AutoSize };
                         legendCell.Controls.Clear();
                         legendCell.Controls.Add(imageSeries);
@@ -319,7 +319,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                 else if (data != null)
                 {
                     var seriesColor = data.SeriesForeColor;
-                    Image noiseImage = ImageHelper.ReCoulor(AppResources.NoiseLegendItem32, seriesColor);
+                    Image noiseImage = ImageHelper.Recolor(AppResources.NoiseLegendItem32, seriesColor);
                     var noiseLegend = new XRPictureBox
                     {
                         Image = noiseImage,

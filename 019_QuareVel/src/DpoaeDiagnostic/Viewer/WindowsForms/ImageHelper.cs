@@ -19,7 +19,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
         /// <returns>
         /// The <see cref="Image"/>.
         /// </returns>
-        public static Image ReCoulor(Bitmap image, Color color)
+        public static Image Recolor(Bitmap image, Color color)
         {
             // Loop through the images pixels to reset color.
             for (int x = 0; x < image.Width; x++)

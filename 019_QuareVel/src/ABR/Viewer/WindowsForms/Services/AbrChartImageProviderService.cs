@@ -17,9 +17,9 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
         /// <summary>
         /// The images are built once, on first use, and the same list is shared by every instance.
         /// </summary>
-        private static readonly Lazy<List<NamedImage>> NamedImages = new Lazy<List<NamedImage>>(PopulateStuff);
+        private static readonly Lazy<List<NamedImage>> NamedImages = new Lazy<List<NamedImage>>(PopulateNamedImages);
 
-        private static List<NamedImage> PopulateStuff()
+        private static List<NamedImage> PopulateNamedImages()
         {
             var allMarkers = new List<string>
             {

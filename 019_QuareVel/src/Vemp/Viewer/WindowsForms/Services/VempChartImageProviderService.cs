@@ -15,7 +15,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         /// Built once on first use and shared by every chart; callers get clones, so these images
         /// are never handed to a chart directly.
         /// </summary>
-        private static readonly Lazy<List<NamedImage>> NamedImages = new Lazy<List<NamedImage>>(PopulateStuff);
+        private static readonly Lazy<List<NamedImage>> NamedImages = new Lazy<List<NamedImage>>(PopulateNamedImages);
 
         public void AddResourceImages(Chart chart)
         {
@@ -39,7 +39,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
         }
 
 
-        private static List<NamedImage> PopulateStuff()
+        private static List<NamedImage> PopulateNamedImages()
         {
             var names = new List<string>
             {
