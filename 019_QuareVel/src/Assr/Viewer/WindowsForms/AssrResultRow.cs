@@ -29,7 +29,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                 // The ear number is cast to DeviceEarCode and its display name looked up from
                 // resources; the as cast leaves EarName null if the resource is not a string.
                 EarName =
-                    GlobalResourceEnquirer.Instance.GetResourceByName((Enum)(DeviceEarCode)_ear) as string;
+                    GlobalResourceEnquirer.Instance.GetResourceByName((DeviceEarCode)_ear) as string;
             }
         }
 

@@ -923,7 +923,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 				{
 				  	// Points without a frequency are skipped, so the list can be shorter than the
 				  	// input.
-				  	testSettings.Add(new Tuple<int, int>((int)assrPoint.Level, frequency));
+				  	testSettings.Add(new Tuple<int, int>(assrPoint.Level, frequency));
 				}
 			}
 

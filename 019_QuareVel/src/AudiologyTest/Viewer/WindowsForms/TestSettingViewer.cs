@@ -311,9 +311,9 @@ namespace AudiologyTest.Viewer.WindowsForms
 
                 if (testInformation.AssrSetting != null)
                 {
-                    AddAssrAverageSetting((int) testInformation.AssrSetting.Timeout, parameterCategory);
+                    AddAssrAverageSetting(testInformation.AssrSetting.Timeout, parameterCategory);
                     AddMinimumNoiseSetting(testInformation.AssrSetting.MinimumNoise, parameterCategory);
-                    AddStimBandwidthSetting((int) testInformation.AssrSetting.AdaptiveMode, parameterCategory);
+                    AddStimBandwidthSetting(testInformation.AssrSetting.AdaptiveMode, parameterCategory);
                 }
 
                 MakeCategoryInvisibleIfEmpty(parameterCategory);
@@ -371,7 +371,7 @@ namespace AudiologyTest.Viewer.WindowsForms
 
                 // Any mode value other than Diagnostic is handled as the non-diagnostic layout,
                 // with time mode instead of overall criterion, fast mode and calibration retries.
-                bool isDiagnosticMode = testInformation.DpDiagnosticMode == (int) DpoaeDiagnosticMode.Diagnostic;
+                bool isDiagnosticMode = testInformation.DpDiagnosticMode == DpoaeDiagnosticMode.Diagnostic;
                 if (isDiagnosticMode)
                 {
                     AddOverallPassCriterion(testInformation.DpOverallCriterion, testInformation.NumberOfFrequncies,
@@ -986,7 +986,7 @@ namespace AudiologyTest.Viewer.WindowsForms
                     break;
             }
 
-            var criterionDbText = GlobalTestHelper.FormatUnit((int)snrValue, PathTestResources.Common_db);
+            var criterionDbText = GlobalTestHelper.FormatUnit(snrValue, PathTestResources.Common_db);
             AddRowToParent(PathTestResources.Settings_Parameter_SingleSnrCriterion, criterionDbText, parentRow);
         }
 

@@ -137,7 +137,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                     Bitmap annotatedBitmap;
                     // Only the two result codes compared here get numbers on the tile; any other
                     // code shows the skipped icon with no text.
-                    switch ((int)dpSingleTestResult.TestResult)
+                    switch (dpSingleTestResult.TestResult)
                     {
                         case 13175:
                             annotatedBitmap = AnnotateResultBitmapWithNumerics(AppResources.TestResultPass, annotation);

@@ -534,7 +534,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
             chartArea.AxisX.MajorGrid.Enabled = false;
             // The X axis spans exactly the sample count of the trace, so sample i is drawn at x =
             // i.
-            chartArea.AxisX.Maximum = (double)length;
+            chartArea.AxisX.Maximum = length;
             chartArea.AxisX.Minimum = 0;
             chartArea.AxisX.TitleAlignment = StringAlignment.Far;
             chartArea.AxisX.MajorTickMark.Enabled = false;

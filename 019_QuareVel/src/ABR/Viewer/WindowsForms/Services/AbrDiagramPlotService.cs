@@ -70,7 +70,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
 
             // The longest raw trace sets the length of the weighted averages; with no raw data
             // this is null and 0 is passed on.
-            int? traceLength = uiAbrTraces.Select(ut => (int?)ut.Value?.AbrTraceRawData?.Length).Max();
+            int? traceLength = uiAbrTraces.Select(ut => ut.Value?.AbrTraceRawData?.Length).Max();
             // Weighted averages are always built, even when another sort option is chosen, because
             // AddChartSeries takes both sets.
             var weightedAverageUiAbrTraces = this._uiAbrTraceDataCreationService.CreateWeightedAverageAbrTraceData(testDetail, uiAbrTraces?.Values, traceLength ?? 0, true);

@@ -33,7 +33,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 return abrViewerSettings;
             }
 
-            abrViewerSettings.ScalingFactor = (int)abrViewModel.ScalingFactor;
+            abrViewerSettings.ScalingFactor = abrViewModel.ScalingFactor;
             abrViewerSettings.NormAreaId = abrViewModel.SelectedNormAreaSet?.Id;
 
             int normAreas = 0;

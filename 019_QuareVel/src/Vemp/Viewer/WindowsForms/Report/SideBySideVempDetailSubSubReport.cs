@@ -224,7 +224,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             labelStimulusPolarityValue.Text = testDetail.StimulusPolarity != null ? TestHelper.GetStimulusPolarityName(testDetail.StimulusPolarity) : notAvailableText;
             // The rate is 4000 divided by the inter-stimulus interval, with one decimal place. For
             // example, an interval of 40 gives "100.0 Hz".
-            this.labelStimulusRateValue.Text = testDetail.InterStimulusInterval == null ? notAvailableText : string.Format("{0:f1} Hz", 4000d / (double?)testDetail.InterStimulusInterval);
+            this.labelStimulusRateValue.Text = testDetail.InterStimulusInterval == null ? notAvailableText : string.Format("{0:f1} Hz", 4000d / testDetail.InterStimulusInterval);
 
 
             string framesValue = QuareVel.Properties.PriroVel.VempInformationViewer_NotAvailableText;

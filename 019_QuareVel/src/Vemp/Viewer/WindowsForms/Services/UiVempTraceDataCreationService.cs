@@ -95,7 +95,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 
                     // We do not need this value however I want anyway to store
                     // it for further research purpose
-                    var myogenicScaler = testEntity.MyogenicScaler != null ? (float)testEntity.MyogenicScalerList[traceNumber] : 1000;
+                    var myogenicScaler = testEntity.MyogenicScaler != null ? testEntity.MyogenicScalerList[traceNumber] : 1000;
                     vempTrace.MyogenicScaler = myogenicScaler;
 
                     result.Add(traceNumber, vempTrace);

@@ -355,7 +355,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 			};
 
 
-			viewerSettings.InterStimulusInterval = (int)vempTestInformation.InterStimulusInterval.Value;
+			viewerSettings.InterStimulusInterval = vempTestInformation.InterStimulusInterval.Value;
 
 			return viewerSettings;
 		}
@@ -630,7 +630,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
 					// Each byte is taken as an amplitude and multiplied by that trace's scaling
 					// factor. Traces with a factor of 0 or less are ignored.
 					var tmpMaxVal = tmpValue.Select(
-							d => (System.Math.Abs((short)d) * testInfo.VempTraceScalingFactorList[k]))
+							d => (System.Math.Abs(d) * testInfo.VempTraceScalingFactorList[k]))
 							.Max();
 
 					maxTraceVal = (tmpMaxVal > maxTraceVal) ? tmpMaxVal : maxTraceVal;

@@ -1831,7 +1831,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
             // Series indices are turned into peak latencies in milliseconds relative to the trace
             // plot start, then copied into the existing peak array. The array must be at least as
             // long as the marker list.
-            peakMarkerMs[j] = (int)VempTestHelper.ConvertSeriesIndexToPeakMs(peakMarkers[j], plotStart);
+            peakMarkerMs[j] = VempTestHelper.ConvertSeriesIndexToPeakMs(peakMarkers[j], plotStart);
          }
 
          Array.Copy(peakMarkerMs, uiVempTrace.VempTracePeaks, peakMarkerCount);

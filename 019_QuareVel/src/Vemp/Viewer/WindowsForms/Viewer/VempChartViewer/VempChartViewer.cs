@@ -723,7 +723,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
 
             // The pixel is clamped between the pixel positions of the axis minimum and maximum, so
             // dragging outside the plot maps to the nearest axis end.
-            var normalizedPixelPosition = Math.Max(minPixelPosition, Math.Min((double)pixelPosition, maxPixelPosition));
+            var normalizedPixelPosition = Math.Max(minPixelPosition, Math.Min(pixelPosition, maxPixelPosition));
 
             return axis.PixelPositionToValue(normalizedPixelPosition);
         }
@@ -1037,7 +1037,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
 
             if (this._viewModel.TestEntities is not null)
             {
-                var temp = this._viewModel.TestEntities.Where(d => d is not null).Select(d => new Tuple<int?, string>(d.TestProtocol, ((TestInformationBase)d).AudiologyTestInformation.TestPresetName))
+                var temp = this._viewModel.TestEntities.Where(d => d is not null).Select(d => new Tuple<int?, string>(d.TestProtocol, d.AudiologyTestInformation.TestPresetName))
                     .ToList();
 
                 var headerText = "";

@@ -324,7 +324,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
     /// </summary>
     private void HighlightVempTraceSortOption(DevExpress.XtraEditors.CheckButton vempTraceSortOrderButton, bool isVempTraceSortOptionActive) {
       if (vempTraceSortOrderButton != null) {
-        var font = (FontStyle)(isVempTraceSortOptionActive ? FontStyle.Bold : FontStyle.Regular);
+        var font = isVempTraceSortOptionActive ? FontStyle.Bold : FontStyle.Regular;
         vempTraceSortOrderButton.Font = new System.Drawing.Font(vempTraceSortOrderButton.Font, font);
         vempTraceSortOrderButton.Checked = isVempTraceSortOptionActive;
       }
