@@ -139,10 +139,10 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                     // code shows the skipped icon with no text.
                     switch (dpSingleTestResult.TestResult)
                     {
-                        case 13175:
+                        case (int)T1077AudiologyTestResult.Pass:
                             annotatedBitmap = AnnotateResultBitmapWithNumerics(AppResources.TestResultPass, annotation);
                             break;
-                        case 30583:
+                        case (int)T1077AudiologyTestResult.Referred:
                             annotatedBitmap = AnnotateResultBitmapWithNumerics(AppResources.TestResultRefer, annotation);
                             break;
                         default:
@@ -339,7 +339,7 @@ namespace QuareVel.DpoaeDiagnostic.Viewer.WindowsForms
                     var color = noiseColor;
                     // Only results with this code keep the ear colour; every other result is drawn
                     // grey in all three rows.
-                    if ((int)singleTestResult.ETestResult == 13175)
+                    if (singleTestResult.ETestResult == T1077AudiologyTestResult.Pass)
                     {
                         color = dpoaeColor;
                     }

@@ -441,10 +441,10 @@ namespace QuareVel.Pta.Viewer.WindowsForms
 
             switch (testDetail.Ear)
             {
-                case 7: // linkes Ohr
+                case (int)DeviceEarCode.LeftEar: // linkes Ohr
                     seriesColor = Color.Blue;
                     break;
-                case 112: // rechtes Ohr
+                case (int)DeviceEarCode.RightEar: // rechtes Ohr
                     seriesColor = Color.Red;
                     break;
                 default:

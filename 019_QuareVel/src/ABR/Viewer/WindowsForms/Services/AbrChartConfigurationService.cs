@@ -189,8 +189,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 // Sort options 3 and 101 show the weighted traces; every other option shows the
                 // raw traces. If the chosen dictionary is null, no series are added, but the chart
                 // is still refreshed.
-                if (abrViewerSettings.AbrTraceSortOption == 3
-                    || abrViewerSettings.AbrTraceSortOption == 101)
+                if (abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.WeightedAverage
+                    || abrViewerSettings.AbrTraceSortOption == (int)AbrTraceSortOption.CustomizedWeightedAverageTraces)
                 {
                     abrTracesToShow = weightedTraces;
                 }

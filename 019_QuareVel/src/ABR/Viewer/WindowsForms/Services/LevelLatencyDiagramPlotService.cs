@@ -145,7 +145,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                     {
                         Name = string.Format("Wave {0}", norms[i]),
                         ChartType = SeriesChartType.Point,
-                        Color = testDetail.Ear == 7 ? Color.Blue : Color.Red,
+                        Color = testDetail.Ear == (int)AudiologyTest.DeviceEarCode.LeftEar ? Color.Blue : Color.Red,
                         MarkerStyle = markerStyles[i],
                         MarkerSize = 8
                     };

@@ -76,10 +76,10 @@ namespace QuareVel.Magic.Audio.Viewer.WindowsForms
                 // black.
                 switch (testDetail.Ear)
                 {
-                    case 7:
+                    case (int)DeviceEarCode.LeftEar:
                         series.Color = Color.Blue;
                         break;
-                    case 112:
+                    case (int)DeviceEarCode.RightEar:
                         series.Color = Color.Red;
                         break;
                     default:

@@ -57,7 +57,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
                 // An Ear value of 112 maps to slot 0 and any other value maps to slot 1. This
                 // index selects the entry in every two-element array below and decides which half
                 // of the page the detail is drawn on.
-                var index = testDetail.Ear == 112 ? 0 : 1;
+                var index = testDetail.Ear == (int)DeviceEarCode.RightEar ? 0 : 1;
 
                 var latestVempPeakMarker = VempTestHelper.GetLatestVempPeakMarker(testDetail);
                 // Peaks are corrected here, before the traces and charts are built from them, so

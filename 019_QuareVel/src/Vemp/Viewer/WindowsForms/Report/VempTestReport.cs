@@ -56,7 +56,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Report
             var vempTestInformation = this.TestDetailInformation as VempTestInformation;
             // Index into the two-entry print-parameter arrays: 0 when Ear equals 112, otherwise 1.
             // A null test information also gives 1, because the lifted comparison is false.
-            var earIndex = vempTestInformation?.Ear == 112 ? 0 : 1;
+            var earIndex = vempTestInformation?.Ear == (int)DeviceEarCode.RightEar ? 0 : 1;
             if (this.AudiologyTestInformation == null || vempTestInformation == null)
                 return;
 

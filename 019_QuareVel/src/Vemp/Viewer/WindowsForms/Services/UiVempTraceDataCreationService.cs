@@ -64,7 +64,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                     var vempTrace = new UiVempTrace
                     {
                         TraceNumber = traceNumber,
-                        Ear = testEntity.Ear.Value == 112
+                        Ear = testEntity.Ear.Value == (int)AudiologyTest.DeviceEarCode.RightEar
                                 ? AudiologyTest.TestObject.RightEar
                                 : AudiologyTest.TestObject.LeftEar,
                         VempTraceRawData = rawData,

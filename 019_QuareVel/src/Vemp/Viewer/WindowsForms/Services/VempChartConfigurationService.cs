@@ -193,8 +193,8 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
                 Dictionary<int, UiVempTrace> traces = null;
                 // Sort options 3 and 101 show the weighted traces; every other option shows the
                 // recorded ones.
-                if (vempViewerSettings.VempTraceSortOption == 3
-                    || vempViewerSettings.VempTraceSortOption == 101)
+                if (vempViewerSettings.VempTraceSortOption == (int)VempTraceSortOption.WeightedAverage
+                    || vempViewerSettings.VempTraceSortOption == (int)VempTraceSortOption.CustomizedWeightedAverageTraces)
                 {
                     traces = weightedTraces;
                 }

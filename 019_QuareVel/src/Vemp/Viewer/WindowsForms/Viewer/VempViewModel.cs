@@ -805,7 +805,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
                base.LoadTest(testinformation, RefreshNavigationProperties);
                // The base load replaces TestEntity each time. Its value is captured right away,
                // before the next iteration overwrites it.
-               siblingTestEntities[TestEntity.Ear.Value == 112 ? 0 : 1].Add(TestEntity);
+               siblingTestEntities[TestEntity.Ear.Value == (int)DeviceEarCode.RightEar ? 0 : 1].Add(TestEntity);
             }
 
             for (var index = 0; index < 2; index++)
@@ -821,7 +821,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer
             // of the same ear.
             base.LoadTest(_audiologyTest, RefreshNavigationProperties);
 
-            earArrayIndex    = TestEntity.Ear.Value == 112 ? 0 : 1;
+            earArrayIndex    = TestEntity.Ear.Value == (int)DeviceEarCode.RightEar ? 0 : 1;
             TestEntities[earArrayIndex] = TestEntity;
 
             for (var index = 0; index < 2; index++)

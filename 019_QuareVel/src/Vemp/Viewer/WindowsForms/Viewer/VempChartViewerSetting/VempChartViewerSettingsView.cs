@@ -195,7 +195,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewerSetting {
         // The custom button stands for two sort options. The chart type decides which one is
         // requested.
         selectedSortOption = VempTraceSortOption.CustomizedVempTraces;
-        if (_viewModel?.TestEntity?.SelectedVempChartType == 101) {
+        if (_viewModel?.TestEntity?.SelectedVempChartType == (int)VempTraceSortOption.CustomizedWeightedAverageTraces) {
           selectedSortOption = VempTraceSortOption.CustomizedWeightedAverageTraces;
         }
       }
