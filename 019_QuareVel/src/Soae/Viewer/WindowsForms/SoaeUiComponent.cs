@@ -59,8 +59,7 @@ namespace QuareVel.Soae.Viewer.WindowsForms
 		{
             // Each call builds a new view model that shares this component's Context rather than
             // opening its own.
-            var viewModel = new SoaeViewModel {Context = Context};
-			return viewModel;
+			return new SoaeViewModel {Context = Context};
 		}
 		#endregion
 

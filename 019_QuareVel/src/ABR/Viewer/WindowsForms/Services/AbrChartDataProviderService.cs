@@ -218,8 +218,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
         {
             if (xMax.HasValue)
             {
-                var xMaxTemp = Math.Min(xMax.Value, abrTraceEnd);
-                return xMaxTemp;
+                return Math.Min(xMax.Value, abrTraceEnd);
             }
             return abrTraceEnd;
         }
@@ -541,8 +540,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
         {
             // Traces stack downward from the top: with yMax 100 and height 20, positions 0,1,2
             // give Y = 80, 60, 40.
-            var position = Convert.ToSingle(yMax - abrTraceHeight * (tracePosition + 1));
-            return position;
+            return Convert.ToSingle(yMax - abrTraceHeight * (tracePosition + 1));
         }
 
         /// <summary>
