@@ -653,7 +653,7 @@ namespace QuareVel.Reflex.Viewer.WindowsForms
             {
                 // For TestTypeCode 32945 the label shows only the level. Otherwise it shows
                 // "frequency: level".
-                dp.Label = testInformation.TestTypeCode == 32945 ? reflexTrace.level.ToString() : ReflexViewerHelper.GetFrequencyLabelShort(reflexTrace.frequency) + ": " + ReflexViewerHelper.GetLevelText(reflexTrace.level);
+                dp.Label = testInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EReflexRecord ? reflexTrace.level.ToString() : ReflexViewerHelper.GetFrequencyLabelShort(reflexTrace.frequency) + ": " + ReflexViewerHelper.GetLevelText(reflexTrace.level);
                 dp.Font = new Font("Arial", 7);
                 dp.MarkerColor = Color.Transparent;
                 serie2.Points.Add(dp);

@@ -65,7 +65,7 @@ namespace QuareVel.Tymp.Viewer.WindowsForms
             // For this test type, a three-entry EtfPeakIndexList adds the normal, Toynbee and
             // Valsalva peak pressures. An index of 0 or below prints "--", so index 0 never counts
             // as a peak.
-            if (testInformation.TestTypeCode == 32962)
+            if (testInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EtfNonPerforatedRecord)
             {
                 if (testInformation.EtfPeakIndexList?.Length == 3)
                 {

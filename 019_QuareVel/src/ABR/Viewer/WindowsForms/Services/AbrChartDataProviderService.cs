@@ -360,7 +360,7 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Services
                 seriesColor = Color.Blue;
             }
 
-            if (testTypeCode == 32960 && numberOfValidAbrTraces == 1)
+            if (testTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord && numberOfValidAbrTraces == 1)
             {
                 seriesColor = Color.Black;
             }

@@ -505,9 +505,9 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
             DevExpressLayoutHelper.Instance.SetVisible(rightEarImage, TestHelper.IsRightSide(abrTestInformation));
             DevExpressLayoutHelper.Instance.SetVisible(leftEarImage, TestHelper.IsLeftSide(abrTestInformation));
 
-            bool is95Test = abrTestInformation.TestTypeCode == 32967;
-            bool is61Test = abrTestInformation.TestTypeCode == 32984;
-            bool is51Test = abrTestInformation.TestTypeCode == 32960;
+            bool is95Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord;
+            bool is61Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord;
+            bool is51Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord;
 
             // These type codes hide the latency tab, and a somewhat wider set also hides the
             // level-latency tab.

@@ -787,7 +787,7 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Services
             }
 
             // For this test type with a single valid trace, the colour is black whatever the ear.
-            if (testTypeCode == 32960 && numberOfValidVempTraces == 1)
+            if (testTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord && numberOfValidVempTraces == 1)
             {
                 seriesColor = Color.Black;
 

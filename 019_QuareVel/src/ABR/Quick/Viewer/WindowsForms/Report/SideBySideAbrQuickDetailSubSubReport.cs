@@ -210,7 +210,7 @@ namespace QuareVel.ABR.Quick.Viewer.WindowsForms.Report
 			}
 
 			// This test type hides the averages caption and leaves its value label as designed.
-			if (testDetail.TestTypeCode == 32967)
+			if (testDetail.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord)
 			{
 				labelAverages.Visible = false;
 				return;
