@@ -505,20 +505,20 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
             DevExpressLayoutHelper.Instance.SetVisible(rightEarImage, TestHelper.IsRightSide(abrTestInformation));
             DevExpressLayoutHelper.Instance.SetVisible(leftEarImage, TestHelper.IsLeftSide(abrTestInformation));
 
-            bool is95Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord;
-            bool is61Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord;
-            bool is51Test = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord;
+            bool isQuickAbrTest = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.QuickAbrRecord;
+            bool isEAbrTest = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord;
+            bool isECochGTest = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord;
 
             // These type codes hide the latency tab, and a somewhat wider set also hides the
             // level-latency tab.
-            tabLatencyInformation.PageVisible = !(is95Test | is51Test);
-            tabLevelLatency.PageVisible = !(is95Test | is61Test | is51Test);
+            tabLatencyInformation.PageVisible = !(isQuickAbrTest | isECochGTest);
+            tabLevelLatency.PageVisible = !(isQuickAbrTest | isEAbrTest | isECochGTest);
             // For the first type code, the additional information tab is selected. For every other
             // type, the latency tab is selected.
-            this.testInformationTabControl.SelectedTabPage = is95Test ? tabAdditonalAbrInformation : tabLatencyInformation;
+            this.testInformationTabControl.SelectedTabPage = isQuickAbrTest ? tabAdditonalAbrInformation : tabLatencyInformation;
 
             // When the rate-latency option is set, the level-latency tab is retitled.
-            if (!is95Test && TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.RateMode))
+            if (!isQuickAbrTest && TestHelper.IsAbrOptionEnabled(abrTestInformation.Options, AbrOptions.RateMode))
                 tabLevelLatency.Text = PriroVel.AbrViewer_RateLatencyDiagram;
         }
 
