@@ -93,7 +93,7 @@ namespace QuareVel.PatientManagement
             {
                 // Only the values 7 and 5 are shown as "Left". Any other non-null ear value is printed as
                 // "Right", so this text is not a match for IsLeftSide or IsRightSide.
-                var leftEar = testInformation.Ear == 7 || testInformation.Ear == 5;
+                var leftEar = testInformation.Ear == (int)DeviceEarCode.LeftEar || testInformation.Ear == (int)DeviceEarCode.LeftLoudspeaker;
                 sb.AppendFormat(
                     " ear: {0}",
                     leftEar
@@ -133,11 +133,11 @@ namespace QuareVel.PatientManagement
             // as both sides.
             return testInformation != null
                    && testInformation.Ear != null
-                   && (testInformation.Ear == 'p'
-                       || testInformation.Ear == 'P'
-                       || testInformation.Ear == 'w'
-                       || testInformation.Ear == 'U'
-                       || testInformation.Ear == 28791);
+                   && (testInformation.Ear == (int)DeviceEarCode.RightEar
+                       || testInformation.Ear == (int)DeviceEarCode.RightLoudspeaker
+                       || testInformation.Ear == (int)DeviceEarCode.BothEars
+                       || testInformation.Ear == (int)DeviceEarCode.BothLoudspeakers
+                       || testInformation.Ear == (int)DeviceEarCode.BothEarsObsolete);
         }
 
         /// <summary>
@@ -153,11 +153,11 @@ namespace QuareVel.PatientManagement
         {
             return testInformation != null
                    && testInformation.Ear != null
-                   && (testInformation.Ear == 7
-                       || testInformation.Ear == 5
-                       || testInformation.Ear == 'w'
-                       || testInformation.Ear == 'U'
-                       || testInformation.Ear == 28791);
+                   && (testInformation.Ear == (int)DeviceEarCode.LeftEar
+                       || testInformation.Ear == (int)DeviceEarCode.LeftLoudspeaker
+                       || testInformation.Ear == (int)DeviceEarCode.BothEars
+                       || testInformation.Ear == (int)DeviceEarCode.BothLoudspeakers
+                       || testInformation.Ear == (int)DeviceEarCode.BothEarsObsolete);
         }
 
         /// <summary>
