@@ -300,19 +300,19 @@ namespace QuareVel.PatientManagement.DataExchange
                 return existingPatientRiskValue;
             }
 
-            if ((existingPatientRiskValue == (short)1) && (newPatientRiskValue == (short)0))
+            if ((existingPatientRiskValue == (short)RiskIndicatorValueType.No) && (newPatientRiskValue == (short)RiskIndicatorValueType.Unknown))
             {
-                return (short)0;
+                return (short)RiskIndicatorValueType.Unknown;
             }
 
-            if ((existingPatientRiskValue == (short)1) && (newPatientRiskValue == (short)2))
+            if ((existingPatientRiskValue == (short)RiskIndicatorValueType.No) && (newPatientRiskValue == (short)RiskIndicatorValueType.Yes))
             {
-                return (short)2;
+                return (short)RiskIndicatorValueType.Yes;
             }
 
-            if ((existingPatientRiskValue == (short)0) && (newPatientRiskValue == (short)2))
+            if ((existingPatientRiskValue == (short)RiskIndicatorValueType.Unknown) && (newPatientRiskValue == (short)RiskIndicatorValueType.Yes))
             {
-                return (short)2;
+                return (short)RiskIndicatorValueType.Yes;
             }
 
             return existingPatientRiskValue;
