@@ -304,8 +304,7 @@ namespace QuareVel.PatientManagement
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null);
             Contract.Requires<ArgumentNullException>(eventLog != null);
 
-            var process = this._riskIndicatorDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
-            return process;
+            return this._riskIndicatorDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>
@@ -326,8 +325,7 @@ namespace QuareVel.PatientManagement
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null);
             Contract.Requires<ArgumentNullException>(eventLog != null);
 
-            var process = this._predefinedCommentDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
-            return process;
+            return this._predefinedCommentDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>
@@ -348,8 +346,7 @@ namespace QuareVel.PatientManagement
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null);
             Contract.Requires<ArgumentNullException>(eventLog != null);
 
-            var process = this._predefinedCommentAssocationDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
-            return process;
+            return this._predefinedCommentAssocationDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>
@@ -370,8 +367,7 @@ namespace QuareVel.PatientManagement
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null);
             Contract.Requires<ArgumentNullException>(eventLog != null);
 
-            var process = this._freeTextCommentDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
-            return process;
+            return this._freeTextCommentDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>

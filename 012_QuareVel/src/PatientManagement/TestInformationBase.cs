@@ -811,7 +811,7 @@ namespace QuareVel.PatientManagement
                 if (_isCommentListOutdated)
                 {
                     RebuildCommentList();
-                    var retVal = _hasComment=((FreeTextComments != null && FreeTextComments.Any()) ||
+                    _hasComment=((FreeTextComments != null && FreeTextComments.Any()) ||
                                                (PredefinedCommentAssociations != null && PredefinedCommentAssociations.Any()));
                 }
                 return _hasComment;
@@ -823,8 +823,7 @@ namespace QuareVel.PatientManagement
                 // Each flag is true when its collection has at least one item.
                 bool freeTextEmpty = FreeTextComments != null && FreeTextComments.Any();
                 bool predefinedEmpty = PredefinedCommentAssociations != null && PredefinedCommentAssociations.Any();
-                var boolean = freeTextEmpty||predefinedEmpty;
-                _hasComment= boolean;
+                _hasComment= freeTextEmpty||predefinedEmpty;
             }
         }
 

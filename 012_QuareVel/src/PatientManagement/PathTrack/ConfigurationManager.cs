@@ -101,9 +101,8 @@ namespace QuareVel.PatientManagement.PathTrack
             // ReSharper disable EmptyGeneralCatchClause
             try
             {
-                foreach (var id in predefinedComments)
+                foreach (var currentPredefinedComment in predefinedComments)
                 {
-                    var currentPredefinedComment = id;
                     var existingPredefinedComment = _predefinedCommentRepository.Query(p => p.Id == currentPredefinedComment.Id).FirstOrDefault();
                     // Only BaseText and IsActive are taken over for a comment that already exists.
                     if (existingPredefinedComment != null)
@@ -177,9 +176,8 @@ namespace QuareVel.PatientManagement.PathTrack
             // ReSharper disable EmptyGeneralCatchClause
             try
             {
-                foreach (var id in riskIndicators)
+                foreach (var currentRiskIndicator in riskIndicators)
                 {
-                    var currentRiskIndicator = id;
                     var existingRiskIndicator = _riskIndicatorRepository.Query(p => p.Id == currentRiskIndicator.Id).FirstOrDefault();
                     if (existingRiskIndicator != null)
                     {
@@ -247,9 +245,8 @@ namespace QuareVel.PatientManagement.PathTrack
             // ReSharper disable EmptyGeneralCatchClause
             try
             {
-                foreach (var id in resourceTranslations)
+                foreach (var currentResourceTranslation in resourceTranslations)
                 {
-                    var currentResourceTranslation = id;
                     var existingResourceTranslation =
                         _resourceTranslationRepository.Query(rtr => rtr.ResourceSetName == currentResourceTranslation.ResourceSetName && rtr.ResourceName == currentResourceTranslation.ResourceName && rtr.Culture == currentResourceTranslation.Culture).
                             FirstOrDefault();
