@@ -150,7 +150,7 @@ namespace QuareVel.PatientManagement
         {
             // Gives, for example, "QuareVel.PatientManagement.ContactType Data [<ContactId>]".
             // base.ToString returns the full type name.
-            string str = string.Format ("{0} Data [{1}]", (object) base.ToString (), (object) this.ContactId);
+            string str = string.Format ("{0} Data [{1}]", base.ToString (), this.ContactId);
             Contract.Ensures (str != null, "Contract.Result<string>() != null");
             return str;
         }

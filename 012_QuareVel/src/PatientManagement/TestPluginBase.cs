@@ -205,7 +205,7 @@ namespace QuareVel.PatientManagement
                 this.Logger.Debug("Looking up test information of type {0} with AudiologyTestID {1}.", typeof(TTestEntity), audiologyTestId);
                 // Only the first match is returned when several entities share an AudiologyTestId;
                 // the result is null when none match.
-                testInfo = this.EntityRepository.Query(p => p.AudiologyTestId == audiologyTestId).FirstOrDefault() as ITestInformation;
+                testInfo = this.EntityRepository.Query(p => p.AudiologyTestId == audiologyTestId).FirstOrDefault();
                 this.Logger.Debug("Found test information of type {0} with AudiologyTestID {1}.", typeof(TTestEntity), audiologyTestId);
 
                 return testInfo;

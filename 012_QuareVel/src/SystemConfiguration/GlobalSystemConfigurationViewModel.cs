@@ -1110,7 +1110,7 @@ namespace QuareVel.SystemConfiguration
 
             systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintDataFolder, systemConfiguratationEntries);
             systemConfigurationEntry.Value =
-                Convert.ToString(_systemConfiguration.DirectPrintDataFolder);
+                _systemConfiguration.DirectPrintDataFolder;
 
             systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyPrintFileNamePattern, systemConfiguratationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.PrintFileNamePattern;

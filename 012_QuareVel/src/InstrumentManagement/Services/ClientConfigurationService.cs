@@ -547,12 +547,12 @@ namespace QuareVel.InstrumentManagement.Services
               if (!String.IsNullOrEmpty(riskIndicator.NameLanguageId))
               {
                 riskIndicator.NameTranslationList = GetResourceTranslations("RiskIndicatorList",
-                  Convert.ToString(riskIndicator.NameLanguageId));
+                  riskIndicator.NameLanguageId);
               }
               if (!String.IsNullOrEmpty(riskIndicator.DescriptionLanguageId))
               {
                 riskIndicator.DescriptionTranslationList = GetResourceTranslations("RiskIndicatorList",
-                  Convert.ToString(riskIndicator.DescriptionLanguageId));
+                  riskIndicator.DescriptionLanguageId);
               }
             }
           }
@@ -582,7 +582,7 @@ namespace QuareVel.InstrumentManagement.Services
             if (predefinedComment != null && !String.IsNullOrEmpty(predefinedComment.CommentLanguageId))
             {
               predefinedComment.CommentTranslationList = GetResourceTranslations("CommentList",
-                Convert.ToString(predefinedComment.CommentLanguageId));
+                predefinedComment.CommentLanguageId);
             }
           }
         }

@@ -339,8 +339,8 @@ namespace QuareVel.PatientManagement.DataExchange
                     }
 
                     // The patient is updated and an event is logged only when the value actually
-                    // changes. The cast lets the nullable short be compared with the stored value.
-                    if (prevOverallRiskIndicator != (int?)overallRiskIndicator)
+                    // changes.
+                    if (prevOverallRiskIndicator != overallRiskIndicator)
                     {
                         // The new overall value is only set on the tracked patient here, not
                         // saved. It is persisted when the unit of work is saved.
