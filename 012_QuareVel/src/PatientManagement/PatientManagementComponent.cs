@@ -57,7 +57,7 @@ namespace QuareVel.PatientManagement
 
         private PatientDataExchangeManager _patientDataExchangeManager;
 
-        private PredefinedCommentAssociationDataExchangeManager _predefinedCommentAssocationDataExchangeManager;
+        private PredefinedCommentAssociationDataExchangeManager _predefinedCommentAssociationDataExchangeManager;
 
         private FreeTextCommentDataExchangeManager _freeTextCommentDataExchangeManager;
 
@@ -124,7 +124,7 @@ namespace QuareVel.PatientManagement
                         };
                     this._patientRiskIndicatorDataExchangeManager = new PatientRiskIndicatorDataExchangeManager(this._applicationContextFactory) { Context = this._context };
                     this._predefinedCommentDataExchangeManager = new PredefinedCommentDataExchangeManager(this._applicationContextFactory) { Context = this._context };
-                    this._predefinedCommentAssocationDataExchangeManager = new PredefinedCommentAssociationDataExchangeManager(this._applicationContextFactory) { Context = this._context };
+                    this._predefinedCommentAssociationDataExchangeManager = new PredefinedCommentAssociationDataExchangeManager(this._applicationContextFactory) { Context = this._context };
                     this._patientStatusInformationDataExchangeManager = new PatientStatusInformationDataExchangeManager(this._applicationContextFactory) { Context = this._context };
                 }
                 catch (Exception ex)
@@ -346,7 +346,7 @@ namespace QuareVel.PatientManagement
             Contract.Requires<ArgumentNullException>(dataExchangeTransmission != null);
             Contract.Requires<ArgumentNullException>(eventLog != null);
 
-            return this._predefinedCommentAssocationDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
+            return this._predefinedCommentAssociationDataExchangeManager.ImportEntity(entity, entityMergeRegistrar, sessionConfiguration, dataExchangeTransmission, eventLog);
         }
 
         /// <summary>
@@ -357,7 +357,7 @@ namespace QuareVel.PatientManagement
         {
             Contract.Requires<ArgumentNullException>(importerParameter != null);
 
-            this._predefinedCommentAssocationDataExchangeManager.ImportEntities(importerParameter);
+            this._predefinedCommentAssociationDataExchangeManager.ImportEntities(importerParameter);
         }
 
         public FreeTextComment ImportEntity(FreeTextComment entity, IRegisterEntityMerge<FreeTextComment> entityMergeRegistrar, DataExchangeSessionConfiguration sessionConfiguration, DataExchangeTransmission dataExchangeTransmission, EventLog eventLog)

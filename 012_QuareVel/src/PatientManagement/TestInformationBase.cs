@@ -782,7 +782,7 @@ namespace QuareVel.PatientManagement
         /// True only for a non-null, nonzero value; 0 and -0 both give false, while NaN compares
         /// unequal to zero and gives true.
         /// </summary>
-        public bool GetNoiseCancellerkStatus(float? invalue)
+        public bool GetNoiseCancellerStatus(float? invalue)
         {
             bool retVal=false;
             if (invalue != null  && invalue != 0x00 )

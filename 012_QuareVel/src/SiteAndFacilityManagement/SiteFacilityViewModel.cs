@@ -54,7 +54,7 @@ namespace QuareVel.SiteAndFacilityManagement
             {
                 // PropertyChanging is raised before the field changes and PropertyChanged after,
                 // so handlers see the old value first and then the new one.
-                NotifiyPropertyChanging("Sites");
+                NotifyPropertyChanging("Sites");
                 _sites = value;
                 NotifyPropertyChanged("Sites");
             }
@@ -99,7 +99,7 @@ namespace QuareVel.SiteAndFacilityManagement
         /// Raises <see cref="E:PropertyChanging" />.
         /// </summary>
         /// <param name="propertyName">Name of the property.</param>
-        private void NotifiyPropertyChanging([Localizable(false)] string propertyName)
+        private void NotifyPropertyChanging([Localizable(false)] string propertyName)
         {
             // Same precondition as NotifyPropertyChanged: the name must be non-empty.
             Contract.Requires(!String.IsNullOrEmpty(propertyName));

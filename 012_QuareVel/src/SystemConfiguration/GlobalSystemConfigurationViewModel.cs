@@ -1075,18 +1075,18 @@ namespace QuareVel.SystemConfiguration
 
         private void StoreGlobalSystemConfigurationEntries()
         {
-            var systemConfiguratationEntries = _systemConfigurationRepository.Query(sce => sce.ComponentId == Signatures.ComponentPathSystemConfiguration).ToList();
+            var systemConfigurationEntries = _systemConfigurationRepository.Query(sce => sce.ComponentId == Signatures.ComponentPathSystemConfiguration).ToList();
 
             // When the component has no entries at all, nothing is written. New keys are only
             // added alongside existing rows.
-            if (!systemConfiguratationEntries.Any())
+            if (!systemConfigurationEntries.Any())
             {
                 return;
             }
 
             SystemConfigurationEntry systemConfigurationEntry;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDefaultSystemLanguage, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDefaultSystemLanguage, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DefaultSystemLanguage;
 
             // A null Nullable<Guid> gives an empty string from ToString. So auto login is stored
@@ -1094,29 +1094,29 @@ namespace QuareVel.SystemConfiguration
             string _autoLoginUserIdString = _systemConfiguration.AutoLoginUserId.ToString();
             bool tryAutoLoginUser = _systemConfiguration.AutoLoginUser && !string.IsNullOrEmpty(_autoLoginUserIdString);
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyTryAutoLoginUser, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyTryAutoLoginUser, systemConfigurationEntries);
             systemConfigurationEntry.Value = tryAutoLoginUser.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyAutoLoginUserId, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyAutoLoginUserId, systemConfigurationEntries);
             // The id is kept only while auto login is on; otherwise an empty value is written. On
             // load, GetValueAsGuid turns that empty value into null.
             systemConfigurationEntry.Value = _systemConfiguration.AutoLoginUser ? _autoLoginUserIdString : string.Empty;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintOutputSystem, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintOutputSystem, systemConfigurationEntries);
             // This entry is written as the enum's integer, for example "2", while the other enums
             // are written by name. The loader accepts it only when GetValueAsInt yields a value.
             string directPrintOutputSystem = Convert.ToString(((int) _systemConfiguration.DirectPrintOutputSystem));
             systemConfigurationEntry.Value = directPrintOutputSystem;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintDataFolder, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintDataFolder, systemConfigurationEntries);
             systemConfigurationEntry.Value =
                 _systemConfiguration.DirectPrintDataFolder;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyPrintFileNamePattern, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyPrintFileNamePattern, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.PrintFileNamePattern;
 
-            var defaultReportPictureEntry = GetOrCreateSystemConfigurationEntry(KeyDefaultReportPicture, systemConfiguratationEntries);
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReportPicture, systemConfiguratationEntries);
+            var defaultReportPictureEntry = GetOrCreateSystemConfigurationEntry(KeyDefaultReportPicture, systemConfigurationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReportPicture, systemConfigurationEntries);
             string newReportPicture = _systemConfiguration.ReportPictureString;
 
             // The picture is stored as empty when it matches the default entry, and the loader
@@ -1124,37 +1124,37 @@ namespace QuareVel.SystemConfiguration
             // ""; picture "Q" stores "Q".
             systemConfigurationEntry.Value = string.CompareOrdinal(newReportPicture, defaultReportPictureEntry.Value) != 0 ? newReportPicture : string.Empty;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReportAddress, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReportAddress, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.ReportAddress;
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyTrackingSystem, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyTrackingSystem, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.TrackingSystem.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyUserManagementOnInstrument, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyUserManagementOnInstrument, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DoUserManagementOnInstrument.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeySupportUsbOnly, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeySupportUsbOnly, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.SupportUsbOnly.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayMessageAfterSuccessfullyDeletion, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayMessageAfterSuccessfullyDeletion, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DisplayMessageAfterSuccessfullyDeletion.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayMessageAfterSuccessfullyStorage, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayMessageAfterSuccessfullyStorage, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DisplayMessageAfterSuccessfullyStorage.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayDataModificationWarning, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDisplayDataModificationWarning, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DisplayDataModificationWarning.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyPageFormat, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyPageFormat, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.PageFormat.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintReportCategory, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintReportCategory, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.DirectPrintReportCategory.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyAepTraceSmooth, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyAepTraceSmooth, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.AepTraceSmooth.ToString();
 
-            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReflexDeflectionPositive, systemConfiguratationEntries);
+            systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyReflexDeflectionPositive, systemConfigurationEntries);
             systemConfigurationEntry.Value = _systemConfiguration.ReflexDeflectionPositive.ToString();
 
         }

@@ -579,7 +579,7 @@ namespace QuareVel.DpoaeThreshold
         public Boolean NoiseCancellerStatusBool
         {
             // The conversion to a flag is left to the base class helper.
-            get { return GetNoiseCancellerkStatus(NoiseCancellerDb); }
+            get { return GetNoiseCancellerStatus(NoiseCancellerDb); }
         }
 
         #endregion Eigenschaften

@@ -406,7 +406,7 @@ namespace QuareVel.TeoaeDiagnostic
             {
                 // Interpretation of the noise canceller level is left to the base helper; null is
                 // passed through unchanged.
-                return GetNoiseCancellerkStatus(NoiseCancellerDb);
+                return GetNoiseCancellerStatus(NoiseCancellerDb);
             }
         }
 

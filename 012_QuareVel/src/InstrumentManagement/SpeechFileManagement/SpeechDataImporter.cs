@@ -276,19 +276,19 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
             }
 
             var added = false;
-            using (MemoryStream extractedFileSteam = new MemoryStream())
+            using (MemoryStream extractedFileStream = new MemoryStream())
             {
                 // A wrong password throws BadPasswordError, which leaves this method before
                 // anything is added or deleted.
-                zipEntry.ExtractWithPassword(extractedFileSteam, SpeechFilePassword);
+                zipEntry.ExtractWithPassword(extractedFileStream, SpeechFilePassword);
                 // An empty extraction adds nothing and returns false, and the older versions are
                 // kept.
-                if (extractedFileSteam.Length > 0)
+                if (extractedFileStream.Length > 0)
                 {
                     //reset position before accessing data
-                    if (extractedFileSteam.CanSeek)
+                    if (extractedFileStream.CanSeek)
                     {
-                        extractedFileSteam.Position = 0;
+                        extractedFileStream.Position = 0;
                     }
 
                     var speechFileToAdd = new SpeechImage()
@@ -301,7 +301,7 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
                         Modified = DateTime.Now,
                         SpeechImageBlob = new SpeechImageBlob()
                     };
-                    speechFileToAdd.SpeechImageBlob.Image = extractedFileSteam.ToArray();
+                    speechFileToAdd.SpeechImageBlob.Image = extractedFileStream.ToArray();
                     _instrumentSpeechFileRepository.Add(speechFileToAdd);
 
                     EventLogHelper.Add(eventLog, EventSeverity.Information, string.Format(AppResources.SpeechDataImporter_AddedSpeechFile, zipEntry.FileName), null);

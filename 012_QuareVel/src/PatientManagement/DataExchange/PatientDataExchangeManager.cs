@@ -453,13 +453,13 @@ namespace QuareVel.PatientManagement.DataExchange
 
             if (audiologyTests == null || !audiologyTests.Any()) { return dataExchangeEntities; }
 
-            foreach (var audiologtTest in audiologyTests)
+            foreach (var audiologyTest in audiologyTests)
             {
-                if (audiologtTest != null)
+                if (audiologyTest != null)
                 {
-                    if (audiologtTest.PatientId != null)
+                    if (audiologyTest.PatientId != null)
                     {
-                        var dataExchangeEntity = CreateDataExchangeTestEntity(audiologtTest);
+                        var dataExchangeEntity = CreateDataExchangeTestEntity(audiologyTest);
 
                         if (dataExchangeEntity != null)
                         {
@@ -485,9 +485,9 @@ namespace QuareVel.PatientManagement.DataExchange
 
             if (audiologyTests == null) { return dataExchangeEntities; }
 
-            foreach (var audiologtTest in audiologyTests)
+            foreach (var audiologyTest in audiologyTests)
             {
-                var dataExchangeEntity = CreateDataExchangeTestEntity(audiologtTest);
+                var dataExchangeEntity = CreateDataExchangeTestEntity(audiologyTest);
 
                 if (dataExchangeEntity != null)
                 {

@@ -336,9 +336,9 @@ namespace QuareVel.PatientManagement.DataExchange
          // sequence is evaluated again each time.
          if ( deActivateOther )
          {
-            IEnumerable< Guid > actriveRiskIndicatorIds = entities.Select( ri => ri.Id );
+            IEnumerable< Guid > activeRiskIndicatorIds = entities.Select( ri => ri.Id );
             IEnumerable< RiskIndicator > toDeactivateRiskIndicators =
-               _riskIndicatorRepository.Query( ri => !actriveRiskIndicatorIds.Contains( ri.Id ) ).Where( ri => ri.IsActive != null || ri.IsActive == true );
+               _riskIndicatorRepository.Query( ri => !activeRiskIndicatorIds.Contains( ri.Id ) ).Where( ri => ri.IsActive != null || ri.IsActive == true );
 
             if ( toDeactivateRiskIndicators != null && toDeactivateRiskIndicators.Any() )
             {

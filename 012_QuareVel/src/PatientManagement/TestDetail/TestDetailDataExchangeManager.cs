@@ -41,19 +41,19 @@ namespace QuareVel.PatientManagement.TestDetail
         {
             try
             {
-                var testInfomraion = new List<TEntity>();
+                var testInformation = new List<TEntity>();
                 if (testInformationIds == null || !testInformationIds.Any())
-                    return testInfomraion;
+                    return testInformation;
 
                 _logger.Debug("Collecting test information of type {0} for export.", typeof(TEntity));
 
                 // Matches on AudiologyTestId, not Id, so every result row belonging to the listed
                 // tests is returned.
-                testInfomraion = _dataRepository.Query(p => testInformationIds.Contains(p.AudiologyTestId)).ToList();
+                testInformation = _dataRepository.Query(p => testInformationIds.Contains(p.AudiologyTestId)).ToList();
 
-                _logger.Debug("Found {0} test information of typoe {1} for export.", testInfomraion.Count, typeof(TEntity));
+                _logger.Debug("Found {0} test information of typoe {1} for export.", testInformation.Count, typeof(TEntity));
 
-                return testInfomraion;
+                return testInformation;
             }
             catch (System.Exception exc)
             {
