@@ -28,7 +28,7 @@ namespace QuareVel.PatientManagement
 
         #region Fields
 
-        private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationContextManager;
+        private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationContextFactory;
         private Repository<IApplicationModelContext, Patient> _patientRepository;
         private IEnumerable<Patient> _currentPatientDataSelection;
 
@@ -54,7 +54,7 @@ namespace QuareVel.PatientManagement
                 try
                 {
                     _context = value;
-                    _context.Register<IApplicationModelContext>(_applicationContextManager);
+                    _context.Register<IApplicationModelContext>(_applicationContextFactory);
 
                     _patientRepository = new Repository<IApplicationModelContext, Patient>(_context, ctx => ctx.Patients);
                 }
@@ -77,11 +77,11 @@ namespace QuareVel.PatientManagement
 		/// <summary>
 		/// A null factory fails the contract with ArgumentNullException.
 		/// </summary>
-		public PatientDataManager(UnitOfWorkFactory<IApplicationModelContext> applicationContextManager)
+		public PatientDataManager(UnitOfWorkFactory<IApplicationModelContext> applicationContextFactory)
 		{
-		    Contract.Requires<ArgumentNullException>(applicationContextManager != null);
+		    Contract.Requires<ArgumentNullException>(applicationContextFactory != null);
 
-            _applicationContextManager = applicationContextManager;
+            _applicationContextFactory = applicationContextFactory;
 		}
 
 		#endregion

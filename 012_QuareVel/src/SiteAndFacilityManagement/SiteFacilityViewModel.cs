@@ -26,7 +26,7 @@ namespace QuareVel.SiteAndFacilityManagement
         /// </summary>
         private static readonly ILogger Logger = LogFactory.Instance.Create(Log.SiteFacilityManagement);
 
-        private Repository<IApplicationModelContext, Site> _applicationContextFactory;
+        private Repository<IApplicationModelContext, Site> _siteRepository;
 
         /// <summary>
         /// The sites.

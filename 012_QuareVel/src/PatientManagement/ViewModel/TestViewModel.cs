@@ -39,7 +39,7 @@ namespace QuareVel.PatientManagement.ViewModel
         ///     <see cref="IApplicationModelContext" />
         ///     and <see cref="IResourceContext" />.
         /// </summary>
-        private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationModelContextFactoryFactory;
+        private readonly UnitOfWorkFactory<IApplicationModelContext> _applicationModelContextFactory;
 
         private readonly UnitOfWorkFactory<IResourceContext> _resourceContextFactory;
 
@@ -207,7 +207,7 @@ namespace QuareVel.PatientManagement.ViewModel
                     // test context. Comment adds are therefore committed on their own and are not
                     // part of Save.
                     _commentUnitOfWork = new UnitOfWork();
-                    _commentUnitOfWork.Register(_applicationModelContextFactoryFactory);
+                    _commentUnitOfWork.Register(_applicationModelContextFactory);
                     _commentUnitOfWork.Register(_resourceContextFactory);
 
                     // All repositories are rebuilt on every assignment and stay null until Context
@@ -301,7 +301,7 @@ namespace QuareVel.PatientManagement.ViewModel
             Contract.Requires<ArgumentNullException>(commandManager != null);
 
             _testPluginContextFactory = testUnitOfWorkFactory;
-            _applicationModelContextFactoryFactory = applicationModelContextFactory;
+            _applicationModelContextFactory = applicationModelContextFactory;
             _resourceContextFactory = resourceContextFactory;
             CommandManager = commandManager;
 
