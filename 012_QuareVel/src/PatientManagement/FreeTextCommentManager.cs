@@ -156,7 +156,7 @@ namespace QuareVel.PatientManagement
                                                        .Select(p => p.Id);
 
             // Count and the AddRange below each enumerate this selection.
-            var numberModifiedProviders = modifiedEntitySelection.Count();
+            var modifiedCommentCount = modifiedEntitySelection.Count();
             // Placeholders are out of argument order: {3} is the modified count and {2} the new
             // count.
             Logger.Info(
@@ -165,9 +165,9 @@ namespace QuareVel.PatientManagement
                 freeTextIdList.Count(),
                 exportedEntityIdList.Count(),
                 newEntityIdList.Count,
-                numberModifiedProviders);
+                modifiedCommentCount);
 
-            if (numberModifiedProviders > 0)
+            if (modifiedCommentCount > 0)
             {
                 // Modified ids come from exported ids and new ids exclude them, so this adds no
                 // duplicates.

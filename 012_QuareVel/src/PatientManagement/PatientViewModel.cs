@@ -1393,12 +1393,12 @@ namespace QuareVel.PatientManagement
           return;
         }
 
-        var nullablePatientId = oldTest?.PatientId;
-        var nullableObjPatientId = newTest?.PatientId;
+        var oldPatientId = oldTest?.PatientId;
+        var newPatientId = newTest?.PatientId;
         // True only when old and new test belong to the same, non-null patient. For example,
         // moving between two tests of one patient passes false to Suspend below, while switching
         // to another patient's test or to no test passes true.
-        var isTestChange = (nullablePatientId == nullableObjPatientId) && (nullableObjPatientId != null);
+        var isTestChange = (oldPatientId == newPatientId) && (newPatientId != null);
 
         IProvideUserInterfaceModule testViewerUi = null;
         IProvideTestPlugin testPlugin = null;
@@ -1445,17 +1445,17 @@ namespace QuareVel.PatientManagement
               //Do the focused test has a registered and viewer plugin?
               testViewerUi = TestPluginHelper.GetTestViewerModuleType(testPlugin, testViewModel);
               //OK, there is one
-              var testInfo = testViewModel.LoadTestCommand;
+              var loadTestCommand = testViewModel.LoadTestCommand;
               // Matched by type name. The Vemp viewer receives the focused test together with the
               // current selection, and every other viewer gets the focused test alone. Renaming
               // that view model type changes which branch is taken.
               if (testViewModel.GetType().Name == "VempViewModel")
               {
-                testInfo.Execute(new Tuple<AudiologyTestInformation, ObservableCollection<AudiologyTestInformation>>(_focusedTest, _selectedAudiologyTestInformation));
+                loadTestCommand.Execute(new Tuple<AudiologyTestInformation, ObservableCollection<AudiologyTestInformation>>(_focusedTest, _selectedAudiologyTestInformation));
               }
               else
               {
-                testInfo.Execute(_focusedTest);
+                loadTestCommand.Execute(_focusedTest);
               }
             }
           }
@@ -2670,8 +2670,8 @@ namespace QuareVel.PatientManagement
         private void CallHelp(object obj) {
             if (this._dialogService != null) {
                 // A non-string parameter becomes null before it is passed to GetHelp.
-                var ressources = obj as String;
-                this._dialogService.GetHelp(ressources);
+                var topicId = obj as String;
+                this._dialogService.GetHelp(topicId);
             }
         }
         #endregion
@@ -2930,9 +2930,9 @@ namespace QuareVel.PatientManagement
 
     private bool IsSaveCommandAvailable(object obj)
     {
-      bool manualVariableCommandIsUnsaved = (this.CommandManager != null) && this.CommandManager.IsUnsaved;
+      bool hasUnsavedCommands = (this.CommandManager != null) && this.CommandManager.IsUnsaved;
       // Saving needs a loaded patient list and unsaved commands in CommandManager.
-      if (Patients != null && manualVariableCommandIsUnsaved)
+      if (Patients != null && hasUnsavedCommands)
       {
         return true;
       }

@@ -821,9 +821,9 @@ namespace QuareVel.PatientManagement
             set
             {
                 // Each flag is true when its collection has at least one item.
-                bool freeTextEmpty = FreeTextComments != null && FreeTextComments.Any();
-                bool predefinedEmpty = PredefinedCommentAssociations != null && PredefinedCommentAssociations.Any();
-                _hasComment= freeTextEmpty||predefinedEmpty;
+                bool hasFreeTextComments = FreeTextComments != null && FreeTextComments.Any();
+                bool hasPredefinedComments = PredefinedCommentAssociations != null && PredefinedCommentAssociations.Any();
+                _hasComment= hasFreeTextComments||hasPredefinedComments;
             }
         }
 

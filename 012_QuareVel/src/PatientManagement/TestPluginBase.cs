@@ -538,12 +538,12 @@ namespace QuareVel.PatientManagement
                     // The general test record is created before the entity is added so the entity
                     // can take its TestDetailId as AudiologyTestId. When Create returns null, the
                     // entity keeps whatever AudiologyTestId it arrived with.
-                    var resultIdentifier = CreateAudiologyTestInformation(saveResult);
+                    var audiologyTestInformation = CreateAudiologyTestInformation(saveResult);
 
-                    if (resultIdentifier != null)
+                    if (audiologyTestInformation != null)
                     {
-                        saveResult.AudiologyTestId = resultIdentifier.TestDetailId;
-                        AudiologyTestInformationRepository.Add(resultIdentifier);
+                        saveResult.AudiologyTestId = audiologyTestInformation.TestDetailId;
+                        AudiologyTestInformationRepository.Add(audiologyTestInformation);
                     }
 
                     EntityRepository.Add(saveResult);

@@ -232,10 +232,10 @@ namespace QuareVel.PersistenceLayer
                         }
                     }
 
-                    var newOrPatients = this.AddedAndModifiedEntities<Patient>();
-                    if (newOrPatients != null && newOrPatients.Any())
+                    var newOrChangedPatients = this.AddedAndModifiedEntities<Patient>();
+                    if (newOrChangedPatients != null && newOrChangedPatients.Any())
                     {
-                        foreach (var patient in newOrPatients)
+                        foreach (var patient in newOrChangedPatients)
                         {
                             if (patient != null)
                             {
@@ -623,7 +623,7 @@ namespace QuareVel.PersistenceLayer
 
                     // After saving, patients are reloaded with store values overwriting local
                     // ones. This also happens when only tracking roles changed.
-                    if ((newOrPatients != null && newOrPatients.Any()) || (newOrChangedTrackingRoles != null && newOrChangedTrackingRoles.Any()) || (modifiedPatients != null && modifiedPatients.Any()))
+                    if ((newOrChangedPatients != null && newOrChangedPatients.Any()) || (newOrChangedTrackingRoles != null && newOrChangedTrackingRoles.Any()) || (modifiedPatients != null && modifiedPatients.Any()))
                     {
                         this.Refresh(RefreshMode.StoreWins, this.Patients);
                     }

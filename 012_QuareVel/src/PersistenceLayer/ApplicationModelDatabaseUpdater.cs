@@ -878,7 +878,7 @@ namespace QuareVel.PersistenceLayer
 			{
 				if (!DatabaseUpdater.DoesTableExist("NurseryType"))
 				{
-					var raceTypeSql = new StringBuilder()
+					var nurseryTypeSql = new StringBuilder()
 						.Append("CREATE TABLE NurseryType ")
 						.Append("( Id uniqueIdentifier NOT NULL")
 						.Append(", Name NVARCHAR(255) NOT NULL")
@@ -889,7 +889,7 @@ namespace QuareVel.PersistenceLayer
 						.Append(", Modified DATETIME NOT NULL")
 						.Append(", CONSTRAINT PK_NurseryType PRIMARY KEY (Id))");
 
-					DatabaseUpdater.ExecuteSql(raceTypeSql.ToString());
+					DatabaseUpdater.ExecuteSql(nurseryTypeSql.ToString());
 				}
 
 				EventLogHelper.Add(

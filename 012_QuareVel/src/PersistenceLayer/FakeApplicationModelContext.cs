@@ -389,7 +389,7 @@ namespace QuareVel.PersistenceLayer
                     }
 
                     // AudiologyTestInformation    
-                    var start1 = DateTime.Now;
+                    var startedOverallUpdate = DateTime.Now;
                     // Collects each patient id once, so the overall result is recomputed once per
                     // patient even when that patient has several tests.
                     var modifiedPatientIds = new List<Guid>();
@@ -444,7 +444,7 @@ namespace QuareVel.PersistenceLayer
                     // Logging
                     Logger.Debug("Updated overall test results for {0} patients in {1:0,0000}ms",
                         modifiedPatientIds.Count,
-                        (DateTime.Now.Subtract(start1)).TotalMilliseconds);
+                        (DateTime.Now.Subtract(startedOverallUpdate)).TotalMilliseconds);
 
                     // User
                     var addedAndModifiedUsers = this.AddedAndModifiedEntities<User>();

@@ -198,14 +198,14 @@ namespace QuareVel.PatientManagement.DataExchange
             if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllAudiologyTestInformationSelectedPatient
                 && (patientIds != null))
             {
-                List<Patient> patient = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
+                List<Patient> patients = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
                 // Tests are matched on the patient foreign key; tests with no patient are never
                 // selected here.
                 List<AudiologyTestInformation> tests = this._audiologyTestInformationRepository.Query(at => at.PatientId != null && patientIds.Contains((Guid)at.PatientId), null).ToList();
 
                 if (reportSelector != null)
                 {
-                    CreateReport(reportSelector, patient, tests);
+                    CreateReport(reportSelector, patients, tests);
                 }
 
                 foreach (AudiologyTestInformation test in tests)
@@ -236,13 +236,13 @@ namespace QuareVel.PatientManagement.DataExchange
                 var test = tests.FirstOrDefault();
                 if (test != null)
                 {
-                    Guid? nicePatientId = test.PatientId;
+                    Guid? patientId = test.PatientId;
                     // Stays null when the first test has no patient, and the report then receives
                     // a list containing null.
                     Patient patient = null;
-                    if (nicePatientId != null)
+                    if (patientId != null)
                     {
-                        patient = this._patientRepository.Query(p => p.Id != null && p.Id == nicePatientId, navigationPropertyIncluder).FirstOrDefault();
+                        patient = this._patientRepository.Query(p => p.Id != null && p.Id == patientId, navigationPropertyIncluder).FirstOrDefault();
                     }
                     
                     if (reportSelector != null)
@@ -281,9 +281,9 @@ namespace QuareVel.PatientManagement.DataExchange
                     if (reportSelector != null)
                     {
                         // Deferred query; it runs when the report enumerates the patients.
-                        var patientId = tests.Select(at => at.PatientId);
-                        var patient = _patientRepository.Query(p => patientId.Contains(p.Id), navigationPropertyIncluder);
-                        CreateReport(reportSelector, patient, tests);
+                        var testPatientIds = tests.Select(at => at.PatientId);
+                        var patients = _patientRepository.Query(p => testPatientIds.Contains(p.Id), navigationPropertyIncluder);
+                        CreateReport(reportSelector, patients, tests);
                     }
 
                     foreach (AudiologyTestInformation test in tests)
@@ -313,8 +313,8 @@ namespace QuareVel.PatientManagement.DataExchange
             if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllTestDetailsSelectedPatient
                 && (patientIds != null))
             {
-                List<Patient> patient = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id),navigationPropertyIncluder).ToList();
-                List<AudiologyTestInformation> tests = patient.Where(p => p.AudiologyTestInformations != null && p.AudiologyTestInformations.Any()).SelectMany(p => p.AudiologyTestInformations).ToList();
+                List<Patient> patients = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id),navigationPropertyIncluder).ToList();
+                List<AudiologyTestInformation> tests = patients.Where(p => p.AudiologyTestInformations != null && p.AudiologyTestInformations.Any()).SelectMany(p => p.AudiologyTestInformations).ToList();
                 
                 // An export for patients with no tests at all is rejected with a specific message
                 // before any report is printed.
@@ -325,7 +325,7 @@ namespace QuareVel.PatientManagement.DataExchange
 
                 if (reportSelector != null)
                 {
-                    CreateReport(reportSelector, patient, tests);
+                    CreateReport(reportSelector, patients, tests);
                 }
 
                 foreach (AudiologyTestInformation test in tests)
@@ -544,8 +544,8 @@ namespace QuareVel.PatientManagement.DataExchange
             {
                 // All of the given patients are passed to the report, even those with no new
                 // tests.
-                var patient = _patientRepository.Query(p => patientIds.Contains(p.Id), navigationPropertyIncluder);
-                CreateReport(reportSelector, patient, newTests);
+                var patients = _patientRepository.Query(p => patientIds.Contains(p.Id), navigationPropertyIncluder);
+                CreateReport(reportSelector, patients, newTests);
             }
 
             foreach (AudiologyTestInformation test in newTests)
@@ -573,8 +573,8 @@ namespace QuareVel.PatientManagement.DataExchange
             if (reportSelector != null)
             {
                 var patientIds = audiologyTests.Select(at => at.PatientId);
-                var patient = _patientRepository.Query(p => patientIds.Contains(p.Id), navigationPropertyIncluder);
-                CreateReport(reportSelector, patient, audiologyTests);
+                var patients = _patientRepository.Query(p => patientIds.Contains(p.Id), navigationPropertyIncluder);
+                CreateReport(reportSelector, patients, audiologyTests);
             }
 
             foreach (AudiologyTestInformation test in audiologyTests)
@@ -602,8 +602,8 @@ namespace QuareVel.PatientManagement.DataExchange
             if (reportSelector != null)
             {
                 var patientIds = audiologyTests.Select(at => at.PatientId);
-                var patient = _patientRepository.Query(p => patientIds.Contains(p.Id),navigationPropertyIncluder);
-                CreateReport(reportSelector, patient, audiologyTests);
+                var patients = _patientRepository.Query(p => patientIds.Contains(p.Id),navigationPropertyIncluder);
+                CreateReport(reportSelector, patients, audiologyTests);
             }
 
             foreach (AudiologyTestInformation test in audiologyTests)
@@ -666,8 +666,8 @@ namespace QuareVel.PatientManagement.DataExchange
 
                 if (reportSelector != null)
                 {
-                    var patient = newTests.Select(at => at.Patient);
-                    CreateReport(reportSelector, patient, newTests);
+                    var patients = newTests.Select(at => at.Patient);
+                    CreateReport(reportSelector, patients, newTests);
                 }
 
                 // The loop below only runs when the list is non-empty, so testCount is never zero
@@ -1614,9 +1614,9 @@ namespace QuareVel.PatientManagement.DataExchange
             if (dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllAudiologyTestInformationSelectedPatient
                 && (patientIds != null))
             {
-                List<Patient> patient = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
+                List<Patient> patients = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
                 List<AudiologyTestInformation> tests = this._audiologyTestInformationRepository.Query(at => at.PatientId != null && patientIds.Contains((Guid)at.PatientId), null).ToList();
-                result.AddResults(patient);
+                result.AddResults(patients);
                 result.AddResults(tests);
             }
 
@@ -1626,10 +1626,10 @@ namespace QuareVel.PatientManagement.DataExchange
                 var test = this._audiologyTestInformationRepository.Query(at => testIds.Contains(at.TestDetailId), null).ToList().FirstOrDefault();
                 if (test != null)
                 {
-                    Guid? nicePatientId = test.PatientId;
-                    if (nicePatientId != null)
+                    Guid? patientId = test.PatientId;
+                    if (patientId != null)
                     {
-                        var patient = this._patientRepository.Query(p => p.Id != null && p.Id == nicePatientId, navigationPropertyIncluder).FirstOrDefault();
+                        var patient = this._patientRepository.Query(p => p.Id != null && p.Id == patientId, navigationPropertyIncluder).FirstOrDefault();
                         if (patient != null)
                         {
                             result.AddResult(patient);
@@ -1659,10 +1659,10 @@ namespace QuareVel.PatientManagement.DataExchange
                 AudiologyTestInformation testOne = tests.FirstOrDefault();
                 if (testOne != null)
                 {
-                    Guid? nicePatientId = testOne.PatientId;
-                    if (nicePatientId != null)
+                    Guid? patientId = testOne.PatientId;
+                    if (patientId != null)
                     {
-                        var patient = this._patientRepository.Query(p => p.Id != null && p.Id == nicePatientId, navigationPropertyIncluder).FirstOrDefault();
+                        var patient = this._patientRepository.Query(p => p.Id != null && p.Id == patientId, navigationPropertyIncluder).FirstOrDefault();
                         if (patient != null)
                         {
                             result.AddResult(patient);
@@ -1749,12 +1749,12 @@ namespace QuareVel.PatientManagement.DataExchange
             if ((dataExchangeSourceSelector == PatientDataExchangeSourceSelectors.AllTestDetailsSelectedPatient)
                 && (patientIds != null))
             {
-                var patient = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
-                if (patient.Any())
+                var patients = this._patientRepository.Query(p => p.Id != null && patientIds.Contains(p.Id), navigationPropertyIncluder).ToList();
+                if (patients.Any())
                 {
-                    result.AddResults(patient);
+                    result.AddResults(patients);
 
-                    List<AudiologyTestInformation> tests = patient.Where(p => p.AudiologyTestInformations != null && p.AudiologyTestInformations.Any()).SelectMany(p => p.AudiologyTestInformations).ToList();
+                    List<AudiologyTestInformation> tests = patients.Where(p => p.AudiologyTestInformations != null && p.AudiologyTestInformations.Any()).SelectMany(p => p.AudiologyTestInformations).ToList();
                     if (tests.Any())
                     {
                         result.AddResults(tests);

@@ -132,12 +132,12 @@ namespace QuareVel.PatientManagement.PathTrack
                 // Example: stored Ids 1, 2, 3 and delivered Ids 2, 4. Comment 2 is updated and 4
                 // is added by the loop above, and 1 and 3 are set inactive here. An empty delivery
                 // deactivates every stored comment.
-                var marginalGroups = _predefinedCommentRepository.Query(f => !activePredefinedCommentIds.Contains(f.Id));
-                if (marginalGroups != null)
+                var undeliveredPredefinedComments = _predefinedCommentRepository.Query(f => !activePredefinedCommentIds.Contains(f.Id));
+                if (undeliveredPredefinedComments != null)
                 {
-                    foreach (var id in marginalGroups)
+                    foreach (var predefinedComment in undeliveredPredefinedComments)
                     {
-                        id.IsActive = false;
+                        predefinedComment.IsActive = false;
                     }
                 }
             }
@@ -202,12 +202,12 @@ namespace QuareVel.PatientManagement.PathTrack
                 // query below.
                 var activeRiskIndicatorIds = riskIndicators.Select(f => f.Id);
 
-                var marginalGroups = _riskIndicatorRepository.Query(f => !activeRiskIndicatorIds.Contains(f.Id));
-                if (marginalGroups != null)
+                var undeliveredRiskIndicators = _riskIndicatorRepository.Query(f => !activeRiskIndicatorIds.Contains(f.Id));
+                if (undeliveredRiskIndicators != null)
                 {
-                    foreach (var id in marginalGroups)
+                    foreach (var riskIndicator in undeliveredRiskIndicators)
                     {
-                        id.IsActive = false;
+                        riskIndicator.IsActive = false;
                     }
                 }
             }

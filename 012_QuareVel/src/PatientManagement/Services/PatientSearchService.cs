@@ -64,7 +64,7 @@ namespace QuareVel.PatientManagement.Services
             if (patientsBySurname != null && patientsBySurname.Any()) 
                 patients.AddRange(patientsBySurname);
 
-            var patientsByAddress = await GetPatientIdsByAddressAsync(searchTerm);
+            var patientsByAddress = await GetPatientsByAddressAsync(searchTerm);
             if (patientsByAddress != null && patientsByAddress.Any()) 
                 patients.AddRange(patientsByAddress);
 
@@ -146,7 +146,7 @@ namespace QuareVel.PatientManagement.Services
         /// Searches only the first address line; a contact reaches the result through its address
         /// associations, then its patient associations.
         /// </summary>
-        private async Task<ObservableCollection<Patient>> GetPatientIdsByAddressAsync(string address)
+        private async Task<ObservableCollection<Patient>> GetPatientsByAddressAsync(string address)
         {
             if (String.IsNullOrWhiteSpace(address))
                 throw new ArgumentNullException("address");
