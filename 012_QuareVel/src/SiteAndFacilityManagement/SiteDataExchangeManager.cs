@@ -249,12 +249,12 @@ namespace QuareVel.SiteAndFacilityManagement
 
             // The singular folder name is used only when exactly one entity is imported. An empty
             // set, or a null ImportEntities, uses the plural.
-            var cFolderName = Properties.AppResources.EntityImport_LocationTypes;
+            var progressMessage = Properties.AppResources.EntityImport_LocationTypes;
             if (importerParameter != null && importerParameter.ImportEntities != null &&
                 importerParameter.ImportEntities.Count() == 1)
-                cFolderName = Properties.AppResources.EntityImport_LocationType;
+                progressMessage = Properties.AppResources.EntityImport_LocationType;
 
-            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, cFolderName);
+            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, progressMessage);
         }
 
         #endregion
@@ -446,12 +446,12 @@ namespace QuareVel.SiteAndFacilityManagement
                 throw new ArgumentNullException("importerParameter");
 
             // Singular folder name only for exactly one facility; otherwise plural.
-            var cFolderName = Properties.AppResources.EntityImport_Facilities;
+            var progressMessage = Properties.AppResources.EntityImport_Facilities;
             if (importerParameter != null && importerParameter.ImportEntities != null &&
                 importerParameter.ImportEntities.Count() == 1)
-                cFolderName = Properties.AppResources.EntityImport_Facility;
+                progressMessage = Properties.AppResources.EntityImport_Facility;
 
-            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, cFolderName);
+            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, progressMessage);
         }
 
         #endregion
@@ -548,12 +548,12 @@ namespace QuareVel.SiteAndFacilityManagement
                 throw new ArgumentNullException("importerParameter");
 
             // Singular folder name only for exactly one site; otherwise plural.
-            var cFolderName = Properties.AppResources.EntityImport_Sites;
+            var progressMessage = Properties.AppResources.EntityImport_Sites;
             if (importerParameter != null && importerParameter.ImportEntities != null &&
                 importerParameter.ImportEntities.Count() == 1)
-                cFolderName = Properties.AppResources.EntityImport_Site;
+                progressMessage = Properties.AppResources.EntityImport_Site;
 
-            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, cFolderName);
+            DatabaseResultSetImportHelper.ImportEntities(importerParameter, this, progressMessage);
         }
 
         #endregion

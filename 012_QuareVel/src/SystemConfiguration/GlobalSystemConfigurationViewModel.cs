@@ -642,11 +642,11 @@ namespace QuareVel.SystemConfiguration
                 NavigateToInstrumentConfigurationSynchronizationCommand = navigationCommand;
             }
 
-            var firmware = instrumentPlugin.ShowImportFirmwareFilesCommand as NavigationCommand;
-            if (firmware != null)
+            var firmwareImportCommand = instrumentPlugin.ShowImportFirmwareFilesCommand as NavigationCommand;
+            if (firmwareImportCommand != null)
             {
-                firmware.NavigationService = _navigationService;
-                NavigateToInstrumentFirmwareImportCommand = firmware;
+                firmwareImportCommand.NavigationService = _navigationService;
+                NavigateToInstrumentFirmwareImportCommand = firmwareImportCommand;
             }
 
         }
@@ -1091,8 +1091,8 @@ namespace QuareVel.SystemConfiguration
 
             // A null Nullable<Guid> gives an empty string from ToString. So auto login is stored
             // as "False" whenever no user id is set, even if AutoLoginUser is true.
-            string _autoLoginUserIdString = _systemConfiguration.AutoLoginUserId.ToString();
-            bool tryAutoLoginUser = _systemConfiguration.AutoLoginUser && !string.IsNullOrEmpty(_autoLoginUserIdString);
+            string autoLoginUserIdString = _systemConfiguration.AutoLoginUserId.ToString();
+            bool tryAutoLoginUser = _systemConfiguration.AutoLoginUser && !string.IsNullOrEmpty(autoLoginUserIdString);
 
             systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyTryAutoLoginUser, systemConfigurationEntries);
             systemConfigurationEntry.Value = tryAutoLoginUser.ToString();
@@ -1100,7 +1100,7 @@ namespace QuareVel.SystemConfiguration
             systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyAutoLoginUserId, systemConfigurationEntries);
             // The id is kept only while auto login is on; otherwise an empty value is written. On
             // load, GetValueAsGuid turns that empty value into null.
-            systemConfigurationEntry.Value = _systemConfiguration.AutoLoginUser ? _autoLoginUserIdString : string.Empty;
+            systemConfigurationEntry.Value = _systemConfiguration.AutoLoginUser ? autoLoginUserIdString : string.Empty;
 
             systemConfigurationEntry = GetOrCreateSystemConfigurationEntry(KeyDirectPrintOutputSystem, systemConfigurationEntries);
             // This entry is written as the enum's integer, for example "2", while the other enums
@@ -1297,15 +1297,15 @@ namespace QuareVel.SystemConfiguration
         /// <returns>The value if value is valid, otherwise null.</returns>
         private bool? GetValueAsBoolean(string value)
         {
-            bool aepTraceSmooth;
+            bool parsedValue;
             // Boolean.TryParse ignores case and surrounding whitespace. So "True" and "False", as
             // written by bool.ToString on save, round-trip.
-            if (!Boolean.TryParse(value, out aepTraceSmooth))
+            if (!Boolean.TryParse(value, out parsedValue))
             {
                 return null;
             }
 
-            return aepTraceSmooth;
+            return parsedValue;
         }
 
         /// <summary>
@@ -1315,19 +1315,19 @@ namespace QuareVel.SystemConfiguration
         /// <returns>The value if value is valid, otherwise null.</returns>
         public Guid? GetValueAsGuid(string value)
         {
-            Guid autoLoginUserGuid;
-            if (!Guid.TryParse(value, out autoLoginUserGuid))
+            Guid parsedValue;
+            if (!Guid.TryParse(value, out parsedValue))
             {
                 return null;
             }
 
             // An all-zero GUID is treated as no user, the same as unparsable text.
-            if (autoLoginUserGuid == Guid.Empty)
+            if (parsedValue == Guid.Empty)
             {
                 return null;
             }
 
-            return autoLoginUserGuid;
+            return parsedValue;
         }
         
         /// <summary>

@@ -574,7 +574,7 @@ namespace QuareVel.InstrumentManagement.Services
     {
       try
       {
-        var result = _predefinedCommentRepository.Query(ri => ri.IsActive == true).ToList();
+        var result = _predefinedCommentRepository.Query(pc => pc.IsActive == true).ToList();
         if (result != null && result.Any())
         {
           foreach (var predefinedComment in result)

@@ -103,16 +103,16 @@ namespace QuareVel.InstrumentManagement.SpeechFileManagement
             var speechArchiveFiles = new List<string>();
 
             // Firmware archives are listed before speech archives, so they are imported first.
-            var fwImportFolder = Directory.GetFiles(folderName, FirmwareArchiveFilePattern);
-            if (fwImportFolder != null && fwImportFolder.Any())
+            var firmwareArchiveFiles = Directory.GetFiles(folderName, FirmwareArchiveFilePattern);
+            if (firmwareArchiveFiles != null && firmwareArchiveFiles.Any())
             {
-                speechArchiveFiles.AddRange(fwImportFolder);
+                speechArchiveFiles.AddRange(firmwareArchiveFiles);
             }
 
-            var speechImportFolder = Directory.GetFiles(folderName, SpeechArchiveFilePattern);
-            if (speechImportFolder != null && speechImportFolder.Any())
+            var speechOnlyArchiveFiles = Directory.GetFiles(folderName, SpeechArchiveFilePattern);
+            if (speechOnlyArchiveFiles != null && speechOnlyArchiveFiles.Any())
             {
-                speechArchiveFiles.AddRange(speechImportFolder);
+                speechArchiveFiles.AddRange(speechOnlyArchiveFiles);
             }
 
             if (speechArchiveFiles == null || !speechArchiveFiles.Any())

@@ -18,28 +18,28 @@ namespace QuareVel.SystemConfiguration.Services
         /// </summary>
         public PrintFileNamePatternProviderService()
         {
-            var builder = new StringBuilder();
+            var keywordAlternatives = new StringBuilder();
             var separator = "";
             foreach (var keyword in PrintFileNameKeyword.AllKeywords)
             {
                 // Braces are regex metacharacters, so each one is escaped to make a keyword match
                 // only its literal text.
                 var pattern = keyword.Replace("{", "\\{").Replace("}", "\\}");
-                builder.Append($"{separator}{pattern}");
+                keywordAlternatives.Append($"{separator}{pattern}");
                 separator = "|";
             }
 
-            var builder2 = new StringBuilder();
+            var excludedCharacters = new StringBuilder();
             // Free text may hold neither braces nor characters that are invalid in file names, so
             // a brace can appear only inside a listed keyword.
-            builder2.Append("\\{\\}");
+            excludedCharacters.Append("\\{\\}");
             foreach (var item in Path.GetInvalidFileNameChars().ToList())
             {
-                builder2.Append($"\\{item}");
+                excludedCharacters.Append($"\\{item}");
             }
 
             // "{PatientGuid}_A" matches as one keyword followed by the free-text run "_A".
-            _printFileNamePattern = $"({builder}|[^{builder2}]*)*";
+            _printFileNamePattern = $"({keywordAlternatives}|[^{excludedCharacters}]*)*";
         }
 
         /// <summary>

@@ -169,23 +169,23 @@ namespace QuareVel.SystemConfiguration.Services
             else if (string.CompareOrdinal(keyword, PrintFileNameKeyword.ExaminationDateKeyword) == 0)
             {
                 var list = audiologyTests?.Select(x => x.TestDate).Distinct().ToList() ?? new List<System.DateTime?>();
-                var tempList = new List<string>();
+                var formattedDates = new List<string>();
                 foreach (var item in list)
                 {
                     // A missing test date counts as today, so an undated test and one done today
                     // give a single date.
                     var date = item ?? System.DateTime.Now;
-                    tempList.Add(date.ToString("yyyy-MM-dd"));
+                    formattedDates.Add(date.ToString("yyyy-MM-dd"));
                 }
                 // Dates are compared by day, so tests at 09:00 and 14:00 on the same day give one
                 // value.
-                var list2 = tempList.Select(o => o).Distinct().ToList();
-                if (list2.Count == 1)
+                var distinctDates = formattedDates.Select(o => o).Distinct().ToList();
+                if (distinctDates.Count == 1)
                 {
-                    return list2.FirstOrDefault();
+                    return distinctDates.FirstOrDefault();
                 }
 
-                if (list2.Count > 1)
+                if (distinctDates.Count > 1)
                 {
                     return _multipleValuesIndicator;
                 }

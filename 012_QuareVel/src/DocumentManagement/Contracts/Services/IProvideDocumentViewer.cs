@@ -10,7 +10,7 @@ namespace QuareVel.DocumentManagement.Contracts.Services
         /// <summary>
         /// Starts this instance.
         /// </summary>
-        /// <param name="obl">The active object.</param>
-        bool Start(object obl=null);
+        /// <param name="activeObject">The active object.</param>
+        bool Start(object activeObject=null);
     }
 }
