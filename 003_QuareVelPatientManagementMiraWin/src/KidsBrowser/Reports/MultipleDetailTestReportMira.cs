@@ -74,21 +74,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         {
             // Bands and header and footer sub reports added by an earlier run are removed before
             // they are appended again.
-            if (_designerBands == null)
-            {
-                _designerBands = Bands.Cast<Band>().ToList();
-            }
-            else
-            {
-                foreach (var band in Bands.Cast<Band>().Except(_designerBands).ToList())
-                {
-                    Bands.Remove(band);
-                }
-
-                ReportHeader.Controls.Clear();
-                PageHeader.Controls.Clear();
-                PageFooter.Controls.Clear();
-            }
+            _designerBands = this.RemoveBandsOfEarlierRun(_designerBands);
 
             // Both headers get the side-by-side flag and the same PrintParameters, so the report
             // header and the page header show the same patient data.

@@ -52,21 +52,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser.Reports
         /// </summary>
         private void OnBeforePrint(object sender, System.Drawing.Printing.PrintEventArgs e)
         {
-            if (_designerBands == null)
-            {
-                _designerBands = Bands.Cast<Band>().ToList();
-            }
-            else
-            {
-                foreach (var band in Bands.Cast<Band>().Except(_designerBands).ToList())
-                {
-                    Bands.Remove(band);
-                }
-
-                ReportHeader.Controls.Clear();
-                PageHeader.Controls.Clear();
-                PageFooter.Controls.Clear();
-            }
+            _designerBands = this.RemoveBandsOfEarlierRun(_designerBands);
             var reportHeader = new PatientReportHeader();
             reportHeader.AddPrintParameter(PrintParameters);
             ReportHelper.AddReportHeaderBand(this, reportHeader);

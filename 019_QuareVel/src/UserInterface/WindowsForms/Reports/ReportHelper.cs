@@ -63,6 +63,32 @@ namespace QuareVel.UserInterface.WindowsForms.Reports
         #region Bands
 
         /// <summary>
+        /// Takes <paramref name="report"/> back to its designer's bands before a run adds its sub
+        /// reports once more: the first run notes the designer's bands; a later run removes the bands
+        /// added since, and empties the report header, page header and page footer that the designer
+        /// leaves empty.
+        /// </summary>
+        /// <param name="report">The report.</param>
+        /// <param name="designerBands">The designer's bands, null before the first run.</param>
+        /// <returns>The designer's bands.</returns>
+        public static List<Band> RemoveBandsOfEarlierRun(this XtraReport report, List<Band> designerBands)
+        {
+            if (designerBands == null)
+            {
+                return report.Bands.Cast<Band>().ToList();
+            }
+            foreach (var band in report.Bands.Cast<Band>().Except(designerBands).ToList())
+            {
+                report.Bands.Remove(band);
+            }
+            foreach (var band in designerBands.Where(b => b is ReportHeaderBand || b is PageHeaderBand || b is PageFooterBand))
+            {
+                band.Controls.Clear();
+            }
+            return designerBands;
+        }
+
+        /// <summary>
         /// Prints <paramref name="subReport"/> in the report header, below what it holds.
         /// </summary>
         /// <param name="report">The report.</param>
