@@ -208,10 +208,6 @@ namespace QuareVel.Type1077
                 }
                 if (command != null)
                 {
-                    if (command == null)
-                    {
-                        return;
-                    }
                     Logger.Debug("{0} Dequeued command \"{1}\" for processing.", this._logPrefix, command.Name);
                     this.Execute(command, CancellationToken.None);
                 }

@@ -216,16 +216,18 @@ namespace QuareVel.Type1077.DataExchange
                 // The cache is static and shared by all readers; EntityInformation is built once
                 // per entity type, on its first FetchAll.
                 lock (CacheTypedQueryEntities)
-                if (!CacheTypedQueryEntities.TryGetValue(typeof (T), out queryClass))
                 {
-                    queryClass = EntityInformation.Create(typeof (T));
+                    if (!CacheTypedQueryEntities.TryGetValue(typeof (T), out queryClass))
+                    {
+                        queryClass = EntityInformation.Create(typeof (T));
 
-                    CacheTypedQueryEntities.Add(queryClass.Type, queryClass);
+                        CacheTypedQueryEntities.Add(queryClass.Type, queryClass);
 
-                    // The dump is built only when a new type enters the cache.
-                    var dump = DumpCachedRecordTypes();
+                        // The dump is built only when a new type enters the cache.
+                        var dump = DumpCachedRecordTypes();
 
-                    Logger.Debug(dump);
+                        Logger.Debug(dump);
+                    }
                 }
 
                 if (queryClass == null || queryClass.RecordIdentifiers == null ||
