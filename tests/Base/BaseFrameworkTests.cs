@@ -14,6 +14,7 @@ using QuareVel.Infrastructure;
 using QuareVel.JobQueue;
 using QuareVel.Logging;
 using QuareVel.Plugin;
+using QuareVel.Reflection;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Assembly;
 using QuareVel.SystemConfiguration.Component;
@@ -80,6 +81,15 @@ namespace QuareVel.Tests.Base
             Assert.Equal(new[] { "PATH", "RECEIVER" }, saved.EnumSection("main").OrderBy(k => k));
             Assert.Equal("MIRA", saved.GetSetting("Main", "Receiver"));
             Assert.Throws<FileNotFoundException>(() => new IniFileParser(Path.Combine(folder, "missing.ini")));
+        }
+
+        [Fact]
+        public void SetsAPropertyByNameFromTheTextOfItsValue()
+        {
+            var context = new DataConversionContext();
+
+            Assert.True(InstanceAccessHelper.TrySetValue("SourceSettings.TrimSpaces", "True", ref context));
+            Assert.True(context.SourceSettings.TrimSpaces);
         }
 
         [Fact]

@@ -268,7 +268,7 @@ namespace QuareVel.Reflection
         /// a "." as a part of their names must be escaped using the escape character $. E.g.: "Parent.Address$StreetNo".
         /// </para>
         /// </summary>
-        /// <typeparam name="TV">Type of the property to read.</typeparam>
+        /// <typeparam name="TV">Type of the value to set; the value is converted to the type of the property.</typeparam>
         /// <typeparam name="TC">The type of the class instance.</typeparam>
         /// <param name="propertyName">Name of the property to write.</param>
         /// <param name="propertyValue">The value to set to the property.</param>
@@ -589,12 +589,14 @@ namespace QuareVel.Reflection
             {
                 try
                 {
-                    // Try to convert the value to the output type TV
-                    TV convertedValue;
+                    // Try to convert the value to the type of the property
+                    object convertedValue;
 
-                    // The value is converted to TV, its own static type, not to the property's
-                    // type. The property type is checked only when SetValue runs.
-                    bool isConverted = DataConversionHelper.TryConvertValue<TV>(propertyValue, out convertedValue, context);
+                    // The value is converted to the type of the context's target property when
+                    // the context names one, otherwise to the type of the property to set.
+                    bool isConverted = context != null && context.TargetSettings.PropertyInfo != null
+                        ? DataConversionHelper.TryConvertValue<object>(propertyValue, out convertedValue, context)
+                        : DataConversionHelper.TryConvertValue(propertyValue, propertyInfo.PropertyType, null, out convertedValue);
 
                     if (isConverted)
                     {
