@@ -15,6 +15,7 @@ using QuareVel.JobQueue;
 using QuareVel.Logging;
 using QuareVel.Plugin;
 using QuareVel.Reflection;
+using QuareVel.RegistryManagement;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Assembly;
 using QuareVel.SystemConfiguration.Component;
@@ -90,6 +91,12 @@ namespace QuareVel.Tests.Base
 
             Assert.True(InstanceAccessHelper.TrySetValue("SourceSettings.TrimSpaces", "True", ref context));
             Assert.True(context.SourceSettings.TrimSpaces);
+        }
+
+        [Fact]
+        public void RefusesToWriteTheRegistryThatItOnlyReads()
+        {
+            Assert.Throws<NotSupportedException>(() => RegistryHelper.CreateMiraHKeyLocalMachineRegistryHelper().SetStringRegistryValue("DatabaseName", "Mira.sdf"));
         }
 
         [Fact]

@@ -45,7 +45,7 @@ namespace QuareVel.RegistryManagement
 		}
 
 		public void SetStringRegistryValue(string key, string stringValue) {
-			ExceptionFactory.Instance.CreateException<NotSupportedException>();
+			throw ExceptionFactory.Instance.CreateException<NotSupportedException>();
 		}
 
 		/// <summary>
