@@ -417,7 +417,7 @@ namespace QuareVel
         /// <summary>
         /// TEOAE Screening
         /// </summary>
-        public static readonly Guid ViewerTeoaeScreening = new Guid("8A8448C4-E7EF-494d-BBB1-80EF8800A3BC");
+        public static readonly Guid ViewerTeoaeScreening = new Guid("87BD48F6-8F3F-4386-A929-A5C596B1BE03");
 
         /// <summary>
         /// ABR Quick

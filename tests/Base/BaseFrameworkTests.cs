@@ -100,6 +100,14 @@ namespace QuareVel.Tests.Base
         }
 
         [Fact]
+        public void GivesEachTestComponentAndViewerItsOwnSignature()
+        {
+            var signatures = typeof(Signatures).GetFields().Where(f => f.Name.StartsWith("TestComponent") || f.Name.StartsWith("Viewer")).Select(f => f.GetValue(null)).ToList();
+
+            Assert.Equal(signatures.Count, signatures.Distinct().Count());
+        }
+
+        [Fact]
         public void LoadsAListedAssemblyAndCreatesARegisteredType()
         {
             string folder = Path.GetDirectoryName(typeof(CommandLineParser).Assembly.Location);
