@@ -73,6 +73,7 @@ namespace QuareVel.Tests.Base
             Assert.Equal("C:\\DATA\\IN", ini.GetSetting("main", "path"));
             Assert.Equal("A=B", ini.GetSetting("Main", "Ids"));
             Assert.Equal("2", ini.GetSetting("root", "version"));
+            Assert.Equal("C:\\DATA\\IN", ini.GetSection("Main")["PATH"]);
 
             ini.AddSetting("MAIN", "RECEIVER", "Mira");
             ini.DeleteSetting("MAIN", "IDS");

@@ -59,9 +59,9 @@ namespace QuareVel.SystemConfiguration
 		{
 			Dictionary<string, string> selectedEntries = new Dictionary<string, string>();
 
-			// Plain ordinal comparison: the name must match the stored section exactly, including
-			// case. Loaded sections are stored upper-case.
-			IEnumerable<SectionPair> selectedPairs = this.entries.Keys.Where(sp => String.CompareOrdinal(sp.Section, sectionName) == 0);
+			// Loaded sections are stored upper-case, so the name is upper-cased here, as in
+			// GetSetting and EnumSection.
+			IEnumerable<SectionPair> selectedPairs = this.entries.Keys.Where(sp => String.CompareOrdinal(sp.Section, sectionName.ToUpper()) == 0);
 			if (selectedPairs != null)
 			{
 				foreach (SectionPair sectionPair in selectedPairs)
