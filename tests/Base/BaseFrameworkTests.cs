@@ -19,6 +19,7 @@ using QuareVel.RegistryManagement;
 using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Assembly;
 using QuareVel.SystemConfiguration.Component;
+using QuareVel.SystemConfiguration.Maintenance;
 using QuareVel.Tap;
 using Xunit;
 
@@ -106,6 +107,30 @@ namespace QuareVel.Tests.Base
             var signatures = typeof(Signatures).GetFields().Where(f => f.Name.StartsWith("TestComponent") || f.Name.StartsWith("Viewer")).Select(f => f.GetValue(null)).ToList();
 
             Assert.Equal(signatures.Count, signatures.Distinct().Count());
+        }
+
+        [Fact]
+        public void ReadsBackTheMaintenanceComponentsAddedToItsList()
+        {
+            string configFile = Path.Combine(NewFolder(), "Mira.exe.config");
+            File.WriteAllText(configFile,
+                "<configuration><configSections>" +
+                "<section name=\"MaintenanceConfiguration\" type=\"QuareVel.SystemConfiguration.Maintenance.MaintenanceConfiguration, QuareVel\" />" +
+                "</configSections><MaintenanceConfiguration>" +
+                "<MaintenanceComponent Name=\"QuareVel.PersistenceLayer.ApplicationModelDatabaseUpdater\" Assembly=\"QuareVel.dll\" />" +
+                "<MaintenanceComponent Name=\"QuareVel.PersistenceLayer.AudiologyTestUpdater\" Assembly=\"QuareVel.dll\" />" +
+                "</MaintenanceConfiguration></configuration>");
+            var configuration = ConfigurationManager.OpenMappedExeConfiguration(new ExeConfigurationFileMap { ExeConfigFilename = configFile }, ConfigurationUserLevel.None);
+            var components = new MaintenanceConfigurationCollection();
+
+            foreach (MaintenanceConfigurationElement element in ((MaintenanceConfiguration)configuration.GetSection("MaintenanceConfiguration")).MaintenanceComponents)
+            {
+                components.Add(element);
+            }
+
+            Assert.Equal("QuareVel.dll", components["QuareVel.PersistenceLayer.AudiologyTestUpdater"].AssemblyName);
+            components.Remove(components[0]);
+            Assert.Equal("QuareVel.PersistenceLayer.AudiologyTestUpdater", Assert.Single(components.Cast<MaintenanceConfigurationElement>()).Name);
         }
 
         [Fact]

@@ -2,8 +2,6 @@ namespace QuareVel.SystemConfiguration.Maintenance
 {
     using System.Configuration;
 
-    using QuareVel.SystemConfiguration.Assembly;
-
     /// <summary>
     /// BasicMap collection of MaintenanceComponent elements, keyed by their Name.
     /// </summary>
@@ -57,17 +55,14 @@ namespace QuareVel.SystemConfiguration.Maintenance
             }
         }
 
-        /// <summary>
-        /// Takes AssemblyLoaderElement, not MaintenanceConfigurationElement.
-        /// </summary>
-        public void Add(AssemblyLoaderElement item)
+        public void Add(MaintenanceConfigurationElement item)
         {
             this.BaseAdd(item);
         }
 
-        public void Remove(AssemblyLoaderElement item)
+        public void Remove(MaintenanceConfigurationElement item)
         {
-            this.BaseRemove(item);
+            this.BaseRemove(item.Name);
         }
 
         public void RemoveAt(int index)
