@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32;
@@ -166,6 +168,16 @@ namespace QuareVel.Tests.Base
 
             var single = EntitySerializer.ConvertToEntity<EventLog>(EntitySerializer.ConvertToBinary(logs[1], SerializerType.Compressed), SerializerType.Compressed);
             Assert.Equal(logs[1].Id, single.Id);
+
+            // Both serializers read the program's blobs (a reflex test's traces) and refuse a type foreign to them.
+            var traces = new List<byte[]> { new byte[] { 1, 2 }, new byte[] { 3 } };
+            foreach (var serializerType in new[] { SerializerType.Standard, SerializerType.Compressed })
+            {
+                Assert.Equal(traces, EntitySerializer.ConvertToEntity<List<byte[]>>(EntitySerializer.ConvertToBinary(traces, serializerType), serializerType));
+                Assert.Equal(traces, EntitySerializer.ConvertToEntities<byte[]>(EntitySerializer.ConvertToBinaries(traces, serializerType), serializerType));
+                Assert.ThrowsAny<SerializationException>(() => EntitySerializer.ConvertToEntity<StringBuilder>(EntitySerializer.ConvertToBinary(new StringBuilder("text"), serializerType), serializerType));
+                Assert.ThrowsAny<SerializationException>(() => EntitySerializer.ConvertToEntities(EntitySerializer.ConvertToBinaries(new[] { new StringBuilder("text") }, serializerType), serializerType));
+            }
         }
 
         [Fact]

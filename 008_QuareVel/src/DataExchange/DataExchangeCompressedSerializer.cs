@@ -100,10 +100,7 @@ namespace QuareVel.DataExchange
             {
                 var zipStream = new GZipStream(new MemoryStream(serializedEntity), CompressionMode.Decompress);
                 var reader = new NetDataContractSerializer();
-                if (binder != null)
-                {
-                    reader.Binder = binder;
-                }
+                reader.Binder = binder ?? DataExchangeSerializationBinder.Instance;
 
                 return reader.ReadObject(zipStream);
             }
@@ -139,10 +136,7 @@ namespace QuareVel.DataExchange
             {
                 var zipStream = new GZipStream(new MemoryStream(serializedEntities), CompressionMode.Decompress);
                 var reader = new NetDataContractSerializer();
-                if (binder != null)
-                {
-                    reader.Binder = binder;
-                }
+                reader.Binder = binder ?? DataExchangeSerializationBinder.Instance;
 
                 return reader.ReadObject(zipStream);
             }

@@ -85,10 +85,7 @@ namespace QuareVel.DataExchange.EntityTransformation
             try
             {
                 var formatter = new BinaryFormatter();
-                if (binder != null)
-                {
-                    formatter.Binder = binder;
-                }
+                formatter.Binder = binder ?? DataExchangeSerializationBinder.Instance;
                 var stream = new MemoryStream(serializedEntity);
                 var deserializedObject = formatter.Deserialize(stream);
                 if (deserializedObject != null)
@@ -132,10 +129,7 @@ namespace QuareVel.DataExchange.EntityTransformation
             try
             {
                 var formatter = new BinaryFormatter();
-                if (binder != null)
-                {
-                    formatter.Binder = binder;
-                }
+                formatter.Binder = binder ?? DataExchangeSerializationBinder.Instance;
                 var stream = new MemoryStream(serializedEntities);
                 var deserializedObj = formatter.Deserialize(stream);
                 if (deserializedObj != null)
