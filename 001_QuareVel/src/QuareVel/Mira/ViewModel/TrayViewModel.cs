@@ -247,6 +247,11 @@ namespace QuareVel.Mira.ViewModel
                     _clientJobDaemon = new JobQueueDaemon();
                     _clientJobDaemon.Start();
 
+                    // The broker must exist before the discoverer starts, as the ports it reports
+                    // are handed to the broker. Its jobs are then routed to the job daemon.
+                    _clientCommandBrokerService = new ClientCommandBrokerService();
+                    _clientCommandBrokerService.JobQueueEntityAvailable += OnJobQueueEntityAvailable;
+
                     //  sniffer for detecting Hardware devices...
                     _communicationPortDiscoverer = new CommunicationPortDiscoverer();
                     _communicationPortDiscoverer.PropertyChanged += OnCommunicationPortDiscovererPropertyChanged;
@@ -259,11 +264,6 @@ namespace QuareVel.Mira.ViewModel
                     {
                         _communicationPortDiscoverer.Start();
                     }
-
-                    _clientCommandBrokerService = new ClientCommandBrokerService();
-                    // The broker is subscribed to after it is created. Its jobs are then routed to
-                    // the job daemon.
-                    _clientCommandBrokerService.JobQueueEntityAvailable += OnJobQueueEntityAvailable;
 
                     DaemonState = DaemonStateType.Started;
                     DaemonStateInformation = string.Format(Resources.DirectPrint_StartedListening, Application.ProductName);
