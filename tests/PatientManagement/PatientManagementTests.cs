@@ -481,5 +481,54 @@ namespace QuareVel.Tests.PatientManagement
             Assert.True(pages > 0);
         }
 
+        /// <summary>
+        /// The tympanometry plug-in with a detail viewer: a module showing an empty test detail view.
+        /// </summary>
+        private class TympWithDetailViewer : QuareVel.Tymp.TympComponent, IFullTestPlugin
+        {
+            public Type DetailViewerComponentModuleType => typeof(DetailViewerModule);
+            public ITestDetailMvcView CreateView(object entity) => null;
+            public Type DetailReportType => null;
+            public Type SideBySideDetailReportType => null;
+            public Type ConfigurationModuleType => null;
+        }
+
+        private class DetailViewerModule : IApplicationComponentModule
+        {
+            public Guid Id => Guid.Empty;
+            public string Name => "Detail";
+            public string ShortcutName => Name;
+            public string Description => Name;
+            public QuareVel.UserInterface.ModelViewController.IMvcView ContentControl { get; } = new QuareVel.UserInterface.WindowsForms.ModelViewController.TestDetailMvcView();
+            public object Image => null;
+            public void Start(TriggerEventArgs triggerEventArgs) { }
+            public bool Suspend() => true;
+            public bool AreModificationsHandled() => true;
+            public bool IsAccessGranted(Trigger trigger) => true;
+        }
+
+        [Fact]
+        public void TheDetailViewerShowsTheViewerOfTheSelectedTestOnAnySystem()
+        {
+            var components = ComponentManager.Instance.Plugins.ToList();
+            var system = SystemConfigurationManager.Instance.ApplicationSystem;
+            ComponentManager.Instance.Add(new TympWithDetailViewer());
+            SystemConfigurationManager.Instance.ApplicationSystem = ApplicationSystem.BioLink;
+            try
+            {
+                using (var viewer = new KidsTestDetailViewer())
+                {
+                    viewer.UpdateDetailViewer(new AudiologyTestInformation { TestDetailId = Guid.NewGuid(), TestTypeSignature = Signatures.TestTymp });
+
+                    Assert.Same(ApplicationComponentModuleManager.Instance.Get(typeof(DetailViewerModule)).ContentControl, viewer.Controls.Cast<Control>().SingleOrDefault());
+                }
+            }
+            finally
+            {
+                SystemConfigurationManager.Instance.ApplicationSystem = system;
+                ComponentManager.Instance.Reset();
+                components.ForEach(ComponentManager.Instance.Add);
+            }
+        }
     }
 }

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
 using QuareVel.Automaton;
-using QuareVel.SystemConfiguration;
 using QuareVel.SystemConfiguration.Component;
 using QuareVel.UserInterface;
 using QuareVel.UserInterface.WindowsForms.ModelViewController;
@@ -129,10 +128,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms.KidsBrowser
                     if (!viewerContent.IsActive) 
                         viewerContent.IsActive = true;
 
-                    // The content is added only on a screening system. On any other system the
-                    // panel stays empty.
-                    if (SystemConfigurationManager.Instance.ApplicationSystem == ApplicationSystem.Mira)
-                        Controls.Add(viewerContent);
+                    Controls.Add(viewerContent);
                 }
             }
             finally
