@@ -61,7 +61,7 @@ namespace QuareVel.PatientManagement.Mira.WindowsForms
     /// </summary>
     public static ReportSelector AudiogramReportCombined = new ReportSelector(
       Signatures.AudiogramReportCombinedSelector,
-      () => AppResources.QuareVel__Reporting__ReportCategory__AudiogramHistorySideBySide,
+      () => AppResources.QuareVel__Reporting__ReportCategory__AudiogramHistoryCombined,
       typeof(AudiogramReport),
       ReportCategory.AudiogramHistoryCombined);
     #endregion Static Fields

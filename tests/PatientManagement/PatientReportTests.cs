@@ -126,6 +126,10 @@ namespace QuareVel.Tests.PatientManagement
 
                 Assert.Equal(new string[0], pages.Where(p => p.Value == 0).Select(p => p.Key).ToArray());
             }
+
+            // Each patient report is listed under its own name.
+            var names = new QuareVel.PatientManagement.Mira.WindowsForms.PatientManagementComponent().ReportSelectors.Select(s => s.ReportName).ToList();
+            Assert.Equal(names.Distinct(), names);
         }
 
         [Fact]
