@@ -64,6 +64,10 @@ namespace QuareVel.Tests.DataExchange
             // The export wizard hands over the general test of each test too.
             resultSet.AddResults(new[] { pta });
             resultSet.AddResults(new[] { AudiologyTestManager.CreateAudiologyTestInformation(pta) });
+            // A third patient with an audiogram only: into the same side file, below Ben's.
+            var carl = Patient("P-3", "Weber", "Carl", new DateTime(1990, 6, 1));
+            resultSet.AddResults(new[] { carl });
+            resultSet.AddResults(new[] { new PtaTestInformation { PatientId = carl.Id, Ear = 112, TestTimeStamp = new DateTime(2024, 3, 7, 10, 0, 0), AudiogramFrequencyList = new[] { 1000 }, AudiogramThresholdList = new[] { 40 }, AudiogramThresholdResultList = new[] { 0 } } });
             string file = Path.Combine(Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "quarevel-hc-" + Guid.NewGuid().ToString("N"))).FullName, "export.txt");
 
             var exporter = new HearingCoachExporter { FileName = file };
@@ -87,6 +91,7 @@ namespace QuareVel.Tests.DataExchange
             // The audiogram goes into its side file, the worksheet of the Excel export.
             var audiogram = new ClosedXML.Excel.XLWorkbook(Path.Combine(Path.GetDirectoryName(file), "dataPTA.xlsx")).Worksheet("Audiogram");
             Assert.Equal(new[] { "P-2", "Schmidt", "2024-03-06 09:05", "RightEar", "35" }, new[] { 1, 2, 4, 6, 10 }.Select(c => audiogram.Cell(2, c).GetString()));
+            Assert.Equal(new[] { "P-3", "Weber", "40" }, new[] { 1, 2, 10 }.Select(c => audiogram.Cell(3, c).GetString()));
 
             // A second export appends its rows to the file, without another header row.
             exporter.ExchangeResultSet(resultSet, new DataExchangeSessionConfiguration(),

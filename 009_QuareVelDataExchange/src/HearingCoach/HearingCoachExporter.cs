@@ -156,6 +156,9 @@ namespace QuareVel.DataExchange.HearingCoach
                 var logRteInSitu = new[] { 13.9, 18.3, 22.6, 23, 11, 22 };
                 var audiometricFrequencies = new[] { 1000, 1500, 2000, 3000, 4000 };
                 var stepFactors = new[] { 0.05, 0.1, 0.15, 0.2, 0.25, 0.3, 0.35, 0.4, 0.45, 0.5, 0.55, 0.6, 0.65, 0.7, 0.75, 0.8, 0.85, 0.9, 0.95 };
+                // One writer per spreadsheet file for all patients: it keeps the rows written so
+                // far, so each patient's close saves the file with the earlier patients' rows too.
+                ExcelStreamWriter mireWriter = null, ptaWriter = null, tympWriter = null, reflexWriter = null;
 
                 foreach (var patient in patients)
                 {
@@ -179,13 +182,13 @@ namespace QuareVel.DataExchange.HearingCoach
                         var currentReflexRecords = reflexTestInformations.Where(t => t.PatientId == currentPatient.Id).OrderBy(t => t.TestTimeStamp).ThenByDescending(t => t.EEar);
 
                         // Spreadsheet files are opened once per patient at a fixed name, so every
-                        // patient's write reuses the same path.
+                        // patient's write reuses the same path and the same writer.
                         if (currentMireRecords.Any())
                         {
                             RecordMap masterMap;
                             var recordMapManager = DataExchangeManager.Instance;
                             masterMap = recordMapManager.GetRecordMap("MIRE-XLS", "MIRE");
-                            var excelWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog);
+                            var excelWriter = mireWriter ?? (mireWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog));
                             // The ExcelExportPath app setting takes priority. Without it, the
                             // directory part of FileName is used, which is empty for a bare file
                             // name, so Path.Combine then yields just "data.xlsx".
@@ -220,7 +223,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             RecordMap masterMap;
                             var recordMapManager = DataExchangeManager.Instance;
                             masterMap = recordMapManager.GetRecordMap("PTA-XLS", "Audio");
-                            var excelWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog);
+                            var excelWriter = ptaWriter ?? (ptaWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog));
                             var dir = ConfigurationManager.AppSettings["ExcelExportPath"];
                             if (String.IsNullOrEmpty(dir))
                             {
@@ -250,7 +253,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             RecordMap masterMap;
                             var recordMapManager = DataExchangeManager.Instance;
                             masterMap = recordMapManager.GetRecordMap("TYMP-XLS", "TYMP");
-                            var excelWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog);
+                            var excelWriter = tympWriter ?? (tympWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog));
                             var dir = ConfigurationManager.AppSettings["ExcelExportPath"];
                             if (String.IsNullOrEmpty(dir))
                             {
@@ -280,7 +283,7 @@ namespace QuareVel.DataExchange.HearingCoach
                             RecordMap masterMap;
                             var recordMapManager = DataExchangeManager.Instance;
                             masterMap = recordMapManager.GetRecordMap("Reflex-XLS", "Reflex");
-                            var excelWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog);
+                            var excelWriter = reflexWriter ?? (reflexWriter = ExcelStreamWriter.Create(ExcelStreamWriter.CreateExcelFile(), masterMap, eventLog));
                             var dir = ConfigurationManager.AppSettings["ExcelExportPath"];
                             if (String.IsNullOrEmpty(dir))
                             {
