@@ -101,6 +101,13 @@ namespace QuareVel.Tests.PatientManagement
             Assert.Equal("R-100", search.GetByCommonFieldsAsync("-10").Result.Single().PatientRecordNumber);
             Assert.Equal("R-200", search.GetByCommonFieldsAsync("weg").Result.Single().PatientRecordNumber);
             Assert.Throws<ArgumentNullException>(() => search.GetByCommonFieldsAsync(" ").GetAwaiter().GetResult());
+
+            // The patient data manager lists the stored patients that its text filter matches.
+            var manager = new PatientDataManager { Context = new UnitOfWork(), TextFilter = "Muster" };
+            object listed = null;
+            manager.Changed += (sender, e) => listed = e.ChangedObject;
+            manager.Refresh();
+            Assert.Equal("R-100", Assert.IsAssignableFrom<IEnumerable<Patient>>(listed).Single().PatientRecordNumber);
         }
 
         [Fact]

@@ -102,6 +102,7 @@ namespace QuareVel.PatientManagement
         public void Refresh()
         {
             _patientRepository.Refresh();
+            _currentPatientDataSelection = _patientRepository.All();
             ApplyFilter();
             if (Changed != null)
             {

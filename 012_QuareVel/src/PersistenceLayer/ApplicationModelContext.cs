@@ -1081,6 +1081,17 @@ namespace QuareVel.PersistenceLayer
         }
 
         /// <summary>
+        /// Refreshes the entity objects of a set; the sets that <see cref="Refresh{TEntity}()"/> passes
+        /// come here, not to <see cref="Refresh{TEntity}(TEntity)"/>, which takes one entity object.
+        /// </summary>
+        /// <typeparam name="TEntity">The entity type</typeparam>
+        /// <param name="entities">The set to refresh</param>
+        public void Refresh<TEntity>(IObjectSet<TEntity> entities) where TEntity : class
+        {
+            this.RefreshData<TEntity>(entities);
+        }
+
+        /// <summary>
         /// Refreshes an entity object collection. Pending changes will be overwritten with the current state of the underlying persistence store
         /// </summary>
         /// <typeparam name="TEntity">The entity type</typeparam>
