@@ -238,18 +238,18 @@ namespace QuareVel.Type1077
                     return;
                 }
 
-                // Writes the converted bytes one at a time starting at 15. The loop condition uses
-                // ||, so it runs at least three times and runs to the array length if that is
-                // longer. The following loop then overwrites 17..19 with zeros.
-                byte[] dateArray = DataConverter.GetByteArray(value);
+                // Writes the short date as the getter reads it (year - 1900, month, day) one byte
+                // at a time at 15..17. The following loop then clears the unused 18..20 byte by
+                // byte, so the additional frequencies from 21 on are kept.
+                byte[] dateArray = { (byte)(value.Value.Year - 1900), (byte)value.Value.Month, (byte)value.Value.Day };
                 for (int i = 0; (i < dateArray.Length) || i < 3;i++) 
                 {
                     SetValue(DataTypes.Date, 15 + i, dateArray[i]);
                 }
-                //17-19 -> unused
+                //18-20 -> unused
                 for (int i = 0; i < 3; i++)
                 {
-                    SetValue(DataTypes.Date, 17 + i, 0);
+                    SetValue(DataTypes.Date, 18 + i, (byte)0);
                 }
 
             }

@@ -540,6 +540,17 @@ namespace QuareVel.Tests.Type1077
         }
 
         [Fact]
+        public void AProbesCalibrationDateIsReadBackAsAssignedAndKeepsTheFrequencies()
+        {
+            var probe = new AlphaTransducerInformation { ProbeRawData = new byte[128] };
+            probe.AddditionalFrequency1 = 1500;
+            probe.CalibrationDate = new DateTime(2024, 3, 5);
+
+            Assert.Equal(new DateTime(2024, 3, 5), probe.CalibrationDate);
+            Assert.Equal((ushort)1500, probe.AddditionalFrequency1);
+        }
+
+        [Fact]
         public void TheLastOfTwoOpenScopesReleasesTheInstrument()
         {
             var port = Connected().CommunicationPort;
