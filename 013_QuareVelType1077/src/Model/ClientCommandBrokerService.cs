@@ -1,3 +1,4 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using QuareVel.DeviceCommunication;
@@ -12,15 +13,16 @@ namespace QuareVel.Type1077.Model
 
         /// <summary>
         /// One broker per port, keyed by the port signature; adding a port whose signature is
-        /// already present does nothing.
+        /// already present does nothing. Concurrent, so the checks outside the lock are safe while
+        /// another thread adds or removes a port.
         /// </summary>
-        private readonly Dictionary<string, ClientCommandBroker> _clientCommandBrokers;
+        private readonly ConcurrentDictionary<string, ClientCommandBroker> _clientCommandBrokers;
         public event System.EventHandler<JobQueueEntityEventArgs> JobQueueEntityAvailable;
         private readonly object _clientCommandBrokersLocker = new object();
 
         public ClientCommandBrokerService()
         {
-            _clientCommandBrokers = new Dictionary<string, ClientCommandBroker>();
+            _clientCommandBrokers = new ConcurrentDictionary<string, ClientCommandBroker>();
         }
 
         public void Add(CommunicationPort communicationPort)
@@ -37,7 +39,7 @@ namespace QuareVel.Type1077.Model
                     {
                         var clientCommandBroker = new ClientCommandBroker(communicationPort);
 
-                        _clientCommandBrokers.Add(communicationPort.Signature, clientCommandBroker);
+                        _clientCommandBrokers.TryAdd(communicationPort.Signature, clientCommandBroker);
 
                         // Subscribed before Start so no job raised by the new observer thread is
                         // missed.
@@ -65,7 +67,7 @@ namespace QuareVel.Type1077.Model
                             clientCommandBroker.Stop();
                         }
 
-                        _clientCommandBrokers.Remove(communicationPort.Signature);
+                        _clientCommandBrokers.TryRemove(communicationPort.Signature, out _);
                     }
                 }
             }
@@ -88,7 +90,7 @@ namespace QuareVel.Type1077.Model
                             clientCommandBroker.Stop();
                         }
 
-                        _clientCommandBrokers.Remove(communicationPortSignature);
+                        _clientCommandBrokers.TryRemove(communicationPortSignature, out _);
                     }
                 }
             }
