@@ -266,6 +266,10 @@ namespace QuareVel.Type1077
             }
             finally
             {
+                // The state handler stays subscribed while listening, so a channel that opens
+                // again gets the receive handler again; it is released here, after the Closed of
+                // the Dispose.
+                this._communicationScope.ChannelStateChangedEventHandler -= this.OnCommunicationChannelStateChanged;
                 this._isInListeningMode = false;
             }
         }
@@ -1285,9 +1289,6 @@ namespace QuareVel.Type1077
                     {
                         // Unsubscribe from the event.
                         this._communicationScope.ChannelDataReceivedEventHandler -= this.OnChannelDataReceived;
-                        // The state-change handler is removed too. After the first disconnect,
-                        // this instance no longer sees later Open notifications.
-                        this._communicationScope.ChannelStateChangedEventHandler -= this.OnCommunicationChannelStateChanged;
                     }
 
                     this._communicationScopeReady = false;

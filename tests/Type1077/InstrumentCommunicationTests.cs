@@ -501,6 +501,32 @@ namespace QuareVel.Tests.Type1077
         }
 
         [Fact]
+        public void ThePortsListenersGetItsDataAgainWhenItOpensAgain()
+        {
+            var port = Connected().CommunicationPort;
+            var service = new ClientCommandBrokerService();
+            var listener = new RawDataListenerService(port);
+            var jobs = 0;
+            var data = 0;
+            service.JobQueueEntityAvailable += (sender, e) => Interlocked.Increment(ref jobs);
+            listener.DataAvailableEventHandler += (sender, e) => Interlocked.Increment(ref data);
+            service.Add(port);
+            Assert.True(SpinWait.SpinUntil(() => Log().TrimEnd().EndsWith(" Connected"), 10000));
+
+            // Another job on the port ends and closes it, a later one opens it again.
+            port.CreateCommunicationScope(CancellationToken.None).Dispose();
+            var job = port.CreateCommunicationScope(CancellationToken.None);
+            job.Open();
+            job.StartListening();
+            File.WriteAllText(Path.Combine(_folder, "instrument-1.print"), string.Empty);
+
+            Assert.True(SpinWait.SpinUntil(() => jobs == 1 && data > 0, 10000));
+            service.Remove(port);
+            listener.StopListening();
+            job.Dispose();
+        }
+
+        [Fact]
         public void AnInstrumentThatDoesNotAnswerTimesOut()
         {
             var instrument = Connected();

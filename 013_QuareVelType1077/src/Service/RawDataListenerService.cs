@@ -59,6 +59,9 @@ namespace QuareVel.Type1077.Service
       }
       finally
       {
+        // The state handler stays subscribed while listening, so a channel that opens again
+        // gets the data handler again; it is released here, after the Closed of the Dispose.
+        _communicationScope.ChannelStateChangedEventHandler -= OnCommunicationChannelStateChanged;
         _isInListeningMode = false;
       }
     }
@@ -100,10 +103,6 @@ namespace QuareVel.Type1077.Service
           if (_communicationScopeReady)
           {
             _communicationScope.ChannelDataReceivedEventHandler -= OnChannelDataReceived;
-            // Leaving Open also removes this state handler, so after the first non-Open state
-            // following Open no later Open re-subscribes; data stops until a new service is
-            // created.
-            _communicationScope.ChannelStateChangedEventHandler -= OnCommunicationChannelStateChanged;
           }
           _communicationScopeReady = false;
           Logger.Debug("{0} Unsubscribed communication listeners", _logPrefix);
