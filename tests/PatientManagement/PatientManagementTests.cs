@@ -381,6 +381,12 @@ namespace QuareVel.Tests.PatientManagement
             this.viewModel.GoBackCommand.Execute(null);
             this.viewModel.LoadPatientsCommand.Execute(null);
             Assert.Equal("Parents informed", this.viewModel.Patients.Single().Comments.Single().Text);
+
+            // An imported association whose stock comment is missing here keeps its text as a free text comment.
+            new PredefinedCommentAssociationManager { Context = this.viewModel.Context }.Merge(new[] { new PredefinedCommentAssociation { AssociationId = Guid.NewGuid(), PredefinedCommentId = Guid.NewGuid(), PredefinedComment = new PredefinedComment { BaseText = "Hearing aid fitted" }, ReferenceId = patient.Id, Created = DateTime.Now } });
+            this.viewModel.Context.Save();
+            this.viewModel.LoadPatientsCommand.Execute(null);
+            Assert.Equal(new[] { "Hearing aid fitted", "Parents informed" }, this.viewModel.Patients.Single().Comments.Select(c => c.Text).OrderBy(t => t));
         }
 
         [Fact]

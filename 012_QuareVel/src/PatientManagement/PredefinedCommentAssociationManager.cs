@@ -238,14 +238,14 @@ namespace QuareVel.PatientManagement
 
                 // An association that already exists with the same Id is left as it is. Imports
                 // never update existing rows.
-                if (_predefinedCommentAssociationRepository.Query(pca => pca.Id == imported.Id).FirstOrDefault() == null)
+                if (_predefinedCommentAssociationRepository.Query(pca => pca.AssociationId == imported.AssociationId).FirstOrDefault() == null)
                 {
                     // The link is only stored when the referenced stock comment exists locally.
                     if (_predefinedCommentRepository.Query(pc => pc.Id == associationToAdd.PredefinedCommentId).FirstOrDefault() != null)
                     {
                         _predefinedCommentAssociationRepository.Add(associationToAdd);
                     }
-                    else if (associationToAdd.PredefinedComment != null && !string.IsNullOrEmpty(associationToAdd.PredefinedComment.BaseText))
+                    else if (imported.PredefinedComment != null && !string.IsNullOrEmpty(imported.PredefinedComment.BaseText))
                     {
                         // If the stock comment is missing but its text came with the import, the
                         // link is kept as a free-text comment instead.
@@ -254,7 +254,7 @@ namespace QuareVel.PatientManagement
                             UserAccountId = associationToAdd.UserAccountId,
                             ReferenceId = associationToAdd.ReferenceId,
                             CreationDate = associationToAdd.CreationDate,
-                            Text = associationToAdd.PredefinedComment.BaseText,
+                            Text = imported.PredefinedComment.BaseText,
                             Created = associationToAdd.Created
                         };
 
