@@ -475,6 +475,11 @@ namespace QuareVel
         public static readonly Guid ViewerTeoaeQuick = new Guid("0E9E92EC-BD3E-42B9-A0DB-CBEB937E464C");
 
         /// <summary>
+        /// ASSR
+        /// </summary>
+        public static readonly Guid ViewerAssr = new Guid("3F6B2C1E-5A84-4D0B-9E27-C1D84A6F0B53");
+
+        /// <summary>
         /// UST
         /// </summary>
         public static readonly Guid ViewerUstTest = new Guid("DEF0F50B-878F-4E19-AD6D-1A5F058C2EA8");

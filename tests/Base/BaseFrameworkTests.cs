@@ -109,6 +109,7 @@ namespace QuareVel.Tests.Base
             var signatures = typeof(Signatures).GetFields().Where(f => f.Name.StartsWith("TestComponent") || f.Name.StartsWith("Viewer")).Select(f => f.GetValue(null)).ToList();
 
             Assert.Equal(signatures.Count, signatures.Distinct().Count());
+            Assert.NotEqual(new QuareVel.DpoaeDiagnostic.Viewer.WindowsForms.DpoaeDiagnosticUiComponent().Fingerprint, new QuareVel.Assr.Viewer.WindowsForms.AssrUiComponent().Fingerprint);
         }
 
         [Fact]

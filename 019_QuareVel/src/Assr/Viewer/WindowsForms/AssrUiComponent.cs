@@ -43,7 +43,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
             UnitOfWorkFactory<IAssrTestInformationContext> entityContextFactory)
             : base(applicationContextFactory, entityContextFactory)
         {
-            this.Fingerprint = Signatures.ViewerDpoaeDiagnostic;
+            this.Fingerprint = Signatures.ViewerAssr;
             this.ResourceProviders.Add(ComponentResourceManagementBase<global::QuareVel.Properties.Resources>.Instance.ResourceManager);
             this.TestViewerModule = typeof(AssrTestViewer);
         }
