@@ -240,6 +240,11 @@ namespace QuareVel.Tests.Viewers
                 var chart = Find<Chart>(Find<QuareVel.Vemp.Viewer.WindowsForms.Viewer.LatencyDiagram.VempLatencyDiagramView>(form));
                 Assert.Contains(chart.Series.SelectMany(s => s.Points), p => p.XValue == 95 && p.YValues[0] == trace.VempTracePeaks[0] / 10.0);
 
+                // P1 (13 ms) dragged right to 30 ms or N1 (23 ms) left to 10 ms would cross the other marker: refused.
+                var chartViewer = Find<QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer.VempChartViewer>(form);
+                bool Move(string direction, int marker, double target) => (bool)chartViewer.GetType().GetMethod("TryToMovePeak" + direction, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(chartViewer, new object[] { marker, target, new[] { 13.0, 23.0 }, 0.0, 50.0 });
+                Assert.Equal(new[] { false, false, true, true }, new[] { Move("Right", 0, 30), Move("Left", 1, 10), Move("Right", 0, 20), Move("Left", 1, 16) });
+
                 Answering("Yes", () => Assert.True(Find<VempViewer>(form).Suspend()));
                 Assert.False(vemp.IsDataUnsaved);
             }

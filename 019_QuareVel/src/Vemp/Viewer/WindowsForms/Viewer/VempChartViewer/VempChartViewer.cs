@@ -963,11 +963,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
             var currentXValue = peakXValues[peakMarkerNumber];
 
             // Index 1 - peakMarkerNumber assumes exactly two markers (0 and 1). If the dragged
-            // marker is already the right-hand one, it may only move further right, so the two
-            // markers cannot cross.
-            if (peakXValues[peakMarkerNumber] > peakXValues[1 - peakMarkerNumber])
+            // marker is the left-hand one, it may only move right up to short of the right-hand
+            // one, so the two markers cannot cross.
+            if (peakXValues[peakMarkerNumber] < peakXValues[1 - peakMarkerNumber])
             {
-                if (targetXValue >= currentXValue)
+                if (targetXValue < peakXValues[1 - peakMarkerNumber])
                 {
                     peakXValues[peakMarkerNumber] = targetXValue;
 
@@ -990,11 +990,11 @@ namespace QuareVel.Vemp.Viewer.WindowsForms.Viewer.VempChartViewer
 
             var currentXValue = peakXValues[peakMarkerNumber];
 
-            // The mirror of the rule in TryToMovePeakRight: a marker that is already the left-hand
-            // one may only move further left.
-            if (peakXValues[peakMarkerNumber] < peakXValues[1 - peakMarkerNumber])
+            // The mirror of the rule in TryToMovePeakRight: the right-hand marker may only move
+            // left up to short of the left-hand one.
+            if (peakXValues[peakMarkerNumber] > peakXValues[1 - peakMarkerNumber])
             {
-                if (targetXValue <= currentXValue)
+                if (targetXValue > peakXValues[1 - peakMarkerNumber])
                 {
                     peakXValues[peakMarkerNumber] = targetXValue;
 
