@@ -65,7 +65,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                     testDetailInfo.TransducerSerialNumberList);
 
                 var testSettingStr = TestSettingViewer.AddStimBandwidthSetting(
-                    testDetailInfo.AssrSetting.AdaptiveMode, null);
+                    testDetailInfo.AssrSetting?.AdaptiveMode, null);
 
                 var testParameters = AssrViewHelper.GetTestParameterSummary(testDetailInfo.AssrPointList);
                 this.xrRightEarTestSettings.Text = String.Format("{0} | Stim: {1}", testParameters, testSettingStr);

@@ -95,7 +95,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
                 return;
             }
 
-            string testParameterGridSettingsString = TestSettingViewer.AddStimBandwidthSetting(testDetail.AssrSetting.AdaptiveMode, null);
+            string testParameterGridSettingsString = TestSettingViewer.AddStimBandwidthSetting(testDetail.AssrSetting?.AdaptiveMode, null);
 
             string paramSummaryString = AssrViewHelper.GetTestParameterSummary(testDetail.AssrPointList);
 
