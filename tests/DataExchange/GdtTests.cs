@@ -155,7 +155,7 @@ namespace QuareVel.Tests.DataExchange
         {
             string folder = StartOnNewDatabase();
             Configure(folder);
-            string requestFile = Path.Combine(folder, "PRAXIS01QUAREVEL.GDT");
+            string requestFile = Path.Combine(folder, "QUAREVELPRAXIS01.GDT");
             File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3000P-4711", "3101Müller", "3102Anna", "310324121980", "31102", "9999ignored"));
 
             List<DataExchangeTokenSet> tokenSets;
@@ -237,7 +237,7 @@ namespace QuareVel.Tests.DataExchange
             var manager = new GdtDataExchangeManager { CallBack = (exporter, selector, report, map) => exporter.Export(new[] { entity }, map) };
             manager.StartDataExchange(null, EventLogHelper.Create());
 
-            byte[] written = File.ReadAllBytes(Path.Combine(folder, "QUAREVELPRAXIS01.GDT"));
+            byte[] written = File.ReadAllBytes(Path.Combine(folder, "PRAXIS01QUAREVEL.GDT"));
             string text = Encoding.GetEncoding(437).GetString(written);
             Assert.StartsWith("01380006310\r\n014810000" + written.Length.ToString("000") + "\r\n014921802.10\r\n", text);
             GdtParser.Instance.Encoding = Encoding.GetEncoding(437);
@@ -256,7 +256,7 @@ namespace QuareVel.Tests.DataExchange
             string folder = StartOnNewDatabase();
             Configure(folder);
             Assert.Throws<DataExchangeException>(() => GdtDataExchangeManager.Import(Path.Combine(folder, "missing.gdt")));
-            string requestFile = Path.Combine(folder, "PRAXIS01QUAREVEL.GDT");
+            string requestFile = Path.Combine(folder, "QUAREVELPRAXIS01.GDT");
             File.WriteAllBytes(requestFile, GdtFile("80006302", "921802.10", "3101Müller", "3102Anna", "310324121980"));
             Assert.Contains("3000", Assert.Throws<DataExchangeException>(() => GdtDataExchangeManager.Import(requestFile).ToList()).Message);
 

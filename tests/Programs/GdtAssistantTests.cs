@@ -69,7 +69,7 @@ namespace QuareVel.Tests.Programs
             }
 
             GdtParser.Instance.Encoding = Encoding.GetEncoding(437);
-            var records = GdtParser.Instance.Parse(new MemoryStream(File.ReadAllBytes(Path.Combine(folder, "QUAREVELPRAXIS01.GDT")))).ToList();
+            var records = GdtParser.Instance.Parse(new MemoryStream(File.ReadAllBytes(Path.Combine(folder, "PRAXIS01QUAREVEL.GDT")))).ToList();
             // A result record per measurement: the TEOAE of each ear.
             Assert.Equal(new[] { "6310", "6310" }, records.Select(r => r.RecordDescription.Identifier));
             Assert.All(records, r => Assert.Equal(new object[] { "P-4711", "Müller", "Anna", "TEOAE" }, r.Tokens.Where(t => new[] { "3000", "3101", "3102", "8410" }.Contains(t.UniqueIdentifier)).Select(t => t.Data)));

@@ -420,9 +420,9 @@ namespace QuareVel.DataExchange.GDT
                         AppResources.Gdt_MissingOrInvalidConfiguration);
             }
 
-            // The arguments are positional, so config.SenderId goes into receiverId and the file
-            // name begins with the sender ID.
-            Stream stream = CreateStream(config.Folder, config.SenderId, config.ReceiverId, suffix);
+            // The file name begins with the receiver ID, then the sender ID, as the GDT standard
+            // names a file "<receiver><sender>".
+            Stream stream = CreateStream(config.Folder, config.ReceiverId, config.SenderId, suffix);
             return new GdtStreamWriter(map, stream, config.EEncoding);
         }
 
