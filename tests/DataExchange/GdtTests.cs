@@ -104,6 +104,12 @@ namespace QuareVel.Tests.DataExchange
             var configuration = new GdtConfigurationManager().Configuration;
             Assert.Equal(new[] { "QUAREVEL", "PRAXIS01", folder, folder }, new[] { configuration.SenderId, configuration.ReceiverId, configuration.Folder, configuration.SpoolFolder });
             Assert.Equal(GdtEncoding.Iso88591, configuration.EEncoding);
+
+            // A setting edited through the model is saved too.
+            var model = new GdtConfigurationManager();
+            model.Configuration.ReceiverId = "PRAXIS02";
+            model.Save();
+            Assert.Equal("PRAXIS02", new GdtConfigurationManager().Configuration.ReceiverId);
         }
 
         /// <summary>

@@ -80,6 +80,7 @@ namespace QuareVel.DataExchange.GDT
         private readonly UnitOfWorkFactory<ISystemConfigurationContext> _systemConfigurationContextFactory;
         private readonly INavigationService _navigationService;
         private readonly IDialogService _dialogService;
+        private GdtConfigurationViewModel _viewModel;
 
         /// <summary>
         /// Every call loads through a new view model and replaces the cached configuration, then
@@ -92,15 +93,25 @@ namespace QuareVel.DataExchange.GDT
             // The field is assigned before Changed fires, so handlers see the newly loaded
             // configuration.
             configuration = m.GdtConfiguration;
+            _viewModel = m;
 
             if (Changed != null)
                 Changed(this, ModelChangedEventArgs.Create<GdtConfiguration>(Configuration, ChangeType.ListLoaded));
         }
 
+        /// <summary>
+        /// The configuration is stored through the view model that loaded it, since the passed-in
+        /// context does not track it. The view model then reloads it from the stored entries.
+        /// </summary>
         public void Save()
         {
             if (_context != null)
                 _context.Save();
+            if (_viewModel != null)
+            {
+                _viewModel.SaveCommand.Execute(null);
+                configuration = _viewModel.GdtConfiguration;
+            }
         }
         #endregion
 
