@@ -317,6 +317,31 @@ namespace QuareVel.Tests.Base
             Assert.Equal(5, executed);
             Assert.True(changes >= 1);
 
+            // A requery reaches the handlers of a live command; a command dropped with its handler
+            // is not kept alive by the requery events, nor is its handler called any more.
+            int before = changes;
+            GlobalCommandManager.Requery(this);
+            Assert.Equal(before + 1, changes);
+            int staleCalls = 0;
+            var dropped = new List<WeakReference>();
+            var thread = new Thread(() =>
+            {
+                foreach (System.Windows.Input.ICommand droppedCommand in new System.Windows.Input.ICommand[] { new RelayCommand(p => { }, p => true), new AsyncRelayCommand(p => Task.Delay(0), p => true) })
+                {
+                    droppedCommand.CanExecuteChanged += (s, e) => staleCalls++;
+                    dropped.Add(new WeakReference(droppedCommand));
+                }
+            });
+            thread.Start();
+            thread.Join();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.All(dropped, d => Assert.False(d.IsAlive));
+            GlobalCommandManager.Requery(this);
+            System.Windows.Input.CommandManager.InvalidateRequerySuggested();
+            Assert.Equal(0, staleCalls);
+
             var completed = new TaskCompletionSource<bool>();
             var asyncCommand = new AsyncRelayCommand(async p => { await Task.Delay(10); executed += (int)p; });
             asyncCommand.Completed += (s, e) => completed.TrySetResult(true);

@@ -108,30 +108,48 @@ namespace QuareVel.Tap
         private event EventHandler _canExecuteChanged;
 
         /// <summary>
+        /// The handler hooked to the static requery events: it holds the command only weakly, so
+        /// those events keep neither the command nor the controls following it alive, and it
+        /// unhooks itself once the command is gone.
+        /// </summary>
+        private EventHandler _requerySuggested;
+
+        /// <summary>
         /// In order for CanExecute state to be evaluated and reflected in the UI even when no there is no user control available,
         /// assign a predicate to CanExecute. Hook into the global RequerySuggested event via the GlobalCommandManager.
         /// </summary>
         public event EventHandler CanExecuteChanged
         {
-            // Handlers join both requery events only when a predicate exists; because the
-            // predicate is readonly, remove always mirrors add.
+            // Only when a predicate exists is the command hooked (once) to both requery events,
+            // which raise its handlers.
             add
             {
                 _canExecuteChanged += value;
-                if (_canExecute != null)
+                if (_canExecute != null && _requerySuggested == null)
                 {
-                    CommandManager.RequerySuggested += value;
-                    GlobalCommandManager.RequerySuggested += value;
+                    var command = new WeakReference<AsyncRelayCommand>(this);
+                    EventHandler handler = null;
+                    handler = (s, e) =>
+                    {
+                        AsyncRelayCommand target;
+                        if (command.TryGetTarget(out target))
+                        {
+                            target._canExecuteChanged?.Invoke(s, e);
+                        }
+                        else
+                        {
+                            CommandManager.RequerySuggested -= handler;
+                            GlobalCommandManager.RequerySuggested -= handler;
+                        }
+                    };
+                    _requerySuggested = handler;
+                    CommandManager.RequerySuggested += handler;
+                    GlobalCommandManager.RequerySuggested += handler;
                 }
             }
             remove
             {
                 _canExecuteChanged -= value;
-                if (_canExecute != null)
-                {
-                    CommandManager.RequerySuggested -= value;
-                    GlobalCommandManager.RequerySuggested -= value;
-                }
             }
         }
 

@@ -91,6 +91,13 @@ namespace QuareVel.Tap
         private event EventHandler _canExecuteChanged;
 
         /// <summary>
+        /// The handler hooked to the static requery events: it holds the command only weakly, so
+        /// those events keep neither the command nor the controls following it alive, and it
+        /// unhooks itself once the command is gone.
+        /// </summary>
+        private EventHandler _requerySuggested;
+
+        /// <summary>
         /// See <see cref="ICommand.CanExecuteChanged"/>.
         /// </summary>
         public event EventHandler CanExecuteChanged
@@ -99,23 +106,33 @@ namespace QuareVel.Tap
             {
                 _canExecuteChanged += value;
 
-                // Only a predicate can change the answer, so only then are handlers also hooked to
-                // the WPF and global requery events.
-                if (_canExecute != null)
+                // Only a predicate can change the answer, so only then is the command also hooked
+                // (once) to the WPF and global requery events, which raise its handlers.
+                if (_canExecute != null && _requerySuggested == null)
                 {
-                    CommandManager.RequerySuggested += value;
-                    GlobalCommandManager.RequerySuggested += value;
+                    var command = new WeakReference<RelayCommand>(this);
+                    EventHandler handler = null;
+                    handler = (s, e) =>
+                    {
+                        RelayCommand target;
+                        if (command.TryGetTarget(out target))
+                        {
+                            target._canExecuteChanged?.Invoke(s, e);
+                        }
+                        else
+                        {
+                            CommandManager.RequerySuggested -= handler;
+                            GlobalCommandManager.RequerySuggested -= handler;
+                        }
+                    };
+                    _requerySuggested = handler;
+                    CommandManager.RequerySuggested += handler;
+                    GlobalCommandManager.RequerySuggested += handler;
                 }
             }
             remove
             {
                 _canExecuteChanged -= value;
-
-                if (_canExecute != null)
-                {
-                    CommandManager.RequerySuggested -= value;
-                    GlobalCommandManager.RequerySuggested -= value;
-                }
             }
         }
     }
