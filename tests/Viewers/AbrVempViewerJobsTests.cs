@@ -203,8 +203,16 @@ namespace QuareVel.Tests.Viewers
             using (var context = new UnitOfWork())
             using (Show(context, AbrDate, out var viewModel))
             {
-                Assert.Equal(400, ((AbrViewModel)viewModel).ScalingFactor);
+                var abr = (AbrViewModel)viewModel;
+                Assert.Equal(400, abr.ScalingFactor);
+
+                // A trace without an axis label (as one of 0 dB has none) is hidden and shown again.
+                abr.UiAbrTraces[0].CustomLabel = null;
+                abr.SetAbrTraceNumberVisibleCommand.Execute(false);
+                abr.SetAbrTraceNumberVisibleCommand.Execute(true);
+                Assert.True(abr.UiAbrTraces[0].IsVisible);
             }
+
         }
 
         [Fact]

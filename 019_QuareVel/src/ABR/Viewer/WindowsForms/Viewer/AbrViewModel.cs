@@ -936,8 +936,8 @@ namespace QuareVel.Abr.Viewer.WindowsForms.Viewer
             if (isAbrTraceVisible)
             {
                 // Showing a trace adds its axis label back, and hiding it removes the label found
-                // by its tag. The add assumes the label is not null.
-                customLabel.Axis?.CustomLabels?.Add(customLabel);
+                // by its tag. A trace without a label (no stimulus level above 0) has none to add.
+                customLabel?.Axis?.CustomLabels?.Add(customLabel);
             }
             else
             {
