@@ -13,7 +13,11 @@ using QuareVel.Abr.Viewer.WindowsForms.Viewer;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.AbrDetailsViewer;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.LatencyDetails;
 using QuareVel.Abr.Viewer.WindowsForms.Viewer.LatencyDiagram;
+using QuareVel.Abr.Model.NormArea;
+using QuareVel.Abr.Service;
 using QuareVel.AbrQuick;
+using QuareVel.AbrQuick.Viewer.WindowsForms.Viewer;
+using QuareVel.AudiologyTest;
 using QuareVel.DataPersistence;
 using QuareVel.Login;
 using QuareVel.PatientManagement;
@@ -213,6 +217,17 @@ namespace QuareVel.Tests.Viewers
                 Assert.True(abr.UiAbrTraces[0].IsVisible);
             }
 
+            // The ABR test viewer offers the norm areas of a test loaded into it and shows the one chosen by its age group.
+            var transducers = new[] { (int)ProbeTypes.Er3A, (int)ProbeTypes.B81 };
+            var abrViewModel = new AbrViewModel();
+            using (var viewer = new AbrQuickTestViewer(abrViewModel))
+            {
+                var test = new AbrQuickTestInformation { TestTypeCode = (int)RecordIdentifiers.AbrRecord, TransducerTypeList = transducers, StimulusType = (int)AbrStimulusType.Click, AgeGroup = 4 };
+                abrViewModel.TestEntity = test;
+                var lookup = Find<LookUpEdit>(viewer, "lookupNormAreaSelection");
+                Assert.Equal(StandardNormAreasProviderService.Instance.GetNormAreas(transducers, AbrStimulusType.Click).Select(n => n.Id), ((IEnumerable<NormAreaSet>)lookup.Properties.DataSource).Select(n => n.Id));
+                Assert.Equal(new object[] { new Guid("F684BC47-D9E4-4BCF-83EF-9C1C9674C145"), new Guid("F684BC47-D9E4-4BCF-83EF-9C1C9674C145") }, new object[] { lookup.EditValue, test.NormAreaId });
+            }
         }
 
         [Fact]

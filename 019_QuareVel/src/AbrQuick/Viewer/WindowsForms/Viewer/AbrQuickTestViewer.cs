@@ -509,6 +509,11 @@ namespace QuareVel.AbrQuick.Viewer.WindowsForms.Viewer
             bool isEAbrTest = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.EAbrRecord;
             bool isECochGTest = abrTestInformation.TestTypeCode == (int)Type1077.DataExchange.Column.RecordIdentifiers.ECochGRecord;
 
+            // The norm area is chosen among those offered for the test before the lookup is bound
+            // to it.
+            SetNormAreaSelection(abrTestInformation, isQuickAbrTest, isEAbrTest, isECochGTest, !loadTestFromDatabase, _normAreaCheckBoxes, lookupNormAreaSelection, labelWaveNormArea);
+            _testDataBindingHelper.ApplyDataSource(abrTestInformation);
+
             // These type codes hide the latency tab, and a somewhat wider set also hides the
             // level-latency tab.
             tabLatencyInformation.PageVisible = !(isQuickAbrTest | isECochGTest);
