@@ -139,7 +139,7 @@ namespace QuareVel.Tests.PatientManagement
                     }.StartDataExchange(PatientDataExchangeSourceSelectors.AllAudiologyTestInformationSelectedPatient, EventLogHelper.Create());
 
             export(anna);
-            Assert.Contains("3000R-100", File.ReadAllText(Path.Combine(this.folder, "QUAREVELPRAXIS01.GDT")));
+            Assert.Contains("3000R-100", File.ReadAllText(Path.Combine(this.folder, "PRAXIS01QUAREVEL.GDT")));
             Assert.Throws<DataExchangeException>(() => export(ben));
         }
         [Fact]
