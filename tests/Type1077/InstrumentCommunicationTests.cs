@@ -513,6 +513,9 @@ namespace QuareVel.Tests.Type1077
             service.Add(port);
             Assert.True(SpinWait.SpinUntil(() => Log().TrimEnd().EndsWith(" Connected"), 10000));
 
+            // The broker's thread finishes opening the port and starts listening first.
+            Thread.Sleep(1000);
+
             // Another job on the port ends and closes it, a later one opens it again.
             port.CreateCommunicationScope(CancellationToken.None).Dispose();
             var job = port.CreateCommunicationScope(CancellationToken.None);
