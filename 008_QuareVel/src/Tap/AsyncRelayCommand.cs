@@ -108,9 +108,7 @@ namespace QuareVel.Tap
         private event EventHandler _canExecuteChanged;
 
         /// <summary>
-        /// The handler hooked to the static requery events: it holds the command only weakly, so
-        /// those events keep neither the command nor the controls following it alive, and it
-        /// unhooks itself once the command is gone.
+        /// The handler hooked to the static requery events (see <see cref="GlobalCommandManager.HookWeakly{TCommand}"/>).
         /// </summary>
         private EventHandler _requerySuggested;
 
@@ -127,24 +125,7 @@ namespace QuareVel.Tap
                 _canExecuteChanged += value;
                 if (_canExecute != null && _requerySuggested == null)
                 {
-                    var command = new WeakReference<AsyncRelayCommand>(this);
-                    EventHandler handler = null;
-                    handler = (s, e) =>
-                    {
-                        AsyncRelayCommand target;
-                        if (command.TryGetTarget(out target))
-                        {
-                            target._canExecuteChanged?.Invoke(s, e);
-                        }
-                        else
-                        {
-                            CommandManager.RequerySuggested -= handler;
-                            GlobalCommandManager.RequerySuggested -= handler;
-                        }
-                    };
-                    _requerySuggested = handler;
-                    CommandManager.RequerySuggested += handler;
-                    GlobalCommandManager.RequerySuggested += handler;
+                    _requerySuggested = GlobalCommandManager.HookWeakly(this, c => c._canExecuteChanged);
                 }
             }
             remove

@@ -28,5 +28,34 @@ namespace QuareVel.Tap
             if (RequerySuggested != null)
                 RequerySuggested(sender, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// Hooks the command to the WPF and global requery events through a handler that holds it
+        /// only weakly: each requery raises the handlers that <paramref name="canExecuteChanged"/>
+        /// reads from the command, so those events keep neither the command nor the controls
+        /// following it alive, and the handler unhooks itself once the command is gone.
+        /// </summary>
+        /// <returns>The handler hooked to the requery events.</returns>
+        public static EventHandler HookWeakly<TCommand>(TCommand command, Func<TCommand, EventHandler> canExecuteChanged) where TCommand : class
+        {
+            var reference = new WeakReference<TCommand>(command);
+            EventHandler handler = null;
+            handler = (s, e) =>
+            {
+                TCommand target;
+                if (reference.TryGetTarget(out target))
+                {
+                    canExecuteChanged(target)?.Invoke(s, e);
+                }
+                else
+                {
+                    CommandManager.RequerySuggested -= handler;
+                    RequerySuggested -= handler;
+                }
+            };
+            CommandManager.RequerySuggested += handler;
+            RequerySuggested += handler;
+            return handler;
+        }
     }
 }
