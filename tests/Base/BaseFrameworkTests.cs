@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using Microsoft.Win32;
 using QuareVel.DataExchange;
 using QuareVel.DataExchange.EntityTransformation;
+using QuareVel.DataExchange.Stream;
 using QuareVel.Events;
 using QuareVel.FileSystem;
 using QuareVel.Infrastructure;
@@ -179,6 +180,17 @@ namespace QuareVel.Tests.Base
                 Assert.ThrowsAny<SerializationException>(() => EntitySerializer.ConvertToEntity<StringBuilder>(EntitySerializer.ConvertToBinary(new StringBuilder("text"), serializerType), serializerType));
                 Assert.ThrowsAny<SerializationException>(() => EntitySerializer.ConvertToEntities(EntitySerializer.ConvertToBinaries(new[] { new StringBuilder("text") }, serializerType), serializerType));
             }
+        }
+
+        [Fact]
+        public void WritesARecordWithNullAndNumericFieldsToABinaryFile()
+        {
+            string file = Path.Combine(NewFolder(), "resources.bin");
+            var writer = new BinaryFileStreamWriter<ResourceManager.ResourceTranslation>(file, false, Encoding.ASCII);
+            writer.Write(new ResourceManager.ResourceTranslation { ResourceId = 7, Culture = "de" });
+            writer.Close();
+
+            Assert.Equal("7de", File.ReadAllText(file, Encoding.ASCII));
         }
 
         [Fact]

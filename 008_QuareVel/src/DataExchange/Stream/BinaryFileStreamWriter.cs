@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -275,8 +276,8 @@ namespace QuareVel.DataExchange.Stream
         #region Private Methods
 
         /// <summary>
-        /// Only string and ushort values produce bytes. Any other type, including null, gives null,
-        /// and AddRange in Write then throws ArgumentNullException.
+        /// A ushort value gives its two bytes. Any other value is written as its invariant text, a
+        /// null value as an empty string, formatted, padded and terminated like a string.
         /// </summary>
         private IEnumerable<byte> GetBinaryValue(object nativeFieldValue, DataExchangeColumnAttribute dataExchangeColumn)
         {
@@ -284,7 +285,7 @@ namespace QuareVel.DataExchange.Stream
             {
                 byte[] fieldBinary = null;
 
-                if (nativeFieldValue is string)
+                if (!(nativeFieldValue is ushort))
                 {
                     string fieldStringValue = string.Empty; 
 
@@ -296,7 +297,7 @@ namespace QuareVel.DataExchange.Stream
                     }
                     else
                     {
-                        fieldStringValue = nativeFieldValue as string;
+                        fieldStringValue = Convert.ToString(nativeFieldValue, CultureInfo.InvariantCulture);
                     }
 
                     // Truncating and then padding brings every string to exactly MaxLength
