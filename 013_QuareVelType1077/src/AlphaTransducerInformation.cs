@@ -136,7 +136,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (ushort)GetValue(DataTypes.UInt16, 0);
+                return (ushort?)GetValue(DataTypes.UInt16, 0);
             }
             set
             {
@@ -159,7 +159,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (byte)GetValue(DataTypes.UInt8, 2);
+                return (byte?)GetValue(DataTypes.UInt8, 2);
             }
         }
 
@@ -170,7 +170,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (byte)GetValue(DataTypes.UInt8, 3);
+                return (byte?)GetValue(DataTypes.UInt8, 3);
             }
             set
             {
@@ -183,7 +183,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (uint)GetValue(DataTypes.UInt32, 4);
+                return (uint?)GetValue(DataTypes.UInt32, 4);
             }
             //zurzeit wird nur eine Seriennummer unterstuetzt,
             //bei Seriennummer von -0XFFFF werden Left und Right im Alpha kalibriert
@@ -193,7 +193,7 @@ namespace QuareVel.Type1077
         {
             get
             {
-                return (uint)GetValue(DataTypes.UInt32, 8);
+                return (uint?)GetValue(DataTypes.UInt32, 8);
             }
         }
 
@@ -202,7 +202,7 @@ namespace QuareVel.Type1077
             get
             {
                 //12
-                return (ushort)GetValue(DataTypes.UInt16, 12);
+                return (ushort?)GetValue(DataTypes.UInt16, 12);
             }
             set
             {
@@ -215,7 +215,7 @@ namespace QuareVel.Type1077
             get
             {
                 //14
-                return (byte)GetValue(DataTypes.UInt8, 14);
+                return (byte?)GetValue(DataTypes.UInt8, 14);
             }
             set
             {
@@ -276,7 +276,7 @@ namespace QuareVel.Type1077
             get
             {
                 //21-22
-                return (ushort)GetValue(DataTypes.UInt16, 21);
+                return (ushort?)GetValue(DataTypes.UInt16, 21);
             }
             set
             {
@@ -289,7 +289,7 @@ namespace QuareVel.Type1077
             get
             {
                 //23-24
-                return (ushort)GetValue(DataTypes.UInt16, 23);
+                return (ushort?)GetValue(DataTypes.UInt16, 23);
             }
             set
             {
@@ -302,7 +302,7 @@ namespace QuareVel.Type1077
             get
             {
                 //25-26
-                return (ushort)GetValue(DataTypes.UInt16, 25);
+                return (ushort?)GetValue(DataTypes.UInt16, 25);
             }
             set
             {
@@ -1697,8 +1697,7 @@ namespace QuareVel.Type1077
         {
             object value = null;
             // Every accessor requires the image to be exactly 128 bytes. Otherwise it yields null,
-            // and the typed getters that cast that null to a value type throw
-            // NullReferenceException.
+            // which the typed getters return as their null.
             if (ProbeRawData != null && ProbeRawData.Skip(0).Count() == 128)
             { 
                 var temp = ProbeRawData.Skip(offSet);

@@ -571,6 +571,7 @@ namespace QuareVel.Tests.Type1077
         [Fact]
         public void AProbesCalibrationDateIsReadBackAsAssignedAndKeepsTheFrequencies()
         {
+            Assert.False(new AlphaTransducerInformation().Headphones);
             var probe = new AlphaTransducerInformation { ProbeRawData = new byte[128] };
             probe.AddditionalFrequency1 = 1500;
             probe.CalibrationDate = new DateTime(2024, 3, 5);
