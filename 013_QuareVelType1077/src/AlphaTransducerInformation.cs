@@ -1902,13 +1902,12 @@ namespace QuareVel.Type1077
         }
 
         /// <summary>
-        /// Reads year as an offset from 1900, then month and day, from three consecutive bytes. It
-        /// does not check for a null or short image. A zero month or day, as in an erased image,
-        /// makes the DateTime constructor throw ArgumentOutOfRangeException.
+        /// Reads year as an offset from 1900, then month and day, from three consecutive bytes. An
+        /// absent or wrongly sized image, or an invalid date as in an erased image, gives null.
         /// </summary>
-        private DateTime GetDate(DataTypes dataType, int offSet)
+        private DateTime? GetDate(DataTypes dataType, int offSet)
         {
-            return new DateTime(Convert.ToInt32(ProbeRawData.GetValue(offSet)) + 1900, Convert.ToInt32(ProbeRawData.GetValue(offSet + 1)), Convert.ToInt32(ProbeRawData.GetValue(offSet + 2)));
+            return ProbeRawData != null && ProbeRawData.Skip(0).Count() == 128 ? DataConverter.ToDateTime(ProbeRawData.Skip(offSet).Take(3).ToArray(), 0) : null;
         }
 
         /// <summary>

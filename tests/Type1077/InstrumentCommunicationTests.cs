@@ -572,7 +572,9 @@ namespace QuareVel.Tests.Type1077
         public void AProbesCalibrationDateIsReadBackAsAssignedAndKeepsTheFrequencies()
         {
             Assert.False(new AlphaTransducerInformation().Headphones);
+            Assert.Null(new AlphaTransducerInformation().CalibrationDateString);
             var probe = new AlphaTransducerInformation { ProbeRawData = new byte[128] };
+            Assert.Null(probe.CalibrationDateString);
             probe.AddditionalFrequency1 = 1500;
             probe.CalibrationDate = new DateTime(2024, 3, 5);
 
