@@ -275,7 +275,7 @@ public void PlotBinauralAmplitudes(VempViewerSettings[] settings, Chart chart, b
                     MarkerSize = 6
                 };
                 for (int trace = 0; trace < settings[counter].NumberOfTraces; trace++) {
-                    var states = new[] {
+                    var states = settings[counter].VempTraceFlags == null ? null : new[] {
                         (PeakMarkerState) settings[counter].VempTraceFlags[0][trace],
                         (PeakMarkerState) settings[counter].VempTraceFlags[1][trace]
                     };
