@@ -152,6 +152,15 @@ namespace QuareVel.Tests.Viewers
         }
 
         [Fact]
+        public void AssrDetailTableLabelsItsResponseNoiseAndImpedanceRowsAsTheLegend()
+        {
+            var point = new byte[System.Runtime.InteropServices.Marshal.SizeOf(typeof(QuareVel.Assr.AssrPoint))];
+            BitConverter.GetBytes((int)DeviceEarCode.RightEar).CopyTo(point, 0);
+            var table = QuareVel.Assr.Viewer.WindowsForms.AssrViewHelper.CreateDetailXrTable(DeviceEarCode.RightEar, new QuareVel.Assr.AssrTestInformation { AssrPointData = point }, new System.Drawing.Font("Arial", 8));
+            Assert.Equal(new[] { "Resp.", "Noise", "Imp." }, new[] { 1, 2, 3 }.Select(r => table.Rows[r].Cells[1].Text));
+        }
+
+        [Fact]
         public void AbrViewerMovesAJewettMarkerAndSavesItAndVempViewerChartsItsTraces()
         {
             var abr = new AbrQuickTestInformation { Id = Guid.NewGuid(), TestTypeCode = (int)RecordIdentifiers.AbrRecord, Ear = 1, NumberOfTraces = 2, PlotStart = 0, AbrTrace1 = Wave, AbrTrace2 = Wave, StimulusLevel = new byte[] { 60, 40 }, TestTimeStamp = new DateTime(2024, 3, 6) };
@@ -183,6 +192,13 @@ namespace QuareVel.Tests.Viewers
 
                 Assert.IsType<VempViewer>(Open(context, vemp.TestTimeStamp.Value, out viewModel));
                 Assert.Equal(95, ((VempViewModel)viewModel).UiVempTraces[0].Values.Single().StimulusLevel);
+
+                // An ear's setting with peaks but no flags is left out of the latencies and charts no amplitude.
+                var settings = ((VempViewModel)viewModel).ViewerSettings;
+                settings.First(s => s != null).VempTraceFlags = null;
+                var chart = new Chart();
+                new QuareVel.Vemp.Viewer.WindowsForms.Services.VempAmplitudeLatencyDiagramPlotService().PlotLatenciesAndAmplitudes(null, null, settings, chart);
+                Assert.Equal(new[] { 0 }, chart.Series.Select(s => s.Points.Count));
             }
         }
     }

@@ -224,6 +224,15 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Resp..
+        /// </summary>
+        public static string Common_Abreviation_ResponseAmplitude {
+            get {
+                return ResourceManager.GetString("Common_Abreviation_ResponseAmplitude", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Details.
         /// </summary>
         public static string Common_Button_Details {

@@ -750,7 +750,7 @@ namespace QuareVel.Assr.Viewer.WindowsForms
 				var cellDBLevel = new XRTableCell { Text = $"{level}", TextAlignment = TextAlignment.MiddleCenter, Font = fontTableCell, WidthF = columnWidthFormatX };
 				xrTableCellsLevelRow.Add(cellDBLevel);
 
-				var cellResponse = new XRTableCell { Text = AppResources.Common_Abrevation_ResidualNoise, TextAlignment = TextAlignment.MiddleCenter, Font = fontTableCell, WidthF = columnWidthLevel };
+				var cellResponse = new XRTableCell { Text = AppResources.Common_Abreviation_ResponseAmplitude, TextAlignment = TextAlignment.MiddleCenter, Font = fontTableCell, WidthF = columnWidthLevel };
 				xrTableCellsLevelRow.Add(cellResponse);
 
 				var spaceCellResponse = new XRTableCell { WidthF = columnWidthFormatX };
