@@ -188,15 +188,6 @@ namespace QuareVel.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to RN.
-        /// </summary>
-        public static string Common_Abrevation_ResidualNoise {
-            get {
-                return ResourceManager.GetString("Common_Abrevation_ResidualNoise", resourceCulture);
-            }
-        }
-        
-        /// <summary>
         ///   Looks up a localized string similar to dB eHL / Hz.
         /// </summary>
         public static string Common_Abrevation_dBeHL_Hz {
